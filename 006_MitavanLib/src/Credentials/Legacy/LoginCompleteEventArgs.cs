@@ -1,0 +1,11 @@
+using System;
+
+namespace Mitavan.Lib.Credentials.Legacy
+{
+    public class LoginCompleteEventArgs : EventArgs
+    {
+        public bool isAuth { get; set; } = false;
+        public string Message { get; set; }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace FlexGridX
+{
+    public interface IUndoRedo
+    {
+        void PerformUndo();
+
+        void PerformRedo();
+    }
+}

@@ -1,0 +1,13 @@
+namespace FlexGridX
+{
+    public enum ReversibleCommandTypeEnum
+    {
+        Grouping,
+        Layout,
+        Sorting,
+        Filtering,
+        Value,
+        BulkValue,
+        Manual
+    }
+}

@@ -1,0 +1,4 @@
+namespace FlexGridX
+{
+    public delegate void UndoRedoEventHandler(object sender, UndoRedoEventArgs e);
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+namespace LanleVel.CatalogManager
+{
+    internal static class DataTableExt
+    {
+        public static IEnumerable<DataColumn> AsEnumerable(this DataColumnCollection source)
+        { return source.Cast<DataColumn>(); }
+
+        public static IEnumerable<DataColumn> GetColumns(this DataTable source)
+        { return source.Columns.AsEnumerable(); }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+        public static void SetColumnsOrder(this DataTable dtbl, params string[] columnNames)
+        {
+            // this list is for knowing how much columns
+            // will there be after ordering them
+            List<string> l = columnNames.ToList();
+
+            foreach (var col in columnNames)
+            {
+                // if the column doesn't exist
+                // we are also trying to avoid removing the
+                // column if it was in the previous list
+                if (!dtbl.Columns.Contains(col)) l.Remove(col);
+            }
+            foreach (var csName in l)
+            {
+                // setting the order of the column
+                dtbl.Columns[csName].SetOrdinal(l.IndexOf(csName));
+            }
+        }
+    }
+}

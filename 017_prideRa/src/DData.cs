@@ -1,0 +1,8 @@
+namespace prideRa
+{
+    public class DData
+    {
+        public int index { get; set; }
+        public string data { get; set; }
+    }
+}

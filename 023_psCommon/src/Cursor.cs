@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+
+namespace psCommon
+{
+    class Cursor
+    {
+    }
+}

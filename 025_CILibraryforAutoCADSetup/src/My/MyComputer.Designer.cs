@@ -1,0 +1,16 @@
+namespace CILibraryforAutoCADSetup.My
+{
+    
+    
+    /// <summary>
+    ///Provides properties and methods for working with the computer.
+    ///</summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("MyTemplate", "11.0.0.0")]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    internal class MyComputer : global::Microsoft.VisualBasic.Devices.Computer {
+        [global::System.Diagnostics.DebuggerHiddenAttribute()]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        public MyComputer() {
+        }
+    }
+}
