@@ -91,7 +91,7 @@ namespace CategoryManager.AutoCAD.v8.CategoryManagerAutoCAD
                         acLyrTblRec = acTrans.GetObject(objLay, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite) as Autodesk.AutoCAD.DatabaseServices.LayerTableRecord;
 
                         /// FROZEN LAYERS ///
-                        string[] frozenlayer = frozen_lyrs.Split("|");
+                        string[] frozenlayer = frozen_lyrs.Split('|');
                         for (int x = 0; x < frozenlayer.Length; x++)
                         {
                             string layer_name_to_freeze = frozenlayer[x];
@@ -121,7 +121,7 @@ namespace CategoryManager.AutoCAD.v8.CategoryManagerAutoCAD
                         }
 
                         /// THAWED LAYERS ///
-                        string[] thawedlayer = thawed_lyrs.Split("|");
+                        string[] thawedlayer = thawed_lyrs.Split('|');
                         for (int x = 0; x < thawedlayer.Length; x++)
                         {
                             string layer_name_to_thaw = thawedlayer[x];

@@ -535,7 +535,7 @@ namespace CategoryManager.v8
             {
                 string q = "";
                 string c = frm.TextBox1.Text;
-                string[] lines = c.Split("\r\n", StringSplitOptions.None);
+                string[] lines = c.Split(new[] { "\r\n" }, StringSplitOptions.None);
                 foreach (string i in lines)
                 {
                     string rec = i;

@@ -5,10 +5,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
-using CategoryManager.v8.LanleVel;
 using CategoryManager.v8.My;
 using CategoryManager.v8;
-using CategoryManager.v8.My.Resources;
 
 namespace CategoryManager.v8
 {

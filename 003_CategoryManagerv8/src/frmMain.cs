@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using CategoryManager.v8;
 using CategoryManager.v8.My;
-using CategoryManager.v8.My.Resources;
-using CategoryManager.v8.LanleVel;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 
