@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SQLite;
 using System.Drawing;
 using Microsoft.EntityFrameworkCore;
-using LanleVel.DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 
 namespace LanleVel.Specification
 {

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Windows.Forms;
-using DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 
 
 namespace LanleVel.Specification

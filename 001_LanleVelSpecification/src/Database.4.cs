@@ -3,10 +3,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.Linq;
 using System.Drawing.Imaging;
-using LanleVel.BusinessLayer;
-using LanleVel.SmartImageLib;
-using LanleVel.BusinessDomains;
-using DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 
 
 namespace LanleVel.Specification

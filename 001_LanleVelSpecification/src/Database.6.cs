@@ -193,7 +193,7 @@ namespace LanleVel.Specification
                 cmd.Parameters.AddWithValue("@name", in_SwatchData.Name);
                 cmd.Parameters.AddWithValue("@image", ImageToByteArray(in_SwatchData.Swatch));
                 string abc = cmd.CommandText;
-                res = PerformCommand(cmd);
+                res = (int)PerformCommand(cmd);
             }
             catch (Exception ex)
             {
@@ -211,7 +211,7 @@ namespace LanleVel.Specification
             cmd.Parameters.AddWithValue("@name", in_SwatchData.Name);
             cmd.Parameters.AddWithValue("@image", ImageToByteArray(in_SwatchData.Swatch));
             string abc = cmd.CommandText;
-            res = PerformCommand(cmd);
+            res = (int)PerformCommand(cmd);
             return res;
         }
 
@@ -286,7 +286,7 @@ namespace LanleVel.Specification
             cmd.Parameters.AddWithValue("@name", in_SwatchData.Name);
             cmd.Parameters.AddWithValue("@image", ImageToByteArray(in_SwatchData.Swatch));
             string abc = cmd.CommandText;
-            res = PerformCommand(cmd);
+            res = (int)PerformCommand(cmd);
         }
 
         public void DeleteSwatchData(int in_optionId)
@@ -297,7 +297,7 @@ namespace LanleVel.Specification
                 string loadingsqlCommand = string.Format("DELETE FROM SWATCH_DATA WHERE OPTION_ID='{0}' ;", in_optionId.ToString());
                 SQLiteCommand cmd_loadingsql = new SQLiteCommand();
                 cmd_loadingsql.CommandText = loadingsqlCommand;
-                res = PerformCommand(cmd_loadingsql);
+                res = (int)PerformCommand(cmd_loadingsql);
             }
             catch (Exception ex)
             {
@@ -311,7 +311,7 @@ namespace LanleVel.Specification
             string loadingsqlCommand = string.Format("DELETE FROM SWATCH_DATA; ");
             SQLiteCommand cmd_loadingsql = new SQLiteCommand();
             cmd_loadingsql.CommandText = loadingsqlCommand;
-            res = PerformCommand(cmd_loadingsql);
+            res = (int)PerformCommand(cmd_loadingsql);
         }
 
         #region CADBlockData
@@ -371,7 +371,7 @@ namespace LanleVel.Specification
             string sqlCommand = string.Format("DELETE FROM CAD_BLOCK_DATA WHERE CAD_BLOCK_DATA.PART_ID='{0}' ; ", in_partID);
             SQLiteCommand cmd = new SQLiteCommand();
             cmd.CommandText = sqlCommand;
-            res = PerformCommand(cmd);
+            res = (int)PerformCommand(cmd);
         }
 
         public List<DataDefinitions.CADBlockInformation> GetCADBlockInformationList(int in_partId)
@@ -438,7 +438,7 @@ namespace LanleVel.Specification
                 cmd.Parameters.AddWithValue("@blockid", in_CADBlockData.BlockID);
                 cmd.Parameters.AddWithValue("@drawingname", in_CADBlockData.DrawingName);
                 string abc = cmd.CommandText;
-                res = PerformCommand(cmd);
+                res = (int)PerformCommand(cmd);
 
                 return res;
             }
@@ -462,7 +462,7 @@ namespace LanleVel.Specification
                 cmd.Parameters.AddWithValue("@blockid", in_BlockInfo.BlockID);
                 cmd.Parameters.AddWithValue("@drawingName", in_BlockInfo.DrawingName);
                 string abc = cmd.CommandText;
-                res = PerformCommand(cmd);
+                res = (int)PerformCommand(cmd);
             }
             catch (Exception ex)
             {
@@ -511,7 +511,7 @@ namespace LanleVel.Specification
             cmd.Parameters.AddWithValue("@userId", ToParameterText(in_projectData.UserId));
             cmd.Parameters.AddWithValue("@version", ToParameterText(in_projectData.Version));
             cmd.Parameters.AddWithValue("@standardOptionFile", ToParameterText(in_projectData.StandardOptionFile));
-            res = PerformCommand(cmd);
+            res = (int)PerformCommand(cmd);
             return res;
         }
 

@@ -4,7 +4,7 @@ using System.Data.SQLite;
 using System.Linq;
 using System.Security.Principal;
 using System.IO;
-using DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 
 namespace LanleVel.Specification
 {

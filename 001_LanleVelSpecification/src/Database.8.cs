@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SQLite;
-using DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 using System.Windows.Forms;
 using System.Data.Linq;
 

@@ -1,4 +1,4 @@
-using DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 using System;
 using System.Data;
 using System.Data.Linq;

@@ -7,7 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
-using DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 
 namespace LanleVel.Specification
 {

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using static LanleVel.Specification.OptionColumns;
