@@ -282,10 +282,10 @@ namespace BriveRio
             sb.AppendLine("Arguments:");
             sb.AppendLine("--login".PadRight(25) + "Perform full login flow.");
             sb.AppendLine("--signup".PadRight(25) + "Calls authorize signup. This will also log you in.");
-            sb.AppendLine("--offline-login".PadRight(25) + "Try to login with refresh token.");
+            sb.AppendLine("--offlineLogin".PadRight(25) + "Try to login with refresh token.");
             sb.AppendLine("--logout".PadRight(25) + "Logout of Auth0.");
             sb.AppendLine("--skipLoginWindow".PadRight(25) + "Skips the login window entirely and fires the system browser immediately.");
-            sb.AppendLine("--launchPid <pid>".PadRight(25) + "PID of application that launched BriveRio.");
+            sb.AppendLine("--pid <pid>".PadRight(25) + "PID of application that launched BriveRio.");
             sb.AppendLine("--userId <id>".PadRight(25) + "User ID of the user launching BriveRio.");
             sb.AppendLine("--iconUri <path>".PadRight(25) + "Path/URI of custom branding icon.");
             sb.AppendLine("--versionId <version>".PadRight(25) + "Display name of the app version using BriveRio.");
@@ -362,7 +362,7 @@ namespace BriveRio
                     case "--proxy":
                     case "-p":
                         Globals.UseWebProxy = true;
-                        ConfiguraProxy.ReadProxySettings(value);
+                        MitavanProxy.ReadProxySettings(value);
                         break;
                     case "--versionId":
                         Globals.VersionId = value;
