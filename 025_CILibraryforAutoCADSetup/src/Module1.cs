@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using Microsoft.Win32;
-using NuGet.Versioning;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,10 +52,11 @@ namespace CILibraryforAutoCADSetup
 
                 // Initialize Velopack
                 var builder = VelopackApp.Build()
-                .WithFirstRun(v => Module1.InitialInstall(v))
-                .WithRestarted(v => Module1.AppUpdate(v))
-                .WithBeforeUpdateFastCallback(v => Module1.BeforeUpdate(v))
-                .WithBeforeUninstallFastCallback(v => Module1.AppUninstall(v))
+                .OnFirstRun(v => Module1.InitialInstall(v))
+                .OnRestarted(v => Module1.AppUpdate(v))
+                .OnBeforeUpdateFastCallback(v => Module1.BeforeUpdate(v))
+                .OnBeforeUninstallFastCallback(v => Module1.AppUninstall(v))
+                .SetLocator(VelopackLocator.CreateDefaultForPlatform(new EntryProcess(), new FileLogger()))
                 ;
 
 
@@ -121,7 +121,7 @@ namespace CILibraryforAutoCADSetup
                 }
 
                 // Initialize Velopack UpdateManager
-                var mgr = new Velopack.UpdateManager(File.ReadAllText(squirrelPath), null, new FileLogger());
+                var mgr = new Velopack.UpdateManager(File.ReadAllText(squirrelPath), null, VelopackLocator.Current);
                 if (!mgr.IsInstalled)
                 {
                     MessageBox.Show("App is not installed. Please run the application first to install it.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -839,7 +839,7 @@ namespace CILibraryforAutoCADSetup
         }
 
         // Implement a trivial logger that writes to a file in the temp folder.
-        internal class FileLogger : ILogger
+        internal class FileLogger : ILogger, Velopack.Logging.IVelopackLogger
         {
             private static readonly string TempFolder = Path.GetTempPath() + @"Mitavan Library Platform\";
             private static readonly string LogFilePath = Path.Combine(TempFolder, "VelopackLog.txt");
@@ -848,6 +848,8 @@ namespace CILibraryforAutoCADSetup
             public IDisposable BeginScope<TState>(TState state) => null;
 
             public bool IsEnabled(Microsoft.Extensions.Logging.LogLevel logLevel) => true;
+
+            public void Log(Velopack.Logging.VelopackLogLevel logLevel, string message, Exception ex) => Log((Microsoft.Extensions.Logging.LogLevel)logLevel, default, message, ex, (s, e) => s);
 
             public void Log<TState>(Microsoft.Extensions.Logging.LogLevel logLevel, EventId eventId, TState state, Exception ex, Func<TState, Exception, string> formatter)
             {
@@ -866,6 +868,7 @@ namespace CILibraryforAutoCADSetup
 
                 lock (_lock)
                 {
+                    Directory.CreateDirectory(TempFolder);
                     // Ensure the log file doesn't grow too large (1MB limit)
                     if (File.Exists(LogFilePath) && new FileInfo(LogFilePath).Length > 1048576)
                     {
