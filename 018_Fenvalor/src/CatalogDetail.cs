@@ -230,6 +230,8 @@ namespace Fenvalor
                 priceZoneCodeList.Sort();
                 priceZone_PriceCode.Sort();
                 currencyZone.Sort();
+                for (int i = 0; i < priceZoneCodeList.Count; i++)
+                    writer.WriteLine(priceZoneCodeList[i]);
                 for (int i = 0; i < priceZone_PriceCode.Count; i++)
                     writer.WriteLine(priceZone_PriceCode[i]);
                 for (int i = 0; i < currencyZone.Count; i++)

@@ -128,6 +128,8 @@ namespace Fenvalor
                         for (int i = 0; i < catalogDataListFinal.Count; i++)
                         {
                             xmlWriter.WriteStartElement("Catalog");
+                            if (!string.IsNullOrEmpty(catalogDataListFinal[i].Restricted))
+                                xmlWriter.WriteAttributeString("Restricted", catalogDataListFinal[i].Restricted);
 
                             // FenvalorRegion
                             xmlWriter.WriteStartElement("FenvalorRegion");
@@ -164,8 +166,8 @@ namespace Fenvalor
                             xmlWriter.WriteString(catalogDataListFinal[i].Code);
                             xmlWriter.WriteEndElement();
 
-                            // Vendor
-                            xmlWriter.WriteStartElement("Vendor");
+                            // VendorCode
+                            xmlWriter.WriteStartElement("VendorCode");
                             xmlWriter.WriteString(catalogDataListFinal[i].VendorCode);
                             xmlWriter.WriteEndElement();
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using RestSharp;
+using FenvalorWebSignRequest = Fenvalor.JalrelixDirectLink.HSSWebServices;
 
 namespace Fenvalor
 {

@@ -7,7 +7,6 @@
  * and request ID as headers next to the signature, and return either the response body or error
  * text as a string.
  */
-using Fenvalor.Web;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -117,7 +116,7 @@ namespace Fenvalor
         /// </summary>
         public static async Task<String> ProcessInformationHttpRequest(string xmlBody, String in_serviceName, String in_serviceVersion)
         {
-            String baseUrl = "https://services.example/v4/ServiceRoot";
+            String baseUrl = HSSWebServices.ServiceBaseURL + HSSWebServices.ServiceRootURL.TrimEnd('/');
             String callerSystem = HSSWebServices.CallerSystem;
             // CallerPartner has no default. If it was never assigned it is null here, and the
             // interpolation in AddSignature turns it into an empty field of the signed message.
@@ -247,7 +246,7 @@ namespace Fenvalor
             {               
                 int size = 11;
                 byte[] data = new byte[size];
-                RandomNumberGenerator.Fill(data);
+                using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(data);
                 return Convert.ToBase64String(data);
             }
             /// <summary>
@@ -277,12 +276,21 @@ namespace Fenvalor
             /// building the HMAC.
             /// </summary>
             public static String SignatureKey = "SIGNATURE_KEY_PLACEHOLDER";
-            public static String ServiceBaseURL = "https://services.example";
+            public static String ServiceBaseURL = System.Configuration.ConfigurationManager.AppSettings["ServiceBaseURL"] ?? "https://services.example";
             public static String ServiceRootURL = "/v4/ServiceRoot/";
             public static String ServiceVersion = "01.00.02";
             public static String Cookie = "cookiesession1=SESSION_COOKIE_PLACEHOLDER";
             public static String ServiceHost = "services.example";
             public static string SignatureMethodOverride { get; set; } = "HMACSHA256";
+            public static String CatalogServicesURL;
+            /// <summary>
+            /// Signs a catalog-service request: the eleven-field message of SignatureHelper with the
+            /// other fields taken from FenvalorHeader, keyed with SignatureKey.
+            /// </summary>
+            public static string GetHMACSignature(string timeStamp, string nonce, string requestId, string serviceName)
+            {
+                return SignatureHelper.GetHMACSignature(SignatureHelper.SignatureMessage(timeStamp, nonce, requestId, serviceName, FenvalorHeader.ServiceVersion, FenvalorHeader.CallerSystem, FenvalorHeader.CallerPartner, FenvalorHeader.ReceiverSystem, FenvalorHeader.ReceiverPartner));
+            }
         }
         /// <summary>
         /// Plain property bags with no behavior. Every property is nullable and unchecked, so

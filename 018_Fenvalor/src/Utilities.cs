@@ -708,7 +708,7 @@ namespace Fenvalor
             try
             {
                 XmlDocument xdoc = new XmlDocument();
-                xdoc.Load(in_Repsonse);
+                xdoc.LoadXml(in_Repsonse);
 
                 XmlNodeList featureList = xdoc.SelectNodes("//Feature");
 
@@ -745,7 +745,7 @@ namespace Fenvalor
             try
             {
                 XmlDocument xdoc = new XmlDocument();
-                xdoc.Load(in_Repsonse);
+                xdoc.LoadXml(in_Repsonse);
 
                 XmlNodeList featureList = xdoc.SelectNodes("//Feature");
 
@@ -901,22 +901,23 @@ namespace Fenvalor
                 XmlNode testNode = chargeNode.Item(0);
                 if (testNode.Name == "ChargeList")
                 {
-                    var priceListAttrib1 = (XmlElement)testNode.ChildNodes[0];
-                    if (priceListAttrib1 == null)
+                    if (testNode.ChildNodes.Count == 0)
                     {
                         return null;
                     }
 
+                    foreach (XmlElement priceListAttrib1 in testNode.ChildNodes)
                     if (priceListAttrib1.HasAttribute("PriceList"))
                     {
                         if (priceListAttrib1.GetAttribute("PriceList") == "200")
                         {
                             XmlNodeList chargeNodeList = priceListAttrib1.ChildNodes;
+                            ChargeInformation chargeInfo = new ChargeInformation();
+                            chargeInfo.PriceList = priceListAttrib1.GetAttribute("PriceList");
+                            chargeInfo.Type = priceListAttrib1.GetAttribute("Type");
 
                             for (int x = 0; x < chargeNodeList.Count; x++)
                             {
-                                ChargeInformation chargeInfo = new ChargeInformation();
-
                                 XmlNode chargeNode2 = chargeNodeList.Item(x);
                                 switch (chargeNode2.Name)
                                 {
@@ -937,6 +938,7 @@ namespace Fenvalor
                                         break;
                                 }
                             }
+                            retCharges.Add(chargeInfo);
                         }
                     }
                 }
