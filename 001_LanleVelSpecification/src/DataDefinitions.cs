@@ -826,6 +826,7 @@ namespace LanleVel.Specification {
         {
             Name = in_Name;
             Swatch = in_Image;
+            ID = in_optId;
         }
     }
     [Table("PART_SWATCH")]

@@ -1023,7 +1023,7 @@ namespace LanleVel.Specification
         /* Removes Images from ITEM_DATA table */
         public void RemoveAllImages()
         {
-            string stringCommand = "UPDATE ITEM_DATA SET IMAGE = NULL;";
+            string stringCommand = "UPDATE ITEM_DATA SET PREVIEW = NULL;";
 
             long retVal = PerformCommand(stringCommand);
         }

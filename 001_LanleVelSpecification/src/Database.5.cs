@@ -78,7 +78,7 @@ namespace LanleVel.Specification
             int returnCode = -1;
             try
             {
-                string command1 = string.Format("INSERT INTO  SWATCH_DATA (OPTION_ID, NAME, IMAGE ) SELECT {0}, NAME, IMAGE FROM SWATCH_DATA WHERE OPTION_ID='{1}' ; ",
+                string command1 = string.Format("UPDATE PART_OPTIONS SET SWATCH_NAME = (SELECT SWATCH_NAME FROM PART_OPTIONS WHERE ID='{1}') WHERE ID='{0}' ; ",
                    destinationOptionId, sourceOptionId);
                 SQLiteCommand command = new SQLiteCommand(command1);
                 returnCode = (int)PerformCommand(command);
@@ -395,9 +395,9 @@ namespace LanleVel.Specification
             using (SQLiteConnection newConnection = new SQLiteConnection(this.ConnectionString, true))
             {
                 newConnection.Open();
-                SQLiteDataAdapter adapter = new SQLiteDataAdapter("SELECT PART_ID, NAME, CAT_CODE, TAG1, TAG2, TAG3, TAG4, TAG5, PATH FROM PART_PICTURES ; ", newConnection);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter("SELECT PART_ID, NAME, CAT_CODE, TAG1, TAG2, TAG3, TAG4, TAG5, PATH FROM PICTURE_DATA ; ", newConnection);
 
-                SQLiteCommand command = new SQLiteCommand("UPDATE PART_PICTURES SET PART_ID=@partId, NAME=@name, CAT_CODE=@cat_code, TAG1=@tag1,TAG2=@tag2, TAG3=@tag3, TAG4=@tag4, TAG5=@tag5, PATH=@path WHERE PART_PICTURES.ID=@pictures_id ;");
+                SQLiteCommand command = new SQLiteCommand("UPDATE PICTURE_DATA SET PART_ID=@partId, NAME=@name, CAT_CODE=@cat_code, TAG1=@tag1,TAG2=@tag2, TAG3=@tag3, TAG4=@tag4, TAG5=@tag5, PATH=@path WHERE PICTURE_DATA.ID=@pictures_id ;");
 
                 adapter.UpdateCommand = new SQLiteCommand(command.CommandText, newConnection);
                 adapter.UpdateCommand.Parameters.Add("@partId", DbType.Int32, 1000, "PART_ID");
@@ -414,7 +414,7 @@ namespace LanleVel.Specification
                 picParam.SourceVersion = DataRowVersion.Original;
 
 
-                SQLiteCommand commandI = new SQLiteCommand("INSERT INTO PART_PICTURES (PART_ID, NAME, CAT_CODE, TAG1, TAG2, TAG3, TAG4, TAG5, PATH) VALUES (@partId, @name, @cat_code, @tag1, @tag2, @tag3, @tag4, @tag5, @path ); ");
+                SQLiteCommand commandI = new SQLiteCommand("INSERT INTO PICTURE_DATA (PART_ID, NAME, CAT_CODE, TAG1, TAG2, TAG3, TAG4, TAG5, PATH) VALUES (@partId, @name, @cat_code, @tag1, @tag2, @tag3, @tag4, @tag5, @path ); ");
                 adapter.InsertCommand = new SQLiteCommand(commandI.CommandText, newConnection);
                 adapter.InsertCommand.Parameters.Add("@partId", DbType.Int32, 1000, "PART_ID");
                 adapter.InsertCommand.Parameters.Add("@name", DbType.String, 256, "NAME");
@@ -427,7 +427,7 @@ namespace LanleVel.Specification
                 adapter.InsertCommand.Parameters.Add("@path", DbType.String, 1024, "PATH");
 
 
-                SQLiteCommand commandD = new SQLiteCommand("DELETE FROM PART_PICTURES WHERE ID=@partID ; ");
+                SQLiteCommand commandD = new SQLiteCommand("DELETE FROM PICTURE_DATA WHERE ID=@partID ; ");
                 adapter.DeleteCommand = new SQLiteCommand(commandD.CommandText, newConnection);
                 var partParam = adapter.DeleteCommand.Parameters.Add("@partID", DbType.Int32);
 

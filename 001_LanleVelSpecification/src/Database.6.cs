@@ -208,6 +208,7 @@ namespace LanleVel.Specification
             int res = -1;
 
             SQLiteCommand cmd = new SQLiteCommand("INSERT INTO SWATCH_DATA (OPTION_ID, NAME, IMAGE) VALUES (@optionId, @name, @image ); ");
+            cmd.Parameters.AddWithValue("@optionId", in_SwatchData.ID);
             cmd.Parameters.AddWithValue("@name", in_SwatchData.Name);
             cmd.Parameters.AddWithValue("@image", ImageToByteArray(in_SwatchData.Swatch));
             string abc = cmd.CommandText;
@@ -282,7 +283,7 @@ namespace LanleVel.Specification
         public void UpdateSwatchData(DataDefinitions.SwatchData in_SwatchData)
         {
             int res = -1;
-            SQLiteCommand cmd = new SQLiteCommand("UPDATE SWATCH_DATA SET Name = @name,  IMAGE = @image Where ID = @id and OPTION_ID = @optionId");
+            SQLiteCommand cmd = new SQLiteCommand("UPDATE SWATCH_DATA SET IMAGE = @image Where NAME = @name");
             cmd.Parameters.AddWithValue("@name", in_SwatchData.Name);
             cmd.Parameters.AddWithValue("@image", ImageToByteArray(in_SwatchData.Swatch));
             string abc = cmd.CommandText;
@@ -294,7 +295,7 @@ namespace LanleVel.Specification
             int res = -1;
             try
             {
-                string loadingsqlCommand = string.Format("DELETE FROM SWATCH_DATA WHERE OPTION_ID='{0}' ;", in_optionId.ToString());
+                string loadingsqlCommand = string.Format("DELETE FROM SWATCH_DATA WHERE NAME IN (SELECT SWATCH_NAME FROM PART_OPTIONS WHERE ID='{0}') ;", in_optionId.ToString());
                 SQLiteCommand cmd_loadingsql = new SQLiteCommand();
                 cmd_loadingsql.CommandText = loadingsqlCommand;
                 res = (int)PerformCommand(cmd_loadingsql);

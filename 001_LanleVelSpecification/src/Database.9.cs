@@ -21,7 +21,7 @@ namespace LanleVel.Specification
                 adapter.SelectCommand = new SQLiteCommand("SELECT ID, PART_ID, PART_TYPE, VENDOR_CODE, CUST_TAG, HEIGHT, WIDTH, DEPTH, DIMENSIONS, PKG_COUNT, LOCK_CNT, DEF_HEIGHT, INSTALL_HEIGHT FROM PART_DETAILS " + ";", conn);
 
                 #region UPDATE PART_DETAILS
-                command = new SQLiteCommand("UPDATE PART_DETAILS SET PART_ID=@partId, PART_TYPE=@parttype, VENDOR_CODE=@vendorcode, CUST_TAG=@custtag, HEIGHT=@height, WIDTH=@width, DEPTH=@depth, DIMENSIONS=@dimensions, PKG_COUNT=@pkgcount, LOCK_CNT=@lockcount, DEF_HEIGHT=@defheight, INSTALL_HEIGHT=@installheight WHERE PART_DETAILS.PART_ID=@part_id ;");
+                command = new SQLiteCommand("UPDATE PART_DETAILS SET PART_ID=@partId, PART_TYPE=@parttype, VENDOR_CODE=@vendorcode, CUST_TAG=@custtag, HEIGHT=@height, WIDTH=@width, DEPTH=@depth, DIMENSIONS=@dimensions, PKG_COUNT=@packageCount, LOCK_CNT=@lockCount, DEF_HEIGHT=@defheight, INSTALL_HEIGHT=@installheight WHERE PART_DETAILS.ID=@detail_id ;");
                 adapter.UpdateCommand = new SQLiteCommand(command.CommandText, conn);
 
                 adapter.UpdateCommand.Parameters.Add("@partId", DbType.Int32, 1000, "PART_ID");
@@ -31,6 +31,7 @@ namespace LanleVel.Specification
                 adapter.UpdateCommand.Parameters.Add("@height", DbType.String, 1024, "HEIGHT");
                 adapter.UpdateCommand.Parameters.Add("@width", DbType.String, 1024, "WIDTH");
                 adapter.UpdateCommand.Parameters.Add("@depth", DbType.String, 1024, "DEPTH");
+                adapter.UpdateCommand.Parameters.Add("@dimensions", DbType.String, 1024, "DIMENSIONS");
 
                 adapter.UpdateCommand.Parameters.Add("@packageCount", DbType.Int32, 1000, "PKG_COUNT");
                 adapter.UpdateCommand.Parameters.Add("@lockCount", DbType.Int32, 1024, "LOCK_CNT");
@@ -340,7 +341,7 @@ namespace LanleVel.Specification
 
         public void CreateModificationTrigger()
         {
-            string sql = "CREATE TRIGGER [UpdateModificationTime] AFTER UPDATE ON ItemData FOR EACH ROW WHEN NEW.MODIFICATION_DATE_TIME < OLD.MODIFICATION_DATE_TIME BEGIN UPDATE ItemData SET MODIFICATION_DATE_TIME=CURRENT_TIMESTAMP WHERE ActionId=OLD.ActionId ; END;";
+            string sql = "CREATE TRIGGER [UpdateModificationTime] AFTER UPDATE ON ITEM_DATA FOR EACH ROW WHEN NEW.MODIFICATION_DATE_TIME < OLD.MODIFICATION_DATE_TIME BEGIN UPDATE ITEM_DATA SET MODIFICATION_DATE_TIME=CURRENT_TIMESTAMP WHERE ID=OLD.ID ; END;";
 
             PerformCommand(sql, "");
         }
