@@ -188,6 +188,10 @@ namespace CILibraryforAutoCADSetup
             {
                 MessageBox.Show($"An error occurred while checking for updates: {ex.Message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+            finally
+            {
+                isUpdatePending = false;
+            }
         }
         public static void ShowComplete(string latestVersion)
         {
