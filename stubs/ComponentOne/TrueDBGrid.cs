@@ -189,8 +189,8 @@ namespace C1.Win.TrueDBGrid
         object _dataSource;
         DataView _dataView;
         int _syncing, _lastRow = -1, _lastCol = -1;
-        C1DataColumn _editing; object _editValue;
-        bool _extendRight, _spring;
+        C1DataColumn _editing; object _editValue, _before;
+        bool _extendRight, _spring, _filterBarOn;
         MultiSelectEnum _multiSelect = MultiSelectEnum.Simple;
 
         public C1TrueDBGrid()
@@ -205,13 +205,23 @@ namespace C1.Win.TrueDBGrid
             SelectedRows = new SelectedRowCollection(this);
             View.CellValidating += (s, e) =>
             {
-                if (View.IsCurrentCellDirty && BeforeUpdate(e.ColumnIndex, e.FormattedValue, true)) View.CancelEdit();
+                if (View.IsCurrentCellDirty && !IsPick(View.CurrentCell) && BeforeUpdate(e.ColumnIndex, e.FormattedValue, true)) View.CancelEdit();
             };
             View.CurrentCellDirtyStateChanged += (s, e) =>
             {
-                if (!View.IsCurrentCellDirty || !(View.CurrentCell is DataGridViewCheckBoxCell || View.CurrentCell is DataGridViewComboBoxCell)) return;
-                if (BeforeUpdate(View.CurrentCell.ColumnIndex, View.CurrentCell.EditedFormattedValue, true)) View.CancelEdit();
-                else View.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                if (View.IsCurrentCellDirty && IsPick(View.CurrentCell)) View.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            };
+            View.CellMouseDown += (s, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0) _before = View[e.ColumnIndex, e.RowIndex].Value; };
+            View.CellBeginEdit += (s, e) => _before = View[e.ColumnIndex, e.RowIndex].Value;
+            // A check box or list pick is in the source once made: a cancelled BeforeColUpdate puts the old value back.
+            View.CellValueChanged += (s, e) =>
+            {
+                if (_syncing > 0 || e.RowIndex < 0 || e.ColumnIndex < 0 || !IsPick(View[e.ColumnIndex, e.RowIndex])) return;
+                if (!BeforeUpdate(e.ColumnIndex, View[e.ColumnIndex, e.RowIndex].Value, false)) return;
+                _syncing++;
+                try { _dataView[e.RowIndex][Columns.List.First(c => c.View.Index == e.ColumnIndex).DataField] = _before ?? DBNull.Value; }
+                finally { _syncing--; }
+                View.InvalidateCell(e.ColumnIndex, e.RowIndex);
             };
             View.CellParsing += View_CellParsing;
             View.CellFormatting += View_CellFormatting;
@@ -253,7 +263,7 @@ namespace C1.Win.TrueDBGrid
             get => !View.AlternatingRowsDefaultCellStyle.BackColor.IsEmpty;
             set => View.AlternatingRowsDefaultCellStyle.BackColor = value ? Color.FromArgb(235, 240, 248) : Color.Empty;
         }
-        public bool FilterBar { get => _filterBar.Visible; set { _filterBar.Visible = value; BuildFilterBar(); } }
+        public bool FilterBar { get => _filterBarOn; set { _filterBarOn = _filterBar.Visible = value; BuildFilterBar(); } }
         public MarqueeEnum MarqueeStyle
         {
             get => View.SelectionMode == DataGridViewSelectionMode.FullRowSelect ? MarqueeEnum.HighlightRow : MarqueeEnum.HighlightCell;
@@ -274,6 +284,7 @@ namespace C1.Win.TrueDBGrid
             }
         }
         internal int RowCount => View.RowCount;
+        static bool IsPick(DataGridViewCell cell) => cell is DataGridViewCheckBoxCell || cell is DataGridViewComboBoxCell;
 
         public event BeforeColUpdateEventHandler BeforeColUpdate;
         public event RowColChangeEventHandler RowColChange;
@@ -429,7 +440,7 @@ namespace C1.Win.TrueDBGrid
         void BuildFilterBar()
         {
             _filterBar.Controls.Clear();
-            if (!_filterBar.Visible) return;
+            if (!_filterBarOn) return;
             foreach (var col in Columns.List)
             {
                 var box = new TextBox { Tag = col, Text = col.FilterText, BorderStyle = BorderStyle.FixedSingle };
@@ -454,11 +465,11 @@ namespace C1.Win.TrueDBGrid
         {
             if ((_extendRight || _spring) && View.Columns.Count > 0)
             {
-                var last = View.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+                var last = View.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).LastOrDefault();
                 if (last != null)
                 {
                     int others = View.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c != last).Sum(c => c.Width);
-                    int room = View.ClientSize.Width - others - (View.RowHeadersVisible ? View.RowHeadersWidth : 0) - SystemInformation.VerticalScrollBarWidth - 2;
+                    int room = ClientSize.Width - others - (View.RowHeadersVisible ? View.RowHeadersWidth : 0) - SystemInformation.VerticalScrollBarWidth - 2;
                     if (room > last.Width) last.Width = room;
                 }
             }

@@ -673,10 +673,10 @@ namespace C1.Win.FlexGrid
         void ExtendLast()
         {
             if (!_extendLastCol || _view == null) return;
-            var last = _view.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+            var last = _view.Columns.Cast<DataGridViewColumn>().Where(v => v.Visible).OrderBy(v => v.DisplayIndex).LastOrDefault();
             if (last == null) return;
             int others = _view.Columns.Cast<DataGridViewColumn>().Where(v => v.Visible && v != last).Sum(v => v.Width);
-            int room = _view.ClientSize.Width - others - (_view.RowHeadersVisible ? _view.RowHeadersWidth : 0) - SystemInformation.VerticalScrollBarWidth - 2;
+            int room = ClientSize.Width - others - (_view.RowHeadersVisible ? _view.RowHeadersWidth : 0) - SystemInformation.VerticalScrollBarWidth - 2;
             if (room > last.Width) last.Width = room;
         }
 
@@ -713,6 +713,12 @@ namespace C1.Win.FlexGrid
 
         void View_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && _view.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn && Rows[e.RowIndex + Rows.Fixed].IsNode)
+            {
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.Background | DataGridViewPaintParts.Border);
+                e.Handled = true;
+                return;
+            }
             if (DrawMode != DrawModeEnum.OwnerDraw || OwnerDrawCell == null) return;
             int row = e.RowIndex < 0 ? 0 : e.RowIndex + Rows.Fixed;
             if (e.ColumnIndex < 0 && Cols.Fixed == 0) return;
