@@ -84,7 +84,6 @@ namespace C1.Win.Themes
     public class C1ThemeController : Component, ISupportInitialize
     {
         static readonly Dictionary<string, C1Theme> Registered = new Dictionary<string, C1Theme>(StringComparer.OrdinalIgnoreCase);
-        readonly Dictionary<Control, string> _themes = new Dictionary<Control, string>();
 
         public static string ApplicationTheme { get; set; }
 
@@ -110,7 +109,6 @@ namespace C1.Win.Themes
         // Gives the control a theme; "(default)" is the application theme. No theme registered: the control keeps its colours.
         public void SetTheme(Control control, string themeName)
         {
-            _themes[control] = themeName;
             GetThemeByName(themeName == "(default)" ? ApplicationTheme : themeName)?.ApplyTo(control);
         }
 
