@@ -7,7 +7,7 @@ using Autodesk.AutoCAD.Runtime;
 
 namespace zoomTools
 {
-    class Commands
+    public class Commands
     {
         [CommandMethod("ModelZoomExtents")]
         public void ModelZoomExtents()
@@ -26,8 +26,15 @@ namespace zoomTools
                 int activeView = Convert.ToInt16(
                 Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable("CVPORT"));
 
-                using (GraphicsManager gm = DocumentToZoom.GraphicsManager)
+                using (Autodesk.AutoCAD.GraphicsSystem.Manager gm = DocumentToZoom.GraphicsManager)
                 {
+                    // The view takes the object's extents, enlarged by scaleFactor, about their centre.
+                    Extents3d ext = ent.GeometricExtents;
+                    ViewTableRecord view = DocumentToZoom.Editor.GetCurrentView();
+                    view.CenterPoint = new Point2d((ext.MinPoint.X + ext.MaxPoint.X) * 0.5, (ext.MinPoint.Y + ext.MaxPoint.Y) * 0.5);
+                    view.Height = (ext.MaxPoint.Y - ext.MinPoint.Y) * scaleFactor;
+                    view.Width = (ext.MaxPoint.X - ext.MinPoint.X) * scaleFactor;
+                    DocumentToZoom.Editor.SetCurrentView(view);
                 }
                 trans.Commit();
             }

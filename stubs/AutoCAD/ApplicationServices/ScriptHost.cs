@@ -1,0 +1,711 @@
+// Stand-in of the AutoCAD host program (acad.exe runs ScriptHost.Run): it opens a drawing (the stand-in's text form)
+// or a new one, reads a script a line at a time and runs it the way AutoCAD runs a script:
+//   a command name runs the command; the lines after it answer its prompts (see Editor); a script that runs out answers Cancel;
+//   NETLOAD <path> loads a plug-in assembly (IExtensionApplication.Initialize, [CommandMethod]s, [LispFunction]s);
+//   built-in commands: NETLOAD, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
+//   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT);
+//   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
+//   at the command prompt the same lines go to an open modeless form or palette.
+// Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
+// library libacadstub.so through the dllmap in AutoCAD.dll.config, which Run hands to Mono.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.Runtime;
+using WinApp = System.Windows.Forms.Application;
+
+namespace Autodesk.AutoCAD.ApplicationServices
+{
+    public static class ScriptHost
+    {
+        sealed class CommandEntry
+        {
+            internal string Name;
+            internal MethodInfo Method;
+            internal CommandFlags Flags;
+            internal bool Lisp;
+        }
+
+        static readonly LinkedList<string> input = new LinkedList<string>();
+        static readonly List<string> pending = new List<string>();
+        static readonly Dictionary<string, CommandEntry> commands = new Dictionary<string, CommandEntry>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, CommandEntry> lispFunctions = new Dictionary<string, CommandEntry>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<Type, object> sessionInstances = new Dictionary<Type, object>();
+        static readonly Dictionary<Document, Dictionary<Type, object>> documentInstances = new Dictionary<Document, Dictionary<Type, object>>();
+        static readonly HashSet<string> loaded = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        static bool quit;
+        static Timer formTimer;
+
+        static Document Doc => Core.Application.DocumentManager.MdiActiveDocument;
+
+        // acad.exe [drawing] [/b script.scr]: answers 0 when the script ran to its end or QUIT.
+        public static int Run(string[] args)
+        {
+            string drawing = null, script = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i].Equals("/b", StringComparison.OrdinalIgnoreCase) && i + 1 < args.Length) script = args[++i];
+                else if (args[i].StartsWith("/")) { if (i + 1 < args.Length && !args[i + 1].StartsWith("/") && args[i].Equals("/p", StringComparison.OrdinalIgnoreCase)) i++; }
+                else drawing = args[i];
+            }
+            return Run(drawing, script == null ? new string[0] : File.ReadAllLines(script));
+        }
+
+        public static int Run(string drawing, IEnumerable<string> scriptLines)
+        {
+            Reset();
+            RegisterNative();
+            foreach (string l in scriptLines) input.AddLast(l.TrimEnd('\r'));
+            if (formTimer == null)
+            {
+                formTimer = new Timer { Interval = 20 };
+                formTimer.Tick += (s, e) => DriveModalForm();
+            }
+            formTimer.Start();
+            try
+            {
+                Core.Application.DocumentManager.Open(drawing);
+                Console.WriteLine(drawing == null ? "New drawing." : "Opened " + drawing + ".");
+                while (!quit)
+                {
+                    FlushPending();
+                    WinApp.DoEvents();
+                    string line = NextInput();
+                    if (line == null) break;
+                    line = line.Trim();
+                    if (line.Length == 0 || line.StartsWith(";")) continue;
+                    Console.WriteLine("\nCommand: " + line);
+                    if (TryModelessFormLine(line)) continue;
+                    if (line.StartsWith("(")) { RunLisp(line); continue; }
+                    string[] words = line.Split(new[] { ' ' }, 2);
+                    if (words.Length > 1) input.AddFirst(words[1]);   // "NETLOAD path" on one line: the rest answers the prompt
+                    RunCommand(words[0]);
+                }
+            }
+            finally { formTimer.Stop(); }
+            return 0;
+        }
+
+        static void Reset()
+        {
+            input.Clear(); pending.Clear(); quit = false;
+            documentInstances.Clear();
+            Core.Application.DocumentManager.CloseAll();
+        }
+
+        // The next script line (an answer to a prompt), or null when the script has run out.
+        internal static string NextInput()
+        {
+            while (input.Count > 0)
+            {
+                string l = input.First.Value;
+                input.RemoveFirst();
+                if (l.TrimStart().StartsWith(";")) continue;
+                return l;
+            }
+            return null;
+        }
+
+        // SendStringToExecute: the text is typed input; a space or a new line ends each item (not inside quotes).
+        internal static void Queue(string text) => pending.AddRange(Tokens(text));
+        static IEnumerable<string> Tokens(string text)
+        {
+            var sb = new StringBuilder();
+            bool quoted = false, any = false;
+            foreach (char c in text)
+            {
+                if (c == '"') { quoted = !quoted; any = true; continue; }
+                if (c == '\x03') { if (any) yield return sb.ToString(); sb.Clear(); any = false; yield return "\x03"; continue; }
+                if (!quoted && (c == ' ' || c == '\n' || c == '\r')) { yield return sb.ToString(); sb.Clear(); any = false; continue; }
+                sb.Append(c); any = true;
+            }
+            if (any) yield return sb.ToString();
+        }
+        static void FlushPending()
+        {
+            if (pending.Count == 0) return;
+            for (int i = pending.Count - 1; i >= 0; i--) input.AddFirst(pending[i]);
+            pending.Clear();
+        }
+
+        // Editor.Command and acedCmd: the first item names the command, the rest answer its prompts; it runs at once.
+        internal static void RunNow(object[] items)
+        {
+            if (items == null || items.Length == 0) return;
+            var added = new List<LinkedListNode<string>>();
+            LinkedListNode<string> after = null;
+            foreach (object o in items.Skip(1))
+            {
+                string s = ToInput(o);
+                after = after == null ? input.AddFirst(s) : input.AddAfter(after, s);
+                added.Add(after);
+            }
+            string name = ToInput(items[0]);
+            if (name == "\x03") { Doc.OnCommandCancelled(Doc.CommandInProgress); return; }
+            RunCommand(name);
+            foreach (var n in added) if (n.List != null) input.Remove(n);
+        }
+        static string ToInput(object o)
+        {
+            switch (o)
+            {
+                case null: return "";
+                case TypedValue tv: return ToInput(tv.Value);
+                case Point3d p: return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", p.X, p.Y, p.Z);
+                case Point2d p: return string.Format(CultureInfo.InvariantCulture, "{0},{1}", p.X, p.Y);
+                case ObjectId id: return id.Handle.ToString();
+                case SelectionSet ss: return string.Join(" ", ss.GetObjectIds().Select(i => i.Handle.ToString()));
+                case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);
+                default: return o.ToString();
+            }
+        }
+
+        // The native acedCmd hands over the ResultBuffer's handle.
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        delegate int CmdHandler(IntPtr resbuf);
+        static CmdHandler cmdHandler;
+        static int OnAcedCmd(IntPtr resbuf)
+        {
+            try
+            {
+                var rb = (ResultBuffer)GCHandle.FromIntPtr(resbuf).Target;
+                RunNow(rb.AsArray().Cast<object>().ToArray());
+                return 5100;   // RTNORM
+            }
+            catch (System.Exception ex) { Console.WriteLine(ex); return -5001; }   // RTERROR
+        }
+        [DllImport("__Internal")] static extern void mono_config_parse(string filename);
+        [DllImport("accore.dll", EntryPoint = "acad_set_cmd_handler", CallingConvention = CallingConvention.Cdecl)]
+        static extern void acad_set_cmd_handler(CmdHandler handler);
+        static bool nativeDone;
+        static void RegisterNative()
+        {
+            if (nativeDone || Type.GetType("Mono.Runtime") == null) return;
+            nativeDone = true;
+            string dir = Path.GetDirectoryName(typeof(ScriptHost).Assembly.Location);
+            string config = Path.Combine(dir, "AutoCAD.dll.config");
+            if (!File.Exists(config) || !File.Exists(Path.Combine(dir, "libacadstub.so"))) return;
+            string temp = Path.Combine(Path.GetTempPath(), "acad-dllmap-" + Environment.UserName + ".config");
+            File.WriteAllText(temp, File.ReadAllText(config).Replace("$acad_bindir", dir));
+            mono_config_parse(temp);
+            cmdHandler = OnAcedCmd;
+            acad_set_cmd_handler(cmdHandler);
+        }
+
+        // ---- commands ----
+        public static void RunCommand(string typed)
+        {
+            string name = typed.TrimStart('.', '_');
+            if (name.Length == 0) return;
+            if (name == "\x03") { Doc.OnCommandCancelled(Doc.CommandInProgress); return; }
+            Document doc = Doc;
+            string previous = doc.CommandInProgress;
+            doc.CommandInProgress = name.ToUpperInvariant();
+            doc.OnCommandWillStart(doc.CommandInProgress);
+            bool ok = true;
+            try
+            {
+                if (commands.TryGetValue(name, out CommandEntry c)) Invoke(c, null);
+                else if (!BuiltIn(name.ToUpperInvariant()))
+                {
+                    Console.WriteLine("Unknown command \"" + name.ToUpperInvariant() + "\".  Press F1 for help.");
+                    ok = false;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                ok = false;
+                System.Exception e = ex is TargetInvocationException t && t.InnerException != null ? t.InnerException : ex;
+                Console.WriteLine("\nUnhandled exception in command " + name.ToUpperInvariant() + ":\n" + e);
+            }
+            if (ok) doc.OnCommandEnded(doc.CommandInProgress); else doc.OnCommandFailed(doc.CommandInProgress);
+            doc.CommandInProgress = previous;
+        }
+
+        static object Invoke(CommandEntry c, ResultBuffer args)
+        {
+            object target = null;
+            if (!c.Method.IsStatic)
+            {
+                Type t = c.Method.DeclaringType;
+                Dictionary<Type, object> instances = sessionInstances;
+                if ((c.Flags & CommandFlags.Session) == 0)
+                {
+                    if (!documentInstances.TryGetValue(Doc, out instances)) documentInstances[Doc] = instances = new Dictionary<Type, object>();
+                }
+                if (!instances.TryGetValue(t, out target)) instances[t] = target = Activator.CreateInstance(t, true);
+            }
+            return c.Method.Invoke(target, c.Lisp ? new object[] { args } : new object[0]);
+        }
+
+        // "(name arg ...)": calls a [LispFunction] with its arguments as text; prints what it answers.
+        static void RunLisp(string line)
+        {
+            string[] items = Tokens(line.Trim().TrimStart('(').TrimEnd(')')).Where(s => s.Length > 0).ToArray();
+            if (items.Length == 0) return;
+            if (!lispFunctions.TryGetValue(items[0], out CommandEntry c)) { Console.WriteLine("; error: no function definition: " + items[0].ToUpperInvariant()); return; }
+            var rb = new ResultBuffer(items.Skip(1).Select(s => new TypedValue((int)LispDataType.Text, s)).ToArray());
+            try { Console.WriteLine(Invoke(c, rb)?.ToString() ?? "nil"); }
+            catch (TargetInvocationException ex) { Console.WriteLine("; error: " + ex.InnerException); }
+        }
+
+        // NETLOAD: loads the assembly, registers its commands and Lisp functions, and calls its IExtensionApplication.Initialize.
+        public static void NetLoad(string path)
+        {
+            string full = Path.GetFullPath(path.Trim().Trim('"'));
+            Assembly asm = Assembly.LoadFrom(full);
+            if (!loaded.Add(asm.FullName)) { Console.WriteLine("\nAssembly " + Path.GetFileName(full) + " is already loaded."); return; }
+            var classes = asm.GetCustomAttributes(typeof(CommandClassAttribute), false).Cast<CommandClassAttribute>().Select(a => a.Type).ToList();
+            IEnumerable<Type> types;
+            try { types = classes.Count > 0 ? classes : asm.GetExportedTypes(); }
+            catch (ReflectionTypeLoadException ex) { types = ex.Types.Where(t => t != null && t.IsPublic); }
+            foreach (Type t in types)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
+                {
+                    foreach (CommandMethodAttribute a in m.GetCustomAttributes(typeof(CommandMethodAttribute), false))
+                        Register(commands, new CommandEntry { Name = a.GlobalName, Method = m, Flags = a.Flags }, "Command");
+                    foreach (LispFunctionAttribute a in m.GetCustomAttributes(typeof(LispFunctionAttribute), false))
+                    {
+                        Register(lispFunctions, new CommandEntry { Name = a.GlobalName, Method = m, Lisp = true }, "Lisp function");
+                        if (a.GlobalName.StartsWith("c:", StringComparison.OrdinalIgnoreCase))
+                            Register(commands, new CommandEntry { Name = a.GlobalName.Substring(2), Method = m, Lisp = true }, "Command");
+                    }
+                }
+            var ext = asm.GetCustomAttributes(typeof(ExtensionApplicationAttribute), false).Cast<ExtensionApplicationAttribute>().Select(a => a.Type).ToList();
+            if (ext.Count == 0)
+            {
+                Type[] all;
+                try { all = asm.GetTypes(); } catch (ReflectionTypeLoadException ex) { all = ex.Types.Where(t => t != null).ToArray(); }
+                ext = all.Where(t => typeof(IExtensionApplication).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface).ToList();
+            }
+            foreach (Type t in ext)
+            {
+                if (!sessionInstances.TryGetValue(t, out object app)) sessionInstances[t] = app = Activator.CreateInstance(t, true);
+                ((IExtensionApplication)app).Initialize();
+            }
+        }
+        static void Register(Dictionary<string, CommandEntry> table, CommandEntry c, string what)
+        {
+            if (table.ContainsKey(c.Name)) { Console.WriteLine("\n" + what + " " + c.Name.ToUpperInvariant() + " is already defined: eDuplicateKey"); return; }
+            table[c.Name] = c;
+        }
+
+        static string Ask(string prompt)
+        {
+            Console.Write(prompt);
+            string l = NextInput();
+            Console.WriteLine(l ?? "*Cancel*");
+            return l;
+        }
+
+        static bool BuiltIn(string name)
+        {
+            Document doc = Doc;
+            Editor ed = doc.Editor;
+            switch (name)
+            {
+                case "NETLOAD":
+                    {
+                        string p = Ask("Assembly file name: ");
+                        if (!string.IsNullOrEmpty(p)) NetLoad(p);
+                        return true;
+                    }
+                case "QUIT": case "EXIT": quit = true; return true;
+                case "REGEN": case "REGENALL": case "REDRAW": case "RIBBON": case "RIBBONCLOSE": return true;
+                case "CUILOAD": case "CUIUNLOAD": case "VSCURRENT": Ask("Enter a value: "); return true;
+                case "SETVAR":
+                    {
+                        string v = Ask("Enter variable name: ");
+                        if (!string.IsNullOrEmpty(v)) SetVariable(v);
+                        return true;
+                    }
+                case "LIST": List(ed.GetSelection()); return true;
+                case "SAVEAS": case "SAVE":
+                    {
+                        string p = Ask("Save drawing as: ");
+                        if (string.IsNullOrEmpty(p)) { if (!doc.IsNamedDrawing) return true; p = doc.Name; }
+                        p = Path.GetFullPath(p.Trim('"'));
+                        doc.Database.SaveAs(p, DwgVersion.Current);
+                        doc.Name = p; doc.IsNamedDrawing = true; ed.Modified = false;
+                        Console.WriteLine("Saved " + p + ".");
+                        return true;
+                    }
+                case "OPEN":
+                    {
+                        string p = Ask("Enter name of drawing to open: ");
+                        if (string.IsNullOrEmpty(p)) return true;
+                        Core.Application.DocumentManager.Open(p.Trim('"'));
+                        return true;
+                    }
+                case "NEW": Core.Application.DocumentManager.Open(null); return true;
+                case "PLAN":
+                    {
+                        string k = Ask("Enter an option [Current ucs/Ucs/World] <Current>: ");
+                        if (k == null) return true;
+                        ed.ViewDirection = Vector3d.ZAxis; ed.ViewTwist = 0;
+                        ZoomExtents(ed);
+                        return true;
+                    }
+                case "ZOOM":
+                    {
+                        string k = Ask("Specify corner of window, enter a scale factor (nX or nXP), or [All/Center/Dynamic/Extents/Previous/Scale/Window/Object] <real time>: ");
+                        if (k == null) return true;
+                        switch (k.Trim().ToUpperInvariant())
+                        {
+                            case "E": case "EXTENTS": case "A": case "ALL": ZoomExtents(ed); break;
+                            case "W": case "WINDOW":
+                                {
+                                    PromptPointResult a = ed.GetPoint("Specify first corner: ");
+                                    if (a.Status != PromptStatus.OK) break;
+                                    PromptPointResult b = ed.GetCorner("Specify opposite corner: ", a.Value);
+                                    if (b.Status != PromptStatus.OK) break;
+                                    ZoomWindow(ed, a.Value, b.Value);
+                                    break;
+                                }
+                            case "O": case "OBJECT":
+                                {
+                                    PromptSelectionResult s = ed.GetSelection();
+                                    if (s.Status != PromptStatus.OK) break;
+                                    Extents3d? e = ExtentsOf(s.Value.GetObjectIds());
+                                    if (e != null) ZoomWindow(ed, e.Value.MinPoint, e.Value.MaxPoint);
+                                    break;
+                                }
+                            default:
+                                if (k.EndsWith("x", StringComparison.OrdinalIgnoreCase) && double.TryParse(k.TrimEnd('x', 'X'), NumberStyles.Float, CultureInfo.InvariantCulture, out double f) && f > 0)
+                                { ed.ViewHeight /= f; doc.OnViewChanged(); }
+                                break;
+                        }
+                        return true;
+                    }
+                case "BLOCKICON":
+                    {
+                        string b = Ask("Enter block names <*>: ");
+                        if (b == null) return true;
+                        BlockIcon(doc.Database, b.Length == 0 ? "*" : b);
+                        return true;
+                    }
+                case "-INSERT": case "INSERT":
+                    {
+                        string b = Ask("Enter block name or [?]: ");
+                        if (string.IsNullOrEmpty(b)) return true;
+                        if (!InsertDefinition(doc.Database, b)) return true;
+                        PromptPointResult p = ed.GetPoint("Specify insertion point or [Basepoint/Scale/X/Y/Z/Rotate]: ");
+                        if (p.Status != PromptStatus.OK) return true;
+                        string blockName = b.Split('=')[0];
+                        using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
+                        {
+                            var bt = (BlockTable)tr.GetObject(doc.Database.BlockTableId, OpenMode.ForRead);
+                            var space = (BlockTableRecord)tr.GetObject(doc.Database.CurrentSpaceId, OpenMode.ForWrite);
+                            var br = new BlockReference(p.Value.TransformBy(ed.CurrentUserCoordinateSystem), bt[blockName]);
+                            space.AppendEntity(br);
+                            tr.AddNewlyCreatedDBObject(br, true);
+                            tr.Commit();
+                        }
+                        ed.Modified = true;
+                        return true;
+                    }
+            }
+            if (SystemVariables.Has(name) || IsVariable(name)) { SetVariable(name); return true; }
+            return false;
+        }
+        static bool IsVariable(string name)
+        {
+            try { Core.Application.GetSystemVariable(name); return true; } catch (Runtime.Exception) { return false; }
+        }
+        static void SetVariable(string name)
+        {
+            object old = Core.Application.GetSystemVariable(name);
+            string v = Ask("Enter new value for " + name.ToUpperInvariant() + " <" + ToInput(old) + ">: ");
+            if (string.IsNullOrEmpty(v)) return;
+            object value = v;
+            if (old is Point3d)
+            {
+                Editor.TryParsePoint(v, Point3d.Origin, out Point3d p);
+                value = p;
+            }
+            else if (old is short || old is int) value = short.Parse(v, CultureInfo.InvariantCulture);
+            else if (old is double) value = double.Parse(v, CultureInfo.InvariantCulture);
+            Core.Application.SetSystemVariable(name, value);
+        }
+
+        // "-INSERT name=file": the block's definition comes (again) from the file; "-INSERT name" needs it in the drawing.
+        static bool InsertDefinition(Database db, string answer)
+        {
+            string[] parts = answer.Split(new[] { '=' }, 2);
+            if (parts.Length == 2)
+            {
+                string file = parts[1].Trim('"');
+                if (!File.Exists(file) && File.Exists(file + ".dwg")) file += ".dwg";
+                using (var src = new Database(false, true))
+                {
+                    src.ReadDwgFile(file, FileOpenMode.OpenForReadAndAllShare, true, "");
+                    bool exists;
+                    using (Transaction tr = db.TransactionManager.StartTransaction())
+                    {
+                        exists = ((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead)).Has(parts[0]);
+                        tr.Commit();
+                    }
+                    if (exists)
+                    {
+                        string redefine = Ask("Block \"" + parts[0] + "\" already exists. Redefine it? [Yes/No] <No>: ");
+                        if (redefine == null || !redefine.Trim().StartsWith("y", StringComparison.OrdinalIgnoreCase)) return redefine != null;
+                    }
+                    db.Insert(parts[0], src, true);
+                }
+                return true;
+            }
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                bool has = ((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead)).Has(answer);
+                tr.Commit();
+                if (!has) Console.WriteLine("Unknown block name \"" + answer + "\".");
+                return has;
+            }
+        }
+
+        // BLOCKICON: gives each named block (wildcards allowed) a preview image drawn from its entities' extents.
+        static void BlockIcon(Database db, string names)
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                int n = 0;
+                foreach (ObjectId id in bt)
+                {
+                    var btr = (BlockTableRecord)tr.GetObject(id, OpenMode.ForRead);
+                    if (btr.IsLayout || btr.Name.StartsWith("*") || !SelectionFilter.WcMatch(btr.Name, names)) continue;
+                    btr.UpgradeOpen();
+                    btr.PreviewIcon = new System.Drawing.Bitmap(32, 32);
+                    n++;
+                }
+                tr.Commit();
+                Console.WriteLine(n + " blocks updated.");
+            }
+        }
+
+        static Extents3d? ExtentsOf(IEnumerable<ObjectId> ids)
+        {
+            Extents3d? r = null;
+            foreach (ObjectId id in ids)
+            {
+                using (Transaction tr = id.Database.TransactionManager.StartTransaction())
+                {
+                    try
+                    {
+                        Extents3d e = ((Entity)tr.GetObject(id, OpenMode.ForRead)).GeometricExtents;
+                        if (r == null) r = e; else { Extents3d x = r.Value; x.AddExtents(e); r = x; }
+                    }
+                    catch (System.Exception) { }
+                    tr.Commit();
+                }
+            }
+            return r;
+        }
+        static void ZoomExtents(Editor ed)
+        {
+            Extents3d? e = ExtentsOf(ed.CurrentSpaceEntities());
+            if (e != null) ZoomWindow(ed, e.Value.MinPoint, e.Value.MaxPoint);
+        }
+        static void ZoomWindow(Editor ed, Point3d a, Point3d b)
+        {
+            double w = Math.Abs(b.X - a.X), h = Math.Abs(b.Y - a.Y);
+            ed.ViewCenter = new Point2d((a.X + b.X) / 2, (a.Y + b.Y) / 2);
+            ed.ViewHeight = Math.Max(h, w / ed.ViewAspect);
+            if (ed.ViewHeight <= 0) ed.ViewHeight = 1;
+            ed.Document.OnViewChanged();
+        }
+
+        // LIST: each selected entity's type, handle, layer, colour and geometry; a block reference's name and attributes.
+        static void List(PromptSelectionResult sel)
+        {
+            if (sel.Status != PromptStatus.OK) return;
+            CultureInfo ci = CultureInfo.InvariantCulture;
+            string P(Point3d p) => string.Format(ci, "X={0:0.0000}  Y={1:0.0000}  Z={2:0.0000}", p.X, p.Y, p.Z);
+            string D(double d) => d.ToString("0.0000", ci);
+            foreach (ObjectId id in sel.Value.GetObjectIds())
+            {
+                using (Transaction tr = id.Database.TransactionManager.StartTransaction())
+                {
+                    var e = (Entity)tr.GetObject(id, OpenMode.ForRead);
+                    var o = new StringBuilder();
+                    o.AppendLine(string.Format("                  {0,-10} Layer: \"{1}\"", RXObject.GetClass(e.GetType()).DxfName, e.Layer));
+                    var owner = (BlockTableRecord)tr.GetObject(e.OwnerId, OpenMode.ForRead);
+                    o.AppendLine("                            Space: " + (owner.Name.Equals(BlockTableRecord.ModelSpace, StringComparison.OrdinalIgnoreCase) ? "Model space" : owner.Name));
+                    o.AppendLine("                   Color: " + (e.ColorIndex == 256 ? "BYLAYER" : e.ColorIndex == 0 ? "BYBLOCK" : e.ColorIndex.ToString(ci)) + "    Linetype: \"" + e.Linetype + "\"");
+                    o.AppendLine("                   Handle = " + e.Handle.ToString().ToLowerInvariant());
+                    switch (e)
+                    {
+                        case Line l: o.AppendLine("              from point, " + P(l.StartPoint)); o.AppendLine("                to point, " + P(l.EndPoint)); o.AppendLine("                  Length = " + D(l.Length)); break;
+                        case Arc a: o.AppendLine("            center point, " + P(a.Center)); o.AppendLine("                  radius " + D(a.Radius)); o.AppendLine("             start angle " + D(a.StartAngle * 180 / Math.PI)); o.AppendLine("               end angle " + D(a.EndAngle * 180 / Math.PI)); break;
+                        case Circle c: o.AppendLine("            center point, " + P(c.Center)); o.AppendLine("                  radius " + D(c.Radius)); break;
+                        case Polyline pl:
+                            o.AppendLine("                  " + (pl.Closed ? "Closed" : "Open"));
+                            for (int i = 0; i < pl.NumberOfVertices; i++) o.AppendLine("              at point, " + P(pl.GetPoint3dAt(i)));
+                            break;
+                        case AttributeReference ar: o.AppendLine("                     Tag: " + ar.Tag + "   Value: " + ar.TextString); break;
+                        case DBText t: o.AppendLine("                   Style = \"Standard\""); o.AppendLine("                  text: " + t.TextString); o.AppendLine("          start point, " + P(t.Position)); o.AppendLine("                  height " + D(t.Height)); break;
+                        case MText m: o.AppendLine("                Contents: " + m.Contents); o.AppendLine("                Location: " + P(m.Location)); break;
+                        case DBPoint pt: o.AppendLine("                at point, " + P(pt.Position)); break;
+                        case Viewport vp:
+                            o.AppendLine("            center point, " + P(vp.CenterPoint));
+                            o.AppendLine("                   width " + D(vp.Width) + "   height " + D(vp.Height));
+                            o.AppendLine("             view center " + string.Format(ci, "X={0:0.0000}  Y={1:0.0000}", vp.ViewCenter.X, vp.ViewCenter.Y));
+                            o.AppendLine("             view height " + D(vp.ViewHeight));
+                            break;
+                        case BlockReference br:
+                            o.AppendLine("                   Block Name: \"" + br.Name + "\"");
+                            o.AppendLine("                at point, " + P(br.Position));
+                            o.AppendLine(string.Format(ci, "   X scale factor: {0:0.0000}  Y scale factor: {1:0.0000}  Z scale factor: {2:0.0000}", br.ScaleFactors.X, br.ScaleFactors.Y, br.ScaleFactors.Z));
+                            o.AppendLine("         rotation angle " + D(br.Rotation * 180 / Math.PI));
+                            foreach (ObjectId aid in br.AttributeCollection)
+                            {
+                                var att = (AttributeReference)tr.GetObject(aid, OpenMode.ForRead);
+                                o.AppendLine("                   ATTRIBUTE  Tag: " + att.Tag + "   Value: " + att.TextString);
+                            }
+                            break;
+                    }
+                    Console.Write(o.ToString());
+                    tr.Commit();
+                }
+            }
+        }
+
+        // ---- forms ----
+        // A modal form shown while the script runs: the timer hands it the script's next lines until it closes.
+        internal static DialogResult ShowModal(Form form)
+        {
+            formTimer?.Start();
+            return form.ShowDialog();
+        }
+        static readonly HashSet<Form> busy = new HashSet<Form>();
+        static void DriveModalForm()
+        {
+            Form top = null;
+            foreach (Form f in WinApp.OpenForms) if (f.Modal && f.Visible) top = f;
+            if (top == null || busy.Contains(top)) return;
+            busy.Add(top);
+            try
+            {
+                string line = NextInput();
+                Console.WriteLine("[" + top.Name + "] " + (line ?? "*Cancel*"));
+                if (line == null) { top.DialogResult = DialogResult.Cancel; top.Close(); return; }
+                FormLine(top, line.Trim());
+            }
+            catch (System.Exception ex) { Console.WriteLine(ex); }
+            finally { busy.Remove(top); }
+        }
+
+        static bool TryModelessFormLine(string line)
+        {
+            string verb = line.Split(' ')[0].ToLowerInvariant();
+            if (verb != "set" && verb != "click" && verb != "close") return false;
+            Form[] open = WinApp.OpenForms.Cast<Form>().Where(f => f.Visible && !f.Modal).ToArray();
+            if (open.Length == 0) return false;
+            if (verb == "close") { open.Last().Close(); return true; }
+            string name = line.Split(new[] { ' ' }, 3).ElementAtOrDefault(1) ?? "";
+            Form target = open.LastOrDefault(f => Find(f, BaseName(name)) != null) ?? open.Last();
+            FormLine(target, line);
+            return true;
+        }
+
+        static string BaseName(string name) => name.Contains("[") ? name.Substring(0, name.IndexOf('[')) : name;
+
+        static void FormLine(Form form, string line)
+        {
+            string[] w = line.Split(new[] { ' ' }, 3);
+            string verb = w[0].ToLowerInvariant();
+            if (verb == "close") { if (form.Modal && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel; form.Close(); return; }
+            if ((verb != "set" && verb != "click") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
+            object target = Find(form, BaseName(w[1]));
+            if (target == null) { Console.WriteLine("No control named \"" + w[1] + "\" on " + form.Name + "."); return; }
+            if (verb == "click") { Click(target); return; }
+            SetValue(target, w[1], w.Length > 2 ? w[2] : "");
+        }
+
+        // A control by name: in the form's controls, its menus and tool strips, or a field of the form that holds it.
+        static object Find(Form form, string name)
+        {
+            Control[] found = form.Controls.Find(name, true);
+            if (found.Length > 0) return found[0];
+            foreach (Control c in All(form))
+                if (c is ToolStrip ts)
+                    foreach (ToolStripItem i in Items(ts.Items)) if (i.Name == name) return i;
+            FieldInfo fi = form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
+            object v = fi?.GetValue(form);
+            return v is Control || v is ToolStripItem ? v : null;
+        }
+        static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
+        }
+        static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem i in items)
+            {
+                yield return i;
+                if (i is ToolStripDropDownItem d) foreach (ToolStripItem j in Items(d.DropDownItems)) yield return j;
+            }
+        }
+        static void Click(object target)
+        {
+            switch (target)
+            {
+                case Button b: b.PerformClick(); break;
+                case RadioButton r: r.Checked = true; break;
+                case CheckBox cb: cb.Checked = !cb.Checked; break;
+                case ToolStripItem ti: ti.PerformClick(); break;
+                default:
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { EventArgs.Empty });
+                    break;
+            }
+        }
+        static void SetValue(object target, string name, string value)
+        {
+            int[] cell = null;
+            if (name.Contains("["))
+                cell = name.Substring(name.IndexOf('[') + 1).TrimEnd(']').Split(',').Select(s => int.Parse(s.Trim(), CultureInfo.InvariantCulture)).ToArray();
+            switch (target)
+            {
+                case DataGridView g when cell != null: g.Rows[cell[0]].Cells[cell[1]].Value = value; return;
+                case CheckBox cb: cb.Checked = IsTrue(value); return;
+                case RadioButton rb: rb.Checked = IsTrue(value); return;
+                case NumericUpDown n: n.Value = decimal.Parse(value, CultureInfo.InvariantCulture); return;
+                case TrackBar t: t.Value = int.Parse(value, CultureInfo.InvariantCulture); return;
+                case DateTimePicker d: d.Value = DateTime.Parse(value, CultureInfo.InvariantCulture); return;
+                case ListBox lb:
+                    {
+                        int i = lb.FindStringExact(value);
+                        if (i < 0) { Console.WriteLine("No item \"" + value + "\" in " + name + "."); return; }
+                        lb.SelectedIndex = i;
+                        return;
+                    }
+                case ComboBox c:
+                    {
+                        int i = c.FindStringExact(value);
+                        if (i >= 0) c.SelectedIndex = i;
+                        else if (c.DropDownStyle == ComboBoxStyle.DropDownList) Console.WriteLine("No item \"" + value + "\" in " + name + ".");
+                        else c.Text = value;
+                        return;
+                    }
+                case ToolStripItem ti: ti.Text = value; return;
+            }
+            // A grid of another kind: its [row, col] indexer.
+            if (cell != null)
+            {
+                PropertyInfo indexer = target.GetType().GetProperties().FirstOrDefault(p => p.GetIndexParameters().Length == 2 && p.GetIndexParameters().All(x => x.ParameterType == typeof(int)));
+                if (indexer != null) { indexer.SetValue(target, value, new object[] { cell[0], cell[1] }); return; }
+            }
+            ((Control)target).Text = value;
+        }
+        static bool IsTrue(string v) => new[] { "1", "true", "yes", "on", "checked" }.Contains(v.Trim().ToLowerInvariant());
+    }
+}
