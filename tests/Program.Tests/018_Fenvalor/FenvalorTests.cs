@@ -157,5 +157,59 @@ namespace Fenvalor.Tests
             Assert.Contains("401", result);
             Assert.DoesNotContain("<system>HSS</system>", result);
         }
+
+        // Job 1: the dialog the program opens; ERP config setup, a value for each setup type, then Create Quote.
+        [Fact]
+        public void DirectLinkDialogCreatesQuote()
+        {
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var messages = new List<string>();
+            var closer = new System.Windows.Forms.Timer { Interval = 50 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    box.Close();
+                }
+            };
+            var item = new JalrelixOrderLineItemData { VendorRef = "STC", Qty = "2", PartNumber = "442A30", ItemId = "1", PriceListVersion = "204", ListPrice = "2466.00" };
+            var form = new JalrelixDirectLinkMain(new List<JalrelixOrderLineItemData> { item });
+            T Get<T>(string name) => (T)typeof(JalrelixDirectLinkMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            void Until(Func<bool> done)
+            {
+                var clock = Stopwatch.StartNew();
+                while (!done() && clock.Elapsed.TotalSeconds < 20) { Application.DoEvents(); Thread.Sleep(10); }
+                Assert.True(done());
+            }
+            try
+            {
+                form.Show();
+                closer.Start();
+                Get<TextBox>("txtSecurityKey").Text = fixture.Key;
+                Get<Button>("btnConfigSetup").PerformClick();
+                var choices = Get<ComboBox>("cboConfigTypes");
+                Until(() => choices.Items.Contains("Fenvalor North America") && Get<ToolStripStatusLabel>("toolStripStatusLabel").Text.StartsWith("Config request"));
+                choices.SelectedItem = "Fenvalor North America";
+                Get<Button>("btnNext").PerformClick();
+                Until(() => choices.Items.Count == 2 && choices.Items.Contains("CUS00038 Helmet Shop"));
+                choices.SelectedItem = "CUS00038 Helmet Shop";
+                Get<Button>("btnNext").PerformClick();
+                Until(() => Get<Button>("btnInboundOrder").Enabled);
+                var grid = Get<C1.Win.FlexGrid.C1FlexGrid>("c1FlexgridConfigTypes");
+                Assert.Equal("CUS00038 Helmet Shop", grid[2, "VALUE"]);
+                Get<Button>("btnInboundOrder").PerformClick();
+                Until(() => messages.Any(m => m.StartsWith("Order created")));
+                Assert.Contains("Your Order No is: SO-10024", messages.Last());
+                Assert.Contains("Your Quote No is: QT-20087", messages.Last());
+            }
+            finally
+            {
+                closer.Stop();
+                form.Close();
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
     }
 }
