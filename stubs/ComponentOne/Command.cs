@@ -65,7 +65,11 @@ namespace C1.Win.Command
             TabPages.Remove(page);
             TabPages.Insert(to, page);
             SelectedTab = page;
+            ShowSelected();
         }
+
+        // A page taken off and put back stays hidden under some runtimes until shown again.
+        internal void ShowSelected() { if (SelectedTab != null) ((Control)SelectedTab).Visible = true; }
 
         // Writes the page order, hidden pages and selected page of every docking tab on the form.
         public static void SaveLayout(Form form, string fileName)
@@ -97,11 +101,12 @@ namespace C1.Win.Command
                     if ((bool?)x.Attribute("Hidden") == true) { if (page is C1DockingTabPage d) d.Hide(); continue; }
                     if (page is C1DockingTabPage dp && dp.Parent == null) dp.Show();
                     if (!tab.TabPages.Contains(page)) continue;
-                    tab.TabPages.Remove(page);
-                    tab.TabPages.Insert(Math.Min(at++, tab.TabCount), page);
+                    if (tab.TabPages.IndexOf(page) != at) { tab.TabPages.Remove(page); tab.TabPages.Insert(Math.Min(at, tab.TabCount), page); }
+                    at++;
                 }
                 var selected = tab.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Name == (string)saved.Attribute("Selected"));
                 if (selected != null) tab.SelectedTab = selected;
+                tab.ShowSelected();
             }
         }
 
@@ -162,6 +167,7 @@ namespace C1.Win.Command
             if (Parent != null || _home == null) return;
             _home._hidden.Remove(this);
             _home.TabPages.Insert(Math.Min(_homeIndex, _home.TabCount), this);
+            _home.ShowSelected();
         }
     }
 }

@@ -15,12 +15,12 @@ namespace C1.Win.SuperTooltip
 
         public C1SuperTooltip()
         {
-            _tip.Popup += (s, e) => e.ToolTipSize = TextRenderer.MeasureText(_text, Font) + new Size(8, 6);
+            _tip.Popup += (s, e) => e.ToolTipSize = TextRenderer.MeasureText(_text, Font, Size.Empty, TextFormatFlags.NoPrefix) + new Size(8, 6);
             _tip.Draw += (s, e) =>
             {
                 e.DrawBackground();
                 e.DrawBorder();
-                TextRenderer.DrawText(e.Graphics, _text, Font, new Point(e.Bounds.X + 4, e.Bounds.Y + 3), SystemColors.InfoText);
+                TextRenderer.DrawText(e.Graphics, _text, Font, new Point(e.Bounds.X + 4, e.Bounds.Y + 3), SystemColors.InfoText, TextFormatFlags.NoPrefix);
             };
         }
 
