@@ -52,6 +52,8 @@ namespace CILibraryforAutoCADSetup
 			btnNo.Text = "Later";
 			AcceptButton = btnYes;
 			CancelButton = btnNo;
+			AutoScaleDimensions = new SizeF(6f, 13f);
+			AutoScaleMode = AutoScaleMode.Font;
 			ClientSize = new Size(292, 112);
 			Controls.Add(Label1);
 			Controls.Add(lblCurrentVersion);

@@ -54,6 +54,8 @@ namespace CILibraryforAutoCADSetup
 			ProgressBar1.Location = new Point(12, 85);
 			ProgressBar1.Name = "ProgressBar1";
 			ProgressBar1.Size = new Size(268, 20);
+			AutoScaleDimensions = new SizeF(6f, 13f);
+			AutoScaleMode = AutoScaleMode.Font;
 			ClientSize = new Size(292, 120);
 			Controls.Add(Label1);
 			Controls.Add(lblCurrentVersion);
