@@ -25,13 +25,13 @@ namespace nordeTix {
 		public static string distanceInputMethod() {
 			string _registryValue;
 			string[] _registryValues = new string[]{ };
-			_registryValue = Methods.readLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName);
+			_registryValue = Common.Methods.readLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName);
 			// A null read leaves the empty array, so the form opens with no history.
 			if (_registryValue != null)
 				_registryValues = _registryValue.Split(';');
 
 			string[] _registryAngles = new string[]{ };
-			_registryValue = Methods.readLast(DistanceInput.regFolder, DistanceInput.angleRegistryName);
+			_registryValue = Common.Methods.readLast(DistanceInput.regFolder, DistanceInput.angleRegistryName);
 			if (_registryValue != null)
 				_registryAngles = _registryValue.Split(';');
 
@@ -54,8 +54,8 @@ namespace nordeTix {
 			}
 		}
 		public static void clearRegistry() {
-			Methods.deleteRegistryKey(DistanceInput.regFolder, DistanceInput.distanceRegistryName);
-			Methods.deleteRegistryKey(DistanceInput.regFolder, DistanceInput.angleRegistryName);
+			Common.Methods.deleteRegistryKey(DistanceInput.regFolder, DistanceInput.distanceRegistryName);
+			Common.Methods.deleteRegistryKey(DistanceInput.regFolder, DistanceInput.angleRegistryName);
 		}
 	}
 }

@@ -11,8 +11,10 @@ using Autodesk.AutoCAD.ApplicationServices;
 
 namespace nordeTix
 {
-    public class Methods
+    public static class Methods
     {
+        public static readonly string newLine = Environment.NewLine;
+
         [DllImport("accore.dll", EntryPoint = "acedCmd", CallingConvention = CallingConvention.Cdecl)]
         public extern static int acedCmd(IntPtr resbuf); 
 
@@ -339,7 +341,7 @@ namespace nordeTix
             box.Add(largeBox);
             return box;
         }
-        public static double DistanceStringTo(string value)
+        public static double DistanceStringTo(this string value)
         {
             return Converter.StringToDistance(value);
         }
@@ -399,6 +401,7 @@ namespace nordeTix
                 Line l1 = (Line)myT.GetObject(line1.ObjectId, OpenMode.ForRead);
                 if (l0 != null && l1 != null)
                 {
+                    angle = (l0.EndPoint - l0.StartPoint).GetAngleTo(l1.EndPoint - l1.StartPoint);
                 }
             }
             return angle;
@@ -647,7 +650,7 @@ namespace nordeTix
             {
             }
         }
-        public static string ToDistance(double value)
+        public static string ToDistance(this double value)
         {
             return Converter.DistanceToString(value);
         }

@@ -2,7 +2,7 @@
  * Registers the add-in's AutoCAD entry points. A Lisp function returns the text entered in the
  * distance dialog. Commands clear its registry history, report background colors, support paths
  * and view or virtual-screen corners, or call other helpers. Each command only calls a helper in
- * Options, SysVarsGet, Common.Methods, DistanceInput or EntityType and shows the result in the
+ * Options, SysVarsGet, Methods, DistanceInput or EntityType and shows the result in the
  * editor or an alert. The nested IExtensionApplication runs once at load: in a non-optimized build
  * it lists Commands' methods and flags repeated names. Then, if the active .cuix exists and its
  * right-click group does not start with Distance Input, it rewrites that entry, saves and queues a
@@ -77,22 +77,22 @@ namespace nordeTix {
         [CommandMethod("getCurrentViewMax")]
         public void getCurrentViewMax() {
             // Printed twice, first as raw doubles and then through the ToDistance extension from
-            // Common; the alert shows only the second form.
-            Autodesk.AutoCAD.Geometry.Point3d mxPoint = Common.Methods.getCurrentViewMax();
+            // nordeTix.Methods; the alert shows only the second form.
+            Autodesk.AutoCAD.Geometry.Point3d mxPoint = Methods.getCurrentViewMax(null);
             string msgTxt = string.Format("\nThe current view's upper-right corner:\n\t{0},{1},{2} (X, Y, Z)", mxPoint.X, mxPoint.Y, mxPoint.Z);
-            Common.Methods.pln(msgTxt);
+            Methods.pln(msgTxt);
             msgTxt = string.Format("\nThe current view's upper-right corner:\n\t{0}, {1}, {2} (X, Y, Z)", mxPoint.X.ToDistance(), mxPoint.Y.ToDistance(), mxPoint.Z.ToDistance());
-            Common.Methods.pln(msgTxt);
+            Methods.pln(msgTxt);
             Application.ShowAlertDialog(msgTxt);
         }
         [CommandMethod("getCurrentViewMin")]
         public void getCurrentViewMin() {
             // Same output pattern as getCurrentViewMax, using the lower-left corner.
-            Autodesk.AutoCAD.Geometry.Point3d minPoint = Common.Methods.getCurrentViewMin();
+            Autodesk.AutoCAD.Geometry.Point3d minPoint = Methods.getCurrentViewMin(null);
             string msgTxt = string.Format("\nThe current view's lower-left corner:\n\t{0},{1},{2} (X, Y, Z)", minPoint.X, minPoint.Y, minPoint.Z);
-            Common.Methods.pln(msgTxt);
+            Methods.pln(msgTxt);
             msgTxt = string.Format("\nThe current view's lower-left corner:\n\t{0}, {1}, {2} (X, Y, Z)", minPoint.X.ToDistance(), minPoint.Y.ToDistance(), minPoint.Z.ToDistance());
-            Common.Methods.pln(msgTxt);
+            Methods.pln(msgTxt);
             Application.ShowAlertDialog(msgTxt);
         }
 

@@ -283,7 +283,7 @@ namespace nordeTix
                 _tempString = string.Format("{0};{1}", _tempString, _storeMyArray[i]);
             }
             // Same folder and key as Apply, so both handlers overwrite one stored list.
-            Common.Methods.saveLast(DistanceInput.regFolder, "savedValues", _tempString);
+            Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName, _tempString);
 
             this.DialogResult = DialogResult.OK;
             Close();
@@ -344,7 +344,7 @@ namespace nordeTix
 
                     _passBackString = string.Format("{0};{1}", _passBackString, _storeMyArray[i]);
                 }
-                Common.Methods.saveLast(DistanceInput.regFolder, "savedValues", _passBackString);
+                Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName, _passBackString);
             }
  
             // Closes as OK whether or not anything was saved; the result is the text in
