@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1FlexGrid.Util;
 using System.Windows.Forms;
 using System.Linq;
 using System.Data;
@@ -75,6 +74,18 @@ namespace FlexGridX
             // if allow undo redo is true and if the grid is not performing undo or redo then record the action
             if (AllowUndoRedo && !UndoRedoManager.Performing)
             {
+                object[] undoValues = new object[] { e.Col, e.Position };
+                object[] redoValues = new object[] { e.Position, e.Col };
+
+                Action<object[]> undoAction = values =>
+                {
+                    int col = Convert.ToInt32(values[0]);
+                    int position = Convert.ToInt32(values[1]);
+                    Cols[col].Move(position);
+                };
+
+                ReversibleCommand command = ReversibleCommand.CreateCommand(undoAction, undoAction, undoValues, redoValues, ReversibleCommandTypeEnum.Layout, string.Format("Drag Column {0} to  {1}", e.Col, e.Position), string.Format("Drag Column {0} to  {1}", e.Position, e.Col), "Operation Performed", "");
+                UndoRedoManager.UpdateRedo(command);
             }
         }
 
@@ -144,7 +155,7 @@ namespace FlexGridX
             {
                 if (e.c1 >= 0 && e.c2 > 0)
                 {
-                    UpdateRowSort();
+                    UpdateColSort();
 
                     object[] undoValues = new object[] { e.c1, e.c2, true };
                     object[] redoValues = new object[] { e.c1, e.c2, false };
@@ -216,6 +227,38 @@ namespace FlexGridX
         /// <param name="e">GridChangeEventArgs</param>
         protected virtual void OnRowAdded(GridChangedEventArgs e)
         {
+            if (AllowUndoRedo && !UndoRedoManager.Performing)
+            {
+                if (e.r1 >= 0 && e.r2 > 0)
+                {
+                    UpdateRowSort();
+
+                    object[] undoValues = new object[] { e.r1, e.r2, true };
+                    object[] redoValues = new object[] { e.r1, e.r2, false };
+
+                    Action<object[]> action = values =>
+                    {
+                        int r1 = Convert.ToInt32(values[0]);
+                        int r2 = Convert.ToInt32(values[1]);
+                        bool insert = Convert.ToBoolean(values[2]);
+
+                        for (int i = r2; i >= r1; i--)
+                        {
+                            if (insert)
+                            {
+                                Rows.Add().Move(r1);
+                            }
+                            else
+                            {
+                                RemoveItem(i);
+                            }
+                        }
+                    };
+
+                    ReversibleCommand command = ReversibleCommand.CreateCommand(action, action, undoValues, redoValues, ReversibleCommandTypeEnum.Layout, "Add Row", "Remove Row", "Operation Performed", "");
+                    UndoRedoManager.Update(command);
+                }
+            }
         }
 
         /// <summary>
@@ -224,6 +267,34 @@ namespace FlexGridX
         /// <param name="e">GridChangeEventArgs</param>
         protected virtual void OnRowRemoved(GridChangedEventArgs e)
         {
+            if (AllowUndoRedo && !UndoRedoManager.Performing)
+            {
+                if (e.r1 >= 0 && e.r2 > 0)
+                {
+                    UpdateRowSort();
+
+                    object[] undoValues = new object[] { e.r1, false };
+                    object[] redoValues = new object[] { e.r1, true };
+
+                    Action<object[]> action = values =>
+                    {
+                        int r1 = Convert.ToInt32(values[0]);
+                        bool insert = Convert.ToBoolean(values[1]);
+
+                        if (insert)
+                        {
+                            Rows.Add().Move(r1);
+                        }
+                        else
+                        {
+                            RemoveItem(r1);
+                        }
+                    };
+
+                    ReversibleCommand command = ReversibleCommand.CreateCommand(action, action, undoValues, redoValues, ReversibleCommandTypeEnum.Layout, "Remove Row", "Add Row", "Operation Performed", "");
+                    UndoRedoManager.Update(command);
+                }
+            }
         }
         #endregion
 
@@ -339,6 +410,7 @@ namespace FlexGridX
         /// <returns></returns>
         public override bool SetData(int row, int col, object value)
         {
+            ReversibleCommand command = null;
             if (AllowUndoRedo && !UndoRedoManager.Performing)
             {
                 // Prepare undo and redo values
@@ -360,13 +432,24 @@ namespace FlexGridX
                 {
                     return true;
                 }
+
+                Action<object[]> action = values =>
+                {
+                    SetData(Convert.ToInt32(values[0]), Convert.ToInt32(values[1]), values[2], true);
+                };
+                command = ReversibleCommand.CreateCommand(action, action, redoValues, undoValues, ReversibleCommandTypeEnum.Value, "Edit Cell", "Edit Cell", "Operation Performed", "");
             }
             string columnName = Cols[col].Name;
             if (this[row, "ID"] != null)
             {
                 GetCopyOfSelectedRow(this[row, "ID"].ToString(),this[row, col], columnName);
             }
-            return SetData(row, col, value, true);
+            bool done = SetData(row, col, value, true);
+            if (done && command != null)
+            {
+                UndoRedoManager.Update(command);
+            }
+            return done;
         }
 
         #endregion
@@ -464,9 +547,10 @@ namespace FlexGridX
         /// </summary>
         public void PerformUndo()
         {
-            if (AllowUndoRedo)
+            if (AllowUndoRedo && UndoRedoManager.UndoStackCount > 0)
             {
                 UndoRedoManager.Undo();
+                OnUndoPerformed(EventArgs.Empty);
             }
         }
 
@@ -475,9 +559,10 @@ namespace FlexGridX
         /// </summary>
         public void PerformRedo()
         {
-            if (AllowUndoRedo)
+            if (AllowUndoRedo && UndoRedoManager.RedoStackCount > 0)
             {
                 UndoRedoManager.Redo();
+                OnRedoPerformed(EventArgs.Empty);
             }
         }
 
@@ -533,7 +618,7 @@ namespace FlexGridX
             UpdateRowSort();
         }
 
-        void UpdateColSort()
+        void UpdateRowSort()
         {
             currentRowOrder = new List<string>();
 
@@ -544,7 +629,7 @@ namespace FlexGridX
             }
         }
 
-        void UpdateRowSort()
+        void UpdateColSort()
         {
             currentColOrder = new List<string>();
 

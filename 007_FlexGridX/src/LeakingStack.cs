@@ -79,7 +79,7 @@ namespace FlexGridX
 
         IEnumerator<T> IEnumerable<T>.GetEnumerator()
         {
-            return _list.GetEnumerator();
+            return _list.Take(_count).GetEnumerator();
         }
 
         public void setUndoRedoTurnOnOff(bool swtch)
