@@ -34,6 +34,15 @@ namespace Fenvalor.Tests
         public void Dispose() => server.Stop();
     }
 
+    // Runs the dialog's await continuations on the test thread while it pumps (the WinForms context of
+    // the test host may belong to another thread that created the first control of the run).
+    sealed class PumpedContext : SynchronizationContext
+    {
+        readonly System.Collections.Concurrent.ConcurrentQueue<Action> queue = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+        public override void Post(SendOrPostCallback d, object state) => queue.Enqueue(() => d(state));
+        public void Run() { while (queue.TryDequeue(out Action next)) next(); }
+    }
+
     public class FenvalorTests : IClassFixture<FenvalorServerFixture>
     {
         readonly FenvalorServerFixture fixture;
@@ -163,7 +172,7 @@ namespace Fenvalor.Tests
         public void DirectLinkDialogCreatesQuote()
         {
             var previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var context = new PumpedContext();
             var messages = new List<string>();
             var closer = new System.Windows.Forms.Timer { Interval = 50 };
             closer.Tick += (s, e) =>
@@ -180,12 +189,13 @@ namespace Fenvalor.Tests
             void Until(Func<bool> done)
             {
                 var clock = Stopwatch.StartNew();
-                while (!done() && clock.Elapsed.TotalSeconds < 20) { Application.DoEvents(); Thread.Sleep(10); }
-                Assert.True(done());
+                while (!done() && clock.Elapsed.TotalSeconds < 20) { context.Run(); Application.DoEvents(); Thread.Sleep(10); }
+                Assert.True(done(), string.Join(" | ", messages) + " status: " + Get<ToolStripStatusLabel>("toolStripStatusLabel").Text);
             }
             try
             {
                 form.Show();
+                SynchronizationContext.SetSynchronizationContext(context);
                 closer.Start();
                 Get<TextBox>("txtSecurityKey").Text = fixture.Key;
                 Get<Button>("btnConfigSetup").PerformClick();
