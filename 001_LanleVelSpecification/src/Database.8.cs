@@ -630,7 +630,7 @@ namespace LanleVel.Specification
             int retVal = -1;
             SQLiteCommand pCommand = new SQLiteCommand("INSERT INTO PART_DETAILS (PART_ID, PART_TYPE, VENDOR_CODE, CUST_TAG, HEIGHT, " +
                 " WIDTH, DEPTH, DIMENSIONS, PKG_COUNT, LOCK_CNT, DEF_HEIGHT, INSTALL_HEIGHT) " +
-                            "VALUES (@partId, @parttype, @vendorCode, @custtag, @height, @width, @depth, @dimensions, @pkgcount, @lockcount, @defHeight, @installheight ); ");
+                            "VALUES (@partId, @parttype, @vendorCode, @custtag, @height, @width, @depth, @dimensions, @pkgcount, @lockcount, @defheight, @installheight ); ");
             pCommand.Parameters.AddWithValue("@partId", in_details.PartID);
             pCommand.Parameters.AddWithValue("@parttype", in_details.PartType);
             pCommand.Parameters.AddWithValue("@vendorCode", in_details.VendorCode);

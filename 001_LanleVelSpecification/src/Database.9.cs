@@ -21,7 +21,7 @@ namespace LanleVel.Specification
                 adapter.SelectCommand = new SQLiteCommand("SELECT ID, PART_ID, PART_TYPE, VENDOR_CODE, CUST_TAG, HEIGHT, WIDTH, DEPTH, DIMENSIONS, PKG_COUNT, LOCK_CNT, DEF_HEIGHT, INSTALL_HEIGHT FROM PART_DETAILS " + ";", conn);
 
                 #region UPDATE PART_DETAILS
-                command = new SQLiteCommand("UPDATE PART_DETAILS SET PART_ID=@partId, PART_TYPE=@parttype, VENDOR_CODE=@vendorcode, CUST_TAG=@custtag, HEIGHT=@height, WIDTH=@width, DEPTH=@depth, DIMENSIONS=@dimensions, PKG_COUNT=@packageCount, LOCK_CNT=@lockCount, DEF_HEIGHT=@defheight, INSTALL_HEIGHT=@installheight WHERE PART_DETAILS.ID=@detail_id ;");
+                command = new SQLiteCommand("UPDATE PART_DETAILS SET PART_ID=@partId, PART_TYPE=@parttype, VENDOR_CODE=@vendorCode, CUST_TAG=@custtag, HEIGHT=@height, WIDTH=@width, DEPTH=@depth, DIMENSIONS=@dimensions, PKG_COUNT=@packageCount, LOCK_CNT=@lockCount, DEF_HEIGHT=@defheight, INSTALL_HEIGHT=@installheight WHERE PART_DETAILS.ID=@detail_id ;");
                 adapter.UpdateCommand = new SQLiteCommand(command.CommandText, conn);
 
                 adapter.UpdateCommand.Parameters.Add("@partId", DbType.Int32, 1000, "PART_ID");
@@ -57,7 +57,7 @@ namespace LanleVel.Specification
                 adapter.InsertCommand.Parameters.Add("@depth", DbType.String, 1024, "DEPTH");
                 adapter.InsertCommand.Parameters.Add("@dimensions", DbType.String, 1024, "DIMENSIONS");
 
-                adapter.InsertCommand.Parameters.Add("@pkgCount", DbType.Int32, 1000, "PKG_COUNT");
+                adapter.InsertCommand.Parameters.Add("@pkgcount", DbType.Int32, 1000, "PKG_COUNT");
                 adapter.InsertCommand.Parameters.Add("@lockcount", DbType.Int32, 1024, "LOCK_CNT");
                 adapter.InsertCommand.Parameters.Add("@defheight", DbType.String, 1024, "DEF_HEIGHT");
                 adapter.InsertCommand.Parameters.Add("@installheight", DbType.String, 1024, "INSTALL_HEIGHT");

@@ -2216,7 +2216,7 @@ namespace LanleVel.Specification
 
 
                     conn.Open();
-                    using (var cmd = new SQLiteCommand("UPDATE COMPANY SET TYPE =@type, CODE=@code,  COMPANY=@Company, ADDRESS1=@Address1,ADDRESS2=@address2,ADDRESS3=@address3, " +
+                    using (var cmd = new SQLiteCommand("UPDATE COMPANY SET TYPE =@type, CODE=@code,  COMPANY=@Company, ADDRESS1=@Address1,ADDRESS2=@Address2,ADDRESS3=@Address3, " +
                         "CITY=@city, STATE=@state, COUNTRY=@country, POSTALCODE=@zip, CONTACTNAME=@name, PHONE=@phone, EMAIL=@email, CUSTOM=@custom " +
                         "WHERE ID=@Id", conn))
                     {
@@ -2260,7 +2260,7 @@ namespace LanleVel.Specification
 
 
                     conn.Open();
-                    using (var cmd = new SQLiteCommand("UPDATE COMPANY SET TYPE =@type, CODE=@code,  COMPANY=@Company, ADDRESS1=@Address1,ADDRESS2=@address2,ADDRESS3=@address3, " +
+                    using (var cmd = new SQLiteCommand("UPDATE COMPANY SET TYPE =@type, CODE=@code,  COMPANY=@Company, ADDRESS1=@Address1,ADDRESS2=@Address2,ADDRESS3=@Address3, " +
                         "CITY=@city, STATE=@state, COUNTRY=@country, POSTALCODE=@zip, CONTACTNAME=@name, PHONE=@phone, EMAIL=@email, CUSTOM=@custom " +
                         "WHERE COMPANY=@Company and " + "ID=" + in_company.ID.ToString(), conn))
                     {

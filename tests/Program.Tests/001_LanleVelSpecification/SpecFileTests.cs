@@ -1,0 +1,143 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using LanleVel.Specification;
+using Xunit;
+using static LanleVel.Specification.DataDefinitions;
+
+namespace LanleVelSpecification.Tests
+{
+    public class SpecFileTests
+    {
+        internal static Database NewDb(out string file)
+        {
+            file = Path.Combine(Path.GetTempPath(), "spec_" + Guid.NewGuid().ToString("N") + ".pmx");
+            var db = new Database(file);
+            Assert.True(db.CreateDatabase());
+            return db;
+        }
+        static Database NewDb() => NewDb(out _);
+        static bool IsPlain(string file) => File.ReadAllBytes(file).Take(15).SequenceEqual(System.Text.Encoding.ASCII.GetBytes("SQLite format 3"));
+        static byte[] Png(int w, int h) { using (var b = new Bitmap(w, h)) using (var m = new MemoryStream()) { b.Save(m, System.Drawing.Imaging.ImageFormat.Png); return m.ToArray(); } }
+
+        [Fact]
+        public void Job1_CreateTestCompactAndPasswords()
+        {
+            var db = NewDb(out var file);
+            Assert.True(db.TestConnection());
+            Assert.Equal(28, db.GetSchemaTables().Rows.Cast<DataRow>().Count(r => !((string)r["name"]).StartsWith("sqlite_")));
+            Assert.False(IsPlain(file));
+            db.ClearPassword();
+            Assert.True(IsPlain(file));
+            db.SetPassword();
+            Assert.False(IsPlain(file));
+            db.CompactDatabase(db.ConnectionString);
+            Assert.True(db.TestConnection());
+            db.ResetPassword();
+            Assert.True(IsPlain(file));
+        }
+
+        [Fact]
+        public void EncryptedFileDoesNotOpenWithoutPassword()
+        {
+            var db = NewDb();
+            Assert.ThrowsAny<Exception>(() => db.CompactDatabase(db.ConnectionStringNoPassword));
+        }
+
+        [Fact]
+        public void Job2_LineItems()
+        {
+            var db = NewDb();
+            db.InsertItemData(new ItemData { PartNumber = "D2", Quantity = 3, ListPrice = 50, Tag1 = "B", LineNumber = 2 });
+            db.InsertItemData(new ItemData { PartNumber = "D1", Quantity = 2, ListPrice = 100, Tag1 = "A", LineNumber = 1 });
+            var list = db.GetItemDataList(true, 2);
+            Assert.Equal(new[] { "D1", "D2" }, list.Select(i => i.PartNumber));
+            Assert.Equal(new[] { 4.0, 6.0 }, list.Select(i => i.Quantity));
+            var table = db.GetItemData();
+            table.Rows[0]["TAG1"] = "A";
+            db.UpdateItemData(table);
+            Assert.Equal(150.0, Convert.ToDouble(db.GetListPriceTotalsByTag("TAG1", "A").Rows[0]["TOTAL"]));
+        }
+
+        [Fact]
+        public void Job3_OptionsClipboardAndStandardOptions()
+        {
+            var db = NewDb();
+            db.InsertPartOptions(new OptionData { PartID = 1, Code = "C1", Prompt = "Finish", Description = "Red", Price = 5 });
+            var opt = db.GetOptionList("1").Single();
+            opt.Description = "Blue";
+            db.UpdatePartOption(opt);
+            db.ReplacePartOption("OPTION_DESC", "Blue", "Dark Blue", 1);
+            db.CopyPartOptions(1, 2);
+            Assert.Equal("Dark Blue", db.GetOptionList("2").Single().Description);
+            Assert.True(db.ComparePartOptions(1, 2));
+            db.DeletePartOption(opt);
+            Assert.Empty(db.GetOptionList("1"));
+
+            db.CreateOptionClipboardTable();
+            db.InsertOptionClipboardData(new OptionClipboard { ClipboardName = "Fav", ClipboardOptionCode = "C9", ClipboardOptionPrice = "3.5" });
+            Assert.Equal("C9", db.GetOptionClipboardList("Fav").Single().ClipboardOptionCode);
+            db.DeleteOptionClipboard("Fav");
+            Assert.Empty(db.GetOptionClipboardList("Fav"));
+
+            db.InsertStandardOptionData(new StandardOptionData { PartNumber = "D1", OptionCode = "C1" });
+            var std = db.GetStandardOptionData();
+            std.Rows[0]["OPTION_CODE"] = "C2";
+            db.UpdateStandardOptionData(std);
+            Assert.Equal("C2", db.GetStandardOptionData().Rows[0]["OPTION_CODE"]);
+        }
+
+        [Fact]
+        public void Job4_PartDetailsAndAttributes()
+        {
+            var db = NewDb();
+            db.InsertPartDetails(new PartDetails { PartID = 1, PartType = "Desk", Dimensions = "30x60", PackageCount = 2 });
+            var details = db.GetPartDetails(1);
+            details.Rows[0]["DIMENSIONS"] = "30x72";
+            details.Rows[0]["PKG_COUNT"] = 3;
+            db.UpdatePartDetailsData(details);
+            db.CopyPartDetails(1, 2);
+            var copied = db.GetPartDetails(2).Rows[0];
+            Assert.Equal("30x72", copied["DIMENSIONS"]);
+            Assert.Equal(3L, Convert.ToInt64(copied["PKG_COUNT"]));
+
+            db.InsertAtttributeData(new AttributeData { PartId = 1, Note = "Fabric", Description = "Grade 3" });
+            db.CopyAttributes(1, 2);
+            db.GetAttributeNotes(2, out var notes, out var descriptions);
+            Assert.Contains("Fabric", notes);
+            Assert.Contains("Grade 3", descriptions);
+            db.DeleteAttributeData(1);
+            Assert.Empty(db.GetAttributeList(1));
+        }
+
+        [Fact]
+        public void Job5_PicturesSwatchesAndIcons()
+        {
+            var db = NewDb();
+            db.InsertPictureData(new PictureData { PartID = 1, Name = "big", Picture = Png(3000, 1500) }, true);
+            var stored = db.GetPartPicture(1);
+            Assert.Equal(new Size(1024, 512), stored.Size);
+            Assert.NotNull(db.GetPartPictureThumbNail(1));
+            db.CopyPartImage(1, 2);
+            Assert.Equal("big", db.GetPartPictureName(2));
+
+            db.InsertPartOptions(new OptionData { PartID = 1, Code = "C1", SwatchName = "Red" });
+            db.InsertPartOptions(new OptionData { PartID = 1, Code = "C2" });
+            var ids = db.GetOptionList("1").Select(o => o.ID.Value).ToArray();
+            db.InsertSwatchData(new SwatchData("Red", new Bitmap(8, 8), ids[0]));
+            db.UpdateSwatchData(new SwatchData("Red", new Bitmap(16, 16), ids[0]));
+            Assert.Equal(16, db.GetSwatchData(ids[0]).Swatch.Width);
+            db.CopyOptionSwatchData(ids[0], ids[1]);
+            Assert.Equal("Red", db.GetSwatchData(ids[1]).Name);
+            db.DeleteSwatchData(ids[0]);
+            Assert.Equal(0, db.GetSwatchData().Rows.Cast<DataRow>().Count(r => r["IMAGE"] != DBNull.Value));
+
+            db.InsertStatusIconData(new StatusIconData { PartID = 1, Icon = Png(16, 16) });
+            db.CopyPartStatusIcon(1, 3);
+            db.DeleteStatusIconData(1);
+            Assert.Equal(new[] { 3L }, db.GetPartID(3, "STATUS_ICON_DATA").Select(i => (long)i).Concat(db.GetPartID(1, "STATUS_ICON_DATA").Select(i => (long)i)));
+        }
+    }
+}
