@@ -210,6 +210,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal static object Copy(object o)
         {
             if (o == null || o is string || o.GetType().IsPrimitive || o.GetType().IsEnum) return o;
+            if (o is ObjectId || o is Database || o is Slot || o is Colors.Color || o is Type) return o;
             Type t = o.GetType();
             if (o is Array a)
             {

@@ -344,8 +344,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         ObjectId CloneTree(ObjectId id, ObjectId owner, bool primary)
         {
             DBObject o = id.Obj;
-            DBObject c = (DBObject)o.Clone();
-            c.xdata = new List<TypedValue>(o.xdata);
+            DBObject c = (DBObject)Fields.Copy(o);
+            c.slot = null; c.erased = false;
             ObjectId nid = dst.AddObject(c, owner);
             created.Add(c);
             map.Add(new IdPair(id, nid, true, primary, true));

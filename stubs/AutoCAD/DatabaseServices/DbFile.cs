@@ -79,7 +79,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (declared == typeof(object) || declared.IsInterface || declared.IsAbstract || (t != declared && !declared.IsValueType))
                 e.Add(new XAttribute("ty", t.Assembly == typeof(Database).Assembly ? t.FullName : t.AssemblyQualifiedName));
             if (v is string s) e.Value = s;
-            else if (v is ObjectId id) e.Value = id.IsNull || id.slot.Obj == null && id.Database == null ? "" : id.Handle.Value.ToString("X");
+            else if (v is ObjectId id) e.Value = id.Obj == null ? "" : id.Handle.Value.ToString("X");
             else if (t.IsEnum) e.Value = Convert.ToInt64(v).ToString(IC);
             else if (v is double d) e.Value = d.ToString("R", IC);
             else if (v is float fl) e.Value = fl.ToString("R", IC);
@@ -91,7 +91,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 foreach (object x in list) { XElement i = new XElement("i"); Value(i, x, ElementType(t, 0)); e.Add(i); }
             else Put(e, v, t);
         }
-        static Type ElementType(Type t, int arg) => t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[arg] : typeof(object);
+        static Type ElementType(Type t, int arg)
+        {
+            if (t.IsArray) return t.GetElementType();
+            for (Type x = t; x != null; x = x.BaseType) if (x.IsGenericType) return x.GetGenericArguments()[arg];
+            return typeof(object);
+        }
 
         static object Parse(XElement e, Type declared, Database db)
         {

@@ -132,7 +132,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             for (int i = 0; i < groups.Count; i++)
             {
                 if (groups[i][0].Value.Trim() != "BLOCK") continue;
-                string name = S(groups[i], 2);
+                List<Pair> head = groups[i];
+                string name = S(head, 2);
                 int j = i + 1;
                 List<Pair> body = new List<Pair>();
                 while (j < groups.Count && groups[j][0].Value.Trim() != "ENDBLK") body.AddRange(groups[j++]);
@@ -140,7 +141,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 BlockTableRecord btr;
                 if (bt.Has(name)) btr = (BlockTableRecord)bt[name].Obj;
                 else { btr = new BlockTableRecord { Name = name }; bt.Add(btr); }
-                btr.Origin = P(groups[i - (j - i) >= 0 ? 0 : 0].Count > 0 ? groups[Math.Max(0, i - 1 - body.Count)] : groups[0], 10);
+                btr.Origin = P(head, 10);
                 bodies.Add(new KeyValuePair<BlockTableRecord, List<Pair>>(btr, body));
             }
             foreach (var kv in bodies) if (!kv.Key.IsLayout) Entities(db, kv.Value, kv.Key);

@@ -49,6 +49,9 @@ namespace Autodesk.AutoCAD.Geometry
         public static Vector2d operator -(Point2d a, Point2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
         public static Point2d operator +(Point2d a, Vector2d v) => new Point2d(a.X + v.X, a.Y + v.Y);
         public static Point2d operator -(Point2d a, Vector2d v) => new Point2d(a.X - v.X, a.Y - v.Y);
+        public static Point2d operator *(Point2d a, double s) => new Point2d(a.X * s, a.Y * s);
+        public static Point2d operator *(double s, Point2d a) => new Point2d(a.X * s, a.Y * s);
+        public static Point2d operator /(Point2d a, double s) => new Point2d(a.X / s, a.Y / s);
         public static bool operator ==(Point2d a, Point2d b) => a.IsEqualTo(b);
         public static bool operator !=(Point2d a, Point2d b) => !a.IsEqualTo(b);
         public override bool Equals(object o) => o is Point2d p && this == p;
@@ -129,6 +132,9 @@ namespace Autodesk.AutoCAD.Geometry
         public static Point3d operator +(Point3d a, Vector3d v) => new Point3d(a.X + v.X, a.Y + v.Y, a.Z + v.Z);
         public static Point3d operator -(Point3d a, Vector3d v) => new Point3d(a.X - v.X, a.Y - v.Y, a.Z - v.Z);
         public static Point3d operator *(Matrix3d m, Point3d p) => m.Apply(p);
+        public static Point3d operator *(Point3d a, double s) => new Point3d(a.X * s, a.Y * s, a.Z * s);
+        public static Point3d operator *(double s, Point3d a) => new Point3d(a.X * s, a.Y * s, a.Z * s);
+        public static Point3d operator /(Point3d a, double s) => new Point3d(a.X / s, a.Y / s, a.Z / s);
         public static bool operator ==(Point3d a, Point3d b) => a.IsEqualTo(b);
         public static bool operator !=(Point3d a, Point3d b) => !a.IsEqualTo(b);
         public override bool Equals(object o) => o is Point3d p && this == p;

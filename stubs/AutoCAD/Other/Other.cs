@@ -13,9 +13,10 @@ namespace Autodesk.AutoCAD.GraphicsSystem
     public enum RendererType { Default = 0, Software = 1, SoftwareNewViewsOnly = 2, FullRender = 3, SelectionRender = 4 }
     public class GraphicsKernel { public GraphicsKernel() { } }
 
-    public class Manager
+    public class Manager : IDisposable
     {
         public Manager() { }
+        public void Dispose() { }
         public Device CreateAutoCADDevice(GraphicsKernel kernel, IntPtr handle) => new Device();
         public Device CreateAutoCADOffScreenDevice(GraphicsKernel kernel) => new Device();
         public Model CreateAutoCADModel(GraphicsKernel kernel) => new Model();

@@ -166,6 +166,23 @@ namespace Autodesk.AutoCAD.Runtime
 
     public static class Converter
     {
+        // Reads decimal, scientific, feet-inch and fractional forms: 12.5, 1.2E+01, 5'-6 1/2", 3 1/2.
+        public static double StringToDistance(string value) => StringToDistance(value, DistanceUnitFormat.Current);
+        public static double StringToDistance(string value, DistanceUnitFormat format)
+        {
+            string s = (value ?? "").Trim();
+            CultureInfo ci = CultureInfo.InvariantCulture;
+            if (double.TryParse(s, NumberStyles.Float, ci, out double d)) return d;
+            var m = System.Text.RegularExpressions.Regex.Match(s,
+                @"^(?<neg>-)?\s*(?:(?<ft>\d+(?:\.\d+)?)\s*'\s*-?\s*)?(?:(?<in>\d+(?:\.\d+)?)(?:\s+|-)?)?(?:(?<num>\d+)\s*/\s*(?<den>\d+))?\s*(?:""|in)?$");
+            if (!m.Success || s.Length == 0) throw new Exception(ErrorStatus.InvalidInput);
+            double r = 0;
+            if (m.Groups["ft"].Success) r += double.Parse(m.Groups["ft"].Value, ci) * 12;
+            if (m.Groups["in"].Success) r += double.Parse(m.Groups["in"].Value, ci);
+            if (m.Groups["num"].Success) r += double.Parse(m.Groups["num"].Value, ci) / double.Parse(m.Groups["den"].Value, ci);
+            if (!m.Groups["ft"].Success && !m.Groups["in"].Success && !m.Groups["num"].Success) throw new Exception(ErrorStatus.InvalidInput);
+            return m.Groups["neg"].Success ? -r : r;
+        }
         public static string DistanceToString(double value) => DistanceToString(value, DistanceUnitFormat.Current, -1);
         public static string DistanceToString(double value, DistanceUnitFormat format, int precision)
         {
