@@ -139,5 +139,71 @@ namespace LanleVelSpecification.Tests
             db.DeleteStatusIconData(1);
             Assert.Equal(new[] { 3L }, db.GetPartID(3, "STATUS_ICON_DATA").Select(i => (long)i).Concat(db.GetPartID(1, "STATUS_ICON_DATA").Select(i => (long)i)));
         }
+        [Fact]
+        public void Job6_ProjectHeaderCustomInfoGroupsViewsAndBlocks()
+        {
+            var db = NewDb();
+            db.InsertProject(new ProjectInformation { ProjectName = "Office", ProjectFileName = "office.pmx" });
+            var project = db.GetProjectInformationClass();
+            project.ProjectName = "HQ";
+            db.UpdateProjectInformation(project);
+            Assert.Equal("HQ", db.GetProjectInformationClass().ProjectName);
+
+            db.InsertProjectLevelCustomInformation(new ProjectCustomInformation { ProjectNote1 = "n1", ProjectImage1 = Png(2000, 1000) });
+            var custom = new ProjectCustomInformation();
+            db.GetAllProjectCustomInformation(ref custom);
+            Assert.Equal("n1", custom.ProjectNote1);
+            Assert.Equal(1280, Image.FromStream(new MemoryStream(custom.ProjectImage1)).Width);
+
+            db.InsertGroupInformation(new GroupInformation { GroupedBy = "TAG1", GroupName = "Floor 1", TotalList = 10 });
+            Assert.Equal(10.0, db.GetGroupingInformation("Floor 1").TotalList);
+
+            db.InsertColumnViewData(new ColumnViewData("grid", "Mine", "desc", "A;B"));
+            var view = db.GetColumnViewDataByName("Mine");
+            view.ColumnData = "A";
+            db.UpdateColumnViewData(view);
+            Assert.Equal("A", db.GetColumnViewDataByName("Mine").ColumnData);
+
+            db.InsertCADBlockInformation(new CADBlockInformation(1, "2F", "plan.dwg"));
+            Assert.Equal("plan.dwg", db.GetCADBlockInformationList(1).Single().DrawingName);
+        }
+
+        [Fact]
+        public void Job7_AddressesOrderPeopleNotesChargesTaxDiscounts()
+        {
+            var db = NewDb();
+            db.InsertProjectInfoShipTo(new ShipToInformation { Company = "Ship Co" });
+            db.InsertProjectInfoSoldTo(new SoldToInformation { Company = "Sold Co" });
+            db.InsertProjectInfoAddress3(new Address3Information { Company = "Third Co" });
+            db.InsertProjectInfoDealerInfoSQLite(new DealerInformation { Company = "Dealer Co" });
+            var ship = new ShipToInformation(); db.ReadAllShipToData(ref ship);
+            var sold = new SoldToInformation(); db.ReadAllSoldToData(ref sold);
+            var third = new Address3Information(); db.ReadAllAddress3Data(ref third);
+            var dealer = new DealerInformation(); db.ReadAllDealerInfoData(ref dealer);
+            Assert.Equal(new[] { "Ship Co", "Sold Co", "Third Co", "Dealer Co" }, new[] { ship.Company, sold.Company, third.Company, dealer.Company });
+
+            db.InsertOrderInformationSQLite(new OrderInformation { type = "N", PoNumber = "PO1" });
+            Assert.Equal("PO1", db.GetOrderInfoAllData().Single().PoNumber);
+            db.InsertProjectInfoManagementSQLite(new ProjectManagement { Name = "Ann", Department = "Sales" });
+            Assert.Equal("Sales", db.GetSalesInfoName("Ann").Department);
+            Assert.Equal("Ann", db.GetSalesInfoAllData().Single().Name);
+            Assert.Empty(db.GetSalesmanData().Rows);
+
+            db.InsertNotes(new NotesTable { Notes = "deliver", CustomNotes1 = "c1" });
+            Assert.Equal("deliver", db.ReadAllNotes().Notes);
+            var notes = new NotesTable();
+            db.ReadAllNotes(ref notes);
+            Assert.Equal("c1", notes.CustomNotes1);
+
+            db.InsertAdditionalCharges(new AdditionalCharge { Description = "Freight", Amount = 25 });
+            Assert.Equal(25.0, db.GetAdditionalChargeData().Single().Amount);
+            var taxId = db.InsertAddedTax(new AddedTax { Description = "VAT", TaxRate = 8 });
+            db.UpdateTaxAmount(12.5, taxId);
+            Assert.Equal(12.5, db.GetTaxData().Single().TaxAmount);
+            db.InsertDiscountDataSQLite(new DiscountData { Manufacturer = "ACME", Tier = "1", DealerPercentMinus = 40 });
+            Assert.Equal(40.0, db.GetDiscountsData().Single().DealerPercentMinus);
+            db.InsertDiscountNotes(new DiscountNotes { descriptionNotes = "spring" });
+            Assert.Equal("spring", db.GetDiscountNotes().descriptionNotes);
+        }
     }
 }
