@@ -79,9 +79,9 @@ namespace CategoryManager.AutoCAD.v8.CategoryManagerAutoCAD
 
                     if (!vpID.IsNull)
                     {
-                        viewport = true;
-                        // get the viewport ID for Paperspace
+                        // get the viewport ID for Paperspace (in model space the id is the active viewport's table record)
                         acActVp = acTrans.GetObject(vpID, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite) as Autodesk.AutoCAD.DatabaseServices.Viewport;
+                        viewport = acActVp != null;
                     }
 
                     foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId objLay in acLyrTbl)

@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using CategoryManager.v8;
+using Xunit;
+using CoreApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+
+namespace CategoryManager.Tests
+{
+    // The Category Manager on layer databases made for the run: a category "Desks" whose Symbol layer is DESK-SYM
+    // and whose Part Number layer is DESK-PN; WALL belongs to no category.
+    [Collection("AutoCAD host")]
+    public class CategoryManagerTests
+    {
+        static readonly string Plugin = typeof(CategoryManager.AutoCAD.v8.CategoryManagerAutoCAD.MyCommands).Assembly.Location;
+
+        static string folder;
+
+        static CategoryManagerTests()
+        {
+            folder = Path.Combine(Path.GetTempPath(), "CategoryManager-" + Guid.NewGuid().ToString("N"));
+            modVars.Master_File = Path.Combine(folder, "MasterLayers.db");
+            modVars.User_File = Path.Combine(folder, "UserLayers.db");
+            clsSQL.Default_File = Path.Combine(folder, "UserLayers.default.db");
+            var sql = new clsSQL();
+            sql.CreateMasterFile();
+            sql.CreateUserFile();
+            sql.SQLOpen(modVars.Master_File, modVars.User_File);
+            sql.CreateMasterTables();
+            sql.CreateUserTables();
+            Assert.True(sql.SQLExecute("INSERT INTO MasterLayers_Parent (Parent_Name) VALUES ('Furniture');" +
+                "INSERT INTO MasterLayers_Categories (Parent_id, Cat_Name) VALUES (1, 'Desks');" +
+                "INSERT INTO MasterLayers_Layers (Lyr_Name, Lyr_Type) VALUES ('DESK-SYM', 0), ('DESK-PN', 1), ('WALL', 0);" +
+                "INSERT INTO MasterLayers_Assigned (Cat_id, Lyr_id) VALUES (1, 1), (1, 2);"));
+            sql.SQLClose();
+        }
+
+        static string Drawing()
+        {
+            string path = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".dwg");
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+                    foreach (string name in new[] { "DESK-SYM", "DESK-PN", "WALL" })
+                    {
+                        var layer = new LayerTableRecord { Name = name, IsFrozen = name == "DESK-SYM" };
+                        lt.Add(layer);
+                        tr.AddNewlyCreatedDBObject(layer, true);
+                    }
+                    tr.Commit();
+                }
+                db.SaveAs(path, DwgVersion.Current);
+            }
+            return path;
+        }
+
+        static bool IsFrozen(string layer)
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                return ((LayerTableRecord)tr.GetObject(lt[layer], OpenMode.ForRead)).IsFrozen;
+            }
+        }
+
+        [Fact]
+        public void LoadViewThawsTheTickedCategoryLayersAndFreezesTheOthers()
+        {
+            // The Default view ticks the Symbol leaf of every category.
+            ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click btnLoad" });
+            Assert.False(IsFrozen("DESK-SYM"));
+            Assert.True(IsFrozen("DESK-PN"));
+            Assert.True(IsFrozen("WALL"));
+        }
+
+        [Fact]
+        public void CancelLeavesTheLayersAsTheyWere()
+        {
+            ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "close" });
+            Assert.True(IsFrozen("DESK-SYM"));
+            Assert.False(IsFrozen("WALL"));
+        }
+    }
+}
