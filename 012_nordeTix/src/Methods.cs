@@ -260,7 +260,7 @@ namespace nordeTix
         }
         public static bool areSameAngle(double angle0, double angle1)
         {
-            if (Comparer.Equals(angle0, angle1) || Comparer.Equals(angle0, (angle0 > Common.Angles.radians360) ? (angle0 - Common.Angles.radians180) : (angle0 + Common.Angles.radians180)))
+            if (Comparer.Equals(angle0, angle1) || Comparer.Equals(angle0, (angle1 > Common.Angles.radians360) ? (angle1 - Common.Angles.radians180) : (angle1 + Common.Angles.radians180)))
                 return true;
             return false;
         }
