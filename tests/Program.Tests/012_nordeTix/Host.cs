@@ -1,0 +1,41 @@
+// Runs the stand-in host (stubs/AutoCAD/bin/acad.exe) on a script, as AutoCAD runs one, and answers what it printed.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Program.Tests.nordeTix
+{
+    internal static class Host
+    {
+        internal static string Root
+        {
+            get
+            {
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "Directory.Build.props"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                return dir;
+            }
+        }
+
+        // A plug-in as built beside the tests.
+        internal static string Bin(string file) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
+
+        internal static string Run(string drawing, params string[] script)
+        {
+            string scr = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scr");
+            File.WriteAllLines(scr, script);
+            var psi = new ProcessStartInfo("mono", string.Format("\"{0}\" {1}/b \"{2}\"", Path.Combine(Root, "stubs/AutoCAD/bin/acad.exe"), drawing == null ? "" : "\"" + drawing + "\" ", scr))
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process p = Process.Start(psi))
+            {
+                p.ErrorDataReceived += (s, e) => { };
+                p.BeginErrorReadLine();
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit(120000);
+                File.Delete(scr);
+                return output;
+            }
+        }
+    }
+}
