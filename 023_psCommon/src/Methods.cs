@@ -21,7 +21,7 @@ namespace psCommon
 
         // Psymbols Symbol file Paths
         public static string psSymbolsPointerPathFilename = Methods.getPsSymbolsPointerPathFilename();
-        public static string[] psSymbolsPointerIni = null;
+        public static string[] psSymbolsPointerIni = Files.readFile(psSymbolsPointerPathFilename);
         public static string psSymbolsActivePathFilename = Methods.getPsSymbolsActivePathFilename();
         public static string[] psSymbolsActiveIni = Methods.readPSSymbolsActiveIni();
         public static string psPlaceAPathFilename = Methods.getPsPlaceAPathFilenameNew();
@@ -73,7 +73,7 @@ namespace psCommon
         // Symbols installed from the PSSymbolInstalled.ini file.
 
         public const string psSymbolsInstalledFilename = "PSSymbolsInstalled.ini";
-        public static string psSymbolsInstalledPathFilename = null;
+        public static string psSymbolsInstalledPathFilename = valid.str(psCatalogsInstalledINI) ? Methods.getPsProgramFilesCADCATValidate(psCatalogsInstalledINI, psSymbolsInstalledFilename) : null;
 
         public static string psActiveEnterpriseName = Methods.getPsActiveEnterpriseName();
         public static string psActiveEnterpriseCode = Methods.getPsActiveEnterpriseCode();
