@@ -2109,9 +2109,9 @@ namespace LanleVel.Specification
                         cmd.Parameters.AddWithValue("@t4", customSifCodes.Tag4);
                         cmd.Parameters.AddWithValue("@t5", customSifCodes.Tag5);
                         cmd.Parameters.AddWithValue("@pd", customSifCodes.PartDescription);
-                        cmd.Parameters.AddWithValue("@pe", customSifCodes.PartDescriptionExp);
+                        cmd.Parameters.AddWithValue("@pe", customSifCodes.PartDescriptionExt);
                         cmd.Parameters.AddWithValue("@md", customSifCodes.ModelDescription);
-                        cmd.Parameters.AddWithValue("@ed", customSifCodes.PartDescriptionExt);
+                        cmd.Parameters.AddWithValue("@ed", customSifCodes.PartDescriptionExp);
                         cmd.Parameters.AddWithValue("@pl", customSifCodes.UnitList);
                         cmd.Parameters.AddWithValue("@dp", customSifCodes.DealerNet);
                         cmd.Parameters.AddWithValue("@sminus", customSifCodes.CustomerPercent);

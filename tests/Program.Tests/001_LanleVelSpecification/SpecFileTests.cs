@@ -205,5 +205,34 @@ namespace LanleVelSpecification.Tests
             db.InsertDiscountNotes(new DiscountNotes { descriptionNotes = "spring" });
             Assert.Equal("spring", db.GetDiscountNotes().descriptionNotes);
         }
+        [Fact]
+        public void Job8_MigrateAnOlderFile()
+        {
+            var db = NewDb();
+            db.InsertItemData(new ItemData { PartNumber = "OLD1", Quantity = 1, LineNumber = 1 });
+            db.InsertPartOptions(new OptionData { PartID = 1, Code = "C1" });
+            int optionId = db.GetOptionList("1").Single().ID.Value;
+            // Make it an older file: ITEM_DATA without the last columns, PART_OPTIONS without SWATCH_NAME, swatches keyed by option id.
+            db.PerformCommand("ALTER TABLE ITEM_DATA DROP COLUMN GENERAL_MARKINGS; ALTER TABLE ITEM_DATA DROP COLUMN COLOR_CODING; ALTER TABLE PART_OPTIONS DROP COLUMN SWATCH_NAME;");
+            db.DropTable("SWATCH_DATA");
+            db.CreateSwatchTable_ORIGINAL();
+            db.InsertSwatchData_Original(new SwatchData("Red", new Bitmap(8, 8), optionId));
+            db.InsertSwatchData_Original(new SwatchData("Gone", new Bitmap(8, 8), 99));
+
+            db.RenameTable("ITEM_DATA", "Old_ITEM_DATA");
+            db.AlterItemDataTableAddNewColumnsForFenvalor("Old_ITEM_DATA");
+            db.CreateItemDataTable();
+            db.CopyItemDataTableForFenvalor("ITEM_DATA", "Old_ITEM_DATA");
+            Assert.False(db.CheckIfColumnExists("PART_OPTIONS", "SWATCH_NAME"));
+            db.AlterTableAddColumn("PART_OPTIONS", "SWATCH_NAME", "TEXT", "''");
+            db.CopySwatchName();
+            Assert.Equal(new[] { 99 }, db.PurgeSwatchTalbleID());
+            db.RenameTable("SWATCH_DATA", "Old_SWATCH_DATA");
+            db.CreateSwatchTable();
+            db.CopySwatchDataTable();
+
+            Assert.Equal("OLD1", db.GetItemDataList().Single().PartNumber);
+            Assert.Equal("Red", db.GetSwatchData(optionId).Name);
+        }
     }
 }

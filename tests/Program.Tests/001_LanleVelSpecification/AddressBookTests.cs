@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using LanleVel.Specification;
+using Xunit;
+
+namespace LanleVelSpecification.Tests
+{
+    public class AddressBookTests
+    {
+        static string NewFolder()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "book_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void Job9_AddressBookSeedsCompaniesImportsAndSifProfiles()
+        {
+            var dir = NewFolder();
+            var book = new MasterAddressBook(dir, "Address.db");
+            Assert.Equal(new[] { "Customer", "Vendor", "Installer", "Manufacturer" }, book.ReadAllCompanyTYPE());
+            Assert.Equal(new[] { "N", "R", "Q", "RL" }, book.ReadOrderTYPE().Select(o => o.code));
+            Assert.Equal(new[] { "ProjectSpec" }, book.GetCustomSIFProfileName());
+
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Acme Corp", City = "Paris", Address2 = "Bldg 1" });
+            var acme = book.GetAllCompanyInfo(book.ConnectionString).Single();
+            acme.City = "Lyon";
+            acme.Address2 = "Bldg 2";
+            book.UpdateCompanyAddress(acme.ID.Value, acme);
+
+            File.WriteAllText(dir + "in.csv", "COMPANY,CITY\nBeta Inc,Rome\n");
+            Assert.Equal(DialogResult.Yes, book.ImportCompanyAddressCSV(dir + "in.csv"));
+            File.WriteAllText(dir + "in.cif", "[Company]\nCompany=Gamma LLC\nCity=Oslo\nZip=0150\n");
+            Assert.Equal(DialogResult.Yes, book.ImportPSCIF(dir + "in.cif"));
+            Assert.Equal(new[] { "Gamma LLC" }, book.SearchCompanys("Gamma"));
+            book.DeleteCompany("Beta Inc");
+            var all = book.GetAllCompanyInfo(book.ConnectionString);
+            Assert.Equal(new[] { "Acme Corp|Lyon|Bldg 2", "Gamma LLC|Oslo|" }, all.Select(c => c.Company + "|" + c.City + "|" + c.Address2));
+            Assert.Equal("0150", all[1].PostalCode);
+
+            var codes = new CustomSIFCodes { Profile = "Mine" };
+            book.InsertCustomSIFCodes(codes);
+            codes.PartDescriptionExt = "X1";
+            book.UpdateCustomSIFCodes("Mine", codes);
+            Assert.Equal("X1", book.GetCustomSIFCodes("Mine").PartDescriptionExt);
+            book.DeleteCustomProfile("Mine");
+            Assert.Equal(new[] { "ProjectSpec" }, book.GetCustomSIFProfileName());
+        }
+
+        [Fact]
+        public void ReopeningAnAddressBookDoesNotSeedAgain()
+        {
+            var dir = NewFolder();
+            new MasterAddressBook(dir, "Address.db");
+            var book = new MasterAddressBook(dir, "Address.db");
+            Assert.Equal(4, book.ReadAllCompanyTYPE().Count);
+            Assert.Single(book.GetCustomSIFProfileName());
+        }
+    }
+}
