@@ -1,4 +1,5 @@
-// Runs the stand-in host (stubs/AutoCAD/bin/acad.exe) on a script, as AutoCAD runs one, and answers what it printed.
+// Runs the stand-in host (stubs/AutoCAD/bin/acad.exe) on a script in a new drawing (OPEN in the script opens one), as
+// AutoCAD runs a script, and answers what it printed.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -20,11 +21,11 @@ namespace Program.Tests.nordeTix
         // A plug-in as built beside the tests.
         internal static string Bin(string file) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
 
-        internal static string Run(string drawing, params string[] script)
+        internal static string Run(params string[] script)
         {
             string scr = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scr");
             File.WriteAllLines(scr, script);
-            var psi = new ProcessStartInfo("mono", string.Format("\"{0}\" {1}/b \"{2}\"", Path.Combine(Root, "stubs/AutoCAD/bin/acad.exe"), drawing == null ? "" : "\"" + drawing + "\" ", scr))
+            var psi = new ProcessStartInfo("mono", string.Format("\"{0}\" /b \"{1}\"", Path.Combine(Root, "stubs/AutoCAD/bin/acad.exe"), scr))
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process p = Process.Start(psi))
