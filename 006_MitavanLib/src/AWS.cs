@@ -1,5 +1,3 @@
-using Amazon;
-using Amazon.S3;
 
 namespace Mitavan.Lib
 {

@@ -204,7 +204,7 @@ namespace Mitavan.Lib
                         if (el.txtComment.Text != "" && el.txtComment.Text != "What were you doing before this issue occurred?")
                         {
                             if (_user != null)
-                            { SentrySdk.CaptureUserFeedback(id, _user.Email, el.txtComment.Text, _user.Id); }
+                            { SentrySdk.CaptureFeedback(el.txtComment.Text, _user.Email, _user.Id, associatedEventId: id); }
                             else
                             {
                                 MessageBox.Show("Cannot submit user feedback. User information is missing.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -262,7 +262,7 @@ namespace Mitavan.Lib
                 if (el.txtComments.Text != "" && el.txtComments.Text != "What were you doing before this issue occurred?")
                 {
                     if (_user != null)
-                    { SentrySdk.CaptureUserFeedback(id, _user.Email, el.cboIssue.SelectedText + "\r\n\r\n" + el.txtComments.Text, _user.Id); }
+                    { SentrySdk.CaptureFeedback(el.cboIssue.SelectedText + "\r\n\r\n" + el.txtComments.Text, _user.Email, _user.Id, associatedEventId: id); }
                     else
                     {
                         MessageBox.Show("Cannot submit user feedback. User information is missing.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -397,7 +397,7 @@ namespace Mitavan.Lib
                         if (el.txtComment.Text != "" && el.txtComment.Text != "What were you doing before this issue occurred?")
                         {
                             if (_user != null)
-                            { SentrySdk.CaptureUserFeedback(id, _user.Email, el.txtComment.Text, _user.Id); }
+                            { SentrySdk.CaptureFeedback(el.txtComment.Text, _user.Email, _user.Id, associatedEventId: id); }
                             else
                             {
                                 MessageBox.Show("Cannot submit user feedback. User information is missing.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);

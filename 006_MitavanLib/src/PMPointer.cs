@@ -46,7 +46,7 @@ namespace Mitavan.Lib
 
         public static bool isDebug()        
         {
-            return(File.Exists(GetDebugFilePath() + @"\debug"));
+            return(File.Exists(GetDebugFilePath()));
         }
 
         public static void WriteDebugFile()

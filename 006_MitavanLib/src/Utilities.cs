@@ -10,7 +10,6 @@ using System.Net.Http;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
-using Mitavan.Lib.Services.Model;
 
 
 namespace Mitavan.Lib

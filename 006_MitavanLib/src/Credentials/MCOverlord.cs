@@ -32,7 +32,7 @@ public class MCOverlord
     public int SoftwareId;
     public string SoftwareName;
     private MyMitavanBriefcasePost2 localUpdateFailedAlert;
-    private Login pmlogin;
+    private Legacy.Login pmlogin;
     private AuthenticationMode authenticationMode = AuthenticationMode.SessionPlusCertificate;
 
     public delegate void LoginStatusChangedEventHandler(object sender, LoginStatusChangedEventArgs e);
@@ -79,7 +79,7 @@ public class MCOverlord
         Console.WriteLine("Initialize MCSettings");
         MCSettings.Initialize(false, isServer, isSetup);
         BeforeLogin();
-        pmlogin = new Login();
+        pmlogin = new Legacy.Login();
 
         isPMAccess = AllowPmAccessFallback() && MCSettings.isPMAccess;
 

@@ -1,17 +1,14 @@
 using System;
 using System.Drawing;
-using Mitavan.Lib.Security;
 using C1.Win.Ribbon;
 using Mitavan.Lib.Credentials.UI;
 using Mitavan.Lib.Images;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using Mitavan.Lib.Snowplow;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using NLog.LayoutRenderers.Wrappers;
 using System.ComponentModel;
-using Mitavan.Lib.Extensions;
 using System.Web;
 
 namespace Mitavan.Lib.Credentials

@@ -11,7 +11,6 @@ using System.Threading;
 
 using Newtonsoft.Json;
 using System.Net.Http;
-using Mitavan.Lib.Security;
 
 namespace Mitavan.Lib.Credentials
 {

@@ -1,5 +1,5 @@
 using LanleVel.Specification;
-using LanleVel.Specification.DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -14,7 +14,7 @@ namespace Mitavan.Lib.IO
 {
     public static class PMXExporter
     {
-        private static Logger logger = new Logger("PMXExporter");
+        private static Logger logger = new Logger("PMXExporter", "");
 
         // File Info
         private static bool SpecSif = false;

@@ -288,9 +288,9 @@ internal static class ControlLocator
 
         // Namespace/assembly heuristic to detect likely C1.Win.Tile control instances
         // without referencing the C1.Win.Tile assemblies.
-        return type.Name.Contains("TileControl", StringComparison.OrdinalIgnoreCase) &&
-               (fullName.Contains("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) ||
-                ns.Contains("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) ||
-                asm.Contains("C1.Win.Tile", StringComparison.OrdinalIgnoreCase));
+        return type.Name.IndexOf("TileControl", StringComparison.OrdinalIgnoreCase) >= 0 &&
+               (fullName.IndexOf("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) >= 0 ||
+                ns.IndexOf("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) >= 0 ||
+                asm.IndexOf("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) >= 0);
     }
 }

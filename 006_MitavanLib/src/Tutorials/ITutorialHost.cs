@@ -17,7 +17,7 @@ public interface ITutorialHost
     /// Optional manual map used when a target key cannot be resolved from <see cref="HostForm"/>.
     /// Empty by default.
     /// </summary>
-    IReadOnlyDictionary<string, Control> ControlMap => TutorialHostDefaults.EmptyControlMap;
+    IReadOnlyDictionary<string, Control> ControlMap { get; }
 }
 
 public static class TutorialHostDefaults

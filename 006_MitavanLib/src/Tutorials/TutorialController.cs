@@ -42,7 +42,7 @@ public sealed class TutorialController : IDisposable
 
     public TutorialController(ITutorialHost host)
     {
-        ArgumentNullException.ThrowIfNull(host);
+        if (host is null) throw new ArgumentNullException(nameof(host));
 
         _host = host;
         _engine = new TutorialEngine();

@@ -479,11 +479,11 @@ namespace Mitavan.Lib.Tutorials
             var tileControlType = tileControl.GetType();
             foreach (var method in tileControlType.GetMethods(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (!method.Name.Contains("Tile", StringComparison.OrdinalIgnoreCase))
+                if (method.Name.IndexOf("Tile", StringComparison.OrdinalIgnoreCase) < 0)
                     continue;
 
-                if (!method.Name.Contains("Rect", StringComparison.OrdinalIgnoreCase)
-                    && !method.Name.Contains("Bound", StringComparison.OrdinalIgnoreCase))
+                if (method.Name.IndexOf("Rect", StringComparison.OrdinalIgnoreCase) < 0
+                    && method.Name.IndexOf("Bound", StringComparison.OrdinalIgnoreCase) < 0)
                     continue;
 
                 var ps = method.GetParameters();
@@ -591,7 +591,7 @@ namespace Mitavan.Lib.Tutorials
             try
             {
                 var value = prop.GetValue(tileControl);
-                return value?.ToString()?.Contains("Vertical", StringComparison.OrdinalIgnoreCase) ?? true;
+                return value?.ToString()?.IndexOf("Vertical", StringComparison.OrdinalIgnoreCase) is not int i || i >= 0;
             }
             catch
             {
@@ -872,7 +872,7 @@ namespace Mitavan.Lib.Tutorials
                 if (prop.Name == null)
                     continue;
 
-                if (!prop.Name.Contains("Screen", StringComparison.OrdinalIgnoreCase))
+                if (prop.Name.IndexOf("Screen", StringComparison.OrdinalIgnoreCase) < 0)
                     continue;
 
                 if (TryGetRectLikeValue(prop, obj, out var rect) && rect.Width > 0 && rect.Height > 0)
@@ -952,8 +952,8 @@ namespace Mitavan.Lib.Tutorials
 
                 foreach (var method in methods)
                 {
-                    if (!method.Name.Contains("Bound", StringComparison.OrdinalIgnoreCase)
-                        && !method.Name.Contains("Rect", StringComparison.OrdinalIgnoreCase))
+                    if (method.Name.IndexOf("Bound", StringComparison.OrdinalIgnoreCase) < 0
+                        && method.Name.IndexOf("Rect", StringComparison.OrdinalIgnoreCase) < 0)
                         continue;
 
                     var ps = method.GetParameters();
@@ -974,11 +974,11 @@ namespace Mitavan.Lib.Tutorials
                         {
                             case Rectangle r when r.Width > 0 && r.Height > 0:
                                 bounds = r;
-                                isScreen = method.Name.Contains("Screen", StringComparison.OrdinalIgnoreCase);
+                                isScreen = method.Name.IndexOf("Screen", StringComparison.OrdinalIgnoreCase) >= 0;
                                 return true;
                             case RectangleF rf when rf.Width > 0 && rf.Height > 0:
                                 bounds = Rectangle.Round(rf);
-                                isScreen = method.Name.Contains("Screen", StringComparison.OrdinalIgnoreCase);
+                                isScreen = method.Name.IndexOf("Screen", StringComparison.OrdinalIgnoreCase) >= 0;
                                 return true;
                         }
                     }
@@ -1006,9 +1006,9 @@ namespace Mitavan.Lib.Tutorials
             var ns = t.Namespace ?? string.Empty;
             var asm = t.Assembly.GetName().Name ?? string.Empty;
 
-            return fullName.Contains("C1.Win.Tile", StringComparison.OrdinalIgnoreCase)
-                   || ns.Contains("C1.Win.Tile", StringComparison.OrdinalIgnoreCase)
-                   || asm.Contains("C1.Win.Tile", StringComparison.OrdinalIgnoreCase);
+            return fullName.IndexOf("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) >= 0
+                   || ns.IndexOf("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) >= 0
+                   || asm.IndexOf("C1.Win.Tile", StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
         // Fallback: sometimes the item stores its owner under a linked object.

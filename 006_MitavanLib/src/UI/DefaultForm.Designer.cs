@@ -11,6 +11,7 @@ namespace Mitavan.Lib.UI
     public class DefaultForm : C1.Win.Ribbon.C1RibbonForm, ITutorialHost
     {
         public System.Windows.Forms.Form HostForm => this;
+        public IReadOnlyDictionary<string, System.Windows.Forms.Control> ControlMap => TutorialHostDefaults.EmptyControlMap;
         public bool isDarkMode = false;
         public Color ThemeColor;
         public Color ThemeBackColor;

@@ -10,7 +10,7 @@ public sealed class TutorialParser
 
     public static TutorialParseResult ParseFile(string path)
     {
-        ArgumentException.ThrowIfNullOrWhiteSpace(path);
+        if (string.IsNullOrWhiteSpace(path)) throw new ArgumentException("Value cannot be null or whitespace.", nameof(path));
         return Shared.ParseFromFile(path);
     }
 
@@ -18,7 +18,7 @@ public sealed class TutorialParser
 
     public TutorialParseResult ParseFromFile(string path)
     {
-        ArgumentException.ThrowIfNullOrWhiteSpace(path);
+        if (string.IsNullOrWhiteSpace(path)) throw new ArgumentException("Value cannot be null or whitespace.", nameof(path));
         var xml = File.ReadAllText(path);
         return ParseFromXml(xml);
     }

@@ -12,7 +12,7 @@ public sealed class TutorialEngine
 
     public bool Start(TutorialDefinition definition)
     {
-        ArgumentNullException.ThrowIfNull(definition);
+        if (definition is null) throw new ArgumentNullException(nameof(definition));
 
         var candidate = new TutorialSession
         {

@@ -133,7 +133,7 @@ internal sealed class TutorialCalloutForm : UserControl
                 var clientInCallout = PointToClient(screen);
                 if (!CursorOverEnabledButton(this, clientInCallout))
                 {
-                    m.Result = HtTransparent;
+                    m.Result = (IntPtr)HtTransparent;
                     return;
                 }
             }
@@ -292,7 +292,7 @@ internal sealed class TutorialCalloutForm : UserControl
         var maxY = host.Bottom - panelSize.Height - margin;
 
         return new Point(
-            Math.Clamp(point.X, minX, Math.Max(minX, maxX)),
-            Math.Clamp(point.Y, minY, Math.Max(minY, maxY)));
+            Math.Min(Math.Max(point.X, minX), Math.Max(minX, maxX)),
+            Math.Min(Math.Max(point.Y, minY), Math.Max(minY, maxY)));
     }
 }
