@@ -46,7 +46,7 @@ namespace blockTools {
         [CommandMethod("testGetLayoutNames")]
         public static void testGetLayoutNames() {
             string[] names;
-            names = Methods.getLayoutNames();
+            names = Methods.getLayoutNames(null);
             for (int i = 0; i < names.Count(); i++)
                 nordeTix.Methods.pln($"\n{i.ToString()}\t{names[i]}");
         }

@@ -645,8 +645,6 @@ namespace blockTools
                                 FileOpenMode.OpenForReadAndAllShare, false, null);
                             try
                             {
-                                Document doc = Application.DocumentManager.MdiActiveDocument;
-                                doc.Database.Insert(blockName, tempDB, false);
                                 DB.Insert(blockName, tempDB, false);
                             }
                             catch(System.Exception ex){
