@@ -9,7 +9,7 @@ namespace Mitavan.Lib
 {
     public class PMPointer
     {
-        public static string GetPublicFolder = System.IO.Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments));
+        public static string GetPublicFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is string docs && docs != "" ? System.IO.Path.GetDirectoryName(docs) : Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 
         // document public folder
         public static string GetPMFolder = GetPublicFolder + @"\LanleVel";

@@ -500,7 +500,7 @@ public class MCOverlord
         }
         else
         {
-            if (sessionInfo().errorMessage.Length > 0) SetStatus(sessionInfo().errorMessage.ToString());
+            if (sessionInfo()?.errorMessage.Length > 0) SetStatus(sessionInfo().errorMessage.ToString());
             tryPMAccess = false;
             MCSettings.isPMAccess = false;
             isPMAccess = false;
