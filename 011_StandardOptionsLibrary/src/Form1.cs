@@ -79,7 +79,23 @@ namespace StandardOptionsLibrary
             }
             
             this.HelpRequested += new HelpEventHandler(generic_HelpRequested);
-            this.DpiChanged += Form1_DpiChanged;              
+            if (HasDeviceDpi)
+                HookDpiChanged();
+        }
+
+        // Form.DpiChanged and Control.DeviceDpi came with .NET 4.7; Mono's WinForms has neither, so they are reached only where they exist.
+        static readonly bool HasDeviceDpi = typeof(Control).GetProperty("DeviceDpi") != null;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void HookDpiChanged()
+        {
+            this.DpiChanged += Form1_DpiChanged;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private int GetDeviceDpi()
+        {
+            return DeviceDpi;
         }
 
         private void Form1_DpiChanged(object sender, DpiChangedEventArgs e)
@@ -89,7 +105,7 @@ namespace StandardOptionsLibrary
 
         private void ApplyDpiGridSizing()
         {
-            int dpi = DeviceDpi;
+            int dpi = HasDeviceDpi ? GetDeviceDpi() : 96;
             if (dpi <= 0)
             {
                 dpi = 96;

@@ -6,5 +6,8 @@ namespace LanleVel.CatalogManager
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public static bool ToBool(this byte value) { return Convert.ToBoolean(value); }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+        public static bool ToBool(this long value) { return Convert.ToBoolean(value); }
     }
 }

@@ -13,6 +13,14 @@ namespace LanleVel.CatalogManager
         public static IEnumerable<DataColumn> GetColumns(this DataTable source)
         { return source.Columns.AsEnumerable(); }
 
+        // CopyToDataTable that gives an empty table of the schema's columns when no row is left
+        public static DataTable CopyToDataTable(this IEnumerable<DataRow> source, DataTable schema)
+        {
+            DataTable table = schema.Clone();
+            source.CopyToDataTable(table, LoadOption.OverwriteChanges);
+            return table;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public static void SetColumnsOrder(this DataTable dtbl, params string[] columnNames)
         {

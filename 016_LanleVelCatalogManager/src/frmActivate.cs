@@ -118,31 +118,31 @@ namespace LanleVel.CatalogManager
                 case "DISABLE":
                     break;
                 case "CAT_NAME":
-                    if ((int)this.c1TrueDBGrid1[e.Row, "DISABLE"] == 2)
+                    if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor =  myColor;
                     }
                     break;
                 case "CAT_CODE":
-                    if ((int)this.c1TrueDBGrid1[e.Row, "DISABLE"] == 2)
+                    if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
                     }
                     break;
                 case "VER":
-                    if ((int)this.c1TrueDBGrid1[e.Row, "DISABLE"] == 2)
+                    if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
                     }
                     break;
                 case "START_DATE":
-                    if ((int)this.c1TrueDBGrid1[e.Row, "DISABLE"] == 2)
+                    if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
                     }
                     break;
                 case "END_DATE":
-                    if ((int)this.c1TrueDBGrid1[e.Row, "DISABLE"] == 2)
+                    if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
                     }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using PartPreview;
 
 namespace LanleVel.CatalogManager.Models {
     [System.SerializableAttribute()]
@@ -16,7 +17,7 @@ namespace LanleVel.CatalogManager.Models {
             Version = row.Field<string>("VER");
             OriginId = row.Field<long>("ORIGIN_CAT_ID");
             ProgramId = row.Field<long>("PROGRAM_ID");
-            StartDate = DateTime.Parse(row.Field<string>("END_DATE"));
+            StartDate = DateTime.Parse(row.Field<string>("START_DATE"));
             EndDate = DateTime.Parse(row.Field<string>("END_DATE"));
             isCurrent = false;
             PriceZoneCount = row.Field<long>("PriceZoneCount").ToString().ToInt32();

@@ -1,6 +1,5 @@
 using Mitavan.Lib;
 using Mitavan.Lib.IO;
-using Mitavan.Lib.Translation;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -40,24 +39,26 @@ namespace LanleVel.CatalogManager.Models
         private void BindData(DataTable _Enterprises, DataTable _Catalogs, DataTable _TestCatalogs = null, DataTable _Manifest = null, DataTable _PriceList = null)
         {
 
-            dtEnterprises = _Enterprises.Select("DISABLE <> 1").CopyToDataTable();
+            dtEnterprises = _Enterprises.Select("DISABLE <> 1").CopyToDataTable(_Enterprises);
             dtEnterprises.TableName = "ent";
             dtEnterprises.DefaultView.Sort = "ENT_NAME ASC";
             dtEnterprises = dtEnterprises.DefaultView.ToTable();
 
             List<Int64> ents = dtEnterprises.AsEnumerable().Select(x => x.Field<Int64>("ID")).ToList();
-            dtCatalogs = _Catalogs.Select("DISABLE <> 1").AsEnumerable().Where(x => ents.Contains(x.Field<Int64>("ENT_ID"))).CopyToDataTable();
+            dtCatalogs = _Catalogs.Select("DISABLE <> 1").AsEnumerable().Where(x => ents.Contains(x.Field<Int64>("ENT_ID"))).CopyToDataTable(_Catalogs);
             dtCatalogs.TableName = "cat";
 
             List<Int64> cats = dtCatalogs.AsEnumerable().Select(x => x.Field<Int64>("CAT_ID")).ToList();
-            dtPriceList = _PriceList.AsEnumerable().Where(x => cats.Contains(x.Field<Int64>("CAT_ID"))).CopyToDataTable();
+            if (_PriceList == null)
+                _PriceList = new DataTable { Columns = { { "CAT_ID", typeof(Int64) } } };
+            dtPriceList = _PriceList.AsEnumerable().Where(x => cats.Contains(x.Field<Int64>("CAT_ID"))).CopyToDataTable(_PriceList);
             dtPriceList.TableName = "lst";
 
             if (_TestCatalogs != null)
             {
                 dtTestCatalogs = _TestCatalogs.Copy();
             }
-            dtManifest = _Manifest.Copy();
+            dtManifest = _Manifest?.Copy();
 
             AddAdditionalEnterpriseColumns(dtEnterprises);
             AddAdditionalCatalogColumns(dtCatalogs);
