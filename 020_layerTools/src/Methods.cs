@@ -16,6 +16,9 @@ namespace layerTools
 {
     public class Methods
     {
+        // Where testBlockAllLayers writes each layer's drawing.
+        public static string myDwgsFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\My Dwgs\\";
+
         public static LayerTableRecord[] getAllLayers(Database db)
         {
             if (db == null) { db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database; }
@@ -861,7 +864,7 @@ namespace layerTools
 
                             using (Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
                             {
-                                string destDwgFilePath = "C:\\Users\\lorderio\\Documents\\My Dwgs\\" + l + ".dwg";
+                                string destDwgFilePath = myDwgsFolder + l + ".dwg";
                                 Database destDb = new Database(true, true);
 
                                 using (Transaction acTrans2 = destDb.TransactionManager.StartTransaction())

@@ -38,7 +38,7 @@ namespace layerTools
         bool entityYesNo;
         string listType = null;
         bool loaded;
-        string[] layerNames = allLayerNames(true);
+        string[] layerNames = allLayerNames(true, null);
 
         public listEntitiesOnLayerForm()
         {
@@ -227,6 +227,7 @@ namespace layerTools
             if (rdBtnList.Checked) listType = "rdBtnList"; else if (rdBtnSummary.Checked) listType = "rdBtnSummary"; else listType = "rdBtnBoth";
             global::Common.Methods.saveLast(regFolder, "listType", listType);
             global::Common.Methods.saveLast(regFolder, "chkBxXrefLayers", chkBxXrefLayers.Checked ? "1" : "0");
+            global::Common.Methods.saveLast(regFolder, "chkBxEntityCount", chkBxEntityCount.Checked ? "1" : "0");
             global::Common.Methods.saveLast(regFolder, "chkBxLayerOn", chkBxLayerOn.Checked ? "1" : "0");
             global::Common.Methods.saveLast(regFolder, "chkBxPurge", chkBxPurge.Checked ? "1" : "0");
             if (rdBtnNothing.Checked) { global::Common.Methods.saveLast(regFolder, "rdBtnErase", "0"); global::Common.Methods.saveLast(regFolder, "rdBtnHighlight", "0"); global::Common.Methods.saveLast(regFolder, "rdBtnNothing", "1"); }
