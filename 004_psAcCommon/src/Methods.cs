@@ -57,7 +57,7 @@ namespace psAcCommon
 
         public static bool deleteAllInPsZipCopyFilesFolder()
         {
-            Directories.deleteDirectoryFilesAndSubfolders(sBraviTecZipCopyFilesPath);
+            nordeTix.Directories.deleteDirectoryFilesAndSubfolders(sBraviTecZipCopyFilesPath);
 
             var psFolder = existPsZipCopyFilesFolder();
             if (psFolder.Exists && psFolder.GetFiles().Count() == 0) return true;
