@@ -23,7 +23,6 @@ using System.Linq;
 
 using Exception = System.Exception;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
-using psCommon.Enums;
 
 namespace prideRa
 {

@@ -7,6 +7,8 @@ using Autodesk.AutoCAD.ApplicationServices.Core;
 
 [assembly: ExtensionApplication(typeof(prideRa.CatalogPaletteControl.CatalogPaletteCommands))]
 [assembly: CommandClass(typeof(prideRa.CatalogPaletteControl.CatalogPaletteCommands))]
+[assembly: CommandClass(typeof(prideRa.Commands))]
+[assembly: CommandClass(typeof(prideRa.ThruViewSettings))]
 
 namespace prideRa
 {
@@ -14,12 +16,18 @@ namespace prideRa
     {
         public class CatalogPaletteCommands : IExtensionApplication
         {
+            // The plug-in's start: the login and document events, then the command list and the system-variable hook.
+            static readonly IExtensionApplication[] parts = { new MyPlugin(), new Commands.prideRaPrintCommands() };
+
             public void Initialize()
             {
+                foreach (IExtensionApplication part in parts) part.Initialize();
             }
 
             public void Terminate()
-            { }
+            {
+                foreach (IExtensionApplication part in parts) part.Terminate();
+            }
         }
     }
 }

@@ -17,19 +17,18 @@ using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
 using Exception = Autodesk.AutoCAD.Runtime.Exception;
+using Timer = System.Windows.Forms.Timer;
 using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.GraphicsInterface;
 using blockTools;
-using color = nordeTix.acColor;
 using Autodesk.AutoCAD.EditorInput;
 using Point3d = Autodesk.AutoCAD.Geometry.Point3d;
 using Vector3d = Autodesk.AutoCAD.Geometry.Vector3d;
-using Autodesk.AutoCAD.Windows.Data;
 
 
 namespace prideRa
 {
-    public class CatalogPaletteControl : UserControl
+    public partial class CatalogPaletteControl : UserControl
     {
         public static ManufactureInformation mfgInfoReturned = new ManufactureInformation();
         public static ManufactureInformation mfgInfoReturnedCopy = new ManufactureInformation();

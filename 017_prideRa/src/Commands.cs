@@ -65,7 +65,7 @@ public class Commands {
     [CommandMethod("ZXFLOAD")]
     public void zxfload()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             zxfPnForm form = new zxfPnForm();
             form.StartPosition = FormStartPosition.CenterParent;
@@ -96,7 +96,7 @@ public class Commands {
     [CommandMethod("SIFTODWG")]
     public void SifToDwg()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             SifToDWG f = new SifToDWG();
             f.StartPosition = FormStartPosition.CenterScreen;
@@ -112,7 +112,7 @@ public class Commands {
     public void PartPlace()
     {
 
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
                 PartPlaceForm frm = new PartPlaceForm();
                 frm.ShowDialog();
@@ -130,7 +130,7 @@ public class Commands {
     [CommandMethod("PNP")]
     public void DragDrop()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             prideRa.DragDrop.DragDropMethod();
         }
@@ -150,7 +150,7 @@ public class Commands {
     [CommandMethod("PSPLACE")]
     public void CatalogPalette()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             prideRa.CatalogPalette.CreateCatalogPalette();
         }
@@ -211,11 +211,11 @@ public class Commands {
         
         if (!isAllowed)
         {
-            Methods.isValidAccessCode = false;
+            psCommon.Methods.isValidAccessCode = false;
         }
         else
         {
-            Methods.isValidAccessCode = true;
+            psCommon.Methods.isValidAccessCode = true;
         }
     }
 
@@ -242,12 +242,12 @@ public class Commands {
 
     private async void pmAccess_Signout()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             bool closeapp = await MyPlugin.login.SessionSignOut();
             if (closeapp == true)
             {
-                Methods.isValidAccessCode = false;
+                psCommon.Methods.isValidAccessCode = false;
                 MessageBox.Show("You Successfully Logged Out");
             }
             else
@@ -261,7 +261,7 @@ public class Commands {
     [CommandMethod("PSREOPT")]
     public void Psreopt()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             PsReopt.PsReoptBlock();
         }
@@ -636,7 +636,7 @@ public class Commands {
     [CommandMethod("EQC")]
     public static void DisplyXData1()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             LoadXDataToPS.SelectXData();
         }
@@ -653,7 +653,7 @@ public class Commands {
     {
         object UserOrtho = AcadApp.GetSystemVariable("ORTHOMODE");
 
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             Convert2DTo3D.Converting2DTo3D();
             Convert2DTo3D.VPointNet();
@@ -672,7 +672,7 @@ public class Commands {
     [CommandMethod("3DTO2D")]
     public static void Conv3DTo2D()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             Convert3DTo2D.Converting3DTo2D();
             Convert3DTo2D.VPointNet();
@@ -703,6 +703,17 @@ public class Commands {
     }
 
     [CommandMethod("SXD")]
+    public static void SetXData()
+    {
+        PromptEntityResult per = AcadApp.DocumentManager.MdiActiveDocument.Editor.GetEntity("\nSelect object: ");
+        if (per.Status != PromptStatus.OK) return;
+        using (Transaction tr = per.ObjectId.Database.TransactionManager.StartTransaction())
+        {
+            SetXData(tr.GetObject(per.ObjectId, OpenMode.ForWrite));
+            tr.Commit();
+        }
+    }
+
     public static void SetXData(DBObject obj)
     {
         xData.SetXData(obj);
@@ -733,9 +744,9 @@ public class Commands {
 
             files = tmpPathDir.GetFiles("*.dxf");
             if (files.Length == 0)
-                Methods.alert("Complete");
+                nordeTix.Methods.alert("Complete");
             else
-                Methods.alert(String.Format("Unable to delete {0} files.", files.Length.ToString()));
+                nordeTix.Methods.alert(String.Format("Unable to delete {0} files.", files.Length.ToString()));
         }
     }
 
@@ -818,7 +829,7 @@ public class Commands {
     [CommandMethod("optionCopy")]
     public void optionCopy()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             OptionCopy.optionCopyMethod();
         }
@@ -837,7 +848,7 @@ public class Commands {
     [CommandMethod("optionView", CommandFlags.UsePickSet)]
     public void optionView()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             OptionView.optionViewMethod();
         }
@@ -882,7 +893,7 @@ public class Commands {
     [CommandMethod("psCursorInfoOff")]
     public void psCursorInfoOff()
     {
-        Methods.saveLast(psCursorPartInfo.regFolder, "isItOn", "0");
+        Common.Methods.saveLast(psCursorPartInfo.regFolder, "isItOn", "0");
         psCursorPartInfo.psCursorInfoOff();
         nordeTix.Methods.pln("The part information will not be displayed.");
     }
@@ -890,7 +901,7 @@ public class Commands {
     [CommandMethod("psCursorInfoOn")]
     public void psCursorInfoOn()
     {
-        Methods.saveLast(psCursorPartInfo.regFolder, "isItOn", "1");
+        Common.Methods.saveLast(psCursorPartInfo.regFolder, "isItOn", "1");
         psCursorPartInfo.psCursorInfoOn();
         nordeTix.Methods.pln("The part information will now be displayed.");
     }
@@ -947,7 +958,7 @@ public class Commands {
     [CommandMethod("psUpgradeDwg")]
     public void psUpgradeDwg()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             prideRa.PsUpgradeDwg.psUpgradeDwgMethod();
         }
@@ -974,7 +985,7 @@ public class Commands {
     [CommandMethod("replaceBlock")]
     public void replaceBlock()
     {
-        if (Methods.isValidAccessCode)
+        if (psCommon.Methods.isValidAccessCode)
         {
             prideRa.ReplaceBlock.replaceBlockMethod();
         }

@@ -10,7 +10,6 @@ using Autodesk.AutoCAD.Windows;
 using System.Windows.Forms;
 using MACD = Autodesk.AutoCAD.DatabaseServices;
 
-using Autodesk.AutoCAD.Internal.Utility;
 using acad = Autodesk.AutoCAD.ApplicationServices.Application;
 using aint = Autodesk.AutoCAD.Internal;
 using psSym = psAcCommon.psSymbolMethods;

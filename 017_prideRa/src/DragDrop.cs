@@ -7,9 +7,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.EditorInput;
-using System.Windows.Controls;
 using Microsoft.Win32;
-using Autodesk.AutoCAD.Internal.PropertyInspector;
 
 namespace prideRa
 {

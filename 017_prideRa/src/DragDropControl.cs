@@ -13,7 +13,6 @@ using DataTable = System.Data.DataTable;
 using System.IO;
 using EnterpriseManagerControl.v8;
 using Microsoft.Win32;
-using Autodesk.AutoCAD.Internal.PropertyInspector;
 
 
 namespace prideRa

@@ -6,10 +6,8 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 
-using Newtonsoft.Json;
-using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using appSets = prideRa.Properties.Settings;
-using static Mitavan.Lib;
+using Mitavan.Lib;
 namespace prideRa
 {
     class Global

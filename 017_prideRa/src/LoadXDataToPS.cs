@@ -23,9 +23,8 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 
-using PSPCommon;
 using Autodesk.AutoCAD.Runtime;
-using LanleVel.Specification.DataDefinitions;
+using static LanleVel.Specification.DataDefinitions;
 using LanleVel.Specification;
 using EnterpriseManagerControl.v8;
 

@@ -4,13 +4,10 @@ using System.Windows.Forms;
 
 using static nordeTix.Methods;
 using Common;
-using dbg = psCommon.debug;
 using reg = psCommon.registry;
-using nm = psCommon.Resources.Strings;
 
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Colors;
-using static nordeTix.al;
 using IOPath = System.IO.Path;
 using Layers = psAcCommon.Layers;
 

@@ -27,18 +27,15 @@ using psArch = dordeLin;
 using acPsC = psAcCommon;
 
 using utils = nordeTix.Methods;
-using appException = psAcCommon.psAcApplicationException;
 using blkTool = blockTools.Methods;
 using dictTool = dictionaryTools.Methods;
-using EnterpriseManagerControl.v8.CatalogReaderControl;
+using static EnterpriseManagerControl.v8.CatalogReaderControl;
 using layerTools;
 using Mitavan.Lib;
 using EnterpriseManagerControl.v8;
-using SpecDb.v8;
 using ssTools = selectionSetTools.Methods;
 using Color = System.Drawing.Color;
 using prideRa.Properties;
-using Newtonsoft.Json;
 
 namespace prideRa
 {

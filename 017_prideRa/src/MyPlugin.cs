@@ -8,6 +8,7 @@ using Mitavan.Lib.Credentials;
 using System.Windows.Forms;
 using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
+using Exception = System.Exception;
 using blockTools;
 using dictionaryTools;
 using psCommon;

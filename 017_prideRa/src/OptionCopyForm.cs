@@ -471,7 +471,7 @@ namespace prideRa
             if (pKey == null) pKey = Registry.CurrentUser.CreateSubKey(OptionCopy.regFolder);
             if (pKey != null)
             {
-                Methods.deleteRegistrySubKeys(pKey, "chkBxPartNumberTo");
+                Common.Methods.deleteRegistrySubKeys(pKey, "chkBxPartNumberTo");
                 
                 // SetValue with an int stores a DWORD, which the (int) casts in Load expect.
                 pKey.SetValue("chkBxPartNumberTo", OptionCopy.chkBxPartNumberToValue);

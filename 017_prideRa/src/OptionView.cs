@@ -9,15 +9,12 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.Windows;
 using EnterpriseManagerControl.v8;
-using nordeTix = Common;
 using registry = psCommon.registry;
 using Common;
 using psAcCommon;
 
 using blockTools;
-using selectSetTools;
 using layerTools;
-using dictTools;
 using scaleTools;
 using Methods = blockTools.Methods;
 using Autodesk.AutoCAD.ApplicationServices.Core;
@@ -57,7 +54,6 @@ namespace prideRa
 
         public static bool runOptionView = false;
 
-        [CommandMethod("OptionView")]
         public static void optionViewMethod()
         {
             psCursorPartInfo.psCursorInfoOff();
@@ -114,7 +110,7 @@ namespace prideRa
                             mfc.PartInformation.Name = ps.partNumber;
                             mfc.PartInformation.Description = "";
 
-                            var tagInfo = Methods.getAllAttributeTagsAndValues(blk, acCurDb);
+                            var tagInfo = blockTools.Methods.getAllAttributeTagsAndValues(blk, acCurDb);
                             string strOptions = psAcCommon.Methods.getOptionsAttributeValue(tagInfo, false);
 
                             if (!String.IsNullOrEmpty(strOptions) && strOptions != "\\," && strOptions != "," && strOptions != ".")

@@ -12,7 +12,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using System.Drawing;
 using Autodesk.AutoCAD.Windows;
 using psCommon;
-using psCommon.Enums;
 
 namespace prideRa
 {

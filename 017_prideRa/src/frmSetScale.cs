@@ -10,7 +10,6 @@ namespace prideRa
     using System;
     using System.Drawing;
     using System.Windows.Forms;
-using static Mitavan.Lib;
 
     /// <summary>
     /// This class extends System.Windows.Forms.Form.

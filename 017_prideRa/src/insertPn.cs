@@ -11,7 +11,6 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
 using AcAp = Autodesk.AutoCAD.ApplicationServices.Application;
 using MDA = Autodesk.AutoCAD.ApplicationServices;
-using ACET = nordeTix.ExtensionMethods;
 using ACM = nordeTix.Methods;
 using PCM = psCommon.Methods;
 using PSM = psAcCommon.psSymbolMethods;
@@ -21,13 +20,9 @@ using System.Security.Cryptography;
 using Autodesk.AutoCAD.Runtime;
 using Microsoft.Win32;
 using IO = System.IO;
-using static psCommon.Common;
-using Autodesk.AutoCAD.PlottingServices;
 
 using Valid = Common.valid;
 
-using System.Windows.Controls;
-using System.Text.Json;
 
 namespace prideRa
 {

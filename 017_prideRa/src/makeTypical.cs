@@ -2,7 +2,6 @@ using psAcCommon;
 using System;
 using System.Windows.Forms;
 using System.IO;
-using dbg = psCommon.debug;
 using reg = psCommon.registry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;

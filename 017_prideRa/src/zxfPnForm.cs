@@ -54,7 +54,7 @@ namespace prideRa
             {
                 txtFileName.Text = ofd.SafeFileName;
                 txtFilePath.Text = ofd.FileName;
-                Methods.zxfPath = txtFilePath.Text;
+                psCommon.Methods.zxfPath = txtFilePath.Text;
             }
         }
 
@@ -76,7 +76,7 @@ namespace prideRa
             bool intAddPart = false;
             bool intAddOrientation = false;
 
-            var lines = Methods.readZxfFile();
+            var lines = psCommon.Methods.readZxfFile();
             if (lines == null)
                 return;
             if (lines.Length < 0)
