@@ -1,6 +1,5 @@
 #region
 
-using System.Runtime.Loader;
 using PartPreview;
 
 #endregion

@@ -9,6 +9,7 @@ namespace PartPreview
     using devDept.Eyeshot.Control;
     using devDept.Geometry;
     using devDept.Graphics;
+    using ToolBarButton = devDept.Eyeshot.Control.ToolBarButton;
 
     public partial class PartPreviewControl : UserControl, IDisposable
     {

@@ -222,6 +222,7 @@ namespace PartPreview
                         i++;
                     }
                     vp.CurrentBlock.Entities.AddRange(resultMesh);
+                    resultMesh.Clear();
                     vp.SetParentAsCurrent(true);
                 }
 

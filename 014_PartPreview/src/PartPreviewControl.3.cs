@@ -10,7 +10,6 @@ using devDept.Geometry;
 using devDept.Graphics;
 using System.Windows.Forms;
 using System.IO;
-using Mitavan.Lib.v8;
 
 namespace PartPreview
 {
@@ -223,6 +222,7 @@ namespace PartPreview
                         cnt += 1;
                     }
                     vp.CurrentBlock.Entities.AddRange(InnerMeshs);
+                    InnerMeshs.Clear();
                     vp.SetParentAsCurrent();
                 }
             }

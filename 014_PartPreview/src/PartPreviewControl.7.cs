@@ -3,11 +3,9 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Mitavan.Lib.Configuration;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
 using Microsoft.CSharp.RuntimeBinder;
-using WriteDXFs = Mitavan.Lib.Translators.WriteDXFs;
 using ReadDXF = devDept.Eyeshot.Translators.ReadDXF;
 
 #endregion

@@ -8,13 +8,7 @@ using devDept.Eyeshot.Collections;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
 using devDept.Eyeshot.Control;
-using devDept.Eyeshot.Nurbs;
-using devDept.Eyeshot.Nurbs.Serialization;
-using devDept.Eyeshot.Environment;
-using devDept.Serialization;
-using devDept.Eyeshot.Model;
 using devDept.Graphics;
-using Configura.Data;
 using PartPreview.UI;
 using Entity = devDept.Eyeshot.Entities.Entity;
 

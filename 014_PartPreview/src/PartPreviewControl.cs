@@ -2,25 +2,20 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
+using System.ComponentModel;
 using devDept.Geometry;
 using System.IO;
 using devDept.Eyeshot;
-using devDept.Serialization;
-using devDept.Eyeshot.Model;
 using devDept.Eyeshot.Collections;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
 using devDept.Eyeshot.Control;
-using devDept.Eyeshot.Nurbs;
-using devDept.Eyeshot.Nurbs.Serialization;
 using System.Drawing;
 using System.Diagnostics;
-using devDept.Eyeshot.Environment;
 using devDept.Graphics;
 using System.Reflection;
 using System.Collections;
 using System.Linq;
-using Configura.Data;
 using PartPreview.UI;
 using Entity = devDept.Eyeshot.Entities.Entity;
 using Image = System.Drawing.Image;
@@ -167,7 +162,7 @@ namespace PartPreview
         private void LoadEyeshot()
         {
             var AssemblyDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            string EyeShotDir = AssemblyDirectory + "\\devDept.Eyeshot.x64.v2025.dll";
+            string EyeShotDir = Path.Combine(AssemblyDirectory, "devDept.Eyeshot.x64.v2025.dll");
             myAssembly = Assembly.LoadFrom(EyeShotDir);
         }
 

@@ -13,6 +13,7 @@ using devDept.Eyeshot.Entities;
 using System.Linq;
 using DataTable = System.Data.DataTable;
 using Eyeshot = devDept.Eyeshot;
+using Point = System.Drawing.Point;
 
 namespace PartPreview
 
@@ -124,7 +125,7 @@ namespace PartPreview
                 {
 
                     string s = Path.GetFileNameWithoutExtension(ent_folder);
-                    string manifestpath = ent_folder + "\\manifest.xml";
+                    string manifestpath = Path.Combine(ent_folder, "manifest.xml");
                     string swatchespath = PMPointer.GetSwatchesPath(s);
 
                     if (System.IO.Directory.Exists(swatchespath))
@@ -400,8 +401,8 @@ namespace PartPreview
             else if (lvwMats.SelectedItems[0].ToolTipText == "ENTERPRISE")
             {
 
-                string materialpath = String.Format("{0}\\Materials\\{1}.mat", lvwMats.SelectedItems[0].Tag.ToString(), lvwMats.SelectedItems[0].Text);
-                string swatchpath = String.Format("{0}\\Swatches\\{1}.png", lvwMats.SelectedItems[0].Tag.ToString(), lvwMats.SelectedItems[0].Text);
+                string materialpath = Path.Combine(lvwMats.SelectedItems[0].Tag.ToString(), "Materials", lvwMats.SelectedItems[0].Text + ".mat");
+                string swatchpath = Path.Combine(lvwMats.SelectedItems[0].Tag.ToString(), "Swatches", lvwMats.SelectedItems[0].Text + ".png");
                 if (File.Exists(materialpath))
                 {
                     filepath = materialpath;
@@ -598,20 +599,20 @@ namespace PartPreview
                 txtSearch.Text = "";
                 btnClear.Enabled = false;
 
-                if (Directory.Exists(ent_folder + "\\Swatches"))
+                if (Directory.Exists(Path.Combine(ent_folder, "Swatches")))
                 {
 
-                    swatch_filepaths = Directory.GetFiles(ent_folder + "\\Swatches", "*.png");
+                    swatch_filepaths = Directory.GetFiles(Path.Combine(ent_folder, "Swatches"), "*.png");
                     if (swatch_filepaths.Length == 0)
                     {
-                        Globals.logger.Error(string.Format("Files missing in: {0}", ent_folder + "\\Swatches"));
+                        Globals.logger.Error(string.Format("Files missing in: {0}", Path.Combine(ent_folder, "Swatches")));
 
                     }
 
                     dt = new DataTable();
                     dt.Columns.Add("filename");
                     dt.Columns.Add("filepath");
-                    var dirInfo = new DirectoryInfo(ent_folder + "\\Swatches");
+                    var dirInfo = new DirectoryInfo(Path.Combine(ent_folder, "Swatches"));
                     foreach (var file in dirInfo.GetFiles("*.png"))
                     {
                         dt.Rows.Add(Path.GetFileNameWithoutExtension(file.Name), file.FullName);
@@ -620,7 +621,7 @@ namespace PartPreview
 
                 else
                 {
-                    Globals.logger.Error(string.Format("Folder missing: {0}", ent_folder + "\\Swatches"));
+                    Globals.logger.Error(string.Format("Folder missing: {0}", Path.Combine(ent_folder, "Swatches")));
                     return;
                 }
 

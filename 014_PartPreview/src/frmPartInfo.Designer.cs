@@ -35,7 +35,7 @@ namespace PartPreview
 
         private void Button2_Click(object sender, System.EventArgs e)
         {
-            System.Diagnostics.Process.Start(System.IO.Path.GetTempPath() + @"\LanleVel Temp");
+            System.Diagnostics.Process.Start(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanleVel Temp"));
         }
 
         [System.Diagnostics.DebuggerNonUserCode]
@@ -101,6 +101,7 @@ namespace PartPreview
             txtApp.ReadOnly = true;
             txtApp.Size = new System.Drawing.Size(529, 20);
             txtApp.TabIndex = 1;
+            txtApp.MouseDoubleClick += txtApp_MouseDoubleClick;
             // 
             // Label1
             // 
@@ -183,6 +184,7 @@ namespace PartPreview
             Button1.TabIndex = 0;
             Button1.Text = "Close";
             Button1.UseVisualStyleBackColor = true;
+            Button1.Click += Button1_Click;
             // 
             // Button2
             // 
@@ -193,6 +195,7 @@ namespace PartPreview
             Button2.TabIndex = 13;
             Button2.Text = "Open Temp Folder";
             Button2.UseVisualStyleBackColor = true;
+            Button2.Click += Button2_Click;
             // 
             // txtMats
             // 

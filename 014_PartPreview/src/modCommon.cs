@@ -61,7 +61,7 @@ public static class modCommon {
                     }
                 }
 
-                Globals.logger.Error(mymessage, show_user: show_msg, calling_method: "Error");
+                Globals.logger.Error(mymessage, show_msg: show_msg, msg_title: "Error");
             }
             else {
                 Globals.logger.Info(mymessage);
