@@ -68,7 +68,7 @@ namespace layerTools
             if (check != null && check == "1") chkBxLayerOn.Checked =true;
 
             check = global::Common.Methods.readLast(regFolder, "chkBxPurge");
-            if (check != null && check == "1") chkBxPurge.Checked = true;
+            if (check != null && check == "1") { chkBxPurge.Checked = true; purgeYesNo = true; }
 
             check = global::Common.Methods.readLast(regFolder, "rdBtnNothing");
             if (check != null && check == "1") { rdBtnErase.Checked = false;rdBtnHighlight.Checked = false;rdBtnNothing.Checked = true; }

@@ -393,6 +393,23 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         BlockIcon(doc.Database, b.Length == 0 ? "*" : b);
                         return true;
                     }
+                case "-LAYER":
+                    {
+                        // Only the ? option (list); an empty answer ends the command.
+                        string o;
+                        while (!string.IsNullOrEmpty(o = Ask("Enter an option [?/Make/Set/New/ON/OFF/Freeze/Thaw/LOck/Unlock]: ")))
+                            if (o.TrimStart('_') == "?") ListLayers(doc.Database, Ask("Enter layer name(s) to list <*>: "));
+                        return true;
+                    }
+                case "-PURGE":
+                    {
+                        string o = Ask("Enter type of unused objects to purge [Blocks/LAyers/All]: ")?.TrimStart('_').ToUpperInvariant();
+                        if (string.IsNullOrEmpty(o)) return true;
+                        Ask("Enter name(s) to purge <*>: ");
+                        Ask("Verify each name to be purged? [Yes/No] <Y>: ");
+                        Purge(doc.Database, o != "LA" && o != "LAYERS", o != "B" && o != "BLOCKS");
+                        return true;
+                    }
                 case "-INSERT": case "INSERT":
                     {
                         string b = Ask("Enter block name or [?]: ");
@@ -525,6 +542,65 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
 
         // LIST: each selected entity's type, handle, layer, colour and geometry; a block reference's name and attributes.
+        // -LAYER ?: each layer whose name matches the pattern (wildcards, commas), with its state, color and linetype.
+        static void ListLayers(Database db, string pattern)
+        {
+            if (string.IsNullOrEmpty(pattern)) pattern = "*";
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                Console.WriteLine("\nLayer name           State       Color  Linetype");
+                foreach (ObjectId id in lt)
+                {
+                    var l = (LayerTableRecord)tr.GetObject(id, OpenMode.ForRead);
+                    if (!SelectionFilter.WcMatch(l.Name, pattern)) continue;
+                    var ltr = l.LinetypeObjectId.IsNull ? null : (LinetypeTableRecord)tr.GetObject(l.LinetypeObjectId, OpenMode.ForRead);
+                    Console.WriteLine(string.Format("{0,-20} {1,-3} {2,-1} {3,-4} {4,6}  {5}", l.Name, l.IsOff ? "Off" : "On", l.IsFrozen ? "F" : ".", l.IsLocked ? "L" : ".", l.Color.ColorIndex, ltr?.Name ?? "Continuous"));
+                }
+                tr.Commit();
+            }
+        }
+
+        // -PURGE: erases the blocks no block reference uses and the layers no entity is on (not 0, Defpoints or the current one),
+        // again until nothing more goes, as erasing a block can leave its layers unused.
+        static void Purge(Database db, bool blocks, bool layers)
+        {
+            for (bool more = true; more;)
+            {
+                more = false;
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var usedBlocks = new HashSet<ObjectId>();
+                    var usedLayers = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "0", "Defpoints" };
+                    var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                    foreach (ObjectId bid in bt)
+                        foreach (ObjectId eid in (BlockTableRecord)tr.GetObject(bid, OpenMode.ForRead))
+                        {
+                            var e = (Entity)tr.GetObject(eid, OpenMode.ForRead);
+                            usedLayers.Add(e.Layer);
+                            if (e is BlockReference br) usedBlocks.Add(br.BlockTableRecord);
+                        }
+                    usedLayers.Add(((LayerTableRecord)tr.GetObject(db.Clayer, OpenMode.ForRead)).Name);
+                    if (blocks) foreach (ObjectId bid in bt)
+                    {
+                        var b = (BlockTableRecord)tr.GetObject(bid, OpenMode.ForRead);
+                        if (b.IsLayout || b.IsAnonymous || usedBlocks.Contains(bid)) continue;
+                        b.UpgradeOpen(); b.Erase(); more = true;
+                        Console.WriteLine("Deleting block \"" + b.Name + "\".");
+                    }
+                    var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                    if (layers) foreach (ObjectId lid in lt)
+                    {
+                        var l = (LayerTableRecord)tr.GetObject(lid, OpenMode.ForRead);
+                        if (usedLayers.Contains(l.Name)) continue;
+                        l.UpgradeOpen(); l.Erase(); more = true;
+                        Console.WriteLine("Deleting layer \"" + l.Name + "\".");
+                    }
+                    tr.Commit();
+                }
+            }
+        }
+
         static void List(PromptSelectionResult sel)
         {
             if (sel.Status != PromptStatus.OK) return;
