@@ -22,7 +22,7 @@ namespace BraviTecSplash.SplashScreenTest
 {
 	public class Startup : IExtensionApplication
     {
-        public static string psplacea = string.Format("{0}\\LanleVel\\psplacea.ini", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+        public static string psplacea = string.Format("{0}\\LanleVel\\PSPlaceA.ini", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
 
         public void Initialize()
         {

@@ -2,34 +2,42 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Linq;
 
 namespace Mitavan.Lib.Credentials.Legacy
 {
     /// <summary>
     /// The legacy sign-in's local settings: last run and last online check, the user of the last sign-in and the licensed
-    /// programs with their expiry. Kept as XML in %APPDATA%\LanleVel\License (server and setup runs: %PROGRAMDATA%).
+    /// programs with their expiry. Kept as XML (root "user") in %APPDATA%\LanleVel\License, protected for the current user
+    /// (server and setup runs: %PROGRAMDATA%, for the machine) as MCSettings reads it when it takes over a legacy licence.
     /// </summary>
     public class clsSettings
     {
         private const string DateFormat = "yyyy-MM-dd HH:mm:ss";
         private readonly string path;
         private XDocument doc;
+        private readonly DataProtectionScope scope;
+        private static readonly byte[] legacy_entropy = Encoding.Unicode.GetBytes("LEGACY_ENTROPY_PLACEHOLDER");
 
         public clsSettings(bool useProgramData)
         {
-            var root = Environment.GetFolderPath(useProgramData || Globals.isServer || Globals.isSetup
-                ? Environment.SpecialFolder.CommonApplicationData : Environment.SpecialFolder.ApplicationData);
+            bool machine = useProgramData || Globals.isServer || Globals.isSetup;
+            scope = machine ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser;
+            var root = Environment.GetFolderPath(machine ? Environment.SpecialFolder.CommonApplicationData : Environment.SpecialFolder.ApplicationData);
             path = Path.Combine(root, "LanleVel", "License");
             try
             {
-                doc = File.Exists(path) ? XDocument.Load(path) : null;
+                doc = File.Exists(path)
+                    ? XDocument.Parse(Encoding.Unicode.GetString(ProtectedData.Unprotect(Convert.FromBase64String(File.ReadAllText(path)), legacy_entropy, scope)))
+                    : null;
             }
             catch (Exception)
             {
                 doc = null;
             }
-            if (doc?.Root == null) doc = new XDocument(new XElement("settings"));
+            if (doc?.Root == null) doc = new XDocument(new XElement("user"));
         }
 
         private string Get(string name, string fallback) => doc.Root.Element(name)?.Value ?? fallback;
@@ -43,41 +51,45 @@ namespace Mitavan.Lib.Credentials.Legacy
         private void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            doc.Save(path);
+            var data = ProtectedData.Protect(Encoding.Unicode.GetBytes(doc.ToString()), legacy_entropy, scope);
+            File.WriteAllText(path, Convert.ToBase64String(data));
         }
 
-        public string GetLastRun() => Get("lastRun", DateTime.MinValue.ToString(DateFormat, CultureInfo.InvariantCulture));
-        public void SetLastRun() => Set("lastRun", DateTime.UtcNow.ToString(DateFormat, CultureInfo.InvariantCulture));
-        public string GetLastCheck() => Get("lastCheck", DateTime.MinValue.ToString());
-        public void SetLastCheck(string value) => Set("lastCheck", value);
+        public string GetLastRun() => Get("last_run", DateTime.MinValue.ToString(DateFormat, CultureInfo.InvariantCulture));
+        public void SetLastRun() => Set("last_run", DateTime.UtcNow.ToString(DateFormat, CultureInfo.InvariantCulture));
+        public string GetLastCheck() => Get("last_check", DateTime.MinValue.ToString());
+        public void SetLastCheck(string value) => Set("last_check", value);
 
         public PMUser GetUser()
         {
-            var u = doc.Root.Element("user");
-            var user = new PMUser();
-            if (u == null) return user;
-            user.Id = (string)u.Element("id") ?? "";
-            user.SS = (string)u.Element("ss") ?? "";
-            user.DataSS = (string)u.Element("datass") ?? "";
-            user.Username = (string)u.Element("username") ?? "";
-            user.FirstName = (string)u.Element("firstname") ?? "";
-            user.LastName = (string)u.Element("lastname") ?? "";
-            user.CompanyId = (int?)u.Element("companyid") ?? 0;
-            user.CompanyName = (string)u.Element("companyname") ?? "";
-            user.CatalogTesting = u.Elements("catalogtesting").Select(e => e.Value).ToArray();
-            return user;
+            var u = doc.Root;
+            return new PMUser
+            {
+                Id = (string)u.Element("id") ?? "",
+                SS = (string)u.Element("ss") ?? "",
+                DataSS = (string)u.Element("data_ss") ?? "",
+                Username = (string)u.Element("user_name") ?? "",
+                FirstName = (string)u.Element("first_name") ?? "",
+                LastName = (string)u.Element("last_name") ?? "",
+                CompanyId = (int?)u.Element("company_id") ?? 0,
+                CompanyName = (string)u.Element("company_name") ?? "",
+                CatalogTesting = u.Elements("catalog_testing").Select(e => e.Value).ToArray(),
+            };
         }
 
         public void SetUser(PMUser user)
         {
-            var u = new XElement("user",
-                new XElement("id", user.Id ?? ""), new XElement("ss", user.SS ?? ""), new XElement("datass", user.DataSS ?? ""),
-                new XElement("username", user.Username ?? ""), new XElement("firstname", user.FirstName ?? ""),
-                new XElement("lastname", user.LastName ?? ""), new XElement("companyid", user.CompanyId),
-                new XElement("companyname", user.CompanyName ?? ""));
-            foreach (var t in user.CatalogTesting ?? new string[0]) u.Add(new XElement("catalogtesting", t));
-            doc.Root.Element("user")?.Remove();
-            doc.Root.Add(u);
+            var u = doc.Root;
+            u.SetElementValue("id", user.Id ?? "");
+            u.SetElementValue("ss", user.SS ?? "");
+            u.SetElementValue("data_ss", user.DataSS ?? "");
+            u.SetElementValue("user_name", user.Username ?? "");
+            u.SetElementValue("first_name", user.FirstName ?? "");
+            u.SetElementValue("last_name", user.LastName ?? "");
+            u.SetElementValue("company_id", user.CompanyId);
+            u.SetElementValue("company_name", user.CompanyName ?? "");
+            u.Elements("catalog_testing").Remove();
+            foreach (var t in user.CatalogTesting ?? new string[0]) u.Add(new XElement("catalog_testing", t));
             Save();
         }
 
@@ -109,7 +121,7 @@ namespace Mitavan.Lib.Credentials.Legacy
         public void DeleteLicenseFile()
         {
             if (File.Exists(path)) File.Delete(path);
-            doc = new XDocument(new XElement("settings"));
+            doc = new XDocument(new XElement("user"));
         }
     }
 }
