@@ -31,9 +31,9 @@ namespace psAcCommon
 
 			if (Windows.Is64BitOperatingSystem)
 			{
-				CatalogReader64.CatReader(partNum, tempFileInput, tempFileOutput, callSelectEnterprise, callSelectPartNum);
+				CatalogReader64.CatReader(partNum, tempFileOutput, tempFileInput, callSelectEnterprise, callSelectPartNum);
 			} else {
-				CatalogReader32.CatReader(partNum, tempFileInput, tempFileOutput, callSelectEnterprise, callSelectPartNum);
+				CatalogReader32.CatReader(partNum, tempFileOutput, tempFileInput, callSelectEnterprise, callSelectPartNum);
 			}
 			string csEnterprise =       callSelectEnterprise.ToString();
 			string csPart       =       callSelectPartNum   .ToString();

@@ -55,24 +55,24 @@ namespace psAcCommon
         #region turn layers on
         public static void onPs2dLayer()
         {
-            if (layerTools.Methods.existLayer(ps2dLayerName)) layerTools.Methods.layerOff(ps2dLayerName);
+            if (layerTools.Methods.existLayer(ps2dLayerName)) layerTools.Methods.layerOn(ps2dLayerName);
         }
 
         public static void onPs3dLayer()
         {
-            if (layerTools.Methods.existLayer(ps3dLayerName)) layerTools.Methods.layerOff(ps3dLayerName);
+            if (layerTools.Methods.existLayer(ps3dLayerName)) layerTools.Methods.layerOn(ps3dLayerName);
         }
         #endregion
 
         #region turn layers off
         public static void offPs2dLayer()
         {
-            if (layerTools.Methods.existLayer(ps2dLayerName)) layerTools.Methods.layerOn(ps2dLayerName);
+            if (layerTools.Methods.existLayer(ps2dLayerName)) layerTools.Methods.layerOff(ps2dLayerName);
         }
 
         public static void offPs3dLayer()
         {
-            if (layerTools.Methods.existLayer(ps3dLayerName)) layerTools.Methods.layerOn(ps3dLayerName);
+            if (layerTools.Methods.existLayer(ps3dLayerName)) layerTools.Methods.layerOff(ps3dLayerName);
         }
         #endregion
     }

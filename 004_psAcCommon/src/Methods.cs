@@ -146,6 +146,7 @@ namespace psAcCommon
         {
             try
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filePath)));
                 using (StreamWriter writer = new StreamWriter(filePath))
                 {
                     WriteSection(writer, "PartNum", "PSPN", "CAPPN", "PARTNUMB", "CAPSTD", "PARTNO", "PROD_NO", "STYLE");

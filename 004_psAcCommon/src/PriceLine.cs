@@ -46,6 +46,8 @@ namespace psAcCommon
 
             if (!string.IsNullOrEmpty(pN) & !string.IsNullOrEmpty(catalogCode))
             {
+                if (Common.Windows.Is64BitOperatingSystem) CatalogReader64.PriceLine(pN, catalogCode, optionsPassed, tempFile);
+                else CatalogReader32.PriceLine(pN, catalogCode, optionsPassed, tempFile);
                 FileInfo tempFileFI = new FileInfo(tempFile);
                 if (tempFileFI.Exists)
                 {

@@ -94,6 +94,7 @@ namespace psAcCommon
 			}
 
 			if (Commands.dev) { nordeTix.Methods.pln("\nstart of setting 7Zip path\n\t"); Timer.startTimer(); }
+			string sevenZipDllFullPath = Path.Combine(Path.GetDirectoryName(typeof(dxfFiles).Assembly.Location), "7z.dll");
 			if (Commands.dev) { Timer.stopTimer(); }
 
 			if (Commands.dev) { nordeTix.Methods.pln("\nstart of 2d dxf file extracation from psm file\n\t"); Timer.startTimer(); }
@@ -106,6 +107,7 @@ namespace psAcCommon
 				valid.str(FullPathSavePointer)
 			) {
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\nstart of 2d dxf file extracation from psm file - if statement entered\n\t"); Timer.startTimer(); }
+				PSClient7z(psm2dPathFile, dxf2dFile, sevenZipDllFullPath, FullPathSavePointer);
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\nstart of 2d dxf file extracation from psm file - ExtractFiles extraction complete\n\t"); Timer.startTimer(); }
 				dxf2dFileInfo = new FileInfo(dxf2dPathFile);
 			}
@@ -143,6 +145,7 @@ namespace psAcCommon
 				valid.str(FullPathSavePointer)
 			) {
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\nstart of 3d dxf file extracation from psm file - ExtractFile if statement entered\n\t"); Timer.startTimer(); }
+				PSClient7z(psm3dPathFile, dxf3dFile, sevenZipDllFullPath, FullPathSavePointer);
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\nstart of 3d dxf file extracation from psm file - ExtractFiles extraction complete\n\t"); Timer.startTimer(); }
 				dxf3dFileInfo = new FileInfo(dxf3dPathFile);
 			}

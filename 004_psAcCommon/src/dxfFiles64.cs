@@ -193,6 +193,7 @@ namespace psAcCommon
                 ac.pln("\nstart of setting 7Zip path\n\t");
                 nordeTix.Timer.startTimer();
             }
+            string sevenZipDllFullPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(dxfFiles64).Assembly.Location), "7z.dll");
 
             if (Commands.dev)
             {
@@ -221,6 +222,7 @@ namespace psAcCommon
                     ac.pln("\nstart of 2d dxf file extraction from psm file - if statement entered\n\t");
                     nordeTix.Timer.startTimer();
                 }
+                PSClient7z(psm2dPathFile, dxf2dFile, sevenZipDllFullPath, tempFolderPath);
                 if (Commands.dev)
                 {
                     nordeTix.Timer.stopTimer();
@@ -330,6 +332,7 @@ namespace psAcCommon
                     ac.pln("\nstart of 3d dxf file extraction from psm file - ExtractFile if statement entered\n\t");
                     nordeTix.Timer.startTimer();
                 }
+                PSClient7z(psm3dPathFile, dxf3dFile, sevenZipDllFullPath, tempFolderPath);
                 if (Commands.dev)
                 {
                     nordeTix.Timer.stopTimer();
