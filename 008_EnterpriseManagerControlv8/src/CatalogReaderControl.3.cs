@@ -10,17 +10,11 @@ using System.Windows.Forms;
 using System.Xml;
 
 
-using Configura.Data;
-using CatalogData;
 using C1.Win.Command;
 using C1.Win.Ribbon;
 using NLog;
 using Fenvalor;
-using HaworthProduct;
-using HaworthUtilities;
 using static EnterpriseManagerControl.v8.Utilities;
-using Utilities;
-using Configura.Log;
 
 
 namespace EnterpriseManagerControl.v8

@@ -25,8 +25,6 @@ using C1.Win.Command;
 using NLog;
 using StandardOptionsLibrary;
 using Fenvalor;
-using Haworth;
-using RefreshBehavior;
 using System.Configuration;
 
 using System.Text.Json;

@@ -21,13 +21,6 @@ namespace EnterpriseManagerControl.v8
 {
     public partial class CatalogReaderControl : UserControl
     {
-        public enum CallingApplicationEnum
-        {
-            Configura,
-            PartLibrary
-
-        }; // This identifies the calling application for setting special control settings if required
-
         public void CollectActiveMfgInformation()
         {
             try
@@ -607,7 +600,7 @@ namespace EnterpriseManagerControl.v8
                     Cursor = Cursors.Default;
                     throw new Exception("Log file does not exist.");
                 }
-                Configura.Lib.Utilities.StartProcess(logFile);
+                Mitavan.Lib.Utilities.StartProcess(logFile);
                 Cursor = Cursors.Default;
             }
             catch (Exception theException)

@@ -1,4 +1,3 @@
-using Mitavan.Lib.v8;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,7 +8,6 @@ using C1.Win.Command;
 using System.Net.WebSockets;
 using System.Drawing;
 using Fenvalor;
-using SpecificationDatabase.v8;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Data.Common;
@@ -19,14 +17,6 @@ namespace EnterpriseManagerControl.v8
 {
 	public partial class CatalogReaderControl : UserControl
 	{
-
-		public enum CallingApplicationEnum
-		{
-			Unknown,
-			Configura,
-			SSS,
-			Haworth
-		}
 
 		public ManufactureInformation GetProcessedList(ManufactureInformation in_MfgInformation, ref PartOptionsForm ref_partOptionsForm)
 		{

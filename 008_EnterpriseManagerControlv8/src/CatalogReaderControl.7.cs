@@ -1,7 +1,4 @@
-using CatalogManager.v8;
 using Mitavan.Lib;
-using Mitavan.Lib.Cs.v8;
-using HaworthPricingTool;
 using Microsoft.VisualBasic;
 using PartPreview;
 using StandardOptionsLibrary;
@@ -13,14 +10,6 @@ namespace EnterpriseManagerControl.v8
 {
     public partial class CatalogReaderControl : UserControl
     {
-        public enum CallingApplicationEnum
-        {
-            Undefined,
-            CongigurationManagerUI,
-            StandardOptioning,
-            InventoryManager
-        };
-        
         private void clearAutoCompleteToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try

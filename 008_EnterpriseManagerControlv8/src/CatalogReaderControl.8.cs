@@ -11,18 +11,13 @@ using System.Net.Http;
 
 using C1.Win.SuperTooltip;
 using C1.Win.FlexGrid;
-using C1.Win.FlexGrid.Util;
 
 using Mitavan.Lib;
 using Mitavan.Lib.UI;
 
 using Microsoft.Win32;
 
-using MarkerBoxNameSpace;
-using FusionClient;
-using EMPUtilities;
 
-using FilterAssembly;
 using System.Security.Cryptography;
 using System.IO.Compression;
 
@@ -107,7 +102,7 @@ namespace EnterpriseManagerControl.v8
         public enum CallingApplicationEnum
         {
             /// <summary>
-            /// Underlying values run from 0 to 5 in declaration order, so reordering the members
+            /// Underlying values run from 0 to 8 in declaration order, so reordering the members
             /// changes any integer value that is stored or compared.
             /// </summary>
             AutoCAD,
@@ -116,6 +111,9 @@ namespace EnterpriseManagerControl.v8
             Application2,
             ProjectSpec,
             PanelBuilders,
+            PDS,
+            none,
+            Configura2002,
         }
 
         /// <summary>

@@ -18,18 +18,13 @@ using System.Net.Http;
 
 using C1.Win.SuperTooltip;
 using C1.Win.FlexGrid;
-using C1.Win.FlexGrid.Util;
 
 using Mitavan.Lib;
 using Mitavan.Lib.UI;
 
 using Microsoft.Win32;
 
-using MarkerBoxNameSpace;
-using FusionClient;
-using EMPUtilities;
 
-using FilterAssembly;
 using System.Security.Cryptography;
 using System.IO.Compression;
 

@@ -1,4 +1,3 @@
-using CatalogManager.v8;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
@@ -161,7 +160,7 @@ namespace EnterpriseManagerControl.v8
 
         private void nextRecordButton_Click(object sender, EventArgs e)
         {
-            CatalogManager.v8.CatalogReaderControl.RecordProcessArgs ra = new CatalogManager.v8.CatalogReaderControl.RecordProcessArgs();
+            EnterpriseManagerControl.v8.CatalogReaderControl.RecordProcessArgs ra = new EnterpriseManagerControl.v8.CatalogReaderControl.RecordProcessArgs();
             ra.record = 1;
             acceptButton_Click(null, ra);
         }
@@ -548,7 +547,7 @@ namespace EnterpriseManagerControl.v8
             if (theApplication == null || mfgInfo == null)
                 return false;
 
-            bool isProjectSpecAppByCallingMode = (theApplication.CallingApplication == CatalogManager.v8.CatalogReaderControl.CallingApplicationEnum.ProjectSpec);
+            bool isProjectSpecAppByCallingMode = (theApplication.CallingApplication == EnterpriseManagerControl.v8.CatalogReaderControl.CallingApplicationEnum.ProjectSpec);
             bool isOldWorkFlow = OptionsProvided && mfgInfo.PartInformation.PriceLine == 0;
             bool isNewWorkFlow = OptionsProvided && mfgInfo.PartInformation.Reoption == 1;
 

@@ -1,7 +1,6 @@
 namespace EnterpriseManagerControl.v8;
 using Mitavan.Lib.UI;
 using PartPreview;
-using SpecificationDatabase.v8;
 using StandardOptionsLibrary;
 using System;
 using System.Collections.Generic;
@@ -11,7 +10,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using Utilities;
 
 public partial class PartOptionsForm : DefaultForm
     {
@@ -258,7 +256,7 @@ public partial class PartOptionsForm : DefaultForm
 
                     theApplication.OriginalOptionGroupList.Add(po1.OptionGroup);
 
-                    TimerTools myTimer = new();
+                    Utilities.TimerTools myTimer = new();
 
                     myTimer.Start();
                     Global.logger.Info("Connecting to Fenvalor end-point for part information ... ", false);

@@ -2,20 +2,12 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using System.IO;
-using PartPreview.v8;
 using System.Diagnostics;
 using Mitavan.Lib.UI;
 using System.Linq;
 using System.Xml.Linq;
 using System;
-using Configura.ApplicationGateway.API.Call;
-using Configura.ApplicationGateway.API.Client.Api;
-using Configura.ApplicationGateway.API.Client.Client;
-using Configura.ApplicationGateway.API.Client.Model;
-using CatalogManager;
 using StandardOptionsLibrary;
-using Configura.ApplicationGateway.API.Client.ApplicationGatewayProxy;
-using static CatalogManager.CatalogManager;
 using EnterpriseManagerControl.v8.Properties;
 
 namespace EnterpriseManagerControl.v8
@@ -660,7 +652,7 @@ namespace EnterpriseManagerControl.v8
             try
             {
                 var theCriteriaForm = new StandardOptionsLibrary.CriteriaForm();
-                StandardOptionData theStandardOptionData = new StandardOptionsLibrary.StandardOptionData();
+                StandardOptionsLibrary.StandardOptionData theStandardOptionData = new StandardOptionsLibrary.StandardOptionData();
                 //Now for the associated criteria object data
                 theStandardOptionData.EnterpriseCode = mfgInfo.Code;
                 theStandardOptionData.CatalogCode = mfgInfo.CatalogInfo.Code;

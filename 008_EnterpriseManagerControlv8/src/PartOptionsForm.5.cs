@@ -1,12 +1,6 @@
-using Mitavan.Lib.Data.Tables;
 using Mitavan.Lib.UI;
-using Configuration.Lib.Helpers;
-using Configuration.Lib.Helpers.Catalog;
-using Configuration.Lib.UI.v8;
-using Configuration.Logging.Services;
 using C1.Win.FlexGrid;
 using PartPreview;
-using PartPreview.Handling;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -8,10 +8,8 @@ using System.Drawing;
 
 using Mitavan.Lib;
 using Mitavan.Lib.UI;
-using FenvalorWebAPI.v8;
 using System.Diagnostics;
 using HaworthDynamicPricingTool;
-using Mitavan.Lib.Serial;
 
 namespace EnterpriseManagerControl.v8
 {
@@ -28,9 +26,6 @@ namespace EnterpriseManagerControl.v8
 
 		#region properties
 
-		private bool ProcessingSingleOption { get; set; }
-		private bool BackingUp { get; set; }
-		public bool processingFenvalor { get; set; }
 		public bool processingHaworth { get; set; }
 		public bool OptionsProvided { get; set; }
 

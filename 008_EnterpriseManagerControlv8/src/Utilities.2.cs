@@ -10,8 +10,6 @@ using System.Runtime.CompilerServices;
 using System.IO.Pipes;
 using System.Reflection;
 
-using StandardOptions.v8;
-using CatalogManager.v8;
 using Mitavan.Lib;
 
 using EnterpriseManagerControl.v8.Properties;

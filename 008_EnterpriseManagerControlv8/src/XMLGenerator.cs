@@ -1,4 +1,3 @@
-using C1.Win.C1Command;
 using System;
 using System.Collections.Generic;
 using System.Linq;
