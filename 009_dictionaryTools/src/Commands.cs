@@ -234,6 +234,7 @@ namespace dictionaryTools {
                 ResultBufferEnumerator rbe = rb.GetEnumerator();
                 while (rbe.MoveNext()) {
                     TypedValue tv = rbe.Current;
+                    acApp.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n{0}: {1}", tv.TypeCode, tv.Value);
                 }
             } else {
                 return;
@@ -250,6 +251,7 @@ namespace dictionaryTools {
                     ResultBufferEnumerator rbe = r.GetEnumerator();
                     while (rbe.MoveNext()) {
                         TypedValue tv = rbe.Current;
+                        acApp.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n{0}: {1}", tv.TypeCode, tv.Value);
                         if (tv.TypeCode == 1001) {
                         }
                     }
@@ -302,6 +304,7 @@ namespace dictionaryTools {
                     if (!extDictionaryId.IsNull) {
                         DBDictionary extDictionary = (DBDictionary)extDictionaryId.GetObject(OpenMode.ForRead);
                         foreach (DBDictionaryEntry dicEntry in extDictionary) {
+                            doc.Editor.WriteMessage("\n{0}: {1}", btr.Name, dicEntry.Key);
                         }
                     }
                 }

@@ -24,7 +24,6 @@ using Autodesk.AutoCAD.Colors;
 
 using System.Windows.Forms;
 
-using Autodesk.AutoCAD.PlottingServices;
 
 using System.IO;
 using AcColor = Autodesk.AutoCAD.Colors;
@@ -77,6 +76,7 @@ namespace dictionaryTools
                 AcDbInterface.DBDictionary dict = (DBDictionary)outObj.ExtensionDictionary.GetObject(OpenMode.ForWrite);
                 AcDbInterface.DBDictionary Entry = new AcDbInterface.DBDictionary();
                 dict.SetAt(DictionaryName, Entry);
+                tr.AddNewlyCreatedDBObject(Entry, true);
 
                 tr.Commit();
             }
@@ -110,6 +110,7 @@ namespace dictionaryTools
 
                     seconddict = new AcDbInterface.DBDictionary();
                     dict.SetAt(DictionaryName, seconddict);
+                    tr.AddNewlyCreatedDBObject(seconddict, true);
 
                 }
 
@@ -196,6 +197,7 @@ namespace dictionaryTools
                 foreach (DBDictionaryEntry entry in DictionaryIn)
                 {
                     DBObject OutValue = entry.Value.GetObject(OpenMode.ForRead);
+                    Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n{0}{1}", new string(' ', Level * 2), entry.Key);
                     if (OutValue is DBDictionary)
                     {
 
@@ -223,6 +225,8 @@ namespace dictionaryTools
             if (OutResult != null)
             {
                 TypedValue[] OutValues = OutResult.AsArray();
+                foreach (TypedValue OutValue in OutValues)
+                    Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n{0}{1}: {2}", new string(' ', Level * 2), OutValue.TypeCode, OutValue.Value);
 
 
 
