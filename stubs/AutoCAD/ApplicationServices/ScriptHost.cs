@@ -54,7 +54,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i].Equals("/b", StringComparison.OrdinalIgnoreCase) && i + 1 < args.Length) script = args[++i];
-                else if (args[i].StartsWith("/")) { if (i + 1 < args.Length && !args[i + 1].StartsWith("/") && args[i].Equals("/p", StringComparison.OrdinalIgnoreCase)) i++; }
+                else if (args[i].StartsWith("/") && args[i].IndexOf('/', 1) < 0 && !File.Exists(args[i])) { if (i + 1 < args.Length && !args[i + 1].StartsWith("/") && args[i].Equals("/p", StringComparison.OrdinalIgnoreCase)) i++; }
                 else drawing = args[i];
             }
             return Run(drawing, script == null ? new string[0] : File.ReadAllLines(script));
@@ -195,7 +195,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             string config = Path.Combine(dir, "AutoCAD.dll.config");
             if (!File.Exists(config) || !File.Exists(Path.Combine(dir, "libacadstub.so"))) return;
             string temp = Path.Combine(Path.GetTempPath(), "acad-dllmap-" + Environment.UserName + ".config");
-            File.WriteAllText(temp, File.ReadAllText(config).Replace("$acad_bindir", dir));
+            File.WriteAllText(temp, File.ReadAllText(config).Replace("\"libacadstub.so\"", "\"" + Path.Combine(dir, "libacadstub.so") + "\""));
             mono_config_parse(temp);
             cmdHandler = OnAcedCmd;
             acad_set_cmd_handler(cmdHandler);
@@ -669,15 +669,20 @@ namespace Autodesk.AutoCAD.ApplicationServices
             foreach (Form f in WinApp.OpenForms) if (f.Modal && f.Visible) top = f;
             if (top == null || busy.Contains(top)) return;
             busy.Add(top);
-            try
+            string line = NextInput();
+            Console.WriteLine("[" + top.Name + "] " + (line ?? "*Cancel*"));
+            // Run from the message loop, not inside the tick: Mono's timer does not tick again until its handler returns,
+            // so a dialog that the line opens (a nested modal form) could not be driven otherwise.
+            top.BeginInvoke((Action)(() =>
             {
-                string line = NextInput();
-                Console.WriteLine("[" + top.Name + "] " + (line ?? "*Cancel*"));
-                if (line == null) { top.DialogResult = DialogResult.Cancel; top.Close(); return; }
-                FormLine(top, line.Trim());
-            }
-            catch (System.Exception ex) { Console.WriteLine(ex); }
-            finally { busy.Remove(top); }
+                try
+                {
+                    if (line == null) { top.DialogResult = DialogResult.Cancel; top.Close(); return; }
+                    FormLine(top, line.Trim());
+                }
+                catch (System.Exception ex) { Console.WriteLine(ex); }
+                finally { busy.Remove(top); }
+            }));
         }
 
         static bool TryModelessFormLine(string line)
