@@ -538,7 +538,7 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             while (true)
             {
-                string line = Ask(options.FullMessage ?? "\nSelect objects: ");
+                string line = Ask(string.IsNullOrEmpty(options.FullMessage) ? "\nSelect objects: " : options.FullMessage);
                 if (IsCancel(line)) return new PromptSelectionResult(PromptStatus.Cancel, null);
                 Keyword k = options.Keywords.Match(line);
                 if (k != null && line.Trim().Length > 0 && !IsSelectionWord(line.Trim()))
