@@ -10,7 +10,6 @@ namespace dordeLin
     using Common;
     using layerTools;
     using dordeLin.Properties;
-    using Commands = psCommon.Commands;
 
     #region layersSetArchForm
 

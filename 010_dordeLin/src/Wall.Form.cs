@@ -9,15 +9,10 @@ using Common;
 using dictionaryTools;
 using layerTools;
 using psCommon;
-using psCommon.template;
 using selectionSetTools;
 using System.Drawing;
 using System.Windows.Forms;
-using static nordeTix.dotNetColorConversions;
-using static nordeTix.layerTools;
-using static dordeLin.Room;
 using static dordeLin.Wall;
-using static psCommon.template.Methods;
 
 namespace dordeLin
 {

@@ -4,18 +4,13 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using nordeTix;
-using psCommon.template;
 using selectionSetTools;
 using System.Windows.Forms;
 using static selectionSetTools.Methods;
-using static nordeTix.dotNetColorConversions;
 using Common;
 using layerTools;
-using static nordeTix.layerTools;
-using static psCommon.template.Methods;
 using static dordeLin.Wall;
 using dictionaryTools;
-using static dordeLin.Room;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace dordeLin

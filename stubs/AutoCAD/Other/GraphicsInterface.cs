@@ -65,6 +65,7 @@ namespace Autodesk.AutoCAD.GraphicsInterface
         public Point3d CameraLocation => CameraTarget + ViewDirection;
         public Vector3d CameraUpVector => Vector3d.YAxis;
         public bool GetNumPixelsInUnitSquare(Point3d givenWorldpt, out Point2d pixelArea) { pixelArea = new Point2d(1, 1); return true; }
+        public Point2d GetNumPixelsInUnitSquare(Point3d givenWorldpt) { GetNumPixelsInUnitSquare(givenWorldpt, out Point2d a); return a; }
     }
 
     public enum OrientationBehavior { Fixed = 0, Screen = 1, Camera = 2 }
