@@ -33,7 +33,7 @@ namespace scaleTools
         {
             double ret = 1;
 
-            string iniVal = Ini.IniReadValue(psCommon.Methods.psPlaceAPathFilename, "PSPlace", "PSInsertionScale").Trim();
+            string iniVal = Ini.IniReadValue(psCommon.Methods.psPlaceAPathFilename, "PSPlace", "PSInsertionScale").Split(new char[] { '\0' })[0].Trim();
             if (valid.str(iniVal))
             {
                 ret = Convert.ToDouble(iniVal);
