@@ -2123,8 +2123,6 @@ namespace prideRa
 
             if (eHandler != null)
             {
-                SpecDb.v8.Symbol? _symbol2d = null;
-
                 ManufactureInformation mfgInformation =
                     eHandler.mfgInformation;
 

@@ -36,7 +36,7 @@ namespace prideRa
             {
                 if (ps == null || ps.id.IsNull || !valid.str(ps.blockName) || !valid.str(ps.partNumber) || !valid.str(ps.enterpriseCode) || !valid.str(ps.catalogCode))
                 {
-                    ps = psAcCommon.getPsSymbolMethods.selectPsSymbol(promptPrefix: "Select Symbols: ");
+                    ps = psAcCommon.getPsSymbolMethods.selectPsSymbol(prompt: "Select Symbols: ");
                 }
                 try
                 {
@@ -60,7 +60,7 @@ namespace prideRa
                             String optionsAttributeValues = psAcCommon.Methods.getOptionsAttributeValue(blockAttributes);
                             if(!string.IsNullOrEmpty(optionsAttributeValues) && optionsAttributeValues != "\\," && optionsAttributeValues != "," && optionsAttributeValues != ".")
                             {
-                                string[] v = optionsAttributeValues.Remove(0, 3).Split("\\");
+                                string[] v = optionsAttributeValues.Remove(0, 3).Split(new[] { "\\" }, StringSplitOptions.None);
                                 mfgInfo.PartInformation.PartOptions = new List<PartOptions>();
                                 for (int i = 0; i < v.Count(); i++)
                                 {
@@ -78,7 +78,7 @@ namespace prideRa
                                 }
                             }
 
-                            CatalogPaletteControl.catalogReaderControl1.PriceLine(ManufactureInformation: mfgInfo, freezeUnitCost: true, freezeQty: false);
+                            CatalogPaletteControl.catalogReaderControl1.PriceLine(mfgInfo, true, false);
 
 
 

@@ -183,7 +183,7 @@ namespace prideRa
                                 SevenZipCompressor sevenZipCompressor = new SevenZipCompressor();
                                 sevenZipCompressor.CompressDirectory(psZipCopyFolder.FullName, psZipPath);
 
-                                if (openFolder) Directories.openFolder(directoryInfo.FullName);
+                                if (openFolder) nordeTix.Directories.openFolder(directoryInfo.FullName);
                                 else if (emailZip)
                                 {
                                     if (prjFolders != null)

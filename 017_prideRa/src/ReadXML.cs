@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Collections.Generic;
-using System.Windows;
+using System.Windows.Forms;
 using Autodesk.AutoCAD.Geometry;
 using System.Linq;
 

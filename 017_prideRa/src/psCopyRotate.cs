@@ -23,7 +23,7 @@ namespace prideRa
                     {
                         psAcCommon.psSymbol symbol = new();
                         BlockReference br1 = (BlockReference)t.GetObject(ssSymbol.GetObjectIds()[0], OpenMode.ForRead);
-                        if (br1 is not null && psAcCommon.Methods.isThisAProjectSymbol(br1.Id)) symbol = psAcCommon.getPsSymbolMethods.getPsSymbol(br1.Id);
+                        if (br1 is not null && psAcCommon.Methods.isThisAProjectSymbol(br1.Id)) symbol = psAcCommon.getPsSymbolMethods.getPsSymbol(br1.Id, null);
                         if (symbol != null && !br1.ObjectId.IsNull)
                         {
                             insertPn.fPartNum = symbol.partNumber;
@@ -36,7 +36,7 @@ namespace prideRa
                                 insertPn.repeat = false;
                                 insertPn.skipInserting = false;
                                 insertPn.skipRotating = false;
-                                ObjectId id = insertPn.insertPnMethod();
+                                ObjectId id = insertPn.insertPnMethod(false);
                                 if (id.IsNull) loop = false; else
                                 {
                                     BlockReference br2 = (BlockReference)t.GetObject(id, OpenMode.ForRead);

@@ -44,7 +44,7 @@ namespace prideRa
                         try
                         {
                             BlockReference br = (BlockReference)t.GetObject(id, OpenMode.ForRead);
-                            if (br != null && psAcCommon.Methods.isThisAProjectSymbol(br.Id)) symbol = psAcCommon.getPsSymbolMethods.getPsSymbol(br.Id);
+                            if (br != null && psAcCommon.Methods.isThisAProjectSymbol(br.Id)) symbol = psAcCommon.getPsSymbolMethods.getPsSymbol(br.Id, null);
 
                             if (symbol != null && !br.ObjectId.IsNull)
                             {

@@ -24,7 +24,7 @@ namespace prideRa
                 {
                     psAcCommon.psSymbol symbol = new();
                     BlockReference br = (BlockReference)t.GetObject(ssSymbol.GetObjectIds()[0], OpenMode.ForWrite);
-                    if (br is not null && psAcCommon.Methods.isThisAProjectSymbol(br.Id)) symbol = psAcCommon.getPsSymbolMethods.getPsSymbol(br.Id);
+                    if (br is not null && psAcCommon.Methods.isThisAProjectSymbol(br.Id)) symbol = psAcCommon.getPsSymbolMethods.getPsSymbol(br.Id, null);
 
                     if (symbol != null && !((DBObject)br).ObjectId.IsNull)
                     {

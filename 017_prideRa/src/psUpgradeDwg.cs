@@ -103,7 +103,7 @@ namespace prideRa
                                 Entity entity = t.GetObject(objectId, OpenMode.ForWrite) as Entity;
                                 if (entity != null)
                                 {
-                                    if (psAcCommon.Methods.isThisAProjectSymbol(entity.Id)) psS = getPsSymbolMethods.getPsSymbol(entity.Id);
+                                    if (psAcCommon.Methods.isThisAProjectSymbol(entity.Id)) psS = getPsSymbolMethods.getPsSymbol(entity.Id, null);
                                 }
 
                                 if (psS != null && !entity.ObjectId.IsNull)

@@ -415,7 +415,7 @@ namespace prideRa
         }
         private void btnSetEnterprise_Click(object sender, EventArgs e)
         {
-            CatalogReader.setEnterprise();
+            psAcCommon.CatalogReader.setEnterprise();
         }
         private bool shouldApplyBeEnabled()
         {

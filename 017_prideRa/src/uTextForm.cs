@@ -1,7 +1,7 @@
 /*
- * uText's dialog: three lists choose which symbol value (uText.attTags: part number, enterprise,
+ * uText's dialog: three lists choose which symbol value (UText.attTags: part number, enterprise,
  * catalog, option string, tags, or blank) goes into each of the three user-text attributes. OK
- * stores the choices in uText.uTextAttTag1-3; Cancel leaves them at -1 so the command stops.
+ * stores the choices in UText.uTextAttTag1-3; Cancel leaves them at -1 so the command stops.
  */
 using System;
 using System.Drawing;
@@ -20,14 +20,14 @@ namespace prideRa
         public uTextForm()
         {
             InitializeComponent();
-            uText.uTextAttTag1 = uText.uTextAttTag2 = uText.uTextAttTag3 = -1;
+            UText.uTextAttTag1 = UText.uTextAttTag2 = UText.uTextAttTag3 = -1;
         }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            uText.uTextAttTag1 = cmbxUText1.SelectedIndex;
-            uText.uTextAttTag2 = cmbxUText2.SelectedIndex;
-            uText.uTextAttTag3 = cmbxUText3.SelectedIndex;
+            UText.uTextAttTag1 = cmbxUText1.SelectedIndex;
+            UText.uTextAttTag2 = cmbxUText2.SelectedIndex;
+            UText.uTextAttTag3 = cmbxUText3.SelectedIndex;
             DialogResult = DialogResult.OK;
         }
 
@@ -39,8 +39,8 @@ namespace prideRa
             {
                 Controls.Add(new Label { AutoSize = true, Location = new Point(12, 15 + 30 * i), Text = "User Text " + (i + 1) + ":" });
                 boxes[i].DropDownStyle = ComboBoxStyle.DropDownList;
-                boxes[i].Items.AddRange(uText.attTags);
-                boxes[i].SelectedIndex = uText.attTags.Length - 1;
+                boxes[i].Items.AddRange(UText.attTags);
+                boxes[i].SelectedIndex = UText.attTags.Length - 1;
                 boxes[i].Location = new Point(100, 12 + 30 * i);
                 boxes[i].Name = "cmbxUText" + (i + 1);
                 boxes[i].Size = new Size(170, 21);
@@ -57,7 +57,7 @@ namespace prideRa
             ClientSize = new Size(284, 140);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             Name = "uTextForm";
-            Text = uText.title;
+            Text = UText.title;
             ResumeLayout(false);
             PerformLayout();
         }
