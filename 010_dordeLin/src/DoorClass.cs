@@ -418,10 +418,10 @@ namespace dordeLin {
                 if (opening01 != null) {
                     opening01.Layer = wallLayer.Name;
                     addEntityToBlockDefinition(acTrans, acBlkTblRec, opening01);
-                    Wall.applyWallXData(Wall.xDataWallOpeningJamb, opening02.Handle.ToString(), wallHeight, opening01.ObjectId);
+                    Wall2.applyWallXData(Wall.xDataWallOpeningJamb, opening02.Handle.ToString(), wallHeight, doorHeight, opening01.ObjectId);
                     opening02.Layer = wallLayer.Name;
                     addEntityToBlockDefinition(acTrans, acBlkTblRec, opening02);
-                    Wall.applyWallXData(Wall.xDataWallOpeningJamb, opening01.Handle.ToString(), wallHeight, opening02.ObjectId);
+                    Wall2.applyWallXData(Wall.xDataWallOpeningJamb, opening01.Handle.ToString(), wallHeight, doorHeight, opening02.ObjectId);
                 }
                 acTrans.Commit();
             }

@@ -799,7 +799,7 @@ namespace dordeLin
 
         public static void isWindowJamb()
         {
-            bool returnBoo = isWindowJamb(getWindowLine());
+            bool returnBoo = isWindowJamb(getWindowPLine());
             acApp.ShowAlertDialog(string.Format("{0},{1}{2} a Window Jamb.", returnBoo ? sY : sN,
                 sLnSlctd, returnBoo ? "" : sNot));
         }
@@ -1641,7 +1641,7 @@ namespace dordeLin
             bool fnd;
             do
             {
-                ss = selectionSetTools.Methods.ssGetSingleLwPolyline(prompt);
+                ss = selectionSetTools.Methods.ssGetSingleWithFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, "LWPOLYLINE,POLYLINE") }, prompt);
                 fnd = ss != null && ss.GetObjectIds().Length > 0 && !isDoor(ss.GetObjectIds()[0]);
             }
             while (fnd);

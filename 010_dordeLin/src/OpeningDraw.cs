@@ -293,7 +293,7 @@ namespace dordeLin
                                                     if (isBlockLine)
                                                     {
                                                         string typeObj = objIdBlk.ObjectClass.DxfName;
-                                                        if (Methods.isWallOpeningJamb(objIdBlk))
+                                                        if (Methods.isWallOpeningJamb(objIdBlk) || Methods.isWallWindowJamb(objIdBlk))
                                                         {
                                                             if (jambLine1 == null)
                                                                 jambLine1 = (Line)acTrans.GetObject(objIdBlk, OpenMode.ForRead);

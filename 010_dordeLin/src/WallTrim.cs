@@ -288,6 +288,7 @@ namespace dordeLin
 								nordeTix.SysVarsSet.setOsMode(osmodeValue);
                             }
                         }
+                        tx.Commit();
                     }
                 }
             }

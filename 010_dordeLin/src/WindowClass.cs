@@ -255,8 +255,8 @@ namespace dordeLin
                     addEntityToBlockDefinition(acTrans, btr, sideOneWallLine);
                     sideTwoWallLine.Layer = wallLayer.Name;
                     addEntityToBlockDefinition(acTrans, btr, sideTwoWallLine);
-                    Wall.applyWallXData(Wall.xDataWallOpeningJamb, sideTwoWallLine.Handle.ToString(), wallHeight, sideOneWallLine.ObjectId);
-                    Wall.applyWallXData(Wall.xDataWallOpeningJamb, sideOneWallLine.Handle.ToString(), wallHeight, sideTwoWallLine.ObjectId);
+                    Wall2.applyWallXData(Wall2.xDataWallWindowJamb, sideTwoWallLine.Handle.ToString(), wallHeight, headerHeight, headerHeight - windowHeight, sideOneWallLine.ObjectId);
+                    Wall2.applyWallXData(Wall2.xDataWallWindowJamb, sideOneWallLine.Handle.ToString(), wallHeight, headerHeight, headerHeight - windowHeight, sideTwoWallLine.ObjectId);
                 }
 
                 //Commit Everything to the Database
