@@ -3,7 +3,8 @@
 //   a command name runs the command; the lines after it answer its prompts (see Editor); a script that runs out answers Cancel;
 //   NETLOAD <path> loads a plug-in assembly (IExtensionApplication.Initialize, [CommandMethod]s, [LispFunction]s);
 //   built-in commands: NETLOAD, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
-//   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT);
+//   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
+//   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
 //   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
 //   at the command prompt the same lines go to an open modeless form or palette.
 // Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
@@ -410,6 +411,13 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         Purge(doc.Database, o != "LA" && o != "LAYERS", o != "B" && o != "BLOCKS");
                         return true;
                     }
+                case "UNDO":
+                    {
+                        string o = Ask("Enter the number of operations to undo or [Auto/Control/BEgin/End/Mark/Back] <1>: ")?.Trim().TrimStart('_').ToUpperInvariant();
+                        if (string.IsNullOrEmpty(o)) return true;
+                        Undo(doc.Database, o);
+                        return true;
+                    }
                 case "-INSERT": case "INSERT":
                     {
                         string b = Ask("Enter block name or [?]: ");
@@ -452,6 +460,46 @@ namespace Autodesk.AutoCAD.ApplicationServices
             else if (old is short || old is int) value = short.Parse(v, CultureInfo.InvariantCulture);
             else if (old is double) value = double.Parse(v, CultureInfo.InvariantCulture);
             Core.Application.SetSystemVariable(name, value);
+        }
+
+        // UNDO Mark / BEgin start a record of what the outermost transactions change from then on; End joins a group's record
+        // to the one before it; Back aborts the records back to and including the last mark, which undoes those changes.
+        static readonly HashSet<Transaction> undoGroups = new HashSet<Transaction>();
+        static void Undo(Database db, string option)
+        {
+            List<Transaction> marks = db.undoMarks;
+            switch (option)
+            {
+                case "M": case "MARK": case "BE": case "BEGIN":
+                    Transaction record = new Transaction(db.TransactionManager);
+                    if (option.StartsWith("BE")) undoGroups.Add(record);
+                    marks.Add(record);
+                    return;
+                case "E": case "END":
+                    {
+                        int i = marks.FindLastIndex(undoGroups.Contains);
+                        if (i < 0) return;
+                        if (i > 0) marks[i].MergeInto(marks[i - 1]);
+                        undoGroups.Remove(marks[i]);
+                        marks.RemoveAt(i);
+                        return;
+                    }
+                case "B": case "BACK":
+                    if (!marks.Any(m => !undoGroups.Contains(m))) { Console.WriteLine("No mark to go back to."); return; }
+                    while (marks.Count > 0)
+                    {
+                        Transaction last = marks[marks.Count - 1];
+                        marks.RemoveAt(marks.Count - 1);
+                        last.Abort();
+                        if (!undoGroups.Remove(last)) break;
+                    }
+                    Console.WriteLine("Mark encountered");
+                    db.MarkModified();
+                    return;
+                default:
+                    Console.WriteLine("UNDO " + option + " is not kept by this host.");
+                    return;
+            }
         }
 
         // "-INSERT name=file": the block's definition comes (again) from the file; "-INSERT name" needs it in the drawing.

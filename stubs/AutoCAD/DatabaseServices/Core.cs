@@ -312,15 +312,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (ended) return;
             ended = true;
             Transaction outer = Pop();
+            // An outermost transaction hands its changes to the last UNDO mark's record, if any.
+            MergeInto(outer ?? (Db != null && Db.undoMarks.Count > 0 ? Db.undoMarks[Db.undoMarks.Count - 1] : null));
             if (outer != null)
             {
-                foreach (var kv in snapshots) if (!outer.snapshots.ContainsKey(kv.Key) && !outer.added.Contains(kv.Key)) outer.snapshots[kv.Key] = kv.Value;
-                foreach (DBObject o in added) outer.NoteAdded(o);
                 foreach (DBObject o in opened) if (!outer.opened.Contains(o)) outer.opened.Add(o);
             }
             else
                 foreach (DBObject o in opened) { o.writeEnabled = false; foreach (ObjectOverrule ov in Overrule.For<ObjectOverrule>(o)) ov.Close(o); }
             if (outer == null && (snapshots.Count > 0 || added.Count > 0)) Db?.MarkModified();
+        }
+        internal void MergeInto(Transaction outer)
+        {
+            if (outer == null) return;
+            foreach (var kv in snapshots) if (!outer.snapshots.ContainsKey(kv.Key) && !outer.added.Contains(kv.Key)) outer.snapshots[kv.Key] = kv.Value;
+            foreach (DBObject o in added) outer.NoteAdded(o);
         }
         public virtual void Abort()
         {

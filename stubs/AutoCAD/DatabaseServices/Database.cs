@@ -15,6 +15,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal Dictionary<long, Slot> slots = new Dictionary<long, Slot>();
         internal long nextHandle = 1;
         internal readonly List<Transaction> transactions = new List<Transaction>();
+        // UNDO Mark / BEgin: records that take what each outermost transaction changes after the mark (UNDO Back aborts them).
+        internal readonly List<Transaction> undoMarks = new List<Transaction>();
         TransactionManager tm;
         internal Vars vars = new Vars();
 
