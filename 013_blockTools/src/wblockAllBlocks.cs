@@ -18,7 +18,7 @@ namespace blockTools {
 
             PromptStringOptions pso = new PromptStringOptions("\nFolder to write the blocks to: ");
             pso.AllowSpaces = true;
-            pso.DefaultValue = Path.GetDirectoryName(acCurDb.Filename);
+            pso.DefaultValue = Common.valid.str(acCurDb.Filename) ? Path.GetDirectoryName(acCurDb.Filename) : null;
             pso.UseDefaultValue = Common.valid.str(pso.DefaultValue);
             PromptResult pr = acDocEd.GetString(pso);
             if (pr.Status != PromptStatus.OK || !Common.valid.folder(pr.StringResult)) {

@@ -1,0 +1,25 @@
+using Program.Tests.psCommon;
+using Xunit;
+
+namespace Program.Tests.dictionaryTools
+{
+    [Collection("AutoCAD host")]
+    public class DictionaryToolsTests
+    {
+        [Fact]
+        public void XrecordsXdataAndExtensionDictionaries_AreWrittenAndShown()
+        {
+            string dwg = Acad.Drawing(out string[] h, (Acad.Line(0, 0, 1, 1), "0"), (Acad.Line(5, 5, 6, 6), "0"));
+            string output = Acad.Run(dwg, "NETLOAD", typeof(global::dictionaryTools.Methods).Assembly.Location,
+                "setXrecordStringTest", "hello world", "getXrecordStringTest",
+                "AddSelXData", h[0], "AppendSelXData", h[0], "GetSelXData", h[0],
+                "AddDictionaryToSel", h[1], "GetExtDictionarySel", h[1],
+                "LinkParentChild", h[0], h[1]);
+            Assert.Contains("hello world", output);
+            Assert.Contains("1003: Roads", output);
+            Assert.Contains("1000: Text2", output);
+            Assert.Contains("AU2009_Store\n  AU2009_XRecord\n    1: cool\n    1: cool2", output);
+            Assert.Equal(h[1], global::dictionaryTools.Methods.GetXData(Acad.Get<Autodesk.AutoCAD.DatabaseServices.Line>(h[0]).ObjectId, "child").AsArray()[1].Value.ToString());
+        }
+    }
+}

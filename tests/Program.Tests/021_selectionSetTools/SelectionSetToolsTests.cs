@@ -1,0 +1,18 @@
+using Program.Tests.psCommon;
+using Xunit;
+
+namespace Program.Tests.selectionSetTools
+{
+    [Collection("AutoCAD host")]
+    public class SelectionSetToolsTests
+    {
+        [Fact]
+        public void SsGetAtPoint2_DrawsThePickSquareAndCountsWhatCrossesIt()
+        {
+            string dwg = Acad.Drawing(out _, (Acad.Line(-5, -5, 5, 5), "A"), (Acad.Line(100, 100, 110, 100), "A"));
+            string output = Acad.Run(dwg, "NETLOAD", typeof(global::selectionSetTools.Methods).Assembly.Location, "ssGetAtPoint2", "0,0");
+            // The crossing line and the new pick square; the far line stays out.
+            Assert.Contains("Entitys at point selected: 2", output);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Xunit;
+using ps = psCommon;
+
+namespace Program.Tests.psCommon
+{
+    [Collection("AutoCAD host")]
+    public class PsCommonTests
+    {
+        [Fact]
+        public void SettingsAndPaths_AsTheCallersReadThem()
+        {
+            // The suite's folder in the roaming application data (made by its installer).
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\LanleVel");
+            Acad.Run(null);
+            string ini = ps.Methods.psPlaceAPathFilename;
+            string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
+            try
+            {
+                File.Delete(ini);
+                // A missing PSPlaceA.ini is made with the defaults, read by scaleTools and the enterprise readers.
+                Assert.Equal("HMI", ps.Methods.getPsActiveEnterpriseCode());
+                Assert.Equal(1.0, global::scaleTools.Methods.GetScaleFactor());
+                ps.Methods.setRememberPosition(1);
+                Assert.Equal(1, ps.Methods.getRememberPosition());
+                ps.Methods.resetAllDialogPositions(7);
+                Assert.Equal(7, new Common.IniFile(ini).GetInteger("Wild Dialog", "Bottom", 0));
+
+                ps.registry.psPlacementOptionSet("2d3d");
+                Assert.True(ps.registry.isPsPlacementOption2D3D());
+                ps.registry.pmDebugMessagesValueSetOn();
+                Assert.Equal("ON", ps.registry.pmDebugMessagesValueGetOnOff());
+                ps.registry.pmDebugMessagesValueSetOff();
+                Assert.False(ps.registry.pmDebugMessagesValueGet());
+            }
+            finally
+            {
+                if (saved != null) File.WriteAllText(ini, saved); else File.Delete(ini);
+            }
+        }
+    }
+}
