@@ -167,7 +167,7 @@ namespace dordeLin
 					if (pr.Status == PromptStatus.OK)
 					{
 						insidePoint = pr.Value;
-						wallTrimL(idsParallel, true);
+						idsFinal = wallTrimL(idsParallel, true);
 					}
 				}
 			}
