@@ -207,15 +207,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 return cache[t] = list.ToArray();
             }
         }
-        internal static object Copy(object o)
+        // Each object reached is copied once (a reference met again gets the same copy), so shared and cyclic references end.
+        internal static object Copy(object o) => Copy(o, new Dictionary<object, object>(ByReference.Instance));
+        static object Copy(object o, Dictionary<object, object> done)
         {
             if (o == null || o is string || o.GetType().IsPrimitive || o.GetType().IsEnum) return o;
             if (o is ObjectId || o is Database || o is Slot || o is Colors.Color || o is Type) return o;
             Type t = o.GetType();
+            if (!t.IsValueType && done.TryGetValue(o, out object copied)) return copied;
             if (o is Array a)
             {
                 Array r = (Array)a.Clone();
-                for (int i = 0; i < r.Length; i++) r.SetValue(Copy(a.GetValue(i)), i);
+                done[o] = r;
+                for (int i = 0; i < r.Length; i++) r.SetValue(Copy(a.GetValue(i), done), i);
                 return r;
             }
             if (t.IsValueType && t.Namespace != null && !t.Namespace.StartsWith("Autodesk")) return o;
@@ -223,19 +227,28 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (o is IList l && t.IsGenericType)
             {
                 IList r = (IList)Activator.CreateInstance(t);
-                foreach (object x in l) r.Add(Copy(x));
+                done[o] = r;
+                foreach (object x in l) r.Add(Copy(x, done));
                 return r;
             }
             if (o is IDictionary d && t.IsGenericType)
             {
                 IDictionary r = (IDictionary)Activator.CreateInstance(t, ((dynamic)o).Comparer);
-                foreach (DictionaryEntry e in d) r.Add(e.Key, Copy(e.Value));
+                done[o] = r;
+                foreach (DictionaryEntry e in d) r.Add(e.Key, Copy(e.Value, done));
                 return r;
             }
             if (t.IsValueType && !Of(t).Any(f => !f.FieldType.IsValueType || f.FieldType.IsArray)) return o;
             object c = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
-            foreach (FieldInfo f in Of(t)) f.SetValue(c, Copy(f.GetValue(o)));
+            if (!t.IsValueType) done[o] = c;
+            foreach (FieldInfo f in Of(t)) f.SetValue(c, Copy(f.GetValue(o), done));
             return c;
+        }
+        sealed class ByReference : IEqualityComparer<object>
+        {
+            internal static readonly ByReference Instance = new ByReference();
+            public new bool Equals(object x, object y) => ReferenceEquals(x, y);
+            public int GetHashCode(object o) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o);
         }
         internal static void Restore(object target, object snapshot)
         {
