@@ -49,6 +49,8 @@ namespace Common
 
         public void WriteString(string section, string key, string value)
         {
+            // As WritePrivateProfileString: no folder, no file, and no error.
+            if (!Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(path)))) return;
             List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
             int sectionLine = -1;
             int insertAt = -1;
