@@ -130,7 +130,7 @@ namespace dordeLin
                     if (ptColl.Count > 0) { wJig.basePoint = ptColl[ptColl.Count - 1]; }
                     pr = ed.Drag(wJig);
 
-                    if (pr.Status == PromptStatus.OK || pr.Status == PromptStatus.Cancel)
+                    if (pr.Status == PromptStatus.OK || pr.Status == PromptStatus.Cancel || pr.Status == PromptStatus.Keyword)
                     {
                         wJig.Cleanup();
                         
@@ -278,7 +278,7 @@ namespace dordeLin
                             bCont = false;
                         }
                     }
-                    else if (bUndo == true && pr.Status == PromptStatus.Cancel) { bCont = true; }
+                    else if (bUndo == true && (pr.Status == PromptStatus.Cancel || pr.Status == PromptStatus.Keyword)) { bCont = true; }
                     else if (pr.Status != PromptStatus.OK) { bCont = false; }
                     else if (!(bUndo == false && pr.Status != PromptStatus.OK) || (bCont == false && ptColl[0] != ptColl[ptColl.Count - 1])) { bCont = true; }
 
