@@ -212,7 +212,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case "SAVENAME": return doc.IsNamedDrawing ? doc.Name : "";
                 case "DBMOD": return (short)(doc.Editor.Modified ? 1 : 0);
                 case "CTAB": return doc.Editor.InPaperSpace ? "Layout1" : "Model";
-                case "CVPORT": return (short)(doc.Editor.InPaperSpace ? 1 : 2);
+                case "CVPORT": return doc.Editor.Cvport;
                 case "CMDACTIVE": return (short)(doc.CommandInProgress.Length > 0 ? 1 : 0);
                 case "VIEWCTR": return new Point3d(doc.Editor.ViewCenter.X, doc.Editor.ViewCenter.Y, 0);
                 case "VIEWSIZE": return doc.Editor.ViewHeight;
@@ -247,7 +247,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case "VIEWSIZE": doc.Editor.ViewHeight = Convert.ToDouble(value); break;
                 case "VIEWCTR": var c = (Point3d)value; doc.Editor.ViewCenter = new Point2d(c.X, c.Y); break;
                 case "CTAB": doc.Editor.InPaperSpace = !string.Equals((string)value, "Model", StringComparison.OrdinalIgnoreCase); break;
-                case "CVPORT": doc.Editor.InPaperSpace = Convert.ToInt32(value) == 1; break;
+                case "CVPORT": doc.Editor.SetCvport(Convert.ToInt32(value)); break;
                 case "TILEMODE": doc.Editor.InPaperSpace = Convert.ToInt32(value) == 0; values[name] = Convert.ToInt16(value); break;
                 default:
                     if (!values.ContainsKey(name)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);

@@ -249,7 +249,36 @@ namespace Autodesk.AutoCAD.EditorInput
 
         // ---- the view ----
         public ObjectId ActiveViewportId => ActiveViewportRecord();
-        public ObjectId CurrentViewportObjectId => ActiveViewportRecord();
+        // In a layout with a paper-space viewport made current (CVPORT > 1): that Viewport entity; else the *Active record.
+        public ObjectId CurrentViewportObjectId => InPaperSpace && !LayoutViewport.IsErased ? LayoutViewport : ActiveViewportRecord();
+        internal ObjectId LayoutViewport;
+        // CVPORT: 2 in model space; in a layout 1 (paper space) or the current viewport's number.
+        internal short Cvport => (short)(!InPaperSpace ? 2 : LayoutViewport.IsErased ? 1 : LayoutViewports().FirstOrDefault(v => v.Value == LayoutViewport).Key);
+        internal void SetCvport(int n)
+        {
+            LayoutViewport = ObjectId.Null;
+            if (n == 1) { InPaperSpace = true; return; }
+            if (InPaperSpace) LayoutViewport = LayoutViewports().FirstOrDefault(v => v.Key == n).Value;
+            if (LayoutViewport.IsNull) InPaperSpace = false;
+        }
+        // The layout's viewports by number: Viewport.Number where set, else 2, 3, ... in drawing order.
+        List<KeyValuePair<int, ObjectId>> LayoutViewports()
+        {
+            Database db = document.Database;
+            var r = new List<KeyValuePair<int, ObjectId>>();
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForRead);
+                if (!space.IsLayout || space.Name.Equals(BlockTableRecord.ModelSpace, StringComparison.OrdinalIgnoreCase))
+                    space = (BlockTableRecord)tr.GetObject(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead))[BlockTableRecord.PaperSpace], OpenMode.ForRead);
+                int next = 2;
+                foreach (ObjectId id in space)
+                    if (tr.GetObject(id, OpenMode.ForRead) is Viewport vp && vp.Number != 1)
+                        r.Add(new KeyValuePair<int, ObjectId>(vp.Number > 1 ? vp.Number : next++, id));
+                tr.Commit();
+            }
+            return r;
+        }
 
         ObjectId ActiveViewportRecord()
         {
