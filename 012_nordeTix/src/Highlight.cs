@@ -38,6 +38,7 @@ namespace nordeTix {
         public static void highlight(DwgDoc doc) {
             acActiveDocEd = doc.Editor;
             acCurDb = doc.Database;
+            int osMode = SysVarsGet.getOsMode();
             SysVarsSet.setOsMode(0);
 
             PromptPointOptions ppo = new PromptPointOptions("\nClick anywhere to exit:");
@@ -48,6 +49,7 @@ namespace nordeTix {
             acActiveDocEd.GetPoint(ppo);
             ClearTG();
             acActiveDocEd.PointMonitor -= new PointMonitorEventHandler(mEditor_PointMonitor);
+            SysVarsSet.setOsMode(osMode);
         }
 
         private static void mEditor_PointMonitor(object sender, PointMonitorEventArgs e) {

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Xunit;
+using CoreApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+
+namespace dordeLin.Tests
+{
+    // dordeLin loaded into the stand-in host with NETLOAD and run from scripts, on new drawings or on drawings
+    // made for the run with wall line pairs tagged as psDrawWalls tags them.
+    [Collection("AutoCAD host")]
+    public class DordeLinTests
+    {
+        static readonly string Plugin = typeof(dordeLin.Methods).Assembly.Location;
+
+        // Each wall: two lines (a→b and the same moved by offset), tagged wallSegment, each naming the other, height 96.
+        static string Drawing(out List<string> handles, params (Point3d a, Point3d b, Vector3d offset)[] walls)
+        {
+            handles = new List<string>();
+            string path = Path.Combine(Path.GetTempPath(), "dordeLin-" + Guid.NewGuid().ToString("N") + ".dwg");
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var rat = (RegAppTable)tr.GetObject(db.RegAppTableId, OpenMode.ForWrite);
+                    var app = new RegAppTableRecord { Name = Commands.psDrawWallsSoftwareName };
+                    rat.Add(app);
+                    tr.AddNewlyCreatedDBObject(app, true);
+                    var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForWrite);
+                    foreach (var w in walls)
+                    {
+                        var l1 = new Line(w.a, w.b);
+                        var l2 = new Line(w.a + w.offset, w.b + w.offset);
+                        ms.AppendEntity(l1); tr.AddNewlyCreatedDBObject(l1, true);
+                        ms.AppendEntity(l2); tr.AddNewlyCreatedDBObject(l2, true);
+                        l1.XData = Tag(l2.Handle);
+                        l2.XData = Tag(l1.Handle);
+                        handles.Add(l1.Handle.ToString());
+                        handles.Add(l2.Handle.ToString());
+                    }
+                    tr.Commit();
+                }
+                db.SaveAs(path, DwgVersion.Current);
+            }
+            return path;
+        }
+
+        static ResultBuffer Tag(Handle other) => new ResultBuffer(
+            new TypedValue(1001, Commands.psDrawWallsSoftwareName), new TypedValue(1000, Wall.xDataWallSeg),
+            new TypedValue(1005, other.ToString()), new TypedValue(1040, 96.0));
+
+        static string Run(string drawing, params string[] script)
+        {
+            var output = new StringWriter();
+            TextWriter old = Console.Out;
+            Console.SetOut(output);
+            try { ScriptHost.Run(drawing, new[] { "NETLOAD", Plugin }.Concat(script)); }
+            finally { Console.SetOut(old); }
+            return output.ToString();
+        }
+
+        // The lines of model space with their xdata tag (psDrawWall/psDrawDoor/psDrawWindow second item), by handle.
+        static List<(string handle, Entity e, string tag)> Entities()
+        {
+            var list = new List<(string, Entity, string)>();
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForRead);
+                foreach (ObjectId id in ms)
+                {
+                    var e = (Entity)tr.GetObject(id, OpenMode.ForRead);
+                    TypedValue[] xd = e.XData?.AsArray();
+                    list.Add((e.Handle.ToString(), e, xd != null && xd.Length > 1 ? xd[1].Value.ToString() : null));
+                }
+                tr.Commit();
+            }
+            return list;
+        }
+
+        static Line LineAt(double x1, double y1, double x2, double y2) => Entities().Select(t => t.e).OfType<Line>().Single(l =>
+            (l.StartPoint.DistanceTo(new Point3d(x1, y1, 0)) < 1e-6 && l.EndPoint.DistanceTo(new Point3d(x2, y2, 0)) < 1e-6) ||
+            (l.EndPoint.DistanceTo(new Point3d(x1, y1, 0)) < 1e-6 && l.StartPoint.DistanceTo(new Point3d(x2, y2, 0)) < 1e-6));
+
+        static (Point3d, Point3d, Vector3d) W(double x1, double y1, double x2, double y2, double dx, double dy) =>
+            (new Point3d(x1, y1, 0), new Point3d(x2, y2, 0), new Vector3d(dx, dy, 0));
+
+        static ObjectId Id(string handle) => CoreApp.DocumentManager.MdiActiveDocument.Database.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0);
+
+        [Fact]
+        public void DrawWallsUndoesAPointAndClosesTheLoop()
+        {
+            Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "100,0", "100,50", "U", "100,100", "0,100", "C");
+            var walls = Entities();
+            Assert.Equal(8, walls.Count);
+            Assert.All(walls, w => Assert.Equal(Wall.xDataWallSeg, w.tag));
+            Line inner = LineAt(0, 0, 100, 0), outer = LineAt(-4.5, -4.5, 104.5, -4.5);
+            LineAt(100, 0, 100, 100);
+            LineAt(0, 100, 0, 0);
+            Assert.Equal(inner.Handle.ToString(), Methods.getOtherWallLineHandle(outer.ObjectId));
+            Assert.Equal(4.5, Methods.getWallWidth(inner, outer), 6);
+        }
+
+        [Fact]
+        public void DrawDoorSplitsTheWallAndLeavesTheDoor()
+        {
+            string dwg = Drawing(out var h, W(0, 0, 200, 0, 0, -4.5));
+            Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "set cmbbxHeight 80", "click btnApply", h[0], "100,0");
+            var all = Entities();
+            Assert.Single(all, e => e.e is Polyline2d && e.tag.StartsWith("Door"));
+            Line left = LineAt(0, 0, 64, 0), right = LineAt(102, 0, 200, 0);
+            Assert.Equal(LineAt(0, -4.5, 64, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(left.ObjectId));
+            Assert.Equal(LineAt(102, -4.5, 200, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(right.ObjectId));
+            Line jamb = LineAt(64, -4.5, 64, 0);
+            Assert.True(Methods.isWallOpeningJamb(jamb.ObjectId));
+            // prideRa's 3D walls read the door height from the opening jamb.
+            Assert.Equal(80, Methods.getDoorHeightFromWallOpeningLine(jamb.ObjectId), 6);
+        }
+
+        [Fact]
+        public void DrawWindowTagsItsJambsWithHeadAndSillHeights()
+        {
+            string dwg = Drawing(out var h, W(0, 0, 200, 0, 0, -4.5));
+            Run(dwg, "psDrawWindows", "set cmbbxWidth 36", "set cmbbxHeader 84", "set cmbbxHeight 48", "click btnApply", h[0], "100,0");
+            var all = Entities();
+            Assert.Equal(2, all.Count(e => e.tag == WindowClass.xDataWindowJamb && e.e is Polyline));
+            Assert.Equal(3, all.Count(e => e.tag == WindowClass.xDataWindowLine || e.tag == WindowClass.xDataWindowGlass));
+            Line jamb = LineAt(64, -4.5, 64, 0);
+            Assert.True(Methods.isWallWindowJamb(jamb.ObjectId));
+            Assert.False(Methods.isWallOpeningJamb(jamb.ObjectId));
+            Assert.Equal(84, Methods.getWindowHeadHeightFromWallOpeningLine(jamb.ObjectId), 6);
+            Assert.Equal(36, Methods.getWindowSillHeightFromWallOpeningLine(jamb.ObjectId), 6);
+            LineAt(100, 0, 200, 0);
+        }
+
+        [Fact]
+        public void WallDataCommandsChangeAndReportHeightAndWidth()
+        {
+            string dwg = Drawing(out var h, W(0, 0, 100, 0, 0, -6.5));
+            string output = Run(dwg, "OSMODE", "33", "psChangeWallHeight", h[0], "set cmbbxHeight 120", "click btnApply",
+                "psGetWallWidth", h[1], "psListWallHeights", "psFindOtherWallLine", h[0], "0,0");
+            Assert.Equal(120, Methods.getWallHeight(Id(h[0])), 6);
+            Assert.Equal(120, Methods.getWallHeight(Id(h[1])), 6);
+            Assert.Contains("Wall width: 6.5", output);
+            Assert.Contains("120.0000", output.Substring(output.IndexOf("Wall heights set")));
+            Assert.Equal(33, Convert.ToInt32(CoreApp.GetSystemVariable("OSMODE")));
+        }
+
+        [Fact]
+        public void WallTrimXBreaksBothCrossingWalls()
+        {
+            string dwg = Drawing(out _, W(-50, 0, 50, 0, 0, -4.5), W(0, -50, 0, 50, 4.5, 0));
+            Run(dwg, "psWallTrimX", "all");
+            Assert.Equal(8, Entities().Count);
+            LineAt(-50, 0, 0, 0);
+            LineAt(4.5, 0, 50, 0);
+            LineAt(0, -50, 0, -4.5);
+            LineAt(4.5, 0, 4.5, 50);
+        }
+
+        [Fact]
+        public void WallTrimYJoinsTheThirdWallToTheCorner()
+        {
+            string dwg = Drawing(out _, W(0, -50, 0, 100, 4.5, 0), W(-10, 0, 120, 0, 0, -4.5), W(-80, -80, 5, 5, 4.5 / Math.Sqrt(2), -4.5 / Math.Sqrt(2)));
+            Run(dwg, "psWallTrimY", "all", "50,50");
+            LineAt(0, 0, 0, 100);
+            LineAt(4.5, 0, 120, 0);
+            LineAt(-80, -80, 0, 0);
+            Assert.Single(Entities(), e => e.e is Line l && l.StartPoint.Y == -4.5 && l.EndPoint.X == 120 && Math.Abs(l.StartPoint.X - 1.864) < 1e-3);
+        }
+
+        [Fact]
+        public void QueriesAnswerForTheirKindOnly()
+        {
+            string dwg = Drawing(out var h, W(0, 0, 200, 0, 0, -4.5));
+            string saved = dwg + ".door.dwg";
+            Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "click btnApply", h[0], "100,0", "SAVEAS", saved);
+            var leaf = Entities().Single(e => e.e is Polyline2d);
+            string other = new[] { "DoorLL", "DoorUR" }.First(t => t != leaf.tag);
+            string output = Run(saved, "psIsDoor" + leaf.tag.Substring(4), leaf.handle, "psIsDoor" + other.Substring(4), leaf.handle,
+                "psIsWallSegment", h[0], "psIsWallEndCap", h[0]);
+            Assert.Equal(new[] { "Yes", "No", "Yes", "No" },
+                output.Split('\n').Where(l => l.Contains("[alert]")).Select(l => l.Substring(l.IndexOf("]") + 2, l.IndexOf(',') - l.IndexOf("]") - 2)));
+        }
+
+        [Fact]
+        public void SelPtAnswersThePointPicked()
+        {
+            Assert.Contains("Point selected: (10,20,0)", Run(null, "SELPT", "10,20"));
+        }
+    }
+}
