@@ -10,7 +10,7 @@ namespace BraviTecSplash
         [DllImport("kernel32.dll", EntryPoint = "GetPrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         public static extern int GetPrivateProfileString([MarshalAs(UnmanagedType.VBByRefStr)] ref string lpApplicationName, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpKeyName, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpDefault, StringBuilder lpReturnedString, int nSize, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpFileName);
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileString", CharSet = CharSet.Auto, SetLastError = true)]
-        public static extern bool WritePrivateProfileString([MarshalAs(UnmanagedType.VBByRefStr)] ref string lpAppName, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpKeyName, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpString, [MarshalAs(UnmanagedType.VBByRefStr)] ref string lpFileName);
+        public static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
         public static string Read_INI(string INIFile, string Section, string Key, string sDefault)
         {
             StringBuilder temp = new StringBuilder(256);
@@ -23,7 +23,7 @@ namespace BraviTecSplash
         }
         public static bool Write_INI(string INIFile, string Section, string Key, string Value)
         {
-            return WritePrivateProfileString(ref Section, ref Key, ref Value, ref INIFile);
+            return WritePrivateProfileString(Section, Key, Value, INIFile);
         }
     }
 }
