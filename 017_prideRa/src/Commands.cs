@@ -575,7 +575,7 @@ public class Commands {
 		Document doc = AcadApp.DocumentManager.MdiActiveDocument;
 		using (Database db1 = new Database(false, true))
 		{
-			db1.ReadDwgFile(@"C:\Users\testuser\Desktop\_Testing Drawing\block test.dwg",
+			db1.ReadDwgFile(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "_Testing Drawing", "block test.dwg"),
 				FileShare.ReadWrite, true, "");
 
 			ObjectIdCollection ids = new ObjectIdCollection();
