@@ -681,7 +681,9 @@ namespace Autodesk.AutoCAD.EditorInput
         }
         internal void RaisePointMonitor(Point3d p)
         {
-            PointMonitor?.Invoke(this, new PointMonitorEventArgs(new InputPointContext(document.Database, p, CurrentSpaceEntities())));
+            var e = new PointMonitorEventArgs(new InputPointContext(document.Database, p, CurrentSpaceEntities()));
+            PointMonitor?.Invoke(this, e);
+            foreach (string tip in e.toolTips) Console.WriteLine("[tooltip] " + tip);   // the tooltip the cursor would show
         }
     }
 
