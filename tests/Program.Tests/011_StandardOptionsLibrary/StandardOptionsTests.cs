@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.FlexGrid;
+using Xunit;
+
+namespace StandardOptionsLibrary.Tests
+{
+    // Each test works on its own .sotx table (the setting that names the current table points at it).
+    public class StandardOptionsTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "stdopt_" + Guid.NewGuid().ToString("N"));
+        readonly string table;
+        readonly Timer answer = new Timer { Interval = 50 };
+        string fileAnswer;
+
+        public StandardOptionsTests()
+        {
+            Directory.CreateDirectory(dir);
+            table = Path.Combine(dir, "StandardOptions.sotx");
+            new Form1().SetCurrentStandardOptionTableName(table);
+            // Message boxes are answered Yes; file dialogs get fileAnswer typed in and Open/Save pressed.
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.Tag == null).ToList())
+                {
+                    f.Tag = "seen";
+                    if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
+                    var dialog = f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Select(x => x.GetValue(f)).OfType<FileDialog>().FirstOrDefault();
+                    if (dialog == null) continue;
+                    Field<ComboBox>(dialog, "fileNameComboBox", typeof(FileDialog)).Text = fileAnswer;
+                    Field<Button>(dialog, "openSaveButton", typeof(FileDialog)).PerformClick();
+                }
+            };
+            answer.Start();
+        }
+
+        public void Dispose()
+        {
+            answer.Stop();
+            Directory.Delete(dir, true);
+        }
+
+        static T Field<T>(object o, string name, Type type = null) => (T)(type ?? o.GetType()).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        static List<StandardOptionSet> Options(params string[] codeDesc) => codeDesc.Select(c => new StandardOptionSet(c.Split('=')[0], c.Split('=')[1])).ToList();
+        static string[] Rows(string file)
+        {
+            var t = new DataTable();
+            t.ReadXml(file);
+            return t.AsEnumerable().Select(r => r["PART_NUM"] + "/" + r["OPTION_CODE"] + "/" + r["OPTION_DESC"]).OrderBy(x => x).ToArray();
+        }
+
+        // Job 1: the Standard Option Data Table window: open, .sot import, Save As, tags, the two views, delete a row, Clear, Unload, Close saves.
+        [Fact]
+        public void DataTableWindow()
+        {
+            new Form1().AddOptions(new StandardOptionsTable { PartNumber = "P1" }, Options("C1=Red", "C2=Blue"));
+            // Spec4 table: fields split on the character the code splits on (Form1.cs loadSpec4StandardOptions).
+            string sot = Path.Combine(dir, "old.sot");
+            File.WriteAllText(sot, "[SORT FORMAT]\nRow1=-pP7\uFFFD-mACM\uFFFD-TT1\uFFFD-CA1\uFFFD-CA2\uFFFD-DAlpha|Beta\nNumRows=1\n");
+            var f = new Form1();
+            try
+            {
+                f.Show();
+                Application.DoEvents();
+                var partView = Field<C1FlexGrid>(f, "c1FlexGridPartView");
+                var optionView = Field<C1FlexGrid>(f, "c1FlexGridOptionsView");
+                Func<DataTable> data = () => Field<DataTable>(f, "globalstandardOptionDataTable");
+                Assert.Equal(2, data().Rows.Count);
+                Assert.Single(partView.Rows.Cast<Row>(), r => r.IsNode);
+                Assert.Equal("OPTION_CODE", optionView.Cols[1].Name);
+
+                fileAnswer = sot;
+                Field<Button>(f, "openFileButton").PerformClick();
+                Assert.Equal(new[] { "P7/A1/Alpha", "P7/A2/Beta" }, data().AsEnumerable().Select(r => r["PART_NUM"] + "/" + r["OPTION_CODE"] + "/" + r["OPTION_DESC"]));
+                fileAnswer = Path.Combine(dir, "copy");
+                Field<Button>(f, "saveAsButton").PerformClick();
+                Assert.Equal(Path.Combine(dir, "copy.sotx"), f.GetCurrentStandardOptionTableName());
+                Assert.Equal(new[] { "P7/A1/Alpha", "P7/A2/Beta" }, Rows(Path.Combine(dir, "copy.sotx")));
+
+                var tags = Field<CheckBox>(f, "tagDisplayCheckBox");
+                tags.Checked = false; // the last Close kept its state in the settings
+                typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tags, new object[] { EventArgs.Empty });
+                Assert.True(partView.Cols["TAG1"].Visible && optionView.Cols["TAG5"].Visible);
+                Field<CheckBox>(f, "checkBoxTreeView").Checked = false;
+                Assert.DoesNotContain(partView.Rows.Cast<Row>(), r => r.IsNode);
+                Field<TabControl>(f, "tabControl1").SelectedIndex = 1;
+                Assert.False(Field<CheckBox>(f, "checkBoxTreeView").Enabled);
+
+                f.ActiveControl = optionView;
+                Field<ToolStripMenuItem>(f, "toolStripMenuItemDeleteRow").PerformClick();
+                Assert.Equal(1, data().AsEnumerable().Count(r => r.RowState != DataRowState.Deleted));
+                Field<Button>(f, "clearButton").PerformClick();
+                Assert.Empty(Rows(Path.Combine(dir, "copy.sotx")));
+                Field<Button>(f, "unloadtablebutton").PerformClick();
+                Assert.Equal("", f.GetCurrentStandardOptionTableName());
+
+                f.SetCurrentStandardOptionTableName(table);
+                f.GetStandardOptionTable().Rows.Add("P5", "", "", "", "", "", "", "", "Z", "Zed", 0);
+                Field<Button>(f, "closeButton").PerformClick();
+                Assert.Equal(new[] { "P5/Z/Zed" }, Rows(table));
+            }
+            finally { f.Close(); }
+        }
+
+        // Job 2: the calls 008 makes without the window: table and name, best match (part before GENERAL-APPLICATION), list by criteria, AddOptions.
+        [Fact]
+        public void DataCalls()
+        {
+            var f = new Form1();
+            Assert.True(f.AddOptions(new StandardOptionsTable { PartNumber = "P1", EnterpriseCode = "ACM" }, Options("C1=Red", "C2=Blue")));
+            Assert.True(f.AddOptions(new StandardOptionsTable { PartNumber = Form1.generalApplication }, Options("C1=Red", "C3=Green")));
+            Assert.True(f.AddOptions(new List<StandardOptionsTable> { new StandardOptionsTable { PartNumber = "P2", CatalogCode = "CAT", OptionCode = "C3", OptionDescription = "Green" } }));
+            Assert.Equal(table, f.GetCurrentStandardOptionTableName());
+            DataTable t = f.GetStandardOptionTable();
+            Assert.Equal(5, t.Rows.Count);
+
+            Func<string, string[]> best = part => f.LookupByCriteria(new List<StandardOptionsTable>
+            {
+                new StandardOptionsTable { PartNumber = part, OptionCode = "C1", OptionDescription = "Red" },
+                new StandardOptionsTable { PartNumber = part, OptionCode = "C3", OptionDescription = "Green" },
+            }, t, "").Select(o => o.OptionCode).ToArray();
+            Assert.Equal(new[] { "C1" }, best("P1"));
+            Assert.Equal(new[] { "C3" }, best("P2"));
+            Assert.Equal(new[] { "C1", "C3" }, best("P9"));
+            Assert.Equal(new[] { "C1", "C2", "C3" }, f.LookupByCriteriaList("P*", SearchCriteria.PART_NUM, t).Select(o => o.Code).OrderBy(c => c));
+            Assert.Equal(new[] { "C1", "C2" }, f.LookupByCriteriaList("ACM", SearchCriteria.ENT_CODE, t).Select(o => o.Code).OrderBy(c => c));
+            Assert.True(f.LookupByCriteria(new StandardOptionsTable { PartNumber = "P1", EnterpriseCode = "ACM", OptionCode = "C2", OptionDescription = "Blue" }, t));
+        }
+
+        // Job 3: "Standard Option Information": options added with criteria (part and tag 1) on Apply.
+        [Fact]
+        public void CriteriaFormAppliesOptions()
+        {
+            var form = new CriteriaForm { StandardOptInformation = new StandardOptionData { PartNumber = "P3", Tag1 = "LOBBY", OptionsToAdd = Options("C4=Oak") } };
+            var onShown = new Timer { Interval = 50 };
+            onShown.Tick += (s, e) =>
+            {
+                if (!form.Visible) return;
+                onShown.Stop();
+                Field<RadioButton>(form, "radioButtonAddwCriteria").PerformClick();
+                Field<CheckBox>(form, "checkBoxPartNumber").Checked = true;
+                Field<CheckBox>(form, "checkBoxTag1").Checked = true;
+                Field<Button>(form, "Apply").PerformClick();
+            };
+            onShown.Start();
+            Assert.Equal(DialogResult.OK, form.ShowDialog());
+            var t = new DataTable();
+            t.ReadXml(table);
+            Assert.Equal("P3/LOBBY/C4/Oak", string.Join(";", t.AsEnumerable().Select(r => r["PART_NUM"] + "/" + r["TAG1"] + "/" + r["OPTION_CODE"] + "/" + r["OPTION_DESC"])));
+        }
+    }
+}
