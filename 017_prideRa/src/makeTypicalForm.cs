@@ -301,10 +301,6 @@ namespace prideRa
                                 }
                             }
 
-                            //  Add the New Typical table record to the database, and generate a typical database
-                            bt.UpgradeOpen();
-                            bt.Add(btr);
-
                             //  Get an ID Mapping object for the wblock that follows
                             IdMapping idMap = new IdMapping();
 

@@ -36,8 +36,8 @@ namespace prideRa
                                 insertPn.repeat = false;
                                 insertPn.skipInserting = false;
                                 insertPn.skipRotating = false;
-                                // insertPnMethod places the part the palette holds: here, the selected symbol's part.
-                                CatalogPaletteControl.blockData = new[] { symbol.enterpriseCode, symbol.partNumber, symbol.symbol2d, symbol.symbol3d, symbol.catalogCode, "", "", "", "", "", "", "", symbol.quantity, "", "", "", "", "" };
+                                // insertPnMethod places the part the palette holds: here, the selected symbol's part (a 2D-only symbol stands for both views).
+                                CatalogPaletteControl.blockData = new[] { symbol.enterpriseCode, symbol.partNumber, symbol.symbol2d, symbol.symbol3d ?? symbol.symbol2d, symbol.catalogCode, "", "", "", "", "", "", "", symbol.quantity, "", "", "", "", "" };
                                 ObjectId id = insertPn.insertPnMethod(false);
                                 if (id.IsNull) loop = false; else
                                 {

@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Xunit;
+using CoreApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+
+namespace prideRa.WallsTests
+{
+    // prideRa's walls, typicals, zipped project files and developer commands, loaded into the stand-in host with
+    // NETLOAD and run from scripts. The licence stand-in refuses the sign-in the plug-in asks for on loading.
+    [Collection("AutoCAD host")]
+    public class WallsTests
+    {
+        static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
+
+        // Loads the plug-in once; the sign-in window it opens (from another thread) is cancelled while a script runs out.
+        static WallsTests()
+        {
+            bool first = MyPlugin.login == null, done = false;
+            ScriptHost.Run(null, new[] { "NETLOAD", Plugin });
+            if (!first) return;
+            MyPlugin.login.LoginCompleted += (s, e) => done = true;
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done && clock.ElapsedMilliseconds < 20000) { ScriptHost.Run(null, new[] { "comingsoon" }); System.Threading.Thread.Sleep(50); }
+        }
+
+        static string Run(string drawing, params string[] script)
+        {
+            var output = new StringWriter();
+            TextWriter old = Console.Out;
+            Console.SetOut(output);
+            try { ScriptHost.Run(drawing, new[] { "NETLOAD", Plugin }.Concat(script)); }
+            finally { Console.SetOut(old); }
+            return output.ToString();
+        }
+
+        // A drawing with a project symbol DESK (a 60 x 30 outline, attributes PSPN, PSMC, PSEC) at (10,10) and a plain
+        // block BOX (a 10 x 10 outline) at (100,0); handles out.
+        static string Drawing(out string desk, out string box)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "prideRa-" + Guid.NewGuid().ToString("N") + ".dwg");
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                    var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                    string Insert(string name, Point3d at, double w, double h, params string[] tagValues)
+                    {
+                        var btr = new BlockTableRecord { Name = name };
+                        bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                        var outline = new Polyline();
+                        foreach (var p in new[] { new Point2d(0, 0), new Point2d(w, 0), new Point2d(w, h), new Point2d(0, h) }) outline.AddVertexAt(outline.NumberOfVertices, p, 0, 0, 0);
+                        outline.Closed = true;
+                        btr.AppendEntity(outline); tr.AddNewlyCreatedDBObject(outline, true);
+                        var br = new BlockReference(at, btr.ObjectId);
+                        ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                        for (int i = 0; i < tagValues.Length; i += 2)
+                        {
+                            var ad = new AttributeDefinition { Tag = tagValues[i], TextString = tagValues[i + 1], Invisible = true };
+                            btr.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
+                            var ar = new AttributeReference();
+                            ar.SetAttributeFromBlock(ad, br.BlockTransform);
+                            ar.TextString = tagValues[i + 1];
+                            br.AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                        }
+                        return br.Handle.ToString();
+                    }
+                    desk = Insert("DESK", new Point3d(10, 10, 0), 60, 30, "PSPN", "DESK-1", "PSMC", "HMI1", "PSEC", "HMI");
+                    box = Insert("BOX", new Point3d(100, 0, 0), 10, 10);
+                    tr.Commit();
+                }
+                db.SaveAs(path, DwgVersion.Current);
+            }
+            return path;
+        }
+
+        static List<Entity> Entities()
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForRead);
+                var list = ms.Cast<ObjectId>().Select(id => (Entity)tr.GetObject(id, OpenMode.ForRead)).ToList();
+                tr.Commit();
+                return list;
+            }
+        }
+
+        static T Get<T>(string handle) where T : DBObject
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                return (T)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0), OpenMode.ForRead);
+        }
+
+        static string Folder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "prideRa-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void DemountableWallLaysPanelsAlongTheRun()
+        {
+            Run(null, "psDemountableWall", "0,0", "100,0", "");
+            // 100 long: two 36-inch panels with the 28 left over split into a 14-inch piece at each end, all 3 deep.
+            var panels = Entities().OfType<Polyline>().ToList();
+            Assert.Equal(4, panels.Count);
+            Assert.All(panels, p => Assert.True(DemountableWall.isDemountablePanel(p.ObjectId)));
+            Assert.Equal(new[] { 14.0, 14.0, 36.0, 36.0 }, panels.Select(p => Math.Round(p.GetPoint2dAt(0).GetDistanceTo(p.GetPoint2dAt(1)), 6)).OrderBy(d => d));
+            Assert.All(panels, p => Assert.Equal(3, p.GetPoint2dAt(1).GetDistanceTo(p.GetPoint2dAt(2)), 6));
+        }
+
+        [Fact]
+        public void MoveRotateMovesTheSymbolThenTurnsItTowardsThePick()
+        {
+            string dwg = Drawing(out string desk, out _);
+            Run(dwg, "psMoveRotate", desk, "50,50", "60,60");
+            var br = Get<BlockReference>(desk);
+            Assert.Equal(new Point3d(50, 50, 0), br.Position);
+            Assert.Equal(Math.PI / 4, br.Rotation, 6);
+        }
+
+        [Fact]
+        public void ChangeZLiftsTheBlock()
+        {
+            string dwg = Drawing(out _, out string box);
+            Run(dwg, "CHANGEZ", box, "12");
+            Assert.Equal(new Point3d(100, 0, 12), Get<BlockReference>(box).Position);
+        }
+
+        [Fact]
+        public void CursorInfoShowsThePartUnderTheCursorUntilTurnedOff()
+        {
+            string dwg = Drawing(out _, out _);
+            string on = Run(dwg, "psCursorInfoOn", "psDemountableWall", "20,20", "");
+            string off = Run(dwg, "psCursorInfoOff", "psDemountableWall", "20,20", "");
+            Assert.Contains("[tooltip] DESK-1", on);
+            Assert.DoesNotContain("[tooltip]", off);
+            Assert.Equal("0", Common.Methods.readLast(psCursorPartInfo.regFolder, "isItOn"));
+        }
+
+        [Fact]
+        public void MakeTypicalWritesTheSelectionIntoANewDrawing()
+        {
+            string dwg = Drawing(out string desk, out _);
+            string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Run(dwg, "psMakeTypical", "click btnMakeTypical", "click btnSelect", desk, "click btnInsertionPoint", "10,10", "set txtbxNewTypicalName " + name, "click btnApply");
+            string file = Path.Combine(makeTypical.diBraviTecTypicals.FullName, name + ".dwg");
+            Assert.True(File.Exists(file));
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(file, FileOpenMode.OpenForReadAndAllShare, true, "");
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                    Assert.Single(ms.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead)).OfType<BlockReference>(), b => b.Name == "DESK");
+                }
+                Assert.Equal(new Point3d(10, 10, 0), db.Insbase);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ZipFilesPacksTheDrawingAndItsProjectFiles()
+        {
+            string dir = Folder();
+            string dwg = Path.Combine(dir, "job.dwg");
+            File.Copy(Drawing(out _, out _), dwg);
+            File.WriteAllText(Path.Combine(dir, "job.sif"), "PN=DESK-1");
+            Directory.CreateDirectory(Path.Combine(dir, "proj"));
+            File.WriteAllText(Path.Combine(dir, "proj", "notes.txt"), "n");
+            Run(dwg, "psZipFiles", "click btnOK");
+            string pws = Path.Combine(psAcCommon.Methods.sBraviTecZipFilesPath, "job.pws");
+            var names = new SevenZip.SevenZipExtractor(pws).ArchiveFileNames;
+            Assert.Contains("job.dwg", names);
+            Assert.Contains("job.sif", names);
+            Assert.Contains(Path.Combine("proj", "notes.txt"), names);
+            Assert.Contains("origins.txt", names);   // the files' origins (sOriginsFilePath)
+        }
+
+        [Fact]
+        public void DwgToDxfAndDeleteDxfs()
+        {
+            string dir = Folder();
+            string dwg = Path.Combine(dir, "a.dwg");
+            File.Copy(Drawing(out _, out _), dwg);
+            string stray = Path.Combine(Path.GetTempPath(), "stray-" + Guid.NewGuid().ToString("N") + ".dxf");
+            File.WriteAllText(stray, "0\nEOF\n");
+            Run(null, "psmDxf", dwg, "deleteDxfs");
+            Assert.True(File.Exists(Path.Combine(dir, "a.dxf")));
+            Assert.False(File.Exists(stray));
+        }
+
+        [Fact]
+        public void MergeAndCombineBlocks()
+        {
+            string dwg = Drawing(out string desk, out string box);
+            Run(dwg, "MB", "DESK", "BOX", "BOTH", "CombineBlocks", desk, box, "0,0", "5,5", "COMB");
+            var refs = Entities().OfType<BlockReference>().ToList();
+            var comb = Assert.Single(refs);
+            Assert.Equal("COMB", comb.Name);
+            Assert.Equal(new Point3d(5, 5, 0), comb.Position);
+            Database db = comb.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                Assert.Equal(5, ((BlockTableRecord)tr.GetObject(bt["BOTH"], OpenMode.ForRead)).Cast<ObjectId>().Count());
+            }
+        }
+
+        [Fact]
+        public void TestTGinsertInsertsADrawingAsABlock()
+        {
+            string typical = Drawing(out _, out _);
+            Run(null, "testTGinsert", typical, "7,7");
+            var br = Assert.Single(Entities().OfType<BlockReference>());
+            Assert.Equal(Path.GetFileNameWithoutExtension(typical), br.Name);
+            Assert.Equal(new Point3d(7, 7, 0), br.Position);
+        }
+
+        [Fact]
+        public void OverruleCommandsTurnTheirOverrulesOnAndOff()
+        {
+            bool goo = GripVectorOverrule.overruling, soo = TestSubentityOverrule.overruling, ooo = TestObjectOverrule.overruling;
+            string output = Run(null, "GOO", "SOO", "OOO");
+            Assert.Equal(!goo, GripVectorOverrule.overruling);
+            Assert.Equal(!soo, TestSubentityOverrule.overruling);
+            Assert.Equal(!ooo, TestObjectOverrule.overruling);
+            Run(null, "GOO", "SOO", "OOO");
+            Assert.Equal(goo, GripVectorOverrule.overruling);
+            Assert.False(Autodesk.AutoCAD.Runtime.Overrule.Overruling);
+        }
+
+        [Fact]
+        public void QuitAcadEndsTheSession()
+        {
+            string output = Run(null, "testGetDxf", "quitACAD", "psCursorInfoOn");
+            Assert.DoesNotContain("Unhandled exception", output);
+            Assert.DoesNotContain("Command: psCursorInfoOn", output);
+        }
+    }
+}
