@@ -37,7 +37,7 @@ namespace prideRa
                                 insertPn.skipInserting = false;
                                 insertPn.skipRotating = false;
                                 // insertPnMethod places the part the palette holds: here, the selected symbol's part (a 2D-only symbol stands for both views).
-                                CatalogPaletteControl.blockData = new[] { symbol.enterpriseCode, symbol.partNumber, symbol.symbol2d, symbol.symbol3d ?? symbol.symbol2d, symbol.catalogCode, "", "", "", "", "", "", "", symbol.quantity, "", "", "", "", "" };
+                                CatalogPaletteControl.blockData = new[] { symbol.enterpriseCode, symbol.partNumber, symbol.symbol2d, Common.valid.str(symbol.symbol3d) ? symbol.symbol3d : symbol.symbol2d, symbol.catalogCode, "", "", "", "", "", "", "", symbol.quantity, "", "", "", "", "" };
                                 ObjectId id = insertPn.insertPnMethod(false);
                                 if (id.IsNull) loop = false; else
                                 {

@@ -245,5 +245,18 @@ namespace prideRa.WallsTests
             Assert.DoesNotContain("Unhandled exception", output);
             Assert.DoesNotContain("Command: psCursorInfoOn", output);
         }
+        [Fact]
+        public void CopyRotatePlacesTurnedCopiesOfTheSymbol()
+        {
+            string dwg = Drawing(out string desk, out _);
+            string placement = psCommon.registry.psPlacementOptionGet();
+            psCommon.registry.psPlacementOptionSet("2D");
+            try { Run(dwg, "psCopyRotate", desk, "50,50", "50,60", ""); }
+            finally { psCommon.registry.psPlacementOptionSet(placement); }
+            var copy = Entities().OfType<BlockReference>().Single(b => b.Name == "DESK" && b.Handle.ToString() != desk);
+            Assert.Equal(new Point3d(50, 50, 0), copy.Position);
+            Assert.Equal(Math.PI / 2, copy.Rotation, 6);
+            Assert.Equal("DESK-1", psAcCommon.getPsSymbolMethods.getPsSymbol(copy.ObjectId, copy.Database).partNumber);
+        }
     }
 }
