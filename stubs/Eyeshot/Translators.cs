@@ -245,7 +245,7 @@ namespace devDept.Eyeshot.Translators
                 case 8: return Color.FromArgb(128, 128, 128);
                 case 9: return Color.FromArgb(192, 192, 192);
             }
-            if (i >= 250 && i <= 255) { int v = 51 + (i - 250) * 41; return Color.FromArgb(v, v, v); }
+            if (i >= 250 && i <= 255) { int v = 51 + (i - 250) * 204 / 5; return Color.FromArgb(v, v, v); }
             if (i < 10 || i > 249) return Color.FromArgb(0, 0, 0);
             double hue = (i / 10 - 1) * 15, val = new[] { 1.0, 1.0, 0.8, 0.8, 0.6, 0.6, 0.5, 0.5, 0.3, 0.3 }[i % 10], sat = i % 2 == 0 ? 1.0 : 0.5;
             double c = val * sat, x = c * (1 - Math.Abs(hue / 60 % 2 - 1)), m0 = val - c;

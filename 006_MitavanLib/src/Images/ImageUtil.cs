@@ -68,9 +68,10 @@ namespace Mitavan.Lib.Images
                 using (var img = Image.FromStream(ms))
                     return new Bitmap(img);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return null;
+                // an encrypted material: its scheme is not in the code, so it cannot be read; the caller reports the failed material
+                throw new InvalidDataException("The image cannot be read: " + path, ex);
             }
         }
     }

@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using devDept.Eyeshot;
+using devDept.Eyeshot.Control;
+using devDept.Eyeshot.Entities;
+using devDept.Eyeshot.Translators;
+using Xunit;
+using Point = System.Drawing.Point;
+
+namespace PartPreview.Tests
+{
+    // The example of the README: a form holding the preview, opening a DXF made for the run.
+    public class PartPreviewTests : IDisposable
+    {
+        static readonly string Dir = Path.Combine(Path.GetTempPath(), "partpreview_tests");
+        readonly Form form = new Form { ClientSize = new Size(400, 300) };
+        readonly PartPreviewControl preview = new PartPreviewControl { Dock = DockStyle.Fill };
+        readonly Design vp;
+        bool? opened;
+
+        public PartPreviewTests()
+        {
+            Directory.CreateDirectory(Dir);
+            form.Controls.Add(preview);
+            form.CreateControl();
+            vp = Get<Design>(preview, "vp");
+            preview.OpenDXF_Complete += ok => opened = ok;
+        }
+
+        public void Dispose() => form.Dispose();
+
+        static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        static void Call(object o, string name, params object[] args) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        ToolStripMenuItem Item(string name) => Get<ToolStripMenuItem>(preview, name);
+        static object Setting(string name)
+        {
+            var settings = typeof(PartPreviewControl).Assembly.GetType("PartPreview.Properties.Settings").GetProperty("Default").GetValue(null);
+            return settings.GetType().GetProperty(name).GetValue(settings);
+        }
+
+        // A chair block (seat of two 3D faces, frame of one face and a line) inserted once, plus a label.
+        static string PartDxf(string name, string block, double x)
+        {
+            string Face(string layer, string pts) => "0\n3DFACE\n8\n" + layer + "\n" + pts;
+            string sq(double z) => $"10\n0\n20\n0\n30\n{z}\n11\n10\n21\n0\n31\n{z}\n12\n10\n22\n10\n32\n{z}\n13\n0\n23\n10\n33\n{z}\n";
+            string dxf = "0\nSECTION\n2\nTABLES\n0\nTABLE\n2\nLAYER\n0\nLAYER\n2\nSEAT\n62\n1\n0\nLAYER\n2\nFRAME\n62\n5\n0\nENDTAB\n0\nENDSEC\n"
+                + "0\nSECTION\n2\nBLOCKS\n0\nBLOCK\n2\n" + block + "\n10\n0\n20\n0\n30\n0\n"
+                + Face("SEAT", sq(4)) + Face("SEAT", sq(5)) + Face("FRAME", sq(0)) + "0\nLINE\n8\nFRAME\n10\n0\n20\n0\n30\n0\n11\n0\n21\n0\n31\n4\n"
+                + "0\nENDBLK\n0\nENDSEC\n0\nSECTION\n2\nENTITIES\n0\nINSERT\n8\n0\n2\n" + block + $"\n10\n{x}\n20\n0\n30\n0\n"
+                + "0\nTEXT\n8\nLABEL\n10\n0\n20\n-3\n30\n0\n40\n1\n1\n" + name + "\n0\nENDSEC\n0\nEOF\n";
+            string path = Path.Combine(Dir, name + ".dxf");
+            File.WriteAllText(path, dxf);
+            return path;
+        }
+
+        void Open(bool is3D = true) => preview.OpenDXF("ENT", "PART-1", "CAT", PartDxf("PART-1", "CHAIR", 0), is3D, Path.Combine(Dir, "PART-1.png"));
+
+        // Screen point of the (first) block reference, for the menu commands that act on the entity under the mouse.
+        void PointAtBlock()
+        {
+            vp.SetView(viewType.Top);
+            vp.ZoomFit();
+            var br = vp.Entities.OfType<BlockReference>().First();
+            for (int x = 0; x < 400; x += 5)
+                for (int y = 0; y < 300; y += 5)
+                    if (vp.GetEntityUnderMouseCursor(new Point(x, y), true) == vp.Entities.IndexOf(br)) { Globals.mousepos = new Point(x, y); return; }
+            throw new Exception("block not on screen");
+        }
+
+        // Answers the next modal dialog of type T (WinForms timer ticks inside its modal loop).
+        static void Answer<T>(Action<T> act) where T : Form
+        {
+            var t = new Timer { Interval = 50 };
+            t.Tick += (s, e) => { var f = Application.OpenForms.OfType<T>().FirstOrDefault(); if (f != null && f.Visible) { t.Stop(); t.Dispose(); act(f); } };
+            t.Start();
+        }
+
+        // Job 1: open in 3D and 2D, layers listed and switched, zoom fit, view set.
+        [Fact]
+        public void OpenLayersZoomAndView()
+        {
+            Open();
+            Assert.True(opened);
+            Assert.Equal("PART-1", ((MyModel)vp.Tag).PartNumber);
+            Assert.Equal(actionType.SelectVisibleByPick, vp.ActionMode);
+            Assert.Contains("SEAT", preview.GetLayerNames().Cast<string>());
+            var seat = (ToolStripMenuItem)Item("LayersToolStripMenuItem").DropDownItems["SEAT"];
+            seat.Checked = false;
+            Assert.False(vp.Layers["SEAT"].Visible);
+            preview.ZoomFit();
+            preview.Setview((int)viewType.Front);
+            Assert.Equal(viewType.Front, vp.View);
+            preview.OpenDXF("ENT", "PART-1", "CAT", PartDxf("PART-1", "CHAIR", 0), false, "");
+            Assert.Equal(actionType.None, vp.ActionMode);
+            Assert.True(vp.Layers["SEAT"].Visible);
+        }
+
+        // Job 2: materials from a .png, an unreadable .mat reported and skipped, a generic material; rotate.
+        [Fact]
+        public void MaterialsFromFileGenericAndRotate()
+        {
+            Open();
+            string png = Path.Combine(Dir, "Oak.png"), mat = Path.Combine(Dir, "Walnut.mat");
+            using (var bmp = new Bitmap(8, 4)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            File.WriteAllBytes(mat, new byte[] { 1, 2, 3, 4 });
+            preview.SetMaterial(new[] { "SEAT", "FRAME" }, new[] { png, mat });
+            Assert.True(vp.Materials.Contains("Oak"));
+            Assert.False(vp.Materials.Contains("Walnut"));
+            var seat = vp.Blocks["CHAIR"].Entities.Where(e => e.LayerName == "SEAT").ToList();
+            Assert.Equal("Oak", Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
+            preview.SetGenericMaterial("FRAME", Material.Gold);
+            Assert.Contains(vp.Blocks["CHAIR"].Entities, e => e is Mesh && e.LayerName == "FRAME" && e.MaterialName == "Gold");
+
+            vp.Layers["FRAME"].Visible = false; // so the seat is what lies under the mouse
+            PointAtBlock();
+            Item("RotateMaterialToolStripMenuItem").PerformClick();
+            using (var img = Image.FromStream(new MemoryStream(vp.Materials["Oak"].TextureImage)))
+                Assert.Equal(new Size(4, 8), img.Size);
+        }
+
+        // Job 3: rotate the block (frmRotateBlock), remove an entity of it, remove the block.
+        [Fact]
+        public void BlockTools()
+        {
+            Open();
+            PointAtBlock();
+            Answer<frmRotateBlock>(f => { Get<TextBox>(f, "TextBox1").Text = "90"; Get<Button>(f, "Button1").PerformClick(); });
+            Item("RotateBlockToolStripMenuItem").PerformClick();
+            var br = vp.Entities.OfType<BlockReference>().Single();
+            Assert.Equal(10, br.Transformation.Apply(new devDept.Geometry.Point3D(0, 10, 0)).X * -1, 6);
+            int before = vp.Blocks["CHAIR"].Entities.Count;
+            Item("removeEntityToolStripMenuItem").PerformClick();
+            Assert.Equal(before - 1, vp.Blocks["CHAIR"].Entities.Count);
+            Item("RemoveBlockToolStripMenuItem").PerformClick();
+            Assert.Empty(vp.Entities.OfType<BlockReference>());
+            Assert.False(vp.Blocks.Contains("CHAIR"));
+        }
+
+        // Job 4: display modes, low quality and the display options are kept in the settings.
+        [Fact]
+        public void DisplayModesAndSettings()
+        {
+            Open();
+            Item("WireframeToolStripMenuItem").PerformClick();
+            Assert.Equal(displayType.Wireframe, vp.ActiveViewport.DisplayMode);
+            Assert.Equal(4, (int)Setting("displaymode"));
+            Item("HiddenToolStripMenuItem").PerformClick();
+            Assert.Equal(1, (int)Setting("displaymode"));
+            Item("LowQualityToolStripMenuItem").PerformClick();
+            Assert.Equal(Item("LowQualityToolStripMenuItem").Checked, (bool)Setting("lowquality"));
+            Item("GridToolStripMenuItem").PerformClick();
+            Assert.Equal(vp.Viewports[0].Grid.Visible, (bool)Setting("displaygrid"));
+            Item("TextAttributesToolStripMenuItem").PerformClick();
+            Assert.All(vp.Entities.OfType<Text>(), t => Assert.Equal(Item("TextAttributesToolStripMenuItem").Checked, t.Visible));
+        }
+
+        // Job 5: the preview saved as an image and as a DXF that reads back.
+        [Fact]
+        public void SaveImageAndDxf()
+        {
+            Open();
+            string img = Path.Combine(Dir, "saved.png"), dxf = Path.Combine(Dir, "saved.dxf"), got = null;
+            bool? saved = null;
+            preview.GetImageFile_Complete += p => got = p;
+            preview.SaveFile_Complete += ok => saved = ok;
+            preview.GetImageFile(img);
+            Assert.Equal(img, got);
+            using (var b = Image.FromFile(img)) Assert.Equal(new Size(400, 300), b.Size);
+            Assert.NotEmpty(preview.GetImageBytes());
+            Call(preview, "LoadEyeshot");
+            preview.SaveFile(dxf, 2);
+            Assert.True(saved);
+            var back = new ReadDXF(dxf);
+            back.DoWork();
+            Assert.Equal(4, back.Blocks.Single(b => b.Name == "CHAIR").Entities.Count);
+            Assert.Equal(2, back.Entities.Count);
+        }
+
+        // Job 6: Part Info shows the part and closes with its button; debug mode kept in the settings.
+        [Fact]
+        public void HelpPartInfoAndDebug()
+        {
+            Open();
+            string ent = null;
+            Answer<frmPartInfo>(f => { ent = Get<TextBox>(f, "txtEnt").Text + "/" + Get<TextBox>(f, "txtCat").Text + "/" + Get<TextBox>(f, "txtPN").Text; Get<Button>(f, "Button1").PerformClick(); });
+            Item("PartInfoToolStripMenuItem").PerformClick();
+            Assert.Equal("ENT/CAT/PART-1", ent);
+            bool debug = (bool)Setting("isDebug");
+            Item("DebugToolStripMenuItem").PerformClick();
+            Assert.NotEqual(debug, (bool)Setting("isDebug"));
+            Item("DebugToolStripMenuItem").PerformClick();
+        }
+
+        // Job 7: a build-up DXF of the same part removed again; the viewport cleared to the "No Graphic" image.
+        [Fact]
+        public void RemoveDxfAndNoGraphic()
+        {
+            Open();
+            preview.OpenDXF("ENT", "PART-1", "CAT", PartDxf("TOP-1", "TOP", 20), true, "");
+            Assert.Equal(2, vp.Entities.OfType<BlockReference>().Count());
+            preview.RemoveDXF(new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("TOP-1", "0;0;0;0") });
+            Assert.Equal("CHAIR", vp.Entities.OfType<BlockReference>().Single().BlockName);
+            Assert.DoesNotContain(vp.Entities.OfType<Text>(), t => t.TextString == "TOP-1");
+            preview.ShowNoPartAvailableImage();
+            Assert.Null(vp.Tag);
+            Assert.Equal(new[] { "No", "Graphic" }, vp.Entities.OfType<Text>().Select(t => t.TextString));
+        }
+    }
+}
