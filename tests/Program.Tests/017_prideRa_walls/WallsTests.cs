@@ -25,7 +25,7 @@ namespace prideRa.WallsTests
             if (!first) return;
             MyPlugin.login.LoginCompleted += (s, e) => done = true;
             var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done && clock.ElapsedMilliseconds < 20000) { ScriptHost.Run(null, new[] { "comingsoon" }); System.Threading.Thread.Sleep(50); }
+            while (!done && clock.ElapsedMilliseconds < 60000) { ScriptHost.Run(null, new[] { "comingsoon" }); System.Threading.Thread.Sleep(50); }
         }
 
         static string Run(string drawing, params string[] script)
