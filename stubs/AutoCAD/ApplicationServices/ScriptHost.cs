@@ -65,6 +65,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             Reset();
             RegisterNative();
+            // Windows always has USERPROFILE, and the parts build paths on it.
+            if (Environment.GetEnvironmentVariable("USERPROFILE") == null)
+                Environment.SetEnvironmentVariable("USERPROFILE", Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
             foreach (string l in scriptLines) input.AddLast(l.TrimEnd('\r'));
             if (formTimer == null)
             {
