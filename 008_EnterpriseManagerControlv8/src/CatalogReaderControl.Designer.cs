@@ -453,7 +453,7 @@ namespace EnterpriseManagerControl.v8
             this.filterManufacturerComboBox.TabIndex = 16;
             this.c1ThemeController1.SetTheme(this.filterManufacturerComboBox, "(default)");
             this.toolTip1.SetToolTip(this.filterManufacturerComboBox, "Select Enterprise to View only");
-            this.filterManufacturerComboBox.TextChanged += new System.EventHandler(this.filtercomboBox_SelectedIndexChanged);
+            this.filterManufacturerComboBox.SelectedIndexChanged += new System.EventHandler(this.filtercomboBox_SelectedIndexChanged);
             // 
             // label1
             // 

@@ -1,0 +1,118 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EnterpriseManagerControl.v8;
+using Mitavan.Lib;
+using Xunit;
+
+namespace Program.Tests.EnterpriseManagerControl
+{
+    // Catalog data made for the run: master.db (enterprise Acme, catalog CH with two price zones), the catalog's
+    // database (TOC Seating > Task > part TC-100 with option group FAB: F1 +10, F2 +20; part TC-200 without options)
+    // and the active catalogs list the catalog manager keeps (CH active, zone 1).
+    static class CatalogData
+    {
+        const string Cat = "CREATE TABLE CAT_INFO (CAT_ID INTEGER, CAT_CODE TEXT, VER TEXT, ORIGIN_CAT_ID INTEGER, PROGRAM_ID INTEGER, ENT_ID INTEGER, START_DATE TEXT, END_DATE TEXT, DISABLE INTEGER, NOTES TEXT);"
+            + "INSERT INTO CAT_INFO VALUES (10, 'CH', '1.0.0', 10, {0}, 1, '2024-01-01', '2099-01-01', 0, NULL);"
+            + "CREATE TABLE CAT_DESC (CAT_ID INTEGER, LANG_ID INTEGER, CAT_NAME TEXT, CAT_DESC TEXT); INSERT INTO CAT_DESC VALUES (10, 1, 'Chairs', 'Task chairs');"
+            + "CREATE TABLE ENT_INFO (ID INTEGER, ENT_CODE TEXT, ENT_NAME TEXT, URL TEXT, DISABLE INTEGER); INSERT INTO ENT_INFO VALUES (1, 'ACM', 'Acme', '', 0);"
+            + "CREATE TABLE PRICE_LIST (ID INTEGER, CAT_ID INTEGER, PRICE_ZONE INTEGER, PRICE_DESC TEXT, START_DATE TEXT, END_DATE TEXT, CUR_ID INTEGER);"
+            + "INSERT INTO PRICE_LIST VALUES (1, 10, 1, 'List USD', '2024-01-01', '2099-01-01', 1), (2, 10, 2, 'List CAD', '2024-01-01', '2099-01-01', 2);";
+
+        public static void Make(string dir, int programId = 0)
+        {
+            Run(Path.Combine(dir, "master.db"), null, string.Format(Cat, programId),
+                "CREATE TABLE PM_MANIFEST (PM_Key TEXT, PM_Value TEXT); INSERT INTO PM_MANIFEST VALUES ('Tables Version', '1.0.8');");
+            Directory.CreateDirectory(Path.Combine(dir, "1", "Catalogs"));
+            Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", string.Format(Cat, programId),
+                "CREATE TABLE CURRENCY (ID INTEGER, CUR_CODE TEXT); INSERT INTO CURRENCY VALUES (1, 'USD'), (2, 'CAD');",
+                "CREATE TABLE TOC_INFO (ID INTEGER, CAT_ID INTEGER, TOC_TYPE INTEGER, PARENT INTEGER, LEVEL INTEGER);"
+                + "INSERT INTO TOC_INFO VALUES (1, 10, 0, 0, 0), (2, 10, 0, 1, 1), (3, 10, 2, 2, 2), (4, 10, 2, 2, 2);",
+                "CREATE TABLE TOC_DESC (TOC_ID INTEGER, LANG_ID INTEGER, VALUE TEXT); INSERT INTO TOC_DESC VALUES (1, 1, 'Seating'), (2, 1, 'Task');",
+                "CREATE TABLE PART_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT, VENDOR_CODE TEXT, GEN_CODE TEXT, G_TABLES TEXT, PART_TYPE INTEGER, WEIGHT TEXT, VOLUME TEXT, HEIGHT TEXT, WIDTH TEXT,"
+                + " DEPTH TEXT, DIMENSIONS TEXT, PKG_COUNT TEXT, PKG_TYPE TEXT, DEF_HEIGHT TEXT, INSTALL_HEIGHT TEXT, LOCK_CNT TEXT, CUST_TAG TEXT, MEDIA_FILE TEXT, DWG_2D TEXT, DWG_3D TEXT,"
+                + " AON TEXT, PON TEXT, POD TEXT, QT TEXT, IT TEXT, T TEXT, DH TEXT, CONN TEXT);"
+                + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) VALUES (3, 10, 'TC-100', 'FAB', 0), (4, 10, 'TC-200', '', 0);",
+                "CREATE TABLE PART_DESC (ID INTEGER, TOC_ID INTEGER, LANG_ID INTEGER, CAT_ID INTEGER, PART_DESC TEXT);"
+                + "INSERT INTO PART_DESC VALUES (1, 3, 1, 10, 'Task chair'), (2, 4, 1, 10, 'Stool');",
+                "CREATE TABLE XRF_INFO (TOC_ID INTEGER, XRF TEXT);",
+                "CREATE TABLE PART_PRICE (TOC_ID INTEGER, LIST_ID INTEGER, PRICE REAL); INSERT INTO PART_PRICE VALUES (3, 1, 500), (3, 2, 650), (4, 1, 120), (4, 2, 150);",
+                "CREATE TABLE GTB_INFO (ID INTEGER, CAT_ID INTEGER, PO TEXT, OG TEXT); INSERT INTO GTB_INFO VALUES (1, 10, 'FAB', 'Fabric');",
+                "CREATE TABLE OPT_INFO (ID INTEGER, CAT_ID INTEGER, OPT_ON TEXT, PO TEXT, OPT_SO TEXT, TEXT_OPT TEXT, MGV TEXT, MGT TEXT, SWATCH TEXT);"
+                + "INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (1, 10, 'F1', 'FAB', ''), (2, 10, 'F2', 'FAB', '');",
+                "CREATE TABLE OPT_DESC (OPT_ID INTEGER, LANG_ID INTEGER, OPT_DESC TEXT); INSERT INTO OPT_DESC VALUES (1, 1, 'Blue fabric'), (2, 1, 'Red leather');",
+                "CREATE TABLE OPT_PRICE (OPT_ID INTEGER, LIST_ID INTEGER, PRICE REAL); INSERT INTO OPT_PRICE VALUES (1, 1, 10), (2, 1, 20);",
+                "CREATE TABLE OPT_MAT (OPT_ID INTEGER, CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT); CREATE TABLE CAT_MAT (CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT);"
+                + "CREATE TABLE PART_MAT (CAT_ID INTEGER, TOC_ID INTEGER, MATERIAL TEXT, LAYER TEXT);");
+
+            var ds = new DataSet();
+            Table(ds, "ent", "Active:b ID:l ENT_CODE ENT_NAME URL DISABLE:l", true, 1L, "ACM", "Acme", "", 0L);
+            Table(ds, "cat", "Active:b Status CAT_ID:l CAT_CODE VER ORIGIN_CAT_ID:l PROGRAM_ID:l ENT_ID:l START_DATE END_DATE DISABLE:l NOTES CAT_NAME PriceZoneCount:l isCurrent:b PriceZone:i",
+                true, "", 10L, "CH", "1.0.0", 10L, (long)programId, 1L, "2024-01-01", "2099-01-01", 0L, null, "Chairs", 2L, true, 1);
+            Table(ds, "lst", "ID:l CAT_ID:l PRICE_ZONE:l", 1L, 10L, 1L);
+            Directory.CreateDirectory(PMPointer.GetCatalogsActiveFolder());
+            ds.WriteXml(PMPointer.GetCatalogsActivePath(), XmlWriteMode.WriteSchema);
+        }
+
+        static void Table(DataSet ds, string name, string columns, params object[] row)
+        {
+            DataTable t = ds.Tables.Add(name);
+            foreach (string c in columns.Split(' '))
+                t.Columns.Add(c.Split(':')[0], c.EndsWith(":b") ? typeof(bool) : c.EndsWith(":l") ? typeof(long) : c.EndsWith(":i") ? typeof(int) : typeof(string));
+            t.Rows.Add(row);
+        }
+
+        static void Run(string file, string password, params string[] sql)
+        {
+            using (var c = new SQLiteConnection("Data Source=" + file + (password == null ? "" : ";Password=" + password)))
+            {
+                c.Open();
+                foreach (string s in sql)
+                    using (var cmd = new SQLiteCommand(s, c)) cmd.ExecuteNonQuery();
+            }
+        }
+    }
+
+    [Collection("PMPointer")]
+    public class CatalogReaderTests : IDisposable
+    {
+        readonly string old = PMPointer.GetDataPath();
+        readonly string dir = Path.Combine(Path.GetTempPath(), "catalog-data-" + Guid.NewGuid().ToString("N"));
+        readonly string active = PMPointer.GetCatalogsActivePath();
+        readonly byte[] savedActive;
+        readonly Form form = new Form();
+        readonly CatalogReaderControl control = new CatalogReaderControl { Dock = DockStyle.Fill };
+
+        public CatalogReaderTests()
+        {
+            savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
+            Directory.CreateDirectory(dir);
+            CatalogData.Make(dir);
+            PMPointer.SaveDataPath(dir);
+            form.Controls.Add(control);
+            form.Show();
+            control.InitializeControl(CatalogReaderControl.CallingApplicationEnum.AutoCAD, false);
+        }
+
+        public void Dispose()
+        {
+            form.Dispose();
+            PMPointer.SaveDataPath(old);
+            if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
+        }
+
+        T Find<T>(string name) where T : Control => (T)control.Controls.Find(name, true).Single();
+
+        // Job 1: the control, hosted by a form, opens master.db, reads the active catalogs and fills the browse tree.
+        [Fact]
+        public void InitializeControl_fills_the_browse_tree_from_the_active_catalogs()
+        {
+            TreeNode enterprise = Find<TreeView>("EnterpriseTreeView").Nodes.Cast<TreeNode>().Single();
+            Assert.Equal("Acme", enterprise.Text);
+            Assert.Equal("CH : Chairs", enterprise.Nodes.Cast<TreeNode>().Single().Text);
+        }
+    }
+}
