@@ -81,6 +81,18 @@ namespace CategoryManager.Tests
         }
 
         [Fact]
+        public void SaveViewAsKeepsTheTickedLeavesInTheUserDatabase()
+        {
+            ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click mnuSelPN", "click mnuSaveView", "set TextBox1 PN view", "click btnOK", "close" });
+            var sql = new clsSQL();
+            sql.SQLOpen(modVars.User_File, "");
+            DataTable leaves = sql.SQLQueryDT("SELECT leaf FROM MasterLayers_States_Categories c JOIN MasterLayers_States s ON s.state_id = c.state_id WHERE s.state_name = 'PN view' ORDER BY leaf;");
+            sql.SQLClose();
+            // Symbol (1) from the Default view, and Part Number (3) ticked by Select All.
+            Assert.Equal(new long[] { 1, 3 }, leaves.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r["leaf"])).ToArray());
+        }
+
+        [Fact]
         public void CancelLeavesTheLayersAsTheyWere()
         {
             ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "close" });
