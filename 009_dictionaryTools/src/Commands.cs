@@ -14,6 +14,8 @@ using IO = System.IO.File;
 [assembly: CommandClass(typeof(dictionaryTools.Commands))]
 namespace dictionaryTools {
     public class Commands {
+        // Mono has no internet cache folder (answers ""): the temp folder stands for it there.
+        static string InternetCache => Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) is string c && c.Length > 0 ? c : Path.GetTempPath();
         [CommandMethod("listDictionaries")]
         public static void SetDictionary() {
             Document doc = acApp.DocumentManager.MdiActiveDocument;
@@ -221,7 +223,7 @@ namespace dictionaryTools {
         public void ShowFileFromSelected() {
             ObjectId id = acApp.DocumentManager.MdiActiveDocument.Editor.GetEntity("Select:").ObjectId;
             FileInfo file = null;
-            DirectoryInfo folder = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.InternetCache));
+            DirectoryInfo folder = new DirectoryInfo(InternetCache);
             file = Methods.WriteBinaryXData(id, "file", folder);
             System.Diagnostics.Process.Start(file.FullName);
         }
@@ -352,7 +354,7 @@ namespace dictionaryTools {
         public void ShowExtDictionaryFileSel() {
             Document doc = acApp.DocumentManager.MdiActiveDocument;
             ObjectId id = doc.Editor.GetEntity("Select:").ObjectId;
-            DirectoryInfo folder = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.InternetCache));
+            DirectoryInfo folder = new DirectoryInfo(InternetCache);
             FileInfo file = Methods.WriteBinaryExtDictinoary(id, "file", folder);
             System.Diagnostics.Process.Start(file.FullName);
         }

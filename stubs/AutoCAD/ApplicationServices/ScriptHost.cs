@@ -6,6 +6,7 @@
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
 //   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
+//   an open/save file or folder dialog takes "file PATH" (answers OK with that file or folder) or "close" (Cancel);
 //   at the command prompt the same lines go to an open modeless form or palette.
 // Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
 // library libacadstub.so through the dllmap in AutoCAD.dll.config, which Run hands to Mono.
@@ -756,11 +757,29 @@ namespace Autodesk.AutoCAD.ApplicationServices
             string[] w = line.Split(new[] { ' ' }, 3);
             string verb = w[0].ToLowerInvariant();
             if (verb == "close") { if (form.Modal && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel; form.Close(); return; }
+            if (verb == "file") { FileAnswer(form, line.Substring(4).Trim()); return; }
             if ((verb != "set" && verb != "click") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
             object target = Find(form, BaseName(w[1]));
             if (target == null) { Console.WriteLine("No control named \"" + w[1] + "\" on " + form.Name + "."); return; }
             if (verb == "click") { Click(target); return; }
             SetValue(target, w[1], w.Length > 2 ? w[2] : "");
+        }
+
+        // Mono's common dialogs (open/save file, folder) show a form of their own whose controls have no names:
+        // "file PATH" sets the dialog's file name or folder and answers OK.
+        static void FileAnswer(Form form, string path)
+        {
+            switch (form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form))
+            {
+                case FileDialog fd:
+                    fd.FileName = path;
+                    // Mono's file dialog answers Cancel when its form closes other than by its own OK button.
+                    typeof(FileDialog).GetField("disable_form_closed_event", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(fd, true);
+                    break;
+                case FolderBrowserDialog fb: fb.SelectedPath = path; break;
+                default: Console.WriteLine("No file dialog on " + form.Name + "."); return;
+            }
+            form.DialogResult = DialogResult.OK;
         }
 
         // A control by name: in the form's controls, its menus and tool strips, or a field of the form that holds it.

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using Program.Tests.psCommon;
 using Xunit;
 
@@ -20,6 +23,22 @@ namespace Program.Tests.dictionaryTools
             Assert.Contains("1000: Text2", output);
             Assert.Contains("AU2009_Store\n  AU2009_XRecord\n    1: cool\n    1: cool2", output);
             Assert.Equal(h[1], global::dictionaryTools.Methods.GetXData(Acad.Get<Autodesk.AutoCAD.DatabaseServices.Line>(h[0]).ObjectId, "child").AsArray()[1].Value.ToString());
+        }
+
+        [Fact]
+        public void FilesKeptInXdataAndExtensionDictionary_ComeBackWhole()
+        {
+            string dwg = Acad.Drawing(out string[] h, (Acad.Line(0, 0, 1, 1), "0"));
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "in")).FullName, "kept-" + Guid.NewGuid().ToString("N") + ".bin");
+            byte[] data = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
+            File.WriteAllBytes(file, data);
+            Acad.Run(dwg, "NETLOAD", typeof(global::dictionaryTools.Methods).Assembly.Location,
+                "AddFileToSelected", "file " + file, h[0], "SaveFileFromSelected", h[0], "file " + dir,
+                "AddExtDictionaryBinaryToSel", "file " + file, h[0], "ShowExtDictionaryFileSel", h[0]);
+            Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, Path.GetFileName(file))));
+            string shown = Path.Combine(Path.GetTempPath(), Path.GetFileName(file));
+            Assert.Equal(data, File.ReadAllBytes(shown));
         }
     }
 }
