@@ -220,8 +220,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void WblockCloneObjects(ObjectIdCollection identifiers, ObjectId id, IdMapping mapping, DuplicateRecordCloning cloning, bool deferTranslation)
         {
             Database dest = id.Database;
-            mapping.OriginalDatabase = this; mapping.DestinationDatabase = dest; mapping.DuplicateRecordCloning = cloning;
-            Cloner c = new Cloner(this, dest, mapping, cloning);
+            // The objects' own database is the source, whichever database the call is made on.
+            Database from = identifiers.Cast<ObjectId>().Select(x => x.Database).FirstOrDefault(d => d != null) ?? this;
+            mapping.OriginalDatabase = from; mapping.DestinationDatabase = dest; mapping.DuplicateRecordCloning = cloning;
+            Cloner c = new Cloner(from, dest, mapping, cloning);
             c.ClonePrimary(identifiers, id);
         }
         public ObjectId Insert(string blockName, Database dataBase, bool preserveSourceDatabase) => Insert(blockName, blockName, dataBase, preserveSourceDatabase);
