@@ -319,7 +319,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Matrix3d m = BlockTransform;
             foreach (Entity e in BlockEntities())
             {
-                if (e is AttributeDefinition ad && !ad.Constant) continue;
                 Entity c = (Entity)e.Clone();
                 c.TransformBy(m);
                 if (c.layerName == "0" && Database != null) { c.layerName = Layer; c.layerId = layerId; }
@@ -331,6 +330,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             DBObjectCollection parts = new DBObjectCollection();
             Explode(parts);
+            parts.RemoveAll(d => d is AttributeDefinition ad && !ad.Constant);   // their attributes stand as texts below
             foreach (ObjectId id in attributes)
                 if (id.Obj is AttributeReference a && !a.erased && !a.Invisible)
                 {
