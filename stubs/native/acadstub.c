@@ -3,12 +3,17 @@
  *   acedCmd: hands the ResultBuffer to the host (ScriptHost registers the handler), which runs the command.
  *   acdbGetPreviewBitmapFromDwg: the drawings here carry no preview, so it answers false.
  *   Get/WritePrivateProfileString (A, W and plain): real INI files, sections and keys without case.
- *   SendMessage, AnimateWindow, ReleaseCapture: no window system calls to make; they answer as done. */
+ *   SendMessage, AnimateWindow, ReleaseCapture: no window system calls to make; they answer as done.
+ *   MAPISendMail (MAPI32.DLL): a plain stand-in of the mail program: each message (recipients, subject, attachment
+ *   paths, body) is written as a text file to the outbox, $XDG_DATA_HOME or ~/.local/share, then acadstub/outbox/. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
 #include <stdint.h>
+#include <time.h>
+#include <unistd.h>
+#include <sys/stat.h>
 
 static int (*cmd_handler)(void *);
 void acad_set_cmd_handler(int (*handler)(void *)) { cmd_handler = handler; }
@@ -227,4 +232,40 @@ int WritePrivateProfileStringW(const uint16_t *app, const uint16_t *key, const u
     int r = WritePrivateProfileStringA(a, k, v, f);
     free(a); free(k); free(v); free(f);
     return r;
+}
+
+/* ---- Simple MAPI: the message goes to the outbox folder ---- */
+typedef struct { uint32_t reserved, recipClass; char *name, *address; uint32_t eidSize; void *entryId; } MapiRecipDesc;
+typedef struct { uint32_t reserved, flags, position; char *path, *name; void *type; } MapiFileDesc;
+typedef struct
+{
+    uint32_t reserved; char *subject, *noteText, *messageType, *dateReceived, *conversationId;
+    uint32_t flags; MapiRecipDesc *originator;
+    uint32_t recipCount; MapiRecipDesc *recips;
+    uint32_t fileCount; MapiFileDesc *files;
+} MapiMessage;
+
+uint32_t MAPISendMail(uintptr_t session, uintptr_t uiParam, MapiMessage *m, uint32_t flags, uint32_t reserved)
+{
+    const char *x = getenv("XDG_DATA_HOME"), *h = getenv("HOME");
+    char dir[4096], path[4200];
+    snprintf(dir, sizeof dir, "%s%s/acadstub/outbox", x && *x ? x : h ? h : ".", x && *x ? "" : "/.local/share");
+    for (char *p = dir + 1; ; p++)
+        if (*p == '/' || !*p) { char c = *p; *p = 0; mkdir(dir, 0755); *p = c; if (!c) break; }
+    static int n;
+    snprintf(path, sizeof path, "%s/%ld-%d-%d.eml", dir, (long)time(NULL), (int)getpid(), ++n);
+    FILE *f = fopen(path, "w");
+    if (!f || !m) { if (f) fclose(f); return 2; }   /* MAPI_E_FAILURE */
+    static const char *cls[] = { "From", "To", "Cc", "Bcc" };
+    for (uint32_t i = 0; i < m->recipCount; i++)
+        fprintf(f, "%s: %s%s%s%s\n", cls[m->recips[i].recipClass < 4 ? m->recips[i].recipClass : 1],
+                m->recips[i].name ? m->recips[i].name : "", m->recips[i].address ? " <" : "",
+                m->recips[i].address ? m->recips[i].address : "", m->recips[i].address ? ">" : "");
+    fprintf(f, "Subject: %s\n", m->subject ? m->subject : "");
+    for (uint32_t i = 0; i < m->fileCount; i++)
+        fprintf(f, "X-Attachment: %s%s%s\n", m->files[i].path ? m->files[i].path : "",
+                m->files[i].name ? " ; " : "", m->files[i].name ? m->files[i].name : "");
+    fprintf(f, "\n%s\n", m->noteText ? m->noteText : "");
+    fclose(f);
+    return 0;   /* SUCCESS_SUCCESS */
 }
