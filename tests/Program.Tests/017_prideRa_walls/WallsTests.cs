@@ -24,8 +24,15 @@ namespace prideRa.WallsTests
             ScriptHost.Run(null, new[] { "NETLOAD", Plugin });
             if (!first) return;
             MyPlugin.login.LoginCompleted += (s, e) => done = true;
+            // The windows of the sign-in thread are closed on that thread while this one waits without running its own
+            // message loop: Mono's WinForms breaks when two threads pump at once.
             var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done && clock.ElapsedMilliseconds < 60000) { ScriptHost.Run(null, new[] { "comingsoon" }); System.Threading.Thread.Sleep(50); }
+            while (!done && clock.ElapsedMilliseconds < 60000)
+            {
+                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+                    if (f.InvokeRequired) f.BeginInvoke((Action)(() => { if (f.Modal) f.DialogResult = System.Windows.Forms.DialogResult.Cancel; f.Close(); }));
+                System.Threading.Thread.Sleep(200);
+            }
         }
 
         static string Run(string drawing, params string[] script)
