@@ -39,7 +39,10 @@ namespace CategoryManager.Tests
             sql.SQLClose();
         }
 
-        static string Drawing()
+        static string Drawing() => Drawing(out _);
+
+        // With a paper-space viewport in the layout, whose handle comes out.
+        static string Drawing(out string viewport)
         {
             string path = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".dwg");
             using (var db = new Database(true, true))
@@ -53,6 +56,12 @@ namespace CategoryManager.Tests
                         lt.Add(layer);
                         tr.AddNewlyCreatedDBObject(layer, true);
                     }
+                    var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                    var ps = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.PaperSpace], OpenMode.ForWrite);
+                    var vp = new Viewport { CenterPoint = new Autodesk.AutoCAD.Geometry.Point3d(5, 4, 0), Width = 8, Height = 5 };
+                    ps.AppendEntity(vp);
+                    tr.AddNewlyCreatedDBObject(vp, true);
+                    viewport = vp.Handle.ToString();
                     tr.Commit();
                 }
                 db.SaveAs(path, DwgVersion.Current);
@@ -78,6 +87,21 @@ namespace CategoryManager.Tests
             Assert.False(IsFrozen("DESK-SYM"));
             Assert.True(IsFrozen("DESK-PN"));
             Assert.True(IsFrozen("WALL"));
+        }
+
+        [Fact]
+        public void InALayoutViewportTheLayersAreFrozenInThatViewportOnly()
+        {
+            ScriptHost.Run(Drawing(out string vp), new[] { "TILEMODE", "0", "CVPORT", "2", "NETLOAD", Plugin, "CategoryManager", "click btnLoad" });
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var viewport = (Viewport)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(vp, 16)), 0), OpenMode.ForRead);
+                var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                Assert.True(viewport.IsLayerFrozenInViewport(lt["WALL"]));
+                Assert.False(viewport.IsLayerFrozenInViewport(lt["DESK-SYM"]));
+            }
+            Assert.False(IsFrozen("WALL"));
         }
 
         [Fact]
