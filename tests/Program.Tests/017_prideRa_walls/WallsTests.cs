@@ -17,23 +17,8 @@ namespace prideRa.WallsTests
     {
         static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
 
-        // Loads the plug-in once; the sign-in window it opens (from another thread) is cancelled while a script runs out.
-        static WallsTests()
-        {
-            bool first = MyPlugin.login == null, done = false;
-            ScriptHost.Run(null, new[] { "NETLOAD", Plugin });
-            if (!first) return;
-            MyPlugin.login.LoginCompleted += (s, e) => done = true;
-            // The windows of the sign-in thread are closed on that thread while this one waits without running its own
-            // message loop: Mono's WinForms breaks when two threads pump at once.
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done && clock.ElapsedMilliseconds < 60000)
-            {
-                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
-                    if (f.InvokeRequired) f.BeginInvoke((Action)(() => { if (f.Modal) f.DialogResult = System.Windows.Forms.DialogResult.Cancel; f.Close(); }));
-                System.Threading.Thread.Sleep(200);
-            }
-        }
+        // Loads the plug-in once (the shared helper lets the refused sign-in finish).
+        static WallsTests() => prideRa.Tests.PrideRaHost.Load();
 
         static string Run(string drawing, params string[] script)
         {
