@@ -35,7 +35,10 @@ namespace CategoryManager.Tests
             Assert.True(sql.SQLExecute("INSERT INTO MasterLayers_Parent (Parent_Name) VALUES ('Furniture');" +
                 "INSERT INTO MasterLayers_Categories (Parent_id, Cat_Name) VALUES (1, 'Desks');" +
                 "INSERT INTO MasterLayers_Layers (Lyr_Name, Lyr_Type) VALUES ('DESK-SYM', 0), ('DESK-PN', 1), ('WALL', 0);" +
-                "INSERT INTO MasterLayers_Assigned (Cat_id, Lyr_id) VALUES (1, 1), (1, 2);"));
+                "INSERT INTO MasterLayers_Assigned (Cat_id, Lyr_id) VALUES (1, 1), (1, 2);" +
+                "INSERT INTO sdb.MasterLayers_Parent (Parent_Name) VALUES ('Office');" +
+                "INSERT INTO sdb.MasterLayers_Categories (Parent_id, Cat_Name) VALUES (1, 'Chairs');" +
+                "INSERT INTO sdb.MasterLayers_Layers (Lyr_Name, Lyr_Type) VALUES ('CHAIR', 0);"));
             sql.SQLClose();
         }
 
@@ -110,7 +113,7 @@ namespace CategoryManager.Tests
             ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click mnuSelPN", "click mnuSaveView", "set TextBox1 PN view", "click btnOK", "close" });
             var sql = new clsSQL();
             sql.SQLOpen(modVars.User_File, "");
-            DataTable leaves = sql.SQLQueryDT("SELECT leaf FROM MasterLayers_States_Categories c JOIN MasterLayers_States s ON s.state_id = c.state_id WHERE s.state_name = 'PN view' ORDER BY leaf;");
+            DataTable leaves = sql.SQLQueryDT("SELECT leaf FROM MasterLayers_States_Categories c JOIN MasterLayers_States s ON s.state_id = c.state_id WHERE s.state_name = 'PN view' AND c.tbl_id = 0 ORDER BY leaf;");
             sql.SQLClose();
             // Symbol (1) from the Default view, and Part Number (3) ticked by Select All.
             Assert.Equal(new long[] { 1, 3 }, leaves.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r["leaf"])).ToArray());
