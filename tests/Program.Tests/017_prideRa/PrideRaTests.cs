@@ -47,5 +47,54 @@ namespace prideRa.Tests
             }
             finally { psCommon.registry.psPlacementOptionSet(placement); }
         }
+
+        // Two project symbols DESK (part DESK-1, catalogue HMI1, option FIN, tag A) and a plain block BOX; handles out.
+        static string Drawing(out string[] handles)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "prideRaJobs-" + Guid.NewGuid().ToString("N") + ".dwg");
+            var list = new System.Collections.Generic.List<string>();
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                    var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                    foreach (var (name, tags) in new[] { ("DESK", new[] { "PSPN", "DESK-1", "PSMC", "HMI1", "PSEC", "HMI", "PSON", "\\FIN", "TAG1", "A" }), ("BOX", new string[0]) })
+                    {
+                        var btr = new BlockTableRecord { Name = name };
+                        bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                        var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
+                        btr.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
+                        for (int k = 0; k < (tags.Length > 0 ? 2 : 1); k++)
+                        {
+                            var br = new BlockReference(new Point3d(20 * list.Count, 0, 0), btr.ObjectId);
+                            ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                            for (int i = 0; i < tags.Length; i += 2)
+                            {
+                                var ar = new AttributeReference();
+                                ar.SetAttributeFromBlock(new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1 }, br.BlockTransform);
+                                ar.TextString = tags[i + 1];
+                                br.AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                            }
+                            list.Add(br.Handle.ToString());
+                        }
+                    }
+                    tr.Commit();
+                }
+                db.SaveAs(path, DwgVersion.Current);
+            }
+            handles = list.ToArray();
+            return path;
+        }
+
+        // SifOut takes the selected project symbols off to a .sif file: one entry per part with its count; BOX is no part.
+        [Fact]
+        public void SifOutWritesTheSelectedSymbolsToASifFile()
+        {
+            string sif = Path.Combine(Path.GetTempPath(), "prideRa-" + Guid.NewGuid().ToString("N") + ".sif");
+            string dwg = Drawing(out string[] h);
+            PrideRaHost.Run(dwg, "SifOut", string.Join(" ", h), "set txtFileName " + sif, "click btnOK", "close");
+            Assert.Equal(new[] { "PN=DESK-1", "PD=", "MC=HMI1", "QT=2", "TG=A", "ON=FIN" }, File.ReadAllLines(sif));
+        }
     }
 }
