@@ -65,6 +65,11 @@ namespace prideRa.Tests
                         bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
                         var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
                         btr.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
+                        for (int i = 0; i < tags.Length; i += 2)
+                        {
+                            var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1 };
+                            btr.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
+                        }
                         for (int k = 0; k < (tags.Length > 0 ? 2 : 1); k++)
                         {
                             var br = new BlockReference(new Point3d(20 * list.Count, 0, 0), btr.ObjectId);
@@ -95,6 +100,23 @@ namespace prideRa.Tests
             string dwg = Drawing(out string[] h);
             PrideRaHost.Run(dwg, "SifOut", string.Join(" ", h), "set txtFileName " + sif, "click btnOK", "close");
             Assert.Equal(new[] { "PN=DESK-1", "PD=", "MC=HMI1", "QT=2", "TG=A", "ON=FIN" }, File.ReadAllLines(sif));
+        }
+
+        // PPN inserts an existing symbol definition at the picked point and turn, with its part attributes.
+        [Fact]
+        public void PpnInsertsAnExistingSymbolDefinition()
+        {
+            string placement = psCommon.registry.psPlacementOptionGet();
+            psCommon.registry.psPlacementOptionSet("2D");
+            try
+            {
+                string dwg = Drawing(out string[] h);
+                string list = PrideRaHost.Run(dwg, "PPN", "DESK", "No", "50,60", "0", "", "LIST", "last");
+                Assert.Contains("Block Name: \"DESK\"", list);
+                Assert.Contains("at point, X=50.0000  Y=60.0000", list);
+                Assert.Contains("Tag: PSPN   Value: DESK-1", list);
+            }
+            finally { psCommon.registry.psPlacementOptionSet(placement); }
         }
     }
 }
