@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EnterpriseManagerControl.v8;
 using Mitavan.Lib;
@@ -11,7 +13,7 @@ using Xunit;
 namespace Program.Tests.EnterpriseManagerControl
 {
     // Catalog data made for the run: master.db (enterprise Acme, catalog CH with two price zones), the catalog's
-    // database (TOC Seating > Task > part TC-100 with option group FAB: F1 +10, F2 +20; part TC-200 without options)
+    // database (TOC Seating > Task > part TC-100 with option group FAB: F1 +10, F2 +5% dollar up; part TC-200 without options)
     // and the active catalogs list the catalog manager keeps (CH active, zone 1).
     static class CatalogData
     {
@@ -39,14 +41,15 @@ namespace Program.Tests.EnterpriseManagerControl
                 "CREATE TABLE PART_DESC (ID INTEGER, TOC_ID INTEGER, LANG_ID INTEGER, CAT_ID INTEGER, PART_DESC TEXT);"
                 + "INSERT INTO PART_DESC VALUES (1, 3, 1, 10, 'Task chair'), (2, 4, 1, 10, 'Stool');",
                 "CREATE TABLE XRF_INFO (TOC_ID INTEGER, XRF TEXT);",
-                "CREATE TABLE PART_PRICE (TOC_ID INTEGER, LIST_ID INTEGER, PRICE REAL); INSERT INTO PART_PRICE VALUES (3, 1, 500), (3, 2, 650), (4, 1, 120), (4, 2, 150);",
+                "CREATE TABLE PART_PRICE (TOC_ID INTEGER, LIST_ID INTEGER, PRICE TEXT); INSERT INTO PART_PRICE VALUES (3, 1, '500.00'), (3, 2, '650.00'), (4, 1, '120.00'), (4, 2, '150.00');",
                 "CREATE TABLE GTB_INFO (ID INTEGER, CAT_ID INTEGER, PO TEXT, OG TEXT); INSERT INTO GTB_INFO VALUES (1, 10, 'FAB', 'Fabric');",
                 "CREATE TABLE OPT_INFO (ID INTEGER, CAT_ID INTEGER, OPT_ON TEXT, PO TEXT, OPT_SO TEXT, TEXT_OPT TEXT, MGV TEXT, MGT TEXT, SWATCH TEXT);"
                 + "INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (1, 10, 'F1', 'FAB', ''), (2, 10, 'F2', 'FAB', '');",
                 "CREATE TABLE OPT_DESC (OPT_ID INTEGER, LANG_ID INTEGER, OPT_DESC TEXT); INSERT INTO OPT_DESC VALUES (1, 1, 'Blue fabric'), (2, 1, 'Red leather');",
-                "CREATE TABLE OPT_PRICE (OPT_ID INTEGER, LIST_ID INTEGER, PRICE REAL); INSERT INTO OPT_PRICE VALUES (1, 1, 10), (2, 1, 20);",
+                "CREATE TABLE OPT_PRICE (OPT_ID INTEGER, LIST_ID INTEGER, PRICE TEXT); INSERT INTO OPT_PRICE VALUES (1, 1, '10.00'), (2, 1, '5%1');",
                 "CREATE TABLE OPT_MAT (OPT_ID INTEGER, CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT); CREATE TABLE CAT_MAT (CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT);"
-                + "CREATE TABLE PART_MAT (CAT_ID INTEGER, TOC_ID INTEGER, MATERIAL TEXT, LAYER TEXT);");
+                + "CREATE TABLE PART_MAT (CAT_ID INTEGER, TOC_ID INTEGER, MATERIAL TEXT, LAYER TEXT);",
+                "CREATE TABLE MG_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT, MGTN TEXT, MGTR TEXT, MGT TEXT, MGV TEXT, MG_TYPE TEXT, DWG_2D TEXT, DWG_2D_OFFSET TEXT, DWG_3D TEXT, DWG_3D_OFFSET TEXT, isDEFAULT INTEGER);");
 
             var ds = new DataSet();
             Table(ds, "ent", "Active:b ID:l ENT_CODE ENT_NAME URL DISABLE:l", true, 1L, "ACM", "Acme", "", 0L);
@@ -85,6 +88,10 @@ namespace Program.Tests.EnterpriseManagerControl
         readonly byte[] savedActive;
         readonly Form form = new Form();
         readonly CatalogReaderControl control = new CatalogReaderControl { Dock = DockStyle.Fill };
+        readonly Timer answer = new Timer { Interval = 50 };
+        readonly List<string> shown = new List<string>();
+        readonly List<ManufactureInformation> changed = new List<ManufactureInformation>();
+        Action<Form> onForm = f => f.Close();
 
         public CatalogReaderTests()
         {
@@ -95,16 +102,47 @@ namespace Program.Tests.EnterpriseManagerControl
             form.Controls.Add(control);
             form.Show();
             control.InitializeControl(CatalogReaderControl.CallingApplicationEnum.AutoCAD, false);
+            control.MfcInformationDataChanged += (s, e) => changed.Add(e.mfgInformation);
+            // modal dialogs are answered by onForm once shown
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f.Tag == null).ToList())
+                {
+                    f.Tag = "seen";
+                    shown.Add(f.GetType().Name == "MessageBoxForm" ? (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f) : f.Text);
+                    f.BeginInvoke(new Action(() => onForm(f)));
+                }
+            };
+            answer.Start();
         }
 
         public void Dispose()
         {
+            answer.Stop();
             form.Dispose();
             PMPointer.SaveDataPath(old);
             if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
         }
 
-        T Find<T>(string name) where T : Control => (T)control.Controls.Find(name, true).Single();
+        T Find<T>(string name) where T : Control => Find<T>(control, name);
+        static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
+        static void Raise(Control c, string on, EventArgs e = null) => c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e?.GetType() ?? typeof(EventArgs) }, null).Invoke(c, new object[] { e ?? EventArgs.Empty });
+
+        // Double-clicks the browse tree's nodes along the path of texts, the way a user opens them.
+        TreeNode Browse(params string[] path)
+        {
+            TreeView tree = Find<TreeView>("EnterpriseTreeView");
+            TreeNodeCollection nodes = tree.Nodes;
+            TreeNode node = null;
+            foreach (string text in path)
+            {
+                node = nodes.Cast<TreeNode>().Single(n => n.Text.StartsWith(text));
+                tree.SelectedNode = node;
+                Raise(tree, "OnDoubleClick");
+                nodes = node.Nodes;
+            }
+            return node;
+        }
 
         // Job 1: the control, hosted by a form, opens master.db, reads the active catalogs and fills the browse tree.
         [Fact]
@@ -113,6 +151,20 @@ namespace Program.Tests.EnterpriseManagerControl
             TreeNode enterprise = Find<TreeView>("EnterpriseTreeView").Nodes.Cast<TreeNode>().Single();
             Assert.Equal("Acme", enterprise.Text);
             Assert.Equal("CH : Chairs", enterprise.Nodes.Cast<TreeNode>().Single().Text);
+        }
+    
+        // Job 2: browse catalog > TOC levels > parts; a part node goes to part processing (the options dialog), whose
+        // OK hands the priced part to the caller.
+        [Fact]
+        public void Browsing_to_a_part_and_accepting_it_notifies_the_caller()
+        {
+            onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            TreeNode task = Browse("Acme", "CH", "Seating", "Task");
+            Assert.Equal(new[] { "TC-100 : Task chair", "TC-200 : Stool" }, task.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Browse("Acme", "CH", "Seating", "Task", "TC-200");
+            ManufactureInformation part = changed.Single(c => c != null); // closing the dialog also sends null
+            Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+            Assert.Equal(("TC-200", 120.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
     }
 }
