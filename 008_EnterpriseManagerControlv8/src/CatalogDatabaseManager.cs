@@ -2324,7 +2324,7 @@ namespace EnterpriseManagerControl.v8
                 }
                 if (in_row.Table.Columns["DIMENSIONS"] != null)
                     t = in_row["DIMENSIONS"];
-                if (t is not null)
+                if (in_row.Table.Columns["DIMENSIONS"] != null && t is string)
                     tempPart.Dimensions = (string)t;
                 if (in_row.Table.Columns["PKG_COUNT"] != null)
                 {

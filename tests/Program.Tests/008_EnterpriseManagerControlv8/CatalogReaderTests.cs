@@ -13,7 +13,7 @@ using Xunit;
 namespace Program.Tests.EnterpriseManagerControl
 {
     // Catalog data made for the run: master.db (enterprise Acme, catalog CH with two price zones), the catalog's
-    // database (TOC Seating > Task > part TC-100 with option group FAB: F1 +10, F2 +5% dollar up; part TC-200 without options)
+    // database (TOC Seating > Task > part TC-100 with option group FAB: F1 +10, F2 +5% dollar up; part TC-200 without options; 60 parts ST-n outside the TOC)
     // and the active catalogs list the catalog manager keeps (CH active, zone 1).
     static class CatalogData
     {
@@ -38,6 +38,7 @@ namespace Program.Tests.EnterpriseManagerControl
                 + " DEPTH TEXT, DIMENSIONS TEXT, PKG_COUNT TEXT, PKG_TYPE TEXT, DEF_HEIGHT TEXT, INSTALL_HEIGHT TEXT, LOCK_CNT TEXT, CUST_TAG TEXT, MEDIA_FILE TEXT, DWG_2D TEXT, DWG_3D TEXT,"
                 + " AON TEXT, PON TEXT, POD TEXT, QT TEXT, IT TEXT, T TEXT, DH TEXT, CONN TEXT);"
                 + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) VALUES (3, 10, 'TC-100', 'FAB', 0), (4, 10, 'TC-200', '', 0);",
+                "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 60) INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) SELECT 100 + i, 10, 'ST-' || i, '', 0 FROM n;",
                 "CREATE TABLE PART_DESC (ID INTEGER, TOC_ID INTEGER, LANG_ID INTEGER, CAT_ID INTEGER, PART_DESC TEXT);"
                 + "INSERT INTO PART_DESC VALUES (1, 3, 1, 10, 'Task chair'), (2, 4, 1, 10, 'Stool');",
                 "CREATE TABLE XRF_INFO (TOC_ID INTEGER, XRF TEXT);",
@@ -87,7 +88,9 @@ namespace Program.Tests.EnterpriseManagerControl
         readonly string active = PMPointer.GetCatalogsActivePath();
         readonly byte[] savedActive;
         readonly Form form = new Form();
-        readonly CatalogReaderControl control = new CatalogReaderControl { Dock = DockStyle.Fill };
+        readonly CatalogReaderControl control;
+        static readonly System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(CatalogReaderControl).Assembly
+            .GetType("EnterpriseManagerControl.v8.Properties.Settings").GetProperty("Default").GetValue(null);
         readonly Timer answer = new Timer { Interval = 50 };
         readonly List<string> shown = new List<string>();
         readonly List<ManufactureInformation> changed = new List<ManufactureInformation>();
@@ -99,9 +102,8 @@ namespace Program.Tests.EnterpriseManagerControl
             Directory.CreateDirectory(dir);
             CatalogData.Make(dir);
             PMPointer.SaveDataPath(dir);
-            form.Controls.Add(control);
-            form.Show();
-            control.InitializeControl(CatalogReaderControl.CallingApplicationEnum.AutoCAD, false);
+            settings.Reset();
+            control = Open();
             control.MfcInformationDataChanged += (s, e) => changed.Add(e.mfgInformation);
             // modal dialogs are answered by onForm once shown
             answer.Tick += (s, e) =>
@@ -122,6 +124,25 @@ namespace Program.Tests.EnterpriseManagerControl
             form.Dispose();
             PMPointer.SaveDataPath(old);
             if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
+        }
+
+        CatalogReaderControl Open()
+        {
+            var c = new CatalogReaderControl { Dock = DockStyle.Fill };
+            form.Controls.Add(c);
+            form.Show();
+            c.InitializeControl(CatalogReaderControl.CallingApplicationEnum.AutoCAD, false);
+            return c;
+        }
+
+        // Types into the search box and lets the debounce timer run the search; answers the listed part numbers.
+        static string[] Search(CatalogReaderControl c, string text)
+        {
+            var delay = (Timer)typeof(CatalogReaderControl).GetField("delayTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
+            Find<ComboBox>(c, "partSearchBox").Text = text;
+            for (DateTime until = DateTime.Now.AddSeconds(5); delay.Enabled && DateTime.Now < until; System.Threading.Thread.Sleep(10))
+                Application.DoEvents();
+            return Find<ListView>(c, "partlistView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
         T Find<T>(string name) where T : Control => Find<T>(control, name);
@@ -165,6 +186,19 @@ namespace Program.Tests.EnterpriseManagerControl
             ManufactureInformation part = changed.Single(c => c != null); // closing the dialog also sends null
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
             Assert.Equal(("TC-200", 120.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
+        }
+    
+        // Job 3: search by part number (after the typing pause) and by description, within the limit picked under Search Limits.
+        [Fact]
+        public void Search_by_part_number_and_description_within_the_limit()
+        {
+            Assert.Equal(new[] { "TC-100", "TC-200" }, Search(control, "TC-"));
+            control.SearchByDescription();
+            Assert.Equal(new[] { "TC-100" }, Search(control, "chair"));
+            control.SearchByPart();
+            Assert.Equal(60, Search(control, "ST-").Length);
+            ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("limit50", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
+            Assert.Equal(50, Search(control, "ST-%").Length);
         }
     }
 }
