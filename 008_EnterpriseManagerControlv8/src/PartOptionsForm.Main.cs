@@ -131,6 +131,8 @@ namespace EnterpriseManagerControl.v8
                 if (OptionsProvided)
                 {
                     ProcessIncomingOptions();
+                    if (mfgInfo.PartInformation.PriceLine == 1 && mfgInfo.PartInformation.OptionsComplete == 1)
+                        BeginInvoke(new Action(() => acceptButton_Click(null, null))); // price line: accept the complete part once shown
                 }
                 else if (processingFenvalor)
                 {

@@ -200,5 +200,20 @@ namespace Program.Tests.EnterpriseManagerControl
             ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("limit50", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
             Assert.Equal(50, Search(control, "ST-%").Length);
         }
+    
+        // Job 7: prideRa prices a line it holds (part and options given): the hidden options dialog prices it, notifies and closes by itself.
+        [Fact]
+        public void PriceLine_prices_the_part_with_its_options()
+        {
+            onForm = f => { if (!(f is PartOptionsForm)) f.Close(); };
+            var line = new ManufactureInformation();
+            line.CatalogInfo.Code = "CH";
+            line.PartInformation.Name = "TC-100";
+            line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = "F2" });
+            control.PriceLine(line);
+            ManufactureInformation priced = changed.Single(c => c != null); // prideRa reads the priced line from the notification
+            Assert.Equal(("TC-100", 525.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
+            Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+        }
     }
 }
