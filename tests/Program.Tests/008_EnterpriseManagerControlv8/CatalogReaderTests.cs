@@ -215,5 +215,28 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(("TC-100", 525.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
         }
+
+        // Job 7: the part information prideRa asks for, a part found by number and priced from the catalog with its options.
+        [Fact]
+        public void GetPartInformation_SearchForParts_and_PriceFromCatalog_answer_the_caller()
+        {
+            onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            ManufactureInformation Line(string part, string option = null)
+            {
+                var line = new ManufactureInformation();
+                line.CatalogInfo.Code = "CH";
+                line.PartInformation.Name = part;
+                if (option != null) line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = option });
+                return line;
+            }
+            Assert.Equal("Task chair", control.GetPartInformation(Line("TC-100")).PartInformation.Description);
+            Assert.True(control.SearchForParts(Line("TC-200")));
+            ManufactureInformation found = changed.Last(c => c != null);
+            Assert.Equal(("TC-200", 120.0), (found.PartInformation.Name, found.PartInformation.ListPrice));
+            control.PriceFromCatalog(Line("TC-100", "F1"));
+            ManufactureInformation priced = changed.Last(c => c != null);
+            Assert.Equal(("TC-100", 510.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
+            Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+        }
     }
 }
