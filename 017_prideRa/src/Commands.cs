@@ -1001,7 +1001,7 @@ public class Commands {
     [CommandMethod("SetBlkAttributes")]
     public void SetBlkAttributes()
     {
-        if (acActiveDoc == null)
+        if (acActiveDoc != AcadApp.DocumentManager.MdiActiveDocument)
         {
             initializeGlobals();
         }

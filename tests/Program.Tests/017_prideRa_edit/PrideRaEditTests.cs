@@ -1,0 +1,201 @@
+using System;
+using System.IO;
+using System.Linq;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Xunit;
+using CoreApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+
+namespace prideRa.EditTests
+{
+    // prideRa's editing, specification and 2D/3D commands run from scripts in the stand-in host on a drawing with project
+    // symbols; the licence stand-in refuses, so the gated commands' work is reached through the method behind the check.
+    [Collection("AutoCAD host")]
+    public class PrideRaEditTests
+    {
+        static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
+
+        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes; a text.
+        static string Drawing(out string[] desks, out string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".dwg");
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                    var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                    string[] tags = { "PSPN", "DESK-1", "PSMC", "HMI1", "PSEC", "HMI", "PSON", "\\,\\FIN", "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "" };
+                    var btr = new BlockTableRecord { Name = "DESK" };
+                    bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                    var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
+                    btr.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
+                    for (int i = 0; i < tags.Length; i += 2)
+                    {
+                        var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1, Prompt = tags[i] == "TYPE" ? "TYPE Path" : tags[i] };
+                        btr.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
+                    }
+                    desks = new string[2];
+                    for (int k = 0; k < 2; k++)
+                    {
+                        var br = new BlockReference(new Point3d(20 * k, 0, 0), btr.ObjectId);
+                        ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                        for (int i = 0; i < tags.Length; i += 2)
+                        {
+                            var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1 };
+                            var ar = new AttributeReference();
+                            ar.SetAttributeFromBlock(ad, br.BlockTransform);
+                            ar.TextString = tags[i + 1];
+                            br.AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                        }
+                        desks[k] = br.Handle.ToString();
+                    }
+                    var t = new DBText { TextString = "note", Height = 2.5 };
+                    ms.AppendEntity(t); tr.AddNewlyCreatedDBObject(t, true);
+                    text = t.Handle.ToString();
+                    tr.Commit();
+                }
+                db.SaveAs(path, DwgVersion.Current);
+            }
+            return path;
+        }
+
+        static T Open<T>(string handle) where T : DBObject
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                return (T)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0), OpenMode.ForRead);
+        }
+
+        static string Att(string handle, string tag)
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0), OpenMode.ForRead);
+                return br.AttributeCollection.Cast<ObjectId>().Select(i => (AttributeReference)tr.GetObject(i, OpenMode.ForRead)).First(a => a.Tag == tag).TextString;
+            }
+        }
+
+        // The plug-in's start and each refused licence check sign in (refused by the stand-in) on a task of their own, whose
+        // form and message show a moment later: let each such sign-in finish, closing its forms, so that they do not take
+        // the lines of the next script.
+        static bool settled;
+        static void Settle()
+        {
+            if (settled) return;
+            settled = true;
+            var before = MyPlugin.login;
+            ScriptHost.Run(null, new[] { "NETLOAD", Plugin });
+            AwaitSignIn(before, MyPlugin.login);
+        }
+
+        static void AwaitSignIn(Mitavan.Lib.Credentials.Login before, Mitavan.Lib.Credentials.Login now)
+        {
+            if (now == null || ReferenceEquals(before, now)) return;
+            bool done = false;
+            now.LoginCompleted += (s, e) => done = true;
+            var until = DateTime.Now.AddSeconds(30);
+            while (!done && DateTime.Now < until)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).ToArray())
+                    f.BeginInvoke((Action)(() => { f.DialogResult = System.Windows.Forms.DialogResult.Cancel; f.Close(); }));
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        static string Run(string drawing, params string[] script)
+        {
+            Settle();
+            var was = Console.Out;
+            var sw = new StringWriter();
+            Console.SetOut(sw);
+            try { ScriptHost.Run(drawing, new[] { "NETLOAD", Plugin }.Concat(script)); }
+            finally { Console.SetOut(was); }
+            File.AppendAllText(Path.Combine(Path.GetTempPath(), "prideRaEdit.log"), sw.ToString());
+            return sw.ToString();
+        }
+
+        // Each licence-gated command stops at the check from the host: nothing in the drawing changes, no form opens.
+        [Fact]
+        public void GatedCommandsStopAtTheLicenceCheck()
+        {
+            string drawing = Drawing(out string[] desks, out string text), output = "";
+            foreach (string command in new[] { "PSREOPT", "EQC", "2DTO3D", "3DTO2D", "optionCopy", "optionView", "psUpgradeDwg", "replaceBlock" })
+            {
+                var before = Commands.login;
+                output += Run(drawing, command);
+                AwaitSignIn(before, Commands.login);
+            }
+            Assert.False(psCommon.Methods.isValidAccessCode);
+            Assert.DoesNotContain("Unhandled exception", output);
+            Assert.DoesNotContain("Select", output);
+            Assert.Equal("\\,\\FIN", Att(desks[0], "PSON"));
+        }
+
+        // SetBlkAttributes doubles the attribute heights of the picked block; PSCHGTXT sets every text's height.
+        [Fact]
+        public void SetBlkAttributesAndChangeAllTextHeights()
+        {
+            Run(Drawing(out string[] desks, out string text), "SetBlkAttributes", desks[0], "PSCHGTXT", "4");
+            Assert.Equal(2, Open<AttributeReference>(AttId(desks[0], "TAG1")).Height);
+            Assert.Equal(1, Open<AttributeReference>(AttId(desks[1], "TAG1")).Height);
+            Assert.Equal(4, Open<DBText>(text).Height);
+        }
+
+        // NumInc places the numbers 1, 2 at the picked points.
+        [Fact]
+        public void NumIncPlacesIncrementingNumbers()
+        {
+            Run(Drawing(out string[] desks, out string text), "NumInc", "set Middle 7", "click btnOK", "5,5", "10,10", "");
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                var texts = ms.Cast<ObjectId>().Select(i => tr.GetObject(i, OpenMode.ForRead)).OfType<DBText>().Select(t => t.TextString).ToArray();
+                Assert.Contains("7", texts);
+                Assert.Contains("8", texts);
+            }
+        }
+
+        // uText writes the chosen symbol values (part number, tag 1) into the user-text attributes of the selected symbols.
+        [Fact]
+        public void UTextFillsUserTextAttributes()
+        {
+            Run(Drawing(out string[] desks, out string text), "uText", "set cmbxUText1 Part Number", "set cmbxUText2 Tag 1", "click btnOK", desks[1], "");
+            Assert.Equal("DESK-1", Att(desks[1], "PSUT1"));
+            Assert.Equal("A", Att(desks[1], "PSUT2"));
+            Assert.Equal("", Att(desks[0], "PSUT1"));
+        }
+
+        // psAttributeModifier sets the height of a kind of attribute across all symbols of the picked one's part.
+        [Fact]
+        public void PsAttributeModifierSetsHeightsAcrossSymbols()
+        {
+            Run(Drawing(out string[] desks, out string text), "psAttributeModifier", desks[0], "set dgvAttributes[0,1] 3", "click btnApply");
+            Assert.Equal(3, Open<AttributeReference>(AttId(desks[1], "PSPN")).Height);
+            Assert.Equal(1, Open<AttributeReference>(AttId(desks[1], "TAG1")).Height);
+        }
+
+        // updateTypePaths replaces the folder of the TYPE attribute paths with the chosen existing folder.
+        [Fact]
+        public void UpdateTypePathsRewritesTypeAttributes()
+        {
+            string dir = Path.GetTempPath().TrimEnd('/');
+            Run(Drawing(out string[] desks, out string text), "updateTypePaths", "set txtBxNewPath " + dir, "set rdBtnIndividual true", "set rdBtnAll true", "click btnOK");
+            Assert.Equal(dir + "\\desk.typ", Att(desks[1], "TYPE"));
+        }
+
+        static string AttId(string handle, string tag)
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0), OpenMode.ForRead);
+                return br.AttributeCollection.Cast<ObjectId>().First(i => ((AttributeReference)tr.GetObject(i, OpenMode.ForRead)).Tag == tag).Handle.ToString();
+            }
+        }
+    }
+}
