@@ -80,7 +80,7 @@ namespace prideRa
         static SQLiteDataAdapter adapter = new SQLiteDataAdapter();
         static SQLiteCommandBuilder cmb;
 
-        static string dbPassword = "<DB_PASSWORD>";
+        static string dbPassword = "<db-password>";
         /// <summary>
         /// One connection shared by every method; each opens and closes it around its own work, so
         /// calling Open while it is already open throws InvalidOperationException and every path
