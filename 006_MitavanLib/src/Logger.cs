@@ -77,6 +77,7 @@ namespace Mitavan.Lib
             AddLogger("EnterpriseManagerControl", $@"{path}\EnterpriseManagerControl.log");
             AddLogger("CatalogCompiler", $@"{path}\CatalogCompiler.log");
             AddLogger("SoftwareCompiler", $@"{path}\SoftwareCompiler.log");
+            AddLogger("PMXExporter", $@"{path}\PMXExporter.log");
             
             NLog.LogManager.Configuration = config;
             NLog.LogManager.Configuration.Variables["public_folder"] = PMPointer.GetPublicFolder;

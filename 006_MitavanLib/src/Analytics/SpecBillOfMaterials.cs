@@ -71,6 +71,7 @@ namespace Mitavan.Lib.Analytics
             public SpecBillOfMaterials(SpecBOMHeaderData hd, bool processLocal = false,bool useRemoveTestServer=false) {
                 sp = new Snowplow("Spec Application", processLocal, useRemoteTestServer: useRemoveTestServer);
                 partData = new List<IContext>();
+                m_dataId = hd.DataId;
                  // The header dictionary is captured once here, so later changes to the header
                  // object do not reach the event that is sent.
                  headerEventData = new SelfDescribingJson(bomSchema, (object) hd.EventData);

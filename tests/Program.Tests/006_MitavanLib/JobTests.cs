@@ -1,11 +1,14 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Windows.Forms;
 using System.Text;
 using System.Threading.Tasks;
 using Mitavan.Lib;
 using Mitavan.Lib.Analytics;
+using Mitavan.Lib.UI;
 using Mitavan.Lib.Tutorials.Parsing;
 using Mitavan.Lib.Tutorials.Runtime;
 using Xunit;
@@ -22,6 +25,125 @@ namespace Program.Tests.MitavanLib
             Directory.CreateDirectory(dir);
             try { job(dir); } finally { PMPointer.SaveDataPath(old); }
             return dir;
+        }
+
+        // Runs job while a modal form of type T is answered by answer (on the same thread's message loop).
+        internal static void Answer<T>(Action job, Action<T> answer) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) => { var f = Application.OpenForms.OfType<T>().FirstOrDefault(); if (f != null && f.Visible) { timer.Stop(); answer(f); } };
+            timer.Start();
+            try { job(); } finally { timer.Dispose(); }
+        }
+
+        // The local collector at localhost:9090: the body of the one request that job's events post.
+        private static string Collect(Action job)
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://localhost:9090/");
+            listener.Start();
+            var received = Task.Run(() =>
+            {
+                var ctx = listener.GetContext();
+                string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                ctx.Response.StatusCode = 200;
+                ctx.Response.Close();
+                return body;
+            });
+            try
+            {
+                job();
+                Assert.True(received.Wait(10000));
+                return received.Result;
+            }
+            finally { listener.Stop(); }
+        }
+
+        private static string Base64Url(string s)
+        {
+            s = s.Replace('-', '+').Replace('_', '/');
+            return Encoding.UTF8.GetString(Convert.FromBase64String(s.PadRight(s.Length + (4 - s.Length % 4) % 4, '=')));
+        }
+
+        [Fact]
+        public void Logger_writes_info_and_up_to_its_file_and_shows_errors_in_its_window()
+        {
+            var log = new Logger("Spec", "");
+            string id = Guid.NewGuid().ToString("N"), shown = null;
+            log.Debug("debug " + id, false);
+            log.Info("info " + id);
+            log.Warn("warn " + id);
+            Answer<frmLogger>(() => log.Error("error " + id, new InvalidOperationException("boom")), f => { shown = f.txtMessage.Text; f.Close(); });
+            NLog.LogManager.Flush();
+            var lines = File.ReadAllLines(log.GetFileName()).Where(l => l.Contains(id)).ToList();
+            Assert.Equal("error " + id, shown);
+            Assert.Equal(new[] { "INFO", "WARN", "ERROR" }, lines.Select(l => l.Split('|')[2].Trim()));
+            Assert.Contains("InvalidOperationException: boom", File.ReadAllText(log.GetFileName()));
+        }
+
+        [Fact]
+        public void SpecBillOfMaterials_posts_the_bom_with_its_parts_under_the_project_id()
+        {
+            string body = Collect(() =>
+            {
+                using (var bom = new SpecBillOfMaterials(new SpecBOMHeaderData("P1", "USD", "2024-01-02", 345.5), true))
+                {
+                    bom.AddPartData(new PartEntryData { EnterpriseCode = "ABC", PartNumber = "DESK-1", Quantity = 2 });
+                    Assert.Equal(1, bom.GetRowCount());
+                    Assert.True(bom.Submit());
+                    Assert.Equal(0, bom.GetRowCount());
+                }
+            });
+            var ev = Newtonsoft.Json.Linq.JObject.Parse(body)["data"][0];
+            Assert.Equal("P1", (string)ev["uid"]);
+            Assert.Contains("\"total_list\":345.5", Base64Url((string)ev["ue_px"]));
+            string cx = Base64Url((string)ev["cx"]);
+            Assert.Contains("\"part_number\":\"DESK-1\"", cx);
+            Assert.DoesNotContain("ABC123", cx);
+        }
+
+        private class ThemedForm : DefaultForm
+        {
+            public TabControl tabs = new TabControl { Name = "tabs", ItemSize = new System.Drawing.Size(0, 1), SizeMode = TabSizeMode.Fixed };
+            public ThemedForm() { Name = "ThemedForm"; tabs.TabPages.Add(new TabPage("one")); Controls.Add(tabs); }
+        }
+
+        [Fact]
+        public void DefaultForm_applies_the_application_theme_and_borderless_tabs_on_load()
+        {
+            string theme = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(theme, "<Theme Name='TestDark'><WinForms><Containers><BackColor>#203040</BackColor></Containers></WinForms></Theme>");
+            string old = C1.Win.Themes.C1ThemeController.ApplicationTheme;
+            C1.Win.Themes.C1ThemeController.ApplicationTheme = C1.Win.Themes.C1ThemeController.RegisterTheme(theme);
+            try
+            {
+                using (var form = new ThemedForm())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Assert.Equal("TestDark", form.ThemeName);
+                    Assert.Equal(System.Drawing.Color.FromArgb(0x20, 0x30, 0x40), form.ThemeBackColor);
+                    var tabs = Assert.IsType<BorderlessTabControl>(form.Controls["tabs"]);
+                    Assert.Equal(form.ThemeBackColor, tabs.TabPages[0].BackColor);
+                }
+            }
+            finally { C1.Win.Themes.C1ThemeController.ApplicationTheme = old; }
+        }
+
+        [Fact]
+        public void PMXExporter_turns_a_sif_file_into_a_spec_file()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "pmx-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string sif = Path.Combine(dir, "in.sif"), pmx = Path.Combine(dir, "out.pmx");
+            File.WriteAllText(sif, "SF=in.sif\r\nST=Office\r\nPN=DESK-1\r\nPD=Desk\r\nQT=2\r\nPL=100\r\nON=OAK\r\nOD=Oak top\r\nAN=Note\r\nAD=Left\r\nPN=CHAIR\r\nQT=4\r\n");
+            Assert.True(Mitavan.Lib.IO.PMXExporter.ExportMitavanSifToPMX(sif, Path.Combine(dir, "temp.pmx"), pmx));
+            var db = new LanleVel.Specification.Database(pmx);
+            Assert.Equal("Office", db.GetProjectInformationClass().ProjectName);
+            var items = db.GetItemDataList();
+            Assert.Equal(new[] { "DESK-1|2|200", "CHAIR|4|0" }, items.Select(i => i.PartNumber + "|" + i.Quantity + "|" + i.ListPriceExtended));
+            Assert.Equal("OAK|Oak top", db.GetOptionList(items[0].ID.ToString()).Select(o => o.Code + "|" + o.Description).Single());
+            Assert.Equal("Note|Left", db.GetAttributeList(items[0].ID.Value).Select(a => a.Note + "|" + a.Description).Single());
         }
 
         [Fact]
@@ -104,18 +226,7 @@ namespace Program.Tests.MitavanLib
         [Fact]
         public void DataWarehouse_events_are_posted_to_the_local_collector()
         {
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://localhost:9090/");
-            listener.Start();
-            var received = Task.Run(() =>
-            {
-                var ctx = listener.GetContext();
-                string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-                ctx.Response.StatusCode = 200;
-                ctx.Response.Close();
-                return body;
-            });
-            try
+            string body = Collect(() =>
             {
                 using (var dw = new DataWarehouse("user-1", true))
                 {
@@ -124,20 +235,12 @@ namespace Program.Tests.MitavanLib
                     Assert.True(dw.Submit());
                     Assert.False(dw.Submit());
                 }
-                Assert.True(received.Wait(10000));
-                var json = Newtonsoft.Json.Linq.JObject.Parse(received.Result);
-                var ev = json["data"][0];
-                Assert.Equal("user-1", (string)ev["uid"]);
-                string ue = ((string)ev["ue_px"]).Replace('-', '+').Replace('_', '/');
-                ue = ue.PadRight(ue.Length + (4 - ue.Length % 4) % 4, '=');
-                string decoded = Encoding.UTF8.GetString(Convert.FromBase64String(ue));
-                Assert.Contains("catalogues_installation", decoded);
-                Assert.Contains("\"action\":\"install\"", decoded);
-            }
-            finally
-            {
-                listener.Stop();
-            }
+            });
+            var ev = Newtonsoft.Json.Linq.JObject.Parse(body)["data"][0];
+            Assert.Equal("user-1", (string)ev["uid"]);
+            string decoded = Base64Url((string)ev["ue_px"]);
+            Assert.Contains("catalogues_installation", decoded);
+            Assert.Contains("\"action\":\"install\"", decoded);
         }
     }
 }

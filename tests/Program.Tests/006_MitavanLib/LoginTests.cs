@@ -49,6 +49,15 @@ namespace Program.Tests.MitavanLib
             Assert.False(completed);
             Assert.Contains("MyMitavan Online login failed.", statuses);
             Assert.Contains("Legacy Failed. Please try again.", statuses);
+
+            // The licence dialogs as the code shows them, then sign-out clears the remembered sign-in.
+            JobTests.Answer<Mitavan.Lib.Credentials.Legacy.frmExpired>(() => login.ShowExpired(), f => { statuses.Add(f.Text); f.Close(); });
+            JobTests.Answer<Mitavan.Lib.Credentials.Legacy.frmReminder>(() => login.ShowExpiring(),
+                f => { statuses.Add(f.Text); f.Controls.Find("button1", true).OfType<Button>().Single().PerformClick(); });
+            Assert.Equal(new[] { "License Expired", "License Expiring" }, statuses.Skip(statuses.Count - 2));
+            MCSettings.mcLoggedInOnce = true;
+            Assert.True(login.SessionSignOut().Result);
+            Assert.False(MCSettings.mcLoggedInOnce);
         }
     }
 }
