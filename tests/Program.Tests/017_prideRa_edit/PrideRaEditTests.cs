@@ -78,37 +78,16 @@ namespace prideRa.EditTests
             }
         }
 
-        // The plug-in's start and each refused licence check sign in (refused by the stand-in) on a task of their own, whose
-        // form and message show a moment later: let each such sign-in finish, closing its forms, so that they do not take
-        // the lines of the next script.
-        static bool settled;
-        static void Settle()
-        {
-            if (settled) return;
-            settled = true;
-            var before = MyPlugin.login;
-            ScriptHost.Run(null, new[] { "NETLOAD", Plugin });
-            AwaitSignIn(before, MyPlugin.login);
-        }
-
+        // The plug-in's start and each refused licence check sign in (refused by the stand-in) on a task of their own: each
+        // such sign-in is let finish (PrideRaHost), so that its forms do not take the lines of the next script.
         static void AwaitSignIn(Mitavan.Lib.Credentials.Login before, Mitavan.Lib.Credentials.Login now)
         {
-            if (now == null || ReferenceEquals(before, now)) return;
-            bool done = false;
-            now.LoginCompleted += (s, e) => done = true;
-            var until = DateTime.Now.AddSeconds(30);
-            while (!done && DateTime.Now < until)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).ToArray())
-                    f.BeginInvoke((Action)(() => { f.DialogResult = System.Windows.Forms.DialogResult.Cancel; f.Close(); }));
-                System.Threading.Thread.Sleep(50);
-            }
+            if (now != null && !ReferenceEquals(before, now)) prideRa.Tests.PrideRaHost.WaitFor(now);
         }
 
         static string Run(string drawing, params string[] script)
         {
-            Settle();
+            prideRa.Tests.PrideRaHost.Load();
             var was = Console.Out;
             var sw = new StringWriter();
             Console.SetOut(sw);
