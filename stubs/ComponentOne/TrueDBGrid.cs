@@ -237,7 +237,9 @@ namespace C1.Win.TrueDBGrid
                 if (_syncing > 0) return;
                 var a = new CancelEventArgs();
                 SelChange?.Invoke(this, a);
-                if (a.Cancel) ShowSelection();
+                // A cancelled change is undone once the view is done with it: the view may be taking its rows out (a rebind,
+                // a filter, its disposal), and a row selected meanwhile would stay in its selection after leaving the grid.
+                if (a.Cancel) { if (View.IsHandleCreated && !View.Disposing && !View.IsDisposed) View.BeginInvoke((Action)ShowSelection); }
                 else { SelectedRows.List.Clear(); SelectedRows.List.AddRange(View.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i)); }
             };
             View.DataError += (s, e) => e.ThrowException = false;
@@ -326,7 +328,24 @@ namespace C1.Win.TrueDBGrid
             }
         }
 
-        public object this[int row, int col] => _dataView[row][col];
+        // Setting a cell edits it as the user does: the cell becomes current, then takes the value (a dropdown column
+        // takes the value or its display text); BeforeColUpdate may cancel the edit.
+        public object this[int row, int col]
+        {
+            get => _dataView[row][col];
+            set
+            {
+                var c = Columns[col];
+                var cell = View[c.View.Index, row];
+                if (View.CurrentCell != cell) View.CurrentCell = cell;
+                object v = c.DropDown != null ? Translate(c, value, false) : value;
+                if (v == null || v is string s && s.Length == 0) v = DBNull.Value;
+                else if (!(v is DBNull)) v = Convert.ChangeType(v, _dataView.Table.Columns[c.DataField].DataType, System.Globalization.CultureInfo.InvariantCulture);
+                if (!IsPick(cell) && BeforeUpdate(cell.ColumnIndex, v, false)) return;
+                _before = cell.Value;
+                cell.Value = v;
+            }
+        }
         public object this[int row, string col] => _dataView[row][Columns[col].DataField];
 
         internal object ColumnValue(C1DataColumn col)

@@ -5,7 +5,7 @@
 //   built-in commands: NETLOAD, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
-//   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
+//   a modal form takes the next lines: "set NAME VALUE", "click NAME" (a button without a name by its text), "close" (NAME[row,col] for a grid cell);
 //   an open/save file or folder dialog takes "file PATH" (answers OK with that file or folder) or "close" (Cancel);
 //   at the command prompt the same lines go to an open modeless form or palette.
 // Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
@@ -792,7 +792,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     foreach (ToolStripItem i in Items(ts.Items)) if (i.Name == name) return i;
             FieldInfo fi = form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
             object v = fi?.GetValue(form);
-            return v is Control || v is ToolStripItem ? v : null;
+            if (v is Control || v is ToolStripItem) return v;
+            // A button without a name (a message box's Yes, No, OK) by its text.
+            return All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == name);
         }
         static IEnumerable<Control> All(Control c)
         {
