@@ -130,7 +130,8 @@ namespace CategoryManager.Tests
 
         static string[] Rows(DataTable t) => t.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
 
-        // Manage Layers on the user database: a category and a subcategory, a layer added, typed and assigned, another added and removed.
+        // Manage Layers on the user database: a category and a subcategory, a layer added, typed and assigned (not before it has a type),
+        // another added and removed.
         [Fact]
         public void ManageLayersWritesCategoriesLayersAndAssignmentsToTheUserDatabase()
         {
@@ -138,8 +139,8 @@ namespace CategoryManager.Tests
                 "click ParentToolStripMenuItem", "set TextBox1 Lighting", "click Button1", "close",
                 "click CategoriesToolStripMenuItem", "set ComboBox1 Lighting", "set TextBox1 Lamps", "click Button1", "close",
                 "click AddLayersToolStripMenuItem", "set TextBox1 LAMP", "click btnOK",
-                // Rows by name: CHAIR, LAMP; columns Lyr_id, Lyr_Name, Lyr_Type, then Lamps.
-                "set C1TrueDBGrid1[1,2] Part Number", "set C1TrueDBGrid1[1,3] True",
+                // Rows by name: CHAIR, LAMP; columns Lyr_id, Lyr_Name, Lyr_Type, then Lamps. A layer is typed before it is assigned.
+                "set C1TrueDBGrid1[1,3] True", "click OK", "set C1TrueDBGrid1[1,2] Part Number", "set C1TrueDBGrid1[1,3] True",
                 "click AddLayersToolStripMenuItem", "set TextBox1 TEMP", "click btnOK",
                 "set C1TrueDBGrid1[2,2] Symbol", "click RemoveLayersToolStripMenuItem", "click Yes", "close", "close" });
             Assert.Equal(new[] { "1|CHAIR|0", "2|LAMP|1" }, Rows(Query(modVars.User_File, "SELECT Lyr_id, Lyr_Name, Lyr_Type FROM MasterLayers_Layers ORDER BY Lyr_id;")));
@@ -147,17 +148,22 @@ namespace CategoryManager.Tests
                 "JOIN MasterLayers_Categories c ON c.Cat_id = a.Cat_id JOIN MasterLayers_Parent p ON p.id = c.Parent_id JOIN MasterLayers_Layers l ON l.Lyr_id = a.Lyr_id;")));
         }
 
-        // On the master database (after its warning): a layer without a type is not assigned until it has one.
+        // The master database (after its warning), then another file with the same categories: the grid shows and edits that file.
         [Fact]
-        public void ALayerWithoutATypeIsNotAssigned()
+        public void OpenDatabaseShowsAndEditsTheChosenFile()
         {
+            string other = Path.Combine(folder, "Other.db");
+            File.Copy(modVars.Master_File, other);
+            var sql = new clsSQL();
+            sql.SQLOpen(other, "");
+            sql.SQLExecute("INSERT INTO MasterLayers_Layers (Lyr_Name, Lyr_Type) VALUES ('AAA', 0);");
+            sql.SQLClose();
+            // Rows by name: AAA, DESK-PN, DESK-SYM, WALL; columns Lyr_id, Lyr_Name, Lyr_Type, Desks.
             ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click mnuManageLayers",
-                "click OpenDefaultDatabaseToolStripMenuItem", "click Yes",
-                "click AddLayersToolStripMenuItem", "set TextBox1 LAMP-M", "click btnOK",
-                // Rows by name: DESK-PN, DESK-SYM, LAMP-M, WALL; columns Lyr_id, Lyr_Name, Lyr_Type, Desks.
-                "set C1TrueDBGrid1[2,3] True", "click OK", "close", "close" });
-            Assert.Equal(new[] { "LAMP-M|" }, Rows(Query(modVars.Master_File, "SELECT l.Lyr_Name, a.Cat_id FROM MasterLayers_Layers l " +
-                "LEFT JOIN MasterLayers_Assigned a ON a.Lyr_id = l.Lyr_id WHERE l.Lyr_Name = 'LAMP-M';")));
+                "click OpenDefaultDatabaseToolStripMenuItem", "click Yes", "click OpenDatabaseToolStripMenuItem", "file " + other,
+                "set C1TrueDBGrid1[0,3] True", "close", "close" });
+            Assert.Equal(new[] { "1|1", "1|2", "1|4" }, Rows(Query(other, "SELECT Cat_id, Lyr_id FROM MasterLayers_Assigned ORDER BY Lyr_id;")));
+            Assert.Equal(new[] { "1|1", "1|2" }, Rows(Query(modVars.Master_File, "SELECT Cat_id, Lyr_id FROM MasterLayers_Assigned ORDER BY Lyr_id;")));
         }
 
         [Fact]
