@@ -6,6 +6,8 @@
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
 //   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
+//   "set TREE A/B/C" picks a tree view's node by its texts (opening the nodes on the way), "dclick NAME" double-clicks
+//   (a tree view's picked node); a message box's text is written out as "[message] TEXT";
 //   an open/save file or folder dialog takes "file PATH" (answers OK with that file or folder) or "close" (Cancel);
 //   at the command prompt the same lines go to an open modeless form or palette.
 // Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
@@ -722,6 +724,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (top == null || busy.Contains(top)) return;
             busy.Add(top);
             string line = NextInput();
+            if (top.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(top) is string message)
+                Console.WriteLine("[message] " + message);
             Console.WriteLine("[" + top.Name + "] " + (line ?? "*Cancel*"));
             // Run from the message loop, not inside the tick: Mono's timer does not tick again until its handler returns,
             // so a dialog that the line opens (a nested modal form) could not be driven otherwise.
@@ -740,7 +744,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         static bool TryModelessFormLine(string line)
         {
             string verb = line.Split(' ')[0].ToLowerInvariant();
-            if (verb != "set" && verb != "click" && verb != "close") return false;
+            if (verb != "set" && verb != "click" && verb != "dclick" && verb != "close") return false;
             Form[] open = WinApp.OpenForms.Cast<Form>().Where(f => f.Visible && !f.Modal).ToArray();
             if (open.Length == 0) return false;
             if (verb == "close") { open.Last().Close(); return true; }
@@ -758,10 +762,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
             string verb = w[0].ToLowerInvariant();
             if (verb == "close") { if (form.Modal && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel; form.Close(); return; }
             if (verb == "file") { FileAnswer(form, line.Substring(4).Trim()); return; }
-            if ((verb != "set" && verb != "click") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
+            if ((verb != "set" && verb != "click" && verb != "dclick") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
             object target = Find(form, BaseName(w[1]));
             if (target == null) { Console.WriteLine("No control named \"" + w[1] + "\" on " + form.Name + "."); return; }
             if (verb == "click") { Click(target); return; }
+            if (verb == "dclick") { DoubleClick(target); return; }
             SetValue(target, w[1], w.Length > 2 ? w[2] : "");
         }
 
@@ -819,6 +824,32 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     break;
             }
         }
+        static void DoubleClick(object target)
+        {
+            if (target is TreeView tv)
+            {
+                if (tv.SelectedNode != null) Raise(tv, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(tv.SelectedNode, MouseButtons.Left, 2, 0, 0));
+                return;
+            }
+            Raise(target, "OnDoubleClick", EventArgs.Empty);
+        }
+        static void Raise(object target, string method, EventArgs e) =>
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
+        // A tree view's node by its texts from the top, opened on the way, then picked as a click picks it.
+        static void SelectNode(TreeView tv, string name, string path)
+        {
+            TreeNodeCollection nodes = tv.Nodes;
+            TreeNode node = null;
+            foreach (string text in path.Split('/'))
+            {
+                node?.Expand();
+                node = nodes.Cast<TreeNode>().FirstOrDefault(n => string.Equals(n.Text, text, StringComparison.OrdinalIgnoreCase));
+                if (node == null) { Console.WriteLine("No node \"" + path + "\" in " + name + "."); return; }
+                nodes = node.Nodes;
+            }
+            tv.SelectedNode = node;
+            Raise(tv, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+        }
         static void SetValue(object target, string name, string value)
         {
             int[] cell = null;
@@ -848,6 +879,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         return;
                     }
                 case ToolStripItem ti: ti.Text = value; return;
+                case TreeView tv: SelectNode(tv, name, value); return;
             }
             // A grid of another kind: its [row, col] indexer.
             if (cell != null)

@@ -138,12 +138,19 @@ namespace prideRa.WallsTests
             Assert.Equal("0", Common.Methods.readLast(psCursorPartInfo.regFolder, "isItOn"));
         }
 
+        // The typicals palette (shown once, kept between runs) and the text of its top node, the typicals folder.
+        static string TypicalsNode()
+        {
+            Run(null, "psMakeTypical");
+            return makeTypical.diBraviTecTypicals.Name;
+        }
+
         [Fact]
         public void MakeTypicalWritesTheSelectionIntoANewDrawing()
         {
             string dwg = Drawing(out string desk, out _);
             string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Run(dwg, "psMakeTypical", "click btnMakeTypical", "click btnSelect", desk, "click btnInsertionPoint", "10,10", "set txtbxNewTypicalName " + name, "click btnApply");
+            Run(dwg, "psMakeTypical", "set trVwTypicals " + TypicalsNode(), "click btnMakeTypical", "click btnSelect", desk, "click btnInsertionPoint", "10,10", "set txtbxNewTypicalName " + name, "click btnApply");
             string file = Path.Combine(makeTypical.diBraviTecTypicals.FullName, name + ".dwg");
             Assert.True(File.Exists(file));
             using (var db = new Database(false, true))
@@ -249,6 +256,120 @@ namespace prideRa.WallsTests
             Assert.Equal(new Point3d(50, 50, 0), copy.Position);
             Assert.Equal(Math.PI / 2, copy.Rotation, 6);
             Assert.Equal("DESK-1", psAcCommon.getPsSymbolMethods.getPsSymbol(copy.ObjectId, copy.Database).partNumber);
+        }
+
+        [Fact]
+        public void UnZipFilesPutsTheArchivedFilesWhereChosen()
+        {
+            string dir = Folder(), dest = Folder();
+            string dwg = Path.Combine(dir, "job.dwg");
+            File.Copy(Drawing(out _, out _), dwg);
+            File.WriteAllText(Path.Combine(dir, "job.sif"), "PN=DESK-1");
+            Directory.CreateDirectory(Path.Combine(dir, "proj"));
+            File.WriteAllText(Path.Combine(dir, "proj", "notes.txt"), "n");
+            Run(dwg, "psZipFiles", "click btnOK");
+            File.Delete(Path.Combine(dir, "proj", "notes.txt"));
+            string pws = Path.Combine(psAcCommon.Methods.sBraviTecZipFilesPath, "job.pws");
+            // The drawing and the SIF file go to the chosen folder; the project folder back where it came from.
+            Run(null, "psUnZipFiles", "file " + pws, "click btnDwgDestinationFolder", "file " + dest,
+                "click btnSifDestinationFolder", "file " + dest, "click grphbtnApply");
+            Assert.True(File.Exists(Path.Combine(dest, "job.dwg")));
+            Assert.Equal("PN=DESK-1", File.ReadAllText(Path.Combine(dest, "job.sif")));
+            Assert.True(File.Exists(Path.Combine(dir, "proj", "notes.txt")));
+        }
+
+        [Fact]
+        public void ZipFilesMailsTheArchive()
+        {
+            string dir = Folder(), mail = Folder();
+            string dwg = Path.Combine(dir, "mailed.dwg");
+            File.Copy(Drawing(out _, out _), dwg);
+            string old = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", mail);
+            try { Run(dwg, "psZipFiles", "click rdbtnEmail", "click btnOK"); }
+            finally { Environment.SetEnvironmentVariable("XDG_DATA_HOME", old); }
+            string message = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(mail, "acadstub", "outbox"))));
+            Assert.Contains("Subject: mailed", message);
+            Assert.Contains("X-Attachment: " + Path.Combine(psAcCommon.Methods.sBraviTecZipFilesPath, "mailed.pws").Replace('\\', '/'), message.Replace('\\', '/'));
+        }
+
+        [Fact]
+        public void TypicalIsPlacedFromThePaletteTree()
+        {
+            string dwg = Drawing(out string desk, out _);
+            string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Run(dwg, "psMakeTypical", "set trVwTypicals " + TypicalsNode(), "click btnMakeTypical", "click btnSelect", desk, "click btnInsertionPoint", "10,10", "set txtbxNewTypicalName " + name, "click btnApply");
+            string file = Path.Combine(makeTypical.diBraviTecTypicals.FullName, name + ".dwg");
+            Run(null, "psMakeTypical", "set trVwTypicals " + makeTypical.diBraviTecTypicals.Name + "/" + name + ".dwg", "dclick trVwTypicals", "50,50", "60,50");
+            File.Delete(file);
+            var br = Assert.Single(Entities().OfType<BlockReference>());
+            Assert.Equal(name, br.Name);
+            Assert.Equal(new Point3d(60, 60, 0), br.Position);   // the pick plus the typical's base point (10,10), the jig's first anchor
+        }
+
+        [Fact]
+        public void SpecialIsMadeInTheSpecialsFolder()
+        {
+            string dwg = Drawing(out string desk, out _);
+            string name = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Run(dwg, "Special");
+            Run(dwg, "Special", "set trVwTypicals " + makeTypical.diBraviTecSpecials.Name, "click btnMakeSpecials", "click btnSelect", desk, "click btnInsertionPoint", "10,10", "set txtbxNewTypicalName " + name, "click btnApply");
+            string file = Path.Combine(makeTypical.diBraviTecSpecials.FullName, name + ".dwg");
+            Assert.True(File.Exists(file));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void TestLinesWithinTellsWhetherAWallLineLiesAlongsideTheOther()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "prideRa-" + Guid.NewGuid().ToString("N") + ".dwg");
+            var handles = new List<string>();
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var rat = (RegAppTable)tr.GetObject(db.RegAppTableId, OpenMode.ForWrite);
+                    var app = new RegAppTableRecord { Name = dordeLin.Commands.psDrawWallsSoftwareName };
+                    rat.Add(app); tr.AddNewlyCreatedDBObject(app, true);
+                    var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForWrite);
+                    // Two pairs of wall lines, each naming the other of its pair: one inside its partner's ends, one beyond.
+                    var lines = new[] { new Line(new Point3d(0, 0, 0), new Point3d(100, 0, 0)), new Line(new Point3d(10, 5, 0), new Point3d(90, 5, 0)),
+                                        new Line(new Point3d(0, 50, 0), new Point3d(100, 50, 0)), new Line(new Point3d(200, 55, 0), new Point3d(300, 55, 0)) };
+                    foreach (Line l in lines) { ms.AppendEntity(l); tr.AddNewlyCreatedDBObject(l, true); handles.Add(l.Handle.ToString()); }
+                    for (int i = 0; i < 4; i++)
+                        lines[i].XData = new ResultBuffer(new TypedValue(1001, app.Name), new TypedValue(1000, "wall"), new TypedValue(1005, handles[i ^ 1]));
+                    tr.Commit();
+                }
+                db.SaveAs(path, DwgVersion.Current);
+            }
+            string output = Run(path, "testLinesWithin", handles[0], "testLinesWithin", handles[2]);
+            int first = output.IndexOf("Command: testLinesWithin"), second = output.LastIndexOf("Command: testLinesWithin");
+            Assert.Matches("(?m)^True\\s*$", output.Substring(first, second - first));
+            Assert.Matches("(?m)^False\\s*$", output.Substring(second));
+        }
+
+        [Fact]
+        public void DispIdAndComingSoonShowTheirMessages()
+        {
+            string dwg = Drawing(out string desk, out _);
+            string output = Run(dwg, "DispID", desk, "close", "comingsoon", "close");
+            Assert.Contains("[message] Instance ID is:" + Convert.ToInt64(desk, 16), output);
+            Assert.Contains("[message] This Command is temporary unavailable", output);
+        }
+
+        [Fact]
+        public void InsertBlockBringsInTheCombinedBlockOfTheTestingDrawing()
+        {
+            string desktop = Folder();
+            Directory.CreateDirectory(Path.Combine(desktop, "_Testing Drawing"));
+            Run(Drawing(out string desk, out string box), "CombineBlocks", desk, box, "0,0", "5,5", "CombinedBlock", "SAVEAS", Path.Combine(desktop, "_Testing Drawing", "block test.dwg"));
+            string old = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);   // the Desktop folder as Mono finds it
+            try { Run(null, "InsertBlock"); }
+            finally { Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", old); }
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                Assert.True(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead)).Has("CombinedBlock"));
         }
     }
 }
