@@ -2,7 +2,7 @@
 // or a new one, reads a script a line at a time and runs it the way AutoCAD runs a script:
 //   a command name runs the command; the lines after it answer its prompts (see Editor); a script that runs out answers Cancel;
 //   NETLOAD <path> loads a plug-in assembly (IExtensionApplication.Initialize, [CommandMethod]s, [LispFunction]s);
-//   built-in commands: NETLOAD, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
+//   built-in commands: NETLOAD, DELAY, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
 //   a modal form takes the next lines: "set NAME VALUE", "click NAME" (a button without a name by its text), "close" (NAME[row,col] for a grid cell);
@@ -327,6 +327,14 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         return true;
                     }
                 case "QUIT": case "EXIT": quit = true; return true;
+                case "DELAY":
+                    {
+                        // A pause in the script, as AutoCAD's DELAY: windows that open meanwhile take the lines after it.
+                        var clock = System.Diagnostics.Stopwatch.StartNew();
+                        int.TryParse(Ask("Enter delay time (in milliseconds): "), out int ms);
+                        while (clock.ElapsedMilliseconds < ms) { WinApp.DoEvents(); System.Threading.Thread.Sleep(20); }
+                        return true;
+                    }
                 case "REGEN": case "REGENALL": case "REDRAW": case "RIBBON": case "RIBBONCLOSE": return true;
                 case "CUILOAD": case "CUIUNLOAD": case "VSCURRENT": Ask("Enter a value: "); return true;
                 case "SETVAR":
