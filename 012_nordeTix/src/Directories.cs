@@ -19,7 +19,7 @@ namespace nordeTix {
 			foreach (DirectoryInfo sub in di.GetDirectories()) sub.Delete(true);
 		}
 		public static void openFolder(string folderPath) {
-			if (Directory.Exists(folderPath)) System.Diagnostics.Process.Start(folderPath);
+			if (Directory.Exists(folderPath)) System.Diagnostics.Process.Start("explorer.exe", folderPath);
 		}
     }
 }

@@ -175,8 +175,16 @@ namespace prideRa.WallsTests
             File.WriteAllText(Path.Combine(dir, "job.sif"), "PN=DESK-1");
             Directory.CreateDirectory(Path.Combine(dir, "proj"));
             File.WriteAllText(Path.Combine(dir, "proj", "notes.txt"), "n");
-            Run(dwg, "psZipFiles", "click btnOK");
+            // Its folder is opened in the file browser (explorer.exe, here a script of that name on the PATH noting its argument).
+            string bin = Folder(), path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(Path.Combine(bin, "explorer.exe"), "#!/bin/sh\necho \"$1\" > \"" + Path.Combine(bin, "opened") + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "explorer.exe") + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try { Run(dwg, "psZipFiles", "click btnOK"); }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
             string pws = Path.Combine(psAcCommon.Methods.sBraviTecZipFilesPath, "job.pws");
+            for (int i = 0; i < 50 && !File.Exists(Path.Combine(bin, "opened")); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(psAcCommon.Methods.sBraviTecZipFilesPath.Replace('\\', '/').TrimEnd('/'), File.ReadAllText(Path.Combine(bin, "opened")).Trim().TrimEnd('/'));
             var names = new SevenZip.SevenZipExtractor(pws).ArchiveFileNames;
             Assert.Contains("job.dwg", names);
             Assert.Contains("job.sif", names);
