@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -80,6 +81,21 @@ namespace LanleVel.CatalogManager.Tests
 
         static T Find<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
 
+        // The colours a grid paints in the Status cell of each row, as the user sees them.
+        static Color[] StatusInk(Control grid)
+        {
+            var view = grid.Controls.OfType<DataGridView>().Single();
+            var bmp = new Bitmap(view.Width, view.Height);
+            using (var g = Graphics.FromImage(bmp))
+                typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new PaintEventArgs(g, view.ClientRectangle) });
+            return Enumerable.Range(0, view.RowCount).Select(row =>
+            {
+                var r = view.GetCellDisplayRectangle(view.Columns["Status"].Index, row, false);
+                var ink = from x in Enumerable.Range(r.Left, r.Width) from y in Enumerable.Range(r.Top, r.Height) select bmp.GetPixel(x, y);
+                return ink.OrderBy(c => c.GetBrightness()).First();
+            }).ToArray();
+        }
+
         // In the manager: activate Chairs with price zone 2, then Save.
         static void ActivateChairs(Form f)
         {
@@ -101,9 +117,18 @@ namespace LanleVel.CatalogManager.Tests
             Assert.Equal(new Dictionary<long, string> { { 10L, "1.0.0 zone 2" } }, ActiveCatalogs());
 
             DataTable listed = null;
-            onForm = f => { if (f is frmActivate) { listed = (DataTable)Find<C1.Win.TrueDBGrid.C1TrueDBGrid>(f, "c1TrueDBGrid1").DataSource; Find<Button>(f, "btnActivate").PerformClick(); } };
+            Color[] ink = null;
+            onForm = f =>
+            {
+                if (!(f is frmActivate)) return;
+                var grid = Find<C1.Win.TrueDBGrid.C1TrueDBGrid>(f, "c1TrueDBGrid1");
+                listed = (DataTable)grid.DataSource;
+                ink = StatusInk(grid);
+                Find<Button>(f, "btnActivate").PerformClick();
+            };
             Assert.True(cm.Check(Ent(), Cat(true), null, Manifest("1.0.08"), Lst(), true));
             Assert.Equal(new[] { "Updated", "New" }, listed.AsEnumerable().Select(r => (string)r["Status"]));
+            Assert.Equal(new[] { Color.Green.ToArgb(), Color.Blue.ToArgb() }, ink.Select(c => c.ToArgb())); // updated green, new blue
             Assert.Equal(new Dictionary<long, string> { { 11L, "1.1.0 zone 2" }, { 40L, "1.0.0 zone 1" } }, ActiveCatalogs());
 
             var more = Cat(true);
