@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -103,6 +104,68 @@ namespace StandardOptionsLibrary.Tests
                 f.GetStandardOptionTable().Rows.Add("P5", "", "", "", "", "", "", "", "Z", "Zed", 0);
                 Field<Button>(f, "closeButton").PerformClick();
                 Assert.Equal(new[] { "P5/Z/Zed" }, Rows(table));
+            }
+            finally { f.Close(); }
+        }
+
+        // The grid a user sees inside a FlexGrid, and a mouse click or key press on it.
+        static DataGridView View(C1FlexGrid grid) => grid.Controls.OfType<DataGridView>().Single();
+        static void Raise(Control c, string method, EventArgs e) => typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+        static void Click(DataGridView v, int col, int row)
+        {
+            var r = v.GetCellDisplayRectangle(col, row, false);
+            var at = new MouseEventArgs(MouseButtons.Left, 1, r.Left + r.Width / 2, r.Top + r.Height / 2, 0);
+            Raise(v, "OnMouseDown", at);
+            Raise(v, "OnMouseUp", at);
+        }
+
+        // Job 1b: a row picked by its header is shown picked (row header highlighted) and the Delete key takes it out; Close saves.
+        [Fact]
+        public void RowPickedByHeaderIsDeleted()
+        {
+            new Form1().AddOptions(new List<StandardOptionsTable> { new StandardOptionsTable { PartNumber = "P1", OptionCode = "C1", OptionDescription = "Red" },
+                new StandardOptionsTable { PartNumber = "P2", OptionCode = "C2", OptionDescription = "Blue" }, new StandardOptionsTable { PartNumber = "P3", OptionCode = "C3", OptionDescription = "Green" } });
+            var f = new Form1();
+            try
+            {
+                f.Show();
+                Field<TabControl>(f, "tabControl1").SelectedIndex = 1;
+                Application.DoEvents();
+                var grid = Field<C1FlexGrid>(f, "c1FlexGridOptionsView");
+                string picked = (string)grid[2, "OPTION_CODE"];
+                Click(View(grid), -1, 1);
+                Assert.Equal(grid.Styles.Highlight.BackColor, grid.Styles.SelectedRowHeader.BackColor);
+                Raise(View(grid), "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Field<Button>(f, "closeButton").PerformClick();
+                Assert.Equal(new[] { "C1", "C2", "C3" }.Where(c => c != picked), Rows(table).Select(r => r.Split('/')[1]));
+            }
+            finally { f.Close(); }
+        }
+
+        // Job 1c: in the tree of parts the part number stands on its node row only, not again on each option under it.
+        [Fact]
+        public void PartTreeShowsPartOnNodeOnly()
+        {
+            new Form1().AddOptions(new StandardOptionsTable { PartNumber = "P1" }, Options("C1=Red", "C2=Blue"));
+            var f = new Form1();
+            try
+            {
+                f.Show();
+                Application.DoEvents();
+                var grid = Field<C1FlexGrid>(f, "c1FlexGridPartView");
+                var v = View(grid);
+                var bmp = new Bitmap(v.Width, v.Height);
+                using (var g = Graphics.FromImage(bmp)) Raise(v, "OnPaint", new PaintEventArgs(g, v.ClientRectangle));
+                Func<int, string, int> ink = (row, col) => // pixels other than the cell's background
+                {
+                    var r = v.GetCellDisplayRectangle(v.Columns[col].Index, row, false);
+                    var px = (from x in Enumerable.Range(r.Left + 2, r.Width - 4) from y in Enumerable.Range(r.Top + 2, r.Height - 4) select bmp.GetPixel(x, y)).ToList();
+                    var back = px.GroupBy(c => c).OrderByDescending(g => g.Count()).First().Key;
+                    return px.Count(c => c != back);
+                };
+                Assert.True(grid.Rows[1].IsNode && !grid.Rows[2].IsNode);
+                Assert.True(ink(0, "PART_NUM") > 0 && ink(1, "OPTION_CODE") > 0); // text on the node, and on the option
+                Assert.Equal(0, ink(1, "PART_NUM")); // none where the part would repeat
             }
             finally { f.Close(); }
         }
