@@ -197,6 +197,7 @@ namespace EnterpriseManagerControl.v8
                         break;
                     }
                 case CatalogReaderControl.CallingApplicationEnum.AutoCAD:
+                case CatalogReaderControl.CallingApplicationEnum.Configura2002:
                     {
                         retVal += @"\ManufacturerExport_AutoCAD.xml";
                         break;

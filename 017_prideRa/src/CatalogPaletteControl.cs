@@ -444,8 +444,8 @@ namespace prideRa
         public static void OpenBlockFinished(System.Collections.ArrayList dxf_files)
         {
             string pathFile = null;
-            string folderPath2D = System.IO.Path.GetTempPath() + "LanleVel Temp\\2D";
-            string folderPath3D = System.IO.Path.GetTempPath() + "LanleVel Temp\\3D";
+            string folderPath2D = System.IO.Path.GetFullPath(System.IO.Path.GetTempPath() + "LanleVel Temp\\2D");
+            string folderPath3D = System.IO.Path.GetFullPath(System.IO.Path.GetTempPath() + "LanleVel Temp\\3D");
             string joinedF = string.Join("\n", dxf_files.ToArray(typeof(string)) as string[]);
 
             if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue) || psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue))

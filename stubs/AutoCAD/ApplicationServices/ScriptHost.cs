@@ -5,7 +5,7 @@
 //   built-in commands: NETLOAD, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
-//   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
+//   a modal form takes the next lines: "set NAME VALUE", "click NAME", "dblclick NAME TEXT" (a list item or tree node), "close" (NAME[row,col] for a grid cell);
 //   an open/save file or folder dialog takes "file PATH" (answers OK with that file or folder) or "close" (Cancel);
 //   at the command prompt the same lines go to an open modeless form or palette.
 // Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
@@ -740,7 +740,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         static bool TryModelessFormLine(string line)
         {
             string verb = line.Split(' ')[0].ToLowerInvariant();
-            if (verb != "set" && verb != "click" && verb != "close") return false;
+            if (verb != "set" && verb != "click" && verb != "dblclick" && verb != "close") return false;
             Form[] open = WinApp.OpenForms.Cast<Form>().Where(f => f.Visible && !f.Modal).ToArray();
             if (open.Length == 0) return false;
             if (verb == "close") { open.Last().Close(); return true; }
@@ -758,10 +758,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
             string verb = w[0].ToLowerInvariant();
             if (verb == "close") { if (form.Modal && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel; form.Close(); return; }
             if (verb == "file") { FileAnswer(form, line.Substring(4).Trim()); return; }
-            if ((verb != "set" && verb != "click") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
+            if ((verb != "set" && verb != "click" && verb != "dblclick") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
             object target = Find(form, BaseName(w[1]));
             if (target == null) { Console.WriteLine("No control named \"" + w[1] + "\" on " + form.Name + "."); return; }
             if (verb == "click") { Click(target); return; }
+            if (verb == "dblclick") { DoubleClick(target, w.Length > 2 ? w[2] : ""); return; }
             SetValue(target, w[1], w.Length > 2 ? w[2] : "");
         }
 
@@ -817,6 +818,31 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 default:
                     typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { EventArgs.Empty });
                     break;
+            }
+        }
+        // "dblclick NAME TEXT": double-clicks the list item, or the tree node (under the selected node, else at the top),
+        // whose text starts with TEXT.
+        static void DoubleClick(object target, string text)
+        {
+            const BindingFlags nonPublic = BindingFlags.Instance | BindingFlags.NonPublic;
+            switch (target)
+            {
+                case ListView lv:
+                    ListViewItem item = lv.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.StartsWith(text));
+                    if (item == null) { Console.WriteLine("No item \"" + text + "\" in " + lv.Name + "."); return; }
+                    lv.SelectedItems.Clear();
+                    item.Selected = true;
+                    typeof(Control).GetMethod("OnMouseDoubleClick", nonPublic).Invoke(lv, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0) });
+                    return;
+                case TreeView tv:
+                    TreeNode node = (tv.SelectedNode?.Nodes.Cast<TreeNode>() ?? new TreeNode[0]).Concat(tv.Nodes.Cast<TreeNode>()).FirstOrDefault(n => n.Text.StartsWith(text));
+                    if (node == null) { Console.WriteLine("No node \"" + text + "\" in " + tv.Name + "."); return; }
+                    tv.SelectedNode = node;
+                    typeof(Control).GetMethod("OnDoubleClick", nonPublic).Invoke(tv, new object[] { EventArgs.Empty });
+                    return;
+                default:
+                    typeof(Control).GetMethod("OnDoubleClick", nonPublic).Invoke(target, new object[] { EventArgs.Empty });
+                    return;
             }
         }
         static void SetValue(object target, string name, string value)

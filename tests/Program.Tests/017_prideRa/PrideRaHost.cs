@@ -45,6 +45,15 @@ namespace prideRa.Tests
             return Capture(() => ScriptHost.Run(drawing, new[] { "NETLOAD", Plugin }.Concat(script)));
         }
 
+        // Calls a static method of a prideRa class that the tests cannot name (internal or private): the work a gated command does past the licence check.
+        public static object Call(string type, string method, params object[] args)
+        {
+            var m = typeof(prideRa.Commands).Assembly.GetType("prideRa." + type, true)
+                .GetMethod(method, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            try { return m.Invoke(null, args); }
+            catch (System.Reflection.TargetInvocationException e) { throw e.InnerException; }
+        }
+
         static string Capture(Action a)
         {
             var output = new StringWriter();
