@@ -35,6 +35,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             internal MethodInfo Method;
             internal CommandFlags Flags;
             internal bool Lisp;
+            internal CommandCallback Callback;
         }
 
         static readonly LinkedList<string> input = new LinkedList<string>();
@@ -102,7 +103,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         static void Reset()
         {
-            input.Clear(); pending.Clear(); quit = false;
+            input.Clear(); pending.Clear(); quit = false; queuedAhead = 0;
             documentInstances.Clear();
             Core.Application.DocumentManager.CloseAll();
         }
@@ -114,6 +115,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 string l = input.First.Value;
                 input.RemoveFirst();
+                if (queuedAhead > 0) queuedAhead--;
                 if (l.TrimStart().StartsWith(";")) continue;
                 return l;
             }
@@ -135,10 +137,15 @@ namespace Autodesk.AutoCAD.ApplicationServices
             }
             if (any) yield return sb.ToString();
         }
+        // Sent input goes before the script's next lines, after what was sent earlier and is still unread (AutoCAD queues it).
+        static int queuedAhead;
         static void FlushPending()
         {
             if (pending.Count == 0) return;
-            for (int i = pending.Count - 1; i >= 0; i--) input.AddFirst(pending[i]);
+            LinkedListNode<string> after = null;
+            for (int i = 0; i < queuedAhead && (after == null ? input.First : after.Next) != null; i++) after = after == null ? input.First : after.Next;
+            foreach (string s in pending) after = after == null ? input.AddFirst(s) : input.AddAfter(after, s);
+            queuedAhead += pending.Count;
             pending.Clear();
         }
 
@@ -156,7 +163,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
             }
             string name = ToInput(items[0]);
             if (name == "\x03") { Doc.OnCommandCancelled(Doc.CommandInProgress); return; }
+            int queued = queuedAhead;
+            queuedAhead = 0;
             RunCommand(name);
+            queuedAhead = queued;
             foreach (var n in added) if (n.List != null) input.Remove(n);
         }
         static string ToInput(object o)
@@ -238,6 +248,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         static object Invoke(CommandEntry c, ResultBuffer args)
         {
+            if (c.Callback != null) { c.Callback(); return null; }
             object target = null;
             if (!c.Method.IsStatic)
             {
@@ -298,6 +309,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 ((IExtensionApplication)app).Initialize();
             }
         }
+        // Utils.AddCommand / RemoveCommand: a command defined at run time.
+        internal static void AddCommand(string name, CommandFlags flags, CommandCallback func) => commands[name] = new CommandEntry { Name = name, Flags = flags, Callback = func };
+        internal static void RemoveCommand(string name) => commands.Remove(name);
         static void Register(Dictionary<string, CommandEntry> table, CommandEntry c, string what)
         {
             if (table.ContainsKey(c.Name)) { Console.WriteLine("\n" + what + " " + c.Name.ToUpperInvariant() + " is already defined: eDuplicateKey"); return; }

@@ -184,6 +184,10 @@ namespace Autodesk.AutoCAD.Internal
     public static class Utils
     {
         public static void SetFocusToDwgView() { }
+        // A command defined at run time: the script runs it by name like a [CommandMethod].
+        public static void AddCommand(string cmdGroupName, string cmdGlobalName, string cmdLocalName, Autodesk.AutoCAD.Runtime.CommandFlags cmdFlags, Autodesk.AutoCAD.Runtime.CommandCallback func)
+            => Autodesk.AutoCAD.ApplicationServices.ScriptHost.AddCommand(cmdGlobalName, cmdFlags, func);
+        public static void RemoveCommand(string cmdGroupName, string cmdGlobalName) => Autodesk.AutoCAD.ApplicationServices.ScriptHost.RemoveCommand(cmdGlobalName);
         public static void PostCommandPrompt() { }
         public static ObjectId EntLast()
         {

@@ -3,6 +3,8 @@ using System.Data.SQLite;
 using System.IO;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.Runtime;
+using Utils = Autodesk.AutoCAD.Internal.Utils;
 using Mitavan.Lib;
 using Xunit;
 
@@ -73,6 +75,27 @@ namespace prideRa.Tests
             Assert.Contains("rotation angle 90.0000", list);
             Assert.Contains("Tag: PSPN   Value: TC-200", list);
             Assert.Contains("Tag: PSEC   Value: ACM", list);
+        }
+
+        // Job 4, PN: the part-number dialog (what PN opens past the check) searches the catalog; the part found is placed.
+        [Fact]
+        public void PnPlacesThePartNumberTyped()
+        {
+            Utils.AddCommand("prideRa tests", "PN-PASSED", "PN-PASSED", CommandFlags.Modal, () => new PartPlaceForm().ShowDialog());
+            string list = PrideRaHost.Run(null, "PN-PASSED", "set txtPartNumber TC-200", "click btnPlace", "click acceptButton", "30,40", "", "", "LIST", "last");
+            Assert.Contains("Block Name: \"TC200\"", list);
+            Assert.Contains("at point, X=30.0000  Y=40.0000", list);
+            Assert.Contains("Tag: PSPN   Value: TC-200", list);
+        }
+
+        // Job 4, PNP: the "Part #" palette (what PNP opens past the check) places the part typed there.
+        [Fact]
+        public void PnpPlacesThePartNumberTypedInThePalette()
+        {
+            Utils.AddCommand("prideRa tests", "PNP-PASSED", "PNP-PASSED", CommandFlags.Modal, () => PrideRaHost.Call("DragDrop", "DragDropMethod"));
+            string list = PrideRaHost.Run(null, "PNP-PASSED", "set txtPartNumber TC-200", "click btnPlace", "click acceptButton", "70,80", "", "", "LIST", "last");
+            Assert.Contains("Block Name: \"TC200\"", list);
+            Assert.Contains("at point, X=70.0000  Y=80.0000", list);
         }
     }
 }
