@@ -10,8 +10,9 @@ using Xunit;
 
 namespace prideRa.Tests
 {
-    // Placing catalog parts: the catalog data of 008's tests (enterprise Acme, id 1; catalog CH; parts TC-100, TC-200) with
-    // TC-200's 2D symbol TC200.dxf in the enterprise's Symbols\2D folder; the 2D placement option.
+    // Placing catalog parts: the catalog data of 008's tests (enterprise Acme, id 1, code ACM) with its catalog named TST and
+    // its part TC-200 named NSAMF1FP (the part OUT places), whose symbol NSAMF1FP.dxf stands in the enterprise's Symbols\2D
+    // and Symbols\3D folders; the 2D placement option.
     [Collection("AutoCAD host")]
     public class PlacementTests : IDisposable
     {
@@ -26,13 +27,13 @@ namespace prideRa.Tests
             savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
             Directory.CreateDirectory(dir);
             Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
-            using (var c = new SQLiteConnection("Data Source=" + Path.Combine(dir, "1", "Catalogs", "10.db") + ";Password=CATALOG_DB_PASSWORD"))
-            {
-                c.Open();
-                using (var cmd = new SQLiteCommand("UPDATE PART_INFO SET DWG_2D = 'TC200' WHERE PART_NUM = 'TC-200'", c)) cmd.ExecuteNonQuery();
-            }
-            string symbols = Path.Combine(dir, "1", "Symbols", "2D");
-            Directory.CreateDirectory(symbols);
+            Sql(Path.Combine(dir, "master.db"), null, "UPDATE CAT_INFO SET CAT_CODE = 'TST'");
+            Sql(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET CAT_CODE = 'TST'",
+                "UPDATE PART_INFO SET PART_NUM = 'NSAMF1FP', DWG_2D = 'NSAMF1FP', DWG_3D = 'NSAMF1FP' WHERE PART_NUM = 'TC-200'");
+            var catalogs = new System.Data.DataSet();
+            catalogs.ReadXml(active, System.Data.XmlReadMode.ReadSchema);
+            catalogs.Tables["cat"].Rows[0]["CAT_CODE"] = "TST";
+            catalogs.WriteXml(active, System.Data.XmlWriteMode.WriteSchema);
             using (var db = new Database(true, true))
             {
                 using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -47,10 +48,25 @@ namespace prideRa.Tests
                     }
                     tr.Commit();
                 }
-                db.DxfOut(Path.Combine(symbols, "TC200.dxf"), 8, DwgVersion.Current);
+                foreach (string view in new[] { "2D", "3D" })
+                {
+                    string symbols = Path.Combine(dir, "1", "Symbols", view);
+                    Directory.CreateDirectory(symbols);
+                    db.DxfOut(Path.Combine(symbols, "NSAMF1FP.dxf"), 8, DwgVersion.Current);
+                }
             }
             PMPointer.SaveDataPath(dir);
             psCommon.registry.psPlacementOptionSet("2D");
+        }
+
+        static void Sql(string file, string password, params string[] sql)
+        {
+            using (var c = new SQLiteConnection("Data Source=" + file + (password == null ? "" : ";Password=" + password)))
+            {
+                c.Open();
+                foreach (string s in sql)
+                    using (var cmd = new SQLiteCommand(s, c)) cmd.ExecuteNonQuery();
+            }
         }
 
         public void Dispose()
@@ -68,12 +84,12 @@ namespace prideRa.Tests
         {
             PrideRaHost.Run(null, "CatInit");
             PrideRaHost.Call("CatalogPalette", "CreateCatalogPalette");
-            string list = PrideRaHost.Run(null, "dblclick EnterpriseTreeView Acme", "dblclick EnterpriseTreeView CH", "dblclick EnterpriseTreeView Seating",
-                "dblclick EnterpriseTreeView Task", "dblclick EnterpriseTreeView TC-200", "click acceptButton", "50,60", "50,70", "", "LIST", "last");
-            Assert.Contains("Block Name: \"TC200\"", list);
+            string list = PrideRaHost.Run(null, "dblclick EnterpriseTreeView Acme", "dblclick EnterpriseTreeView TST", "dblclick EnterpriseTreeView Seating",
+                "dblclick EnterpriseTreeView Task", "dblclick EnterpriseTreeView NSAMF1FP", "click acceptButton", "50,60", "50,70", "", "LIST", "last");
+            Assert.Contains("Block Name: \"NSAMF1FP\"", list);
             Assert.Contains("at point, X=50.0000  Y=60.0000", list);
             Assert.Contains("rotation angle 90.0000", list);
-            Assert.Contains("Tag: PSPN   Value: TC-200", list);
+            Assert.Contains("Tag: PSPN   Value: NSAMF1FP", list);
             Assert.Contains("Tag: PSEC   Value: ACM", list);
         }
 
@@ -82,10 +98,10 @@ namespace prideRa.Tests
         public void PnPlacesThePartNumberTyped()
         {
             Utils.AddCommand("prideRa tests", "PN-PASSED", "PN-PASSED", CommandFlags.Modal, () => new PartPlaceForm().ShowDialog());
-            string list = PrideRaHost.Run(null, "PN-PASSED", "set txtPartNumber TC-200", "click btnPlace", "click acceptButton", "30,40", "", "", "LIST", "last");
-            Assert.Contains("Block Name: \"TC200\"", list);
+            string list = PrideRaHost.Run(null, "PN-PASSED", "set txtPartNumber NSAMF1FP", "click btnPlace", "click acceptButton", "30,40", "", "", "LIST", "last");
+            Assert.Contains("Block Name: \"NSAMF1FP\"", list);
             Assert.Contains("at point, X=30.0000  Y=40.0000", list);
-            Assert.Contains("Tag: PSPN   Value: TC-200", list);
+            Assert.Contains("Tag: PSPN   Value: NSAMF1FP", list);
         }
 
         // Job 4, PNP: the "Part #" palette (what PNP opens past the check) places the part typed there.
@@ -93,9 +109,58 @@ namespace prideRa.Tests
         public void PnpPlacesThePartNumberTypedInThePalette()
         {
             Utils.AddCommand("prideRa tests", "PNP-PASSED", "PNP-PASSED", CommandFlags.Modal, () => PrideRaHost.Call("DragDrop", "DragDropMethod"));
-            string list = PrideRaHost.Run(null, "PNP-PASSED", "set txtPartNumber TC-200", "click btnPlace", "click acceptButton", "70,80", "", "", "LIST", "last");
-            Assert.Contains("Block Name: \"TC200\"", list);
+            string list = PrideRaHost.Run(null, "PNP-PASSED", "set txtPartNumber NSAMF1FP", "click btnPlace", "click acceptButton", "70,80", "", "", "LIST", "last");
+            Assert.Contains("Block Name: \"NSAMF1FP\"", list);
             Assert.Contains("at point, X=70.0000  Y=80.0000", list);
+        }
+
+        // Job 7, OUT: places its fixed test part (NSAMF1FP of catalog TST) at the origin, turned -90 degrees.
+        [Fact]
+        public void OutPlacesItsTestPart()
+        {
+            outPN.lstBlockReferences.Clear();
+            PrideRaHost.Run(null, "OUT", "");
+            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                var part = (BlockReference)tr.GetObject(System.Linq.Enumerable.Single(System.Linq.Enumerable.Cast<ObjectId>(ms)), OpenMode.ForRead);
+                var pieces = new DBObjectCollection();
+                part.Explode(pieces);
+                Line edge = System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<Line>(pieces));
+                Assert.Equal(Point3d.Origin, part.Position);
+                Assert.True(Math.Abs(edge.EndPoint.X) < 1e-6 && edge.EndPoint.Y < 0);   // the symbol's edge along X, turned -90 degrees
+            }
+        }
+
+        // Job 6, ZXFLOAD: the .zxf dialog (what ZXFLOAD opens past the check) places each part listed at its position and turn.
+        [Fact]
+        public void ZxfLoadPlacesThePartsListed()
+        {
+            string zxf = Path.Combine(dir, "parts.zxf");
+            File.WriteAllLines(zxf, new[] { "base NSAMF1FP", "mc TST", "pos 10 20 0", "orient 90", "end", "base NSAMF1FP", "mc TST", "pos 200 0 0", "orient 0", "end" });
+            outPN.lstBlockReferences.Clear();
+            Utils.AddCommand("prideRa tests", "ZXFLOAD-PASSED", "ZXFLOAD-PASSED", CommandFlags.Modal, () => new zxfPnForm().ShowDialog());
+            string list = PrideRaHost.Run(null, "ZXFLOAD-PASSED", "click btnOpenFile", "file " + zxf, "click btnOK", "", "LIST", "all");
+            Assert.Contains("at point, X=10.0000  Y=20.0000", list);
+            Assert.Contains("at point, X=200.0000  Y=0.0000", list);
+        }
+
+        // Job 6, SIFTODWG: the .sif dialog (what SIFTODWG opens past the check) places each part as many times as its quantity,
+        // in a column from the picked point.
+        [Fact]
+        public void SifToDwgPlacesThePartsListedWithTheirQuantities()
+        {
+            string sif = Path.Combine(dir, "parts.sif");
+            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=2", "TG=A", "PN=NSAMF1FP", "MC=TST", "QT=1", "TG=B", "ON=F1" });
+            outPN.lstBlockReferences.Clear();
+            Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
+            string list = PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100",
+                "set radInsertIntoColumn True", "click btnOK", "5,5", "close", "", "LIST", "all");
+            Assert.Contains("at point, X=5.0000  Y=5.0000", list);
+            Assert.Contains("at point, X=5.0000  Y=105.0000", list);
+            Assert.Contains("at point, X=5.0000  Y=205.0000", list);
+            Assert.Contains("3 found", list);
         }
     }
 }
