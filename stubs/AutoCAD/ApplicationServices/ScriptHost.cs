@@ -829,6 +829,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case RadioButton r: r.Checked = true; break;
                 case CheckBox cb: cb.Checked = !cb.Checked; break;
                 case ToolStripItem ti: ti.PerformClick(); break;
+                case TabPage tp when tp.Parent is TabControl tc: tc.SelectedTab = tp; break;   // a tab is clicked to show its page
                 default:
                     typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { EventArgs.Empty });
                     break;

@@ -48,6 +48,21 @@ namespace prideRa.Tests
             finally { psCommon.registry.psPlacementOptionSet(placement); }
         }
 
+        // psPreferences' second tab resets the saved dialog positions: the AutoCAD profile's Dialogs bounds and the roaming PSPlaceA.ini's.
+        [Fact]
+        public void PreferencesResetsTheDialogPositions()
+        {
+            PrideRaHost.Load();
+            string key = @"Software\Autodesk\AutoCAD\R" + nordeTix.Methods.acadVersion() + @".0\ACAD-1001:409\Profiles\<<Unnamed Profile>>\Dialogs\prideRa.SifToDWG";
+            using (var k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key)) k.SetValue("Bounds", "10, 20, 300, 400");
+            var ini = new Common.IniFile(psCommon.Methods.psPlaceAPathFilename);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(ini.path)));
+            ini.WriteInteger("Sif Dialog", "Left", 10);
+            PrideRaHost.Run(null, "psPreferences", "click tabPage2", "click btnResetAllDialogPos", "close");
+            using (var k = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key)) Assert.Equal("0, 0, 0, 0", k.GetValue("Bounds"));
+            Assert.Equal(0, ini.GetInteger("Sif Dialog", "Left", -1));
+        }
+
         // Two project symbols DESK (part DESK-1, catalogue HMI1, option FIN, tag A) and a plain block BOX; handles out.
         static string Drawing(out string[] handles)
         {
