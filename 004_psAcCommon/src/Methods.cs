@@ -356,9 +356,9 @@ namespace psAcCommon
                     AttributeDefinition attDef = obj as AttributeDefinition;
                     if (attDef != null)
                     {
-                        if (attDefsCatalogCode.Contains(attDef.Tag)) { symAttValues[0] = attDef.TextString; }
+                        if (attDefsCatalogCode.Contains(attDef.Tag)) { symAttValues[4] = attDef.TextString; }
                         else if (attDefsPartNum.Contains(attDef.Tag)) { symAttValues[1] = attDef.TextString; }
-                        else if (attDefsEnterpriseCode.Contains(attDef.Tag)) { symAttValues[4] = attDef.TextString; }
+                        else if (attDefsEnterpriseCode.Contains(attDef.Tag)) { symAttValues[0] = attDef.TextString; }
                         else if (attDefsOptions.Contains(attDef.Tag)) { symAttValues[5] = attDef.TextString; }
                         else if (attDefsIText.Contains(attDef.Tag)) { symAttValues[6] = attDef.TextString; }
                         else if (attDefsIText2.Contains(attDef.Tag)) { symAttValues[7] = attDef.TextString; }

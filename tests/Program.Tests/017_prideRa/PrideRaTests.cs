@@ -130,6 +130,7 @@ namespace prideRa.Tests
                 Assert.Contains("Block Name: \"DESK\"", list);
                 Assert.Contains("at point, X=50.0000  Y=60.0000", list);
                 Assert.Contains("Tag: PSPN   Value: DESK-1", list);
+                Assert.Contains("Tag: PSMC   Value: HMI1", list);   // the catalogue code, not the enterprise code
             }
             finally { psCommon.registry.psPlacementOptionSet(placement); }
         }
