@@ -21,6 +21,7 @@ namespace PartPreview
 
         private void txtApp_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + txtApp.Text + "\""); else // Mono's shell execute opens nothing on Linux
             System.Diagnostics.Process.Start(txtApp.Text);
         }
 
@@ -35,6 +36,7 @@ namespace PartPreview
 
         private void Button2_Click(object sender, System.EventArgs e)
         {
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanleVel Temp") + "\""); else
             System.Diagnostics.Process.Start(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanleVel Temp"));
         }
 

@@ -9,12 +9,14 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Control;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
+using Mitavan.Lib;
 using Xunit;
 using Point = System.Drawing.Point;
 
 namespace PartPreview.Tests
 {
     // The example of the README: a form holding the preview, opening a DXF made for the run.
+    [Collection("PMPointer")]
     public class PartPreviewTests : IDisposable
     {
         static readonly string Dir = Path.Combine(Path.GetTempPath(), "partpreview_tests");
@@ -123,6 +125,46 @@ namespace PartPreview.Tests
                 Assert.Equal(new Size(4, 8), img.Size);
         }
 
+        // Job 2: Set Material through the material browser: generic list, an enterprise's swatches paged and searched, a swatch picked.
+        [Fact]
+        public void MaterialBrowserPagesSearchesAndPicks()
+        {
+            string data = Path.Combine(Dir, "data"), swatches = Path.Combine(data, "ACME", "Swatches"), old = PMPointer.GetDataPath(), picked = null;
+            Directory.CreateDirectory(swatches);
+            File.WriteAllText(Path.Combine(data, "ACME", "manifest.xml"), "<enterprise><name>Acme</name><data><swatches/></data></enterprise>");
+            using (var bmp = new Bitmap(4, 4))
+                for (int i = 0; i < 110; i++) bmp.Save(Path.Combine(swatches, (i < 100 ? "Fabric" : "Oak") + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+            var seen = new List<string>();
+            PMPointer.SaveDataPath(data);
+            try
+            {
+                Open();
+                vp.Layers["FRAME"].Visible = false; // so the seat is what lies under the mouse
+                PointAtBlock();
+                Answer<frmMatMaterials>(f =>
+                {
+                    var list = Get<ListBox>(f, "lstEnts");
+                    var mats = Get<ListView>(f, "lvwMats");
+                    void Seen() => seen.Add(mats.Items.Count + " " + Get<ToolStripStatusLabel>(f, "lblPages").Text);
+                    Get<ComboBox>(f, "ComboBox1").Text = "50";
+                    list.SelectedIndex = 1; Seen();
+                    list.SelectedIndex = 2; Seen();
+                    Get<Button>(f, "btnNext").PerformClick(); Seen();
+                    Get<TextBox>(f, "txtSearch").Text = "Oak";
+                    Call(f, "TextBox1_KeyUp", null, null);
+                    seen.Add(string.Join(",", mats.Items.Cast<ListViewItem>().Select(i => i.Text.Substring(0, 3)).Distinct()) + " " + mats.Items.Count);
+                    mats.Items[0].Selected = true;
+                    picked = mats.Items[0].Text;
+                    typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mats, new object[] { EventArgs.Empty });
+                });
+                Item("ToolStripMenuItem1").PerformClick(); // Set Material
+            }
+            finally { PMPointer.SaveDataPath(old); }
+            Assert.Equal(new[] { "23 Page: 1 of 1", "50 Page: 1 of 2", "60 Page: 2 of 2", "Oak 10" }, seen);
+            var seat = vp.Blocks["CHAIR"].Entities.Where(e => e.LayerName == "SEAT").ToList();
+            Assert.Equal(picked, Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
+        }
+
         // Job 3: rotate the block (frmRotateBlock), remove an entity of it, remove the block.
         [Fact]
         public void BlockTools()
@@ -194,6 +236,36 @@ namespace PartPreview.Tests
             Item("DebugToolStripMenuItem").PerformClick();
             Assert.NotEqual(debug, (bool)Setting("isDebug"));
             Item("DebugToolStripMenuItem").PerformClick();
+        }
+
+        // Job 6: the symbol change request link, the log file, About's link and Part Info's temp folder are handed to xdg-open (a script on the PATH that notes its arguments).
+        [Fact]
+        public void HelpLinksAndLogOpenWithXdgOpen()
+        {
+            string bin = Path.Combine(Dir, "bin"), rec = Path.Combine(Dir, "xdg-open.txt"), path = System.Environment.GetEnvironmentVariable("PATH"), about = null;
+            Directory.CreateDirectory(bin);
+            File.Delete(rec);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$#|$1\" >> \"" + rec + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+            System.Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                Open();
+                Item("SymbolChangeRequestToolStripMenuItem").PerformClick();
+                Item("OpenLogToolStripMenuItem").PerformClick();
+                Answer<PartPreview.UI.frmAbout>(f => { about = Get<Label>(f, "Label2").Text; Call(f, "LinkLabel1_LinkClicked", null, null); Get<Button>(f, "Button1").PerformClick(); });
+                Item("AboutToolStripMenuItem").PerformClick();
+                Answer<frmPartInfo>(f => { Get<Button>(f, "Button2").PerformClick(); Get<Button>(f, "Button1").PerformClick(); });
+                Item("PartInfoToolStripMenuItem").PerformClick();
+                for (int i = 0; i < 50 && (!File.Exists(rec) || File.ReadAllLines(rec).Length < 4); i++) System.Threading.Thread.Sleep(100);
+            }
+            finally { System.Environment.SetEnvironmentVariable("PATH", path); }
+            Assert.StartsWith("Version: ", about);
+            Assert.Equal(new[] {
+                "1|https://login.partdata.example/#/DataChangeRequests/Create?EnterpriseName=ENT&CatalogName=CAT&DateUpdated=&PartNumber=PART-1&SoftwareId=250",
+                "1|" + Globals.logger.GetFileName("PartPreview"),
+                "1|http://www.devdept.com",
+                "1|" + Path.Combine(Path.GetTempPath(), "LanleVel Temp") }, File.ReadAllLines(rec));
         }
 
         // Job 7: a build-up DXF of the same part removed again; the viewport cleared to the "No Graphic" image.
