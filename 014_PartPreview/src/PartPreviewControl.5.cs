@@ -762,6 +762,7 @@ namespace PartPreview
 
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
+                    vp.SetParentAsCurrent(true); // back at the part's level, where SetMaterial looks for its block references (as Set Material does)
                     SetMaterial(new string[] { entity.LayerName }, new string[] { ofd.FileName });
                 }
 

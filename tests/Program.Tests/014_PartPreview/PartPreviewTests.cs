@@ -75,11 +75,24 @@ namespace PartPreview.Tests
         }
 
         // Answers the next modal dialog of type T (WinForms timer ticks inside its modal loop).
-        static void Answer<T>(Action<T> act) where T : Form
+        static void Answer<T>(Action<T> act, Func<T, bool> which = null) where T : Form
         {
             var t = new Timer { Interval = 50 };
-            t.Tick += (s, e) => { var f = Application.OpenForms.OfType<T>().FirstOrDefault(); if (f != null && f.Visible) { t.Stop(); t.Dispose(); act(f); } };
+            t.Tick += (s, e) => { var f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (which == null || which(x))); if (f != null) { t.Stop(); t.Dispose(); act(f); } };
             t.Start();
+        }
+
+        // Answers the next file dialog (Mono shows it as a form of its own) with OK on the file and filter given.
+        static void AnswerFile(string path, int filter = 1)
+        {
+            FileDialog Owner(Form f) => f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FileDialog;
+            Answer<Form>(f =>
+            {
+                Owner(f).FileName = path;
+                Owner(f).FilterIndex = filter;
+                typeof(FileDialog).GetField("disable_form_closed_event", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Owner(f), true);
+                f.DialogResult = DialogResult.OK;
+            }, f => Owner(f) != null);
         }
 
         // Job 1: open in 3D and 2D, layers listed and switched, zoom fit, view set.
@@ -102,7 +115,7 @@ namespace PartPreview.Tests
             Assert.True(vp.Layers["SEAT"].Visible);
         }
 
-        // Job 2: materials from a .png, an unreadable .mat reported and skipped, a generic material; rotate.
+        // Job 2: materials from a .png, an unreadable .mat reported and skipped, a generic material; rotate; Set Material from File through its dialog.
         [Fact]
         public void MaterialsFromFileGenericAndRotate()
         {
@@ -123,6 +136,10 @@ namespace PartPreview.Tests
             Item("RotateMaterialToolStripMenuItem").PerformClick();
             using (var img = Image.FromStream(new MemoryStream(vp.Materials["Oak"].TextureImage)))
                 Assert.Equal(new Size(4, 8), img.Size);
+            File.Copy(png, Path.Combine(Dir, "Ash.png"), true);
+            AnswerFile(Path.Combine(Dir, "Ash.png"), 2);
+            Item("SetMaterialFromFileToolStripMenuItem").PerformClick();
+            Assert.Equal("Ash", vp.Blocks["CHAIR"].Entities.Single(e => e.LayerName == "SEAT").MaterialName);
         }
 
         // Job 2: Set Material through the material browser: generic list, an enterprise's swatches paged and searched, a swatch picked.
@@ -201,7 +218,7 @@ namespace PartPreview.Tests
             Assert.All(vp.Entities.OfType<Text>(), t => Assert.Equal(Item("TextAttributesToolStripMenuItem").Checked, t.Visible));
         }
 
-        // Job 5: the preview saved as an image and as a DXF that reads back.
+        // Job 5: the preview saved as an image (for the caller, and from Save Image) and from Save As as a DXF that reads back.
         [Fact]
         public void SaveImageAndDxf()
         {
@@ -214,8 +231,12 @@ namespace PartPreview.Tests
             Assert.Equal(img, got);
             using (var b = Image.FromFile(img)) Assert.Equal(new Size(400, 300), b.Size);
             Assert.NotEmpty(preview.GetImageBytes());
-            Call(preview, "LoadEyeshot");
-            preview.SaveFile(dxf, 2);
+            File.Delete(img);
+            AnswerFile(img);
+            Item("SaveImageToolStripMenuItem").PerformClick();
+            Assert.True(File.Exists(img));
+            AnswerFile(dxf, 2);
+            Item("SaveAsToolStripMenuItem").PerformClick();
             Assert.True(saved);
             var back = new ReadDXF(dxf);
             back.DoWork();
