@@ -182,6 +182,24 @@ namespace PartPreview.Tests
             Assert.Equal(picked, Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
         }
 
+        // Rule: with Use Generic Materials on, a material file named like a preset gives the preset (no texture; Chrome reflects).
+        [Fact]
+        public void GenericMaterialsOptionTakesThePreset()
+        {
+            Open();
+            string png = Path.Combine(Dir, "Chrome.png");
+            using (var bmp = new Bitmap(4, 4)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            var generic = Item("UserGenericMaterialsToolStripMenuItem");
+            generic.Checked = false;
+            generic.PerformClick();
+            try { preview.SetMaterial(new[] { "SEAT" }, new[] { png }); }
+            finally { generic.PerformClick(); }
+            Assert.Same(Material.Chrome, vp.Materials["Chrome"]);
+            Assert.Null(vp.Materials["Chrome"].TextureImage);
+            Assert.Equal(0.7f, vp.Materials["Chrome"].Environment);
+            Assert.False((bool)Setting("usegenericmaterials"));
+        }
+
         // Job 3: rotate the block (frmRotateBlock), remove an entity of it, remove the block.
         [Fact]
         public void BlockTools()
