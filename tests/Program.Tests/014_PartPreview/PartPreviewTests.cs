@@ -95,7 +95,7 @@ namespace PartPreview.Tests
             }, f => Owner(f) != null);
         }
 
-        // Job 1: open in 3D and 2D, layers listed and switched, zoom fit, view set.
+        // Job 1: open in 3D and 2D, layers listed and switched (one, then all), zoom fit, view set.
         [Fact]
         public void OpenLayersZoomAndView()
         {
@@ -107,6 +107,12 @@ namespace PartPreview.Tests
             var seat = (ToolStripMenuItem)Item("LayersToolStripMenuItem").DropDownItems["SEAT"];
             seat.Checked = false;
             Assert.False(vp.Layers["SEAT"].Visible);
+            var all = (ToolStripMenuItem)Item("LayersToolStripMenuItem").DropDownItems["AllLayers"];
+            all.PerformClick(); // some layers off: all on
+            Assert.All(vp.Layers, l => Assert.True(l.Visible));
+            Assert.True(seat.Checked);
+            all.PerformClick();
+            Assert.All(vp.Layers, l => Assert.False(l.Visible));
             preview.ZoomFit();
             preview.Setview((int)viewType.Front);
             Assert.Equal(viewType.Front, vp.View);
@@ -173,7 +179,7 @@ namespace PartPreview.Tests
                     mats.Items[0].Selected = true;
                     picked = mats.Items[0].Text;
                     typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mats, new object[] { EventArgs.Empty });
-                });
+                }, f => Get<ListBox>(f, "lstEnts").Items.Count == 3); // once Shown has listed the enterprises
                 Item("ToolStripMenuItem1").PerformClick(); // Set Material
             }
             finally { PMPointer.SaveDataPath(old); }
@@ -304,7 +310,7 @@ namespace PartPreview.Tests
                 "1|https://login.partdata.example/#/DataChangeRequests/Create?EnterpriseName=ENT&CatalogName=CAT&DateUpdated=&PartNumber=PART-1&SoftwareId=250",
                 "1|" + Globals.logger.GetFileName("PartPreview"),
                 "1|http://www.devdept.com",
-                "1|" + Path.Combine(Path.GetTempPath(), "LanleVel Temp") }, File.ReadAllLines(rec));
+                "1|" + Path.Combine(Path.GetTempPath(), "LanleVel Temp") }.OrderBy(l => l), File.ReadAllLines(rec).OrderBy(l => l)); // the scripts may finish in any order
         }
 
         // Job 7: a build-up DXF of the same part removed again; the viewport cleared to the "No Graphic" image.
