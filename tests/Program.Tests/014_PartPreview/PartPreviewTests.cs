@@ -148,7 +148,7 @@ namespace PartPreview.Tests
             Assert.Equal("Ash", vp.Blocks["CHAIR"].Entities.Single(e => e.LayerName == "SEAT").MaterialName);
         }
 
-        // Job 2: Set Material through the material browser: generic list, an enterprise's swatches paged and searched, a swatch picked.
+        // Job 2: Set Material through the material browser: the viewport's materials, generic list, an enterprise's swatches paged and searched, a swatch picked.
         [Fact]
         public void MaterialBrowserPagesSearchesAndPicks()
         {
@@ -162,6 +162,7 @@ namespace PartPreview.Tests
             try
             {
                 Open();
+                preview.SetGenericMaterial("FRAME", Material.Gold);
                 vp.Layers["FRAME"].Visible = false; // so the seat is what lies under the mouse
                 PointAtBlock();
                 Answer<frmMatMaterials>(f =>
@@ -170,6 +171,7 @@ namespace PartPreview.Tests
                     var mats = Get<ListView>(f, "lvwMats");
                     void Seen() => seen.Add(mats.Items.Count + " " + Get<ToolStripStatusLabel>(f, "lblPages").Text);
                     Get<ComboBox>(f, "ComboBox1").Text = "50";
+                    list.SelectedIndex = 0; Seen();
                     list.SelectedIndex = 1; Seen();
                     list.SelectedIndex = 2; Seen();
                     Get<Button>(f, "btnNext").PerformClick(); Seen();
@@ -183,7 +185,7 @@ namespace PartPreview.Tests
                 Item("ToolStripMenuItem1").PerformClick(); // Set Material
             }
             finally { PMPointer.SaveDataPath(old); }
-            Assert.Equal(new[] { "23 Page: 1 of 1", "50 Page: 1 of 2", "60 Page: 2 of 2", "Oak 10" }, seen);
+            Assert.Equal(new[] { "1 Page: 1 of 1", "23 Page: 1 of 1", "50 Page: 1 of 2", "60 Page: 2 of 2", "Oak 10" }, seen);
             var seat = vp.Blocks["CHAIR"].Entities.Where(e => e.LayerName == "SEAT").ToList();
             Assert.Equal(picked, Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
         }
