@@ -57,7 +57,7 @@ namespace BraviTecSplash.SplashScreenTest
             try
             {
                 System.Diagnostics.Process proc = new System.Diagnostics.Process();
-                proc.StartInfo.FileName = $"{sMainFolder}\\CI Library for AutoCAD.exe";
+                proc.StartInfo.FileName = Path.Combine(sMainFolder, "CI Library for AutoCAD.exe");
                 proc.StartInfo.Arguments = "/s";
                 proc.StartInfo.UseShellExecute = true;
                 proc.StartInfo.WorkingDirectory = sMainFolder;
