@@ -112,7 +112,7 @@ namespace BriveRio
         {
             EnsureAuth0Tenant();
             
-            string url = $"https://{Globals.Auth0Domain}/.well-known/openid-mitavantion";
+            string url = $"https://{Globals.Auth0Domain}/.well-known/openid-configuration";
 
             try
             {
