@@ -26,6 +26,7 @@ namespace Program.Tests.MitavanLib
         // DefaultForm starts the form's tutorial (Tutorials\<program>.<form>.xml beside the program) when it loads,
         // once per tutorial version: when it was run to its end it does not start again. The program here is the host
         // (acad.exe, run in a domain of its own whose folder holds the tutorial); the form is then shown in that domain.
+        // The domain stays loaded: unloading it closed WinForms' X display for the tests that follow.
         [Fact]
         public void DefaultForm_starts_its_tutorial_on_load_until_it_was_completed()
         {
