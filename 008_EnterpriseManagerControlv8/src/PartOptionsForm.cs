@@ -409,10 +409,10 @@ namespace EnterpriseManagerControl.v8
 				}
 				// go ahead and update the information on the form.
 				basePricelabel.Text = string.Format("{0:N2}", in_mfgInformation.PartInformation.ListPrice);
-				totalPriceLabel.Text =
-					Utilities.GetSubTotal(in_mfgInformation.PartInformation.ListPrice.ToString(), upchargelabel.Text);
 				// need to zero out updharges due to HaworthPricingServices.
 				upchargelabel.Text = "0.00";
+				totalPriceLabel.Text =
+					Utilities.GetSubTotal(in_mfgInformation.PartInformation.ListPrice.ToString(), upchargelabel.Text);
 				for (int ctr = selectedOptiondataGridView.Rows.Count - 1; ctr >= 0; ctr--)
 				{
 					selectedOptiondataGridView.Rows[ctr].Cells[4].Value = string.Format("{0:N2}", 0.00);

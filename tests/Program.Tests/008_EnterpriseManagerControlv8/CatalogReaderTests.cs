@@ -37,7 +37,8 @@ namespace Program.Tests.EnterpriseManagerControl
                 "CREATE TABLE PART_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT, VENDOR_CODE TEXT, GEN_CODE TEXT, G_TABLES TEXT, PART_TYPE INTEGER, WEIGHT TEXT, VOLUME TEXT, HEIGHT TEXT, WIDTH TEXT,"
                 + " DEPTH TEXT, DIMENSIONS TEXT, PKG_COUNT TEXT, PKG_TYPE TEXT, DEF_HEIGHT TEXT, INSTALL_HEIGHT TEXT, LOCK_CNT TEXT, CUST_TAG TEXT, MEDIA_FILE TEXT, DWG_2D TEXT, DWG_3D TEXT,"
                 + " AON TEXT, PON TEXT, POD TEXT, QT TEXT, IT TEXT, T TEXT, DH TEXT, CONN TEXT);"
-                + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) VALUES (3, 10, 'TC-100', 'FAB', 0), (4, 10, 'TC-200', '', 0);",
+                + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) VALUES (3, 10, 'TC-100', 'FAB', 0);"
+                + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE, DWG_3D) VALUES (4, 10, 'TC-200', '', 0, 'TC200');",
                 "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 60) INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) SELECT 100 + i, 10, 'ST-' || i, '', 0 FROM n;",
                 "CREATE TABLE PART_DESC (ID INTEGER, TOC_ID INTEGER, LANG_ID INTEGER, CAT_ID INTEGER, PART_DESC TEXT);"
                 + "INSERT INTO PART_DESC VALUES (1, 3, 1, 10, 'Task chair'), (2, 4, 1, 10, 'Stool');",
@@ -51,6 +52,10 @@ namespace Program.Tests.EnterpriseManagerControl
                 "CREATE TABLE OPT_MAT (OPT_ID INTEGER, CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT); CREATE TABLE CAT_MAT (CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT);"
                 + "CREATE TABLE PART_MAT (CAT_ID INTEGER, TOC_ID INTEGER, MATERIAL TEXT, LAYER TEXT);",
                 "CREATE TABLE MG_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT, MGTN TEXT, MGTR TEXT, MGT TEXT, MGV TEXT, MG_TYPE TEXT, DWG_2D TEXT, DWG_2D_OFFSET TEXT, DWG_3D TEXT, DWG_3D_OFFSET TEXT, isDEFAULT INTEGER);");
+
+            // the stool's 3D symbol: one line
+            Directory.CreateDirectory(Path.Combine(dir, "1", "Symbols", "3D"));
+            File.WriteAllText(Path.Combine(dir, "1", "Symbols", "3D", "TC200.dxf"), "0\nSECTION\n2\nENTITIES\n0\nLINE\n8\nLEGS\n10\n0\n20\n0\n30\n0\n11\n0\n21\n0\n31\n18\n0\nENDSEC\n0\nEOF\n");
 
             var ds = new DataSet();
             Table(ds, "ent", "Active:b ID:l ENT_CODE ENT_NAME URL DISABLE:l", true, 1L, "ACM", "Acme", "", 0L);
@@ -69,7 +74,7 @@ namespace Program.Tests.EnterpriseManagerControl
             t.Rows.Add(row);
         }
 
-        static void Run(string file, string password, params string[] sql)
+        internal static void Run(string file, string password, params string[] sql)
         {
             using (var c = new SQLiteConnection("Data Source=" + file + (password == null ? "" : ";Password=" + password)))
             {
@@ -237,6 +242,48 @@ namespace Program.Tests.EnterpriseManagerControl
             ManufactureInformation priced = changed.Last(c => c != null);
             Assert.Equal(("TC-100", 510.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+        }
+    
+        // Job 4: selecting a part in the browse tree shows its 3D symbol (the enterprise's Symbols\3D DXF) in the preview.
+        [Fact]
+        public void Selecting_a_part_previews_its_symbol()
+        {
+            TreeNode task = Browse("Acme", "CH", "Seating", "Task");
+            Find<TreeView>("EnterpriseTreeView").SelectedNode = task.Nodes[1];
+            var vp = (devDept.Eyeshot.Control.Design)typeof(PartPreview.PartPreviewControl).GetField("vp", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(Find<PartPreview.PartPreviewControl>("partPreviewControl1"));
+            Assert.Equal("LEGS", vp.Entities.Single().LayerName);
+            Assert.EndsWith("TC200.dxf", ((PartInformation)control.CurrentPart).DXFFile);
+        }
+
+        // Job 5: a catalog priced by the Haworth service (PROGRAM_ID 2): the complete part's price comes from the service on
+        // this machine that the client's setting points at, not from the catalog.
+        [Fact]
+        public void Haworth_catalog_prices_through_the_pricing_service()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 2;");
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            int free = ((System.Net.IPEndPoint)port.LocalEndpoint).Port;
+            port.Stop();
+            string prices = Path.Combine(dir, "prices.xml");
+            File.WriteAllText(prices, "<Prices><Part number=\"TC-100\"><Price zone=\"1\">700</Price><Option code=\"F2\"><Price zone=\"1\">30</Price></Option></Part></Prices>");
+            var server = new HaworthDynamicPricingTool.PricingServer(free, prices);
+            server.Start();
+            HaworthDynamicPricingTool.Properties.Settings.Default.PricingServiceURL = "http://localhost:" + free + "/";
+            try
+            {
+                onForm = f => { if (!(f is PartOptionsForm)) f.Close(); };
+                var line = new ManufactureInformation();
+                line.CatalogInfo.Code = "CH";
+                line.PartInformation.Name = "TC-100";
+                line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = "F2" });
+                control.PriceLine(line);
+                ManufactureInformation priced = changed.Single(c => c != null);
+                Assert.Equal(("TC-100", 730.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
+                Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+            }
+            finally { server.Stop(); }
         }
     }
 }
