@@ -115,6 +115,8 @@ namespace EnterpriseManagerControl.v8
             {
                 RestoreFormPositioning();
                 mfgInfo = theApplication.mfgInfo;
+                m_availableOptionCollection = new AvailableOptionCollection { EnterpriseCode = mfgInfo.Code, EnterpriseId = mfgInfo.ID, CatalogCode = mfgInfo.CatalogInfo.Code,
+                    CatalogId = mfgInfo.CatalogInfo.ID, PartNumber = mfgInfo.PartInformation.Name };
 
                 if (Settings.Default.AutoOption)
                 {

@@ -150,6 +150,15 @@ namespace Program.Tests.EnterpriseManagerControl
             return Find<ListView>(c, "partlistView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
+        static int FreePort()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         T Find<T>(string name) where T : Control => Find<T>(control, name);
         static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
         static void Raise(Control c, string on, EventArgs e = null) => c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e?.GetType() ?? typeof(EventArgs) }, null).Invoke(c, new object[] { e ?? EventArgs.Empty });
@@ -262,10 +271,7 @@ namespace Program.Tests.EnterpriseManagerControl
         public void Haworth_catalog_prices_through_the_pricing_service()
         {
             CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 2;");
-            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            port.Start();
-            int free = ((System.Net.IPEndPoint)port.LocalEndpoint).Port;
-            port.Stop();
+            int free = FreePort();
             string prices = Path.Combine(dir, "prices.xml");
             File.WriteAllText(prices, "<Prices><Part number=\"TC-100\"><Price zone=\"1\">700</Price><Option code=\"F2\"><Price zone=\"1\">30</Price></Option></Part></Prices>");
             var server = new HaworthDynamicPricingTool.PricingServer(free, prices);
@@ -281,6 +287,49 @@ namespace Program.Tests.EnterpriseManagerControl
                 control.PriceLine(line);
                 ManufactureInformation priced = changed.Single(c => c != null);
                 Assert.Equal(("TC-100", 730.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
+                Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+            }
+            finally { server.Stop(); }
+        }
+    
+        // Job 5: a Fenvalor catalog (PROGRAM_ID 1, its version in NOTES): the part's features come from the Fenvalor service
+        // (the replacement server on this machine, reached through the service address setting); picking a value
+        // posts the selection for processing, and the value's upcharge comes back into the part's price.
+        [Fact]
+        public void Fenvalor_catalog_features_and_upcharges_come_from_the_service()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 1, NOTES = '1.0';");
+            control.ReloadInformation();
+            string data = Path.Combine(dir, "fenvalor");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "Catalog.xml"), "<CatalogData><Catalog VendorCode=\"ACM\" Type=\"OCD\" Code=\"CH\" Version=\"1.0\" Name=\"Chairs\">"
+                + "<Product Code=\"TC-100\" Status=\"Active\"><Description>Task chair</Description><Price PriceList=\"202\" Currency=\"USD\">800.00</Price>"
+                + "<Feature Code=\"ARM\" Name=\"Arms\" Required=\"true\"><Value Code=\"A1\" Name=\"Fixed\" /><Value Code=\"A2\" Name=\"Adjustable\" Charge=\"40.00\" /></Feature>"
+                + "</Product></Catalog></CatalogData>");
+            File.WriteAllText(Path.Combine(data, "Setup.xml"), "<SetupData />");
+            int free = FreePort();
+            string key = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
+            var server = new FenvalorServer.Server(free, key, data);
+            server.Start();
+            Fenvalor.JalrelixDirectLink.HSSWebServices.ServiceBaseURL = "http://localhost:" + free;
+            Fenvalor.JalrelixDirectLink.HSSWebServices.SignatureKey = key;
+            var features = new List<string>();
+            try
+            {
+                onForm = f =>
+                {
+                    if (!(f is PartOptionsForm)) { f.Close(); return; }
+                    DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView");
+                    features.AddRange(available.Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code));
+                    available.Rows[1].Selected = true;
+                    f.GetType().GetMethod("availableOptiondataGridView_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { available, EventArgs.Empty });
+                    Find<Button>(f, "acceptButton").PerformClick();
+                };
+                Browse("Acme", "CH", "Seating", "Task", "TC-100");
+                Assert.Equal(new[] { "A1", "A2" }, features);
+                ManufactureInformation part = changed.Single(c => c != null);
+                Assert.Equal(("TC-100", 540.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete)); // catalog price + the service's upcharge
+                Assert.Equal("A2", part.PartInformation.PartOptions.Single().Code);
                 Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
             }
             finally { server.Stop(); }
