@@ -361,7 +361,7 @@ namespace EnterpriseManagerControl.v8
 
                     String[] path = catalogTOCPath.Split(delimiterChars[0]);
 
-                    var level1text = in_MfgInformation.CatalogInfo.Code + " : " + in_MfgInformation.CatalogInfo.Description;
+                    var level1text = in_MfgInformation.CatalogInfo.Code + " : " + in_MfgInformation.CatalogInfo.Name;
 
                     SelectTreeNodeByText(level1text, path);
 

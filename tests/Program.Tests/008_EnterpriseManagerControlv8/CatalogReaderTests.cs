@@ -150,6 +150,33 @@ namespace Program.Tests.EnterpriseManagerControl
             return Find<ListView>(c, "partlistView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
+        // A line as prideRa holds it: catalog code, part number, options.
+        static ManufactureInformation Line(string part, string option = null, string catalog = "CH")
+        {
+            var line = new ManufactureInformation();
+            line.CatalogInfo.Code = catalog;
+            line.PartInformation.Name = part;
+            if (option != null) line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = option });
+            return line;
+        }
+
+        static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+
+        // Mono's X11 drag loop runs until the mouse button is released: another thread ends it without a drop and wakes it.
+        static void EndDragSoon(Control c)
+        {
+            new System.Threading.Thread(() =>
+            {
+                System.Threading.Thread.Sleep(300);
+                Type x11 = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+                object driver = x11.GetField("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                FieldInfo field = x11.GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).First(f => f.FieldType.Name == "X11Dnd");
+                object dnd = field.GetValue(field.IsStatic ? null : driver);
+                dnd.GetType().GetField("tracking", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dnd, false);
+                c.BeginInvoke(new Action(() => { }));
+            }) { IsBackground = true }.Start();
+        }
+
         static int FreePort()
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -235,14 +262,6 @@ namespace Program.Tests.EnterpriseManagerControl
         public void GetPartInformation_SearchForParts_and_PriceFromCatalog_answer_the_caller()
         {
             onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
-            ManufactureInformation Line(string part, string option = null)
-            {
-                var line = new ManufactureInformation();
-                line.CatalogInfo.Code = "CH";
-                line.PartInformation.Name = part;
-                if (option != null) line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = option });
-                return line;
-            }
             Assert.Equal("Task chair", control.GetPartInformation(Line("TC-100")).PartInformation.Description);
             Assert.True(control.SearchForParts(Line("TC-200")));
             ManufactureInformation found = changed.Last(c => c != null);
@@ -333,6 +352,98 @@ namespace Program.Tests.EnterpriseManagerControl
                 Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
             }
             finally { server.Stop(); }
+        }
+    
+        // Job 6: dragging a part node out of the browse tree prices it, writes the caller's export file and sets DraggedItem.
+        [Fact]
+        public void Dragging_a_part_out_prices_and_exports_it()
+        {
+            TreeNode stool = Browse("Acme", "CH", "Seating", "Task").Nodes[1];
+            string export = global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD);
+            File.Delete(export);
+            EndDragSoon(control);
+            Call(control, "generic_ItemDrag", Find<TreeView>("EnterpriseTreeView"), new ItemDragEventArgs(MouseButtons.Left, stool));
+            var dragged = (ManufactureInformation)control.DraggedItem;
+            Assert.Equal(("TC-200", 120.0), (dragged.PartInformation.Name, dragged.PartInformation.ListPrice));
+            Assert.Contains("TC-200", File.ReadAllText(export));
+        }
+
+        // Job 7: the rest of the caller's API: data path, a part's catalog level found in the tree, layouts saved and restored,
+        // batch pricing of a list (a line of a catalog that is not active comes back with its error), temp files cleared.
+        [Fact]
+        public void Caller_API_finds_nodes_prices_a_list_and_keeps_layouts()
+        {
+            Assert.Equal(dir, control.GetServerInformation());
+            control.HighlightCatalogueNode(Line("TC-200"));
+            TreeView tree = Find<TreeView>("EnterpriseTreeView");
+            Assert.Equal(@"Acme\CH : Chairs\Seating\Task", tree.SelectedNode.FullPath); // the part's table-of-contents level, opened
+            tree.SelectedNode = tree.SelectedNode.Nodes[1];
+            string block = Mitavan.Lib.BlockDownloader.GetTempFolder(true) + "\\TC200.dxf";
+            Assert.True(File.Exists(block)); // the preview fetched the part's symbol
+            control.ClearTempFiles();
+            Assert.False(File.Exists(block));
+            control.SelectBrowserTreeNode(CatalogReaderControl.NodeLevel.TopofTree);
+            Assert.Equal("Acme", tree.SelectedNode.Text);
+
+            control.SaveCatalogReaderLayout();
+            Assert.True(File.Exists(global::EnterpriseManagerControl.v8.Utilities.GetApplicationFolder(global::EnterpriseManagerControl.v8.Utilities.DefaultLayoutName())));
+            control.RestoreLayout();
+
+            List<ManufactureInformation> priced = control.ProcessManufacturerInformationsList(new List<ManufactureInformation> { Line("TC-100", "F1"), Line("TC-200"), Line("X-1", null, "XX") });
+            Assert.Equal(new[] { 510.0, 120.0 }, priced.Take(2).Select(m => m.PartInformation.ListPrice));
+            Assert.Contains("'XX' is not active", priced[2].ErrorInformation.Message);
+            Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+        }
+
+        // Job 7: the manager and standard options dialogs the caller opens through the control.
+        [Fact]
+        public void LaunchCatalogManager_and_EditStandardOptions_open_their_dialogs()
+        {
+            var types = new List<string>();
+            onForm = f => { types.Add(f.GetType().FullName); f.Close(); };
+            control.LaunchCatalogManager();
+            control.EditStandardOptions();
+            Assert.Equal(new[] { "LanleVel.CatalogManager.frmCatalogManager", "StandardOptionsLibrary.Form1" }, types);
+        }
+
+        // Job 8: for ProjectSpec the Custom tab lists the spec files (.pmx) of the custom catalog folder picked in its
+        // location dialog, with their parts; the data connection menu points the control at another data folder.
+        [Fact]
+        public void Custom_tab_lists_the_spec_files_of_the_custom_folder()
+        {
+            string custom = Path.Combine(dir, "Custom");
+            Directory.CreateDirectory(custom);
+            var spec = new LanleVel.Specification.Database(Path.Combine(custom, "Office.pmx"));
+            spec.CreateDatabase();
+            spec.InsertItemData(new LanleVel.Specification.DataDefinitions.ItemData { PartNumber = "D1", PartDescription = "Desk", EnterpriseCode = "ACM", CatalogCode = "CH", Quantity = 1, LineNumber = 1 });
+            control.InitializeControl(CatalogReaderControl.CallingApplicationEnum.ProjectSpec, false);
+            onForm = f => { Find<TextBox>(f, "locationTextBox").Text = custom; Find<Button>(f, "SaveButton").PerformClick(); };
+            Call(control, "toolStripCustomCatalogLocation_Click", null, EventArgs.Empty);
+            TreeNode root = Find<TreeView>("CustomCatalogTreeView").Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(("Custom", "Office.pmx", "D1 : Desk"), (root.Text, root.Nodes[0].Text, root.Nodes[0].Nodes[0].Text));
+
+            string other = Path.Combine(dir, "other");
+            Directory.CreateDirectory(other);
+            CatalogData.Make(other);
+            onForm = f => { Find<TextBox>(f, "txtData").Text = other; Find<Button>(f, "btnOK").PerformClick(); };
+            Call(control, "connectionToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal(other, control.GetServerInformation());
+            Assert.Equal("Acme", Find<TreeView>("EnterpriseTreeView").Nodes.Cast<TreeNode>().Single().Text);
+        }
+
+        // Job 9: the export file the control writes for a part is read back by PriceLine(file), which prices the part it names.
+        [Fact]
+        public void Exported_part_file_is_priced_by_PriceLine()
+        {
+            onForm = f => { if (!(f is PartOptionsForm)) f.Close(); };
+            string file = Path.Combine(dir, "line.xml");
+            ManufactureInformation line = Line("TC-100", "F1");
+            line.Code = "ACM";
+            new XMLGenerator("", "").Export(line, "");
+            File.Copy(global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD), file, true);
+            control.PriceLine(file);
+            ManufactureInformation priced = changed.Single(c => c != null);
+            Assert.Equal(("TC-100", 510.0, "F1"), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.PartOptions.Single().Code));
         }
     }
 }
