@@ -177,6 +177,34 @@ namespace Program.Tests.EnterpriseManagerControl
             }) { IsBackground = true }.Start();
         }
 
+        // Makes the catalog a Fenvalor one (PROGRAM_ID 1, version in NOTES) and starts the Fenvalor replacement server on this
+        // machine with TC-100 and the features given; the service address and key settings point at it.
+        FenvalorServer.Server FenvalorCatalog(string features)
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 1, NOTES = '1.0';");
+            control.ReloadInformation();
+            string data = Path.Combine(dir, "fenvalor");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "Catalog.xml"), "<CatalogData><Catalog VendorCode=\"ACM\" Type=\"OCD\" Code=\"CH\" Version=\"1.0\" Name=\"Chairs\">"
+                + "<Product Code=\"TC-100\" Status=\"Active\"><Description>Task chair</Description><Price PriceList=\"202\" Currency=\"USD\">800.00</Price>"
+                + features + "</Product></Catalog></CatalogData>");
+            File.WriteAllText(Path.Combine(data, "Setup.xml"), "<SetupData />");
+            int free = FreePort();
+            string key = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
+            var server = new FenvalorServer.Server(free, key, data);
+            server.Start();
+            Fenvalor.JalrelixDirectLink.HSSWebServices.ServiceBaseURL = "http://localhost:" + free;
+            Fenvalor.JalrelixDirectLink.HSSWebServices.SignatureKey = key;
+            return server;
+        }
+
+        static void DoubleClickRow(Form f, int row)
+        {
+            DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView");
+            available.Rows[row].Selected = true;
+            Call(f, "availableOptiondataGridView_DoubleClick", available, EventArgs.Empty);
+        }
+
         static int FreePort()
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -317,21 +345,7 @@ namespace Program.Tests.EnterpriseManagerControl
         [Fact]
         public void Fenvalor_catalog_features_and_upcharges_come_from_the_service()
         {
-            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 1, NOTES = '1.0';");
-            control.ReloadInformation();
-            string data = Path.Combine(dir, "fenvalor");
-            Directory.CreateDirectory(data);
-            File.WriteAllText(Path.Combine(data, "Catalog.xml"), "<CatalogData><Catalog VendorCode=\"ACM\" Type=\"OCD\" Code=\"CH\" Version=\"1.0\" Name=\"Chairs\">"
-                + "<Product Code=\"TC-100\" Status=\"Active\"><Description>Task chair</Description><Price PriceList=\"202\" Currency=\"USD\">800.00</Price>"
-                + "<Feature Code=\"ARM\" Name=\"Arms\" Required=\"true\"><Value Code=\"A1\" Name=\"Fixed\" /><Value Code=\"A2\" Name=\"Adjustable\" Charge=\"40.00\" /></Feature>"
-                + "</Product></Catalog></CatalogData>");
-            File.WriteAllText(Path.Combine(data, "Setup.xml"), "<SetupData />");
-            int free = FreePort();
-            string key = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
-            var server = new FenvalorServer.Server(free, key, data);
-            server.Start();
-            Fenvalor.JalrelixDirectLink.HSSWebServices.ServiceBaseURL = "http://localhost:" + free;
-            Fenvalor.JalrelixDirectLink.HSSWebServices.SignatureKey = key;
+            FenvalorServer.Server server = FenvalorCatalog("<Feature Code=\"ARM\" Name=\"Arms\" Required=\"true\"><Value Code=\"A1\" Name=\"Fixed\" /><Value Code=\"A2\" Name=\"Adjustable\" Charge=\"40.00\" /></Feature>");
             var features = new List<string>();
             try
             {
@@ -340,8 +354,7 @@ namespace Program.Tests.EnterpriseManagerControl
                     if (!(f is PartOptionsForm)) { f.Close(); return; }
                     DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView");
                     features.AddRange(available.Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code));
-                    available.Rows[1].Selected = true;
-                    f.GetType().GetMethod("availableOptiondataGridView_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { available, EventArgs.Empty });
+                    DoubleClickRow(f, 1);
                     Find<Button>(f, "acceptButton").PerformClick();
                 };
                 Browse("Acme", "CH", "Seating", "Task", "TC-100");
@@ -444,6 +457,46 @@ namespace Program.Tests.EnterpriseManagerControl
             control.PriceLine(file);
             ManufactureInformation priced = changed.Single(c => c != null);
             Assert.Equal(("TC-100", 510.0, "F1"), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.PartOptions.Single().Code));
+        }
+    
+        // Job 9: a part with function-assisted alternatives (several rows of the part) asks for one in the function option
+        // dialog; the part goes on as the row picked.
+        [Fact]
+        public void Function_option_dialog_picks_the_part_row()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD",
+                "UPDATE PART_INFO SET PON = 'STD' WHERE ID = 4; INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE, PON) VALUES (4, 10, 'TC-200', '', 0, 'FA');");
+            onForm = f =>
+            {
+                if (f is FunctionOptionSelectionForm fo) { fo.listBoxFunctionItems.SelectedIndex = 1; Find<Button>(f, "button1").PerformClick(); }
+                else if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick();
+                else f.Close();
+            };
+            TreeView tree = Find<TreeView>("EnterpriseTreeView");
+            tree.SelectedNode = Browse("Acme", "CH", "Seating", "Task").Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("TC-200")); // a node for each row
+            Raise(tree, "OnDoubleClick");
+            Assert.Equal(("TC-200", "FA"), (changed.Single(c => c != null).PartInformation.Name, changed.Single(c => c != null).PartInformation.PON));
+        }
+
+        // Job 9: a Fenvalor feature taking a number on a range asks for it in the parametric value dialog; the number
+        // entered is the option's code, sent to the service and kept on the part.
+        [Fact]
+        public void Parametric_dialog_gives_a_range_feature_its_value()
+        {
+            FenvalorServer.Server server = FenvalorCatalog("<Feature Code=\"HGT\" Name=\"Seat height\" Required=\"true\"><Value Code=\"[16, 21, 0.5]\" Name=\"Seat height 16 to 21 in\" /></Feature>");
+            try
+            {
+                onForm = f =>
+                {
+                    if (f is ParametricDataForm) { Find<NumericUpDown>(f, "numericUpDown1").Value = 18.5m; Find<Button>(f, "okButton").PerformClick(); }
+                    else if (f is PartOptionsForm) { DoubleClickRow(f, 0); if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick(); }
+                    else f.Close();
+                };
+                Browse("Acme", "CH", "Seating", "Task", "TC-100");
+                ManufactureInformation part = changed.Single(c => c != null);
+                Assert.Equal(("18.5", 1), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.OptionsComplete));
+            }
+            finally { server.Stop(); }
         }
     }
 }
