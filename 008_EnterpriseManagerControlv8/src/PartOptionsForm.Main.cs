@@ -61,7 +61,7 @@ namespace EnterpriseManagerControl.v8
 
         public const string blankSwatchName = "BlankImage";
         private const string NoSwatchAvailable = "No swatch available";
-        private const string UnselectedOptionDescription = "No selection";
+        private const string UnselectedOptionDescription = "UNSELECTED"; // the word optionsContainsMissingInformation looks for
 
         public string fenvalorPartXMLFile { get; set; }
 

@@ -489,7 +489,8 @@ namespace Program.Tests.EnterpriseManagerControl
                 onForm = f =>
                 {
                     if (f is ParametricDataForm) { Find<NumericUpDown>(f, "numericUpDown1").Value = 18.5m; Find<Button>(f, "okButton").PerformClick(); }
-                    else if (f is PartOptionsForm) { DoubleClickRow(f, 0); if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick(); }
+                    else if (Application.OpenForms.OfType<ParametricDataForm>().Any()) f.Tag = null; // the options dialog asks while loading: answer it later
+                    else if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); // the group's one value is taken by itself
                     else f.Close();
                 };
                 Browse("Acme", "CH", "Seating", "Task", "TC-100");
@@ -497,6 +498,26 @@ namespace Program.Tests.EnterpriseManagerControl
                 Assert.Equal(("18.5", 1), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.OptionsComplete));
             }
             finally { server.Stop(); }
+        }
+    
+        // Job 5: in the options dialog the filter narrows the available options to those matching it; Skip leaves the
+        // group unselected ("?"), so the part is accepted at its base price and not complete.
+        [Fact]
+        public void Options_dialog_filters_and_skips_a_group()
+        {
+            var visible = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                Find<TextBox>(f, "textBoxFilter").Text = "leather";
+                visible.AddRange(Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => ((PartOptions)r.Tag).Code));
+                Find<Button>(f, "skipButton").PerformClick();
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "F2" }, visible);
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("?", 500.0, 0), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
     }
 }
