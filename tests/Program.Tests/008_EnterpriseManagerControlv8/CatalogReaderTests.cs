@@ -519,5 +519,19 @@ namespace Program.Tests.EnterpriseManagerControl
             ManufactureInformation part = changed.Single(c => c != null);
             Assert.Equal(("?", 500.0, 0), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
+    
+        // Job 5, error path: with the Haworth pricing service out of reach the line keeps the catalog's price and carries the
+        // connection error for the caller.
+        [Fact]
+        public void Haworth_pricing_out_of_reach_leaves_the_catalog_price_and_an_error()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 2;");
+            HaworthDynamicPricingTool.Properties.Settings.Default.PricingServiceURL = "http://localhost:" + FreePort() + "/";
+            onForm = f => { if (!(f is PartOptionsForm)) f.Close(); };
+            control.PriceLine(Line("TC-100", "F2"));
+            ManufactureInformation priced = changed.Single(c => c != null);
+            Assert.Equal(525.0, priced.PartInformation.ListPrice);
+            Assert.StartsWith("Haworth pricing service issue: Status: Unreachable", priced.ErrorInformation.Message);
+        }
     }
 }
