@@ -533,5 +533,17 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(525.0, priced.PartInformation.ListPrice);
             Assert.StartsWith("Haworth pricing service issue: Status: Unreachable", priced.ErrorInformation.Message);
         }
+    
+        // Job 5: with standard optioning on, an option the standard options table (011) holds for the part is chosen by itself.
+        [Fact]
+        public void Standard_option_of_the_part_is_chosen_by_itself()
+        {
+            control.StandardOptioning = true;
+            control.StandardOptionsDataTable.Rows.Add("TC-100", "ACM", "CH", "", "", "", "", "", "F2", "Red leather", 1);
+            onForm = f => { if (f is PartOptionsForm && f.Visible) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("F2", 525.0, 1), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
+        }
     }
 }
