@@ -545,5 +545,25 @@ namespace Program.Tests.EnterpriseManagerControl
             ManufactureInformation part = changed.Single(c => c != null);
             Assert.Equal(("F2", 525.0, 1), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
+    
+        // Job 5: a special text option asks for the customer's own code and description, which follow the option chosen on the part.
+        [Fact]
+        public void Special_text_option_takes_the_text_entered()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE OPT_INFO SET TEXT_OPT = 'Customer fabric' WHERE ID = 1;");
+            onForm = f =>
+            {
+                if (f is SpecialInformationForm)
+                {
+                    Find<TextBox>(f, "optionCodeTextBox").Text = "COM-7";
+                    Find<TextBox>(f, "optionDescriptionTextBox").Text = "Customer's own wool";
+                    Find<Button>(f, "okButton").PerformClick();
+                }
+                else if (f is PartOptionsForm) { DoubleClickRow(f, 0); if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick(); }
+                else f.Close();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "F1 Blue fabric", "COM-7 Customer's own wool" }, changed.Single(c => c != null).PartInformation.PartOptions.Select(o => o.Code + " " + o.Description));
+        }
     }
 }
