@@ -205,6 +205,9 @@ namespace Program.Tests.EnterpriseManagerControl
             Call(f, "availableOptiondataGridView_DoubleClick", available, EventArgs.Empty);
         }
 
+        static devDept.Eyeshot.Control.Design Viewport(PartPreview.PartPreviewControl preview) =>
+            (devDept.Eyeshot.Control.Design)typeof(PartPreview.PartPreviewControl).GetField("vp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(preview);
+
         static int FreePort()
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -243,15 +246,22 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal("CH : Chairs", enterprise.Nodes.Cast<TreeNode>().Single().Text);
         }
     
-        // Job 2: browse catalog > TOC levels > parts; a part node goes to part processing (the options dialog), whose
-        // OK hands the priced part to the caller.
+        // Job 2: browse catalog > TOC levels > parts; a part node goes to part processing (the options dialog, previewing
+        // the part's symbol), whose OK hands the priced part to the caller.
         [Fact]
         public void Browsing_to_a_part_and_accepting_it_notifies_the_caller()
         {
-            onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            string previewed = null;
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                previewed = Viewport(Find<PartPreview.PartPreviewControl>(f, "optionsPartPreviewControl")).Entities.Single().LayerName; // the dialog's own preview
+                Find<Button>(f, "acceptButton").PerformClick();
+            };
             TreeNode task = Browse("Acme", "CH", "Seating", "Task");
             Assert.Equal(new[] { "TC-100 : Task chair", "TC-200 : Stool" }, task.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Browse("Acme", "CH", "Seating", "Task", "TC-200");
+            Assert.Equal("LEGS", previewed);
             ManufactureInformation part = changed.Single(c => c != null); // closing the dialog also sends null
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
             Assert.Equal(("TC-200", 120.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
@@ -261,6 +271,7 @@ namespace Program.Tests.EnterpriseManagerControl
         [Fact]
         public void Search_by_part_number_and_description_within_the_limit()
         {
+            control.SearchByPart();
             Assert.Equal(new[] { "TC-100", "TC-200" }, Search(control, "TC-"));
             control.SearchByDescription();
             Assert.Equal(new[] { "TC-100" }, Search(control, "chair"));
@@ -306,9 +317,7 @@ namespace Program.Tests.EnterpriseManagerControl
         {
             TreeNode task = Browse("Acme", "CH", "Seating", "Task");
             Find<TreeView>("EnterpriseTreeView").SelectedNode = task.Nodes[1];
-            var vp = (devDept.Eyeshot.Control.Design)typeof(PartPreview.PartPreviewControl).GetField("vp", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(Find<PartPreview.PartPreviewControl>("partPreviewControl1"));
-            Assert.Equal("LEGS", vp.Entities.Single().LayerName);
+            Assert.Equal("LEGS", Viewport(Find<PartPreview.PartPreviewControl>("partPreviewControl1")).Entities.Single().LayerName);
             Assert.EndsWith("TC200.dxf", ((PartInformation)control.CurrentPart).DXFFile);
         }
 
