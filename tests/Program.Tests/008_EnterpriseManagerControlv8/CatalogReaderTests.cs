@@ -267,7 +267,8 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(("TC-200", 120.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
     
-        // Job 3: search by part number (after the typing pause) and by description, within the limit picked under Search Limits.
+        // Job 3: search by part number (after the typing pause) and by description, within the limit picked under Search Limits;
+        // a part opened from the results is kept in the search history.
         [Fact]
         public void Search_by_part_number_and_description_within_the_limit()
         {
@@ -279,6 +280,15 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(60, Search(control, "ST-").Length);
             ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("limit50", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
             Assert.Equal(50, Search(control, "ST-%").Length);
+
+            onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            Search(control, "TC-");
+            Find<C1.Win.Command.C1DockingTab>("SearchBrowseDockingTab").SelectedTab = Find<C1.Win.Command.C1DockingTabPage>("SearchTabPage");
+            ListView found = Find<ListView>("partlistView");
+            found.Items[1].Selected = true;
+            Call(control, "partlistView_MouseDoubleClick", found, null); // a found part goes to part processing and into the search history
+            Assert.Equal("TC-200", changed.Single(c => c != null).PartInformation.Name);
+            Assert.Equal(new[] { "TC-200" }, Find<ComboBox>("partSearchBox").Items.Cast<string>());
         }
     
         // Job 7: prideRa prices a line it holds (part and options given): the hidden options dialog prices it, notifies and closes by itself.
