@@ -584,5 +584,33 @@ namespace Program.Tests.EnterpriseManagerControl
             Browse("Acme", "CH", "Seating", "Task", "TC-100");
             Assert.Equal(new[] { "F1 Blue fabric", "COM-7 Customer's own wool" }, changed.Single(c => c != null).PartInformation.PartOptions.Select(o => o.Code + " " + o.Description));
         }
+    
+        // Job 5: Back in the options dialog returns to the previous group with its upcharge taken off; the option chosen
+        // again and the next group's option make the part.
+        [Fact]
+        public void Options_dialog_back_returns_to_the_previous_group()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE PART_INFO SET G_TABLES = 'FAB|ARM' WHERE ID = 3;"
+                + "INSERT INTO GTB_INFO VALUES (2, 10, 'ARM', 'Arms'); INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (3, 10, 'A1', 'ARM', ''), (4, 10, 'A2', 'ARM', '');"
+                + "INSERT INTO OPT_DESC VALUES (3, 1, 'Fixed arms'), (4, 1, 'No arms'); INSERT INTO OPT_PRICE VALUES (3, 1, '30.00'), (4, 1, '0');");
+            var steps = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                string Group() => string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                    + " " + Find<Label>(f, "upchargelabel").Text;
+                DoubleClickRow(f, 0); // F1
+                steps.Add(Group());
+                Find<Button>(f, "backupbutton").PerformClick();
+                steps.Add(Group());
+                DoubleClickRow(f, 1); // F2
+                DoubleClickRow(f, 0); // A1
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "A1,A2 10.00", "F1,F2 0.00" }, steps);
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("F2 A1", 555.0, 1), (string.Join(" ", part.PartInformation.PartOptions.Select(o => o.Code)), part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
+        }
     }
 }
