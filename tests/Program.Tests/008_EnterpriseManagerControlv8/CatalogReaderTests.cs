@@ -612,5 +612,28 @@ namespace Program.Tests.EnterpriseManagerControl
             ManufactureInformation part = changed.Single(c => c != null);
             Assert.Equal(("F2 A1", 555.0, 1), (string.Join(" ", part.PartInformation.PartOptions.Select(o => o.Code)), part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
+    
+        // Job 5: with auto-option turned on in the dialog, a later group offering the option already chosen (arm pads in the
+        // seat's fabric) takes it by itself.
+        [Fact]
+        public void Auto_option_repeats_a_choice_in_a_later_group()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE PART_INFO SET G_TABLES = 'FAB|PAD' WHERE ID = 3;"
+                + "INSERT INTO GTB_INFO VALUES (2, 10, 'PAD', 'Arm pads'); INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (3, 10, 'F1', 'PAD', ''), (4, 10, 'F2', 'PAD', '');"
+                + "INSERT INTO OPT_DESC VALUES (3, 1, 'Blue fabric'), (4, 1, 'Red leather'); INSERT INTO OPT_PRICE VALUES (3, 1, '0'), (4, 1, '0');");
+            var selected = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                DataGridView chosen = Find<DataGridView>(f, "selectedOptiondataGridView");
+                Find<ToolStrip>(f, "toolStrip1").Items["toolStripButtonAutoOption"].PerformClick();
+                DoubleClickRow(f, 1); // F2, and F2 again for the pads
+                selected.Add(string.Join(",", chosen.Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).OptionGroup + ":" + ((PartOptions)r.Tag).Code)));
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "FAB:F2,PAD:F2" }, selected);
+            Assert.Equal("F2 F2", string.Join(" ", changed.Single(c => c != null).PartInformation.PartOptions.Select(o => o.Code)));
+        }
     }
 }
