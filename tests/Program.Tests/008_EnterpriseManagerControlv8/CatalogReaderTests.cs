@@ -208,6 +208,11 @@ namespace Program.Tests.EnterpriseManagerControl
         static devDept.Eyeshot.Control.Design Viewport(PartPreview.PartPreviewControl preview) =>
             (devDept.Eyeshot.Control.Design)typeof(PartPreview.PartPreviewControl).GetField("vp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(preview);
 
+        // TC-100 gets a second option group ARM: A1 +30, A2.
+        void AddArmGroup() => CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE PART_INFO SET G_TABLES = 'FAB|ARM' WHERE ID = 3;"
+            + "INSERT INTO GTB_INFO VALUES (2, 10, 'ARM', 'Arms'); INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (3, 10, 'A1', 'ARM', ''), (4, 10, 'A2', 'ARM', '');"
+            + "INSERT INTO OPT_DESC VALUES (3, 1, 'Fixed arms'), (4, 1, 'No arms'); INSERT INTO OPT_PRICE VALUES (3, 1, '30.00'), (4, 1, '0');");
+
         static int FreePort()
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -590,9 +595,7 @@ namespace Program.Tests.EnterpriseManagerControl
         [Fact]
         public void Options_dialog_back_returns_to_the_previous_group()
         {
-            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE PART_INFO SET G_TABLES = 'FAB|ARM' WHERE ID = 3;"
-                + "INSERT INTO GTB_INFO VALUES (2, 10, 'ARM', 'Arms'); INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (3, 10, 'A1', 'ARM', ''), (4, 10, 'A2', 'ARM', '');"
-                + "INSERT INTO OPT_DESC VALUES (3, 1, 'Fixed arms'), (4, 1, 'No arms'); INSERT INTO OPT_PRICE VALUES (3, 1, '30.00'), (4, 1, '0');");
+            AddArmGroup();
             var steps = new List<string>();
             onForm = f =>
             {
@@ -634,6 +637,35 @@ namespace Program.Tests.EnterpriseManagerControl
             Browse("Acme", "CH", "Seating", "Task", "TC-100");
             Assert.Equal(new[] { "FAB:F2,PAD:F2" }, selected);
             Assert.Equal("F2 F2", string.Join(" ", changed.Single(c => c != null).PartInformation.PartOptions.Select(o => o.Code)));
+        }
+    
+        // Job 5: change one option puts a chosen option's group back (its upcharge taken off) for another choice.
+        [Fact]
+        public void Change_one_option_redoes_its_group()
+        {
+            AddArmGroup();
+            var steps = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                DataGridView chosen = Find<DataGridView>(f, "selectedOptiondataGridView");
+                DoubleClickRow(f, 0); // F1
+                chosen.CurrentCell = chosen.Rows[0].Cells[2];
+                chosen.Rows[0].Selected = true;
+                System.Drawing.Rectangle cell = chosen.GetCellDisplayRectangle(2, 0, false);
+                Call(f, "selectedOptiondataGridView_MouseDown", chosen, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0)); // the click on the row enables the button
+                Find<Button>(f, "changeSingleOptionButton").PerformClick();
+                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                    + " " + Find<Label>(f, "upchargelabel").Text);
+                DoubleClickRow(f, 1); // F2
+                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code)));
+                DoubleClickRow(f, 0); // A1
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "F1,F2 0.00", "A1,A2" }, steps);
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("F2 A1", 555.0), (string.Join(" ", part.PartInformation.PartOptions.Select(o => o.Code)), part.PartInformation.ListPrice));
         }
     }
 }
