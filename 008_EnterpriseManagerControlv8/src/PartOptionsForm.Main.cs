@@ -61,7 +61,7 @@ namespace EnterpriseManagerControl.v8
 
         public const string blankSwatchName = "BlankImage";
         private const string NoSwatchAvailable = "No swatch available";
-        private const string UnselectedOptionDescription = "No selection";
+        private const string UnselectedOptionDescription = "UNSELECTED"; // the word optionsContainsMissingInformation looks for
 
         public string fenvalorPartXMLFile { get; set; }
 
@@ -115,6 +115,8 @@ namespace EnterpriseManagerControl.v8
             {
                 RestoreFormPositioning();
                 mfgInfo = theApplication.mfgInfo;
+                m_availableOptionCollection = new AvailableOptionCollection { EnterpriseCode = mfgInfo.Code, EnterpriseId = mfgInfo.ID, CatalogCode = mfgInfo.CatalogInfo.Code,
+                    CatalogId = mfgInfo.CatalogInfo.ID, PartNumber = mfgInfo.PartInformation.Name };
 
                 if (Settings.Default.AutoOption)
                 {

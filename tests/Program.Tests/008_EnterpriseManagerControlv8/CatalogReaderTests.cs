@@ -37,7 +37,8 @@ namespace Program.Tests.EnterpriseManagerControl
                 "CREATE TABLE PART_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT, VENDOR_CODE TEXT, GEN_CODE TEXT, G_TABLES TEXT, PART_TYPE INTEGER, WEIGHT TEXT, VOLUME TEXT, HEIGHT TEXT, WIDTH TEXT,"
                 + " DEPTH TEXT, DIMENSIONS TEXT, PKG_COUNT TEXT, PKG_TYPE TEXT, DEF_HEIGHT TEXT, INSTALL_HEIGHT TEXT, LOCK_CNT TEXT, CUST_TAG TEXT, MEDIA_FILE TEXT, DWG_2D TEXT, DWG_3D TEXT,"
                 + " AON TEXT, PON TEXT, POD TEXT, QT TEXT, IT TEXT, T TEXT, DH TEXT, CONN TEXT);"
-                + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) VALUES (3, 10, 'TC-100', 'FAB', 0), (4, 10, 'TC-200', '', 0);",
+                + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) VALUES (3, 10, 'TC-100', 'FAB', 0);"
+                + "INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE, DWG_3D) VALUES (4, 10, 'TC-200', '', 0, 'TC200');",
                 "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 60) INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE) SELECT 100 + i, 10, 'ST-' || i, '', 0 FROM n;",
                 "CREATE TABLE PART_DESC (ID INTEGER, TOC_ID INTEGER, LANG_ID INTEGER, CAT_ID INTEGER, PART_DESC TEXT);"
                 + "INSERT INTO PART_DESC VALUES (1, 3, 1, 10, 'Task chair'), (2, 4, 1, 10, 'Stool');",
@@ -51,6 +52,10 @@ namespace Program.Tests.EnterpriseManagerControl
                 "CREATE TABLE OPT_MAT (OPT_ID INTEGER, CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT); CREATE TABLE CAT_MAT (CAT_ID INTEGER, MATERIAL TEXT, LAYER TEXT);"
                 + "CREATE TABLE PART_MAT (CAT_ID INTEGER, TOC_ID INTEGER, MATERIAL TEXT, LAYER TEXT);",
                 "CREATE TABLE MG_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT, MGTN TEXT, MGTR TEXT, MGT TEXT, MGV TEXT, MG_TYPE TEXT, DWG_2D TEXT, DWG_2D_OFFSET TEXT, DWG_3D TEXT, DWG_3D_OFFSET TEXT, isDEFAULT INTEGER);");
+
+            // the stool's 3D symbol: one line
+            Directory.CreateDirectory(Path.Combine(dir, "1", "Symbols", "3D"));
+            File.WriteAllText(Path.Combine(dir, "1", "Symbols", "3D", "TC200.dxf"), "0\nSECTION\n2\nENTITIES\n0\nLINE\n8\nLEGS\n10\n0\n20\n0\n30\n0\n11\n0\n21\n0\n31\n18\n0\nENDSEC\n0\nEOF\n");
 
             var ds = new DataSet();
             Table(ds, "ent", "Active:b ID:l ENT_CODE ENT_NAME URL DISABLE:l", true, 1L, "ACM", "Acme", "", 0L);
@@ -69,7 +74,7 @@ namespace Program.Tests.EnterpriseManagerControl
             t.Rows.Add(row);
         }
 
-        static void Run(string file, string password, params string[] sql)
+        internal static void Run(string file, string password, params string[] sql)
         {
             using (var c = new SQLiteConnection("Data Source=" + file + (password == null ? "" : ";Password=" + password)))
             {
@@ -145,6 +150,78 @@ namespace Program.Tests.EnterpriseManagerControl
             return Find<ListView>(c, "partlistView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
+        // A line as prideRa holds it: catalog code, part number, options.
+        static ManufactureInformation Line(string part, string option = null, string catalog = "CH")
+        {
+            var line = new ManufactureInformation();
+            line.CatalogInfo.Code = catalog;
+            line.PartInformation.Name = part;
+            if (option != null) line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = option });
+            return line;
+        }
+
+        static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+
+        // Mono's X11 drag loop runs until the mouse button is released: another thread ends it without a drop and wakes it.
+        static void EndDragSoon(Control c)
+        {
+            new System.Threading.Thread(() =>
+            {
+                System.Threading.Thread.Sleep(300);
+                Type x11 = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+                object driver = x11.GetField("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                FieldInfo field = x11.GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).First(f => f.FieldType.Name == "X11Dnd");
+                object dnd = field.GetValue(field.IsStatic ? null : driver);
+                dnd.GetType().GetField("tracking", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dnd, false);
+                c.BeginInvoke(new Action(() => { }));
+            }) { IsBackground = true }.Start();
+        }
+
+        // Makes the catalog a Fenvalor one (PROGRAM_ID 1, version in NOTES) and starts the Fenvalor replacement server on this
+        // machine with TC-100 and the features given; the service address and key settings point at it.
+        FenvalorServer.Server FenvalorCatalog(string features)
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 1, NOTES = '1.0';");
+            control.ReloadInformation();
+            string data = Path.Combine(dir, "fenvalor");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "Catalog.xml"), "<CatalogData><Catalog VendorCode=\"ACM\" Type=\"OCD\" Code=\"CH\" Version=\"1.0\" Name=\"Chairs\">"
+                + "<Product Code=\"TC-100\" Status=\"Active\"><Description>Task chair</Description><Price PriceList=\"202\" Currency=\"USD\">800.00</Price>"
+                + features + "</Product></Catalog></CatalogData>");
+            File.WriteAllText(Path.Combine(data, "Setup.xml"), "<SetupData />");
+            int free = FreePort();
+            string key = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
+            var server = new FenvalorServer.Server(free, key, data);
+            server.Start();
+            Fenvalor.JalrelixDirectLink.HSSWebServices.ServiceBaseURL = "http://localhost:" + free;
+            Fenvalor.JalrelixDirectLink.HSSWebServices.SignatureKey = key;
+            return server;
+        }
+
+        static void DoubleClickRow(Form f, int row)
+        {
+            DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView");
+            available.Rows[row].Selected = true;
+            Call(f, "availableOptiondataGridView_DoubleClick", available, EventArgs.Empty);
+        }
+
+        static devDept.Eyeshot.Control.Design Viewport(PartPreview.PartPreviewControl preview) =>
+            (devDept.Eyeshot.Control.Design)typeof(PartPreview.PartPreviewControl).GetField("vp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(preview);
+
+        // TC-100 gets a second option group ARM: A1 +30, A2.
+        void AddArmGroup() => CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE PART_INFO SET G_TABLES = 'FAB|ARM' WHERE ID = 3;"
+            + "INSERT INTO GTB_INFO VALUES (2, 10, 'ARM', 'Arms'); INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (3, 10, 'A1', 'ARM', ''), (4, 10, 'A2', 'ARM', '');"
+            + "INSERT INTO OPT_DESC VALUES (3, 1, 'Fixed arms'), (4, 1, 'No arms'); INSERT INTO OPT_PRICE VALUES (3, 1, '30.00'), (4, 1, '0');");
+
+        static int FreePort()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         T Find<T>(string name) where T : Control => Find<T>(control, name);
         static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
         static void Raise(Control c, string on, EventArgs e = null) => c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e?.GetType() ?? typeof(EventArgs) }, null).Invoke(c, new object[] { e ?? EventArgs.Empty });
@@ -174,24 +251,33 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal("CH : Chairs", enterprise.Nodes.Cast<TreeNode>().Single().Text);
         }
     
-        // Job 2: browse catalog > TOC levels > parts; a part node goes to part processing (the options dialog), whose
-        // OK hands the priced part to the caller.
+        // Job 2: browse catalog > TOC levels > parts; a part node goes to part processing (the options dialog, previewing
+        // the part's symbol), whose OK hands the priced part to the caller.
         [Fact]
         public void Browsing_to_a_part_and_accepting_it_notifies_the_caller()
         {
-            onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            string previewed = null;
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                previewed = Viewport(Find<PartPreview.PartPreviewControl>(f, "optionsPartPreviewControl")).Entities.Single().LayerName; // the dialog's own preview
+                Find<Button>(f, "acceptButton").PerformClick();
+            };
             TreeNode task = Browse("Acme", "CH", "Seating", "Task");
             Assert.Equal(new[] { "TC-100 : Task chair", "TC-200 : Stool" }, task.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Browse("Acme", "CH", "Seating", "Task", "TC-200");
+            Assert.Equal("LEGS", previewed);
             ManufactureInformation part = changed.Single(c => c != null); // closing the dialog also sends null
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
             Assert.Equal(("TC-200", 120.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
     
-        // Job 3: search by part number (after the typing pause) and by description, within the limit picked under Search Limits.
+        // Job 3: search by part number (after the typing pause) and by description, within the limit picked under Search Limits;
+        // a part opened from the results is kept in the search history.
         [Fact]
         public void Search_by_part_number_and_description_within_the_limit()
         {
+            control.SearchByPart();
             Assert.Equal(new[] { "TC-100", "TC-200" }, Search(control, "TC-"));
             control.SearchByDescription();
             Assert.Equal(new[] { "TC-100" }, Search(control, "chair"));
@@ -199,6 +285,15 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(60, Search(control, "ST-").Length);
             ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("limit50", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
             Assert.Equal(50, Search(control, "ST-%").Length);
+
+            onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            Search(control, "TC-");
+            Find<C1.Win.Command.C1DockingTab>("SearchBrowseDockingTab").SelectedTab = Find<C1.Win.Command.C1DockingTabPage>("SearchTabPage");
+            ListView found = Find<ListView>("partlistView");
+            found.Items[1].Selected = true;
+            Call(control, "partlistView_MouseDoubleClick", found, null); // a found part goes to part processing and into the search history
+            Assert.Equal("TC-200", changed.Single(c => c != null).PartInformation.Name);
+            Assert.Equal(new[] { "TC-200" }, Find<ComboBox>("partSearchBox").Items.Cast<string>());
         }
     
         // Job 7: prideRa prices a line it holds (part and options given): the hidden options dialog prices it, notifies and closes by itself.
@@ -221,14 +316,6 @@ namespace Program.Tests.EnterpriseManagerControl
         public void GetPartInformation_SearchForParts_and_PriceFromCatalog_answer_the_caller()
         {
             onForm = f => { if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
-            ManufactureInformation Line(string part, string option = null)
-            {
-                var line = new ManufactureInformation();
-                line.CatalogInfo.Code = "CH";
-                line.PartInformation.Name = part;
-                if (option != null) line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = option });
-                return line;
-            }
             Assert.Equal("Task chair", control.GetPartInformation(Line("TC-100")).PartInformation.Description);
             Assert.True(control.SearchForParts(Line("TC-200")));
             ManufactureInformation found = changed.Last(c => c != null);
@@ -237,6 +324,348 @@ namespace Program.Tests.EnterpriseManagerControl
             ManufactureInformation priced = changed.Last(c => c != null);
             Assert.Equal(("TC-100", 510.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+        }
+    
+        // Job 4: selecting a part in the browse tree shows its 3D symbol (the enterprise's Symbols\3D DXF) in the preview.
+        [Fact]
+        public void Selecting_a_part_previews_its_symbol()
+        {
+            TreeNode task = Browse("Acme", "CH", "Seating", "Task");
+            Find<TreeView>("EnterpriseTreeView").SelectedNode = task.Nodes[1];
+            Assert.Equal("LEGS", Viewport(Find<PartPreview.PartPreviewControl>("partPreviewControl1")).Entities.Single().LayerName);
+            Assert.EndsWith("TC200.dxf", ((PartInformation)control.CurrentPart).DXFFile);
+        }
+
+        // Job 5: a catalog priced by the Haworth service (PROGRAM_ID 2): the complete part's price comes from the service on
+        // this machine that the client's setting points at, not from the catalog.
+        [Fact]
+        public void Haworth_catalog_prices_through_the_pricing_service()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 2;");
+            int free = FreePort();
+            string prices = Path.Combine(dir, "prices.xml");
+            File.WriteAllText(prices, "<Prices><Part number=\"TC-100\"><Price zone=\"1\">700</Price><Option code=\"F2\"><Price zone=\"1\">30</Price></Option></Part></Prices>");
+            var server = new HaworthDynamicPricingTool.PricingServer(free, prices);
+            server.Start();
+            HaworthDynamicPricingTool.Properties.Settings.Default.PricingServiceURL = "http://localhost:" + free + "/";
+            try
+            {
+                onForm = f => { if (!(f is PartOptionsForm)) f.Close(); };
+                var line = new ManufactureInformation();
+                line.CatalogInfo.Code = "CH";
+                line.PartInformation.Name = "TC-100";
+                line.PartInformation.PartOptions.Add(new PartOptions { OptionGroup = "FAB", Code = "F2" });
+                control.PriceLine(line);
+                ManufactureInformation priced = changed.Single(c => c != null);
+                Assert.Equal(("TC-100", 730.0, 1), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.OptionsComplete));
+                Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+            }
+            finally { server.Stop(); }
+        }
+    
+        // Job 5: a Fenvalor catalog (PROGRAM_ID 1, its version in NOTES): the part's features come from the Fenvalor service
+        // (the replacement server on this machine, reached through the service address setting); picking a value
+        // posts the selection for processing, and the value's upcharge comes back into the part's price.
+        [Fact]
+        public void Fenvalor_catalog_features_and_upcharges_come_from_the_service()
+        {
+            FenvalorServer.Server server = FenvalorCatalog("<Feature Code=\"ARM\" Name=\"Arms\" Required=\"true\"><Value Code=\"A1\" Name=\"Fixed\" /><Value Code=\"A2\" Name=\"Adjustable\" Charge=\"40.00\" /></Feature>");
+            var features = new List<string>();
+            try
+            {
+                onForm = f =>
+                {
+                    if (!(f is PartOptionsForm)) { f.Close(); return; }
+                    DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView");
+                    features.AddRange(available.Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code));
+                    DoubleClickRow(f, 1);
+                    Find<Button>(f, "acceptButton").PerformClick();
+                };
+                Browse("Acme", "CH", "Seating", "Task", "TC-100");
+                Assert.Equal(new[] { "A1", "A2" }, features);
+                ManufactureInformation part = changed.Single(c => c != null);
+                Assert.Equal(("TC-100", 540.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete)); // catalog price + the service's upcharge
+                Assert.Equal("A2", part.PartInformation.PartOptions.Single().Code);
+                Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+            }
+            finally { server.Stop(); }
+        }
+    
+        // Job 6: dragging a part node out of the browse tree prices it, writes the caller's export file and sets DraggedItem.
+        [Fact]
+        public void Dragging_a_part_out_prices_and_exports_it()
+        {
+            TreeNode stool = Browse("Acme", "CH", "Seating", "Task").Nodes[1];
+            string export = global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD);
+            File.Delete(export);
+            EndDragSoon(control);
+            Call(control, "generic_ItemDrag", Find<TreeView>("EnterpriseTreeView"), new ItemDragEventArgs(MouseButtons.Left, stool));
+            var dragged = (ManufactureInformation)control.DraggedItem;
+            Assert.Equal(("TC-200", 120.0), (dragged.PartInformation.Name, dragged.PartInformation.ListPrice));
+            Assert.Contains("TC-200", File.ReadAllText(export));
+        }
+
+        // Job 7: the rest of the caller's API: data path, a part's catalog level found in the tree, layouts saved and restored,
+        // batch pricing of a list (a line of a catalog that is not active comes back with its error), temp files cleared.
+        [Fact]
+        public void Caller_API_finds_nodes_prices_a_list_and_keeps_layouts()
+        {
+            Assert.Equal(dir, control.GetServerInformation());
+            control.HighlightCatalogueNode(Line("TC-200"));
+            TreeView tree = Find<TreeView>("EnterpriseTreeView");
+            Assert.Equal(@"Acme\CH : Chairs\Seating\Task", tree.SelectedNode.FullPath); // the part's table-of-contents level, opened
+            tree.SelectedNode = tree.SelectedNode.Nodes[1];
+            string block = Mitavan.Lib.BlockDownloader.GetTempFolder(true) + "\\TC200.dxf";
+            Assert.True(File.Exists(block)); // the preview fetched the part's symbol
+            control.ClearTempFiles();
+            Assert.False(File.Exists(block));
+            control.SelectBrowserTreeNode(CatalogReaderControl.NodeLevel.TopofTree);
+            Assert.Equal("Acme", tree.SelectedNode.Text);
+
+            control.SaveCatalogReaderLayout();
+            Assert.True(File.Exists(global::EnterpriseManagerControl.v8.Utilities.GetApplicationFolder(global::EnterpriseManagerControl.v8.Utilities.DefaultLayoutName())));
+            control.RestoreLayout();
+
+            List<ManufactureInformation> priced = control.ProcessManufacturerInformationsList(new List<ManufactureInformation> { Line("TC-100", "F1"), Line("TC-200"), Line("X-1", null, "XX") });
+            Assert.Equal(new[] { 510.0, 120.0 }, priced.Take(2).Select(m => m.PartInformation.ListPrice));
+            Assert.Contains("'XX' is not active", priced[2].ErrorInformation.Message);
+            Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
+        }
+
+        // Job 7: the manager and standard options dialogs the caller opens through the control.
+        [Fact]
+        public void LaunchCatalogManager_and_EditStandardOptions_open_their_dialogs()
+        {
+            var types = new List<string>();
+            onForm = f => { types.Add(f.GetType().FullName); f.Close(); };
+            control.LaunchCatalogManager();
+            control.EditStandardOptions();
+            Assert.Equal(new[] { "LanleVel.CatalogManager.frmCatalogManager", "StandardOptionsLibrary.Form1" }, types);
+        }
+
+        // Job 8: for ProjectSpec the Custom tab lists the spec files (.pmx) of the custom catalog folder picked in its
+        // location dialog, with their parts; the data connection menu points the control at another data folder.
+        [Fact]
+        public void Custom_tab_lists_the_spec_files_of_the_custom_folder()
+        {
+            string custom = Path.Combine(dir, "Custom");
+            Directory.CreateDirectory(custom);
+            var spec = new LanleVel.Specification.Database(Path.Combine(custom, "Office.pmx"));
+            spec.CreateDatabase();
+            spec.InsertItemData(new LanleVel.Specification.DataDefinitions.ItemData { PartNumber = "D1", PartDescription = "Desk", EnterpriseCode = "ACM", CatalogCode = "CH", Quantity = 1, LineNumber = 1 });
+            control.InitializeControl(CatalogReaderControl.CallingApplicationEnum.ProjectSpec, false);
+            onForm = f => { Find<TextBox>(f, "locationTextBox").Text = custom; Find<Button>(f, "SaveButton").PerformClick(); };
+            Call(control, "toolStripCustomCatalogLocation_Click", null, EventArgs.Empty);
+            TreeNode root = Find<TreeView>("CustomCatalogTreeView").Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(("Custom", "Office.pmx", "D1 : Desk"), (root.Text, root.Nodes[0].Text, root.Nodes[0].Nodes[0].Text));
+
+            string other = Path.Combine(dir, "other");
+            Directory.CreateDirectory(other);
+            CatalogData.Make(other);
+            onForm = f => { Find<TextBox>(f, "txtData").Text = other; Find<Button>(f, "btnOK").PerformClick(); };
+            Call(control, "connectionToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal(other, control.GetServerInformation());
+            Assert.Equal("Acme", Find<TreeView>("EnterpriseTreeView").Nodes.Cast<TreeNode>().Single().Text);
+        }
+
+        // Job 9: the export file the control writes for a part is read back by PriceLine(file), which prices the part it names.
+        [Fact]
+        public void Exported_part_file_is_priced_by_PriceLine()
+        {
+            onForm = f => { if (!(f is PartOptionsForm)) f.Close(); };
+            string file = Path.Combine(dir, "line.xml");
+            ManufactureInformation line = Line("TC-100", "F1");
+            line.Code = "ACM";
+            new XMLGenerator("", "").Export(line, "");
+            File.Copy(global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD), file, true);
+            control.PriceLine(file);
+            ManufactureInformation priced = changed.Single(c => c != null);
+            Assert.Equal(("TC-100", 510.0, "F1"), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.PartOptions.Single().Code));
+        }
+    
+        // Job 9: a part with function-assisted alternatives (several rows of the part) asks for one in the function option
+        // dialog; the part goes on as the row picked.
+        [Fact]
+        public void Function_option_dialog_picks_the_part_row()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD",
+                "UPDATE PART_INFO SET PON = 'STD' WHERE ID = 4; INSERT INTO PART_INFO (ID, CAT_ID, PART_NUM, G_TABLES, PART_TYPE, PON) VALUES (4, 10, 'TC-200', '', 0, 'FA');");
+            onForm = f =>
+            {
+                if (f is FunctionOptionSelectionForm fo) { fo.listBoxFunctionItems.SelectedIndex = 1; Find<Button>(f, "button1").PerformClick(); }
+                else if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick();
+                else f.Close();
+            };
+            TreeView tree = Find<TreeView>("EnterpriseTreeView");
+            tree.SelectedNode = Browse("Acme", "CH", "Seating", "Task").Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("TC-200")); // a node for each row
+            Raise(tree, "OnDoubleClick");
+            Assert.Equal(("TC-200", "FA"), (changed.Single(c => c != null).PartInformation.Name, changed.Single(c => c != null).PartInformation.PON));
+        }
+
+        // Job 9: a Fenvalor feature taking a number on a range asks for it in the parametric value dialog; the number
+        // entered is the option's code, sent to the service and kept on the part.
+        [Fact]
+        public void Parametric_dialog_gives_a_range_feature_its_value()
+        {
+            FenvalorServer.Server server = FenvalorCatalog("<Feature Code=\"HGT\" Name=\"Seat height\" Required=\"true\"><Value Code=\"[16, 21, 0.5]\" Name=\"Seat height 16 to 21 in\" /></Feature>");
+            try
+            {
+                onForm = f =>
+                {
+                    if (f is ParametricDataForm) { Find<NumericUpDown>(f, "numericUpDown1").Value = 18.5m; Find<Button>(f, "okButton").PerformClick(); }
+                    else if (Application.OpenForms.OfType<ParametricDataForm>().Any()) f.Tag = null; // the options dialog asks while loading: answer it later
+                    else if (f is PartOptionsForm) Find<Button>(f, "acceptButton").PerformClick(); // the group's one value is taken by itself
+                    else f.Close();
+                };
+                Browse("Acme", "CH", "Seating", "Task", "TC-100");
+                ManufactureInformation part = changed.Single(c => c != null);
+                Assert.Equal(("18.5", 1), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.OptionsComplete));
+            }
+            finally { server.Stop(); }
+        }
+    
+        // Job 5: in the options dialog the filter narrows the available options to those matching it; Skip leaves the
+        // group unselected ("?"), so the part is accepted at its base price and not complete.
+        [Fact]
+        public void Options_dialog_filters_and_skips_a_group()
+        {
+            var visible = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                Find<TextBox>(f, "textBoxFilter").Text = "leather";
+                visible.AddRange(Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => ((PartOptions)r.Tag).Code));
+                Find<Button>(f, "skipButton").PerformClick();
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "F2" }, visible);
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("?", 500.0, 0), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
+        }
+    
+        // Job 5, error path: with the Haworth pricing service out of reach the line keeps the catalog's price and carries the
+        // connection error for the caller.
+        [Fact]
+        public void Haworth_pricing_out_of_reach_leaves_the_catalog_price_and_an_error()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 2;");
+            HaworthDynamicPricingTool.Properties.Settings.Default.PricingServiceURL = "http://localhost:" + FreePort() + "/";
+            onForm = f => { if (!(f is PartOptionsForm)) f.Close(); };
+            control.PriceLine(Line("TC-100", "F2"));
+            ManufactureInformation priced = changed.Single(c => c != null);
+            Assert.Equal(525.0, priced.PartInformation.ListPrice);
+            Assert.StartsWith("Haworth pricing service issue: Status: Unreachable", priced.ErrorInformation.Message);
+        }
+    
+        // Job 5: with standard optioning on, an option the standard options table (011) holds for the part is chosen by itself.
+        [Fact]
+        public void Standard_option_of_the_part_is_chosen_by_itself()
+        {
+            control.StandardOptioning = true;
+            control.StandardOptionsDataTable.Rows.Add("TC-100", "ACM", "CH", "", "", "", "", "", "F2", "Red leather", 1);
+            onForm = f => { if (f is PartOptionsForm && f.Visible) Find<Button>(f, "acceptButton").PerformClick(); else f.Close(); };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("F2", 525.0, 1), (part.PartInformation.PartOptions.Single().Code, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
+        }
+    
+        // Job 5: a special text option asks for the customer's own code and description, which follow the option chosen on the part.
+        [Fact]
+        public void Special_text_option_takes_the_text_entered()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE OPT_INFO SET TEXT_OPT = 'Customer fabric' WHERE ID = 1;");
+            onForm = f =>
+            {
+                if (f is SpecialInformationForm)
+                {
+                    Find<TextBox>(f, "optionCodeTextBox").Text = "COM-7";
+                    Find<TextBox>(f, "optionDescriptionTextBox").Text = "Customer's own wool";
+                    Find<Button>(f, "okButton").PerformClick();
+                }
+                else if (f is PartOptionsForm) { DoubleClickRow(f, 0); if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick(); }
+                else f.Close();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "F1 Blue fabric", "COM-7 Customer's own wool" }, changed.Single(c => c != null).PartInformation.PartOptions.Select(o => o.Code + " " + o.Description));
+        }
+    
+        // Job 5: Back in the options dialog returns to the previous group with its upcharge taken off; the option chosen
+        // again and the next group's option make the part.
+        [Fact]
+        public void Options_dialog_back_returns_to_the_previous_group()
+        {
+            AddArmGroup();
+            var steps = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                string Group() => string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                    + " " + Find<Label>(f, "upchargelabel").Text;
+                DoubleClickRow(f, 0); // F1
+                steps.Add(Group());
+                Find<Button>(f, "backupbutton").PerformClick();
+                steps.Add(Group());
+                DoubleClickRow(f, 1); // F2
+                DoubleClickRow(f, 0); // A1
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "A1,A2 10.00", "F1,F2 0.00" }, steps);
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("F2 A1", 555.0, 1), (string.Join(" ", part.PartInformation.PartOptions.Select(o => o.Code)), part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
+        }
+    
+        // Job 5: with auto-option turned on in the dialog, a later group offering the option already chosen (arm pads in the
+        // seat's fabric) takes it by itself.
+        [Fact]
+        public void Auto_option_repeats_a_choice_in_a_later_group()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE PART_INFO SET G_TABLES = 'FAB|PAD' WHERE ID = 3;"
+                + "INSERT INTO GTB_INFO VALUES (2, 10, 'PAD', 'Arm pads'); INSERT INTO OPT_INFO (ID, CAT_ID, OPT_ON, PO, OPT_SO) VALUES (3, 10, 'F1', 'PAD', ''), (4, 10, 'F2', 'PAD', '');"
+                + "INSERT INTO OPT_DESC VALUES (3, 1, 'Blue fabric'), (4, 1, 'Red leather'); INSERT INTO OPT_PRICE VALUES (3, 1, '0'), (4, 1, '0');");
+            var selected = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                DataGridView chosen = Find<DataGridView>(f, "selectedOptiondataGridView");
+                Find<ToolStrip>(f, "toolStrip1").Items["toolStripButtonAutoOption"].PerformClick();
+                DoubleClickRow(f, 1); // F2, and F2 again for the pads
+                selected.Add(string.Join(",", chosen.Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).OptionGroup + ":" + ((PartOptions)r.Tag).Code)));
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "FAB:F2,PAD:F2" }, selected);
+            Assert.Equal("F2 F2", string.Join(" ", changed.Single(c => c != null).PartInformation.PartOptions.Select(o => o.Code)));
+        }
+    
+        // Job 5: change one option puts a chosen option's group back (its upcharge taken off) for another choice.
+        [Fact]
+        public void Change_one_option_redoes_its_group()
+        {
+            AddArmGroup();
+            var steps = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                DataGridView chosen = Find<DataGridView>(f, "selectedOptiondataGridView");
+                DoubleClickRow(f, 0); // F1
+                chosen.CurrentCell = chosen.Rows[0].Cells[2];
+                chosen.Rows[0].Selected = true;
+                System.Drawing.Rectangle cell = chosen.GetCellDisplayRectangle(2, 0, false);
+                Call(f, "selectedOptiondataGridView_MouseDown", chosen, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0)); // the click on the row enables the button
+                Find<Button>(f, "changeSingleOptionButton").PerformClick();
+                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                    + " " + Find<Label>(f, "upchargelabel").Text);
+                DoubleClickRow(f, 1); // F2
+                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code)));
+                DoubleClickRow(f, 0); // A1
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "F1,F2 0.00", "A1,A2" }, steps);
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("F2 A1", 555.0), (string.Join(" ", part.PartInformation.PartOptions.Select(o => o.Code)), part.PartInformation.ListPrice));
         }
     }
 }
