@@ -57,6 +57,7 @@ namespace prideRa.Tests
             }
             PMPointer.SaveDataPath(dir);
             psCommon.registry.psPlacementOptionSet("2D");
+            PrideRaHost.NewCatalogPalette();
         }
 
         static void Sql(string file, string password, params string[] sql)

@@ -39,6 +39,17 @@ namespace prideRa.Tests
             }
         }
 
+        // The catalog palette keeps the catalogs and parts it read first: it is made afresh, on the data of the test that calls
+        // this, by the next command that needs it (as in a new session).
+        public static void NewCatalogPalette()
+        {
+            Type palette = typeof(prideRa.Commands).Assembly.GetType("prideRa.CatalogPalette");
+            var paletteSet = (Autodesk.AutoCAD.Windows.PaletteSet)palette.GetField("psPaletteSet").GetValue(null);
+            if (paletteSet != null) paletteSet.Visible = false;
+            palette.GetField("psPaletteSet").SetValue(null, null);
+            prideRa.CatalogPaletteControl.catalogReaderControl1 = null;
+        }
+
         public static string Run(string drawing, params string[] script)
         {
             Load();
