@@ -17,7 +17,7 @@ namespace prideRa.EditTests
         static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
 
         // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes; a text.
-        static string Drawing(out string[] desks, out string text)
+        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN")
         {
             string path = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".dwg");
             using (var db = new Database(true, true))
@@ -26,7 +26,7 @@ namespace prideRa.EditTests
                 {
                     var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
                     var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
-                    string[] tags = { "PSPN", "DESK-1", "PSMC", "HMI1", "PSEC", "HMI", "PSON", "\\,\\FIN", "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "" };
+                    string[] tags = { "PSPN", part, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", "1" };
                     var btr = new BlockTableRecord { Name = "DESK" };
                     bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
                     var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
@@ -165,6 +165,59 @@ namespace prideRa.EditTests
             string dir = Path.GetTempPath().TrimEnd('/');
             Run(Drawing(out string[] desks, out string text), "updateTypePaths", "set txtBxNewPath " + dir, "set rdBtnIndividual true", "set rdBtnAll true", "click btnOK");
             Assert.Equal(dir + "\\desk.typ", Att(desks[1], "TYPE"));
+        }
+
+        // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog CH, part TC-100 at 500.00 with the
+        // fabric options F1 +10.00 and F2 +5%) as the catalog reader's data path while the action runs.
+        static void WithCatalog(Action action)
+        {
+            string old = Mitavan.Lib.PMPointer.GetDataPath(), active = Mitavan.Lib.PMPointer.GetCatalogsActivePath();
+            byte[] savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
+            string dir = Path.Combine(Path.GetTempPath(), "prideRaEdit-catalog-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
+            Mitavan.Lib.PMPointer.SaveDataPath(dir);
+            try { action(); }
+            finally
+            {
+                Mitavan.Lib.PMPointer.SaveDataPath(old);
+                if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
+            }
+        }
+
+        // Runs, in the host, the method a licence-gated command calls once its check passes (BehindTheCheck), with the
+        // lines that answer its prompts and forms.
+        static string Behind(string drawing, string method, params string[] answers)
+        {
+            return Run(drawing, new[] { "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck", method }.Concat(answers).ToArray());
+        }
+
+        // PSREOPT: the symbol is priced and re-optioned through the catalog reader (its options dialog accepted); the
+        // options attribute keeps the catalog's F2 and loses X9, which the catalog does not have.
+        [Fact]
+        public void PsReoptReoptionsThroughTheCatalogReader()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F2\\X9");
+            WithCatalog(() => Behind(drawing, "PsReopt.PsReoptBlock", desks[0], "click acceptButton", "close"));
+            Assert.Equal("\\,\\F2", Att(desks[0], "PSON"));
+            Assert.Equal("\\,\\F2\\X9", Att(desks[1], "PSON"));
+        }
+
+        // EQC: both symbols priced into the spec file as one line (quantity 2, 500.00 + F1 10.00); the tag edited in
+        // DisplayFromDB's grid is written back to the spec file and to both symbols' attributes.
+        [Fact]
+        public void EqcPricesIntoTheSpecFileAndWritesGridEditsBack()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1");
+            WithCatalog(() => Behind(drawing, "LoadXDataToPS.SelectXData", desks[0] + " " + desks[1], "set dgvItems[0,6] B7", "click btnUpdate"));
+            Assert.Equal("B7", Att(desks[0], "TAG1"));
+            Assert.Equal("B7", Att(desks[1], "TAG1"));
+            using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.GetTempPath() + "SimpleDataBase.pmx;Password=<db-password>"))
+            using (var cmd = new System.Data.SQLite.SQLiteCommand("SELECT PART_NUM || ' ' || QTY || ' ' || LIST_PRICE || ' ' || LIST_PRICE_EXT || ' ' || TAG1 FROM ITEM_DATA", c))
+            {
+                c.Open();
+                Assert.Equal("TC-100 2.0 510.0 1020.0 B7", cmd.ExecuteScalar());
+            }
         }
 
         static string AttId(string handle, string tag)
