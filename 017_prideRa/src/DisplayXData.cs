@@ -22,7 +22,8 @@ namespace prideRa
         /// Data adapter to connect to the DataBase
         /// </summary>
         SQLiteDataAdapter adapter = new SQLiteDataAdapter();
-        static string path = @"C:\Temp\SimpleDataBase.pmx";
+        // In this machine's temp folder, under a name of its own: EQC's spec file there (SimpleDataBase.pmx) has a password.
+        static string path = System.IO.Path.GetTempPath() + "SimpleDataBase.xData.pmx";
 
         /// <summary>
         /// Connection String
@@ -112,7 +113,7 @@ namespace prideRa
 
             con.Open();
 
-            string CreateST = "CREATE TABLE xDataTable(ID INTEGER PRIMARY KEY  AUTOINCREMENT, '2D_BLOCK_NAME' CHAR(50), '3DBLOCK_NAME' CHAR(50), 'PART_NUM' CHAR(50), OPTIONS CHAR(50), iTEXT CHAR(50),iTEXT2 CHAR(50), iTEXT3 CHAR(50), iTEXT4 CHAR(50), iTEXT5 CHAR(50), iTEXT6 CHAR(50), 'DEFAULT_BLOCK_HEIGHT' CHAR(50), CONN1 CHAR(50), CONN2 CHAR(50), CONN3 CHAR(50), CONN4 CHAR(50), 'PART_DESCRIP' CHAR(50), 'EXTENDED_PART_DESCRIP' CHAR(50), 'EXPANDED_DESCRIP' CHAR(50),'ENTERPRISE_CODE' CHAR(50), 'CATALOG_CODE' CHAR(50), 'ENTERPRISE_DESCRIP' CHAR(50), QUANTITY CHAR(50), WEIGHT CHAR(50), VOLUME CHAR(50), 'LIST_PRICE' CHAR(50), 'MODEL_DESCRIP' CHAR(50), 'PRICE_ZONE' CHAR(50), 'IMAGE_FILE_NAME' CHAR(50),'PART_CLASSIFICATION' CHAR(50), 'GENERIC_CODE' CHAR(50), 'TABLE_OF_CONTENTS_INDEX' CHAR(50))";
+            string CreateST = "DROP TABLE IF EXISTS xDataTable; CREATE TABLE xDataTable(ID INTEGER PRIMARY KEY  AUTOINCREMENT, '2D_BLOCK_NAME' CHAR(50), '3DBLOCK_NAME' CHAR(50), 'PART_NUM' CHAR(50), OPTIONS CHAR(50), iTEXT CHAR(50),iTEXT2 CHAR(50), iTEXT3 CHAR(50), iTEXT4 CHAR(50), iTEXT5 CHAR(50), iTEXT6 CHAR(50), 'DEFAULT_BLOCK_HEIGHT' CHAR(50), CONN1 CHAR(50), CONN2 CHAR(50), CONN3 CHAR(50), CONN4 CHAR(50), 'PART_DESCRIP' CHAR(50), 'EXTENDED_PART_DESCRIP' CHAR(50), 'EXPANDED_DESCRIP' CHAR(50),'ENTERPRISE_CODE' CHAR(50), 'CATALOG_CODE' CHAR(50), 'ENTERPRISE_DESCRIP' CHAR(50), QUANTITY CHAR(50), WEIGHT CHAR(50), VOLUME CHAR(50), 'LIST_PRICE' CHAR(50), 'MODEL_DESCRIP' CHAR(50), 'PRICE_ZONE' CHAR(50), 'IMAGE_FILE_NAME' CHAR(50),'PART_CLASSIFICATION' CHAR(50), 'GENERIC_CODE' CHAR(50), 'TABLE_OF_CONTENTS_INDEX' CHAR(50))";
             SQLiteCommand cmd = new SQLiteCommand(CreateST, con);
             cmd.ExecuteNonQuery();
 
@@ -374,7 +375,7 @@ namespace prideRa
             // 
             // dataGridView1
             // 
-            this.dataGridView1.AutoGenerateColumns = false;
+            this.dataGridView1.AutoGenerateColumns = true;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView1.DataSource = this.xDataTableBindingSource;
             this.dataGridView1.Location = new System.Drawing.Point(-6, 2);

@@ -826,7 +826,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 cell = name.Substring(name.IndexOf('[') + 1).TrimEnd(']').Split(',').Select(s => int.Parse(s.Trim(), CultureInfo.InvariantCulture)).ToArray();
             switch (target)
             {
-                case DataGridView g when cell != null: g.Rows[cell[0]].Cells[cell[1]].Value = value; return;
+                case DataGridView g when cell != null:
+                    g.Rows[cell[0]].Cells[cell[1]].Value = value;
+                    // A bound grid's edit reaches its data source's row once the user leaves the row.
+                    if (g.DataSource != null && g.BindingContext != null) g.BindingContext[g.DataSource, g.DataMember].EndCurrentEdit();
+                    return;
                 case CheckBox cb: cb.Checked = IsTrue(value); return;
                 case RadioButton rb: rb.Checked = IsTrue(value); return;
                 case NumericUpDown n: n.Value = decimal.Parse(value, CultureInfo.InvariantCulture); return;

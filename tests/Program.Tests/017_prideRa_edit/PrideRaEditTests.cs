@@ -177,11 +177,26 @@ namespace prideRa.EditTests
             Directory.CreateDirectory(dir);
             Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
             Mitavan.Lib.PMPointer.SaveDataPath(dir);
-            try { action(); }
+            string export = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanleVel", "CatalogReader", "ManufacturerExport_AutoCAD.xml");
+            byte[] savedExport = File.Exists(export) ? File.ReadAllBytes(export) : null;
+            try
+            {
+                // The catalog reader's last export for AutoCAD, which the palette reads back: TC-100 of this catalog, no drawings.
+                string part = "PriceLine Reoption RegenerateImage Id Quantity Name Description ListPrice PriceZone VendorCode GenericCode PartType Weight Volume Height Width"
+                    + " Depth PackageCount DefaultHeight CustomerTag InstallHeight MediaFile LockCount Dimensions ImageFile DXFFile Drawing2D Drawing3D AON PON POD QT IT T DH CONN"
+                    + " OptionGroups OptionCount OptioningComplete";
+                Directory.CreateDirectory(Path.GetDirectoryName(export));
+                new System.Xml.Linq.XElement("Manufacturer", new System.Xml.Linq.XElement("Id", "1"), new System.Xml.Linq.XElement("Code", "ACM"), new System.Xml.Linq.XElement("Name", "Acme"),
+                    new System.Xml.Linq.XElement("Catalog", "Id Code Name Description Version StartDate EndDate TableOfContentsPath".Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Code" ? "CH" : "")),
+                        new System.Xml.Linq.XElement("Part", part.Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Name" ? "TC-100" : n == "Quantity" ? "1" : ""))),
+                        new System.Xml.Linq.XElement("TagInformation", "Tag1 Tag2 Tag3 Tag4 Tag5".Split(' ').Select(n => new System.Xml.Linq.XElement(n, ""))))).Save(export);
+                action();
+            }
             finally
             {
                 Mitavan.Lib.PMPointer.SaveDataPath(old);
                 if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
+                if (savedExport != null) File.WriteAllBytes(export, savedExport); else File.Delete(export);
             }
         }
 
@@ -218,6 +233,34 @@ namespace prideRa.EditTests
                 c.Open();
                 Assert.Equal("TC-100 2.0 510.0 1020.0 B7", cmd.ExecuteScalar());
             }
+        }
+
+        // SXD writes the placed part's XData (as the part search leaves it in insertPn, priced through the catalog reader)
+        // onto the picked symbol; GXD prints it; DXD puts it in its table, and the part number edited in its grid is
+        // written back to the XData; a second DXD makes its table again.
+        [Fact]
+        public void SxdGxdDxdSetPrintAndEditXData()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".ini");
+            File.WriteAllText(data, "[HMI1:DESK-1]\nPD=Work desk\nPL=1200.00\nEC=HMI\n");
+            Environment.SetEnvironmentVariable("PS_CATALOG_DATA", data);
+            insertPn.fPartNum = "DESK-1";
+            insertPn.fCatalogCode = "HMI1";
+            insertPn.crossRefValues = Enumerable.Range(0, 18).Select(i => "v" + i).ToArray();
+            string output;
+            try
+            {
+                string drawing = Drawing(out string[] desks, out string text);
+                output = Run(drawing, "SXD", desks[0], "GXD", desks[0], "DXD", desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave",
+                    "DXD", desks[0], "close");
+                ResultBuffer rb = Open<BlockReference>(desks[0]).GetXDataForApplication("XData");
+                Assert.Equal(new object[] { "XData", "v2", "v3", "NEWPN" }, rb.AsArray().Take(4).Select(v => v.Value));
+                Assert.Equal("Work desk", rb.AsArray()[16].Value);
+            }
+            finally { Environment.SetEnvironmentVariable("PS_CATALOG_DATA", null); insertPn.crossRefValues = null; }
+            Assert.Contains(" 3 DESK-1", output);
+            Assert.Contains(" 19 HMI", output);
+            Assert.DoesNotContain("Exception", output);
         }
 
         static string AttId(string handle, string tag)
