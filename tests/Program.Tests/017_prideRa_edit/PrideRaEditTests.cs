@@ -263,6 +263,44 @@ namespace prideRa.EditTests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // optionCopy: the picked symbol's options (F2) are copied onto every symbol of the drawing (optionCopyForm's choice,
+        // kept in the registry); optionCopyClearRegistry removes the kept choices.
+        [Fact]
+        public void OptionCopyCopiesOptionsAndClearRegistryForgetsTheChoices()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F2");
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(desks[1], 16)), 0), OpenMode.ForRead);
+                    psAcCommon.Methods.setOptionAttributeValues(tr, br, "\\,\\F1");
+                    tr.Commit();
+                }
+                db.SaveAs(drawing, DwgVersion.Current);
+            }
+            WithCatalog(() => Behind(drawing, "OptionCopy.optionCopyMethod", desks[0], "set rdBtnEntireDrawing true", "click btnApply"));
+            Assert.Equal("\\,\\F2", Att(desks[1], "PSON"));
+            Assert.Equal(1, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
+            Run(drawing, "optionCopyClearRegistry");
+            Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
+        }
+
+        // optionView: optionViewForm's edits of the picked symbol (tag 1, options, rotation, scale) are written to it; the
+        // form shows again until cancelled.
+        [Fact]
+        public void OptionViewWritesTheFormsEdits()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1");
+            WithCatalog(() => Behind(drawing, "OptionView.optionViewMethod", desks[0], "set txtbxTag1 C3", "set txtbxOptions \\,\\F2",
+                "set txtbxRotation 90", "set txtbxScale 2", "click btnOK", "click btnCancel"));
+            var br = Open<BlockReference>(desks[0]);
+            Assert.Equal((Math.Round(Math.PI / 2, 9), 2.0), (Math.Round(br.Rotation, 9), br.ScaleFactors.X));
+            Assert.Equal(("C3", "\\,\\F2"), (Att(desks[0], "TAG1"), Att(desks[0], "PSON")));
+            Assert.Equal("A", Att(desks[1], "TAG1"));
+        }
+
         static string AttId(string handle, string tag)
         {
             Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
