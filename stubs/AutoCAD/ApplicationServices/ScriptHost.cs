@@ -852,6 +852,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         return;
                     }
                 case ToolStripItem ti: ti.Text = value; return;
+                case TabControl tc: tc.SelectedTab = tc.TabPages.Cast<TabPage>().First(p => p.Name == value || p.Text == value); return;
             }
             // A grid of another kind: its [row, col] indexer.
             if (cell != null)

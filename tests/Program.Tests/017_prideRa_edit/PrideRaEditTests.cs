@@ -16,8 +16,9 @@ namespace prideRa.EditTests
     {
         static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
 
-        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes; a text.
-        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN")
+        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes, and a
+        // symbol TABLE of part table if one is named; a text.
+        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN", string table = null)
         {
             string path = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".dwg");
             using (var db = new Database(true, true))
@@ -26,31 +27,35 @@ namespace prideRa.EditTests
                 {
                     var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
                     var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
-                    string[] tags = { "PSPN", part, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", "1" };
-                    var btr = new BlockTableRecord { Name = "DESK" };
-                    bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
-                    var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
-                    btr.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
-                    for (int i = 0; i < tags.Length; i += 2)
+                    var symbols = new System.Collections.Generic.List<string>();
+                    foreach (string name in table == null ? new[] { "DESK" } : new[] { "DESK", "TABLE" })
                     {
-                        var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1, Prompt = tags[i] == "TYPE" ? "TYPE Path" : tags[i] };
-                        btr.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
-                    }
-                    desks = new string[2];
-                    for (int k = 0; k < 2; k++)
-                    {
-                        var br = new BlockReference(new Point3d(20 * k, 0, 0), btr.ObjectId);
-                        ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                        string[] tags = { "PSPN", name == "DESK" ? part : table, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", "1" };
+                        var btr = new BlockTableRecord { Name = name };
+                        bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                        var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
+                        btr.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
                         for (int i = 0; i < tags.Length; i += 2)
                         {
-                            var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1 };
-                            var ar = new AttributeReference();
-                            ar.SetAttributeFromBlock(ad, br.BlockTransform);
-                            ar.TextString = tags[i + 1];
-                            br.AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                            var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1, Prompt = tags[i] == "TYPE" ? "TYPE Path" : tags[i] };
+                            btr.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
                         }
-                        desks[k] = br.Handle.ToString();
+                        for (int k = 0; k < (name == "DESK" ? 2 : 1); k++)
+                        {
+                            var br = new BlockReference(new Point3d(20 * k, name == "DESK" ? 0 : 30, 0), btr.ObjectId);
+                            ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                            for (int i = 0; i < tags.Length; i += 2)
+                            {
+                                var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1 };
+                                var ar = new AttributeReference();
+                                ar.SetAttributeFromBlock(ad, br.BlockTransform);
+                                ar.TextString = tags[i + 1];
+                                br.AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                            }
+                            symbols.Add(br.Handle.ToString());
+                        }
                     }
+                    desks = symbols.ToArray();
                     var t = new DBText { TextString = "note", Height = 2.5 };
                     ms.AppendEntity(t); tr.AddNewlyCreatedDBObject(t, true);
                     text = t.Handle.ToString();
@@ -299,6 +304,23 @@ namespace prideRa.EditTests
             Assert.Equal((Math.Round(Math.PI / 2, 9), 2.0), (Math.Round(br.Rotation, 9), br.ScaleFactors.X));
             Assert.Equal(("C3", "\\,\\F2"), (Att(desks[0], "TAG1"), Att(desks[0], "PSON")));
             Assert.Equal("A", Att(desks[1], "TAG1"));
+        }
+
+        // replaceBlock: every DESK-1 symbol is replaced with the TABLE symbol picked in the drawing (replaceBlockForm, the
+        // "this drawing" tab).
+        [Fact]
+        public void ReplaceBlockReplacesSymbolsWithABlockOfTheDrawing()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1", "TC-200");
+            WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "set tbCntrl tabFromThisDwg",
+                "set rdBtnThisSelect true", "click btnThisSelect", desks[2], "click btnApplyAll"));
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                var names = ms.Cast<ObjectId>().Select(i => tr.GetObject(i, OpenMode.ForRead)).OfType<BlockReference>().Select(b => b.Name).ToArray();
+                Assert.Equal(new[] { "TABLE", "TABLE", "TABLE" }, names.OrderBy(n => n));
+            }
         }
 
         static string AttId(string handle, string tag)
