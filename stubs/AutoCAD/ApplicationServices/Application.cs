@@ -24,6 +24,7 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
             bool changed = SystemVariables.Set(name, value);
             SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name.ToUpperInvariant(), changed));
         }
+        internal static void OnSystemVariableChanged(string name) => SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
         public static void ShowAlertDialog(string message) => Console.WriteLine("[alert] " + message);
     }
 }
@@ -180,7 +181,15 @@ namespace Autodesk.AutoCAD.ApplicationServices
         internal void OnCommandEnded(string name) => CommandEnded?.Invoke(this, new CommandEventArgs(name));
         internal void OnCommandCancelled(string name) => CommandCancelled?.Invoke(this, new CommandEventArgs(name));
         internal void OnCommandFailed(string name) => CommandFailed?.Invoke(this, new CommandEventArgs(name));
-        internal void OnViewChanged() => ViewChanged?.Invoke(this, EventArgs.Empty);
+        internal void OnViewChanged()
+        {
+            ViewChanged?.Invoke(this, EventArgs.Empty);
+            // VIEWDIR follows the view: a new view direction is told as a change of that system variable.
+            if (Editor.ViewDirection.Equals(viewDirection)) return;
+            viewDirection = Editor.ViewDirection;
+            Core.Application.OnSystemVariableChanged("VIEWDIR");
+        }
+        Geometry.Vector3d viewDirection = Geometry.Vector3d.ZAxis;
     }
 
     public enum DocumentLockMode { NotLocked = 0, Read = 1, ProtectedAutoWrite = 2, AutoWrite = 4, Write = 8, ExclusiveWrite = 16 }

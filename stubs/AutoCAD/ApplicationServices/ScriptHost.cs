@@ -3,7 +3,7 @@
 //   a command name runs the command; the lines after it answer its prompts (see Editor); a script that runs out answers Cancel;
 //   NETLOAD <path> loads a plug-in assembly (IExtensionApplication.Initialize, [CommandMethod]s, [LispFunction]s);
 //   built-in commands: NETLOAD, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
-//   the parts send themselves (-INSERT, BLOCKICON, PLAN, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
+//   the parts send themselves (-INSERT, BLOCKICON, PLAN, VPOINT, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
 //   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
 //   an open/save file or folder dialog takes "file PATH" (answers OK with that file or folder) or "close" (Cancel);
@@ -357,6 +357,14 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         string k = Ask("Enter an option [Current ucs/Ucs/World] <Current>: ");
                         if (k == null) return true;
                         ed.ViewDirection = Vector3d.ZAxis; ed.ViewTwist = 0;
+                        ZoomExtents(ed);
+                        return true;
+                    }
+                case "VPOINT": case "-VPOINT":
+                    {
+                        string k = Ask("Specify a view point or [Rotate] <display compass and tripod>: ");
+                        if (k == null || !Editor.TryParsePoint(k, Point3d.Origin, out Point3d p) || p.GetAsVector().IsZeroLength()) return true;
+                        ed.ViewDirection = p.GetAsVector().GetNormal();
                         ZoomExtents(ed);
                         return true;
                     }
@@ -834,7 +842,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case CheckBox cb: cb.Checked = IsTrue(value); return;
                 case RadioButton rb: rb.Checked = IsTrue(value); return;
                 case NumericUpDown n: n.Value = decimal.Parse(value, CultureInfo.InvariantCulture); return;
-                case TrackBar t: t.Value = int.Parse(value, CultureInfo.InvariantCulture); return;
+                case TrackBar t:
+                    t.Value = int.Parse(value, CultureInfo.InvariantCulture);
+                    // The user moves the slider: it scrolls.
+                    typeof(TrackBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(t, new object[] { EventArgs.Empty });
+                    return;
                 case DateTimePicker d: d.Value = DateTime.Parse(value, CultureInfo.InvariantCulture); return;
                 case ListBox lb:
                     {

@@ -69,6 +69,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             foreach (string n in new[] { "ByBlock", "ByLayer", "Global" }) mats.SetAt(n, new Material { Name = n });
             DBDictionary vs = (DBDictionary)nod.GetAt("ACAD_VISUALSTYLE").Obj;
             foreach (string n in new[] { "2dWireframe", "Wireframe", "Hidden", "Realistic", "Conceptual", "Shaded" }) vs.SetAt(n, new DBVisualStyle { Name = n, Description = n });
+            // The model view shows the drawing in the 2D wireframe style.
+            ((ViewportTableRecord)((ViewportTable)vars.ViewportTable.Obj)["*Active"].Obj).VisualStyleId = vs.GetAt("2dWireframe");
 
             BlockTable bt = (BlockTable)vars.BlockTable.Obj;
             DBDictionary layouts = (DBDictionary)nod.GetAt("ACAD_LAYOUT").Obj;

@@ -323,6 +323,91 @@ namespace prideRa.EditTests
             }
         }
 
+        // thruView hides the picked symbol behind a see-through copy (material psClear); ThruViewSettings sets the
+        // material's opacity from its slider; thruView-Restore removes the copies and shows the symbol again.
+        [Fact]
+        public void ThruViewSettingsAndRestore()
+        {
+            string drawing = Drawing(out string[] desks, out string text);
+            Run(drawing, "thruView", desks[0], "", "ThruViewSettings", "set trkBrOpacity 40", "click btnOK");
+            Assert.False(Open<BlockReference>(desks[0]).Visible);
+            Assert.Contains("DESK-PsWoAttsAndPnts", BlockNames());
+            Assert.Equal(0.4, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Opacity.Percentage, 6);
+            Run(drawing, "thruView", desks[0], "", "thruView-Restore");
+            Assert.True(Open<BlockReference>(desks[0]).Visible);
+            Assert.DoesNotContain("DESK-PsWoAttsAndPnts", BlockNames());
+        }
+
+        // psDowngradeDwg puts each symbol's 2D block in its place on the 2D layer; manage2d3dLayers, in plan view, thaws
+        // the 2D layer and freezes the 3D one. With 2D/3D placement a change to the plan view does the same through the
+        // system variable event, which the plug-in's start and addSysVarAppEvent add; once removeSysVarAppEvent has taken
+        // both away it does not (the start's one is put back at the end).
+        [Fact]
+        public void Manage2d3dLayersDowngradeAndSysVarEvents()
+        {
+            string drawing = Drawing(out string[] desks, out string text);
+            TwoLayers(drawing);
+            Run(drawing, "psDowngradeDwg", "manage2d3dLayers");
+            Assert.Equal(new[] { "ps2D", "ps2D" }, ModelSpace<BlockReference>().Select(b => b.Layer));
+            Assert.Equal((false, true), (Layer("ps2D").IsFrozen, Layer("ps3D").IsFrozen));
+            string option = psCommon.registry.psPlacementOptionGet();
+            try
+            {
+                psCommon.registry.psPlacementOptionSet("2D3D");
+                foreach (bool added in new[] { true, false })
+                {
+                    drawing = Drawing(out desks, out text);
+                    TwoLayers(drawing);
+                    string[] events = added ? new[] { "addSysVarAppEvent" } : new[] { "removeSysVarAppEvent", "removeSysVarAppEvent" };
+                    Run(drawing, events.Concat(new[] { "VPOINT", "1,-1,1", "PLAN", "" }).ToArray());
+                    Assert.Equal(added, !Layer("ps2D").IsFrozen);
+                }
+            }
+            finally { psCommon.registry.psPlacementOptionSet(option); Run(null, "addSysVarAppEvent"); }
+        }
+
+        // Saves the drawing with the 2D layer (frozen) and the 3D layer.
+        static void TwoLayers(string drawing)
+        {
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+                    foreach (string name in new[] { "ps2D", "ps3D" })
+                    {
+                        var layer = new LayerTableRecord { Name = name, IsFrozen = name == "ps2D" };
+                        lt.Add(layer); tr.AddNewlyCreatedDBObject(layer, true);
+                    }
+                    tr.Commit();
+                }
+                db.SaveAs(drawing, DwgVersion.Current);
+            }
+        }
+
+        static LayerTableRecord Layer(string name)
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                return lt.Has(name) ? (LayerTableRecord)tr.GetObject(lt[name], OpenMode.ForRead) : null;
+            }
+        }
+
+        static T[] ModelSpace<T>() where T : Entity
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                return ms.Cast<ObjectId>().Select(i => tr.GetObject(i, OpenMode.ForRead)).OfType<T>().ToArray();
+            }
+        }
+
+        static string[] BlockNames() => ModelSpace<BlockReference>().Select(b => b.Name).ToArray();
+
         static string AttId(string handle, string tag)
         {
             Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
