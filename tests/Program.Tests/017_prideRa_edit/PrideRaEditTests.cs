@@ -408,6 +408,28 @@ namespace prideRa.EditTests
 
         static string[] BlockNames() => ModelSpace<BlockReference>().Select(b => b.Name).ToArray();
 
+        // ps2dTo3d makes a wall (drawn with dordeLin's psDrawWalls) a solid of its length, width and height; psSolidToMesh
+        // covers the picked solid with faces.
+        [Fact]
+        public void Ps2dTo3dAndSolidToMesh()
+        {
+            Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "100,0", "",
+                "ps2dTo3d", "psSolidToMesh", "last");
+            Extents3d wall = ModelSpace<Solid3d>().Single().GeometricExtents;
+            Assert.Equal((0.0, -4.5, 100.0, 0.0), (Math.Round(wall.MinPoint.X, 9) + 0, Math.Round(wall.MinPoint.Y, 9), Math.Round(wall.MaxPoint.X, 9), Math.Round(wall.MaxPoint.Y, 9) + 0));
+            Face[] faces = ModelSpace<Face>();
+            Assert.NotEmpty(faces);
+            Assert.Equal(wall.MaxPoint.Z, faces.Max(f => Enumerable.Range(0, 4).Max(i => f.GetVertexAt((short)i).Z)));
+        }
+
+        // tagBySelection writes the ticked tag value of the form into the picked symbols only.
+        [Fact]
+        public void TagBySelectionWritesTheTickedTag()
+        {
+            Run(Drawing(out string[] desks, out string text), "tagBySelection", "set chkbxTag1 true", "set cmbbxTag1 B7", "click grphbtnApply", desks[1], "");
+            Assert.Equal(("A", "B7"), (Att(desks[0], "TAG1"), Att(desks[1], "TAG1")));
+        }
+
         static string AttId(string handle, string tag)
         {
             Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
