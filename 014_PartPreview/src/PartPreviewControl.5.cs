@@ -96,6 +96,7 @@ namespace PartPreview
 
                 p.StartInfo.FileName = url;
                 p.StartInfo.UseShellExecute = true;
+                if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) p.StartInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + url + "\""); // Mono's shell execute opens nothing on Linux
                 p.Start();
 
             }
@@ -761,6 +762,7 @@ namespace PartPreview
 
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
+                    vp.SetParentAsCurrent(true); // back at the part's level, where SetMaterial looks for its block references (as Set Material does)
                     SetMaterial(new string[] { entity.LayerName }, new string[] { ofd.FileName });
                 }
 

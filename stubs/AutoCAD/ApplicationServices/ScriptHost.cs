@@ -2,10 +2,14 @@
 // or a new one, reads a script a line at a time and runs it the way AutoCAD runs a script:
 //   a command name runs the command; the lines after it answer its prompts (see Editor); a script that runs out answers Cancel;
 //   NETLOAD <path> loads a plug-in assembly (IExtensionApplication.Initialize, [CommandMethod]s, [LispFunction]s);
-//   built-in commands: NETLOAD, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
+//   built-in commands: NETLOAD, DELAY, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, VPOINT, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
-//   a modal form takes the next lines: "set NAME VALUE", "click NAME", "close" (NAME[row,col] for a grid cell);
+//   a modal form takes the next lines: "set NAME VALUE", "click NAME" (a button without a name by its text; a tab page is shown),
+//   "close" (NAME[row,col] for a grid cell); "set TREE A/B/C" picks a tree view's node by its texts (opening the nodes on
+//   the way); "dclick NAME [TEXT]" double-clicks (a list view's item or a tree view's node whose text starts with TEXT, a
+//   child of the picked node or else at the top; without TEXT a tree view's picked node); a message box's text is written
+//   out as "[message] TEXT";
 //   an open/save file or folder dialog takes "file PATH" (answers OK with that file or folder) or "close" (Cancel);
 //   at the command prompt the same lines go to an open modeless form or palette.
 // Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
@@ -35,6 +39,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             internal MethodInfo Method;
             internal CommandFlags Flags;
             internal bool Lisp;
+            internal CommandCallback Callback;
         }
 
         static readonly LinkedList<string> input = new LinkedList<string>();
@@ -102,7 +107,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         static void Reset()
         {
-            input.Clear(); pending.Clear(); quit = false;
+            input.Clear(); pending.Clear(); quit = false; queuedAhead = 0;
             documentInstances.Clear();
             Core.Application.DocumentManager.CloseAll();
         }
@@ -114,6 +119,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             {
                 string l = input.First.Value;
                 input.RemoveFirst();
+                if (queuedAhead > 0) queuedAhead--;
                 if (l.TrimStart().StartsWith(";")) continue;
                 return l;
             }
@@ -135,10 +141,15 @@ namespace Autodesk.AutoCAD.ApplicationServices
             }
             if (any) yield return sb.ToString();
         }
+        // Sent input goes before the script's next lines, after what was sent earlier and is still unread (AutoCAD queues it).
+        static int queuedAhead;
         static void FlushPending()
         {
             if (pending.Count == 0) return;
-            for (int i = pending.Count - 1; i >= 0; i--) input.AddFirst(pending[i]);
+            LinkedListNode<string> after = null;
+            for (int i = 0; i < queuedAhead && (after == null ? input.First : after.Next) != null; i++) after = after == null ? input.First : after.Next;
+            foreach (string s in pending) after = after == null ? input.AddFirst(s) : input.AddAfter(after, s);
+            queuedAhead += pending.Count;
             pending.Clear();
         }
 
@@ -156,7 +167,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
             }
             string name = ToInput(items[0]);
             if (name == "\x03") { Doc.OnCommandCancelled(Doc.CommandInProgress); return; }
+            int queued = queuedAhead;
+            queuedAhead = 0;
             RunCommand(name);
+            queuedAhead = queued;
             foreach (var n in added) if (n.List != null) input.Remove(n);
         }
         static string ToInput(object o)
@@ -238,6 +252,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         static object Invoke(CommandEntry c, ResultBuffer args)
         {
+            if (c.Callback != null) { c.Callback(); return null; }
             object target = null;
             if (!c.Method.IsStatic)
             {
@@ -298,6 +313,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 ((IExtensionApplication)app).Initialize();
             }
         }
+        // Utils.AddCommand / RemoveCommand: a command defined at run time.
+        internal static void AddCommand(string name, CommandFlags flags, CommandCallback func) => commands[name] = new CommandEntry { Name = name, Flags = flags, Callback = func };
+        internal static void RemoveCommand(string name) => commands.Remove(name);
         static void Register(Dictionary<string, CommandEntry> table, CommandEntry c, string what)
         {
             if (table.ContainsKey(c.Name)) { Console.WriteLine("\n" + what + " " + c.Name.ToUpperInvariant() + " is already defined: eDuplicateKey"); return; }
@@ -325,6 +343,14 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         return true;
                     }
                 case "QUIT": case "EXIT": quit = true; return true;
+                case "DELAY":
+                    {
+                        // A pause in the script, as AutoCAD's DELAY: windows that open meanwhile take the lines after it.
+                        var clock = System.Diagnostics.Stopwatch.StartNew();
+                        int.TryParse(Ask("Enter delay time (in milliseconds): "), out int ms);
+                        while (clock.ElapsedMilliseconds < ms) { WinApp.DoEvents(); System.Threading.Thread.Sleep(20); }
+                        return true;
+                    }
                 case "REGEN": case "REGENALL": case "REDRAW": case "RIBBON": case "RIBBONCLOSE": return true;
                 case "CUILOAD": case "CUIUNLOAD": case "VSCURRENT": Ask("Enter a value: "); return true;
                 case "SETVAR":
@@ -730,6 +756,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if (top == null || busy.Contains(top)) return;
             busy.Add(top);
             string line = NextInput();
+            if (top.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(top) is string message)
+                Console.WriteLine("[message] " + message);
             Console.WriteLine("[" + top.Name + "] " + (line ?? "*Cancel*"));
             // Run from the message loop, not inside the tick: Mono's timer does not tick again until its handler returns,
             // so a dialog that the line opens (a nested modal form) could not be driven otherwise.
@@ -748,7 +776,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         static bool TryModelessFormLine(string line)
         {
             string verb = line.Split(' ')[0].ToLowerInvariant();
-            if (verb != "set" && verb != "click" && verb != "close") return false;
+            if (verb != "set" && verb != "click" && verb != "dclick" && verb != "close") return false;
             Form[] open = WinApp.OpenForms.Cast<Form>().Where(f => f.Visible && !f.Modal).ToArray();
             if (open.Length == 0) return false;
             if (verb == "close") { open.Last().Close(); return true; }
@@ -766,10 +794,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
             string verb = w[0].ToLowerInvariant();
             if (verb == "close") { if (form.Modal && form.DialogResult == DialogResult.None) form.DialogResult = DialogResult.Cancel; form.Close(); return; }
             if (verb == "file") { FileAnswer(form, line.Substring(4).Trim()); return; }
-            if ((verb != "set" && verb != "click") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
+            if ((verb != "set" && verb != "click" && verb != "dclick") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
             object target = Find(form, BaseName(w[1]));
             if (target == null) { Console.WriteLine("No control named \"" + w[1] + "\" on " + form.Name + "."); return; }
             if (verb == "click") { Click(target); return; }
+            if (verb == "dclick") { DoubleClick(target, w.Length > 2 ? w[2] : ""); return; }
             SetValue(target, w[1], w.Length > 2 ? w[2] : "");
         }
 
@@ -800,7 +829,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
                     foreach (ToolStripItem i in Items(ts.Items)) if (i.Name == name) return i;
             FieldInfo fi = form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
             object v = fi?.GetValue(form);
-            return v is Control || v is ToolStripItem ? v : null;
+            if (v is Control || v is ToolStripItem) return v;
+            // A button without a name (a message box's Yes, No, OK) by its text.
+            return All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == name);
         }
         static IEnumerable<Control> All(Control c)
         {
@@ -822,10 +853,52 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case RadioButton r: r.Checked = true; break;
                 case CheckBox cb: cb.Checked = !cb.Checked; break;
                 case ToolStripItem ti: ti.PerformClick(); break;
+                case TabPage tp when tp.Parent is TabControl tc: tc.SelectedTab = tp; break;   // a tab is clicked to show its page
                 default:
                     typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { EventArgs.Empty });
                     break;
             }
+        }
+        // A double-click raises DoubleClick and MouseDoubleClick, on a tree view also NodeMouseDoubleClick for its picked node.
+        static void DoubleClick(object target, string text)
+        {
+            switch (target)
+            {
+                case ListView lv when text.Length > 0:
+                    ListViewItem item = lv.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text.StartsWith(text));
+                    if (item == null) { Console.WriteLine("No item \"" + text + "\" in " + lv.Name + "."); return; }
+                    lv.SelectedItems.Clear();
+                    item.Selected = true;
+                    break;
+                case TreeView tv:
+                    if (text.Length > 0)
+                    {
+                        TreeNode node = (tv.SelectedNode?.Nodes.Cast<TreeNode>() ?? new TreeNode[0]).Concat(tv.Nodes.Cast<TreeNode>()).FirstOrDefault(n => n.Text.StartsWith(text));
+                        if (node == null) { Console.WriteLine("No node \"" + text + "\" in " + tv.Name + "."); return; }
+                        tv.SelectedNode = node;
+                    }
+                    if (tv.SelectedNode != null) Raise(tv, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(tv.SelectedNode, MouseButtons.Left, 2, 0, 0));
+                    break;
+            }
+            Raise(target, "OnDoubleClick", EventArgs.Empty);
+            Raise(target, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+        }
+        static void Raise(object target, string method, EventArgs e) =>
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
+        // A tree view's node by its texts from the top, opened on the way, then picked as a click picks it.
+        static void SelectNode(TreeView tv, string name, string path)
+        {
+            TreeNodeCollection nodes = tv.Nodes;
+            TreeNode node = null;
+            foreach (string text in path.Split('/'))
+            {
+                node?.Expand();
+                node = nodes.Cast<TreeNode>().FirstOrDefault(n => string.Equals(n.Text, text, StringComparison.OrdinalIgnoreCase));
+                if (node == null) { Console.WriteLine("No node \"" + path + "\" in " + name + "."); return; }
+                nodes = node.Nodes;
+            }
+            tv.SelectedNode = node;
+            Raise(tv, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
         }
         static void SetValue(object target, string name, string value)
         {
@@ -864,7 +937,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         return;
                     }
                 case ToolStripItem ti: ti.Text = value; return;
-                case TabControl tc: tc.SelectedTab = tc.TabPages.Cast<TabPage>().First(p => p.Name == value || p.Text == value); return;
+                case TreeView tv: SelectNode(tv, name, value); return;
             }
             // A grid of another kind: its [row, col] indexer.
             if (cell != null)

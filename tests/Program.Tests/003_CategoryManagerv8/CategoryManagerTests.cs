@@ -119,6 +119,53 @@ namespace CategoryManager.Tests
             Assert.Equal(new long[] { 1, 3 }, leaves.Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r["leaf"])).ToArray());
         }
 
+        static DataTable Query(string file, string query)
+        {
+            var sql = new clsSQL();
+            sql.SQLOpen(file, "");
+            DataTable t = sql.SQLQueryDT(query);
+            sql.SQLClose();
+            return t;
+        }
+
+        static string[] Rows(DataTable t) => t.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
+
+        // Manage Layers on the user database: a category and a subcategory, a layer added, typed and assigned (not before it has a type),
+        // another added and removed.
+        [Fact]
+        public void ManageLayersWritesCategoriesLayersAndAssignmentsToTheUserDatabase()
+        {
+            ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click mnuManageLayers",
+                "click ParentToolStripMenuItem", "set TextBox1 Lighting", "click Button1", "close",
+                "click CategoriesToolStripMenuItem", "set ComboBox1 Lighting", "set TextBox1 Lamps", "click Button1", "close",
+                "click AddLayersToolStripMenuItem", "set TextBox1 LAMP", "click btnOK",
+                // Rows by name: CHAIR, LAMP; columns Lyr_id, Lyr_Name, Lyr_Type, then Lamps. A layer is typed before it is assigned.
+                "set C1TrueDBGrid1[1,3] True", "click OK", "set C1TrueDBGrid1[1,2] Part Number", "set C1TrueDBGrid1[1,3] True",
+                "click AddLayersToolStripMenuItem", "set TextBox1 TEMP", "click btnOK",
+                "set C1TrueDBGrid1[2,2] Symbol", "click RemoveLayersToolStripMenuItem", "click Yes", "close", "close" });
+            Assert.Equal(new[] { "1|CHAIR|0", "2|LAMP|1" }, Rows(Query(modVars.User_File, "SELECT Lyr_id, Lyr_Name, Lyr_Type FROM MasterLayers_Layers ORDER BY Lyr_id;")));
+            Assert.Equal(new[] { "Lighting|Lamps|LAMP" }, Rows(Query(modVars.User_File, "SELECT p.Parent_Name, c.Cat_Name, l.Lyr_Name FROM MasterLayers_Assigned a " +
+                "JOIN MasterLayers_Categories c ON c.Cat_id = a.Cat_id JOIN MasterLayers_Parent p ON p.id = c.Parent_id JOIN MasterLayers_Layers l ON l.Lyr_id = a.Lyr_id;")));
+        }
+
+        // The master database (after its warning), then another file with the same categories: the grid shows and edits that file.
+        [Fact]
+        public void OpenDatabaseShowsAndEditsTheChosenFile()
+        {
+            string other = Path.Combine(folder, "Other.db");
+            File.Copy(modVars.Master_File, other);
+            var sql = new clsSQL();
+            sql.SQLOpen(other, "");
+            sql.SQLExecute("INSERT INTO MasterLayers_Layers (Lyr_Name, Lyr_Type) VALUES ('AAA', 0);");
+            sql.SQLClose();
+            // Rows by name: AAA, DESK-PN, DESK-SYM, WALL; columns Lyr_id, Lyr_Name, Lyr_Type, Desks.
+            ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click mnuManageLayers",
+                "click OpenDefaultDatabaseToolStripMenuItem", "click Yes", "click OpenDatabaseToolStripMenuItem", "file " + other,
+                "set C1TrueDBGrid1[0,3] True", "close", "close" });
+            Assert.Equal(new[] { "1|1", "1|2", "1|4" }, Rows(Query(other, "SELECT Cat_id, Lyr_id FROM MasterLayers_Assigned ORDER BY Lyr_id;")));
+            Assert.Equal(new[] { "1|1", "1|2" }, Rows(Query(modVars.Master_File, "SELECT Cat_id, Lyr_id FROM MasterLayers_Assigned ORDER BY Lyr_id;")));
+        }
+
         [Fact]
         public void CancelLeavesTheLayersAsTheyWere()
         {

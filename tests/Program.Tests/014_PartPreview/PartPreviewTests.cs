@@ -9,12 +9,14 @@ using devDept.Eyeshot;
 using devDept.Eyeshot.Control;
 using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Translators;
+using Mitavan.Lib;
 using Xunit;
 using Point = System.Drawing.Point;
 
 namespace PartPreview.Tests
 {
     // The example of the README: a form holding the preview, opening a DXF made for the run.
+    [Collection("PMPointer")]
     public class PartPreviewTests : IDisposable
     {
         static readonly string Dir = Path.Combine(Path.GetTempPath(), "partpreview_tests");
@@ -73,14 +75,27 @@ namespace PartPreview.Tests
         }
 
         // Answers the next modal dialog of type T (WinForms timer ticks inside its modal loop).
-        static void Answer<T>(Action<T> act) where T : Form
+        static void Answer<T>(Action<T> act, Func<T, bool> which = null) where T : Form
         {
             var t = new Timer { Interval = 50 };
-            t.Tick += (s, e) => { var f = Application.OpenForms.OfType<T>().FirstOrDefault(); if (f != null && f.Visible) { t.Stop(); t.Dispose(); act(f); } };
+            t.Tick += (s, e) => { var f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (which == null || which(x))); if (f != null) { t.Stop(); t.Dispose(); act(f); } };
             t.Start();
         }
 
-        // Job 1: open in 3D and 2D, layers listed and switched, zoom fit, view set.
+        // Answers the next file dialog (Mono shows it as a form of its own) with OK on the file and filter given.
+        static void AnswerFile(string path, int filter = 1)
+        {
+            FileDialog Owner(Form f) => f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as FileDialog;
+            Answer<Form>(f =>
+            {
+                Owner(f).FileName = path;
+                Owner(f).FilterIndex = filter;
+                typeof(FileDialog).GetField("disable_form_closed_event", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Owner(f), true);
+                f.DialogResult = DialogResult.OK;
+            }, f => Owner(f) != null);
+        }
+
+        // Job 1: open in 3D and 2D, layers listed and switched (one, then all), zoom fit, view set.
         [Fact]
         public void OpenLayersZoomAndView()
         {
@@ -92,6 +107,12 @@ namespace PartPreview.Tests
             var seat = (ToolStripMenuItem)Item("LayersToolStripMenuItem").DropDownItems["SEAT"];
             seat.Checked = false;
             Assert.False(vp.Layers["SEAT"].Visible);
+            var all = (ToolStripMenuItem)Item("LayersToolStripMenuItem").DropDownItems["AllLayers"];
+            all.PerformClick(); // some layers off: all on
+            Assert.All(vp.Layers, l => Assert.True(l.Visible));
+            Assert.True(seat.Checked);
+            all.PerformClick();
+            Assert.All(vp.Layers, l => Assert.False(l.Visible));
             preview.ZoomFit();
             preview.Setview((int)viewType.Front);
             Assert.Equal(viewType.Front, vp.View);
@@ -100,7 +121,7 @@ namespace PartPreview.Tests
             Assert.True(vp.Layers["SEAT"].Visible);
         }
 
-        // Job 2: materials from a .png, an unreadable .mat reported and skipped, a generic material; rotate.
+        // Job 2: materials from a .png, an unreadable .mat reported and skipped, a generic material; rotate; Set Material from File through its dialog.
         [Fact]
         public void MaterialsFromFileGenericAndRotate()
         {
@@ -121,6 +142,70 @@ namespace PartPreview.Tests
             Item("RotateMaterialToolStripMenuItem").PerformClick();
             using (var img = Image.FromStream(new MemoryStream(vp.Materials["Oak"].TextureImage)))
                 Assert.Equal(new Size(4, 8), img.Size);
+            File.Copy(png, Path.Combine(Dir, "Ash.png"), true);
+            AnswerFile(Path.Combine(Dir, "Ash.png"), 2);
+            Item("SetMaterialFromFileToolStripMenuItem").PerformClick();
+            Assert.Equal("Ash", vp.Blocks["CHAIR"].Entities.Single(e => e.LayerName == "SEAT").MaterialName);
+        }
+
+        // Job 2: Set Material through the material browser: the viewport's materials, generic list, an enterprise's swatches paged and searched, a swatch picked.
+        [Fact]
+        public void MaterialBrowserPagesSearchesAndPicks()
+        {
+            string data = Path.Combine(Dir, "data"), swatches = Path.Combine(data, "ACME", "Swatches"), old = PMPointer.GetDataPath(), picked = null;
+            Directory.CreateDirectory(swatches);
+            File.WriteAllText(Path.Combine(data, "ACME", "manifest.xml"), "<enterprise><name>Acme</name><data><swatches/></data></enterprise>");
+            using (var bmp = new Bitmap(4, 4))
+                for (int i = 0; i < 110; i++) bmp.Save(Path.Combine(swatches, (i < 100 ? "Fabric" : "Oak") + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+            var seen = new List<string>();
+            PMPointer.SaveDataPath(data);
+            try
+            {
+                Open();
+                preview.SetGenericMaterial("FRAME", Material.Gold);
+                vp.Layers["FRAME"].Visible = false; // so the seat is what lies under the mouse
+                PointAtBlock();
+                Answer<frmMatMaterials>(f =>
+                {
+                    var list = Get<ListBox>(f, "lstEnts");
+                    var mats = Get<ListView>(f, "lvwMats");
+                    void Seen() => seen.Add(mats.Items.Count + " " + Get<ToolStripStatusLabel>(f, "lblPages").Text);
+                    Get<ComboBox>(f, "ComboBox1").Text = "50";
+                    list.SelectedIndex = 0; Seen();
+                    list.SelectedIndex = 1; Seen();
+                    list.SelectedIndex = 2; Seen();
+                    Get<Button>(f, "btnNext").PerformClick(); Seen();
+                    Get<TextBox>(f, "txtSearch").Text = "Oak";
+                    Call(f, "TextBox1_KeyUp", null, null);
+                    seen.Add(string.Join(",", mats.Items.Cast<ListViewItem>().Select(i => i.Text.Substring(0, 3)).Distinct()) + " " + mats.Items.Count);
+                    mats.Items[0].Selected = true;
+                    picked = mats.Items[0].Text;
+                    typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mats, new object[] { EventArgs.Empty });
+                }, f => Get<ListBox>(f, "lstEnts").Items.Count == 3); // once Shown has listed the enterprises
+                Item("ToolStripMenuItem1").PerformClick(); // Set Material
+            }
+            finally { PMPointer.SaveDataPath(old); }
+            Assert.Equal(new[] { "1 Page: 1 of 1", "23 Page: 1 of 1", "50 Page: 1 of 2", "60 Page: 2 of 2", "Oak 10" }, seen);
+            var seat = vp.Blocks["CHAIR"].Entities.Where(e => e.LayerName == "SEAT").ToList();
+            Assert.Equal(picked, Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
+        }
+
+        // Rule: with Use Generic Materials on, a material file named like a preset gives the preset (no texture; Chrome reflects).
+        [Fact]
+        public void GenericMaterialsOptionTakesThePreset()
+        {
+            Open();
+            string png = Path.Combine(Dir, "Chrome.png");
+            using (var bmp = new Bitmap(4, 4)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            var generic = Item("UserGenericMaterialsToolStripMenuItem");
+            generic.Checked = false;
+            generic.PerformClick();
+            try { preview.SetMaterial(new[] { "SEAT" }, new[] { png }); }
+            finally { generic.PerformClick(); }
+            Assert.Same(Material.Chrome, vp.Materials["Chrome"]);
+            Assert.Null(vp.Materials["Chrome"].TextureImage);
+            Assert.Equal(0.7f, vp.Materials["Chrome"].Environment);
+            Assert.False((bool)Setting("usegenericmaterials"));
         }
 
         // Job 3: rotate the block (frmRotateBlock), remove an entity of it, remove the block.
@@ -159,7 +244,7 @@ namespace PartPreview.Tests
             Assert.All(vp.Entities.OfType<Text>(), t => Assert.Equal(Item("TextAttributesToolStripMenuItem").Checked, t.Visible));
         }
 
-        // Job 5: the preview saved as an image and as a DXF that reads back.
+        // Job 5: the preview saved as an image (for the caller, and from Save Image) and from Save As as a DXF that reads back.
         [Fact]
         public void SaveImageAndDxf()
         {
@@ -172,8 +257,12 @@ namespace PartPreview.Tests
             Assert.Equal(img, got);
             using (var b = Image.FromFile(img)) Assert.Equal(new Size(400, 300), b.Size);
             Assert.NotEmpty(preview.GetImageBytes());
-            Call(preview, "LoadEyeshot");
-            preview.SaveFile(dxf, 2);
+            File.Delete(img);
+            AnswerFile(img);
+            Item("SaveImageToolStripMenuItem").PerformClick();
+            Assert.True(File.Exists(img));
+            AnswerFile(dxf, 2);
+            Item("SaveAsToolStripMenuItem").PerformClick();
             Assert.True(saved);
             var back = new ReadDXF(dxf);
             back.DoWork();
@@ -194,6 +283,36 @@ namespace PartPreview.Tests
             Item("DebugToolStripMenuItem").PerformClick();
             Assert.NotEqual(debug, (bool)Setting("isDebug"));
             Item("DebugToolStripMenuItem").PerformClick();
+        }
+
+        // Job 6: the symbol change request link, the log file, About's link and Part Info's temp folder are handed to xdg-open (a script on the PATH that notes its arguments).
+        [Fact]
+        public void HelpLinksAndLogOpenWithXdgOpen()
+        {
+            string bin = Path.Combine(Dir, "bin"), rec = Path.Combine(Dir, "xdg-open.txt"), path = System.Environment.GetEnvironmentVariable("PATH"), about = null;
+            Directory.CreateDirectory(bin);
+            File.Delete(rec);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$#|$1\" >> \"" + rec + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+            System.Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                Open();
+                Item("SymbolChangeRequestToolStripMenuItem").PerformClick();
+                Item("OpenLogToolStripMenuItem").PerformClick();
+                Answer<PartPreview.UI.frmAbout>(f => { about = Get<Label>(f, "Label2").Text; Call(f, "LinkLabel1_LinkClicked", null, null); Get<Button>(f, "Button1").PerformClick(); });
+                Item("AboutToolStripMenuItem").PerformClick();
+                Answer<frmPartInfo>(f => { Get<Button>(f, "Button2").PerformClick(); Get<Button>(f, "Button1").PerformClick(); });
+                Item("PartInfoToolStripMenuItem").PerformClick();
+                for (int i = 0; i < 50 && (!File.Exists(rec) || File.ReadAllLines(rec).Length < 4); i++) System.Threading.Thread.Sleep(100);
+            }
+            finally { System.Environment.SetEnvironmentVariable("PATH", path); }
+            Assert.StartsWith("Version: ", about);
+            Assert.Equal(new[] {
+                "1|https://login.partdata.example/#/DataChangeRequests/Create?EnterpriseName=ENT&CatalogName=CAT&DateUpdated=&PartNumber=PART-1&SoftwareId=250",
+                "1|" + Globals.logger.GetFileName("PartPreview"),
+                "1|http://www.devdept.com",
+                "1|" + Path.Combine(Path.GetTempPath(), "LanleVel Temp") }.OrderBy(l => l), File.ReadAllLines(rec).OrderBy(l => l)); // the scripts may finish in any order
         }
 
         // Job 7: a build-up DXF of the same part removed again; the viewport cleared to the "No Graphic" image.

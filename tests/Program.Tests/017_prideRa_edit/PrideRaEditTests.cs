@@ -312,7 +312,7 @@ namespace prideRa.EditTests
         public void ReplaceBlockReplacesSymbolsWithABlockOfTheDrawing()
         {
             string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1", "TC-200");
-            WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "set tbCntrl tabFromThisDwg",
+            WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabFromThisDwg",
                 "set rdBtnThisSelect true", "click btnThisSelect", desks[2], "click btnApplyAll"));
             Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
             using (Transaction tr = db.TransactionManager.StartTransaction())
