@@ -174,7 +174,9 @@ namespace prideRa.EditTests
 
         // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog CH, part TC-100 at 500.00 with the
         // fabric options F1 +10.00 and F2 +5%) as the catalog reader's data path while the action runs.
-        static void WithCatalog(Action action)
+        // With drawings, TC-100 has the 2D drawing TC100 and the 3D drawing TC100_3D, each a DXF file with a line and the
+        // part number's attribute.
+        static void WithCatalog(Action action, bool drawings = false)
         {
             string old = Mitavan.Lib.PMPointer.GetDataPath(), active = Mitavan.Lib.PMPointer.GetCatalogsActivePath();
             byte[] savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
@@ -182,18 +184,35 @@ namespace prideRa.EditTests
             Directory.CreateDirectory(dir);
             Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
             Mitavan.Lib.PMPointer.SaveDataPath(dir);
+            if (drawings)
+            {
+                using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dir, "1", "Catalogs", "10.db") + ";Password=CATALOG_DB_PASSWORD"))
+                using (var cmd = new System.Data.SQLite.SQLiteCommand("UPDATE PART_INFO SET DWG_2D = 'TC100', DWG_3D = 'TC100_3D' WHERE PART_NUM = 'TC-100'", c))
+                {
+                    c.Open();
+                    cmd.ExecuteNonQuery();
+                }
+                foreach (string d in new[] { "2D/TC100", "3D/TC100_3D" })
+                {
+                    Directory.CreateDirectory(Path.Combine(dir, "1", "Symbols", d.Substring(0, 2)));
+                    File.WriteAllText(Path.Combine(dir, "1", "Symbols", d + ".dxf"), string.Join("\n", "0", "SECTION", "2", "ENTITIES", "0", "LINE", "8", "0",
+                        "10", "0", "20", "0", "30", "0", "11", "30", "21", "0", "31", d[0] == '3' ? "20" : "0",
+                        "0", "ATTDEF", "8", "0", "10", "0", "20", "0", "30", "0", "40", "1", "1", "", "2", "PSPN", "3", "PSPN", "70", "0", "0", "ENDSEC", "0", "EOF") + "\n");
+                }
+            }
             string export = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanleVel", "CatalogReader", "ManufacturerExport_AutoCAD.xml");
             byte[] savedExport = File.Exists(export) ? File.ReadAllBytes(export) : null;
             try
             {
-                // The catalog reader's last export for AutoCAD, which the palette reads back: TC-100 of this catalog, no drawings.
+                // The catalog reader's last export for AutoCAD, which the palette reads back: TC-100 of this catalog.
                 string part = "PriceLine Reoption RegenerateImage Id Quantity Name Description ListPrice PriceZone VendorCode GenericCode PartType Weight Volume Height Width"
                     + " Depth PackageCount DefaultHeight CustomerTag InstallHeight MediaFile LockCount Dimensions ImageFile DXFFile Drawing2D Drawing3D AON PON POD QT IT T DH CONN"
                     + " OptionGroups OptionCount OptioningComplete";
                 Directory.CreateDirectory(Path.GetDirectoryName(export));
                 new System.Xml.Linq.XElement("Manufacturer", new System.Xml.Linq.XElement("Id", "1"), new System.Xml.Linq.XElement("Code", "ACM"), new System.Xml.Linq.XElement("Name", "Acme"),
                     new System.Xml.Linq.XElement("Catalog", "Id Code Name Description Version StartDate EndDate TableOfContentsPath".Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Code" ? "CH" : "")),
-                        new System.Xml.Linq.XElement("Part", part.Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Name" ? "TC-100" : n == "Quantity" ? "1" : ""))),
+                        new System.Xml.Linq.XElement("Part", part.Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Name" ? "TC-100" : n == "Quantity" ? "1"
+                            : drawings && n == "Drawing2D" ? "TC100" : drawings && n == "Drawing3D" ? "TC100_3D" : ""))),
                         new System.Xml.Linq.XElement("TagInformation", "Tag1 Tag2 Tag3 Tag4 Tag5".Split(' ').Select(n => new System.Xml.Linq.XElement(n, ""))))).Save(export);
                 action();
             }
@@ -428,6 +447,31 @@ namespace prideRa.EditTests
         {
             Run(Drawing(out string[] desks, out string text), "tagBySelection", "set chkbxTag1 true", "set cmbbxTag1 B7", "click grphbtnApply", desks[1], "");
             Assert.Equal(("A", "B7"), (Att(desks[0], "TAG1"), Att(desks[1], "TAG1")));
+        }
+
+        // 2DTO3D swaps a symbol for its part's 3D block (placement 3D, chosen in psPreferences), 3DTO2D swaps that one for
+        // the part's 2D block (placement 2D), each block built from the catalog's DXF drawing, at the symbol's place.
+        [Fact]
+        public void Convert2DTo3DAndBack()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1"), in3d = drawing + ".3d.dwg";
+            string option = psCommon.registry.psPlacementOptionGet();
+            string[] to3d = null;
+            string load = "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, behind = "prideRaBehindTheCheck";
+            try
+            {
+                WithCatalog(() =>
+                {
+                    Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", load, behind, "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes",
+                        "SAVEAS", in3d);
+                    to3d = BlockNames();
+                    Run(in3d, "psPreferences", "set rdBtn2d true", "click btnApply", load, behind, "Convert3DTo2D.Converting3DTo2D", "last", "click No", "click Yes");
+                }, drawings: true);
+            }
+            finally { psCommon.registry.psPlacementOptionSet(option); }
+            Assert.Equal(new[] { "DESK", "TC100_3D-3" }, to3d);
+            Assert.Equal(new[] { "DESK", "TC100" }, BlockNames());
+            Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
         static string AttId(string handle, string tag)
