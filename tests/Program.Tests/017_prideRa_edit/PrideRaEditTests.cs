@@ -172,11 +172,11 @@ namespace prideRa.EditTests
             Assert.Equal(dir + "\\desk.typ", Att(desks[1], "TYPE"));
         }
 
-        // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog CH, part TC-100 at 500.00 with the
+        // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog TST, part ED-100 at 500.00 with the
         // fabric options F1 +10.00 and F2 +5%) as the catalog reader's data path while the action runs.
-        // With drawings, TC-100 has the 2D drawing TC100 and the 3D drawing TC100_3D, each a DXF file with a line and the
+        // With drawings, ED-100 has the 2D drawing TC100 and the 3D drawing TC100_3D, each a DXF file with a line and the
         // part number's attribute.
-        static void WithCatalog(Action action, bool drawings = false)
+        static void WithCatalog(Action action, bool drawings = true)
         {
             string old = Mitavan.Lib.PMPointer.GetDataPath(), active = Mitavan.Lib.PMPointer.GetCatalogsActivePath();
             byte[] savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
@@ -184,14 +184,22 @@ namespace prideRa.EditTests
             Directory.CreateDirectory(dir);
             Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
             Mitavan.Lib.PMPointer.SaveDataPath(dir);
-            if (drawings)
-            {
-                using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dir, "1", "Catalogs", "10.db") + ";Password=CATALOG_DB_PASSWORD"))
-                using (var cmd = new System.Data.SQLite.SQLiteCommand("UPDATE PART_INFO SET DWG_2D = 'TC100', DWG_3D = 'TC100_3D' WHERE PART_NUM = 'TC-100'", c))
+            // The catalog is named TST, as in the placement tests, and TC-100 is ED-100: the catalog palette keeps the catalogs
+            // and parts it read first.
+            foreach (string db in new[] { "master.db", Path.Combine("1", "Catalogs", "10.db") })
+                using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dir, db) + (db == "master.db" ? "" : ";Password=CATALOG_DB_PASSWORD")))
+                using (var cmd = new System.Data.SQLite.SQLiteCommand("UPDATE CAT_INFO SET CAT_CODE = 'TST'" + (db == "master.db" ? ""
+                    : "; UPDATE PART_INFO SET PART_NUM = 'ED-100'" + (drawings ? ", DWG_2D = 'TC100', DWG_3D = 'TC100_3D'" : "") + " WHERE PART_NUM = 'TC-100'"), c))
                 {
                     c.Open();
                     cmd.ExecuteNonQuery();
                 }
+            var catalogs = new System.Data.DataSet();
+            catalogs.ReadXml(active, System.Data.XmlReadMode.ReadSchema);
+            catalogs.Tables["cat"].Rows[0]["CAT_CODE"] = "TST";
+            catalogs.WriteXml(active, System.Data.XmlWriteMode.WriteSchema);
+            if (drawings)
+            {
                 foreach (string d in new[] { "2D/TC100", "3D/TC100_3D" })
                 {
                     Directory.CreateDirectory(Path.Combine(dir, "1", "Symbols", d.Substring(0, 2)));
@@ -202,16 +210,22 @@ namespace prideRa.EditTests
             }
             string export = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanleVel", "CatalogReader", "ManufacturerExport_AutoCAD.xml");
             byte[] savedExport = File.Exists(export) ? File.ReadAllBytes(export) : null;
+            // The catalog palette is made afresh, on this data, by the next command that needs it (as in a new session).
+            Type palette = typeof(Commands).Assembly.GetType("prideRa.CatalogPalette");
+            var paletteSet = (Autodesk.AutoCAD.Windows.PaletteSet)palette.GetField("psPaletteSet").GetValue(null);
+            if (paletteSet != null) paletteSet.Visible = false;
+            palette.GetField("psPaletteSet").SetValue(null, null);
+            CatalogPaletteControl.catalogReaderControl1 = null;
             try
             {
-                // The catalog reader's last export for AutoCAD, which the palette reads back: TC-100 of this catalog.
+                // The catalog reader's last export for AutoCAD, which the palette reads back: ED-100 of this catalog.
                 string part = "PriceLine Reoption RegenerateImage Id Quantity Name Description ListPrice PriceZone VendorCode GenericCode PartType Weight Volume Height Width"
                     + " Depth PackageCount DefaultHeight CustomerTag InstallHeight MediaFile LockCount Dimensions ImageFile DXFFile Drawing2D Drawing3D AON PON POD QT IT T DH CONN"
                     + " OptionGroups OptionCount OptioningComplete";
                 Directory.CreateDirectory(Path.GetDirectoryName(export));
                 new System.Xml.Linq.XElement("Manufacturer", new System.Xml.Linq.XElement("Id", "1"), new System.Xml.Linq.XElement("Code", "ACM"), new System.Xml.Linq.XElement("Name", "Acme"),
-                    new System.Xml.Linq.XElement("Catalog", "Id Code Name Description Version StartDate EndDate TableOfContentsPath".Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Code" ? "CH" : "")),
-                        new System.Xml.Linq.XElement("Part", part.Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Name" ? "TC-100" : n == "Quantity" ? "1"
+                    new System.Xml.Linq.XElement("Catalog", "Id Code Name Description Version StartDate EndDate TableOfContentsPath".Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Code" ? "TST" : "")),
+                        new System.Xml.Linq.XElement("Part", part.Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Name" ? "ED-100" : n == "Quantity" ? "1"
                             : drawings && n == "Drawing2D" ? "TC100" : drawings && n == "Drawing3D" ? "TC100_3D" : ""))),
                         new System.Xml.Linq.XElement("TagInformation", "Tag1 Tag2 Tag3 Tag4 Tag5".Split(' ').Select(n => new System.Xml.Linq.XElement(n, ""))))).Save(export);
                 action();
@@ -236,7 +250,7 @@ namespace prideRa.EditTests
         [Fact]
         public void PsReoptReoptionsThroughTheCatalogReader()
         {
-            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F2\\X9");
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F2\\X9");
             WithCatalog(() => Behind(drawing, "PsReopt.PsReoptBlock", desks[0], "click acceptButton", "close"));
             Assert.Equal("\\,\\F2", Att(desks[0], "PSON"));
             Assert.Equal("\\,\\F2\\X9", Att(desks[1], "PSON"));
@@ -247,7 +261,7 @@ namespace prideRa.EditTests
         [Fact]
         public void EqcPricesIntoTheSpecFileAndWritesGridEditsBack()
         {
-            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1");
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1");
             WithCatalog(() => Behind(drawing, "LoadXDataToPS.SelectXData", desks[0] + " " + desks[1], "set dgvItems[0,6] B7", "click btnUpdate"));
             Assert.Equal("B7", Att(desks[0], "TAG1"));
             Assert.Equal("B7", Att(desks[1], "TAG1"));
@@ -255,7 +269,7 @@ namespace prideRa.EditTests
             using (var cmd = new System.Data.SQLite.SQLiteCommand("SELECT PART_NUM || ' ' || QTY || ' ' || LIST_PRICE || ' ' || LIST_PRICE_EXT || ' ' || TAG1 FROM ITEM_DATA", c))
             {
                 c.Open();
-                Assert.Equal("TC-100 2.0 510.0 1020.0 B7", cmd.ExecuteScalar());
+                Assert.Equal("ED-100 2.0 510.0 1020.0 B7", cmd.ExecuteScalar());
             }
         }
 
@@ -292,7 +306,7 @@ namespace prideRa.EditTests
         [Fact]
         public void OptionCopyCopiesOptionsAndClearRegistryForgetsTheChoices()
         {
-            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F2");
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F2");
             using (var db = new Database(false, true))
             {
                 db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
@@ -316,7 +330,7 @@ namespace prideRa.EditTests
         [Fact]
         public void OptionViewWritesTheFormsEdits()
         {
-            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1");
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1");
             WithCatalog(() => Behind(drawing, "OptionView.optionViewMethod", desks[0], "set txtbxTag1 C3", "set txtbxOptions \\,\\F2",
                 "set txtbxRotation 90", "set txtbxScale 2", "click btnOK", "click btnCancel"));
             var br = Open<BlockReference>(desks[0]);
@@ -330,7 +344,7 @@ namespace prideRa.EditTests
         [Fact]
         public void ReplaceBlockReplacesSymbolsWithABlockOfTheDrawing()
         {
-            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1", "TC-200");
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200");
             WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabFromThisDwg",
                 "set rdBtnThisSelect true", "click btnThisSelect", desks[2], "click btnApplyAll"));
             Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
@@ -454,7 +468,7 @@ namespace prideRa.EditTests
         [Fact]
         public void Convert2DTo3DAndBack()
         {
-            string drawing = Drawing(out string[] desks, out string text, "TC-100", "CH", "ACM", "\\,\\F1"), in3d = drawing + ".3d.dwg";
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1"), in3d = drawing + ".3d.dwg";
             string option = psCommon.registry.psPlacementOptionGet();
             string[] to3d = null;
             string load = "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, behind = "prideRaBehindTheCheck";
