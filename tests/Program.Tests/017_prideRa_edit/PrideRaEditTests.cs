@@ -16,8 +16,9 @@ namespace prideRa.EditTests
     {
         static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
 
-        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes; a text.
-        static string Drawing(out string[] desks, out string text)
+        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes, and a
+        // symbol TABLE of part table if one is named; a text.
+        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN", string table = null)
         {
             string path = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".dwg");
             using (var db = new Database(true, true))
@@ -26,31 +27,35 @@ namespace prideRa.EditTests
                 {
                     var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
                     var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
-                    string[] tags = { "PSPN", "DESK-1", "PSMC", "HMI1", "PSEC", "HMI", "PSON", "\\,\\FIN", "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "" };
-                    var btr = new BlockTableRecord { Name = "DESK" };
-                    bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
-                    var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
-                    btr.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
-                    for (int i = 0; i < tags.Length; i += 2)
+                    var symbols = new System.Collections.Generic.List<string>();
+                    foreach (string name in table == null ? new[] { "DESK" } : new[] { "DESK", "TABLE" })
                     {
-                        var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1, Prompt = tags[i] == "TYPE" ? "TYPE Path" : tags[i] };
-                        btr.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
-                    }
-                    desks = new string[2];
-                    for (int k = 0; k < 2; k++)
-                    {
-                        var br = new BlockReference(new Point3d(20 * k, 0, 0), btr.ObjectId);
-                        ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                        string[] tags = { "PSPN", name == "DESK" ? part : table, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", "1" };
+                        var btr = new BlockTableRecord { Name = name };
+                        bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                        var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
+                        btr.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
                         for (int i = 0; i < tags.Length; i += 2)
                         {
-                            var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1 };
-                            var ar = new AttributeReference();
-                            ar.SetAttributeFromBlock(ad, br.BlockTransform);
-                            ar.TextString = tags[i + 1];
-                            br.AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                            var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1, Prompt = tags[i] == "TYPE" ? "TYPE Path" : tags[i] };
+                            btr.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
                         }
-                        desks[k] = br.Handle.ToString();
+                        for (int k = 0; k < (name == "DESK" ? 2 : 1); k++)
+                        {
+                            var br = new BlockReference(new Point3d(20 * k, name == "DESK" ? 0 : 30, 0), btr.ObjectId);
+                            ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                            for (int i = 0; i < tags.Length; i += 2)
+                            {
+                                var ad = new AttributeDefinition { Tag = tags[i], TextString = tags[i + 1], Height = 1 };
+                                var ar = new AttributeReference();
+                                ar.SetAttributeFromBlock(ad, br.BlockTransform);
+                                ar.TextString = tags[i + 1];
+                                br.AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                            }
+                            symbols.Add(br.Handle.ToString());
+                        }
                     }
+                    desks = symbols.ToArray();
                     var t = new DBText { TextString = "note", Height = 2.5 };
                     ms.AppendEntity(t); tr.AddNewlyCreatedDBObject(t, true);
                     text = t.Handle.ToString();
@@ -165,6 +170,322 @@ namespace prideRa.EditTests
             string dir = Path.GetTempPath().TrimEnd('/');
             Run(Drawing(out string[] desks, out string text), "updateTypePaths", "set txtBxNewPath " + dir, "set rdBtnIndividual true", "set rdBtnAll true", "click btnOK");
             Assert.Equal(dir + "\\desk.typ", Att(desks[1], "TYPE"));
+        }
+
+        // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog TST, part ED-100 at 500.00 with the
+        // fabric options F1 +10.00 and F2 +5%) as the catalog reader's data path while the action runs.
+        // With drawings, ED-100 has the 2D drawing TC100 and the 3D drawing TC100_3D, each a DXF file with a line and the
+        // part number's attribute.
+        static void WithCatalog(Action action, bool drawings = true)
+        {
+            string old = Mitavan.Lib.PMPointer.GetDataPath(), active = Mitavan.Lib.PMPointer.GetCatalogsActivePath();
+            byte[] savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
+            string dir = Path.Combine(Path.GetTempPath(), "prideRaEdit-catalog-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
+            Mitavan.Lib.PMPointer.SaveDataPath(dir);
+            // The catalog is named TST, as in the placement tests, and TC-100 is ED-100: the catalog palette keeps the catalogs
+            // and parts it read first.
+            foreach (string db in new[] { "master.db", Path.Combine("1", "Catalogs", "10.db") })
+                using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dir, db) + (db == "master.db" ? "" : ";Password=CATALOG_DB_PASSWORD")))
+                using (var cmd = new System.Data.SQLite.SQLiteCommand("UPDATE CAT_INFO SET CAT_CODE = 'TST'" + (db == "master.db" ? ""
+                    : "; UPDATE PART_INFO SET PART_NUM = 'ED-100'" + (drawings ? ", DWG_2D = 'TC100', DWG_3D = 'TC100_3D'" : "") + " WHERE PART_NUM = 'TC-100'"), c))
+                {
+                    c.Open();
+                    cmd.ExecuteNonQuery();
+                }
+            var catalogs = new System.Data.DataSet();
+            catalogs.ReadXml(active, System.Data.XmlReadMode.ReadSchema);
+            catalogs.Tables["cat"].Rows[0]["CAT_CODE"] = "TST";
+            catalogs.WriteXml(active, System.Data.XmlWriteMode.WriteSchema);
+            if (drawings)
+            {
+                foreach (string d in new[] { "2D/TC100", "3D/TC100_3D" })
+                {
+                    Directory.CreateDirectory(Path.Combine(dir, "1", "Symbols", d.Substring(0, 2)));
+                    File.WriteAllText(Path.Combine(dir, "1", "Symbols", d + ".dxf"), string.Join("\n", "0", "SECTION", "2", "ENTITIES", "0", "LINE", "8", "0",
+                        "10", "0", "20", "0", "30", "0", "11", "30", "21", "0", "31", d[0] == '3' ? "20" : "0",
+                        "0", "ATTDEF", "8", "0", "10", "0", "20", "0", "30", "0", "40", "1", "1", "", "2", "PSPN", "3", "PSPN", "70", "0", "0", "ENDSEC", "0", "EOF") + "\n");
+                }
+            }
+            string export = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanleVel", "CatalogReader", "ManufacturerExport_AutoCAD.xml");
+            byte[] savedExport = File.Exists(export) ? File.ReadAllBytes(export) : null;
+            // The catalog palette is made afresh, on this data, by the next command that needs it (as in a new session).
+            Type palette = typeof(Commands).Assembly.GetType("prideRa.CatalogPalette");
+            var paletteSet = (Autodesk.AutoCAD.Windows.PaletteSet)palette.GetField("psPaletteSet").GetValue(null);
+            if (paletteSet != null) paletteSet.Visible = false;
+            palette.GetField("psPaletteSet").SetValue(null, null);
+            CatalogPaletteControl.catalogReaderControl1 = null;
+            try
+            {
+                // The catalog reader's last export for AutoCAD, which the palette reads back: ED-100 of this catalog.
+                string part = "PriceLine Reoption RegenerateImage Id Quantity Name Description ListPrice PriceZone VendorCode GenericCode PartType Weight Volume Height Width"
+                    + " Depth PackageCount DefaultHeight CustomerTag InstallHeight MediaFile LockCount Dimensions ImageFile DXFFile Drawing2D Drawing3D AON PON POD QT IT T DH CONN"
+                    + " OptionGroups OptionCount OptioningComplete";
+                Directory.CreateDirectory(Path.GetDirectoryName(export));
+                new System.Xml.Linq.XElement("Manufacturer", new System.Xml.Linq.XElement("Id", "1"), new System.Xml.Linq.XElement("Code", "ACM"), new System.Xml.Linq.XElement("Name", "Acme"),
+                    new System.Xml.Linq.XElement("Catalog", "Id Code Name Description Version StartDate EndDate TableOfContentsPath".Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Code" ? "TST" : "")),
+                        new System.Xml.Linq.XElement("Part", part.Split(' ').Select(n => new System.Xml.Linq.XElement(n, n == "Name" ? "ED-100" : n == "Quantity" ? "1"
+                            : drawings && n == "Drawing2D" ? "TC100" : drawings && n == "Drawing3D" ? "TC100_3D" : ""))),
+                        new System.Xml.Linq.XElement("TagInformation", "Tag1 Tag2 Tag3 Tag4 Tag5".Split(' ').Select(n => new System.Xml.Linq.XElement(n, ""))))).Save(export);
+                action();
+            }
+            finally
+            {
+                Mitavan.Lib.PMPointer.SaveDataPath(old);
+                if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
+                if (savedExport != null) File.WriteAllBytes(export, savedExport); else File.Delete(export);
+            }
+        }
+
+        // Runs, in the host, the method a licence-gated command calls once its check passes (BehindTheCheck), with the
+        // lines that answer its prompts and forms.
+        static string Behind(string drawing, string method, params string[] answers)
+        {
+            return Run(drawing, new[] { "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck", method }.Concat(answers).ToArray());
+        }
+
+        // PSREOPT: the symbol is priced and re-optioned through the catalog reader (its options dialog accepted); the
+        // options attribute keeps the catalog's F2 and loses X9, which the catalog does not have.
+        [Fact]
+        public void PsReoptReoptionsThroughTheCatalogReader()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F2\\X9");
+            WithCatalog(() => Behind(drawing, "PsReopt.PsReoptBlock", desks[0], "click acceptButton", "close"));
+            Assert.Equal("\\,\\F2", Att(desks[0], "PSON"));
+            Assert.Equal("\\,\\F2\\X9", Att(desks[1], "PSON"));
+        }
+
+        // EQC: both symbols priced into the spec file as one line (quantity 2, 500.00 + F1 10.00); the tag edited in
+        // DisplayFromDB's grid is written back to the spec file and to both symbols' attributes.
+        [Fact]
+        public void EqcPricesIntoTheSpecFileAndWritesGridEditsBack()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1");
+            WithCatalog(() => Behind(drawing, "LoadXDataToPS.SelectXData", desks[0] + " " + desks[1], "set dgvItems[0,6] B7", "click btnUpdate"));
+            Assert.Equal("B7", Att(desks[0], "TAG1"));
+            Assert.Equal("B7", Att(desks[1], "TAG1"));
+            using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.GetTempPath() + "SimpleDataBase.pmx;Password=<db-password>"))
+            using (var cmd = new System.Data.SQLite.SQLiteCommand("SELECT PART_NUM || ' ' || QTY || ' ' || LIST_PRICE || ' ' || LIST_PRICE_EXT || ' ' || TAG1 FROM ITEM_DATA", c))
+            {
+                c.Open();
+                Assert.Equal("ED-100 2.0 510.0 1020.0 B7", cmd.ExecuteScalar());
+            }
+        }
+
+        // SXD writes the placed part's XData (as the part search leaves it in insertPn, priced through the catalog reader)
+        // onto the picked symbol; GXD prints it; DXD puts it in its table, and the part number edited in its grid is
+        // written back to the XData; a second DXD makes its table again.
+        [Fact]
+        public void SxdGxdDxdSetPrintAndEditXData()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".ini");
+            File.WriteAllText(data, "[HMI1:DESK-1]\nPD=Work desk\nPL=1200.00\nEC=HMI\n");
+            Environment.SetEnvironmentVariable("PS_CATALOG_DATA", data);
+            insertPn.fPartNum = "DESK-1";
+            insertPn.fCatalogCode = "HMI1";
+            insertPn.crossRefValues = Enumerable.Range(0, 18).Select(i => "v" + i).ToArray();
+            string output;
+            try
+            {
+                string drawing = Drawing(out string[] desks, out string text);
+                output = Run(drawing, "SXD", desks[0], "GXD", desks[0], "DXD", desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave",
+                    "DXD", desks[0], "close");
+                ResultBuffer rb = Open<BlockReference>(desks[0]).GetXDataForApplication("XData");
+                Assert.Equal(new object[] { "XData", "v2", "v3", "NEWPN" }, rb.AsArray().Take(4).Select(v => v.Value));
+                Assert.Equal("Work desk", rb.AsArray()[16].Value);
+            }
+            finally { Environment.SetEnvironmentVariable("PS_CATALOG_DATA", null); insertPn.crossRefValues = null; }
+            Assert.Contains(" 3 DESK-1", output);
+            Assert.Contains(" 19 HMI", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        // optionCopy: the picked symbol's options (F2) are copied onto every symbol of the drawing (optionCopyForm's choice,
+        // kept in the registry); optionCopyClearRegistry removes the kept choices.
+        [Fact]
+        public void OptionCopyCopiesOptionsAndClearRegistryForgetsTheChoices()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F2");
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(desks[1], 16)), 0), OpenMode.ForRead);
+                    psAcCommon.Methods.setOptionAttributeValues(tr, br, "\\,\\F1");
+                    tr.Commit();
+                }
+                db.SaveAs(drawing, DwgVersion.Current);
+            }
+            WithCatalog(() => Behind(drawing, "OptionCopy.optionCopyMethod", desks[0], "set rdBtnEntireDrawing true", "click btnApply"));
+            Assert.Equal("\\,\\F2", Att(desks[1], "PSON"));
+            Assert.Equal(1, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
+            Run(drawing, "optionCopyClearRegistry");
+            Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
+        }
+
+        // optionView: optionViewForm's edits of the picked symbol (tag 1, options, rotation, scale) are written to it; the
+        // form shows again until cancelled.
+        [Fact]
+        public void OptionViewWritesTheFormsEdits()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1");
+            WithCatalog(() => Behind(drawing, "OptionView.optionViewMethod", desks[0], "set txtbxTag1 C3", "set txtbxOptions \\,\\F2",
+                "set txtbxRotation 90", "set txtbxScale 2", "click btnOK", "click btnCancel"));
+            var br = Open<BlockReference>(desks[0]);
+            Assert.Equal((Math.Round(Math.PI / 2, 9), 2.0), (Math.Round(br.Rotation, 9), br.ScaleFactors.X));
+            Assert.Equal(("C3", "\\,\\F2"), (Att(desks[0], "TAG1"), Att(desks[0], "PSON")));
+            Assert.Equal("A", Att(desks[1], "TAG1"));
+        }
+
+        // replaceBlock: every DESK-1 symbol is replaced with the TABLE symbol picked in the drawing (replaceBlockForm, the
+        // "this drawing" tab).
+        [Fact]
+        public void ReplaceBlockReplacesSymbolsWithABlockOfTheDrawing()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200");
+            WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabFromThisDwg",
+                "set rdBtnThisSelect true", "click btnThisSelect", desks[2], "click btnApplyAll"));
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                var names = ms.Cast<ObjectId>().Select(i => tr.GetObject(i, OpenMode.ForRead)).OfType<BlockReference>().Select(b => b.Name).ToArray();
+                Assert.Equal(new[] { "TABLE", "TABLE", "TABLE" }, names.OrderBy(n => n));
+            }
+        }
+
+        // thruView hides the picked symbol behind a see-through copy (material psClear); ThruViewSettings sets the
+        // material's opacity from its slider; thruView-Restore removes the copies and shows the symbol again.
+        [Fact]
+        public void ThruViewSettingsAndRestore()
+        {
+            string drawing = Drawing(out string[] desks, out string text);
+            Run(drawing, "thruView", desks[0], "", "ThruViewSettings", "set trkBrOpacity 40", "click btnOK");
+            Assert.False(Open<BlockReference>(desks[0]).Visible);
+            Assert.Contains("DESK-PsWoAttsAndPnts", BlockNames());
+            Assert.Equal(0.4, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Opacity.Percentage, 6);
+            Run(drawing, "thruView", desks[0], "", "thruView-Restore");
+            Assert.True(Open<BlockReference>(desks[0]).Visible);
+            Assert.DoesNotContain("DESK-PsWoAttsAndPnts", BlockNames());
+        }
+
+        // psDowngradeDwg puts each symbol's 2D block in its place on the 2D layer; manage2d3dLayers, in plan view, thaws
+        // the 2D layer and freezes the 3D one. With 2D/3D placement a change to the plan view does the same through the
+        // system variable event, which the plug-in's start and addSysVarAppEvent add; once removeSysVarAppEvent has taken
+        // both away it does not (the start's one is put back at the end).
+        [Fact]
+        public void Manage2d3dLayersDowngradeAndSysVarEvents()
+        {
+            string drawing = Drawing(out string[] desks, out string text);
+            TwoLayers(drawing);
+            Run(drawing, "psDowngradeDwg", "manage2d3dLayers");
+            Assert.Equal(new[] { "ps2D", "ps2D" }, ModelSpace<BlockReference>().Select(b => b.Layer));
+            Assert.Equal((false, true), (Layer("ps2D").IsFrozen, Layer("ps3D").IsFrozen));
+            string option = psCommon.registry.psPlacementOptionGet();
+            try
+            {
+                psCommon.registry.psPlacementOptionSet("2D3D");
+                foreach (bool added in new[] { true, false })
+                {
+                    drawing = Drawing(out desks, out text);
+                    TwoLayers(drawing);
+                    string[] events = added ? new[] { "addSysVarAppEvent" } : new[] { "removeSysVarAppEvent", "removeSysVarAppEvent" };
+                    Run(drawing, events.Concat(new[] { "VPOINT", "1,-1,1", "PLAN", "" }).ToArray());
+                    Assert.Equal(added, !Layer("ps2D").IsFrozen);
+                }
+            }
+            finally { psCommon.registry.psPlacementOptionSet(option); Run(null, "addSysVarAppEvent"); }
+        }
+
+        // Saves the drawing with the 2D layer (frozen) and the 3D layer.
+        static void TwoLayers(string drawing)
+        {
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+                    foreach (string name in new[] { "ps2D", "ps3D" })
+                    {
+                        var layer = new LayerTableRecord { Name = name, IsFrozen = name == "ps2D" };
+                        lt.Add(layer); tr.AddNewlyCreatedDBObject(layer, true);
+                    }
+                    tr.Commit();
+                }
+                db.SaveAs(drawing, DwgVersion.Current);
+            }
+        }
+
+        static LayerTableRecord Layer(string name)
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead);
+                return lt.Has(name) ? (LayerTableRecord)tr.GetObject(lt[name], OpenMode.ForRead) : null;
+            }
+        }
+
+        static T[] ModelSpace<T>() where T : Entity
+        {
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                return ms.Cast<ObjectId>().Select(i => tr.GetObject(i, OpenMode.ForRead)).OfType<T>().ToArray();
+            }
+        }
+
+        static string[] BlockNames() => ModelSpace<BlockReference>().Select(b => b.Name).ToArray();
+
+        // ps2dTo3d makes a wall (drawn with dordeLin's psDrawWalls) a solid of its length, width and height; psSolidToMesh
+        // covers the picked solid with faces.
+        [Fact]
+        public void Ps2dTo3dAndSolidToMesh()
+        {
+            Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "100,0", "",
+                "ps2dTo3d", "psSolidToMesh", "last");
+            Extents3d wall = ModelSpace<Solid3d>().Single().GeometricExtents;
+            Assert.Equal((0.0, -4.5, 100.0, 0.0), (Math.Round(wall.MinPoint.X, 9) + 0, Math.Round(wall.MinPoint.Y, 9), Math.Round(wall.MaxPoint.X, 9), Math.Round(wall.MaxPoint.Y, 9) + 0));
+            Face[] faces = ModelSpace<Face>();
+            Assert.NotEmpty(faces);
+            Assert.Equal(wall.MaxPoint.Z, faces.Max(f => Enumerable.Range(0, 4).Max(i => f.GetVertexAt((short)i).Z)));
+        }
+
+        // tagBySelection writes the ticked tag value of the form into the picked symbols only.
+        [Fact]
+        public void TagBySelectionWritesTheTickedTag()
+        {
+            Run(Drawing(out string[] desks, out string text), "tagBySelection", "set chkbxTag1 true", "set cmbbxTag1 B7", "click grphbtnApply", desks[1], "");
+            Assert.Equal(("A", "B7"), (Att(desks[0], "TAG1"), Att(desks[1], "TAG1")));
+        }
+
+        // 2DTO3D swaps a symbol for its part's 3D block (placement 3D, chosen in psPreferences), 3DTO2D swaps that one for
+        // the part's 2D block (placement 2D), each block built from the catalog's DXF drawing, at the symbol's place.
+        [Fact]
+        public void Convert2DTo3DAndBack()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1"), in3d = drawing + ".3d.dwg";
+            string option = psCommon.registry.psPlacementOptionGet();
+            string[] to3d = null;
+            string load = "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, behind = "prideRaBehindTheCheck";
+            try
+            {
+                WithCatalog(() =>
+                {
+                    Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", load, behind, "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes",
+                        "SAVEAS", in3d);
+                    to3d = BlockNames();
+                    Run(in3d, "psPreferences", "set rdBtn2d true", "click btnApply", load, behind, "Convert3DTo2D.Converting3DTo2D", "last", "click No", "click Yes");
+                }, drawings: true);
+            }
+            finally { psCommon.registry.psPlacementOptionSet(option); }
+            Assert.Equal(new[] { "DESK", "TC100_3D-3" }, to3d);
+            Assert.Equal(new[] { "DESK", "TC100" }, BlockNames());
+            Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
         static string AttId(string handle, string tag)
