@@ -210,12 +210,7 @@ namespace prideRa.EditTests
             }
             string export = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanleVel", "CatalogReader", "ManufacturerExport_AutoCAD.xml");
             byte[] savedExport = File.Exists(export) ? File.ReadAllBytes(export) : null;
-            // The catalog palette is made afresh, on this data, by the next command that needs it (as in a new session).
-            Type palette = typeof(Commands).Assembly.GetType("prideRa.CatalogPalette");
-            var paletteSet = (Autodesk.AutoCAD.Windows.PaletteSet)palette.GetField("psPaletteSet").GetValue(null);
-            if (paletteSet != null) paletteSet.Visible = false;
-            palette.GetField("psPaletteSet").SetValue(null, null);
-            CatalogPaletteControl.catalogReaderControl1 = null;
+            prideRa.Tests.PrideRaHost.NewCatalogPalette();
             try
             {
                 // The catalog reader's last export for AutoCAD, which the palette reads back: ED-100 of this catalog.
