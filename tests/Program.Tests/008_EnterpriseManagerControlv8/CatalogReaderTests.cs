@@ -432,6 +432,18 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
         }
 
+        // Job 7: the manager and standard options dialogs the caller opens through the control.
+        [Fact]
+        public void LaunchCatalogManager_and_EditStandardOptions_open_their_dialogs()
+        {
+            var types = new List<string>();
+            onForm = f => { types.Add(f.GetType().FullName); f.Close(); };
+            LanleVel.CatalogManager.Globals.frm = null; // the manager keeps its window between opens: one an earlier test answered would not be answered again
+            control.LaunchCatalogManager();
+            control.EditStandardOptions();
+            Assert.Equal(new[] { "LanleVel.CatalogManager.frmCatalogManager", "StandardOptionsLibrary.Form1" }, types);
+        }
+
         // Job 8: for ProjectSpec the Custom tab lists the spec files (.pmx) of the custom catalog folder picked in its
         // location dialog, with their parts; the data connection menu points the control at another data folder.
         [Fact]
