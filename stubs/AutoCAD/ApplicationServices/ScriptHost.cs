@@ -855,7 +855,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case ToolStripItem ti: ti.PerformClick(); break;
                 case TabPage tp when tp.Parent is TabControl tc: tc.SelectedTab = tp; break;   // a tab is clicked to show its page
                 default:
-                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { EventArgs.Empty });
+                    Raise(target, "OnClick", EventArgs.Empty);
                     break;
             }
         }
@@ -918,7 +918,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case TrackBar t:
                     t.Value = int.Parse(value, CultureInfo.InvariantCulture);
                     // The user moves the slider: it scrolls.
-                    typeof(TrackBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(t, new object[] { EventArgs.Empty });
+                    Raise(t, "OnScroll", EventArgs.Empty);
                     return;
                 case DateTimePicker d: d.Value = DateTime.Parse(value, CultureInfo.InvariantCulture); return;
                 case ListBox lb:
