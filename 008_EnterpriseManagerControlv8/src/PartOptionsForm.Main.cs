@@ -159,6 +159,7 @@ namespace EnterpriseManagerControl.v8
         }
 
         // The main block arrives alone; option blocks (multi-graphics) arrive as a list and are added to the preview.
+        // The 3D ones are kept as the option's build-up parts (Back takes them out of the preview again; the export lists them).
         private void DownLoader_OpenBlockFinished(ArrayList dxffiles)
         {
             if (!ProcessingMultiGraphicParts)
@@ -170,6 +171,9 @@ namespace EnterpriseManagerControl.v8
 
             foreach (string dxffile in dxffiles)
             {
+                KeyValuePair<string, string> part3D = partsListForMultiGraphics3D.Find(p => string.Equals(p.Key, System.IO.Path.GetFileNameWithoutExtension(dxffile), StringComparison.OrdinalIgnoreCase));
+                if (part3D.Key != null && dxffile.StartsWith(BlockDownloader.GetTempFolder(true)))
+                    m_dxf3DBuildUpPartsListing.Add(new KeyValuePair<string, string>(dxffile, part3D.Value));
                 if (m_replayingIncomingOptionsInPreview)
                     m_pendingReplayPreviewLoads++;
                 optionsPartPreviewControl.OpenDXF(mfgInfo.Name, mfgInfo.PartInformation.Name, mfgInfo.CatalogInfo.Code, dxffile, true, dxffile.Replace(".dxf", ".png"));
