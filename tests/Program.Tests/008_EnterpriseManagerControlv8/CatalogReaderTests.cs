@@ -668,5 +668,119 @@ namespace Program.Tests.EnterpriseManagerControl
             ManufactureInformation part = changed.Single(c => c != null);
             Assert.Equal(("F2 A1", 555.0), (string.Join(" ", part.PartInformation.PartOptions.Select(o => o.Code)), part.PartInformation.ListPrice));
         }
+    
+        // Job 5: an option's swatch (the enterprise's Swatches\<name>.png) is shown when its row is picked, "no swatch" for
+        // one without; the chosen option keeps its swatch for the caller.
+        [Fact]
+        public void Options_dialog_shows_the_swatch_of_an_option()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE OPT_INFO SET SWATCH = 'BLUE' WHERE ID = 1;");
+            Directory.CreateDirectory(Path.Combine(dir, "1", "Swatches"));
+            using (var blue = new System.Drawing.Bitmap(8, 8)) blue.Save(Path.Combine(dir, "1", "Swatches", "BLUE.png"));
+            var seen = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView"), chosen = Find<DataGridView>(f, "selectedOptiondataGridView");
+                void Swatch() => seen.Add(Find<Label>(f, "swatchLabelName").Text + " " + (Find<PictureBox>(f, "swatchPictureBox").Image != null));
+                foreach (int row in new[] { 1, 0 })
+                {
+                    available.CurrentCell = available.Rows[row].Cells[1];
+                    Call(f, "availableOptiondataGridView_Click", available, EventArgs.Empty);
+                    Swatch();
+                }
+                DoubleClickRow(f, 0);
+                chosen.CurrentCell = chosen.Rows[0].Cells[0];
+                Call(f, "selectedOptiondataGridView_CellClick", chosen, new DataGridViewCellEventArgs(0, 0));
+                Swatch();
+                Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "No swatch available False", "BLUE True", "BLUE True" }, seen);
+            ImageData swatch = changed.Single(c => c != null).PartInformation.PartOptions.Single().SwatchData;
+            Assert.Equal(("BLUE", true), (swatch.ImageName, swatch.FilePath.EndsWith("BLUE.png")));
+        }
+
+        // Job 5: Redo in the options dialog drops every choice and starts again at the first group at the base price.
+        [Fact]
+        public void Options_dialog_redo_starts_the_part_again()
+        {
+            AddArmGroup();
+            var steps = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                DoubleClickRow(f, 0); // F1
+                Find<Button>(f, "redoButton").PerformClick();
+                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                    + " " + Find<DataGridView>(f, "selectedOptiondataGridView").Rows.Count + " " + Find<Label>(f, "upchargelabel").Text + " " + Find<Label>(f, "totalPriceLabel").Text);
+                DoubleClickRow(f, 1); // F2
+                DoubleClickRow(f, 1); // A2
+                if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "F1,F2 0 0.00 500.00" }, steps);
+            ManufactureInformation part = changed.Single(c => c != null);
+            Assert.Equal(("F2 A2", 525.0), (string.Join(" ", part.PartInformation.PartOptions.Select(o => o.Code)), part.PartInformation.ListPrice));
+        }
+
+        // Job 5: an option naming a multi-graphic (MGT/MGV) adds its extra 3D graphic (MG_INFO) to the preview, Back takes
+        // it out again; the export file hands the option's drawing information and graphic files to the caller.
+        [Fact]
+        public void Option_with_multi_graphics_adds_its_graphic()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE OPT_INFO SET MGT = 'BASE', MGV = 'F1' WHERE ID = 1;"
+                + "INSERT INTO MG_INFO (ID, CAT_ID, PART_NUM, MGT, MGV, DWG_3D, DWG_3D_OFFSET) VALUES (7, 10, 'TC-100', 'BASE', 'F1', 'TC200', '0;0;10;0');");
+            var layers = new List<string>();
+            onForm = f =>
+            {
+                if (!(f is PartOptionsForm)) { f.Close(); return; }
+                string Layers() => string.Join(",", Viewport(Find<PartPreview.PartPreviewControl>(f, "optionsPartPreviewControl")).Entities.Select(e => e.LayerName));
+                DoubleClickRow(f, 0); // F1
+                layers.Add(Layers());
+                Find<Button>(f, "backupbutton").PerformClick();
+                layers.Add(Layers());
+                DoubleClickRow(f, 0);
+                Find<Button>(f, "acceptButton").PerformClick();
+            };
+            Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            Assert.Equal(new[] { "LEGS", "" }, layers);
+            var graphic = System.Xml.Linq.XDocument.Parse(File.ReadAllText(global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD)))
+                .Descendants("MultiGraphicInformation").Single();
+            Assert.Equal(("7", "TC200", "0;0;10;0", "0;0;10;0"), ((string)graphic.Element("ID"), (string)graphic.Element("Drawing3D"), (string)graphic.Element("Drawing3DOffset"),
+                (string)graphic.Element("DXFBlockInformation").Element("BlockName_GUID_Offset")));
+            Assert.EndsWith("TC200.dxf", (string)graphic.Element("DXFBlockInformation").Element("File"));
+        }
+
+        // Job 5: an option with a layer and material (OPT_MAT) puts the material on that layer of the 3D preview, turned
+        // as the catalog's MAT_ROTATE says; the export file hands the option's rotation to the caller.
+        [Fact]
+        public void Option_material_is_applied_to_the_preview()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE PART_INFO SET DWG_3D = 'TC100' WHERE ID = 3;"
+                + "INSERT INTO OPT_MAT VALUES (1, 10, 'Gold', 'SEAT'); CREATE TABLE MAT_ROTATE (LAYER TEXT, ROTATE INTEGER, DWG_3D TEXT); INSERT INTO MAT_ROTATE VALUES ('SEAT', 90, 'TC100');");
+            File.WriteAllText(Path.Combine(dir, "1", "Symbols", "3D", "TC100.dxf"), "0\nSECTION\n2\nBLOCKS\n0\nBLOCK\n2\nSEAT\n10\n0\n20\n0\n30\n0\n0\n3DFACE\n8\nSEAT\n"
+                + "10\n0\n20\n0\n30\n18\n11\n20\n21\n0\n31\n18\n12\n20\n22\n20\n32\n18\n13\n0\n23\n20\n33\n18\n0\nENDBLK\n0\nENDSEC\n0\nSECTION\n2\nENTITIES\n0\nINSERT\n8\n0\n2\nSEAT\n10\n0\n20\n0\n30\n0\n0\nENDSEC\n0\nEOF\n");
+            var generic = typeof(PartPreview.PartPreviewControl).Assembly.GetType("PartPreview.Properties.Settings").GetProperty("Default").GetValue(null) as System.Configuration.ApplicationSettingsBase;
+            generic["usegenericmaterials"] = true; // a generic material: the catalog's .mat files can't be made here
+            string material = null;
+            try
+            {
+                onForm = f =>
+                {
+                    if (!(f is PartOptionsForm)) { f.Close(); return; }
+                    DoubleClickRow(f, 0); // F1
+                    devDept.Eyeshot.Control.Design vp = Viewport(Find<PartPreview.PartPreviewControl>(f, "optionsPartPreviewControl"));
+                    material = string.Join(",", vp.Blocks["SEAT"].Entities.Select(e => e.GetType().Name + ":" + e.MaterialName));
+                    Find<Button>(f, "acceptButton").PerformClick();
+                };
+                Browse("Acme", "CH", "Seating", "Task", "TC-100");
+            }
+            finally { generic["usegenericmaterials"] = false; }
+            Assert.Equal("Mesh:Gold", material);
+            var option = System.Xml.Linq.XDocument.Parse(File.ReadAllText(global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD)))
+                .Descendants("Option").Single();
+            Assert.Equal(("Gold", "SEAT", "90"), ((string)option.Element("Material"), (string)option.Element("Layer"), (string)option.Element("MaterialRotation")));
+        }
     }
 }
