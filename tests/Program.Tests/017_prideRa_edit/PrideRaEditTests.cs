@@ -483,6 +483,46 @@ namespace prideRa.EditTests
             Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
+        // psUpgradeDwg replaces the picked symbol with its part's 2D block from the catalog (TC100, with the part number),
+        // the other symbol stays; the catalog's enterprise is the active one of PSSymbolsActive.ini, made for the run.
+        // It leaves insertPn's flags set to insert without prompting (a later insertion from the catalog would then repeat
+        // without end) and its handlers on the catalog palette: the flags are put back, the palette made afresh, the ini restored.
+        // Placement 2D: with 2D3D (which psCommon's test leaves set in a full run) the block is the 2D/3D one and each
+        // insertion adds another system variable event.
+        [Fact]
+        public void PsUpgradeDwgReplacesTheSymbolWithThePartsBlock()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1");
+            string ini = psCommon.Methods.psSymbolsActivePathFilename;
+            byte[] saved = File.Exists(ini) ? File.ReadAllBytes(ini) : null;
+            var flags = (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating);
+            string option = psCommon.registry.psPlacementOptionGet();
+            try
+            {
+                psCommon.registry.psPlacementOptionSet("2D");
+                Directory.CreateDirectory(psCommon.Methods.roamingFolder);
+                File.WriteAllText(ini, "[Active Enterprises]\r\n1=ACM - Acme\r\nNumEntries=1\r\n");
+                WithCatalog(() =>
+                {
+                    // The palette made, searching by part number (a new settings store has none), as in PlacementTests.
+                    prideRa.Tests.PrideRaHost.Run(null, "CatInit");
+                    CatalogPaletteControl.catalogReaderControl1.SearchByPart();
+                    Behind(drawing, "PsUpgradeDwg.psUpgradeDwgMethod", desks[0], "");
+                });
+            }
+            finally
+            {
+                if (saved != null) File.WriteAllBytes(ini, saved); else File.Delete(ini);
+                psCommon.registry.psPlacementOptionSet(option);
+                (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating) = flags;
+                prideRa.Tests.PrideRaHost.NewCatalogPalette();
+            }
+            BlockReference[] symbols = ModelSpace<BlockReference>();
+            Assert.Equal(new[] { "DESK", "TC100" }, symbols.Select(b => b.Name).OrderBy(n => n));
+            Assert.Equal("ED-100", Att(symbols.Single(b => b.Name == "TC100").Handle.ToString(), "PSPN"));
+            Assert.Equal("A", Att(desks[1], "TAG1"));
+        }
+
         static string AttId(string handle, string tag)
         {
             Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
