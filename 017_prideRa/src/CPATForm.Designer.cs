@@ -18,7 +18,7 @@ namespace prideRa
             
             catalogReaderControl1.MfcInformationDataChanged += MfcInformationDataChanged;
             catalogReaderControl1.XmlFileGenerated += XMLFileGenerated;
-            catalogReaderControl1.InitializeControl(CatalogReaderControl.CallingApplicationEnum.PDS, true);
+            catalogReaderControl1.InitializeControl(CatalogReaderControl.CallingApplicationEnum.Configura2002, true);
 
             string responseFromLink = catalogReaderControl1.GetServerInformation();
 

@@ -351,6 +351,29 @@ namespace prideRa.EditTests
             }
         }
 
+        // replaceBlock, the catalog reader tab: ED-100 picked in the form's catalog reader (CPATForm) replaces every TC-200
+        // symbol with ED-100's block TC100. It leaves insertPn set to repeat its insertion: the flags are put back.
+        [Fact]
+        public void ReplaceBlockReplacesSymbolsWithACatalogPart()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-200", "TST", "ACM", "");
+            var flags = (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating);
+            try
+            {
+                WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabCatalogReader", "click btnCatalogReader",
+                    "dclick EnterpriseTreeView Acme", "dclick EnterpriseTreeView TST", "dclick EnterpriseTreeView Seating", "dclick EnterpriseTreeView Task",
+                    "dclick EnterpriseTreeView ED-100", "click acceptButton", "click btnApplyAll"));
+            }
+            finally
+            {
+                (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating) = flags;
+                prideRa.Tests.PrideRaHost.NewCatalogPalette();
+            }
+            BlockReference[] symbols = ModelSpace<BlockReference>();
+            Assert.Equal(new[] { "TC100", "TC100" }, symbols.Select(b => b.Name));
+            Assert.Equal("ED-100", Att(symbols[0].Handle.ToString(), "PSPN"));
+        }
+
         // thruView hides the picked symbol behind a see-through copy (material psClear); ThruViewSettings sets the
         // material's opacity from its slider; thruView-Restore removes the copies and shows the symbol again.
         [Fact]
