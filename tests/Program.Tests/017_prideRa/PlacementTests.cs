@@ -1,11 +1,9 @@
 using System;
-using System.Data.SQLite;
 using System.IO;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Utils = Autodesk.AutoCAD.Internal.Utils;
-using Mitavan.Lib;
 using Xunit;
 
 namespace prideRa.Tests
@@ -16,24 +14,13 @@ namespace prideRa.Tests
     [Collection("AutoCAD host")]
     public class PlacementTests : IDisposable
     {
-        readonly string oldData = PMPointer.GetDataPath();
-        readonly string active = PMPointer.GetCatalogsActivePath();
-        readonly byte[] savedActive;
+        readonly Action restore;
         readonly string placement = psCommon.registry.psPlacementOptionGet();
         readonly string dir = Path.Combine(Path.GetTempPath(), "prideRa-catalog-" + Guid.NewGuid().ToString("N"));
 
         public PlacementTests()
         {
-            savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
-            Directory.CreateDirectory(dir);
-            Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
-            Sql(Path.Combine(dir, "master.db"), null, "UPDATE CAT_INFO SET CAT_CODE = 'TST'");
-            Sql(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET CAT_CODE = 'TST'",
-                "UPDATE PART_INFO SET PART_NUM = 'NSAMF1FP', DWG_2D = 'NSAMF1FP', DWG_3D = 'NSAMF1FP' WHERE PART_NUM = 'TC-200'");
-            var catalogs = new System.Data.DataSet();
-            catalogs.ReadXml(active, System.Data.XmlReadMode.ReadSchema);
-            catalogs.Tables["cat"].Rows[0]["CAT_CODE"] = "TST";
-            catalogs.WriteXml(active, System.Data.XmlWriteMode.WriteSchema);
+            restore = PrideRaHost.TstCatalog(dir, "UPDATE PART_INFO SET PART_NUM = 'NSAMF1FP', DWG_2D = 'NSAMF1FP', DWG_3D = 'NSAMF1FP' WHERE PART_NUM = 'TC-200'");
             using (var db = new Database(true, true))
             {
                 using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -55,7 +42,6 @@ namespace prideRa.Tests
                     db.DxfOut(Path.Combine(symbols, "NSAMF1FP.dxf"), 8, DwgVersion.Current);
                 }
             }
-            PMPointer.SaveDataPath(dir);
             psCommon.registry.psPlacementOptionSet("2D");
             PrideRaHost.NewCatalogPalette();
         }
@@ -68,21 +54,10 @@ namespace prideRa.Tests
             CatalogPaletteControl.catalogReaderControl1.SearchByPart();
         }
 
-        static void Sql(string file, string password, params string[] sql)
-        {
-            using (var c = new SQLiteConnection("Data Source=" + file + (password == null ? "" : ";Password=" + password)))
-            {
-                c.Open();
-                foreach (string s in sql)
-                    using (var cmd = new SQLiteCommand(s, c)) cmd.ExecuteNonQuery();
-            }
-        }
-
         public void Dispose()
         {
             psCommon.registry.psPlacementOptionSet(placement);
-            PMPointer.SaveDataPath(oldData);
-            if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
+            restore();
         }
 
         // Job 3: the catalog palette (PSPLACE's work past the licence check) hosts the catalog control; a part picked there

@@ -50,6 +50,33 @@ namespace prideRa.Tests
             prideRa.CatalogPaletteControl.catalogReaderControl1 = null;
         }
 
+        // 008's test catalog data (enterprise Acme, id 1, code ACM; catalog 10) made in dir with its catalog named TST, the
+        // part SQL given run on the catalog, and made the data path; the Action puts the data path and Active_Catalogs.xml back.
+        public static Action TstCatalog(string dir, string partSql)
+        {
+            string old = Mitavan.Lib.PMPointer.GetDataPath(), active = Mitavan.Lib.PMPointer.GetCatalogsActivePath();
+            byte[] saved = File.Exists(active) ? File.ReadAllBytes(active) : null;
+            Directory.CreateDirectory(dir);
+            Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
+            foreach (string db in new[] { "master.db", Path.Combine("1", "Catalogs", "10.db") })
+                using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dir, db) + (db == "master.db" ? "" : ";Password=CATALOG_DB_PASSWORD")))
+                using (var cmd = new System.Data.SQLite.SQLiteCommand("UPDATE CAT_INFO SET CAT_CODE = 'TST'" + (db == "master.db" ? "" : "; " + partSql), c))
+                {
+                    c.Open();
+                    cmd.ExecuteNonQuery();
+                }
+            var catalogs = new System.Data.DataSet();
+            catalogs.ReadXml(active, System.Data.XmlReadMode.ReadSchema);
+            catalogs.Tables["cat"].Rows[0]["CAT_CODE"] = "TST";
+            catalogs.WriteXml(active, System.Data.XmlWriteMode.WriteSchema);
+            Mitavan.Lib.PMPointer.SaveDataPath(dir);
+            return () =>
+            {
+                Mitavan.Lib.PMPointer.SaveDataPath(old);
+                if (saved != null) File.WriteAllBytes(active, saved); else File.Delete(active);
+            };
+        }
+
         public static string Run(string drawing, params string[] script)
         {
             Load();

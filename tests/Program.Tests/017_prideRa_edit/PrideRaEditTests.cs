@@ -175,29 +175,15 @@ namespace prideRa.EditTests
         // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog TST, part ED-100 at 500.00 with the
         // fabric options F1 +10.00 and F2 +5%) as the catalog reader's data path while the action runs.
         // With drawings, ED-100 has the 2D drawing TC100 and the 3D drawing TC100_3D, each a DXF file with a line and the
-        // part number's attribute.
+        // part number's attribute. Placement 2D while the action runs: with 2D3D (which psCommon's test leaves set in a full
+        // run) a part is inserted as its 2D/3D block and each insertion adds another system variable event.
         static void WithCatalog(Action action, bool drawings = true)
         {
-            string old = Mitavan.Lib.PMPointer.GetDataPath(), active = Mitavan.Lib.PMPointer.GetCatalogsActivePath();
-            byte[] savedActive = File.Exists(active) ? File.ReadAllBytes(active) : null;
             string dir = Path.Combine(Path.GetTempPath(), "prideRaEdit-catalog-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Program.Tests.EnterpriseManagerControl.CatalogData.Make(dir);
-            Mitavan.Lib.PMPointer.SaveDataPath(dir);
             // The catalog is named TST, as in the placement tests, and TC-100 is ED-100: the catalog palette keeps the catalogs
             // and parts it read first.
-            foreach (string db in new[] { "master.db", Path.Combine("1", "Catalogs", "10.db") })
-                using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dir, db) + (db == "master.db" ? "" : ";Password=CATALOG_DB_PASSWORD")))
-                using (var cmd = new System.Data.SQLite.SQLiteCommand("UPDATE CAT_INFO SET CAT_CODE = 'TST'" + (db == "master.db" ? ""
-                    : "; UPDATE PART_INFO SET PART_NUM = 'ED-100'" + (drawings ? ", DWG_2D = 'TC100', DWG_3D = 'TC100_3D'" : "") + " WHERE PART_NUM = 'TC-100'"), c))
-                {
-                    c.Open();
-                    cmd.ExecuteNonQuery();
-                }
-            var catalogs = new System.Data.DataSet();
-            catalogs.ReadXml(active, System.Data.XmlReadMode.ReadSchema);
-            catalogs.Tables["cat"].Rows[0]["CAT_CODE"] = "TST";
-            catalogs.WriteXml(active, System.Data.XmlWriteMode.WriteSchema);
+            Action restore = prideRa.Tests.PrideRaHost.TstCatalog(dir,
+                "UPDATE PART_INFO SET PART_NUM = 'ED-100'" + (drawings ? ", DWG_2D = 'TC100', DWG_3D = 'TC100_3D'" : "") + " WHERE PART_NUM = 'TC-100'");
             if (drawings)
             {
                 foreach (string d in new[] { "2D/TC100", "3D/TC100_3D" })
@@ -211,6 +197,8 @@ namespace prideRa.EditTests
             string export = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanleVel", "CatalogReader", "ManufacturerExport_AutoCAD.xml");
             byte[] savedExport = File.Exists(export) ? File.ReadAllBytes(export) : null;
             prideRa.Tests.PrideRaHost.NewCatalogPalette();
+            string option = psCommon.registry.psPlacementOptionGet();
+            psCommon.registry.psPlacementOptionSet("2D");
             try
             {
                 // The catalog reader's last export for AutoCAD, which the palette reads back: ED-100 of this catalog.
@@ -227,8 +215,8 @@ namespace prideRa.EditTests
             }
             finally
             {
-                Mitavan.Lib.PMPointer.SaveDataPath(old);
-                if (savedActive != null) File.WriteAllBytes(active, savedActive); else File.Delete(active);
+                restore();
+                psCommon.registry.psPlacementOptionSet(option);
                 if (savedExport != null) File.WriteAllBytes(export, savedExport); else File.Delete(export);
             }
         }
@@ -510,8 +498,6 @@ namespace prideRa.EditTests
         // the other symbol stays; the catalog's enterprise is the active one of PSSymbolsActive.ini, made for the run.
         // It leaves insertPn's flags set to insert without prompting (a later insertion from the catalog would then repeat
         // without end) and its handlers on the catalog palette: the flags are put back, the palette made afresh, the ini restored.
-        // Placement 2D: with 2D3D (which psCommon's test leaves set in a full run) the block is the 2D/3D one and each
-        // insertion adds another system variable event.
         [Fact]
         public void PsUpgradeDwgReplacesTheSymbolWithThePartsBlock()
         {
@@ -519,10 +505,8 @@ namespace prideRa.EditTests
             string ini = psCommon.Methods.psSymbolsActivePathFilename;
             byte[] saved = File.Exists(ini) ? File.ReadAllBytes(ini) : null;
             var flags = (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating);
-            string option = psCommon.registry.psPlacementOptionGet();
             try
             {
-                psCommon.registry.psPlacementOptionSet("2D");
                 Directory.CreateDirectory(psCommon.Methods.roamingFolder);
                 File.WriteAllText(ini, "[Active Enterprises]\r\n1=ACM - Acme\r\nNumEntries=1\r\n");
                 WithCatalog(() =>
@@ -536,7 +520,6 @@ namespace prideRa.EditTests
             finally
             {
                 if (saved != null) File.WriteAllBytes(ini, saved); else File.Delete(ini);
-                psCommon.registry.psPlacementOptionSet(option);
                 (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating) = flags;
                 prideRa.Tests.PrideRaHost.NewCatalogPalette();
             }
