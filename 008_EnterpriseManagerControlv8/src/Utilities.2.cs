@@ -198,6 +198,7 @@ namespace EnterpriseManagerControl.v8
                     }
                 case CatalogReaderControl.CallingApplicationEnum.AutoCAD:
                 case CatalogReaderControl.CallingApplicationEnum.Configura2002:
+                case CatalogReaderControl.CallingApplicationEnum.PDS:
                     {
                         retVal += @"\ManufacturerExport_AutoCAD.xml";
                         break;

@@ -18,7 +18,7 @@ namespace prideRa
             
             catalogReaderControl1.MfcInformationDataChanged += MfcInformationDataChanged;
             catalogReaderControl1.XmlFileGenerated += XMLFileGenerated;
-            catalogReaderControl1.InitializeControl(CatalogReaderControl.CallingApplicationEnum.Configura2002, true);
+            catalogReaderControl1.InitializeControl(CatalogReaderControl.CallingApplicationEnum.PDS, true);
 
             string responseFromLink = catalogReaderControl1.GetServerInformation();
 

@@ -16,6 +16,7 @@ namespace Program.Tests.psCommon
             Acad.Run(null);
             string ini = ps.Methods.psPlaceAPathFilename;
             string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
+            string placement = ps.registry.psPlacementOptionGet();
             try
             {
                 File.Delete(ini);
@@ -37,6 +38,7 @@ namespace Program.Tests.psCommon
             finally
             {
                 if (saved != null) File.WriteAllText(ini, saved); else File.Delete(ini);
+                ps.registry.psPlacementOptionSet(placement); // later tests place in the mode they found
             }
         }
     }
