@@ -175,8 +175,7 @@ namespace prideRa.EditTests
         // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog TST, part ED-100 at 500.00 with the
         // fabric options F1 +10.00 and F2 +5%) as the catalog reader's data path while the action runs.
         // With drawings, ED-100 has the 2D drawing TC100 and the 3D drawing TC100_3D, each a DXF file with a line and the
-        // part number's attribute. Placement 2D while the action runs: with 2D3D (which psCommon's test leaves set in a full
-        // run) a part is inserted as its 2D/3D block and each insertion adds another system variable event.
+        // part number's attribute. Placement 2D while the action runs: with 2D3D (a workspace's default) a part is inserted as its 2D/3D block and each insertion adds another system variable event.
         static void WithCatalog(Action action, bool drawings = true)
         {
             string dir = Path.Combine(Path.GetTempPath(), "prideRaEdit-catalog-" + Guid.NewGuid().ToString("N"));
