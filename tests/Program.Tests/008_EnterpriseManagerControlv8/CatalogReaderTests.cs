@@ -272,6 +272,36 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(("TC-200", 120.0, 1), (part.PartInformation.Name, part.PartInformation.ListPrice, part.PartInformation.OptionsComplete));
         }
     
+        // Job 2: the browse tree's context menu (collapse all, expand all, collapse the selected enterprise, copy a part's path),
+        // the manufacturer filter showing one enterprise opened, and View > Log File handing the control's log to the viewer.
+        [Fact]
+        public void Browse_tree_menus_filter_and_log()
+        {
+            TreeView tree = Find<TreeView>("EnterpriseTreeView");
+            TreeNode acme = Browse("Acme", "CH", "Seating", "Task").Parent.Parent.Parent;
+            ToolStripItemCollection menu = tree.ContextMenuStrip.Items;
+            menu["toolStripMenuItemCollapseTree"].PerformClick();
+            Assert.False(acme.IsExpanded);
+            menu["toolStripMenuExpandAll"].PerformClick();
+            Assert.True(acme.Nodes[0].Nodes[0].Nodes[0].IsExpanded);
+            tree.SelectedNode = acme.Nodes[0].Nodes[0].Nodes[0].Nodes[1];
+            menu["toolStripMenuItemCopyPartInfo"].PerformClick();
+            Assert.Equal(@"TC-200 : Stool : Acme\CH : Chairs\Seating\Task\TC-200 : Stool", Clipboard.GetText());
+            tree.SelectedNode = acme;
+            menu["toolStripMenuItemCollapseSelected"].PerformClick();
+            Assert.False(acme.IsExpanded);
+
+            Find<ComboBox>("filterManufacturerComboBox").SelectedIndex = 1;
+            Assert.Equal(("Acme", true), (tree.Nodes.Cast<TreeNode>().Single().Text, tree.Nodes[0].IsExpanded));
+
+            Logger log = global::EnterpriseManagerControl.v8.Global.logger;
+            log.Info("log line");
+            ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("ViewlogFileToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
+            // the log file found is handed to the system's viewer (Mono's shell open refuses a plain file: "Access denied")
+            Assert.Contains("log line", File.ReadAllText(log.GetFileName("")));
+            Assert.DoesNotContain("Log file does not exist", File.ReadAllText(log.GetFileName("")));
+        }
+
         // Job 3: search by part number (after the typing pause) and by description, within the limit picked under Search Limits;
         // a part opened from the results is kept in the search history.
         [Fact]
@@ -421,6 +451,8 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.False(File.Exists(block));
             control.SelectBrowserTreeNode(CatalogReaderControl.NodeLevel.TopofTree);
             Assert.Equal("Acme", tree.SelectedNode.Text);
+            control.ExpandTreeNodeByText("CH : Chairs"); // a child of the selected node, opened
+            Assert.Equal(("CH : Chairs", "Seating"), (tree.SelectedNode.Text, tree.SelectedNode.Nodes[0].Text));
 
             control.SaveCatalogReaderLayout();
             Assert.True(File.Exists(global::EnterpriseManagerControl.v8.Utilities.GetApplicationFolder(global::EnterpriseManagerControl.v8.Utilities.DefaultLayoutName())));
