@@ -128,6 +128,7 @@ namespace Mitavan.Lib
                 Process process = new Process ();
                 process.StartInfo.UseShellExecute = true;
                 process.StartInfo.FileName = url;
+                if (Environment.OSVersion.Platform == PlatformID.Unix) process.StartInfo = new ProcessStartInfo ("xdg-open", "\"" + url + "\""); // Mono's shell execute refuses a plain file on Linux
                 process.Start ();
                 return true;
             }

@@ -294,12 +294,20 @@ namespace Program.Tests.EnterpriseManagerControl
             Find<ComboBox>("filterManufacturerComboBox").SelectedIndex = 1;
             Assert.Equal(("Acme", true), (tree.Nodes.Cast<TreeNode>().Single().Text, tree.Nodes[0].IsExpanded));
 
-            Logger log = global::EnterpriseManagerControl.v8.Global.logger;
-            log.Info("log line");
-            ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("ViewlogFileToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
-            // the log file found is handed to the system's viewer (Mono's shell open refuses a plain file: "Access denied")
-            Assert.Contains("log line", File.ReadAllText(log.GetFileName("")));
-            Assert.DoesNotContain("Log file does not exist", File.ReadAllText(log.GetFileName("")));
+            // View > Log File hands the control's log to xdg-open (a script on the PATH that notes its argument)
+            string bin = Path.Combine(dir, "bin"), rec = Path.Combine(dir, "xdg-open.txt"), path = Environment.GetEnvironmentVariable("PATH");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > \"" + rec + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                global::EnterpriseManagerControl.v8.Global.logger.Info("log line");
+                ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("ViewlogFileToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
+                for (int i = 0; i < 50 && (!File.Exists(rec) || File.ReadAllText(rec) == ""); i++) System.Threading.Thread.Sleep(100);
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            Assert.Equal(global::EnterpriseManagerControl.v8.Global.logger.GetFileName(""), File.ReadAllText(rec).Trim());
         }
 
         // Job 3: search by part number (after the typing pause) and by description, within the limit picked under Search Limits;
