@@ -198,6 +198,9 @@ namespace Program.Tests.EnterpriseManagerControl
             return server;
         }
 
+        // The codes of the options the dialog offers for its current group.
+        static string Offered(Form f) => string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code));
+
         static void DoubleClickRow(Form f, int row)
         {
             DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView");
@@ -641,7 +644,7 @@ namespace Program.Tests.EnterpriseManagerControl
             onForm = f =>
             {
                 if (!(f is PartOptionsForm)) { f.Close(); return; }
-                string Group() => string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                string Group() => Offered(f)
                     + " " + Find<Label>(f, "upchargelabel").Text;
                 DoubleClickRow(f, 0); // F1
                 steps.Add(Group());
@@ -696,10 +699,10 @@ namespace Program.Tests.EnterpriseManagerControl
                 System.Drawing.Rectangle cell = chosen.GetCellDisplayRectangle(2, 0, false);
                 Call(f, "selectedOptiondataGridView_MouseDown", chosen, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0)); // the click on the row enables the button
                 Find<Button>(f, "changeSingleOptionButton").PerformClick();
-                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                steps.Add(Offered(f)
                     + " " + Find<Label>(f, "upchargelabel").Text);
                 DoubleClickRow(f, 1); // F2
-                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code)));
+                steps.Add(Offered(f));
                 DoubleClickRow(f, 0); // A1
                 if (!f.IsDisposed && f.Visible) Find<Button>(f, "acceptButton").PerformClick();
             };
@@ -752,7 +755,7 @@ namespace Program.Tests.EnterpriseManagerControl
                 if (!(f is PartOptionsForm)) { f.Close(); return; }
                 DoubleClickRow(f, 0); // F1
                 Find<Button>(f, "redoButton").PerformClick();
-                steps.Add(string.Join(",", Find<DataGridView>(f, "availableOptiondataGridView").Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code))
+                steps.Add(Offered(f)
                     + " " + Find<DataGridView>(f, "selectedOptiondataGridView").Rows.Count + " " + Find<Label>(f, "upchargelabel").Text + " " + Find<Label>(f, "totalPriceLabel").Text);
                 DoubleClickRow(f, 1); // F2
                 DoubleClickRow(f, 1); // A2
