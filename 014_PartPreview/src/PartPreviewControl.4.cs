@@ -292,7 +292,7 @@ namespace PartPreview
             start.Arguments = Globals.logger.GetFileName("PartPreview");
             start.WorkingDirectory = file;
             start.WindowStyle = ProcessWindowStyle.Normal;
-            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) start = new ProcessStartInfo("xdg-open", "\"" + start.Arguments + "\""); // no explorer.exe here
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) { Mitavan.Lib.Utilities.StartProcess(start.Arguments); return; } // no explorer.exe here
             Process process = new Process();
             process.StartInfo = start;
             process.Start();

@@ -96,7 +96,7 @@ namespace PartPreview
 
                 p.StartInfo.FileName = url;
                 p.StartInfo.UseShellExecute = true;
-                if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) p.StartInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + url + "\""); // Mono's shell execute opens nothing on Linux
+                if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) Mitavan.Lib.Utilities.StartProcess(url); else // Mono's shell execute opens nothing on Linux
                 p.Start();
 
             }

@@ -21,7 +21,7 @@ namespace PartPreview
 
         private void txtApp_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + txtApp.Text + "\""); else // Mono's shell execute opens nothing on Linux
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) Mitavan.Lib.Utilities.StartProcess(txtApp.Text); else // Mono's shell execute opens nothing on Linux
             System.Diagnostics.Process.Start(txtApp.Text);
         }
 
@@ -36,7 +36,7 @@ namespace PartPreview
 
         private void Button2_Click(object sender, System.EventArgs e)
         {
-            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanleVel Temp") + "\""); else
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) Mitavan.Lib.Utilities.StartProcess(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanleVel Temp")); else
             System.Diagnostics.Process.Start(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanleVel Temp"));
         }
 

@@ -23,7 +23,8 @@ namespace PartPreview.UI
 
         private void LinkLabel1_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start(System.Environment.OSVersion.Platform == System.PlatformID.Unix ? new System.Diagnostics.ProcessStartInfo("xdg-open", "http://www.devdept.com") : new System.Diagnostics.ProcessStartInfo("http://www.devdept.com") { UseShellExecute = true });
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix) Mitavan.Lib.Utilities.StartProcess("http://www.devdept.com"); else // Mono's shell execute opens nothing on Linux
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("http://www.devdept.com") { UseShellExecute = true });
         }
 
         protected override void Dispose(bool disposing)

@@ -22,9 +22,9 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
         public static void SetSystemVariable(string name, object value)
         {
             bool changed = SystemVariables.Set(name, value);
-            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name.ToUpperInvariant(), changed));
+            OnSystemVariableChanged(name.ToUpperInvariant(), changed);
         }
-        internal static void OnSystemVariableChanged(string name) => SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
+        internal static void OnSystemVariableChanged(string name, bool changed = true) => SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, changed));
         public static void ShowAlertDialog(string message) => Console.WriteLine("[alert] " + message);
     }
 }
