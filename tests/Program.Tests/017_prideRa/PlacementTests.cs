@@ -46,14 +46,6 @@ namespace prideRa.Tests
             PrideRaHost.NewCatalogPalette();
         }
 
-        // The catalog palette made (CatInit) and searching by part number, as its search menu sets it: under Mono a new
-        // settings store gave the catalog reader an empty search mode, in which a part-number search finds nothing.
-        static void PaletteSearchingByPartNumber()
-        {
-            PrideRaHost.Run(null, "CatInit");
-            CatalogPaletteControl.catalogReaderControl1.SearchByPart();
-        }
-
         public void Dispose()
         {
             psCommon.registry.psPlacementOptionSet(placement);
@@ -82,7 +74,7 @@ namespace prideRa.Tests
         public void PnPlacesThePartNumberTyped()
         {
             Utils.AddCommand("prideRa tests", "PN-PASSED", "PN-PASSED", CommandFlags.Modal, () => new PartPlaceForm().ShowDialog());
-            PaletteSearchingByPartNumber();
+            PrideRaHost.PaletteSearchingByPartNumber();
             string list = PrideRaHost.Run(null, "PN-PASSED", "set txtPartNumber NSAMF1FP", "click btnPlace", "click acceptButton", "30,40", "", "", "LIST", "last");
             Assert.Contains("Block Name: \"NSAMF1FP\"", list);
             Assert.Contains("at point, X=30.0000  Y=40.0000", list);
@@ -94,7 +86,7 @@ namespace prideRa.Tests
         public void PnpPlacesThePartNumberTypedInThePalette()
         {
             Utils.AddCommand("prideRa tests", "PNP-PASSED", "PNP-PASSED", CommandFlags.Modal, () => PrideRaHost.Call("DragDrop", "DragDropMethod"));
-            PaletteSearchingByPartNumber();
+            PrideRaHost.PaletteSearchingByPartNumber();
             string list = PrideRaHost.Run(null, "PNP-PASSED", "set txtPartNumber NSAMF1FP", "click btnPlace", "click acceptButton", "70,80", "", "", "LIST", "last");
             Assert.Contains("Block Name: \"NSAMF1FP\"", list);
             Assert.Contains("at point, X=70.0000  Y=80.0000", list);

@@ -50,6 +50,14 @@ namespace prideRa.Tests
             prideRa.CatalogPaletteControl.catalogReaderControl1 = null;
         }
 
+        // The catalog palette made (CatInit) and searching by part number, as its search menu sets it: under Mono a new
+        // settings store gave the catalog reader an empty search mode, in which a part-number search finds nothing.
+        public static void PaletteSearchingByPartNumber()
+        {
+            Run(null, "CatInit");
+            prideRa.CatalogPaletteControl.catalogReaderControl1.SearchByPart();
+        }
+
         // 008's test catalog data (enterprise Acme, id 1, code ACM; catalog 10) made in dir with its catalog named TST, the
         // part SQL given run on the catalog, and made the data path; the Action puts the data path and Active_Catalogs.xml back.
         public static Action TstCatalog(string dir, string partSql)

@@ -510,9 +510,7 @@ namespace prideRa.EditTests
                 File.WriteAllText(ini, "[Active Enterprises]\r\n1=ACM - Acme\r\nNumEntries=1\r\n");
                 WithCatalog(() =>
                 {
-                    // The palette made, searching by part number (a new settings store has none), as in PlacementTests.
-                    prideRa.Tests.PrideRaHost.Run(null, "CatInit");
-                    CatalogPaletteControl.catalogReaderControl1.SearchByPart();
+                    prideRa.Tests.PrideRaHost.PaletteSearchingByPartNumber();
                     Behind(drawing, "PsUpgradeDwg.psUpgradeDwgMethod", desks[0], "");
                 });
             }
