@@ -135,12 +135,11 @@ namespace layerTools
                 getStirng = ed.GetString(pSop);
                 if (getStirng.Status == PromptStatus.OK)
                 {
-                    lyrName = getStirng.StringResult;
-                    if (Methods.existLayer(lyrName) == false)
+                    if (Methods.existLayer(getStirng.StringResult) == false)
                     {
-                        Methods.createLayer(lyrName);
+                        Methods.createLayer(lyrName = getStirng.StringResult);
                     }
-                    else if (Methods.existLayer(lyrName) == true)
+                    else if (Methods.existLayer(getStirng.StringResult) == true)
                     {
                         MessageBox.Show("The layer name you entered already exists in this drawing.\nPlease enter a new layer name.", "Create Layer", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }

@@ -93,7 +93,7 @@ namespace layerTools
                 foreach(string EntName in prevSelected)
                 {
                     if(layerNames.Contains(EntName)) 
-                        { lstBxLayers.SetSelected(Array.IndexOf(layerNames, EntName), true); }
+                        { int i = entityYesNo ? lstBxLayers.FindString(EntName + "  (") : lstBxLayers.FindStringExact(EntName); if (i >= 0) lstBxLayers.SetSelected(i, true); }
                 }
             }
         }

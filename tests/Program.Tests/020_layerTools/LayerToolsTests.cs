@@ -31,5 +31,29 @@ namespace Program.Tests.layerTools
                 "set lstBxMergeTo B  (Entities: 1, Blocks: 1)", "click btnOK", "click btnOK");
             Assert.Equal("B", Acad.Get<Line>(h[0]).Layer);
         }
+
+        // With entity counts on, the list leaves the xref layer out: the saved layers are picked again by name.
+        [Fact]
+        public void ListEntitiesOnLayer_PicksTheSavedLayersAgain_WithXrefLayersLeftOut()
+        {
+            string dwg = Acad.Drawing(out _, (Acad.Line(0, 0, 1, 1), "A|X"), (Acad.Line(2, 2, 3, 3), "DOORS"), (Acad.Line(4, 4, 5, 5), "WALLS"));
+            string reg = global::layerTools.ListEntitiesOnLayer.regFolder;
+            Registry.CurrentUser.DeleteSubKeyTree(reg, false);
+            global::Common.Methods.saveLast(reg, "chkBxEntityCount", "1");
+            global::Common.Methods.saveLast(reg, "rdBtnNothing", "1");
+            global::Common.Methods.saveLast(reg, "previousSelected", "DOORS,WALLS,");
+            string output = Acad.Run(dwg, "NETLOAD", typeof(global::layerTools.Methods).Assembly.Location, "listEntitiesOnLayer", "click btnOK");
+            Assert.Contains("LINE Layer: \"DOORS\"", output);
+            Assert.Contains("LINE Layer: \"WALLS\"", output);
+        }
+
+        // A name already in use is refused and asked for again.
+        [Fact]
+        public void TestCreateLayer_AsksAgainAfterAnExistingName()
+        {
+            string dwg = Acad.Drawing(out _, (Acad.Line(0, 0, 1, 1), "DOORS"));
+            Acad.Run(dwg, "NETLOAD", typeof(global::layerTools.Methods).Assembly.Location, "testCreateLayer", "DOORS", "click OK", "WALLS");
+            Assert.Equal("WALLS", Layer("WALLS").Name);
+        }
     }
 }
