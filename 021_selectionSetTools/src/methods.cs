@@ -371,7 +371,7 @@ namespace selectionSetTools
             selBorder.Add(new Point3d(pp1.X, pp2.Y, point.Z));//Lower Right
             selBorder.Add(pp1);//top right
             selBorder.Add(new Point3d(pp2.X, pp1.Y, point.Z));//top left
-            PromptSelectionResult psr;
+            PromptSelectionResult psr = ed.SelectCrossingPolygon(selBorder);
             if (leavePline == true)
             {
                 var lck = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument();
@@ -400,7 +400,6 @@ namespace selectionSetTools
                 lck.Dispose();
             }
 
-            psr = ed.SelectCrossingPolygon(selBorder);
             if (psr.Status != PromptStatus.OK) return null;
             return psr.Value;
         }

@@ -10,9 +10,10 @@ namespace Program.Tests.selectionSetTools
         public void SsGetAtPoint2_DrawsThePickSquareAndCountsWhatCrossesIt()
         {
             string dwg = Acad.Drawing(out _, (Acad.Line(-5, -5, 5, 5), "A"), (Acad.Line(100, 100, 110, 100), "A"));
-            string output = Acad.Run(dwg, "NETLOAD", typeof(global::selectionSetTools.Methods).Assembly.Location, "ssGetAtPoint2", "0,0");
-            // The crossing line and the new pick square; the far line stays out.
-            Assert.Contains("Entitys at point selected: 2", output);
+            string output = Acad.Run(dwg, "NETLOAD", typeof(global::selectionSetTools.Methods).Assembly.Location, "ssGetAtPoint2", "0,0", "LIST", "all");
+            // The crossing line only (the far line stays out); the pick square is drawn after the selection.
+            Assert.Contains("Entitys at point selected: 1", output);
+            Assert.Contains("LWPOLYLINE", output);
         }
     }
 }
