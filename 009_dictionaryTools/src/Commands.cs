@@ -16,6 +16,8 @@ namespace dictionaryTools {
     public class Commands {
         // Mono has no internet cache folder (answers ""): the temp folder stands for it there.
         static string InternetCache => Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) is string c && c.Length > 0 ? c : Path.GetTempPath();
+        // Mono's shell execute refuses a plain file on Linux ("Access denied"): the file goes to xdg-open there.
+        static void Show(FileInfo file) { if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + file.FullName + "\""); else Process.Start(file.FullName); }
         [CommandMethod("listDictionaries")]
         public static void SetDictionary() {
             Document doc = acApp.DocumentManager.MdiActiveDocument;
@@ -225,7 +227,7 @@ namespace dictionaryTools {
             FileInfo file = null;
             DirectoryInfo folder = new DirectoryInfo(InternetCache);
             file = Methods.WriteBinaryXData(id, "file", folder);
-            System.Diagnostics.Process.Start(file.FullName);
+            Show(file);
         }
 
         [CommandMethod("GetSelXData")]
@@ -356,7 +358,7 @@ namespace dictionaryTools {
             ObjectId id = doc.Editor.GetEntity("Select:").ObjectId;
             DirectoryInfo folder = new DirectoryInfo(InternetCache);
             FileInfo file = Methods.WriteBinaryExtDictinoary(id, "file", folder);
-            System.Diagnostics.Process.Start(file.FullName);
+            Show(file);
         }
         [CommandMethod("AddDictionaryToSel")]
         public void AddDictionaryToSel() {

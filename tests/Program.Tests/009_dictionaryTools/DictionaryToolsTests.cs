@@ -26,19 +26,30 @@ namespace Program.Tests.dictionaryTools
         }
 
         [Fact]
-        public void FilesKeptInXdataAndExtensionDictionary_ComeBackWhole()
+        public void FilesKeptInXdataAndExtensionDictionary_ComeBackWholeAndAreShown()
         {
             string dwg = Acad.Drawing(out string[] h, (Acad.Line(0, 0, 1, 1), "0"));
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "in")).FullName, "kept-" + Guid.NewGuid().ToString("N") + ".bin");
             byte[] data = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(file, data);
-            Acad.Run(dwg, "NETLOAD", typeof(global::dictionaryTools.Methods).Assembly.Location,
-                "AddFileToSelected", "file " + file, h[0], "SaveFileFromSelected", h[0], "file " + dir,
-                "AddExtDictionaryBinaryToSel", "file " + file, h[0], "ShowExtDictionaryFileSel", h[0]);
+            // The Show commands hand the file to xdg-open (a script on the PATH that notes its argument).
+            string bin = Directory.CreateDirectory(Path.Combine(dir, "bin")).FullName, rec = Path.Combine(dir, "xdg-open.txt"), path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> \"" + rec + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                Acad.Run(dwg, "NETLOAD", typeof(global::dictionaryTools.Methods).Assembly.Location,
+                    "AddFileToSelected", "file " + file, h[0], "SaveFileFromSelected", h[0], "file " + dir, "ShowFileFromSelected", h[0],
+                    "AddExtDictionaryBinaryToSel", "file " + file, h[0], "ShowExtDictionaryFileSel", h[0]);
+                for (int i = 0; i < 50 && (!File.Exists(rec) || File.ReadAllLines(rec).Length < 2); i++) System.Threading.Thread.Sleep(100);
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, Path.GetFileName(file))));
             string shown = Path.Combine(Path.GetTempPath(), Path.GetFileName(file));
             Assert.Equal(data, File.ReadAllBytes(shown));
+            Assert.Equal(new[] { shown, shown }, File.ReadAllLines(rec));
         }
     }
 }
