@@ -43,7 +43,7 @@ namespace psCommon
         public static string psAttR21PathFilename = Methods.getPsAttR21PathFilename();
         public static string psAttR21OEMPathFilename = Methods.getPsAttR21OEMPathFilename();
         public const string pathWithEnv = "%USERPROFILE%\\AppData\\Roaming\\LanleVel\\att.ini";
-        public static string filePath = Environment.ExpandEnvironmentVariables(pathWithEnv);
+        public static string filePath = getRoamingFolder() + "\\ATT.ini"; // the name the setup program fills
         public static string psAttR22PathFilename = filePath;
         public static string psAttR22OEMPathFilename = Methods.getPsAttR22OEMPathFilename();
         public static string psAttR23PathFilename = Methods.getPsAttR23PathFilename();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 using ps = psCommon;
 
@@ -40,6 +41,22 @@ namespace Program.Tests.psCommon
                 if (saved != null) File.WriteAllText(ini, saved); else File.Delete(ini);
                 ps.registry.psPlacementOptionSet(placement); // later tests place in the mode they found
             }
+        }
+
+        // The ATT.ini that the setup program puts in the roaming LanleVel folder is the one read for the attribute tags.
+        [Fact]
+        public void AttIni_IsReadFromTheFolderTheSetupFills()
+        {
+            Acad.Run(null);
+            string ini = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LanleVel", "ATT.ini");
+            string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(ini));
+                File.WriteAllText(ini, "[PartNum]\n1=MYPN\n2=PSPN\n");
+                Assert.Equal(new[] { "MYPN", "PSPN" }, global::psAcCommon.Methods.getAttIniAttributes("PartNum").Take(2));
+            }
+            finally { if (saved != null) File.WriteAllText(ini, saved); else File.Delete(ini); }
         }
     }
 }
