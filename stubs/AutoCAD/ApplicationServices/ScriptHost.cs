@@ -71,6 +71,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         {
             Reset();
             RegisterNative();
+            ComAttach.Register();
             // Windows always has USERPROFILE, and the parts build paths on it.
             if (Environment.GetEnvironmentVariable("USERPROFILE") == null)
                 Environment.SetEnvironmentVariable("USERPROFILE", Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));

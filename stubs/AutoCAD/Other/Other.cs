@@ -162,20 +162,45 @@ namespace Autodesk.AutoCAD.Customization
         public ButtonItem(ButtonGroup parent, MenuMacro macro) { Parent = parent; MenuMacroReference = new MenuMacroReference { macro = macro.macro }; }
         public void Replace(ButtonItem other) { MenuMacroReference = other.MenuMacroReference; }
     }
-    public class ButtonGroup { public List<ButtonItem> ButtonItems { get; } = new List<ButtonItem>(); }
+    public class ButtonGroup { public string Name { get; set; } = ""; public List<ButtonItem> ButtonItems { get; } = new List<ButtonItem>(); }
     public class MenuGroup
     {
         public List<ButtonGroup> MouseButtons { get; } = new List<ButtonGroup>();
         public List<MacroGroup> MacroGroups { get; } = new List<MacroGroup>();
     }
-    // A customization file is a package; the stand-in keeps the groups in memory and writes nothing back.
+    // A customization file is a package; the stand-in keeps the groups in memory and saves them in a text form of its own
+    // ("MacroGroup NAME", "MouseButtons NAME" and under it a line "\tNAME\tCOMMAND\tID" a button). A file in any other form
+    // (a package, an empty file) opens with AutoCAD's default main menu group: the macro group ACAD and the mouse-button groups.
     public class CustomizationSection
     {
-        public CustomizationSection(string fileName) { CUIFileName = fileName; }
+        const string Header = "; AutoCAD stand-in customization";
+        static readonly string[] Default = { Header, "MacroGroup ACAD",
+            "MouseButtons Click", "\tEnter\t;\tID_MouseEnter", "\tSnap Menu\t$P0=SNAP $p0=*\tID_SnapMenu",
+            "MouseButtons Shift+Click", "\tSnap Menu\t$P0=SNAP $p0=*\tID_SnapMenu",
+            "MouseButtons Ctrl+Click", "\tSnap Menu\t$P0=SNAP $p0=*\tID_SnapMenu",
+            "MouseButtons Ctrl+Shift+Click", "\tSnap Menu\t$P0=SNAP $p0=*\tID_SnapMenu" };
+        public CustomizationSection(string fileName)
+        {
+            CUIFileName = fileName;
+            string[] lines = System.IO.File.Exists(fileName) ? System.IO.File.ReadAllLines(fileName) : new string[0];
+            ButtonGroup group = null;
+            foreach (string l in lines.FirstOrDefault() == Header ? lines : Default)
+            {
+                string[] f = l.Split('\t');
+                if (l.StartsWith("MacroGroup ")) MenuGroup.MacroGroups.Add(new MacroGroup { Name = l.Substring(11) });
+                else if (l.StartsWith("MouseButtons ")) MenuGroup.MouseButtons.Add(group = new ButtonGroup { Name = l.Substring(13) });
+                else if (f.Length == 4) group.ButtonItems.Add(new ButtonItem(group, new MenuMacro(MenuGroup.MacroGroups[0], f[1], f[2], f[3])));
+            }
+        }
         public string CUIFileName { get; }
         public string CUIFileBaseName => System.IO.Path.GetFileNameWithoutExtension(CUIFileName);
         public MenuGroup MenuGroup { get; } = new MenuGroup();
-        public bool Save(bool saveAll) => true;
+        public bool Save(bool saveAll)
+        {
+            System.IO.File.WriteAllLines(CUIFileName, new[] { Header }.Concat(MenuGroup.MacroGroups.Select(g => "MacroGroup " + g.Name)).Concat(MenuGroup.MouseButtons.SelectMany(g =>
+                new[] { "MouseButtons " + g.Name }.Concat(g.ButtonItems.Select(b => string.Join("\t", "", b.MenuMacroReference.macro.Name, b.MenuMacroReference.macro.Command, b.MenuMacroReference.macro.ElementID))))));
+            return true;
+        }
     }
 }
 

@@ -187,6 +187,15 @@ namespace dordeLin.Tests
                 output.Split('\n').Where(l => l.Contains("[alert]")).Select(l => l.Substring(l.IndexOf("]") + 2, l.IndexOf(',') - l.IndexOf("]") - 2)));
         }
 
+        // The layer form shows ArWall's colour 7 as white on the host's black model space (nordeTix Options).
+        [Fact]
+        public void SetLayersOpensOnANewDrawingWithArWallsColour()
+        {
+            Assert.Contains("[LayersSetArchForm] close", Run(null, "psSetLayers", "close"));
+            Assert.Equal("Color: White", LayersSetArchForm.allUCs[0].btnColor.Text);
+            Assert.Equal(System.Drawing.Color.White, LayersSetArchForm.allUCs[0].btnColor.BackColor);
+        }
+
         [Fact]
         public void SelPtAnswersThePointPicked()
         {

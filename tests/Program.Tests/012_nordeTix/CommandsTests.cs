@@ -1,5 +1,6 @@
 // nordeTix's commands run through the stand-in host from a script.
 using System.IO;
+using Autodesk.AutoCAD.Customization;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Xunit;
@@ -79,6 +80,32 @@ namespace Program.Tests.nordeTix
 
             Host.Run(Load, "distanceInputClearRegistry", "QUIT");
             Assert.Null(global::Common.Methods.readLast(@"Software\nordeTix\DistanceInput", "savedDistanceValues"));
+        }
+
+        // Options attaches to the host by the ProgID that CurVer names and reads its preferences.
+        [Fact]
+        public void Options_AnswerTheHostsDisplayColoursAndSupportPath()
+        {
+            string output = Host.Run(Load, "getBackgroundColorModelSpace", "getBackgroundColorPaperSpace", "isBackgroundColorModelSpaceBlack",
+                "isBackgroundColorModelSpaceWhite", "getSupportPaths", "QUIT");
+            Assert.Contains("Model Space Background Color: 0", output);
+            Assert.Contains("Layout (Paper Space) Background Color: 16777215", output);
+            Assert.Contains("Black? Yes", output);
+            Assert.Contains("White? No", output);
+            Assert.Contains("Support Paths:\n\t" + Path.Combine(Host.Root, "stubs/AutoCAD/bin"), output);
+        }
+
+        // At load the main CUIX (MENUNAME) gets Distance Input as the first button of the third mouse-button group, is saved
+        // and reloaded; a later load finds it there and leaves the file alone.
+        [Fact]
+        public void Load_PutsDistanceInputOnTheMainCuixsMouseButtons()
+        {
+            string menu = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "acad");
+            File.WriteAllText(menu + ".cuix", "");
+            Assert.Contains("Command: cuiload", Host.Run("MENUNAME", menu, Load, "QUIT"));
+            var item = new CustomizationSection(menu + ".cuix").MenuGroup.MouseButtons[2].ButtonItems[0];
+            Assert.Equal("'distanceInput", item.MenuMacroReference.macro.Command);
+            Assert.DoesNotContain("Command: cuiload", Host.Run("MENUNAME", menu, Load, "QUIT"));
         }
     }
 }
