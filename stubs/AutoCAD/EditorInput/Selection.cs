@@ -275,7 +275,11 @@ namespace Autodesk.AutoCAD.EditorInput
             return c;
         }
         static double Orient(Point2d a, Point2d b, Point2d c) => (b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X);
+        // Segments on one line cross only where they overlap: a point of one lies within the other.
         static bool Cross(Point2d a, Point2d b, Point2d c, Point2d d) =>
-            Orient(a, b, c) * Orient(a, b, d) <= 0 && Orient(c, d, a) * Orient(c, d, b) <= 0;
+            Orient(a, b, c) * Orient(a, b, d) <= 0 && Orient(c, d, a) * Orient(c, d, b) <= 0
+            && (Orient(a, b, c) != 0 || Orient(a, b, d) != 0 || Within(a, b, c) || Within(a, b, d) || Within(c, d, a));
+        static bool Within(Point2d a, Point2d b, Point2d p) =>
+            p.X >= Math.Min(a.X, b.X) && p.X <= Math.Max(a.X, b.X) && p.Y >= Math.Min(a.Y, b.Y) && p.Y <= Math.Max(a.Y, b.Y);
     }
 }
