@@ -1,5 +1,6 @@
 // Stand-in of the AutoCAD .NET API (Autodesk.AutoCAD.EditorInput), written from the parts' calls:
-// jigs (Editor.Drag feeds the next script point to Sampler, then Update / WorldDraw, and answers the point's status),
+// jigs (Editor.Drag feeds the next script point to Sampler, then Update / WorldDraw, once as the cursor's move and once as
+// the pick, and answers the point's status),
 // and the point monitor's event arguments.
 using System;
 using System.Collections.Generic;
@@ -56,14 +57,18 @@ namespace Autodesk.AutoCAD.EditorInput
         readonly Editor editor;
         internal JigPrompts(Editor ed) { editor = ed; }
         internal PromptPointResult Last;
-        public PromptPointResult AcquirePoint(JigPromptPointOptions options) => Last = editor.AcquirePoint(options);
+        internal bool Picking;
+        // While picking, the point the cursor has moved to is picked again.
+        public PromptPointResult AcquirePoint(JigPromptPointOptions options) => Picking ? Last : Last = editor.AcquirePoint(options);
         public PromptPointResult AcquirePoint(string message) => AcquirePoint(new JigPromptPointOptions(message));
     }
 
     public abstract class Jig
     {
         protected abstract SamplerStatus Sampler(JigPrompts prompts);
-        // One drag: the next script point is the pick that ends it.
+        // One drag: the next script point is the pick that ends it. As in AutoCAD, the cursor moves there first: the jig is
+        // sampled and drawn at the point, then sampled and drawn again for the pick, so an Update or WorldDraw that reads the
+        // previous sample draws from the point (in AutoCAD from one mouse step before it), not from where the drag began.
         internal PromptResult Run(Editor ed)
         {
             var prompts = new JigPrompts(ed);
@@ -71,6 +76,12 @@ namespace Autodesk.AutoCAD.EditorInput
             PromptPointResult last = prompts.Last;
             if (s == SamplerStatus.Cancel || last == null || last.Status == PromptStatus.Cancel) return new PromptResult(PromptStatus.Cancel, null);
             Refresh();
+            if (last.Status == PromptStatus.OK)
+            {
+                prompts.Picking = true;
+                if (Sampler(prompts) == SamplerStatus.Cancel) return new PromptResult(PromptStatus.Cancel, null);
+                Refresh();
+            }
             return new PromptResult(last.Status, last.StringResult);
         }
         internal abstract void Refresh();

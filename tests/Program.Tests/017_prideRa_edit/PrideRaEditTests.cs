@@ -144,6 +144,22 @@ namespace prideRa.EditTests
             }
         }
 
+        // NumInc's circle border is drawn around the placed number.
+        [Fact]
+        public void NumIncDrawsTheCircleAroundTheNumber()
+        {
+            Run(Drawing(out string[] desks, out string text), "NumInc", "set Border Circle", "click btnOK", "5,5", "");
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                var number = ms.Cast<ObjectId>().Select(i => tr.GetObject(i, OpenMode.ForRead)).OfType<DBText>().Single(t => t.TextString == "1");
+                var circle = ms.Cast<ObjectId>().Select(i => tr.GetObject(i, OpenMode.ForRead)).OfType<Circle>().Single();
+                Extents3d e = number.GeometricExtents;
+                Assert.Equal(e.MinPoint + (e.MaxPoint - e.MinPoint) / 2, circle.Center);
+            }
+        }
+
         // uText writes the chosen symbol values (part number, tag 1) into the user-text attributes of the selected symbols.
         [Fact]
         public void UTextFillsUserTextAttributes()
