@@ -2,7 +2,8 @@
 // or a new one, reads a script a line at a time and runs it the way AutoCAD runs a script:
 //   a command name runs the command; the lines after it answer its prompts (see Editor); a script that runs out answers Cancel;
 //   NETLOAD <path> loads a plug-in assembly (IExtensionApplication.Initialize, [CommandMethod]s, [LispFunction]s);
-//   built-in commands: NETLOAD, DELAY, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
+//   built-in commands: NETLOAD, DELAY, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, SELECT (objects picked
+//   before a command: the next command's pick-first set, cleared when that command ends), and the AutoCAD commands
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, VPOINT, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
 //   a modal form takes the next lines: "set NAME VALUE", "click NAME" (a button without a name by its text; a tab page is shown),
@@ -247,6 +248,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 Console.WriteLine("\nUnhandled exception in command " + name.ToUpperInvariant() + ":\n" + e);
             }
             if (ok) doc.OnCommandEnded(doc.CommandInProgress); else doc.OnCommandFailed(doc.CommandInProgress);
+            // The pick-first set serves the one command after SELECT: a command's end clears it.
+            if (doc.CommandInProgress != "SELECT") doc.Editor.ImpliedSelection = null;
             doc.CommandInProgress = previous;
         }
 
@@ -360,6 +363,13 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         return true;
                     }
                 case "LIST": List(ed.GetSelection()); return true;
+                case "SELECT":
+                    {
+                        // Objects selected before a command (noun-verb): the next command finds them as its pick-first set.
+                        PromptSelectionResult s = ed.GetSelection();
+                        if (s.Status == PromptStatus.OK) ed.SetImpliedSelection(s.Value);
+                        return true;
+                    }
                 case "SAVEAS": case "SAVE":
                     {
                         string p = Ask("Save drawing as: ");

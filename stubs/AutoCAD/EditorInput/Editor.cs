@@ -140,8 +140,7 @@ namespace Autodesk.AutoCAD.EditorInput
     public class PromptDoubleOptions : PromptNumericalOptions
     {
         public PromptDoubleOptions(string message) : base(message) { }
-        double def;
-        public double DefaultValue { get => def; set { def = value; UseDefaultValue = true; } }
+        public double DefaultValue { get; set; }
     }
     public class PromptDistanceOptions : PromptDoubleOptions
     {
@@ -162,8 +161,7 @@ namespace Autodesk.AutoCAD.EditorInput
     public class PromptIntegerOptions : PromptNumericalOptions
     {
         public PromptIntegerOptions(string message) : base(message) { }
-        int def;
-        public int DefaultValue { get => def; set { def = value; UseDefaultValue = true; } }
+        public int DefaultValue { get; set; }
         public int LowerLimit { get; set; } = int.MinValue;
         public int UpperLimit { get; set; } = int.MaxValue;
     }
