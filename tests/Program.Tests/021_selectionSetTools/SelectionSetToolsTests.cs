@@ -20,9 +20,9 @@ namespace Program.Tests.selectionSetTools
         public void SsGetAtPoint2_LeavesOutAPickSquareOnTheSameLinesThatDoesNotTouchIt()
         {
             string dwg = Acad.Drawing(out _);
-            // The second pick square's top and bottom lie on the lines of the first one's, far from it: each counts only itself.
+            // The second pick square's top and bottom lie on the lines of the first one's, far from it: neither finds anything.
             string output = Acad.Run(dwg, "NETLOAD", typeof(global::selectionSetTools.Methods).Assembly.Location, "ssGetAtPoint2", "0,0", "ssGetAtPoint2", "1000,0");
-            Assert.Equal(2, output.Split(new[] { "Entitys at point selected: 1" }, System.StringSplitOptions.None).Length - 1);
+            Assert.DoesNotContain("Entitys at point selected", output);
         }
     }
 }
