@@ -418,9 +418,9 @@ namespace dordeLin {
                 if (opening01 != null) {
                     opening01.Layer = wallLayer.Name;
                     addEntityToBlockDefinition(acTrans, acBlkTblRec, opening01);
-                    Wall2.applyWallXData(Wall.xDataWallOpeningJamb, opening02.Handle.ToString(), wallHeight, doorHeight, opening01.ObjectId);
                     opening02.Layer = wallLayer.Name;
                     addEntityToBlockDefinition(acTrans, acBlkTblRec, opening02);
+                    Wall2.applyWallXData(Wall.xDataWallOpeningJamb, opening02.Handle.ToString(), wallHeight, doorHeight, opening01.ObjectId);
                     Wall2.applyWallXData(Wall.xDataWallOpeningJamb, opening01.Handle.ToString(), wallHeight, doorHeight, opening02.ObjectId);
                 }
                 acTrans.Commit();

@@ -42,7 +42,7 @@ namespace dordeLin
         public static double rad280 { get; set; }
         public static double rad350 { get; set; }
 
-        public static void breakWallLine(acDbMgd.Transaction acTrans, acDbMgd.BlockTableRecord acSpace, Line line,
+        public static Line breakWallLine(acDbMgd.Transaction acTrans, acDbMgd.BlockTableRecord acSpace, Line line,
             Point3d intersectionPoint0, Point3d intersectionPoint1)
         {
             Line newline = new Line();
@@ -58,6 +58,7 @@ namespace dordeLin
                 line.EndPoint = intersectionPoint0;
             }
             setWallLineProperties(acTrans, acSpace, newline, line);
+            return newline;
         }
 
         public static ObjectId checkForDoorInSS(SelectionSet ss)
@@ -146,6 +147,7 @@ namespace dordeLin
 
                 Point2d pt2d = ptIntersection.Convert2d(plane00);
                 ret = (pt2d - line01.StartPoint.Convert2d(plane00)).Angle;
+                if (nordeTix.Comparer.Equals(ret, Common.Angles.Degrees_Radians_Conversion(360))) ret = 0;
             }
             return ret;
 

@@ -318,6 +318,12 @@ namespace dordeLin
 
                                                 if (jambLine1 != null && jambLine2 != null)
                                                 {
+                                                    foreach (Line jambLine in new[] { jambLine1, jambLine2 })
+                                                    {
+                                                        TypedValue[] jambXData = dictionaryTools.Methods.GetXData(jambLine.ObjectId, Commands.psDrawWallsSoftwareName).AsArray();
+                                                        jambXData[2] = new TypedValue((int)DxfCode.ExtendedDataHandle, (jambLine == jambLine1 ? jambLine2 : jambLine1).Handle.ToString());
+                                                        dictionaryTools.Methods.AddXData(jambLine.ObjectId, new ResultBuffer(jambXData));
+                                                    }
                                                     Plane plane = new Plane(new Point3d(0, 0, 0), Vector3d.ZAxis);
 
                                                     var fEndPoint = lineFirst.StartPoint.Convert2d(plane);

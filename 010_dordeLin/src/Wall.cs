@@ -563,7 +563,7 @@ namespace dordeLin
 
                         applyWallXData(xDataWallSeg,
                                        Methods.getOtherWallLineHandle(slsl.ObjectId),
-                                       wallHeight,
+                                       Methods.getWallHeight(slsl.ObjectId),
                                        lineReplacement.ObjectId
                                        );
                     }

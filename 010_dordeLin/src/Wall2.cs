@@ -52,7 +52,7 @@ namespace dordeLin
 
         //Xdata Strings
         public static string xDataWallSeg = "wallSegment";
-        public static string xDataWallOpeningJamb = "wallOpeningJamb";
+        public static string xDataWallOpeningJamb = "openingJamb";
         public static string xDataWallWindowJamb = "wallWindowJamb";
         public static string xDataEndCap = "endCap";
 

@@ -281,10 +281,14 @@ namespace dordeLin
                                 BlockTableRecord cSpace = (BlockTableRecord)tx.GetObject(dbObject.CurrentSpaceId, OpenMode.ForWrite);
                                 int osmodeValue = nordeTix.SysVarsGet.getOsMode();
                                 nordeTix.SysVarsSet.setOsMode(0);
-								Methods.breakWallLine(tx, cSpace, l1, ip1, ip2);
-								Methods.breakWallLine(tx, cSpace, l2, ip3, ip4);
-								Methods.breakWallLine(tx, cSpace, l3, ip5, ip6);
-								Methods.breakWallLine(tx, cSpace, l4, ip7, ip8);
+								Line n1 = Methods.breakWallLine(tx, cSpace, l1, ip1, ip2);
+								Line n2 = Methods.breakWallLine(tx, cSpace, l2, ip3, ip4);
+								Line n3 = Methods.breakWallLine(tx, cSpace, l3, ip5, ip6);
+								Line n4 = Methods.breakWallLine(tx, cSpace, l4, ip7, ip8);
+								Wall.applyWallXData(Wall.xDataWallSeg, n2.Handle.ToString(), Methods.getWallHeight(l1.ObjectId), n1.ObjectId);
+								Wall.applyWallXData(Wall.xDataWallSeg, n1.Handle.ToString(), Methods.getWallHeight(l2.ObjectId), n2.ObjectId);
+								Wall.applyWallXData(Wall.xDataWallSeg, n4.Handle.ToString(), Methods.getWallHeight(l3.ObjectId), n3.ObjectId);
+								Wall.applyWallXData(Wall.xDataWallSeg, n3.Handle.ToString(), Methods.getWallHeight(l4.ObjectId), n4.ObjectId);
 								nordeTix.SysVarsSet.setOsMode(osmodeValue);
                             }
                         }

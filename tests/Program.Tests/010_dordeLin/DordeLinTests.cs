@@ -106,6 +106,27 @@ namespace dordeLin.Tests
         }
 
         [Fact]
+        public void DrawWallsLeavesTheBrokenWallItsOwnHeight()
+        {
+            string dwg = Drawing(out _, W(0, 0, 200, 0, 0, -4.5));
+            Run(dwg, "psDrawWalls", "set cmbbxWidth 4.5", "set cmbbxHeight 132", "set chkbxBreak true", "click btnApply", "100,0", "100,100", "");
+            Assert.Equal(132, Methods.getWallHeight(LineAt(104.5, 0, 104.5, 100).ObjectId), 6);
+            Assert.Equal(96, Methods.getWallHeight(LineAt(104.5, 0, 200, 0).ObjectId), 6);
+        }
+
+        // psDrawWalls' own offsets leave the lines of a wall drawn upwards starting a hair off y=0.
+        [Fact]
+        public void DrawDoorGoesOnAWallDrawnUpwards()
+        {
+            string dwg = Path.Combine(Path.GetTempPath(), "dordeLin-" + Guid.NewGuid().ToString("N") + ".dwg");
+            Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "0,100", "", "SAVEAS", dwg);
+            string output = Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "set cmbbxHeight 80", "click btnApply", LineAt(0, 0, 0, 100).Handle.ToString(), "0,50");
+            Assert.DoesNotContain("cannot be inserted", output);
+            Assert.True(Methods.isWallOpeningJamb(LineAt(4.5, 50, 0, 50).ObjectId));
+            LineAt(0, 88, 0, 100);
+        }
+
+        [Fact]
         public void DrawDoorSplitsTheWallAndLeavesTheDoor()
         {
             string dwg = Drawing(out var h, W(0, 0, 200, 0, 0, -4.5));
@@ -115,8 +136,10 @@ namespace dordeLin.Tests
             Line left = LineAt(0, 0, 64, 0), right = LineAt(102, 0, 200, 0);
             Assert.Equal(LineAt(0, -4.5, 64, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(left.ObjectId));
             Assert.Equal(LineAt(102, -4.5, 200, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(right.ObjectId));
-            Line jamb = LineAt(64, -4.5, 64, 0);
+            Line jamb = LineAt(64, -4.5, 64, 0), otherJamb = LineAt(102, -4.5, 102, 0);
             Assert.True(Methods.isWallOpeningJamb(jamb.ObjectId));
+            Assert.Equal(otherJamb.ObjectId, Methods.getOtherWallLineObjectId(jamb.ObjectId));
+            Assert.Equal(jamb.ObjectId, Methods.getOtherWallLineObjectId(otherJamb.ObjectId));
             // prideRa's 3D walls read the door height from the opening jamb.
             Assert.Equal(80, Methods.getDoorHeightFromWallOpeningLine(jamb.ObjectId), 6);
         }
@@ -129,8 +152,10 @@ namespace dordeLin.Tests
             var all = Entities();
             Assert.Equal(2, all.Count(e => e.tag == WindowClass.xDataWindowJamb && e.e is Polyline));
             Assert.Equal(3, all.Count(e => e.tag == WindowClass.xDataWindowLine || e.tag == WindowClass.xDataWindowGlass));
-            Line jamb = LineAt(64, -4.5, 64, 0);
+            Line jamb = LineAt(64, -4.5, 64, 0), otherJamb = LineAt(100, -4.5, 100, 0);
             Assert.True(Methods.isWallWindowJamb(jamb.ObjectId));
+            Assert.Equal(otherJamb.ObjectId, Methods.getOtherWallLineObjectId(jamb.ObjectId));
+            Assert.Equal(jamb.ObjectId, Methods.getOtherWallLineObjectId(otherJamb.ObjectId));
             Assert.False(Methods.isWallOpeningJamb(jamb.ObjectId));
             Assert.Equal(84, Methods.getWindowHeadHeightFromWallOpeningLine(jamb.ObjectId), 6);
             Assert.Equal(36, Methods.getWindowSillHeightFromWallOpeningLine(jamb.ObjectId), 6);
@@ -160,6 +185,11 @@ namespace dordeLin.Tests
             LineAt(4.5, 0, 50, 0);
             LineAt(0, -50, 0, -4.5);
             LineAt(4.5, 0, 4.5, 50);
+            // The pieces beyond the crossing pair with each other, not with the pieces before it.
+            Assert.Equal(LineAt(4.5, -4.5, 50, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(LineAt(4.5, 0, 50, 0).ObjectId));
+            Assert.Equal(LineAt(4.5, 0, 50, 0).Handle.ToString(), Methods.getOtherWallLineHandle(LineAt(4.5, -4.5, 50, -4.5).ObjectId));
+            Assert.Equal(LineAt(4.5, 0, 4.5, 50).Handle.ToString(), Methods.getOtherWallLineHandle(LineAt(0, 0, 0, 50).ObjectId));
+            Assert.Equal(LineAt(0, 0, 0, 50).Handle.ToString(), Methods.getOtherWallLineHandle(LineAt(4.5, 0, 4.5, 50).ObjectId));
         }
 
         [Fact]
