@@ -175,7 +175,7 @@ namespace prideRa
 
                     psPlacementOptionsValue = psCommon.registry.psPlacementOptionGet();
 
-                    if ((!prideRa.Convert2DTo3D.convert2DTO3D || !prideRa.Convert3DTo2D.convert3DTO2D) && !prideRa.replaceBlockForm.runReplaceBlock && !prideRa.zxfPnForm.runZXF && !prideRa.PsUpgradeDwg.runPsUpgradeDWG && !prideRa.LoadXDataToPS.runEQC && !prideRa.OptionCopy.runOptionCopy && !prideRa.OptionView.runOptionView)
+                    if ((!prideRa.Convert2DTo3D.convert2DTO3D || !prideRa.Convert3DTo2D.convert3DTO2D) && !prideRa.replaceBlockForm.runReplaceBlock && !prideRa.zxfPnForm.runZXF && !prideRa.SifToDWG.runSifToDWG && !prideRa.PsReopt.runPsReopt && !prideRa.PsUpgradeDwg.runPsUpgradeDWG && !prideRa.LoadXDataToPS.runEQC && !prideRa.OptionCopy.runOptionCopy && !prideRa.OptionView.runOptionView)
                     {
                         BeginBlockInserting?.Invoke(sender, new BeginBlockInsertingEventArgs(psPlacementOptionsValue));
 
@@ -341,6 +341,7 @@ namespace prideRa
             ManufactureID = ReadXML.blockInfoXML.ManufacturerId;
             EnterpriseCode = ReadXML.blockInfoXML.ManufacturerCode;
             PartNumber = ReadXML.blockInfoXML.PartName;
+            PartDescription = ReadXML.blockInfoXML.PartDescription;
             Symbol2D = ReadXML.blockInfoXML.PartDrawing2D;
             Symbol3D = ReadXML.blockInfoXML.PartDrawing3D;
             CatalogCode = ReadXML.blockInfoXML.CatalogCode;

@@ -180,7 +180,7 @@ namespace prideRa
                                     {
                                         continue;
                                     }
-                                    RemoveBlock(objectIds);            //remove the old blocks
+                                    RemoveBlock(new[] { objectId });            //remove the old block
                                     CatalogPaletteControl.ReadXMLFile();
                                     CatalogPaletteControl.blockData = CatalogPaletteControl.XMLFileToCrossRef(CatalogPaletteControl.blockData);
                                     if (mfcinfo != null)

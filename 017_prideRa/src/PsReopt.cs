@@ -19,6 +19,7 @@ namespace prideRa
         public static String updatedOptionsValues = "";
         public static ManufactureInformation returnedMfg;
         public static List<String> newOptionsValues = new List<String>();
+        public static bool runPsReopt = false;
         public static void PsReoptBlock()
         {
             Document acDoc = Application.DocumentManager.MdiActiveDocument;
@@ -40,12 +41,14 @@ namespace prideRa
                 }
                 try
                 {
+                    runPsReopt = true;
                     if(!string.IsNullOrEmpty(ps.partNumber) && !string.IsNullOrEmpty(ps.catalogCode))
                     {
                         using (Transaction acTrans = acDoc.TransactionManager.StartTransaction())
                         {
                             BlockReference objAcBlockRef = (BlockReference)acTrans.GetObject(ps.id, OpenMode.ForRead);
                             
+                            CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= CatalogPaletteControl.MfcInformationDataChanged;
                             CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += CatalogPaletteControl.MfcInformationDataChanged;
                             ManufactureInformation mfgInfo = new ManufactureInformation();
                             mfgInfo.Code = ps.enterpriseCode;
@@ -99,6 +102,7 @@ namespace prideRa
                 {
                     acCurDb.WriteMessage("No selected block");
                 }
+                runPsReopt = false;
 
             }
         }

@@ -159,7 +159,7 @@ namespace prideRa
                         ON = ON + @"\";
                     }
 
-                    if (Controlmanage == true || i == sifNoOfLine - 1)
+                    if (Controlmanage == true || i == sifNoOfLine)
                     {
                         runSifToDWG = true;
 
@@ -240,6 +240,7 @@ namespace prideRa
 
                 }
             }
+            runSifToDWG = false;
 
                 Cursor.Current = Cursors.Default;
 

@@ -42,7 +42,7 @@ namespace prideRa
         /// <param name="e">The e<see cref="EventArgs"/>.</param>
         private void frmSetScale_Load(object sender, System.EventArgs e)
         {
-           string currentScale = Mitavan.Lib.INI.Read(psCommon.Methods.getPsPlaceAPathFilename(), "PSInsertionScale", "PSPlace");
+           string currentScale = Mitavan.Lib.INI.Read(psCommon.Methods.psPlaceAPathFilename, "PSInsertionScale", "PSPlace");
             // Only an empty string falls back to 1.0; whitespace or any other text goes straight
             // to parsing.
             if (currentScale == "")
@@ -69,7 +69,7 @@ namespace prideRa
             
             // Decimal ToString also uses the current culture, for example "1.5" or "1,5", which
             // matches what Load parses on the same machine.
-            Mitavan.Lib.INI.Write(psCommon.Methods.getPsPlaceAPathFilename(), "PSInsertionScale", this.numericUpDown1.Value.ToString(), "PSPlace");
+            Mitavan.Lib.INI.Write(psCommon.Methods.psPlaceAPathFilename, "PSInsertionScale", this.numericUpDown1.Value.ToString(), "PSPlace");
         
             // Setting DialogResult closes the modal form, so the caller sees OK only after the
             // write has run.

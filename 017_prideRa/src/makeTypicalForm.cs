@@ -348,7 +348,7 @@ namespace prideRa
             }
         }
 
-        private System.Drawing.Bitmap GetPreviewBitmapFromDwg(string fileName)
+        internal static System.Drawing.Bitmap GetPreviewBitmapFromDwg(string fileName)
         {
             IntPtr hbitmap = IntPtr.Zero;
             IntPtr hPalette = IntPtr.Zero; // In case we want this in the future.

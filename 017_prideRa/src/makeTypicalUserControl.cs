@@ -662,6 +662,8 @@ namespace prideRa
                                     odb.Dispose();
                                 }
                             }
+                            pictureBox.Image = makeTypicalForm.GetPreviewBitmapFromDwg(fi.FullName);
+                            pictureBox.Show();
                         }
                         catch { }
                     }

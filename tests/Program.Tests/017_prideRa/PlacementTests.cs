@@ -28,7 +28,7 @@ namespace prideRa.Tests
                     var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForWrite);
                     var edge = new Line(Point3d.Origin, new Point3d(24, 0, 0));
                     ms.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
-                    foreach (string tag in new[] { "PSPN", "PSMC", "PSEC", "PSON" })
+                    foreach (string tag in new[] { "PSPN", "PSMC", "PSEC", "PSON", "DESCRIP" })
                     {
                         var ad = new AttributeDefinition { Tag = tag, TextString = "", Height = 1, Invisible = true };
                         ms.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
@@ -54,7 +54,7 @@ namespace prideRa.Tests
 
         // Job 3: the catalog palette (PSPLACE's work past the licence check) hosts the catalog control; a part picked there
         // is fetched by the block downloader and placed by InsBlk: block from the DXF, dragged to the point, turned,
-        // part attributes written.
+        // part attributes written, the description among them.
         [Fact]
         public void APartPickedInThePaletteIsPlaced()
         {
@@ -67,6 +67,7 @@ namespace prideRa.Tests
             Assert.Contains("rotation angle 90.0000", list);
             Assert.Contains("Tag: PSPN   Value: NSAMF1FP", list);
             Assert.Contains("Tag: PSEC   Value: ACM", list);
+            Assert.Contains("Tag: DESCRIP   Value: Stool", list);
         }
 
         // Job 4, PN: the part-number dialog (what PN opens past the check) searches the catalog; the part found is placed.
@@ -111,6 +112,25 @@ namespace prideRa.Tests
             }
         }
 
+        // SETSCALE's insertion scale is the one placing reads: OUT's part (its 24-long edge), placed afterwards, takes it.
+        [Fact]
+        public void SetScaleScalesThePartsPlacedAfterwards()
+        {
+            string ini = psCommon.Methods.psPlaceAPathFilename;
+            byte[] saved = File.Exists(ini) ? File.ReadAllBytes(ini) : null;
+            outPN.lstBlockReferences.Clear();
+            try { PrideRaHost.Run(null, "SETSCALE", "set numericUpDown1 2.5", "click btnSet", "CatInit", "OUT", ""); }
+            finally { if (saved != null) File.WriteAllBytes(ini, saved); else File.Delete(ini); }
+            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                var pieces = new DBObjectCollection();
+                ((BlockReference)tr.GetObject(System.Linq.Enumerable.Single(System.Linq.Enumerable.Cast<ObjectId>(ms)), OpenMode.ForRead)).Explode(pieces);
+                Assert.Equal(60, System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<Line>(pieces)).Length, 6);
+            }
+        }
+
         // Job 6, ZXFLOAD: the .zxf dialog (what ZXFLOAD opens past the check) places each part listed at its position and turn.
         [Fact]
         public void ZxfLoadPlacesThePartsListed()
@@ -125,7 +145,7 @@ namespace prideRa.Tests
         }
 
         // Job 6, SIFTODWG: the .sif dialog (what SIFTODWG opens past the check) places each part as many times as its quantity,
-        // in a column from the picked point.
+        // in a column from the picked point, and starts no other insertion: the script's next line is a command again.
         [Fact]
         public void SifToDwgPlacesThePartsListedWithTheirQuantities()
         {
@@ -134,11 +154,24 @@ namespace prideRa.Tests
             outPN.lstBlockReferences.Clear();
             Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
             string list = PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100",
-                "set radInsertIntoColumn True", "click btnOK", "5,5", "close", "", "LIST", "all");
+                "set radInsertIntoColumn True", "click btnOK", "5,5", "close", "LIST", "all");
             Assert.Contains("at point, X=5.0000  Y=5.0000", list);
             Assert.Contains("at point, X=5.0000  Y=105.0000", list);
             Assert.Contains("at point, X=5.0000  Y=205.0000", list);
             Assert.Contains("3 found", list);
+        }
+
+        // SIFTODWG reads the file to its last line: a one-part file ending with its quantity places the part that many times.
+        [Fact]
+        public void SifToDwgReadsTheLastLine()
+        {
+            string sif = Path.Combine(dir, "one.sif");
+            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=2" });
+            outPN.lstBlockReferences.Clear();
+            Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
+            string list = PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100",
+                "set radInsertIntoColumn True", "click btnOK", "5,5", "close", "LIST", "all");
+            Assert.Contains("2 found", list);
         }
     }
 }

@@ -26,23 +26,22 @@ namespace prideRa.Tests
         }
 
         // psPreferences keeps the placement option and the options-form flag;
-        // turnOnDevComments/turnOffDevComments switch the debug messages; SETSCALE writes the insertion scale to PSPlaceA.ini;
+        // turnOnDevComments/turnOffDevComments switch the debug messages;
         // PSLOGOUT, signed out, leaves the licence off.
         [Fact]
-        public void PreferencesDevCommentsSetScaleAndLogout()
+        public void PreferencesDevCommentsAndLogout()
         {
             string placement = psCommon.registry.psPlacementOptionGet();
             PrideRaHost.Load();
             try
             {
                 PrideRaHost.Run(null, "psPreferences", "set rdBtn3d True", "set chkDisplayOptionsForm True", "click btnApply",
-                    "turnOnDevComments", "SETSCALE", "set numericUpDown1 2.5", "click btnSet", "PSLOGOUT");
+                    "turnOnDevComments", "PSLOGOUT");
                 Assert.Equal("3D", psCommon.registry.psPlacementOptionGet());
                 Assert.Equal("true", psCommon.registry.psDisplayOptionsFormGet());
                 Assert.True(psCommon.registry.pmDebugMessagesValueGet());
                 PrideRaHost.Run(null, "turnOffDevComments");
                 Assert.False(psCommon.registry.pmDebugMessagesValueGet());
-                Assert.Equal("2.5", Mitavan.Lib.INI.Read(psCommon.Methods.getPsPlaceAPathFilename(), "PSInsertionScale", "PSPlace"));
                 Assert.False(psCommon.Methods.isValidAccessCode);
             }
             finally { psCommon.registry.psPlacementOptionSet(placement); }

@@ -228,14 +228,16 @@ namespace prideRa.EditTests
         }
 
         // PSREOPT: the symbol is priced and re-optioned through the catalog reader (its options dialog accepted); the
-        // options attribute keeps the catalog's F2 and loses X9, which the catalog does not have.
+        // options attribute keeps the catalog's F2 and loses X9, which the catalog does not have. It starts no insertion:
+        // the next point places no part.
         [Fact]
         public void PsReoptReoptionsThroughTheCatalogReader()
         {
             string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F2\\X9");
-            WithCatalog(() => Behind(drawing, "PsReopt.PsReoptBlock", desks[0], "click acceptButton", "close"));
+            WithCatalog(() => Behind(drawing, "PsReopt.PsReoptBlock", desks[0], "click acceptButton", "50,50"));
             Assert.Equal("\\,\\F2", Att(desks[0], "PSON"));
             Assert.Equal("\\,\\F2\\X9", Att(desks[1], "PSON"));
+            Assert.Equal(new[] { "DESK", "DESK" }, BlockNames());
         }
 
         // EQC: both symbols priced into the spec file as one line (quantity 2, 500.00 + F1 10.00); the tag edited in
@@ -468,7 +470,7 @@ namespace prideRa.EditTests
             Assert.Equal(("A", "B7"), (Att(desks[0], "TAG1"), Att(desks[1], "TAG1")));
         }
 
-        // 2DTO3D swaps a symbol for its part's 3D block (placement 3D, chosen in psPreferences), 3DTO2D swaps that one for
+        // 2DTO3D swaps the symbols for their part's 3D block (placement 3D, chosen in psPreferences), 3DTO2D swaps those for
         // the part's 2D block (placement 2D), each block built from the catalog's DXF drawing, at the symbol's place.
         [Fact]
         public void Convert2DTo3DAndBack()
@@ -481,15 +483,16 @@ namespace prideRa.EditTests
             {
                 WithCatalog(() =>
                 {
-                    Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", load, behind, "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes",
+                    Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", load, behind, "Convert2DTo3D.Converting2DTo3D", desks[0] + " " + desks[1], "click No", "click Yes",
                         "SAVEAS", in3d);
                     to3d = BlockNames();
-                    Run(in3d, "psPreferences", "set rdBtn2d true", "click btnApply", load, behind, "Convert3DTo2D.Converting3DTo2D", "last", "click No", "click Yes");
+                    Run(in3d, "psPreferences", "set rdBtn2d true", "click btnApply", load, behind, "Convert3DTo2D.Converting3DTo2D",
+                        string.Join(" ", ModelSpace<BlockReference>().Select(b => b.Handle.ToString())), "click No", "click Yes");
                 }, drawings: true);
             }
             finally { psCommon.registry.psPlacementOptionSet(option); }
-            Assert.Equal(new[] { "DESK", "TC100_3D-3" }, to3d);
-            Assert.Equal(new[] { "DESK", "TC100" }, BlockNames());
+            Assert.Equal(new[] { "TC100_3D-3", "TC100_3D-3" }, to3d);
+            Assert.Equal(new[] { "TC100", "TC100" }, BlockNames());
             Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
