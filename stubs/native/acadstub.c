@@ -1,7 +1,8 @@
 /* Stand-in of the native entry points the parts P/Invoke (AutoCAD's accore.dll/acdb19.dll, Windows' kernel32 INI calls
  * and user32), built with gcc into libacadstub.so beside acad.exe and reached through the dllmap in AutoCAD.dll.config.
  *   acedCmd: hands the ResultBuffer to the host (ScriptHost registers the handler), which runs the command.
- *   acdbGetPreviewBitmapFromDwg: the drawings here carry no preview, so it answers false.
+ *   acdbGetPreviewBitmapFromDwg: the drawings here carry no rendered preview; an existing drawing answers a blank
+ *   placeholder bitmap (made by libgdiplus, whose HBITMAP is its bitmap), a missing one false.
  *   Get/WritePrivateProfileString (A, W and plain): real INI files, sections and keys without case.
  *   SendMessage, AnimateWindow, ReleaseCapture: no window system calls to make; they answer as done.
  *   MAPISendMail (MAPI32.DLL): a plain stand-in of the mail program: each message (recipients, subject, attachment
@@ -14,16 +15,28 @@
 #include <time.h>
 #include <unistd.h>
 #include <sys/stat.h>
+#include <dlfcn.h>
 
 static int (*cmd_handler)(void *);
 void acad_set_cmd_handler(int (*handler)(void *)) { cmd_handler = handler; }
 int acedCmd(void *resbuf) { return cmd_handler ? cmd_handler(resbuf) : -5001; }
 
-int acdbGetPreviewBitmapFromDwg(const void *file, void **bitmap, void **palette)
+int acdbGetPreviewBitmapFromDwg(const uint16_t *file, void **bitmap, void **palette)
 {
     if (bitmap) *bitmap = NULL;
     if (palette) *palette = NULL;
-    return 0;
+    char path[4096];
+    size_t n = 0;
+    for (; file && *file && n < sizeof path - 4; file++)   /* UTF-16 to UTF-8, backslashes as slashes */
+        if (*file < 0x80) path[n++] = *file == '\\' ? '/' : (char)*file;
+        else if (*file < 0x800) { path[n++] = 0xC0 | *file >> 6; path[n++] = 0x80 | (*file & 0x3F); }
+        else { path[n++] = 0xE0 | *file >> 12; path[n++] = 0x80 | (*file >> 6 & 0x3F); path[n++] = 0x80 | (*file & 0x3F); }
+    path[n] = 0;
+    struct stat st;
+    if (!bitmap || stat(path, &st) != 0) return 0;
+    void *gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY);
+    int (*create)(int, int, int, int, void *, void **) = gdiplus ? dlsym(gdiplus, "GdipCreateBitmapFromScan0") : NULL;
+    return create && create(64, 64, 0, 0x26200A /* 32bpp ARGB */, NULL, bitmap) == 0;
 }
 
 intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wparam, intptr_t lparam) { return 0; }

@@ -310,6 +310,8 @@ namespace prideRa.WallsTests
             string file = Path.Combine(makeTypical.diBraviTecTypicals.FullName, name + ".dwg");
             Run(null, "psMakeTypical", "set trVwTypicals " + makeTypical.diBraviTecTypicals.Name + "/" + name + ".dwg", "dclick trVwTypicals", "50,50", "60,50");
             File.Delete(file);
+            // The typical picked shows its drawing's preview (the host's is a blank placeholder).
+            Assert.NotNull(((System.Windows.Forms.PictureBox)makeTypical.psPalette.Controls.Find("pictureBox", true)[0]).Image);
             var br = Assert.Single(Entities().OfType<BlockReference>());
             Assert.Equal(name, br.Name);
             Assert.Equal(new Point3d(60, 60, 0), br.Position);   // the pick plus the typical's base point (10,10), the jig's first anchor
