@@ -442,8 +442,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 if (!TryGetExtents(out Extents3d a) || !solid.TryGetExtents(out Extents3d b)) { faces.Clear(); return; }
                 if (a.MaxPoint.X < b.MinPoint.X || b.MaxPoint.X < a.MinPoint.X || a.MaxPoint.Y < b.MinPoint.Y || b.MaxPoint.Y < a.MinPoint.Y || a.MaxPoint.Z < b.MinPoint.Z || b.MaxPoint.Z < a.MinPoint.Z) faces.Clear();
             }
-            if (solid.Database != null) solid.Erase();
-            else solid.faces.Clear();
+            solid.faces.Clear();   // the argument is left empty, not erased: the caller erases it or uses it again
         }
         internal override bool TryGetExtents(out Extents3d ext) => Ext(faces.SelectMany(f => f), out ext);
         public override void TransformBy(Matrix3d m) { foreach (var f in faces) for (int i = 0; i < f.Count; i++) f[i] = f[i].TransformBy(m); }
@@ -457,11 +456,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Region : Entity
     {
         internal List<List<Point3d>> faces = new List<List<Point3d>>();
+        internal Vector3d normal;   // the plane normal of the curve it was made from (zero: none, the face's winding gives it)
         public Region() { }
         public Vector3d Normal
         {
             get
             {
+                if (normal.Length > 0) return normal;
                 if (faces.Count == 0 || faces[0].Count < 3) return Vector3d.ZAxis;
                 List<Point3d> f = faces[0]; Vector3d n = new Vector3d();
                 for (int i = 0; i < f.Count; i++) n += f[i].GetAsVector().CrossProduct(f[(i + 1) % f.Count].GetAsVector());
@@ -479,6 +480,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 List<Point3d> pts = new List<Point3d>();
                 foreach (Seg s in c.Segs()) for (int i = 0; i < (s.IsArc ? 32 : 1); i++) pts.Add(s.At(i / (s.IsArc ? 32.0 : 1.0)));
                 r.faces.Add(pts);
+                r.normal = c is Polyline p ? p.Normal : c is Polyline2d p2 ? p2.Normal : c is Circle ci ? ci.Normal : new Vector3d();
                 r.SetPropertiesFrom(c);
                 result.Add(r);
             }
@@ -486,7 +488,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return result;
         }
         internal override bool TryGetExtents(out Extents3d ext) => Ext(faces.SelectMany(f => f), out ext);
-        public override void TransformBy(Matrix3d m) { foreach (var f in faces) for (int i = 0; i < f.Count; i++) f[i] = f[i].TransformBy(m); }
+        public override void TransformBy(Matrix3d m)
+        {
+            foreach (var f in faces) for (int i = 0; i < f.Count; i++) f[i] = f[i].TransformBy(m);
+            if (normal.Length > 0) normal = normal.TransformBy(m).GetNormal();
+        }
     }
 
     public class Face : Entity

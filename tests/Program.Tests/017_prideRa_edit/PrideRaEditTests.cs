@@ -446,15 +446,19 @@ namespace prideRa.EditTests
 
         static string[] BlockNames() => ModelSpace<BlockReference>().Select(b => b.Name).ToArray();
 
-        // ps2dTo3d makes a wall (drawn with dordeLin's psDrawWalls) a solid of its length, width and height; psSolidToMesh
+        // ps2dTo3d makes each wall of an L (two walls drawn with dordeLin's psDrawWalls) a solid of its length, width and
+        // height, standing on the floor, and unites them (the solid united into the other is left empty); psSolidToMesh
         // covers the picked solid with faces.
         [Fact]
         public void Ps2dTo3dAndSolidToMesh()
         {
-            Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "100,0", "",
+            Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "100,0", "100,100", "",
                 "ps2dTo3d", "psSolidToMesh", "last");
-            Extents3d wall = ModelSpace<Solid3d>().Single().GeometricExtents;
-            Assert.Equal((0.0, -4.5, 100.0, 0.0), (Math.Round(wall.MinPoint.X, 9) + 0, Math.Round(wall.MinPoint.Y, 9), Math.Round(wall.MaxPoint.X, 9), Math.Round(wall.MaxPoint.Y, 9) + 0));
+            Solid3d[] solids = ModelSpace<Solid3d>();
+            Assert.Equal(2, solids.Length);
+            Extents3d wall = solids[1].GeometricExtents;
+            Assert.Equal((0.0, -4.5, 0.0, 104.5, 100.0, dordeLin.Methods.getWallHeight(ModelSpace<Line>()[0].ObjectId)),
+                (Math.Round(wall.MinPoint.X, 9) + 0, Math.Round(wall.MinPoint.Y, 9), Math.Round(wall.MinPoint.Z, 9) + 0, Math.Round(wall.MaxPoint.X, 9), Math.Round(wall.MaxPoint.Y, 9), Math.Round(wall.MaxPoint.Z, 9)));
             Face[] faces = ModelSpace<Face>();
             Assert.NotEmpty(faces);
             Assert.Equal(wall.MaxPoint.Z, faces.Max(f => Enumerable.Range(0, 4).Max(i => f.GetVertexAt((short)i).Z)));
