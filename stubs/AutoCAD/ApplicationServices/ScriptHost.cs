@@ -5,12 +5,14 @@
 //   built-in commands: NETLOAD, DELAY, LIST, SAVEAS, SAVE, OPEN, QUIT, SETVAR, a system variable's name, and the AutoCAD commands
 //   the parts send themselves (-INSERT, BLOCKICON, PLAN, VPOINT, ZOOM, REGEN, CUILOAD/CUIUNLOAD, RIBBON, VSCURRENT, -LAYER ?,
 //   -PURGE, UNDO Mark/Back/BEgin/End: Back undoes what the transactions committed after the mark);
-//   a modal form takes the next lines: "set NAME VALUE", "click NAME" (a button without a name by its text; a tab page is shown),
-//   "close" (NAME[row,col] for a grid cell); "set TREE A/B/C" picks a tree view's node by its texts (opening the nodes on
-//   the way); "dclick NAME [TEXT]" double-clicks (a list view's item or a tree view's node whose text starts with TEXT, a
+//   a modal form takes the next lines: "set NAME VALUE", "click NAME" (a button without a name by its text; a tab page is shown;
+//   "click LIST ITEM" picks and clicks a list box's item), "close" (NAME[row,col] for a grid cell); "set TREE A/B/C" picks a
+//   tree view's node by its texts (opening the nodes on the way), "set TREE A/B/C true|false" ticks or unticks it in a tree
+//   with check boxes; "dclick NAME [TEXT]" double-clicks (a list view's item or a tree view's node whose text starts with TEXT, a
 //   child of the picked node or else at the top; without TEXT a tree view's picked node); a message box's text is written
 //   out as "[message] TEXT";
-//   an open/save file or folder dialog takes "file PATH" (answers OK with that file or folder) or "close" (Cancel);
+//   an open/save file or folder dialog, and AutoCAD's open-file dialog, takes "file PATH" (answers OK with that file or
+//   folder) or "close" (Cancel); AutoCAD's colour dialog "set Color N" (ACI) and linetype dialog "set Linetype NAME", then "click OK";
 //   at the command prompt the same lines go to an open modeless form or palette.
 // Messages go to standard output. Native calls (accore.dll!acedCmd, acdb19.dll, kernel32 INI, user32) reach the small
 // library libacadstub.so through the dllmap in AutoCAD.dll.config, which Run hands to Mono.
@@ -797,17 +799,18 @@ namespace Autodesk.AutoCAD.ApplicationServices
             if ((verb != "set" && verb != "click" && verb != "dclick") || w.Length < 2) { Console.WriteLine("Unknown form line: " + line); return; }
             object target = Find(form, BaseName(w[1]));
             if (target == null) { Console.WriteLine("No control named \"" + w[1] + "\" on " + form.Name + "."); return; }
-            if (verb == "click") { Click(target); return; }
+            if (verb == "click") { Click(target, w.Length > 2 ? w[2] : ""); return; }
             if (verb == "dclick") { DoubleClick(target, w.Length > 2 ? w[2] : ""); return; }
             SetValue(target, w[1], w.Length > 2 ? w[2] : "");
         }
 
         // Mono's common dialogs (open/save file, folder) show a form of their own whose controls have no names:
-        // "file PATH" sets the dialog's file name or folder and answers OK.
+        // "file PATH" sets the dialog's file name or folder and answers OK; so it does on AutoCAD's open-file dialog.
         static void FileAnswer(Form form, string path)
         {
             switch (form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form))
             {
+                case null when form is Windows.FileNameForm && form.Controls["Filename"] is TextBox box: box.Text = path; break;
                 case FileDialog fd:
                     fd.FileName = path;
                     // Mono's file dialog answers Cancel when its form closes other than by its own OK button.
@@ -845,10 +848,18 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 if (i is ToolStripDropDownItem d) foreach (ToolStripItem j in Items(d.DropDownItems)) yield return j;
             }
         }
-        static void Click(object target)
+        // A click; with TEXT on a list box its item of that text is picked and clicked (Click and MouseClick).
+        static void Click(object target, string text = "")
         {
             switch (target)
             {
+                case ListBox lb when text.Length > 0:
+                    int i = lb.FindStringExact(text);
+                    if (i < 0) { Console.WriteLine("No item \"" + text + "\" in " + lb.Name + "."); return; }
+                    lb.SelectedIndex = i;
+                    Raise(lb, "OnClick", EventArgs.Empty);
+                    Raise(lb, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    break;
                 case Button b: b.PerformClick(); break;
                 case RadioButton r: r.Checked = true; break;
                 case CheckBox cb: cb.Checked = !cb.Checked; break;
@@ -885,9 +896,13 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
         static void Raise(object target, string method, EventArgs e) =>
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
-        // A tree view's node by its texts from the top, opened on the way, then picked as a click picks it.
+        // A tree view's node by its texts from the top, opened on the way, then picked as a click picks it; on a tree
+        // with check boxes "PATH true|false" ticks or unticks the node as a click on its box does (AfterCheck by mouse).
         static void SelectNode(TreeView tv, string name, string path)
         {
+            string tick = path.Substring(path.LastIndexOf(' ') + 1).ToLowerInvariant();
+            bool check = tv.CheckBoxes && path.Contains(" ") && (tick == "true" || tick == "false");
+            if (check) path = path.Substring(0, path.LastIndexOf(' '));
             TreeNodeCollection nodes = tv.Nodes;
             TreeNode node = null;
             foreach (string text in path.Split('/'))
@@ -896,6 +911,14 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 node = nodes.Cast<TreeNode>().FirstOrDefault(n => string.Equals(n.Text, text, StringComparison.OrdinalIgnoreCase));
                 if (node == null) { Console.WriteLine("No node \"" + path + "\" in " + name + "."); return; }
                 nodes = node.Nodes;
+            }
+            if (check)
+            {
+                if (node.Checked == (tick == "true")) return;
+                // The action that Mono's own click on the box gives AfterCheck.
+                typeof(TreeNode).GetField("check_reason", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(node, TreeViewAction.ByMouse);
+                node.Checked = tick == "true";
+                return;
             }
             tv.SelectedNode = node;
             Raise(tv, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));

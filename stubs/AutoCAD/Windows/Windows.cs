@@ -98,7 +98,7 @@ namespace Autodesk.AutoCAD.Windows
         public void Close() { form.Hide(); }
     }
 
-    // The file dialog: a modal form with the file name box; the script answers it with "set Filename PATH" and "click OK".
+    // The file dialog: a modal form with the file name box; the script answers it with "file PATH" (or "set Filename PATH" and "click OK").
     public sealed class OpenFileDialog
     {
         [Flags]

@@ -92,6 +92,23 @@ namespace CategoryManager.Tests
             Assert.True(IsFrozen("WALL"));
         }
 
+        // A view picked from the list applies on its click: "Nothing", saved with no leaf ticked, then Desks' Part Number
+        // ticked in the tree (kept in that view): only DESK-PN is thawed. The Default view is picked again afterwards.
+        [Fact]
+        public void AViewPickedFromTheListAndATickedLeafDecideTheLayers()
+        {
+            try
+            {
+                ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click mnuClearSym", "click mnuSaveView", "set TextBox1 Nothing", "click btnOK",
+                    "click lstViews Nothing", "set TriStateTreeView1 Furniture/Desks/Part Number true", "click btnLoad" });
+                Assert.False(IsFrozen("DESK-PN"));
+                Assert.True(IsFrozen("DESK-SYM"));
+                Assert.True(IsFrozen("WALL"));
+                Assert.Equal(new[] { "3" }, Rows(Query(modVars.User_File, "SELECT c.leaf FROM MasterLayers_States_Categories c JOIN MasterLayers_States s ON s.state_id = c.state_id WHERE s.state_name = 'Nothing';")));
+            }
+            finally { ScriptHost.Run(Drawing(), new[] { "NETLOAD", Plugin, "CategoryManager", "click lstViews Default", "close" }); }
+        }
+
         [Fact]
         public void InALayoutViewportTheLayersAreFrozenInThatViewportOnly()
         {

@@ -105,6 +105,28 @@ namespace dordeLin.Tests
             Assert.Equal(4.5, Methods.getWallWidth(inner, outer), 6);
         }
 
+        // The wall layer saved by Set Layers names a linetype that neither the drawing nor acad.lin holds: psDrawWalls says
+        // so, asks for a linetype file in AutoCAD's open-file dialog (answered with "file PATH") and draws the walls on that
+        // layer with the linetype loaded from the file.
+        [Fact]
+        public void DrawWallsLoadsTheWallLinetypeFromTheChosenFile()
+        {
+            string lin = Path.Combine(Path.GetTempPath(), "dordeLin-" + Guid.NewGuid().ToString("N") + ".lin");
+            File.WriteAllText(lin, "*WALLDASH,Wall dashes __ __ __\nA,.5,-.25\n");
+            foreach (var (name, value) in new[] { ("LayerName", "ArWall"), ("ColorMethod", "ByAci"), ("ColorIndex", "3"), ("LayerColorR", "0"), ("LayerColorG", "255"), ("LayerColorB", "0"), ("LinetypeName", "WALLDASH") })
+                Common.Methods.saveLast(LayersSetArchForm.regFolder, "WallLines" + name, value);
+            try { Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "click OK", "file " + lin, "0,0", "100,0", ""); }
+            finally { Methods.clearRegistryPsSetLayers(); }
+            Line wall = LineAt(0, 0, 100, 0);
+            Assert.Equal("ArWall", wall.Layer);
+            Database db = wall.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var layer = (LayerTableRecord)tr.GetObject(((LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForRead))["ArWall"], OpenMode.ForRead);
+                Assert.Equal("WALLDASH", ((LinetypeTableRecord)tr.GetObject(layer.LinetypeObjectId, OpenMode.ForRead)).Name);
+            }
+        }
+
         [Fact]
         public void DrawDoorSplitsTheWallAndLeavesTheDoor()
         {
