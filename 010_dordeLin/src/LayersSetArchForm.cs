@@ -352,7 +352,7 @@ namespace dordeLin
                 }
                 else if (applyStandardColorToAll == false) uc.clr = ltr.Color;
             }
-            else uc.clr = Color.FromColorIndex(ColorMethod.ByAci, (short)1);
+            else uc.clr = ltr.Color;
 
             if (uc.clr != null) nordeTix.aFormControls.setButtonColorText(uc.btnColor, uc.clr);
         }
@@ -370,11 +370,12 @@ namespace dordeLin
         {
             if (linetypeName != null)
                 uc.ltr = nordeTix.Linetypes.getLinetype(linetypeName, true);
+            else uc.ltr = nordeTix.Linetypes.getLinetype(ltr.LinetypeObjectId);
 
             if (uc.ltr != null && ltr != null)
             {
                 LinetypeTableRecord lc = nordeTix.Linetypes.getLinetype(ltr.LinetypeObjectId);
-                if (lc.Name != linetypeName && applyLinetypeResolutionToAll == false)
+                if (lc.Name != uc.ltr.Name && applyLinetypeResolutionToAll == false)
                 {
                     chooseLayerLinetype cLC = new chooseLayerLinetype(ltr.Name, uc.ltr, lc);
                     System.Windows.Forms.DialogResult result = Application.ShowModalDialog(uc.Parent, cLC);

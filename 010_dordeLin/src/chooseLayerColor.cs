@@ -37,7 +37,7 @@ namespace dordeLin {
         }
         private void btnDrawing_Click(object sender, System.EventArgs e) {
             applyDrawingColor = true;
-            DialogResult = DialogResult.OK;
+            DialogResult = DialogResult.Cancel;
         }
         private void chkBxApplyToAll_CheckedChanged(object sender, System.EventArgs e) {
             applyColorResolutionToAll = chkBxApplyToAll.Checked;

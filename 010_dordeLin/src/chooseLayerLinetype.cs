@@ -37,7 +37,7 @@ namespace dordeLin {
         }
         private void btnDrawing_Click(object sender, System.EventArgs e) {
             applyDrawingLinetype = true;
-            DialogResult = DialogResult.OK;
+            DialogResult = DialogResult.Cancel;
         }
         private void chkBxApplyToAll_CheckedChanged_1(object sender, System.EventArgs e) {
             applyLinetypeResolutionToAll = chkBxApplyToAll.Checked;

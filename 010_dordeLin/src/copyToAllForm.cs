@@ -57,12 +57,7 @@ namespace dordeLin
             // The source entry is also in the loop below, so it is rewritten with its own current
             // values.
             layerUC luDestination = LayersSetArchForm.allUCs[lstBxTypes.SelectedIndex];
-            int layerIndex = luDestination.cmbBxLayerName.SelectedIndex;
-            // The source's layer combo index is used directly as an index into getAllLayers(null),
-            // so the combo items must follow that array's order; for example, combo index 2 passes
-            // ltrs[2] to setColor for every entry.
-            Autodesk.AutoCAD.DatabaseServices.LayerTableRecord[] ltrs = layerTools.Methods.getAllLayers(null);
-            Autodesk.AutoCAD.DatabaseServices.LayerTableRecord ltr = ltrs[layerIndex];
+            Autodesk.AutoCAD.DatabaseServices.LayerTableRecord ltr = layerTools.Methods.getLayer(luDestination.cmbBxLayerName.Text);
             foreach (layerUC lu in LayersSetArchForm.allUCs)
             {
                 // The colour is passed as strings: the colour method, the colour index and the R,

@@ -201,5 +201,75 @@ namespace dordeLin.Tests
         {
             Assert.Contains("Point selected: (10,20,0)", Run(null, "SELPT", "10,20"));
         }
+
+        // The layer form (psSetLayers) on drawings that already hold its layers: ArWall in the colour and linetype given,
+        // the others in the colours a new drawing gives them, Continuous.
+        static string LayersDrawing(short wallColor, string wallLinetype)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "dordeLin-" + Guid.NewGuid().ToString("N") + ".dwg");
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var ltt = (LinetypeTable)tr.GetObject(db.LinetypeTableId, OpenMode.ForWrite);
+                    if (!ltt.Has(wallLinetype))
+                    {
+                        var ltr = new LinetypeTableRecord { Name = wallLinetype };
+                        ltt.Add(ltr);
+                        tr.AddNewlyCreatedDBObject(ltr, true);
+                    }
+                    var lt = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+                    foreach (var (name, color) in new[] { ("ArWall", wallColor), ("ArDoor", (short)50), ("ArWindow", (short)3), ("ArWindowGlass", (short)4), ("ArWindowSill", (short)8) })
+                    {
+                        var layer = new LayerTableRecord { Name = name, Color = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, color),
+                            LinetypeObjectId = ltt[name == "ArWall" ? wallLinetype : "Continuous"] };
+                        lt.Add(layer);
+                        tr.AddNewlyCreatedDBObject(layer, true);
+                    }
+                    tr.Commit();
+                }
+                db.SaveAs(path, DwgVersion.Current);
+            }
+            return path;
+        }
+
+        static short[] RowColours() => LayersSetArchForm.allUCs.Select(u => u.clr.ColorIndex).ToArray();
+
+        // The saved standard is ArWall's 7 and Continuous (a new drawing saves them); the drawing's ArWall is 1 and FENCE,
+        // and the drawing's colour and linetype are chosen. FENCE, saved, is cleared after: the wall commands would ask for it.
+        [Fact]
+        public void SetLayersKeepsTheDrawingsColourAndLinetypeWhenChosen()
+        {
+            Run(null, "psSetLayers", "close");
+            try
+            {
+                Run(LayersDrawing(1, "FENCE"), "psSetLayers", "click btnDrawing", "click btnDrawing", "click btnApply");
+                Assert.Equal(1, layerTools.Methods.getLayer("ArWall").Color.ColorIndex);
+                Assert.Equal("FENCE", LayersSetArchForm.allUCs[0].ltr.Name);
+            }
+            finally { Run(null, "psSetLayersClearRegistry"); }
+        }
+
+        // ArWall is second in the layer table but third in the sorted layer list.
+        [Fact]
+        public void SetLayersCopiesTheChosenRowsColourToAll()
+        {
+            Run(null, "psSetLayers", "click btnCopyToAll", "set lstBxTypes Wall Lines", "click btnApply", "click btnApply");
+            Assert.All(RowColours(), c => Assert.Equal(7, c));
+        }
+
+        // With nothing saved each row takes its layer's colour and linetype; a saved linetype the next drawing
+        // cannot load gives Continuous (the message's Cancel).
+        [Fact]
+        public void SetLayersAfterClearRegistryTakesTheLayersAndSubstitutesAnUnloadableLinetype()
+        {
+            string output = Run(LayersDrawing(7, "FENCE"), "psSetLayersClearRegistry", "psSetLayers", "click btnApply");
+            Assert.Equal(new short[] { 7, 50, 50, 3, 3, 4, 8 }, RowColours());
+            Assert.Equal("FENCE", LayersSetArchForm.allUCs[0].ltr.Name);
+            output += Run(LayersDrawing(7, "Continuous"), "psSetLayers", "close", "click btnApply");
+            Assert.Contains("[message] The linetype FENCE could not be found", output);
+            Assert.Equal("Continuous", LayersSetArchForm.allUCs[0].ltr.Name);
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
