@@ -587,6 +587,7 @@ namespace LanleVel.Specification
                 groupingInfo.TotalList = r["TOTAL_LIST"] != DBNull.Value ? Convert.ToDouble(r["TOTAL_LIST"]) : 0;
                 groupingInfo.TotalDealer = r["TOTAL_DEALER"] != DBNull.Value ? Convert.ToDouble(r["TOTAL_DEALER"]) : 0;
                 groupingInfo.TotalCustomer = r["TOTAL_CUSTOMER"] != DBNull.Value ? Convert.ToDouble(r["TOTAL_CUSTOMER"]) : 0;
+                groupingInfo.TotalMargin = r["TOTAL_MARGIN"] != DBNull.Value ? Convert.ToDouble(r["TOTAL_MARGIN"]) : 0;
                 groupingInfo.TotalRecords = Convert.ToInt32(r["TOTAL_RECORDS"] != DBNull.Value ? r["TOTAL_RECORDS"] : 0);
                 groupingInfo.AverageCustomerPercent = r["AVG_CUSTOMER_PERCENT"] != DBNull.Value ? Convert.ToDouble(r["AVG_CUSTOMER_PERCENT"]) : 0;
                 groupingInfo.AverageDealerPercent = r["AVG_DEALER_PERCENT"] != DBNull.Value ? Convert.ToDouble(r["AVG_DEALER_PERCENT"]) : 0;

@@ -127,6 +127,14 @@ namespace LanleVel.Specification
                 if (totalDealerChargeTax != DBNull.Value)
                     projectInfo.TotalDealerChargeTax = (double)totalDealerChargeTax;
 
+                object totalDealerOrder = dr["TOTAL_DEALER_ORDER"];
+                if (totalDealerOrder != DBNull.Value)
+                    projectInfo.TotalDealerOrder = (double)totalDealerOrder;
+
+                object totalCustomerOrder = dr["TOTAL_CUSTOMER_ORDER"];
+                if (totalCustomerOrder != DBNull.Value)
+                    projectInfo.TotalCustomerOrder = (double)totalCustomerOrder;
+
             }
 
             return projectInfo;

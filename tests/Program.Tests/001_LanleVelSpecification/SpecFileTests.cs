@@ -168,6 +168,23 @@ namespace LanleVelSpecification.Tests
             Assert.Equal("plan.dwg", db.GetCADBlockInformationList(1).Single().DrawingName);
         }
 
+        // The project's order totals and a group's margin are read back as stored, so a group updated from what was read keeps its margin.
+        [Fact]
+        public void Job6_OrderTotalsAndGroupMarginReadBack()
+        {
+            var db = NewDb();
+            db.InsertProject(new ProjectInformation { ProjectName = "Office", ProjectFileName = "office.pmx" });
+            db.UpdateProjectInformation_AdditionalCharges(120.5, 80.25, 36695.25, 41000.75, 1);
+            var project = db.GetProjectInformationClass();
+            Assert.Equal((36695.25, 41000.75), (project.TotalDealerOrder, project.TotalCustomerOrder));
+
+            db.InsertGroupInformation(new GroupInformation { GroupedBy = "TAG1", GroupName = "Floor 1", TotalList = 10, TotalMargin = 2.5 });
+            var group = db.GetGroupingInformation("Floor 1");
+            group.GroupDescription = "First floor";
+            db.UpdateGroupInformation(group);
+            Assert.Equal(2.5, db.GetGroupingInformation("Floor 1").TotalMargin);
+        }
+
         [Fact]
         public void Job7_AddressesOrderPeopleNotesChargesTaxDiscounts()
         {
