@@ -747,13 +747,13 @@ namespace EnterpriseManagerControl.v8
 
                         if ((mf.Code.Length > 0) && (mf.CatalogInfo.Code.Length == 0)) return;
 
-                        partInfoName = partInfoName + "'" + mf.PartInformation.Name?.Replace("'", "''") + "',";
-                        mfgID = mfgID + "'" + mf.PartInformation.ID + "',";
-                        activeCatalogEnterpriseID = activeCatalogEnterpriseID + "'" + catalog.EnterpriseID + "',";
-                        activeCatalogID = activeCatalogID + "'" + catalog.ID + "',";
-                        catalogCode = catalogCode + "'" + mf.CatalogInfo.Code.Replace("'", "''") + "',";
-                        catalogCodeID = catalogCodeID + "'" + mf.CatalogInfo.ID + "',";
-                        partInfoZone = partInfoZone + "'" + mf.PartInformation.PriceZone + "',";
+                        partInfoName = partInfoName + mf.PartInformation.Name + ",";
+                        mfgID = mfgID + mf.PartInformation.ID + ",";
+                        activeCatalogEnterpriseID = activeCatalogEnterpriseID + catalog.EnterpriseID + ",";
+                        activeCatalogID = activeCatalogID + catalog.ID + ",";
+                        catalogCode = catalogCode + mf.CatalogInfo.Code + ",";
+                        catalogCodeID = catalogCodeID + mf.CatalogInfo.ID + ",";
+                        partInfoZone = partInfoZone + mf.PartInformation.PriceZone + ",";
                     }
                 });
                 partInfoName = formatingStringList(partInfoName);
@@ -783,7 +783,7 @@ namespace EnterpriseManagerControl.v8
                     {
                         lock (syncRoot)
                         {
-                            Part_ID = Part_ID + "'" + dtPartData.Rows[i].ItemArray[0] + "',";
+                            Part_ID = Part_ID + dtPartData.Rows[i].ItemArray[0] + ",";
                         }
                     });
                 }

@@ -475,6 +475,19 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
         }
 
+        // Job 7: batch pricing of a list (GetPriceFromCatalogList) finds its line's enterprise, catalog and part, and the
+        // part's price in the master database.
+        [Fact]
+        public void GetPriceFromCatalogList_fills_the_part_data_and_prices()
+        {
+            CatalogData.Run(Path.Combine(dir, "master.db"), null, "CREATE TABLE PART_PRICE (TOC_ID INTEGER, CAT_ID INTEGER, LIST_ID INTEGER, PRICE TEXT); INSERT INTO PART_PRICE VALUES (3, 10, 1, '500.00');");
+            ManufactureInformation line = Line("TC-100");
+            line.Code = "ACM";
+            control.GetPriceFromCatalogList(new List<ManufactureInformation> { line });
+            Assert.Equal("TC-100", control.dtPartData.Rows.Cast<DataRow>().Single()["PART_NUM"]);
+            Assert.Equal("500.00", control.dtPartPrices.Rows.Cast<DataRow>().Single()["PRICE"]);
+        }
+
         // Job 7: the manager and standard options dialogs the caller opens through the control.
         [Fact]
         public void LaunchCatalogManager_and_EditStandardOptions_open_their_dialogs()
