@@ -275,7 +275,7 @@ namespace Fenvalor
             /// Must be Base64, because AddSignature and GetHMACSignature both decode it before
             /// building the HMAC.
             /// </summary>
-            public static String SignatureKey = "SIGNATURE_KEY_PLACEHOLDER";
+            public static String SignatureKey = System.Configuration.ConfigurationManager.AppSettings["SignatureKey"] ?? "SIGNATURE_KEY_PLACEHOLDER";
             public static String ServiceBaseURL = System.Configuration.ConfigurationManager.AppSettings["ServiceBaseURL"] ?? "https://services.example";
             public static String ServiceRootURL = "/v4/ServiceRoot/";
             public static String ServiceVersion = "01.00.02";

@@ -178,7 +178,8 @@ namespace Program.Tests.EnterpriseManagerControl
         }
 
         // Makes the catalog a Fenvalor one (PROGRAM_ID 1, version in NOTES) and starts the Fenvalor replacement server on this
-        // machine with TC-100 and the features given; the service address and key settings point at it.
+        // machine with TC-100 and the features given, and with the key of the tests' settings (App.config), which the
+        // catalog services sign with; the service address points at it.
         FenvalorServer.Server FenvalorCatalog(string features)
         {
             CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 1, NOTES = '1.0';");
@@ -190,11 +191,9 @@ namespace Program.Tests.EnterpriseManagerControl
                 + features + "</Product></Catalog></CatalogData>");
             File.WriteAllText(Path.Combine(data, "Setup.xml"), "<SetupData />");
             int free = FreePort();
-            string key = Convert.ToBase64String(Guid.NewGuid().ToByteArray());
-            var server = new FenvalorServer.Server(free, key, data);
+            var server = new FenvalorServer.Server(free, System.Configuration.ConfigurationManager.AppSettings["SignatureKey"], data);
             server.Start();
             Fenvalor.JalrelixDirectLink.HSSWebServices.ServiceBaseURL = "http://localhost:" + free;
-            Fenvalor.JalrelixDirectLink.HSSWebServices.SignatureKey = key;
             return server;
         }
 
@@ -405,7 +404,8 @@ namespace Program.Tests.EnterpriseManagerControl
         }
     
         // Job 5: a Fenvalor catalog (PROGRAM_ID 1, its version in NOTES): the part's features come from the Fenvalor service
-        // (the replacement server on this machine, reached through the service address setting); picking a value
+        // (the replacement server on this machine, reached through the service address setting, the requests signed with
+        // the key of the application's settings); picking a value
         // posts the selection for processing, and the value's upcharge comes back into the part's price.
         [Fact]
         public void Fenvalor_catalog_features_and_upcharges_come_from_the_service()
@@ -419,7 +419,7 @@ namespace Program.Tests.EnterpriseManagerControl
                     if (!(f is PartOptionsForm)) { f.Close(); return; }
                     DataGridView available = Find<DataGridView>(f, "availableOptiondataGridView");
                     features.AddRange(available.Rows.Cast<DataGridViewRow>().Select(r => ((PartOptions)r.Tag).Code));
-                    DoubleClickRow(f, 1);
+                    if (features.Count > 1) DoubleClickRow(f, 1); // none when the service was not reached
                     Find<Button>(f, "acceptButton").PerformClick();
                 };
                 Browse("Acme", "CH", "Seating", "Task", "TC-100");

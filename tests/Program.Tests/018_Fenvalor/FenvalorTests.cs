@@ -13,10 +13,11 @@ using Xunit;
 
 namespace Fenvalor.Tests
 {
-    // The replacement server on a free port with a fresh key; the code is pointed at it as the setting does.
+    // The replacement server on a free port with the key of the tests' settings (App.config), which the code signs with;
+    // the code is pointed at it as the setting does.
     public class FenvalorServerFixture : IDisposable
     {
-        public readonly string Key = Convert.ToBase64String(Guid.NewGuid().ToByteArray().Concat(Guid.NewGuid().ToByteArray()).ToArray());
+        public readonly string Key = System.Configuration.ConfigurationManager.AppSettings["SignatureKey"];
         public readonly string BaseUrl;
         readonly FenvalorServer.Server server;
 
@@ -52,7 +53,6 @@ namespace Fenvalor.Tests
         {
             this.fixture = fixture;
             JalrelixDirectLink.HSSWebServices.ServiceBaseURL = fixture.BaseUrl;
-            JalrelixDirectLink.HSSWebServices.SignatureKey = fixture.Key;
         }
 
         static ProductData Chair() => new ProductData("FEN", "OCD", "SCS", "200.9.11", "442A30", "USD", "en", 200);
@@ -161,8 +161,10 @@ namespace Fenvalor.Tests
         [Fact]
         public async System.Threading.Tasks.Task JalrelixRefusesWrongKey()
         {
+            string key = JalrelixDirectLink.HSSWebServices.SignatureKey, result;
             JalrelixDirectLink.HSSWebServices.SignatureKey = Convert.ToBase64String(new byte[32]);
-            string result = await JalrelixDirectLink.ProcessInformationHttpRequest(JalrelixDirectLinkXmlBuilder.ServiceTypeRequestXml(), "generalInformationInquiry", "01.00.02");
+            try { result = await JalrelixDirectLink.ProcessInformationHttpRequest(JalrelixDirectLinkXmlBuilder.ServiceTypeRequestXml(), "generalInformationInquiry", "01.00.02"); }
+            finally { JalrelixDirectLink.HSSWebServices.SignatureKey = key; } // the key of the settings again, for the tests that follow
             Assert.Contains("401", result);
             Assert.DoesNotContain("<system>HSS</system>", result);
         }
@@ -172,6 +174,7 @@ namespace Fenvalor.Tests
         public void DirectLinkDialogCreatesQuote()
         {
             var previous = SynchronizationContext.Current;
+            string key = JalrelixDirectLink.HSSWebServices.SignatureKey;
             var context = new PumpedContext();
             var messages = new List<string>();
             var closer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -219,6 +222,7 @@ namespace Fenvalor.Tests
                 closer.Stop();
                 form.Close();
                 SynchronizationContext.SetSynchronizationContext(previous);
+                JalrelixDirectLink.HSSWebServices.SignatureKey = key; // the dialog signs with its Security Key box: the settings' key again for the tests that follow
             }
         }
     }
