@@ -223,6 +223,7 @@ namespace Mitavan.Lib.Credentials
                         xw.WriteElementString("mcHijacker", ""); //string
                         xw.WriteElementString("dataCollected", "False"); //bool
                         xw.WriteElementString("isPMAccess", "False"); //bool
+                        xw.WriteElementString("isSSO", "False"); //bool
                         xw.WriteElementString("BriefcaseCache", DateTime.MinValue.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)); //DateTime
                         xw.WriteElementString("ShowNotification", "True"); // bool
                         xw.WriteEndElement();

@@ -59,5 +59,20 @@ namespace Program.Tests.MitavanLib
             Assert.True(login.SessionSignOut().Result);
             Assert.False(MCSettings.mcLoggedInOnce);
         }
+
+        // A single-sign-on sign-in sets isSSO and saves the settings (MCOverlord); the next start reads the flag back from
+        // the settings file, so its auto-login signs in with the token again.
+        [Fact]
+        public void Single_sign_on_flag_is_kept_in_the_settings_file()
+        {
+            MCSettings.Initialize();
+            MCSettings.DeleteLicenseFile(); // a new settings file
+            MCSettings.isSSO = true;
+            MCSettings.SaveXML();
+            MCSettings.Initialize();
+            Assert.True(MCSettings.isSSO);
+            MCSettings.isSSO = false;
+            MCSettings.SaveXML();
+        }
     }
 }
