@@ -263,7 +263,7 @@ namespace Mitavan.Lib
                 if (el.txtComments.Text != "" && el.txtComments.Text != "What were you doing before this issue occurred?")
                 {
                     if (_user != null)
-                    { SentrySdk.CaptureFeedback(el.cboIssue.SelectedText + "\r\n\r\n" + el.txtComments.Text, _user.Email, _user.Id, associatedEventId: id); }
+                    { SentrySdk.CaptureFeedback(el.cboIssue.Text + "\r\n\r\n" + el.txtComments.Text, _user.Email, _user.Id, associatedEventId: id); }
                     else
                     {
                         MessageBox.Show("Cannot submit user feedback. User information is missing.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -24,27 +24,33 @@ namespace Program.Tests.MitavanLib
             return port;
         }
 
-        // Every request body the error service receives while job runs (gzip undone), waiting up to 10 s for the first.
+        // Every request body the error service receives while job runs (gzip undone), one after another, waiting up to 10 s for the first.
         static string Receive(int port, Action job, int wait = 10000)
         {
             var listener = new HttpListener();
             listener.Prefixes.Add($"http://localhost:{port}/");
             listener.Start();
-            var received = Task.Run(() =>
+            var bodies = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            var first = new System.Threading.ManualResetEventSlim();
+            Task.Run(() =>
             {
-                var ctx = listener.GetContext();
-                Stream body = ctx.Request.InputStream;
-                if (ctx.Request.Headers["Content-Encoding"] == "gzip") body = new GZipStream(body, CompressionMode.Decompress);
-                string text = ctx.Request.Url.AbsolutePath + "\n" + new StreamReader(body).ReadToEnd();
-                ctx.Response.StatusCode = 200;
-                ctx.Response.Close();
-                return text;
+                while (listener.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = listener.GetContext(); } catch (Exception) { return; }
+                    Stream body = ctx.Request.InputStream;
+                    if (ctx.Request.Headers["Content-Encoding"] == "gzip") body = new GZipStream(body, CompressionMode.Decompress);
+                    bodies.Enqueue(ctx.Request.Url.AbsolutePath + "\n" + new StreamReader(body).ReadToEnd());
+                    first.Set();
+                    ctx.Response.StatusCode = 200;
+                    ctx.Response.Close();
+                }
             });
             try
             {
                 job();
                 Sentry.SentrySdk.Flush(TimeSpan.FromSeconds(5));
-                return received.Wait(wait) ? received.Result : null;
+                return first.Wait(wait) ? string.Join("\n", bodies) : null;
             }
             finally { listener.Stop(); Sentry.SentrySdk.Close(); }
         }
@@ -66,6 +72,27 @@ namespace Program.Tests.MitavanLib
             Assert.Contains("\"enterprise.code\":\"ABC\"", sent);
             NLog.LogManager.Flush();
             Assert.Contains("symbol failed", File.ReadAllText(log.GetFileName()));
+        }
+
+        // The issue chosen in the symbol change request and the comments go with the report as the signed-in user's feedback.
+        [Fact]
+        public void PartError_feedback_carries_the_issue_chosen()
+        {
+            Mitavan.Lib.Credentials.MCSettings.Initialize();
+            Mitavan.Lib.Credentials.MCSettings.mcUserId = "u-7";
+            Mitavan.Lib.Credentials.MCSettings.mcIdLast = "user@example.com";
+            Mitavan.Lib.Credentials.MCSettings.SaveXML();
+            int port = FreePort();
+            var log = new Logger("Spec", $"http://public@localhost:{port}/7");
+            string sent;
+            try
+            {
+                sent = Receive(port, () => JobTests.Answer<frmSymbolChangeRequest>(
+                    () => log.PartError(new InvalidOperationException("bad symbol"), "symbol failed", "ABC", "CAT1", "DESK-1"),
+                    f => { f.cboIssue.SelectedItem = "Wrong size"; f.txtComments.Text = "The desk is 72 wide"; f.AcceptButton.PerformClick(); }));
+            }
+            finally { Mitavan.Lib.Credentials.MCSettings.mcUserId = Mitavan.Lib.Credentials.MCSettings.mcIdLast = ""; Mitavan.Lib.Credentials.MCSettings.SaveXML(); }
+            Assert.Contains("Wrong size\\r\\n\\r\\nThe desk is 72 wide", sent);
         }
 
         [Fact]
