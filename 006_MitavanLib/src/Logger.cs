@@ -60,24 +60,24 @@ namespace Mitavan.Lib
             var config = new LoggingConfiguration();
 
             string C = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            string path = $@"{C}\Configura Library Platform\Logs";
+            string path = System.IO.Path.Combine(C, "Configura Library Platform", "Logs");
             string layout = @"${longdate} | [${processid}] | ${level:uppercase=true} | ${message} ${exception:format=tostring}";
 
             string sharedi = "${var:public_folder}";
-            string ppath = $@"{sharedi}\LanleVel\Logs";
+            string ppath = System.IO.Path.Combine(sharedi, "LanleVel", "Logs");
 
-            AddLogger("Spec", $@"{path}\Spec.log");
-            AddLogger("CatalogueReader", $@"{path}\CatalogueReader.log");
-            AddLogger("CatalogueManager", $@"{path}\CatalogueManager.log");
-            AddLogger("CatalogManagerV2", $@"{path}\CatalogManagerV2.log");
-            AddLogger("PartPreview", $@"{path}\PartPreview.log");
-            AddLogger("Notify", $@"{ppath}\Notify.log");
-            AddLogger("Warehouse", $@"{ppath}\Warehouse.log");
-            AddLogger("prideRa", $@"{path}\prideRa.log");
-            AddLogger("EnterpriseManagerControl", $@"{path}\EnterpriseManagerControl.log");
-            AddLogger("CatalogCompiler", $@"{path}\CatalogCompiler.log");
-            AddLogger("SoftwareCompiler", $@"{path}\SoftwareCompiler.log");
-            AddLogger("PMXExporter", $@"{path}\PMXExporter.log");
+            AddLogger("Spec", System.IO.Path.Combine(path, "Spec.log"));
+            AddLogger("CatalogueReader", System.IO.Path.Combine(path, "CatalogueReader.log"));
+            AddLogger("CatalogueManager", System.IO.Path.Combine(path, "CatalogueManager.log"));
+            AddLogger("CatalogManagerV2", System.IO.Path.Combine(path, "CatalogManagerV2.log"));
+            AddLogger("PartPreview", System.IO.Path.Combine(path, "PartPreview.log"));
+            AddLogger("Notify", System.IO.Path.Combine(ppath, "Notify.log"));
+            AddLogger("Warehouse", System.IO.Path.Combine(ppath, "Warehouse.log"));
+            AddLogger("prideRa", System.IO.Path.Combine(path, "prideRa.log"));
+            AddLogger("EnterpriseManagerControl", System.IO.Path.Combine(path, "EnterpriseManagerControl.log"));
+            AddLogger("CatalogCompiler", System.IO.Path.Combine(path, "CatalogCompiler.log"));
+            AddLogger("SoftwareCompiler", System.IO.Path.Combine(path, "SoftwareCompiler.log"));
+            AddLogger("PMXExporter", System.IO.Path.Combine(path, "PMXExporter.log"));
             
             NLog.LogManager.Configuration = config;
             NLog.LogManager.Configuration.Variables["public_folder"] = PMPointer.GetPublicFolder;

@@ -12,9 +12,9 @@ namespace Mitavan.Lib
         public static string GetPublicFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is string docs && docs != "" ? System.IO.Path.GetDirectoryName(docs) : Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 
         // document public folder
-        public static string GetPMFolder = GetPublicFolder + @"\LanleVel";
+        public static string GetPMFolder = Path.Combine(GetPublicFolder, "LanleVel");
 
-        public static string GetDefaultDataPath = GetPMFolder + @"\Data";
+        public static string GetDefaultDataPath = Path.Combine(GetPMFolder, "Data");
 
         public static string GetDefaultCatalogDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\MySQL\MySQL Server 5.6\Data";
 
@@ -247,7 +247,7 @@ namespace Mitavan.Lib
                 writer.WriteStartElement("Paths");
 
                 //Write.
-                writer.WriteElementString("Data", string.Format("{0}\\Data", GetPMFolder));
+                writer.WriteElementString("Data", GetDefaultDataPath);
                 writer.WriteElementString("MultiUser", System.Convert.ToString(GetDefaultMultiUser));
 
                 //Close the tags.

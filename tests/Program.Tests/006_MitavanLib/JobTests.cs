@@ -81,6 +81,51 @@ namespace Program.Tests.MitavanLib
             Assert.Contains("InvalidOperationException: boom", File.ReadAllText(log.GetFileName()));
         }
 
+        // Paths that other programs and native code open: the error window's log file link hands xdg-open (a script on the
+        // PATH that notes its argument when that file is there) the log's path; with a new PMPointer.xml a company swatch
+        // under the default data path is read by GDI+ (libgdiplus), as PartPreview's material browser reads it.
+        [Fact]
+        public void Log_file_link_and_default_data_path_open_outside_managed_code()
+        {
+            string bin = Path.Combine(Path.GetTempPath(), "xdg-" + Guid.NewGuid().ToString("N")), rec = Path.Combine(bin, "opened.txt"), path = Environment.GetEnvironmentVariable("PATH");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\n[ -f \"$1\" ] && echo \"$1\" > \"" + rec + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            var log = new Logger("Spec", "");
+            log.Info("log line");
+            NLog.LogManager.Flush();
+            try
+            {
+                Answer<frmLogger>(() => log.Error("failed"), f =>
+                {
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(f.llblLogFile, new object[] { new LinkLabelLinkClickedEventArgs(f.llblLogFile.Links[0]) });
+                    f.Close();
+                });
+                for (int i = 0; i < 50 && !File.Exists(rec); i++) System.Threading.Thread.Sleep(100);
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            Assert.Equal(log.GetFileName(), File.ReadAllText(rec).Trim());
+
+            WithDataPath(_ =>
+            {
+                PMPointer.RemovePointerXML();
+                string swatches = Path.Combine(PMPointer.GetDataPath(), "Acme", "Swatches");
+                Directory.CreateDirectory(swatches);
+                try
+                {
+                    using (var oak = new System.Drawing.Bitmap(8, 8)) using (var png = new MemoryStream())
+                    {
+                        oak.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                        File.WriteAllBytes(Path.Combine(swatches, "Oak.png"), png.ToArray());
+                    }
+                    using (var read = System.Drawing.Image.FromFile(Path.Combine(swatches, "Oak.png"))) Assert.Equal(8, read.Width);
+                }
+                finally { Directory.Delete(Path.GetDirectoryName(swatches), true); }
+            });
+        }
+
         [Fact]
         public void SpecBillOfMaterials_posts_the_bom_with_its_parts_under_the_project_id()
         {
