@@ -87,25 +87,18 @@ namespace Program.Tests.MitavanLib
         [Fact]
         public void Log_file_link_and_default_data_path_open_outside_managed_code()
         {
-            string bin = Path.Combine(Path.GetTempPath(), "xdg-" + Guid.NewGuid().ToString("N")), rec = Path.Combine(bin, "opened.txt"), path = Environment.GetEnvironmentVariable("PATH");
-            Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\n[ -f \"$1\" ] && echo \"$1\" > \"" + rec + "\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            string bin = Path.Combine(Path.GetTempPath(), "xdg-" + Guid.NewGuid().ToString("N")), rec = Path.Combine(bin, "opened.txt");
             var log = new Logger("Spec", "");
             log.Info("log line");
             NLog.LogManager.Flush();
-            try
-            {
-                Answer<frmLogger>(() => log.Error("failed"), f =>
+            Program.Tests.FakeXdgOpen.Run(bin, "[ -f \"$1\" ] && echo \"$1\" > \"" + rec + "\"",
+                () => Answer<frmLogger>(() => log.Error("failed"), f =>
                 {
                     typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                         .Invoke(f.llblLogFile, new object[] { new LinkLabelLinkClickedEventArgs(f.llblLogFile.Links[0]) });
                     f.Close();
-                });
-                for (int i = 0; i < 50 && !File.Exists(rec); i++) System.Threading.Thread.Sleep(100);
-            }
-            finally { Environment.SetEnvironmentVariable("PATH", path); }
+                }),
+                () => File.Exists(rec));
             Assert.Equal(log.GetFileName(), File.ReadAllText(rec).Trim());
 
             WithDataPath(_ =>

@@ -297,18 +297,12 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(("Acme", true), (tree.Nodes.Cast<TreeNode>().Single().Text, tree.Nodes[0].IsExpanded));
 
             // View > Log File hands the control's log to xdg-open (a script on the PATH that notes its argument)
-            string bin = Path.Combine(dir, "bin"), rec = Path.Combine(dir, "xdg-open.txt"), path = Environment.GetEnvironmentVariable("PATH");
-            Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > \"" + rec + "\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
-            try
+            string rec = Path.Combine(dir, "xdg-open.txt");
+            Program.Tests.FakeXdgOpen.Run(Path.Combine(dir, "bin"), "echo \"$1\" > \"" + rec + "\"", () =>
             {
                 global::EnterpriseManagerControl.v8.Global.logger.Info("log line");
                 ((ToolStripMenuItem)typeof(CatalogReaderControl).GetField("ViewlogFileToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
-                for (int i = 0; i < 50 && (!File.Exists(rec) || File.ReadAllText(rec) == ""); i++) System.Threading.Thread.Sleep(100);
-            }
-            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            }, () => File.Exists(rec) && File.ReadAllText(rec) != "");
             Assert.Equal(global::EnterpriseManagerControl.v8.Global.logger.GetFileName(""), File.ReadAllText(rec).Trim());
         }
 

@@ -34,18 +34,12 @@ namespace Program.Tests.dictionaryTools
             byte[] data = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(file, data);
             // The Show commands hand the file to xdg-open (a script on the PATH that notes its argument).
-            string bin = Directory.CreateDirectory(Path.Combine(dir, "bin")).FullName, rec = Path.Combine(dir, "xdg-open.txt"), path = Environment.GetEnvironmentVariable("PATH");
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> \"" + rec + "\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
-            try
-            {
-                Acad.Run(dwg, "NETLOAD", typeof(global::dictionaryTools.Methods).Assembly.Location,
+            string rec = Path.Combine(dir, "xdg-open.txt");
+            Program.Tests.FakeXdgOpen.Run(Path.Combine(dir, "bin"), "echo \"$1\" >> \"" + rec + "\"",
+                () => Acad.Run(dwg, "NETLOAD", typeof(global::dictionaryTools.Methods).Assembly.Location,
                     "AddFileToSelected", "file " + file, h[0], "SaveFileFromSelected", h[0], "file " + dir, "ShowFileFromSelected", h[0],
-                    "AddExtDictionaryBinaryToSel", "file " + file, h[0], "ShowExtDictionaryFileSel", h[0]);
-                for (int i = 0; i < 50 && (!File.Exists(rec) || File.ReadAllLines(rec).Length < 2); i++) System.Threading.Thread.Sleep(100);
-            }
-            finally { Environment.SetEnvironmentVariable("PATH", path); }
+                    "AddExtDictionaryBinaryToSel", "file " + file, h[0], "ShowExtDictionaryFileSel", h[0]),
+                () => File.Exists(rec) && File.ReadAllLines(rec).Length >= 2);
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, Path.GetFileName(file))));
             string shown = Path.Combine(Path.GetTempPath(), Path.GetFileName(file));
             Assert.Equal(data, File.ReadAllBytes(shown));

@@ -289,13 +289,9 @@ namespace PartPreview.Tests
         [Fact]
         public void HelpLinksAndLogOpenWithXdgOpen()
         {
-            string bin = Path.Combine(Dir, "bin"), rec = Path.Combine(Dir, "xdg-open.txt"), path = System.Environment.GetEnvironmentVariable("PATH"), about = null;
-            Directory.CreateDirectory(bin);
+            string rec = Path.Combine(Dir, "xdg-open.txt"), about = null;
             File.Delete(rec);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$#|$1\" >> \"" + rec + "\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
-            System.Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
-            try
+            Program.Tests.FakeXdgOpen.Run(Path.Combine(Dir, "bin"), "echo \"$#|$1\" >> \"" + rec + "\"", () =>
             {
                 Open();
                 Item("SymbolChangeRequestToolStripMenuItem").PerformClick();
@@ -304,9 +300,7 @@ namespace PartPreview.Tests
                 Item("AboutToolStripMenuItem").PerformClick();
                 Answer<frmPartInfo>(f => { Get<Button>(f, "Button2").PerformClick(); Get<Button>(f, "Button1").PerformClick(); });
                 Item("PartInfoToolStripMenuItem").PerformClick();
-                for (int i = 0; i < 50 && (!File.Exists(rec) || File.ReadAllLines(rec).Length < 4); i++) System.Threading.Thread.Sleep(100);
-            }
-            finally { System.Environment.SetEnvironmentVariable("PATH", path); }
+            }, () => File.Exists(rec) && File.ReadAllLines(rec).Length >= 4);
             Assert.StartsWith("Version: ", about);
             Assert.Equal(new[] {
                 "1|https://login.partdata.example/#/DataChangeRequests/Create?EnterpriseName=ENT&CatalogName=CAT&DateUpdated=&PartNumber=PART-1&SoftwareId=250",
