@@ -1,4 +1,5 @@
 // nordeTix's commands run through the stand-in host from a script.
+using System.Collections.Generic;
 using System.IO;
 using Autodesk.AutoCAD.Customization;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -82,12 +83,14 @@ namespace Program.Tests.nordeTix
             Assert.Null(global::Common.Methods.readLast(@"Software\nordeTix\DistanceInput", "savedDistanceValues"));
         }
 
-        // Options attaches to the host by the ProgID that CurVer names and reads its preferences.
+        // Options attaches to the host by the ProgID that CurVer names and reads its preferences, also for a user who can't
+        // write Mono's machine store (here one below a plain file, which no user can create).
         [Fact]
         public void Options_AnswerTheHostsDisplayColoursAndSupportPath()
         {
-            string output = Host.Run(Load, "getBackgroundColorModelSpace", "getBackgroundColorPaperSpace", "isBackgroundColorModelSpaceBlack",
-                "isBackgroundColorModelSpaceWhite", "getSupportPaths", "QUIT");
+            var machineStore = new Dictionary<string, string> { ["MONO_REGISTRY_PATH"] = Path.Combine(Path.GetTempFileName(), "registry") };
+            string output = Host.Run(machineStore, Load, "getBackgroundColorModelSpace", "getBackgroundColorPaperSpace",
+                "isBackgroundColorModelSpaceBlack", "isBackgroundColorModelSpaceWhite", "getSupportPaths", "QUIT");
             Assert.Contains("Model Space Background Color: 0", output);
             Assert.Contains("Layout (Paper Space) Background Color: 16777215", output);
             Assert.Contains("Black? Yes", output);
