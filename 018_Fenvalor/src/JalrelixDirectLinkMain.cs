@@ -228,7 +228,6 @@ namespace Fenvalor
             {
                 MessageBox.Show(ex.ToString(), "Jalrelix Direct Link");
             }
-            toolStripStatusLabel.Text = "Config request successfully processed. Select an item to continue.";
             toolStripProgressBar.Visible = false;
             toolStripProgressBar.Style = ProgressBarStyle.Blocks;
             this.Cursor = Cursors.Default;
@@ -297,6 +296,7 @@ namespace Fenvalor
                     configitemCount += 1;
                 }
             }
+            toolStripStatusLabel.Text = "Config request successfully processed. Select an item to continue.";
         }
 
         private void optERP_CheckedChanged(object sender, EventArgs e)

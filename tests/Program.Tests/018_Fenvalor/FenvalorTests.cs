@@ -169,6 +169,32 @@ namespace Fenvalor.Tests
             Assert.DoesNotContain("<system>HSS</system>", result);
         }
 
+        // Config Setup refused (a wrong Security Key): the status line keeps the error, not the success text.
+        [Fact]
+        public void DirectLinkDialogRefusedKeepsError()
+        {
+            var previous = SynchronizationContext.Current;
+            string key = JalrelixDirectLink.HSSWebServices.SignatureKey;
+            var context = new PumpedContext();
+            var form = new JalrelixDirectLinkMain(new List<JalrelixOrderLineItemData>());
+            T Get<T>(string name) => (T)typeof(JalrelixDirectLinkMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            try
+            {
+                form.Show();
+                SynchronizationContext.SetSynchronizationContext(context);
+                Get<TextBox>("txtSecurityKey").Text = Convert.ToBase64String(new byte[32]);
+                Get<Button>("btnConfigSetup").PerformClick();
+                for (var clock = Stopwatch.StartNew(); form.Cursor != Cursors.Default && clock.Elapsed.TotalSeconds < 20; Thread.Sleep(10)) { context.Run(); Application.DoEvents(); }
+                Assert.Equal("Error. Please check your connection and try again.", Get<ToolStripStatusLabel>("toolStripStatusLabel").Text);
+            }
+            finally
+            {
+                form.Close();
+                SynchronizationContext.SetSynchronizationContext(previous);
+                JalrelixDirectLink.HSSWebServices.SignatureKey = key;
+            }
+        }
+
         // Job 1: the dialog the program opens; ERP config setup, a value for each setup type, then Create Quote.
         [Fact]
         public void DirectLinkDialogCreatesQuote()
