@@ -727,6 +727,7 @@ namespace EnterpriseManagerControl.v8
                 string catalogCodeID = null;
                 string partInfoZone = null;
                 var syncRoot = new object();
+                var parts = new List<(string name, string entId, string code, string catId)>();
                 // extract the manufacturerInformation Details
                 Parallel.ForEach(manufacturerInformationList, mf =>
                 {
@@ -754,6 +755,7 @@ namespace EnterpriseManagerControl.v8
                         catalogCode = catalogCode + mf.CatalogInfo.Code + ",";
                         catalogCodeID = catalogCodeID + mf.CatalogInfo.ID + ",";
                         partInfoZone = partInfoZone + mf.PartInformation.PriceZone + ",";
+                        parts.Add((mf.PartInformation.Name, catalog.EnterpriseID.ToString(), mf.CatalogInfo.Code, catalog.ID.ToString()));
                     }
                 });
                 partInfoName = formatingStringList(partInfoName);
@@ -769,8 +771,13 @@ namespace EnterpriseManagerControl.v8
                 if (dtEnterprise.Rows.Count == 0) return;
 
                 //Query for catalogs   
-                dtCatalogInformation = catalogs.GetCatalogInformationList(activeCatalogEnterpriseID, catalogCode, activeCatalogID, "");
-                dtPartData = catalogs.GetPartInformationsList("1", partInfoName, activeCatalogID);
+                dtCatalogInformation = new DataTable();
+                dtPartData = new DataTable();
+                foreach (var part in parts)
+                {
+                    dtCatalogInformation.Merge(catalogs.GetCatalogInformationList(part.entId, part.code, part.catId, ""));
+                    dtPartData.Merge(catalogs.GetPartInformationsList("1", part.name, part.catId));
+                }
 
                 //Query for part details
                 string Part_ID = null;
@@ -789,7 +796,9 @@ namespace EnterpriseManagerControl.v8
                 }
                 Part_ID = formatingStringList(Part_ID);
 
-                dtPartDetailInformation = catalogs.GetPartDetailInformationList("1", partInfoName, Part_ID, activeCatalogID);
+                dtPartDetailInformation = new DataTable();
+                foreach (var part in parts)
+                    dtPartDetailInformation.Merge(catalogs.GetPartDetailInformationList("1", part.name, Part_ID, part.catId));
 
                 dtPartPrices = catalogs.GetPartPrices(Part_ID, activeCatalogID, partInfoZone);
             }

@@ -469,17 +469,29 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
         }
 
-        // Job 7: batch pricing of a list (GetPriceFromCatalogList) finds its line's enterprise, catalog and part, and the
-        // part's price in the master database.
+        // Job 7: batch pricing of a list (GetPriceFromCatalogList) finds each line's enterprise, catalog and part, and the
+        // part's price in the master database: two parts of CH and one of a second active catalog DK.
         [Fact]
         public void GetPriceFromCatalogList_fills_the_part_data_and_prices()
         {
-            CatalogData.Run(Path.Combine(dir, "master.db"), null, "CREATE TABLE PART_PRICE (TOC_ID INTEGER, CAT_ID INTEGER, LIST_ID INTEGER, PRICE TEXT); INSERT INTO PART_PRICE VALUES (3, 10, 1, '500.00');");
-            ManufactureInformation line = Line("TC-100");
-            line.Code = "ACM";
-            control.GetPriceFromCatalogList(new List<ManufactureInformation> { line });
-            Assert.Equal("TC-100", control.dtPartData.Rows.Cast<DataRow>().Single()["PART_NUM"]);
-            Assert.Equal("500.00", control.dtPartPrices.Rows.Cast<DataRow>().Single()["PRICE"]);
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "11.db"), "CATALOG_DB_PASSWORD", "CREATE TABLE PART_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT); INSERT INTO PART_INFO VALUES (5, 11, 'DK-1');",
+                "CREATE TABLE PART_DESC (ID INTEGER, TOC_ID INTEGER, LANG_ID INTEGER, CAT_ID INTEGER, PART_DESC TEXT); INSERT INTO PART_DESC VALUES (1, 5, 1, 11, 'Desk'); CREATE TABLE XRF_INFO (TOC_ID INTEGER, XRF TEXT);");
+            var ds = new DataSet();
+            ds.ReadXml(active);
+            object[] desks = ds.Tables["cat"].Rows[0].ItemArray;
+            (desks[2], desks[3]) = (11L, "DK");
+            ds.Tables["cat"].Rows.Add(desks);
+            ds.WriteXml(active, XmlWriteMode.WriteSchema);
+            control.ReloadInformation();
+            CatalogData.Run(Path.Combine(dir, "master.db"), null, "INSERT INTO PRICE_LIST VALUES (3, 11, 1, 'Desks USD', '2024-01-01', '2099-01-01', 1);"
+                + "CREATE TABLE PART_PRICE (TOC_ID INTEGER, CAT_ID INTEGER, LIST_ID INTEGER, PRICE TEXT); INSERT INTO PART_PRICE VALUES (3, 10, 1, '500.00'), (4, 10, 1, '120.00'), (5, 11, 3, '900.00');");
+            var lines = new List<ManufactureInformation> { Line("TC-100"), Line("TC-200"), Line("DK-1", null, "DK") };
+            lines.ForEach(l => l.Code = "ACM");
+            control.GetPriceFromCatalogList(lines);
+            Assert.Equal(new[] { "DK-1", "TC-100", "TC-200" }, control.dtPartData.Rows.Cast<DataRow>().Select(r => (string)r["PART_NUM"]).OrderBy(p => p));
+            Assert.Equal(new[] { "DK-1", "TC-100", "TC-200" }, control.dtPartDetailInformation.Rows.Cast<DataRow>().Select(r => (string)r["PART_NUM"]).OrderBy(p => p));
+            Assert.Equal(new[] { "120.00", "500.00", "900.00" }, control.dtPartPrices.Rows.Cast<DataRow>().Select(r => (string)r["PRICE"]).OrderBy(p => p));
+            Assert.Empty(shown);
         }
 
         // Job 7: the manager and standard options dialogs the caller opens through the control.
