@@ -480,7 +480,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 List<Point3d> pts = new List<Point3d>();
                 foreach (Seg s in c.Segs()) for (int i = 0; i < (s.IsArc ? 32 : 1); i++) pts.Add(s.At(i / (s.IsArc ? 32.0 : 1.0)));
                 r.faces.Add(pts);
-                r.normal = c is Polyline p ? p.Normal : c is Polyline2d p2 ? p2.Normal : c is Circle ci ? ci.Normal : new Vector3d();
+                r.normal = c is Polyline p ? p.Normal : c is Polyline2d p2 ? p2.Normal : c is Circle ci ? ci.Normal : pts.All(q => q.Z == pts[0].Z) ? Vector3d.ZAxis : new Vector3d();
                 r.SetPropertiesFrom(c);
                 result.Add(r);
             }

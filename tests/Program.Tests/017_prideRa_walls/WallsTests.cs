@@ -97,6 +97,24 @@ namespace prideRa.WallsTests
             return dir;
         }
 
+        // ps2dTo3d on an L of walls 108 high (drawn with dordeLin's psDrawWalls), a door 80 high in one and a window (head 84,
+        // sill 36) in the other: each header stands on its opening's head and reaches the wall's top, so the flat faces of
+        // the solids lie only at the floor, the sill, the two heads and the top.
+        [Fact]
+        public void Ps2dTo3dRaisesTheHeadersFromTheHeadToTheWallTop()
+        {
+            string dwg = Path.Combine(Folder(), "walls.dwg");
+            Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "set cmbbxHeight 108", "click btnApply", "0,0", "200,0", "200,200", "", "SAVEAS", dwg);
+            string Wall(double x) => Entities().OfType<Line>().Single(l => l.StartPoint == new Point3d(x, 0, 0) && l.EndPoint.X == 200).Handle.ToString();
+            CoreApp.SetSystemVariable("ORTHOMODE", (short)0);   // psCopyRotate leaves it null (CatalogPaletteControl.UserOrtho, never read)
+            Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "set cmbbxHeight 80", "click btnApply", Wall(0), "100,0",
+                "psDrawWindows", "set cmbbxWidth 36", "set cmbbxHeader 84", "set cmbbxHeight 48", "click btnApply", Wall(200), "200,100", "ps2dTo3d");
+            var faces = new DBObjectCollection();
+            foreach (Solid3d s in Entities().OfType<Solid3d>()) s.Explode(faces);
+            var levels = faces.Cast<Entity>().Select(f => f.GeometricExtents).Where(e => e.MaxPoint.Z - e.MinPoint.Z < 1e-9).Select(e => Math.Round(e.MinPoint.Z, 6));
+            Assert.Equal(new[] { 0.0, 36, 80, 84, 108 }, levels.Distinct().OrderBy(z => z));
+        }
+
         [Fact]
         public void DemountableWallLaysPanelsAlongTheRun()
         {
