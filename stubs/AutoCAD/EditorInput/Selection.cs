@@ -232,22 +232,24 @@ namespace Autodesk.AutoCAD.EditorInput
             catch (System.Exception) { return false; }
         }
 
-        // Window: the entity's extents lie inside; crossing: they overlap.
+        // Window: the entity's extents lie inside; crossing: they overlap (a line's or polyline's own segments meet the window).
         internal static List<ObjectId> InWindow(Database db, IEnumerable<ObjectId> ids, Point3d a, Point3d b, bool crossing)
         {
             double x0 = Math.Min(a.X, b.X), x1 = Math.Max(a.X, b.X), y0 = Math.Min(a.Y, b.Y), y1 = Math.Max(a.Y, b.Y);
+            var box = new List<Point2d> { new Point2d(x0, y0), new Point2d(x1, y0), new Point2d(x1, y1), new Point2d(x0, y1) };
             var r = new List<ObjectId>();
             foreach (ObjectId id in ids)
             {
                 if (!TryExtents(id, out Extents3d e)) continue;
                 bool inside = e.MinPoint.X >= x0 && e.MaxPoint.X <= x1 && e.MinPoint.Y >= y0 && e.MaxPoint.Y <= y1;
-                bool overlap = e.MinPoint.X <= x1 && e.MaxPoint.X >= x0 && e.MinPoint.Y <= y1 && e.MaxPoint.Y >= y0;
+                bool overlap = e.MinPoint.X <= x1 && e.MaxPoint.X >= x0 && e.MinPoint.Y <= y1 && e.MaxPoint.Y >= y0 && (!crossing || Meets(id, box));
                 if (crossing ? overlap : inside) r.Add(id);
             }
             return r;
         }
 
-        // Polygon: inside = the extents' corners all lie in the polygon; crossing = the extents' rectangle and the polygon meet.
+        // Polygon: inside = the extents' corners all lie in the polygon; crossing = the extents' rectangle and the polygon meet
+        // (and a line's or polyline's own segments meet the polygon).
         internal static List<ObjectId> InPolygon(Database db, IEnumerable<ObjectId> ids, Point3dCollection polygon, bool crossing)
         {
             var poly = new List<Point2d>();
@@ -263,9 +265,22 @@ namespace Autodesk.AutoCAD.EditorInput
                 bool meet = rect.Any(p => Inside(poly, p))
                     || poly.Any(p => p.X >= e.MinPoint.X && p.X <= e.MaxPoint.X && p.Y >= e.MinPoint.Y && p.Y <= e.MaxPoint.Y)
                     || Enumerable.Range(0, poly.Count).Any(i => Enumerable.Range(0, 4).Any(j => Cross(poly[i], poly[(i + 1) % poly.Count], rect[j], rect[(j + 1) % 4])));
-                if (meet) r.Add(id);
+                if (meet && Meets(id, poly)) r.Add(id);
             }
             return r;
+        }
+        // A line or polyline (arcs by 32 chords) meets the area where a vertex lies inside or a segment crosses an edge; other entities pass.
+        static bool Meets(ObjectId id, List<Point2d> poly)
+        {
+            if (!(id.Obj is Line || id.Obj is Polyline || id.Obj is Polyline2d || id.Obj is Polyline3d)) return true;
+            foreach (Seg s in ((Curve)id.Obj).Segs())
+                for (int i = 0, n = s.IsArc ? 32 : 1; i < n; i++)
+                {
+                    Point3d p = s.At((double)i / n), q = s.At((double)(i + 1) / n);
+                    Point2d a = new Point2d(p.X, p.Y), b = new Point2d(q.X, q.Y);
+                    if (Inside(poly, a) || Inside(poly, b) || Enumerable.Range(0, poly.Count).Any(j => Cross(poly[j], poly[(j + 1) % poly.Count], a, b))) return true;
+                }
+            return false;
         }
         static bool Inside(List<Point2d> poly, Point2d p)
         {

@@ -1,3 +1,6 @@
+using System.Text.RegularExpressions;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
 using Program.Tests.psCommon;
 using Xunit;
 
@@ -23,6 +26,17 @@ namespace Program.Tests.selectionSetTools
             // The second pick square's top and bottom lie on the lines of the first one's, far from it: neither finds anything.
             string output = Acad.Run(dwg, "NETLOAD", typeof(global::selectionSetTools.Methods).Assembly.Location, "ssGetAtPoint2", "0,0", "ssGetAtPoint2", "1000,0");
             Assert.DoesNotContain("Entitys at point selected", output);
+        }
+
+        [Fact]
+        public void SsGetAtPoint2_PicksAPolylineByItsSegmentsNotItsExtents()
+        {
+            var l = new Polyline();
+            foreach (var p in new[] { new Point2d(-1, 1), new Point2d(-1, -1), new Point2d(1, -1) }) l.AddVertexAt(l.NumberOfVertices, p, 0, 0, 0);
+            string dwg = Acad.Drawing(out _, (l, "A"));
+            // Beside the L (inside its extents, 0.9 from its segments) nothing; on its lower segment the L.
+            string output = Acad.Run(dwg, "NETLOAD", typeof(global::selectionSetTools.Methods).Assembly.Location, "ssGetAtPoint2", "0,0", "ssGetAtPoint2", "0,-1");
+            Assert.Equal(1, Regex.Matches(output, "Entitys at point selected: 1").Count);
         }
     }
 }
