@@ -49,7 +49,7 @@ namespace dordeLin
 			if (name is null || method is null || value is null || r is null || g is null || b is null) return null;
 			Color color = nordeTix.Colors.createColor(method, value, r, g, b);
 			LinetypeTableRecord linetype = nordeTix.Linetypes.createLinetype(lt);
-			retVal = layerTools.Methods.createLayer(name, color, linetype, layerDescription);
+			retVal = layerTools.Methods.createLayer(name, color, linetype, layerDescription) ?? layerTools.Methods.getLayer(name);
 			return retVal;
 		}
 	}

@@ -127,6 +127,22 @@ namespace dordeLin.Tests
             }
         }
 
+        // psSetLayers makes ArWall and ArDoor: the wall lines, the opening lines, the door and its jambs go on them, not on 0.
+        [Fact]
+        public void WallsAndDoorsGoOnTheLayersSetLayersMade()
+        {
+            string dwg = Path.Combine(Path.GetTempPath(), "dordeLin-" + Guid.NewGuid().ToString("N") + ".dwg");
+            try
+            {
+                Run(null, "psSetLayers", "click btnApply", "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "200,0", "", "SAVEAS", dwg);
+                Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "set cmbbxHeight 80", "click btnApply", LineAt(0, 0, 200, 0).Handle.ToString(), "100,0");
+            }
+            finally { Methods.clearRegistryPsSetLayers(); }
+            var all = Entities();
+            Assert.Equal(9, all.Count);
+            Assert.All(all, e => Assert.Equal(e.e is Line ? "ArWall" : "ArDoor", e.e.Layer));
+        }
+
         [Fact]
         public void DrawWallsLeavesTheBrokenWallItsOwnHeight()
         {
