@@ -235,6 +235,7 @@ namespace prideRa
             values[10] = iText5.ToString();
             values[11] = iText6.ToString();
             values[12] = Quantity.ToString();
+            values[13] = PartDescription.ToString();
 
             return values;
         }

@@ -81,6 +81,8 @@ namespace prideRa
             PromptSelectionResult res = ed.GetSelection(opts);
             convert2DTO3D = true;
             Convert3DTo2D.convert3DTO2D = true;
+            try
+            {
 
             ObjectId[] objectIdBlockList = null;
 
@@ -358,7 +360,8 @@ namespace prideRa
             {
 
             }
-
+            }
+            finally { convert2DTO3D = false; Convert3DTo2D.convert3DTO2D = false; }
         }
 
         /// <summary>

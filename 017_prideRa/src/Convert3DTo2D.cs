@@ -55,7 +55,8 @@ namespace prideRa
             PromptSelectionResult psr = ed.GetSelection(pso);
             convert3DTO2D = true;
             Convert2DTo3D.convert2DTO3D = true;
-            
+            try
+            {
             if (psr.Status != PromptStatus.OK)
                 return;
             
@@ -236,6 +237,8 @@ namespace prideRa
             {
                 return;
             }
+            }
+            finally { convert3DTO2D = false; Convert2DTo3D.convert2DTO3D = false; }
         }
 
 

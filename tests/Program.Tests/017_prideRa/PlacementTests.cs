@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
@@ -54,20 +55,25 @@ namespace prideRa.Tests
 
         // Job 3: the catalog palette (PSPLACE's work past the licence check) hosts the catalog control; a part picked there
         // is fetched by the block downloader and placed by InsBlk: block from the DXF, dragged to the point, turned,
-        // part attributes written, the description among them.
+        // part attributes written, the description among them. A cancelled 3DTO2D or 2DTO3D (their work past the check, the
+        // selection left empty) leaves placing on.
         [Fact]
         public void APartPickedInThePaletteIsPlaced()
         {
-            PrideRaHost.Run(null, "CatInit");
+            string behind = "NETLOAD " + typeof(EditTests.BehindTheCheck).Assembly.Location;
+            string[] pick = { "dclick EnterpriseTreeView Acme", "dclick EnterpriseTreeView TST", "dclick EnterpriseTreeView Seating",
+                "dclick EnterpriseTreeView Task", "dclick EnterpriseTreeView NSAMF1FP", "click acceptButton", "50,60", "50,70", "", "LIST", "last" };
+            PrideRaHost.Run(null, "CatInit", behind, "prideRaBehindTheCheck", "Convert3DTo2D.Converting3DTo2D", "");
             PrideRaHost.Call("CatalogPalette", "CreateCatalogPalette");
-            string list = PrideRaHost.Run(null, "dclick EnterpriseTreeView Acme", "dclick EnterpriseTreeView TST", "dclick EnterpriseTreeView Seating",
-                "dclick EnterpriseTreeView Task", "dclick EnterpriseTreeView NSAMF1FP", "click acceptButton", "50,60", "50,70", "", "LIST", "last");
+            string list = PrideRaHost.Run(null, pick);
             Assert.Contains("Block Name: \"NSAMF1FP\"", list);
             Assert.Contains("at point, X=50.0000  Y=60.0000", list);
             Assert.Contains("rotation angle 90.0000", list);
             Assert.Contains("Tag: PSPN   Value: NSAMF1FP", list);
             Assert.Contains("Tag: PSEC   Value: ACM", list);
             Assert.Contains("Tag: DESCRIP   Value: Stool", list);
+            Assert.Contains("Block Name: \"NSAMF1FP\"",
+                PrideRaHost.Run(null, new[] { behind, "prideRaBehindTheCheck", "Convert2DTo3D.Converting2DTo3D", "" }.Concat(pick).ToArray()));
         }
 
         // Job 4, PN: the part-number dialog (what PN opens past the check) searches the catalog; the part found is placed.
@@ -131,7 +137,8 @@ namespace prideRa.Tests
             }
         }
 
-        // Job 6, ZXFLOAD: the .zxf dialog (what ZXFLOAD opens past the check) places each part listed at its position and turn.
+        // Job 6, ZXFLOAD: the .zxf dialog (what ZXFLOAD opens past the check) places each part listed at its position and turn,
+        // its description written.
         [Fact]
         public void ZxfLoadPlacesThePartsListed()
         {
@@ -142,6 +149,7 @@ namespace prideRa.Tests
             string list = PrideRaHost.Run(null, "ZXFLOAD-PASSED", "click btnOpenFile", "file " + zxf, "click btnOK", "", "LIST", "all");
             Assert.Contains("at point, X=10.0000  Y=20.0000", list);
             Assert.Contains("at point, X=200.0000  Y=0.0000", list);
+            Assert.Contains("Tag: DESCRIP   Value: Stool", list);
         }
 
         // Job 6, SIFTODWG: the .sif dialog (what SIFTODWG opens past the check) places each part as many times as its quantity,
