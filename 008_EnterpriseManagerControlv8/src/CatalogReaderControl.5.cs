@@ -719,11 +719,9 @@ namespace EnterpriseManagerControl.v8
                 var catalog = new Catalog();
                 var catInfoCount = manufacturerInformationList.Count;
                 if (catInfoCount == 0) return;
-                string partInfoName = null;           
                 string mfgID = null;
                 string activeCatalogEnterpriseID = null;
                 string activeCatalogID = null;
-                string catalogCode = null;
                 string catalogCodeID = null;
                 string partInfoZone = null;
                 var syncRoot = new object();
@@ -748,21 +746,17 @@ namespace EnterpriseManagerControl.v8
 
                         if ((mf.Code.Length > 0) && (mf.CatalogInfo.Code.Length == 0)) return;
 
-                        partInfoName = partInfoName + mf.PartInformation.Name + ",";
                         mfgID = mfgID + mf.PartInformation.ID + ",";
                         activeCatalogEnterpriseID = activeCatalogEnterpriseID + catalog.EnterpriseID + ",";
                         activeCatalogID = activeCatalogID + catalog.ID + ",";
-                        catalogCode = catalogCode + mf.CatalogInfo.Code + ",";
                         catalogCodeID = catalogCodeID + mf.CatalogInfo.ID + ",";
                         partInfoZone = partInfoZone + mf.PartInformation.PriceZone + ",";
                         parts.Add((mf.PartInformation.Name, catalog.EnterpriseID.ToString(), mf.CatalogInfo.Code, catalog.ID.ToString()));
                     }
                 });
-                partInfoName = formatingStringList(partInfoName);
                 mfgID = formatingStringList(mfgID);
                 activeCatalogEnterpriseID = formatingStringList(activeCatalogEnterpriseID);
                 activeCatalogID = formatingStringList(activeCatalogID);
-                catalogCode = formatingStringList(catalogCode);
                 catalogCodeID = formatingStringList(catalogCodeID);
                 partInfoZone = formatingStringList(partInfoZone);
 
