@@ -223,8 +223,6 @@ namespace prideRa
                     _lst3d.Clear();
                     _lstBlockData.Clear();
                     _lstBlockname.Clear();
-                    convert3DTO2D = false;
-                    Convert2DTo3D.convert2DTO3D = false;
                     progressMeter.Stop();
                 }
                 if (dr == DialogResult.No)
