@@ -416,7 +416,7 @@ namespace dordeLin
                             }
                         }
                     }
-                    else if (ptColl.Count > 1 && ptColl[0] == ptColl[ptColl.Count - 1])
+                    else if (ptColl.Count > 1 && leftLines.Length > 0 && ptColl[0] == ptColl[ptColl.Count - 1])
                     {
                         Line initLL = leftLines[0];
                         Line initLR = rightLines[0];

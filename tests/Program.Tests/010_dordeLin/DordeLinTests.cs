@@ -105,6 +105,15 @@ namespace dordeLin.Tests
             Assert.Equal(4.5, Methods.getWallWidth(inner, outer), 6);
         }
 
+        // A wall whose end is picked at its start point has no length: the command ends with nothing drawn.
+        [Fact]
+        public void DrawWallsEndsWithoutDrawingAZeroLengthWall()
+        {
+            string output = Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "0,0", "");
+            Assert.DoesNotContain("Exception", output);
+            Assert.Empty(Entities());
+        }
+
         // The wall layer saved by Set Layers names a linetype that neither the drawing nor acad.lin holds: psDrawWalls says
         // so, asks for a linetype file in AutoCAD's open-file dialog (answered with "file PATH") and draws the walls on that
         // layer with the linetype loaded from the file.
