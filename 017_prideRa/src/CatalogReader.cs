@@ -8,6 +8,7 @@ namespace prideRa
         public static bool dev = psCommon.registry.pmDebugMessagesValueGet();
         public static void catalogReaderMethod()
         {
+            CatalogPaletteControl.UserOrtho = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("ORTHOMODE");
             string[] results = psAcCommon.CatalogReader.CatReader("");
 
             if (results != null)

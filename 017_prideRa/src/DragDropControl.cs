@@ -304,6 +304,7 @@ namespace prideRa
 
         public void insertBlock()
         {
+            CatalogPaletteControl.UserOrtho = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("ORTHOMODE");
             if (string.IsNullOrEmpty(Methods.Symbol2D) && (string.IsNullOrEmpty(Methods.Symbol3D)))
             {
                 MessageBox.Show("No symbol for this part", "Warning");

@@ -10,6 +10,7 @@ namespace prideRa
     {
         public static void PsCopyRotateMethod()
         {
+            CatalogPaletteControl.UserOrtho = Application.GetSystemVariable("ORTHOMODE");
             SelectionSet? ssSymbol = psAcCommon.Selection.ssGetSinglePsInsert("Select ProjectSymbol to copy and rotate: ");
             if (ssSymbol != null)
             {
@@ -36,8 +37,9 @@ namespace prideRa
                                 insertPn.repeat = false;
                                 insertPn.skipInserting = false;
                                 insertPn.skipRotating = false;
-                                // insertPnMethod places the part the palette holds: here, the selected symbol's part (a 2D-only symbol stands for both views).
-                                CatalogPaletteControl.blockData = new[] { symbol.enterpriseCode, symbol.partNumber, symbol.symbol2d, Common.valid.str(symbol.symbol3d) ? symbol.symbol3d : symbol.symbol2d, symbol.catalogCode, "", "", "", "", "", "", "", symbol.quantity, "", "", "", "", "" };
+                                // insertPnMethod places the part the palette holds: here, the selected symbol's part (a 2D-only symbol stands for both views, and so does a 3D symbol's own block).
+                                string block2d = symbol.isSymbol3d ? symbol.blockName : symbol.symbol2d;
+                                CatalogPaletteControl.blockData = new[] { symbol.enterpriseCode, symbol.partNumber, block2d, Common.valid.str(symbol.symbol3d) ? symbol.symbol3d : block2d, symbol.catalogCode, "", "", "", "", "", "", "", symbol.quantity, "", "", "", "", "" };
                                 ObjectId id = insertPn.insertPnMethod(false);
                                 if (id.IsNull) loop = false; else
                                 {

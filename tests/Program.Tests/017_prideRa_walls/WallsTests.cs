@@ -30,9 +30,9 @@ namespace prideRa.WallsTests
             return output.ToString();
         }
 
-        // A drawing with a project symbol DESK (a 60 x 30 outline, attributes PSPN, PSMC, PSEC) at (10,10) and a plain
-        // block BOX (a 10 x 10 outline) at (100,0); handles out.
-        static string Drawing(out string desk, out string box)
+        // A drawing with a project symbol DESK (or the block named; a 60 x 30 outline, attributes PSPN, PSMC, PSEC) at (10,10)
+        // and a plain block BOX (a 10 x 10 outline) at (100,0); handles out.
+        static string Drawing(out string desk, out string box, string deskBlock = "DESK")
         {
             string path = Path.Combine(Path.GetTempPath(), "prideRa-" + Guid.NewGuid().ToString("N") + ".dwg");
             using (var db = new Database(true, true))
@@ -62,7 +62,7 @@ namespace prideRa.WallsTests
                         }
                         return br.Handle.ToString();
                     }
-                    desk = Insert("DESK", new Point3d(10, 10, 0), 60, 30, "PSPN", "DESK-1", "PSMC", "HMI1", "PSEC", "HMI");
+                    desk = Insert(deskBlock, new Point3d(10, 10, 0), 60, 30, "PSPN", "DESK-1", "PSMC", "HMI1", "PSEC", "HMI");
                     box = Insert("BOX", new Point3d(100, 0, 0), 10, 10);
                     tr.Commit();
                 }
@@ -106,7 +106,6 @@ namespace prideRa.WallsTests
             string dwg = Path.Combine(Folder(), "walls.dwg");
             Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "set cmbbxHeight 108", "click btnApply", "0,0", "200,0", "200,200", "", "SAVEAS", dwg);
             string Wall(double x) => Entities().OfType<Line>().Single(l => l.StartPoint == new Point3d(x, 0, 0) && l.EndPoint.X == 200).Handle.ToString();
-            CoreApp.SetSystemVariable("ORTHOMODE", (short)0);   // psCopyRotate leaves it null (CatalogPaletteControl.UserOrtho, never read)
             Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "set cmbbxHeight 80", "click btnApply", Wall(0), "100,0",
                 "psDrawWindows", "set cmbbxWidth 36", "set cmbbxHeader 84", "set cmbbxHeight 48", "click btnApply", Wall(200), "200,100", "ps2dTo3d");
             var faces = new DBObjectCollection();
@@ -270,18 +269,34 @@ namespace prideRa.WallsTests
             Assert.DoesNotContain("Unhandled exception", output);
             Assert.DoesNotContain("Command: psCursorInfoOn", output);
         }
+        // The copy's turn takes the user's ORTHOMODE (1 here) and leaves it so.
         [Fact]
         public void CopyRotatePlacesTurnedCopiesOfTheSymbol()
         {
             string dwg = Drawing(out string desk, out _);
             string placement = psCommon.registry.psPlacementOptionGet();
             psCommon.registry.psPlacementOptionSet("2D");
-            try { Run(dwg, "psCopyRotate", desk, "50,50", "50,60", ""); }
-            finally { psCommon.registry.psPlacementOptionSet(placement); }
+            object ortho;
+            try { Run(dwg, "ORTHOMODE", "1", "psCopyRotate", desk, "50,50", "50,60", ""); }
+            finally { psCommon.registry.psPlacementOptionSet(placement); ortho = CoreApp.GetSystemVariable("ORTHOMODE"); CoreApp.SetSystemVariable("ORTHOMODE", (short)0); }
+            Assert.Equal((short)1, ortho);
             var copy = Entities().OfType<BlockReference>().Single(b => b.Name == "DESK" && b.Handle.ToString() != desk);
             Assert.Equal(new Point3d(50, 50, 0), copy.Position);
             Assert.Equal(Math.PI / 2, copy.Rotation, 6);
             Assert.Equal("DESK-1", psAcCommon.getPsSymbolMethods.getPsSymbol(copy.ObjectId, copy.Database).partNumber);
+        }
+
+        // A 3D symbol (its block named as 2DTO3D names the part's 3D one) is copied as its own block.
+        [Fact]
+        public void CopyRotateCopiesA3DSymbol()
+        {
+            string dwg = Drawing(out string desk, out _, "DESK-1_3D-3");
+            string placement = psCommon.registry.psPlacementOptionGet();
+            psCommon.registry.psPlacementOptionSet("3D");
+            try { Run(dwg, "psCopyRotate", desk, "50,50", "50,60", ""); }
+            finally { psCommon.registry.psPlacementOptionSet(placement); }
+            var copy = Entities().OfType<BlockReference>().Single(b => b.Name == "DESK-1_3D-3" && b.Handle.ToString() != desk);
+            Assert.Equal((new Point3d(50, 50, 0), Math.Round(Math.PI / 2, 6)), (copy.Position, Math.Round(copy.Rotation, 6)));
         }
 
         [Fact]
