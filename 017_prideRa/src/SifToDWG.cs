@@ -234,6 +234,7 @@ namespace prideRa
                         PN = TempPn;
                         Controlmanage = false;
                         MC = "";
+                        TG = ""; GC = ""; ST3 = ""; ST4 = ""; ST5 = "";
 
                     }
 
@@ -248,6 +249,7 @@ namespace prideRa
                 {
                     MessageBox.Show("Converting completed with error! " + outPN.tempPartNumber + " was not found");
                     outPN.checkError = false;
+                    outPN.tempPartNumber = "";
                 }
                 else
                 {

@@ -11,7 +11,7 @@ namespace prideRa.Tests
 {
     // Placing catalog parts: the catalog data of 008's tests (enterprise Acme, id 1, code ACM) with its catalog named TST and
     // its part TC-200 named NSAMF1FP (the part OUT places), whose symbol NSAMF1FP.dxf stands in the enterprise's Symbols\2D
-    // and Symbols\3D folders; the 2D placement option.
+    // and Symbols\3D folders, and TC-100 named NOPE-2, whose symbol NOPE is in neither; the 2D placement option.
     [Collection("AutoCAD host")]
     public class PlacementTests : IDisposable
     {
@@ -21,7 +21,7 @@ namespace prideRa.Tests
 
         public PlacementTests()
         {
-            restore = PrideRaHost.TstCatalog(dir, "UPDATE PART_INFO SET PART_NUM = 'NSAMF1FP', DWG_2D = 'NSAMF1FP', DWG_3D = 'NSAMF1FP' WHERE PART_NUM = 'TC-200'");
+            restore = PrideRaHost.TstCatalog(dir, "UPDATE PART_INFO SET PART_NUM = 'NSAMF1FP', DWG_2D = 'NSAMF1FP', DWG_3D = 'NSAMF1FP' WHERE PART_NUM = 'TC-200'; UPDATE PART_INFO SET PART_NUM = 'NOPE-2', DWG_2D = 'NOPE', DWG_3D = 'NOPE' WHERE PART_NUM = 'TC-100'");
             using (var db = new Database(true, true))
             {
                 using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -29,7 +29,7 @@ namespace prideRa.Tests
                     var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForWrite);
                     var edge = new Line(Point3d.Origin, new Point3d(24, 0, 0));
                     ms.AppendEntity(edge); tr.AddNewlyCreatedDBObject(edge, true);
-                    foreach (string tag in new[] { "PSPN", "PSMC", "PSEC", "PSON", "DESCRIP" })
+                    foreach (string tag in new[] { "PSPN", "PSMC", "PSEC", "PSON", "DESCRIP", "TAG1" })
                     {
                         var ad = new AttributeDefinition { Tag = tag, TextString = "", Height = 1, Invisible = true };
                         ms.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
@@ -153,12 +153,13 @@ namespace prideRa.Tests
         }
 
         // Job 6, SIFTODWG: the .sif dialog (what SIFTODWG opens past the check) places each part as many times as its quantity,
-        // in a column from the picked point, and starts no other insertion: the script's next line is a command again.
+        // in a column from the picked point, and starts no other insertion: the script's next line is a command again; a part
+        // without a TG= line gets no tag (not the part's before it).
         [Fact]
         public void SifToDwgPlacesThePartsListedWithTheirQuantities()
         {
             string sif = Path.Combine(dir, "parts.sif");
-            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=2", "TG=A", "PN=NSAMF1FP", "MC=TST", "QT=1", "TG=B", "ON=F1" });
+            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=2", "TG=B2", "PN=NSAMF1FP", "MC=TST", "QT=1", "ON=F1" });
             outPN.lstBlockReferences.Clear();
             Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
             string list = PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100",
@@ -167,6 +168,8 @@ namespace prideRa.Tests
             Assert.Contains("at point, X=5.0000  Y=105.0000", list);
             Assert.Contains("at point, X=5.0000  Y=205.0000", list);
             Assert.Contains("3 found", list);
+            Assert.Contains("Tag: TAG1   Value: B2", list);
+            Assert.DoesNotContain("B2", list.Substring(list.IndexOf("Y=205.0000")));
         }
 
         // SIFTODWG reads the file to its last line: a one-part file ending with its quantity places the part that many times.
@@ -180,6 +183,19 @@ namespace prideRa.Tests
             string list = PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100",
                 "set radInsertIntoColumn True", "click btnOK", "5,5", "close", "LIST", "all");
             Assert.Contains("2 found", list);
+        }
+
+        // Each SIFTODWG run names only its own missing parts (NOPE-2, whose symbol is in neither folder), not an earlier run's too.
+        [Fact]
+        public void SifToDwgNamesOnlyItsOwnMissingParts()
+        {
+            string sif = Path.Combine(dir, "nope.sif");
+            File.WriteAllLines(sif, new[] { "PN=NOPE-2", "MC=TST", "QT=1" });
+            Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
+            string[] run = { "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "5,5" };
+            CatalogPaletteControl.dxf2dFileInfo = null;   // an earlier test's fetched symbol, which would stand in for NOPE
+            PrideRaHost.Run(null, run);
+            Assert.Contains("completed with error! NOPE-2, was not found", PrideRaHost.Run(null, run));
         }
     }
 }
