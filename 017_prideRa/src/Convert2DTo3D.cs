@@ -223,6 +223,7 @@ namespace prideRa
 
 
                                     // Read the catalog blockname from the catalog file
+                                    CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= CatalogPaletteControl.MfcInformationDataChanged;
                                     CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += new System.EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(CatalogPaletteControl.MfcInformationDataChanged);
 
                                     EnterpriseManagerControl.v8.ManufactureInformation manufactureInformation = new EnterpriseManagerControl.v8.ManufactureInformation();
@@ -334,8 +335,6 @@ namespace prideRa
                             Array.Clear(CatalogPaletteControl.mgSymbol3D, 0, CatalogPaletteControl.mgSymbol3D.Length);
                             ReadXML.blockInfoXML.MultiGraphicInformationDrawing3DOffset = "";
                             ReadXML.blockInfoXML.MultiGraphicInformationDrawing2DOffset = "";
-                            Convert2DTo3D.convert2DTO3D = false;
-                            Convert3DTo2D.convert3DTO2D = false;
 
                         }
                     }

@@ -166,6 +166,7 @@ namespace prideRa
 
                                     CatalogPaletteControl.insertingDegrees = Convert.ToDouble(values[9].Value.ToString());
 
+                                    CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= CatalogPaletteControl.MfcInformationDataChanged;
                                     CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged +=
                                         new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(CatalogPaletteControl.MfcInformationDataChanged);
                                     EnterpriseManagerControl.v8.ManufactureInformation mfcInformation = new EnterpriseManagerControl.v8.ManufactureInformation();
@@ -357,6 +358,7 @@ namespace prideRa
                                 if (!string.IsNullOrEmpty(PartNumber) && !flg)
                                 {
 
+                                    CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= CatalogPaletteControl.MfcInformationDataChanged;
                                     CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged +=
                                         new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(CatalogPaletteControl.MfcInformationDataChanged);
                                     EnterpriseManagerControl.v8.ManufactureInformation mfcInformation = new EnterpriseManagerControl.v8.ManufactureInformation();

@@ -516,6 +516,27 @@ namespace prideRa.EditTests
             Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
+        // After a finished 2DTO3D (three symbols of ED-100 and TC-200) and 3DTO2D, a part picked in the catalog palette is
+        // placed once: the conversions start no insertion and leave the palette's one handler on the catalog reader. The
+        // palette, shown on this run's data, is made afresh.
+        [Fact]
+        public void APalettePickAfterTheConversionsPlacesOnePart()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200"), output = "";
+            WithCatalog(() =>
+            {
+                output += Behind(drawing, "Convert2DTo3D.Converting2DTo3D", string.Join(" ", desks), "click No", "click Yes", "SAVEAS", drawing);
+                string symbols3d = string.Join(" ", ModelSpace<BlockReference>().Where(b => b.Name.EndsWith("-3")).Select(b => b.Handle.ToString()));
+                output += Behind(drawing, "Convert3DTo2D.Converting3DTo2D", symbols3d, "click No", "click Yes");
+                prideRa.Tests.PrideRaHost.Call("CatalogPalette", "CreateCatalogPalette");
+                output += Run(null, "dclick EnterpriseTreeView Acme", "dclick EnterpriseTreeView TST", "dclick EnterpriseTreeView Seating", "dclick EnterpriseTreeView Task",
+                    "dclick EnterpriseTreeView ED-100", "click acceptButton", "50,60", "50,70", "");
+                prideRa.Tests.PrideRaHost.NewCatalogPalette();
+            });
+            Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(output, "InsBlk").Count);
+            Assert.Equal(new[] { new Point3d(50, 60, 0) }, ModelSpace<BlockReference>().Select(b => b.Position));
+        }
+
         // psUpgradeDwg replaces the picked symbol with its part's 2D block from the catalog (TC100, with the part number),
         // the other symbol stays; the catalog's enterprise is the active one of PSSymbolsActive.ini, made for the run.
         // It leaves insertPn's flags set to insert without prompting (a later insertion from the catalog would then repeat
