@@ -767,10 +767,13 @@ namespace EnterpriseManagerControl.v8
                 //Query for catalogs   
                 dtCatalogInformation = new DataTable();
                 dtPartData = new DataTable();
+                dtPartPrices = new DataTable();
                 foreach (var part in parts)
                 {
                     dtCatalogInformation.Merge(catalogs.GetCatalogInformationList(part.entId, part.code, part.catId, ""));
-                    dtPartData.Merge(catalogs.GetPartInformationsList("1", part.name, part.catId));
+                    var partData = catalogs.GetPartInformationsList("1", part.name, part.catId);
+                    dtPartData.Merge(partData);
+                    dtPartPrices.Merge(catalogs.GetPartPrices(string.Join(",", partData.Rows.Cast<DataRow>().Select(r => r[0])), part.catId, partInfoZone));
                 }
 
                 //Query for part details
@@ -793,8 +796,6 @@ namespace EnterpriseManagerControl.v8
                 dtPartDetailInformation = new DataTable();
                 foreach (var part in parts)
                     dtPartDetailInformation.Merge(catalogs.GetPartDetailInformationList("1", part.name, Part_ID, part.catId));
-
-                dtPartPrices = catalogs.GetPartPrices(Part_ID, activeCatalogID, partInfoZone);
             }
             catch (Exception theException)
             {

@@ -470,11 +470,12 @@ namespace Program.Tests.EnterpriseManagerControl
         }
 
         // Job 7: batch pricing of a list (GetPriceFromCatalogList) finds each line's enterprise, catalog and part, and the
-        // part's price in the master database: two parts of CH and one of a second active catalog DK.
+        // part's price in the master database: two parts of CH and one of a second active catalog DK, whose DK-2 (not asked)
+        // has TC-100's id.
         [Fact]
         public void GetPriceFromCatalogList_fills_the_part_data_and_prices()
         {
-            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "11.db"), "CATALOG_DB_PASSWORD", "CREATE TABLE PART_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT); INSERT INTO PART_INFO VALUES (5, 11, 'DK-1');",
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "11.db"), "CATALOG_DB_PASSWORD", "CREATE TABLE PART_INFO (ID INTEGER, CAT_ID INTEGER, PART_NUM TEXT); INSERT INTO PART_INFO VALUES (5, 11, 'DK-1'), (3, 11, 'DK-2');",
                 "CREATE TABLE PART_DESC (ID INTEGER, TOC_ID INTEGER, LANG_ID INTEGER, CAT_ID INTEGER, PART_DESC TEXT); INSERT INTO PART_DESC VALUES (1, 5, 1, 11, 'Desk'); CREATE TABLE XRF_INFO (TOC_ID INTEGER, XRF TEXT);");
             var ds = new DataSet();
             ds.ReadXml(active);
@@ -484,7 +485,7 @@ namespace Program.Tests.EnterpriseManagerControl
             ds.WriteXml(active, XmlWriteMode.WriteSchema);
             control.ReloadInformation();
             CatalogData.Run(Path.Combine(dir, "master.db"), null, "INSERT INTO PRICE_LIST VALUES (3, 11, 1, 'Desks USD', '2024-01-01', '2099-01-01', 1);"
-                + "CREATE TABLE PART_PRICE (TOC_ID INTEGER, CAT_ID INTEGER, LIST_ID INTEGER, PRICE TEXT); INSERT INTO PART_PRICE VALUES (3, 10, 1, '500.00'), (4, 10, 1, '120.00'), (5, 11, 3, '900.00');");
+                + "CREATE TABLE PART_PRICE (TOC_ID INTEGER, CAT_ID INTEGER, LIST_ID INTEGER, PRICE TEXT); INSERT INTO PART_PRICE VALUES (3, 10, 1, '500.00'), (4, 10, 1, '120.00'), (5, 11, 3, '900.00'), (3, 11, 3, '700.00');");
             var lines = new List<ManufactureInformation> { Line("TC-100"), Line("TC-200"), Line("DK-1", null, "DK") };
             lines.ForEach(l => l.Code = "ACM");
             control.GetPriceFromCatalogList(lines);
