@@ -533,7 +533,7 @@ namespace prideRa.EditTests
                     "dclick EnterpriseTreeView ED-100", "click acceptButton", "50,60", "50,70", "");
                 prideRa.Tests.PrideRaHost.NewCatalogPalette();
             });
-            Assert.Equal(1, System.Text.RegularExpressions.Regex.Matches(output, "InsBlk").Count);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "InsBlk"));
             Assert.Equal(new[] { new Point3d(50, 60, 0) }, ModelSpace<BlockReference>().Select(b => b.Position));
         }
 
