@@ -98,6 +98,7 @@ namespace prideRa
                         {
                             BlockReference blk = (BlockReference)tr.GetObject(ps.id, OpenMode.ForRead);
 
+                            CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= CatalogPaletteControl.MfcInformationDataChanged;
                             CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += new EventHandler<CatalogReaderControl.MfcInformationDataChangedEventArgs>(CatalogPaletteControl.MfcInformationDataChanged);
 
                             ManufactureInformation mfc = new ManufactureInformation();

@@ -516,15 +516,16 @@ namespace prideRa.EditTests
             Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
-        // After a finished 2DTO3D (three symbols of ED-100 and TC-200) and 3DTO2D, a part picked in the catalog palette is
-        // placed once: the conversions start no insertion and leave the palette's one handler on the catalog reader. The
-        // palette, shown on this run's data, is made afresh.
+        // After an optionView (cancelled), a finished 2DTO3D (three symbols of ED-100 and TC-200) and 3DTO2D, a part picked in
+        // the catalog palette is placed once: these start no insertion and leave the palette's one handler on the catalog
+        // reader. The palette, shown on this run's data, is made afresh.
         [Fact]
         public void APalettePickAfterTheConversionsPlacesOnePart()
         {
             string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200"), output = "";
             WithCatalog(() =>
             {
+                output += Behind(drawing, "OptionView.optionViewMethod", desks[0], "click btnCancel");
                 output += Behind(drawing, "Convert2DTo3D.Converting2DTo3D", string.Join(" ", desks), "click No", "click Yes", "SAVEAS", drawing);
                 string symbols3d = string.Join(" ", ModelSpace<BlockReference>().Where(b => b.Name.EndsWith("-3")).Select(b => b.Handle.ToString()));
                 output += Behind(drawing, "Convert3DTo2D.Converting3DTo2D", symbols3d, "click No", "click Yes");
