@@ -186,7 +186,6 @@ namespace prideRa
                                     x = x + double.Parse(this.cmbDistance.Text);
                                     noOfQuty = noOfQuty - 1;
                                     count1 = count1 + 1;
-                                    ON = @"\,\";
                                     if (count1 == noOfColumn)
                                     {
                                         y = y + double.Parse(this.cmbDistance.Text);
@@ -204,7 +203,6 @@ namespace prideRa
                                 outPN.outPnMethod(ZPN, PN, MC, x, y, z, A, TG, GC, ST3, ST4, ST5, ON);
                                 x = x + double.Parse(this.cmbDistance.Text);
                                 noOfQuty = noOfQuty - 1;
-                                ON = @"\,\";
                                 if (noOfQuty == 0)
                                 {
                                     y = y + double.Parse(this.cmbDistance.Text);
@@ -220,7 +218,6 @@ namespace prideRa
                                 y = y + double.Parse(this.cmbDistance.Text);
                                 x = left_X;
                                 noOfQuty = noOfQuty - 1;
-                                ON = @"\,\";
                             }
                         }
 
@@ -234,7 +231,7 @@ namespace prideRa
                         PN = TempPn;
                         Controlmanage = false;
                         MC = "";
-                        TG = ""; GC = ""; ST3 = ""; ST4 = ""; ST5 = "";
+                        TG = ""; GC = ""; ST3 = ""; ST4 = ""; ST5 = ""; ON = @"\,\";
 
                     }
 

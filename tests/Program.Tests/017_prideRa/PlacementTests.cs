@@ -153,13 +153,14 @@ namespace prideRa.Tests
         }
 
         // Job 6, SIFTODWG: the .sif dialog (what SIFTODWG opens past the check) places each part as many times as its quantity,
-        // in a column from the picked point, and starts no other insertion: the script's next line is a command again; a part
-        // without a TG= line gets no tag (not the part's before it).
+        // in a column from the picked point, and starts no other insertion: the script's next line is a command again; every
+        // copy of a part carries its options; a part without a TG= line gets no tag, and none the options of a part without
+        // QT= (not placed), before it.
         [Fact]
         public void SifToDwgPlacesThePartsListedWithTheirQuantities()
         {
             string sif = Path.Combine(dir, "parts.sif");
-            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=2", "TG=B2", "PN=NSAMF1FP", "MC=TST", "QT=1", "ON=F1" });
+            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=2", "TG=B2", "ON=F1", "PN=NSAMF1FP", "MC=TST", "ON=WAL", "PN=NSAMF1FP", "MC=TST", "QT=1" });
             outPN.lstBlockReferences.Clear();
             Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
             string list = PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100",
@@ -169,7 +170,10 @@ namespace prideRa.Tests
             Assert.Contains("at point, X=5.0000  Y=205.0000", list);
             Assert.Contains("3 found", list);
             Assert.Contains("Tag: TAG1   Value: B2", list);
-            Assert.DoesNotContain("B2", list.Substring(list.IndexOf("Y=205.0000")));
+            int second = list.IndexOf("Y=105.0000"), third = list.IndexOf("Y=205.0000");
+            Assert.Contains("Tag: PSON   Value: \\,\\F1\\", list.Substring(second, third - second));
+            foreach (string before in new[] { "B2", "\\F1", "WAL" })
+                Assert.DoesNotContain(before, list.Substring(third));
         }
 
         // SIFTODWG reads the file to its last line: a one-part file ending with its quantity places the part that many times.
