@@ -88,6 +88,8 @@ namespace prideRa
             bool Controlmanage = false;
             
 
+            outPN.checkError = false;
+            outPN.tempPartNumber = "";
             string[] sData = psCommon.Methods.readZxfFile();
 
             Acad.Document doc = Acad.Application.DocumentManager.MdiActiveDocument;
@@ -245,8 +247,6 @@ namespace prideRa
                 if (outPN.checkError == true)
                 {
                     MessageBox.Show("Converting completed with error! " + outPN.tempPartNumber + " was not found");
-                    outPN.checkError = false;
-                    outPN.tempPartNumber = "";
                 }
                 else
                 {

@@ -189,17 +189,21 @@ namespace prideRa.Tests
             Assert.Contains("2 found", list);
         }
 
-        // Each SIFTODWG run names only its own missing parts (NOPE-2, whose symbol is in neither folder), not an earlier run's too.
+        // Each SIFTODWG run names only its own missing parts (NOPE-2, whose symbol is in neither folder), not an earlier
+        // command's: after a ZXFLOAD of NOPE-2, a file whose parts are all found completes successfully.
         [Fact]
         public void SifToDwgNamesOnlyItsOwnMissingParts()
         {
-            string sif = Path.Combine(dir, "nope.sif");
+            string sif = Path.Combine(dir, "nope.sif"), zxf = Path.Combine(dir, "nope.zxf"), found = Path.Combine(dir, "found.sif");
             File.WriteAllLines(sif, new[] { "PN=NOPE-2", "MC=TST", "QT=1" });
+            File.WriteAllLines(zxf, new[] { "base NOPE-2", "mc TST", "pos 0 0 0", "orient 0", "end" });
+            File.WriteAllLines(found, new[] { "PN=NSAMF1FP", "MC=TST", "QT=1" });
             Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
-            string[] run = { "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "5,5" };
+            Utils.AddCommand("prideRa tests", "ZXFLOAD-PASSED", "ZXFLOAD-PASSED", CommandFlags.Modal, () => new zxfPnForm().ShowDialog());
             CatalogPaletteControl.dxf2dFileInfo = null;   // an earlier test's fetched symbol, which would stand in for NOPE
-            PrideRaHost.Run(null, run);
-            Assert.Contains("completed with error! NOPE-2, was not found", PrideRaHost.Run(null, run));
+            PrideRaHost.Run(null, "ZXFLOAD-PASSED", "click btnOpenFile", "file " + zxf, "click btnOK");
+            Assert.Contains("Converting completed successfully", PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + found, "set cmbDistance 100", "click btnOK", "5,5", "close"));
+            Assert.Contains("completed with error! NOPE-2, was not found", PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "5,5"));
         }
     }
 }
