@@ -516,6 +516,30 @@ namespace prideRa.EditTests
             Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
+        // 2DTO3D of a part whose 3D drawing has gone from the catalog, after a SIFTODWG (its work past the check) placed a part
+        // in 3D in another drawing, builds no 3D block from the file that placement fetched: the not-found path runs and the
+        // symbol stays.
+        [Fact]
+        public void Convert2DTo3DWithoutTheParts3dDrawingBuildsNoBlock()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1"), output = "";
+            string option = psCommon.registry.psPlacementOptionGet(), sif = drawing + ".sif";
+            File.WriteAllLines(sif, new[] { "PN=ED-100", "MC=TST", "QT=1" });
+            Autodesk.AutoCAD.Internal.Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", Autodesk.AutoCAD.Runtime.CommandFlags.Modal, () => new SifToDWG().ShowDialog());
+            try
+            {
+                WithCatalog(() =>
+                {
+                    Run(null, "psPreferences", "set rdBtn3d true", "click btnApply", "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "100,100", "close");
+                    File.Delete(Path.Combine(Mitavan.Lib.PMPointer.GetDataPath(), "1", "Symbols", "3D", "TC100_3D.dxf"));
+                    output = Behind(drawing, "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes", "close", "close");
+                });
+            }
+            finally { psCommon.registry.psPlacementOptionSet(option); }
+            Assert.Contains("Block not found.", output);
+            Assert.Equal(new[] { "DESK", "DESK" }, BlockNames());
+        }
+
         // After an optionView (cancelled), a finished 2DTO3D (three symbols of ED-100 and TC-200) and 3DTO2D, a part picked in
         // the catalog palette is placed once: these start no insertion and leave the palette's one handler on the catalog
         // reader. The palette, shown on this run's data, is made afresh.
