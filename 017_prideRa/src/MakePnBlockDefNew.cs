@@ -103,8 +103,8 @@ namespace prideRa
                             nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                         }
                     }
-                    CatalogPaletteControl.dxf3dFileInfo = null;
                 }
+                CatalogPaletteControl.dxf2dFileInfo = CatalogPaletteControl.dxf3dFileInfo = null;
                 if ((psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue) && !acBlkTbl.Has(symbol2d)) || ((psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue) || psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue)) && !acBlkTbl.Has(uniqueSpSymbol3D)))
                 {
                     if (!acBlkTbl.Has(symbol2d))

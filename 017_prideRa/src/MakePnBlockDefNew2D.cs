@@ -120,6 +120,7 @@ namespace prideRa
         {
           if (CatalogPaletteControl.dxf3dFileInfo.Exists) System.IO.File.Delete(CatalogPaletteControl.Dxf3DFilePath);
         }
+        CatalogPaletteControl.dxf2dFileInfo = CatalogPaletteControl.dxf3dFileInfo = null;
 
         if ((psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue) && !acBlkTbl.Has(symbol2d)) ||
             ((psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue) ||

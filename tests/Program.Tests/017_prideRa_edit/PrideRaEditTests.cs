@@ -191,14 +191,14 @@ namespace prideRa.EditTests
         // Catalog data made for the run (008's CatalogData: enterprise ACM, catalog TST, part ED-100 at 500.00 with the
         // fabric options F1 +10.00 and F2 +5%) as the catalog reader's data path while the action runs.
         // With drawings, ED-100 has the 2D drawing TC100 and the 3D drawing TC100_3D, each a DXF file with a line and the
-        // part number's attribute. Placement 2D while the action runs: with 2D3D (a workspace's default) a part is inserted as its 2D/3D block and each insertion adds another system variable event.
-        static void WithCatalog(Action action, bool drawings = true)
+        // part number's attribute; sql changes the catalog's parts further. Placement 2D while the action runs: with 2D3D (a workspace's default) a part is inserted as its 2D/3D block and each insertion adds another system variable event.
+        static void WithCatalog(Action action, bool drawings = true, string sql = "")
         {
             string dir = Path.Combine(Path.GetTempPath(), "prideRaEdit-catalog-" + Guid.NewGuid().ToString("N"));
             // The catalog is named TST, as in the placement tests, and TC-100 is ED-100: the catalog palette keeps the catalogs
             // and parts it read first.
             Action restore = prideRa.Tests.PrideRaHost.TstCatalog(dir,
-                "UPDATE PART_INFO SET PART_NUM = 'ED-100'" + (drawings ? ", DWG_2D = 'TC100', DWG_3D = 'TC100_3D'" : "") + " WHERE PART_NUM = 'TC-100'");
+                "UPDATE PART_INFO SET PART_NUM = 'ED-100'" + (drawings ? ", DWG_2D = 'TC100', DWG_3D = 'TC100_3D'" : "") + " WHERE PART_NUM = 'TC-100'" + sql);
             if (drawings)
             {
                 foreach (string d in new[] { "2D/TC100", "3D/TC100_3D" })
@@ -517,12 +517,13 @@ namespace prideRa.EditTests
         }
 
         // 2DTO3D of a part whose 3D drawing has gone from the catalog, after a SIFTODWG (its work past the check) placed a part
-        // in 3D in another drawing, builds no 3D block from the file that placement fetched: the not-found path runs and the
-        // symbol stays.
+        // in 2D in another drawing, and after a 2DTO3D of another part (TC-200, its 3D block built from the drawings the
+        // catalog reader's export names), builds no 3D block from a file fetched before it: the not-found path runs each
+        // time and the symbol stays.
         [Fact]
         public void Convert2DTo3DWithoutTheParts3dDrawingBuildsNoBlock()
         {
-            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1"), output = "";
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200"), after2d = "", after3d = "";
             string option = psCommon.registry.psPlacementOptionGet(), sif = drawing + ".sif";
             File.WriteAllLines(sif, new[] { "PN=ED-100", "MC=TST", "QT=1" });
             Autodesk.AutoCAD.Internal.Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", Autodesk.AutoCAD.Runtime.CommandFlags.Modal, () => new SifToDWG().ShowDialog());
@@ -530,14 +531,21 @@ namespace prideRa.EditTests
             {
                 WithCatalog(() =>
                 {
-                    Run(null, "psPreferences", "set rdBtn3d true", "click btnApply", "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "100,100", "close");
-                    File.Delete(Path.Combine(Mitavan.Lib.PMPointer.GetDataPath(), "1", "Symbols", "3D", "TC100_3D.dxf"));
-                    output = Behind(drawing, "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes", "close", "close");
-                });
+                    string dxf3d = Path.Combine(Mitavan.Lib.PMPointer.GetDataPath(), "1", "Symbols", "3D", "TC100_3D.dxf");
+                    Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "100,100", "close");
+                    File.Move(dxf3d, dxf3d + ".gone");
+                    after2d = Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck",
+                        "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes", "close", "close", "SAVEAS", drawing);
+                    File.Move(dxf3d + ".gone", dxf3d);
+                    Behind(drawing, "Convert2DTo3D.Converting2DTo3D", desks[2], "click No", "click Yes", "SAVEAS", drawing);
+                    File.Delete(dxf3d);
+                    after3d = Behind(drawing, "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes", "close", "close");
+                }, sql: "; UPDATE PART_INFO SET DWG_2D = 'TC100' WHERE PART_NUM = 'TC-200'");
             }
             finally { psCommon.registry.psPlacementOptionSet(option); }
-            Assert.Contains("Block not found.", output);
-            Assert.Equal(new[] { "DESK", "DESK" }, BlockNames());
+            Assert.All(new[] { after2d, after3d }, output => Assert.Contains("Block not found.", output));
+            Assert.DoesNotContain("Error:", after3d);
+            Assert.Equal(new[] { "DESK", "DESK", "TC200-3" }, BlockNames());
         }
 
         // After an optionView (cancelled), a finished 2DTO3D (three symbols of ED-100 and TC-200) and 3DTO2D, a part picked in
