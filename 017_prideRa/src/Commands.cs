@@ -145,6 +145,42 @@ public class Commands {
         }
     }
 
+    [CommandMethod("oemPn")]
+    public void oemPn()
+    {
+        if (psCommon.Methods.isValidAccessCode)
+        {
+            OemPn.oemPnMethod();
+        }
+        else
+        {
+            MessageBox.Show("User is not authorized");
+        }
+
+        if (!MyPlugin.isAuthorized)
+        {
+            pmAccess_Login();
+        }
+    }
+
+    [CommandMethod("catalogReader")]
+    public void catalogReader()
+    {
+        if (psCommon.Methods.isValidAccessCode)
+        {
+            CatalogReader.catalogReaderMethod();
+        }
+        else
+        {
+            MessageBox.Show("User is not authorized");
+        }
+
+        if (!MyPlugin.isAuthorized)
+        {
+            pmAccess_Login();
+        }
+    }
+
 
 
     [CommandMethod("PSPLACE")]

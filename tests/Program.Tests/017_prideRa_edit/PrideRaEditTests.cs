@@ -301,6 +301,31 @@ namespace prideRa.EditTests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // catalogReader stops at the licence check from the host. Past it, the native catalog reader (whose stand-in has no
+        // browser) answers the empty part number it is handed with "select a part number", and the launcher falls back to
+        // the part-number command pn, which stops at the check in turn.
+        [Fact]
+        public void CatalogReaderFallsBackToPn()
+        {
+            string drawing = Drawing(out string[] desks, out string text), ini = psCommon.Methods.psPlaceAPathFilename, stop, output;
+            byte[] saved = File.Exists(ini) ? File.ReadAllBytes(ini) : null;
+            try
+            {
+                Directory.CreateDirectory(psCommon.Methods.roamingFolder);
+                new Common.IniFile(ini).WriteString("PSPlace", "ActiveMfg", "ACM");   // the reader asks for an active enterprise first
+                var before = Commands.login;
+                stop = Run(drawing, "catalogReader", "close");
+                AwaitSignIn(before, Commands.login);
+                before = Commands.login;
+                output = Behind(drawing, "CatalogReader.catalogReaderMethod", "close");
+                AwaitSignIn(before, Commands.login);
+            }
+            finally { if (saved != null) File.WriteAllBytes(ini, saved); else File.Delete(ini); }
+            Assert.Contains("User is not authorized", stop);
+            Assert.Contains("Command: pn", output);
+            Assert.Contains("User is not authorized", output);
+        }
+
         // optionCopy: the picked symbol's options (F2) are copied onto every symbol of the drawing (optionCopyForm's choice,
         // kept in the registry); optionCopyClearRegistry removes the kept choices.
         [Fact]
