@@ -71,7 +71,7 @@ namespace prideRa
             EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs mfcInformationDataChangedEventArgs = (EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs)args;
         }
 
-        private void XMLFileGenerated(object sender, EventArgs args)
+        public void XMLFileGenerated(object sender, EventArgs args)
         {
             CatalogPaletteControl.ReadXMLFile();
             CatalogPaletteControl.Inserted = true;

@@ -1792,6 +1792,7 @@ namespace prideRa
                     int activemCodeCount = activeMfrCode.Count();
                     bool is64Bit = Windows.Is64BitOperatingSystem;
                     string activeCode = "";
+                    crossRefValues = XMLFileToCrossRef(crossRefValues);
 
                     // search at all active manufactures
                     if (activeManufactureIndex == -1)

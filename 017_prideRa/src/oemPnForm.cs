@@ -28,8 +28,9 @@ namespace prideRa
     private void oemPnForm_Load(object sender, System.EventArgs e)
     {
       catalogReaderControlForm = new CatalogReaderControlForm();
+      catalogReaderControlForm.catalogReaderControl1.XmlFileGenerated += catalogReaderControlForm.XMLFileGenerated;
       //Run with parts api true to use parts api as opposed to localSearch
-      catalogReaderControlForm.catalogReaderControl1.InitializeControl(CatalogReaderControl.CallingApplicationEnum.none, true);
+      catalogReaderControlForm.catalogReaderControl1.InitializeControl(CatalogReaderControl.CallingApplicationEnum.AutoCAD, true);
 
       Methods.loadPartNumbers(cmboxPartNumber);
       Methods.loadManufactures(cmboxManufacture);

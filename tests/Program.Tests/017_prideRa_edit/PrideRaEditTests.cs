@@ -236,6 +236,20 @@ namespace prideRa.EditTests
             }
         }
 
+        // PSSymbolsActive.ini made for the run with the catalog's enterprise (ACM) the one active, and put back after it.
+        static void WithActiveAcme(Action action)
+        {
+            string ini = psCommon.Methods.psSymbolsActivePathFilename;
+            byte[] saved = File.Exists(ini) ? File.ReadAllBytes(ini) : null;
+            try
+            {
+                Directory.CreateDirectory(psCommon.Methods.roamingFolder);
+                File.WriteAllText(ini, "[Active Enterprises]\r\n1=ACM - Acme\r\nNumEntries=1\r\n");
+                action();
+            }
+            finally { if (saved != null) File.WriteAllBytes(ini, saved); else File.Delete(ini); }
+        }
+
         // Runs, in the host, the method a licence-gated command calls once its check passes (BehindTheCheck), with the
         // lines that answer its prompts and forms.
         static string Behind(string drawing, string method, params string[] answers)
@@ -273,32 +287,50 @@ namespace prideRa.EditTests
             }
         }
 
-        // SXD writes the placed part's XData (as the part search leaves it in insertPn, priced through the catalog reader)
-        // onto the picked symbol; GXD prints it; DXD puts it in its table, and the part number edited in its grid is
+        // oemPn's part-number dialog (its work past the licence check) finds the part typed in the catalog and places it at
+        // the picked point; SXD writes that part's XData (as the search leaves it in insertPn, priced through the catalog
+        // reader) onto the picked symbol; GXD prints it; DXD puts it in its table, and the part number edited in its grid is
         // written back to the XData; a second DXD makes its table again.
         [Fact]
         public void SxdGxdDxdSetPrintAndEditXData()
         {
             string data = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".ini");
-            File.WriteAllText(data, "[HMI1:DESK-1]\nPD=Work desk\nPL=1200.00\nEC=HMI\n");
+            File.WriteAllText(data, "[TST:ED-100]\nPD=Work desk\nPL=1200.00\nEC=ACM\n");
             Environment.SetEnvironmentVariable("PS_CATALOG_DATA", data);
-            insertPn.fPartNum = "DESK-1";
-            insertPn.fCatalogCode = "HMI1";
-            insertPn.crossRefValues = Enumerable.Range(0, 18).Select(i => "v" + i).ToArray();
-            string output;
+            string drawing = Drawing(out string[] desks, out string text), output = null;
             try
             {
-                string drawing = Drawing(out string[] desks, out string text);
-                output = Run(drawing, "SXD", desks[0], "GXD", desks[0], "DXD", desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave",
-                    "DXD", desks[0], "close");
+                WithActiveAcme(() => WithCatalog(() =>
+                {
+                    prideRa.Tests.PrideRaHost.PaletteSearchingByPartNumber();
+                    output = Behind(drawing, "OemPn.oemPnMethod", "set cmboxPartNumber ED-100", "click btnPlace", "click acceptButton", "50,60", "", "",
+                        "SXD", desks[0], "GXD", desks[0], "DXD", desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave", "DXD", desks[0], "close");
+                }));
                 ResultBuffer rb = Open<BlockReference>(desks[0]).GetXDataForApplication("XData");
-                Assert.Equal(new object[] { "XData", "v2", "v3", "NEWPN" }, rb.AsArray().Take(4).Select(v => v.Value));
+                Assert.Equal(new object[] { "XData", "TC100", "TC100_3D", "NEWPN" }, rb.AsArray().Take(4).Select(v => v.Value));
                 Assert.Equal("Work desk", rb.AsArray()[16].Value);
             }
             finally { Environment.SetEnvironmentVariable("PS_CATALOG_DATA", null); insertPn.crossRefValues = null; }
-            Assert.Contains(" 3 DESK-1", output);
-            Assert.Contains(" 19 HMI", output);
+            Assert.Equal(new Point3d(50, 60, 0), ModelSpace<BlockReference>().Single(b => b.Name == "TC100").Position);
+            Assert.Contains(" 3 ED-100", output);
+            Assert.Contains(" 19 ACM", output);
             Assert.DoesNotContain("Exception", output);
+        }
+
+        // oemPn stops at the licence check from the host. Past it, its dialog asks of a part number that is not in the
+        // catalog whether to search with a wild card; answered No, the dialog stays, and its Cancel places nothing.
+        [Fact]
+        public void OemPnAsksOfAPartNotFoundAndCancelPlacesNothing()
+        {
+            string drawing = Drawing(out string[] desks, out string text), output = null;
+            var before = Commands.login;
+            string stop = Run(drawing, "oemPn", "close");
+            AwaitSignIn(before, Commands.login);
+            WithActiveAcme(() => WithCatalog(() => output = Behind(drawing, "OemPn.oemPnMethod", "set cmboxPartNumber NOPE-9", "click btnPlace", "click No", "click btnCancel")));
+            Assert.Contains("User is not authorized", stop);
+            Assert.Contains("Part Number NOPE-9 was not found in all active manufactures", output);
+            Assert.DoesNotContain("Unknown command", output);
+            Assert.Equal(new[] { "DESK", "DESK" }, BlockNames());
         }
 
         // catalogReader stops at the licence check from the host. Past it, the native catalog reader (whose stand-in has no
@@ -595,22 +627,17 @@ namespace prideRa.EditTests
         public void PsUpgradeDwgReplacesTheSymbolWithThePartsBlock()
         {
             string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1");
-            string ini = psCommon.Methods.psSymbolsActivePathFilename;
-            byte[] saved = File.Exists(ini) ? File.ReadAllBytes(ini) : null;
             var flags = (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating);
             try
             {
-                Directory.CreateDirectory(psCommon.Methods.roamingFolder);
-                File.WriteAllText(ini, "[Active Enterprises]\r\n1=ACM - Acme\r\nNumEntries=1\r\n");
-                WithCatalog(() =>
+                WithActiveAcme(() => WithCatalog(() =>
                 {
                     prideRa.Tests.PrideRaHost.PaletteSearchingByPartNumber();
                     Behind(drawing, "PsUpgradeDwg.psUpgradeDwgMethod", desks[0], "");
-                });
+                }));
             }
             finally
             {
-                if (saved != null) File.WriteAllBytes(ini, saved); else File.Delete(ini);
                 (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating) = flags;
                 prideRa.Tests.PrideRaHost.NewCatalogPalette();
             }
