@@ -82,7 +82,6 @@ namespace prideRa
                             MessageBox.Show("nogra.dxf file not find");
                         }
                     }
-                    CatalogPaletteControl.dxf2dFileInfo = null;
                 }
                 if ((psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue) || psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue)))
                 {
