@@ -348,6 +348,7 @@ namespace prideRa
             CatalogCode = ReadXML.blockInfoXML.CatalogCode;
             Options = ReadXML.blockInfoXML.OptionCode;
             Quantity = ReadXML.blockInfoXML.PartQuantity;
+            dxf2dFileInfo = dxf3dFileInfo = null;
 
             Mitavan.Lib.BlockDownloader blockDownloader = new Mitavan.Lib.BlockDownloader();
             blockDownloader.OpenBlockFinished += new Mitavan.Lib.BlockDownloader.OpenBlockFinishedEventHandler(OpenBlockFinished);

@@ -574,7 +574,7 @@ namespace prideRa.EditTests
         }
 
         // 2DTO3D of a part whose 3D drawing has gone from the catalog, after a SIFTODWG (its work past the check) placed a part
-        // in 2D in another drawing, and after a 2DTO3D of another part (TC-200, its 3D block built from the drawings the
+        // in 2D in another drawing twice (its block there the second time), and after a 2DTO3D of another part (TC-200, its 3D block built from the drawings the
         // catalog reader's export names), builds no 3D block from a file fetched before it: the not-found path runs each
         // time and the symbol stays.
         [Fact]
@@ -589,7 +589,8 @@ namespace prideRa.EditTests
                 WithCatalog(() =>
                 {
                     string dxf3d = Path.Combine(Mitavan.Lib.PMPointer.GetDataPath(), "1", "Symbols", "3D", "TC100_3D.dxf");
-                    Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "100,100", "close");
+                    string[] place = { "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "100,100", "close" };
+                    Run(null, place.Concat(place).ToArray());
                     File.Move(dxf3d, dxf3d + ".gone");
                     after2d = Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck",
                         "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes", "close", "close", "SAVEAS", drawing);
