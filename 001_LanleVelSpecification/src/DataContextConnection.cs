@@ -17,6 +17,8 @@ namespace LanleVel.Specification
         public DataContextConnection(SQLiteConnection connection)
         {
             this.theconnection = connection;
+            var source = new SQLiteConnectionStringBuilder(connection.ConnectionString);
+            this.m_databaseFileName = "Data Source=" + source.DataSource + ";Password=" + source.Password + ";";
         }
 
         public DbSet<ProjectInformation> ProjectData { get; set; }
@@ -33,15 +35,14 @@ namespace LanleVel.Specification
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.Entity<System.Drawing.Image>()
-                  .OwnsOne(i => i.Tag);
+            modelBuilder.Ignore<System.Drawing.Image>();
         }
 
         public DataContextConnection(string fullDatabaseName)
         {
             string databaseConnString = "Data Source=" + fullDatabaseName + ";Version=3;Compress=True;Password=DATABASE_PASSWORD_PLACEHOLDER;";
             this.theconnection = new SQLiteConnection(databaseConnString, true);
-            this.m_databaseFileName = databaseConnString;
+            this.m_databaseFileName = "Data Source=" + fullDatabaseName + ";Password=DATABASE_PASSWORD_PLACEHOLDER;";
         }
     }
 }
