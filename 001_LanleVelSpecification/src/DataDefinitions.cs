@@ -259,10 +259,13 @@ namespace LanleVel.Specification {
             this.SpecialNumber = "";
             this.SifNote = "";
             this.ReportNote = "";
-            this.CreatorName = WindowsIdentity.GetCurrent().Name;
-            this.CreateDateTime = DateTime.Now.ToString();
-            this.ModificationDateTime = DateTime.Now.ToString();
-            this.ModificationUser = WindowsIdentity.GetCurrent().Name;
+            using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
+            {
+                this.CreatorName = currentIdentity.Name;
+                this.CreateDateTime = DateTime.Now.ToString();
+                this.ModificationDateTime = DateTime.Now.ToString();
+                this.ModificationUser = currentIdentity.Name;
+            }
             this.LineItemNotes = "";
             this.Alias = "";
             this.AliasDescription = "";
@@ -329,7 +332,7 @@ namespace LanleVel.Specification {
                     return false;
                 }
 
-                if (!thisValue.Equals(thatValue))
+                if (!ValuesEqual(thisValue, thatValue))
                 {
                     return false;
                 }
@@ -372,12 +375,26 @@ namespace LanleVel.Specification {
                 {
                     AppendConflict(property.Name, thisValue, itemValue, ref d);
                 }
-                else if (!itemValue.Equals(thisValue))
+                else if (!ValuesEqual(itemValue, thisValue))
                 {
                     AppendConflict(property.Name, thisValue, itemValue, ref d);
                 }
             }
             return d;
+        }
+
+        private static bool ValuesEqual(object a, object b)
+        {
+            byte[] x = a as byte[];
+            byte[] y = b as byte[];
+            if (x == null || y == null)
+                return a.Equals(b);
+            if (x.Length != y.Length)
+                return false;
+            for (int i = 0; i < x.Length; i++)
+                if (x[i] != y[i])
+                    return false;
+            return true;
         }
 
         private void AppendConflict(string propID, object thisValue, object itemValue, ref List<KeyValuePair<string, string>> conflictList)
@@ -783,7 +800,7 @@ namespace LanleVel.Specification {
             Tag3 = in_t3;
             Tag4 = in_t4;
             Tag5 = in_t5;
-            FilePath = "";
+            FilePath = in_path;
             Lock = inLock;
         }
     }
@@ -1110,9 +1127,9 @@ namespace LanleVel.Specification {
                 m_Caption = in_caption;
                 m_index = in_index;
             }
-            public string Key { get; set; }
-            public string Caption { get; set; }
-            public int Index { get; set; }
+            public string Key { get { return m_key; } set { m_key = value; } }
+            public string Caption { get { return m_Caption; } set { m_Caption = value; } }
+            public int Index { get { return m_index; } set { m_index = value; } }
         }
     }
     [Table("DISCOUNT_NOTES")]
