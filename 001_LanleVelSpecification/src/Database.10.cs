@@ -20,8 +20,9 @@ namespace LanleVel.Specification
                 {
                     conn.Open();
 
-                    SQLiteCommand cmd = new SQLiteCommand("select * from DEALERINFO WHERE ID=1;", conn);
-                    SQLiteDataReader rs = cmd.ExecuteReader();
+                    using (SQLiteCommand cmd = new SQLiteCommand("select * from DEALERINFO WHERE ID=1;", conn))
+                    using (SQLiteDataReader rs = cmd.ExecuteReader())
+                    {
                     while (rs.Read())
                     {
                         in_DealerInfo.ProjectId = rs["PROJECT_ID"].ToString();
@@ -40,6 +41,7 @@ namespace LanleVel.Specification
                         in_DealerInfo.Email = rs["EMAIL"].ToString();
                     }
                     rs.Close();
+                    }
                 }
             }
             catch (SystemException ex)
