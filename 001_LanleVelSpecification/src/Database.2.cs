@@ -808,7 +808,7 @@ namespace LanleVel.Specification
             if (tableItemData.Rows.Count > 0)
             {
                 retPartNameDesc = (string)tableItemData.Rows[0]["PART_NUM"];
-                retPartNameDesc = retPartNameDesc + " : " + (string)tableItemData.Rows[0]["PART_DESC"];
+                retPartNameDesc = retPartNameDesc + " : " + Convert.ToString(tableItemData.Rows[0]["PART_DESC"]);
             }
 
             return retPartNameDesc;
@@ -957,10 +957,10 @@ namespace LanleVel.Specification
             if (columnDataTable.Rows.Count > 0)
             {
                 tempViewData.ID = Convert.ToInt32(columnDataTable.Rows[0]["ID"]);
-                tempViewData.Type = (string)columnDataTable.Rows[0]["TYPE"];
-                tempViewData.Name = (string)columnDataTable.Rows[0]["NAME"];
-                tempViewData.Description = (string)columnDataTable.Rows[0]["DESCRIPTION"];
-                tempViewData.ColumnData = (string)columnDataTable.Rows[0]["COLUMNDATA"];
+                tempViewData.Type = Convert.ToString(columnDataTable.Rows[0]["TYPE"]);
+                tempViewData.Name = Convert.ToString(columnDataTable.Rows[0]["NAME"]);
+                tempViewData.Description = Convert.ToString(columnDataTable.Rows[0]["DESCRIPTION"]);
+                tempViewData.ColumnData = Convert.ToString(columnDataTable.Rows[0]["COLUMNDATA"]);
             };
 
             return tempViewData;
@@ -1208,6 +1208,7 @@ namespace LanleVel.Specification
                             catch (Exception ex)
                             {
                                 transaction.Rollback();
+                                MessageBox.Show("Command: " + inputCommand.CommandText + "\n\nError: " + ex.ToString());
                             }
                             finally
                             {

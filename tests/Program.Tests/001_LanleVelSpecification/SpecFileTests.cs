@@ -59,6 +59,8 @@ namespace LanleVelSpecification.Tests
             table.Rows[0]["TAG1"] = "A";
             db.UpdateItemData(table);
             Assert.Equal(150.0, Convert.ToDouble(db.GetListPriceTotalsByTag("TAG1", "A").Rows[0]["TOTAL"]));
+            int noDescription = db.InsertItemData(new ItemData { PartNumber = "D3", PartDescription = null, LineNumber = 3 });
+            Assert.Equal("D3 : ", db.GetPartNameAndDescription(noDescription));
         }
 
         [Fact]
