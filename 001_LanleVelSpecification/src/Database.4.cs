@@ -704,7 +704,7 @@ namespace LanleVel.Specification
                 using (SQLiteConnection conn = new SQLiteConnection(this.ConnectionString, true))
                 {
                     conn.Open();
-                    using (SQLiteCommand cmd = new SQLiteCommand("UPDATE PICTURE_DATA SET  PART_ID=@partId, NAME=@name, IMAGE=@image, CAT_CODE=@catcode, TAG1= @tag1, TAG2=@tag2, TAG3=@tag3, TAG4=@tag4, TAG5=@tag5, PATH=@path, LOCK=@locked WHERE PART_ID=@partId", conn))
+                    using (SQLiteCommand cmd = new SQLiteCommand("UPDATE PICTURE_DATA SET  PART_ID=@partId, NAME=@name, IMAGE=@image, CAT_CODE=@catcode, TAG1= @tag1, TAG2=@tag2, TAG3=@tag3, TAG4=@tag4, TAG5=@tag5, PATH=@path, LOCK=@locked WHERE ID=@id", conn))
                     {
 
                         var imageBytes = normalizeForUserImage ? NormalizePartImageBytes(in_PictureData.Picture) : in_PictureData.Picture;
@@ -720,6 +720,7 @@ namespace LanleVel.Specification
                         cmd.Parameters.AddWithValue("@tag5", in_PictureData.Tag5);
                         cmd.Parameters.AddWithValue("@path", in_PictureData.FilePath);
                         cmd.Parameters.AddWithValue("@locked", in_PictureData.Lock);
+                        cmd.Parameters.AddWithValue("@id", id);
                         cmd.ExecuteNonQuery();
                     }
                 }

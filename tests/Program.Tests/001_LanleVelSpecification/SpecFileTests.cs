@@ -124,6 +124,12 @@ namespace LanleVelSpecification.Tests
             Assert.NotNull(db.GetPartPictureThumbNail(1));
             db.CopyPartImage(1, 2);
             Assert.Equal("big", db.GetPartPictureName(2));
+            // A part with two pictures: updating one by its id leaves the other as it was.
+            db.InsertPictureData(new PictureData { PartID = 7, Name = "front", Picture = Png(8, 8) });
+            db.InsertPictureData(new PictureData { PartID = 7, Name = "back", Picture = Png(8, 8) });
+            var front = db.GetPictureData("7").Rows[0];
+            db.UpdatePictureData(new PictureData { PartID = 7, Name = "front2", Picture = (byte[])front["IMAGE"] }, Convert.ToInt32(front["ID"]));
+            Assert.Equal(new[] { "front2", "back" }, db.GetPictureData("7").Rows.Cast<DataRow>().Select(r => (string)r["NAME"]));
 
             db.InsertPartOptions(new OptionData { PartID = 1, Code = "C1", SwatchName = "Red" });
             db.InsertPartOptions(new OptionData { PartID = 1, Code = "C2" });
