@@ -200,23 +200,23 @@ namespace LanleVel.Specification
                     Object o_PartID = dr["PART_ID"];
                     if (o_PartID != null) { pictureData.PartID = Convert.ToInt32((Int64)o_PartID); }
                     Object o_Name = dr["NAME"];
-                    if (o_Name != null) { pictureData.Name = (string)o_Name; }
+                    if (o_Name != null && o_Name != DBNull.Value) { pictureData.Name = (string)o_Name; }
                     Object o_FilePath = dr["PATH"];
-                    if (o_FilePath != null) { pictureData.FilePath = (string)o_FilePath; }
+                    if (o_FilePath != null && o_FilePath != DBNull.Value) { pictureData.FilePath = (string)o_FilePath; }
                     Object o_picture = dr["IMAGE"];
-                    if (o_picture != null) { pictureData.Picture = (byte[])o_picture; }
+                    if (o_picture != null && o_picture != DBNull.Value) { pictureData.Picture = (byte[])o_picture; }
                     Object o_Catcode = dr["CAT_CODE"];
-                    if (o_Catcode != null) { pictureData.CatalogCode = (string)o_Catcode; }
+                    if (o_Catcode != null && o_Catcode != DBNull.Value) { pictureData.CatalogCode = (string)o_Catcode; }
                     Object o_tag = dr["TAG1"];
-                    if (o_tag != null) { pictureData.Tag1 = (string)o_tag; }
+                    if (o_tag != null && o_tag != DBNull.Value) { pictureData.Tag1 = (string)o_tag; }
                     o_tag = dr["TAG2"];
-                    if (o_tag != null) { pictureData.Tag2 = (string)o_tag; }
+                    if (o_tag != null && o_tag != DBNull.Value) { pictureData.Tag2 = (string)o_tag; }
                     o_tag = dr["TAG3"];
-                    if (o_tag != null) { pictureData.Tag3 = (string)o_tag; }
+                    if (o_tag != null && o_tag != DBNull.Value) { pictureData.Tag3 = (string)o_tag; }
                     o_tag = dr["TAG4"];
-                    if (o_tag != null) { pictureData.Tag4 = (string)o_tag; }
+                    if (o_tag != null && o_tag != DBNull.Value) { pictureData.Tag4 = (string)o_tag; }
                     o_tag = dr["TAG5"];
-                    if (o_tag != null) { pictureData.Tag5 = (string)o_tag; }
+                    if (o_tag != null && o_tag != DBNull.Value) { pictureData.Tag5 = (string)o_tag; }
                     Object o_lock = dr["LOCK"];
                     if (o_lock != null) { pictureData.Lock = (bool)o_lock; }
                 }
@@ -231,8 +231,9 @@ namespace LanleVel.Specification
 
             //File lock free
             using (FileStream fileStream = new FileStream(imageFilename, FileMode.Open, FileAccess.Read))
+            using (System.Drawing.Image loadedImage = System.Drawing.Image.FromStream(fileStream))
             {
-                myImage = System.Drawing.Image.FromStream(fileStream);
+                myImage = new Bitmap(loadedImage);
             }
 
             return myImage;
@@ -251,8 +252,8 @@ namespace LanleVel.Specification
                     using (FileStream fileStream = new FileStream(in_imageFileName, FileMode.Open, FileAccess.Read))
                     {
                         img = System.Drawing.Image.FromStream(fileStream);
+                        imageByte = ImageToByteArray(img);
                     }
-                    imageByte = ImageToByteArray(img);
                     pic_data.PartID= in_partId;
                     pic_data.Picture = imageByte;
                     pic_data.Name = Path.GetFileName(in_imageFileName);
@@ -278,7 +279,7 @@ namespace LanleVel.Specification
 
                 if (partInformationTable.Rows.Count > 0)
                 {
-                    if (File.Exists((string)partInformationTable.Rows[0]["PATH"]))
+                    if (File.Exists(partInformationTable.Rows[0]["PATH"] as string))
                     {
 
                         Image original;
@@ -286,11 +287,12 @@ namespace LanleVel.Specification
                         Size myThumbnailSize = Database.GetThumbnailSize(original);
 
                         Image temp = original.GetThumbnailImage(myThumbnailSize.Width, myThumbnailSize.Height, null, new IntPtr());
+                        original.Dispose();
                         newImage = temp;
                     }
                     else
                     {
-                        byte[] byteImage = (byte[])partInformationTable.Rows[0]["IMAGE"];
+                        byte[] byteImage = partInformationTable.Rows[0]["IMAGE"] as byte[];
                         newImage = ByteArrayToImage(byteImage);
 
                         if (newImage != null)
@@ -298,6 +300,7 @@ namespace LanleVel.Specification
                             Size myThumbnailSize = Database.GetThumbnailSize(newImage);
 
                             Image temp = newImage.GetThumbnailImage(myThumbnailSize.Width, myThumbnailSize.Height, null, new IntPtr());
+                            newImage.Dispose();
                             newImage = temp;
                         }
                     }
@@ -429,7 +432,8 @@ namespace LanleVel.Specification
 
                 SQLiteCommand commandD = new SQLiteCommand("DELETE FROM PICTURE_DATA WHERE ID=@partID ; ");
                 adapter.DeleteCommand = new SQLiteCommand(commandD.CommandText, newConnection);
-                var partParam = adapter.DeleteCommand.Parameters.Add("@partID", DbType.Int32);
+                var partParam = adapter.DeleteCommand.Parameters.Add("@partID", DbType.Int32, 1000, "ID");
+                partParam.SourceVersion = DataRowVersion.Original;
 
                 adapter.Update(in_OptionTable);
                 newConnection.Close();

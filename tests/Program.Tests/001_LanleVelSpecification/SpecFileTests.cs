@@ -130,6 +130,10 @@ namespace LanleVelSpecification.Tests
             var front = db.GetPictureData("7").Rows[0];
             db.UpdatePictureData(new PictureData { PartID = 7, Name = "front2", Picture = (byte[])front["IMAGE"] }, Convert.ToInt32(front["ID"]));
             Assert.Equal(new[] { "front2", "back" }, db.GetPictureData("7").Rows.Cast<DataRow>().Select(r => (string)r["NAME"]));
+            var pictures = db.GetPictureData("7");
+            pictures.Rows[1].Delete();
+            db.UpdatePartPictureData(pictures);
+            Assert.Equal(new[] { "front2" }, db.GetPictureData("7").Rows.Cast<DataRow>().Select(r => (string)r["NAME"]));
 
             db.InsertPartOptions(new OptionData { PartID = 1, Code = "C1", SwatchName = "Red" });
             db.InsertPartOptions(new OptionData { PartID = 1, Code = "C2" });
