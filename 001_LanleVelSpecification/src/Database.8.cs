@@ -144,12 +144,14 @@ namespace LanleVel.Specification
                     }
                     catch (System.Exception)
                     {
-                        t1.Rollback();
+                        if (t1 != null)
+                            t1.Rollback();
                     }
                     finally
                     {
                         c1.Dispose();
-                        t1.Dispose();
+                        if (t1 != null)
+                            t1.Dispose();
                         sqlL1.Close();
                     }
                 }
