@@ -148,26 +148,32 @@ namespace LanleVel.Specification
        
         public void SetPassword()
         {
-            var encryptedConnection = new SQLiteConnection(ConnectionStringNoPassword, true);
-            encryptedConnection.Open();
-            encryptedConnection.ChangePassword(m_password);
-            encryptedConnection.Close();
+            using (var encryptedConnection = new SQLiteConnection(ConnectionStringNoPassword, true))
+            {
+                encryptedConnection.Open();
+                encryptedConnection.ChangePassword(m_password);
+                encryptedConnection.Close();
+            }
         }
 
         public void ResetPassword()
         {
-            var encryptedConnection = new SQLiteConnection(ConnectionStringWithPassword, true);
-            encryptedConnection.Open();
-            encryptedConnection.ChangePassword("");
-            encryptedConnection.Close();
+            using (var encryptedConnection = new SQLiteConnection(ConnectionStringWithPassword, true))
+            {
+                encryptedConnection.Open();
+                encryptedConnection.ChangePassword("");
+                encryptedConnection.Close();
+            }
         }
 
         public void ClearPassword()
         {
-            var encryptedConnection = new SQLiteConnection(ConnectionString, true);
-            encryptedConnection.Open();
-            encryptedConnection.ChangePassword("");
-            encryptedConnection.Close();
+            using (var encryptedConnection = new SQLiteConnection(ConnectionString, true))
+            {
+                encryptedConnection.Open();
+                encryptedConnection.ChangePassword("");
+                encryptedConnection.Close();
+            }
         }
 
         public bool TestConnection()
@@ -208,17 +214,17 @@ namespace LanleVel.Specification
 
             for (int i = 0; i < OptionsTable1.Rows.Count; i++)
             {
-                if ((string)OptionsTable1.Rows[i]["PROMPT"] != (string)OptionsTable2.Rows[i]["PROMPT"])
+                if ((OptionsTable1.Rows[i]["PROMPT"] as string) != (OptionsTable2.Rows[i]["PROMPT"] as string))
                 {
                     return match;
                 }
 
-                if ((string)OptionsTable1.Rows[i]["CODE"] != (string)OptionsTable2.Rows[i]["CODE"])
+                if ((OptionsTable1.Rows[i]["CODE"] as string) != (OptionsTable2.Rows[i]["CODE"] as string))
                 {
                     return match;
                 }
 
-                if ((string)OptionsTable1.Rows[i]["DESCRIPTION"] != (string)OptionsTable2.Rows[i]["DESCRIPTION"])
+                if ((OptionsTable1.Rows[i]["DESCRIPTION"] as string) != (OptionsTable2.Rows[i]["DESCRIPTION"] as string))
                 {
                     return match;
                 }
@@ -246,17 +252,17 @@ namespace LanleVel.Specification
 
             for (int i = 0; i < OptionsTable1.Length; i++)
             {
-                if ((string)OptionsTable1[i]["PROMPT"] != (string)OptionsTable2[i]["PROMPT"])
+                if ((OptionsTable1[i]["PROMPT"] as string) != (OptionsTable2[i]["PROMPT"] as string))
                 {
                     return match;
                 }
 
-                if ((string)OptionsTable1[i]["CODE"] != (string)OptionsTable2[i]["CODE"])
+                if ((OptionsTable1[i]["CODE"] as string) != (OptionsTable2[i]["CODE"] as string))
                 {
                     return match;
                 }
 
-                if ((string)OptionsTable1[i]["DESCRIPTION"] != (string)OptionsTable2[i]["DESCRIPTION"])
+                if ((OptionsTable1[i]["DESCRIPTION"] as string) != (OptionsTable2[i]["DESCRIPTION"] as string))
                 {
                     return match;
                 }
