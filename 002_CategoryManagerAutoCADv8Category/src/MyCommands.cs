@@ -64,7 +64,7 @@ namespace CategoryManager.AutoCAD.v8.CategoryManagerAutoCAD
                 Autodesk.AutoCAD.ApplicationServices.Document acDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
                 Autodesk.AutoCAD.DatabaseServices.Database acCurDb = acDoc.Database;
                 Autodesk.AutoCAD.EditorInput.Editor acCurEd = acDoc.Editor;
-                Autodesk.AutoCAD.DatabaseServices.Viewport acActVp = new Autodesk.AutoCAD.DatabaseServices.Viewport();
+                Autodesk.AutoCAD.DatabaseServices.Viewport acActVp = null;
 
                 // We'll start a Transaction
                 using (Autodesk.AutoCAD.DatabaseServices.Transaction acTrans = acCurDb.TransactionManager.StartTransaction())
