@@ -632,7 +632,7 @@ namespace CategoryManager.v8
             }
             else if ((System.Windows.Forms.Control.ModifierKeys & Keys.Shift) != 0 & (int)C1TrueDBGrid1.MultiSelect != 0)
             {
-                int p = C1TrueDBGrid1.SelectedRows[0];
+                int p = C1TrueDBGrid1.SelectedRows.Count > 0 ? C1TrueDBGrid1.SelectedRows[0] : C1TrueDBGrid1.Row;
                 C1TrueDBGrid1.SelectedRows.Clear();
                 C1TrueDBGrid1.SelectedRows.Add(p);
                 if (C1TrueDBGrid1.SelectedRows.Count > 0)
