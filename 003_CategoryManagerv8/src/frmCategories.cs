@@ -371,7 +371,7 @@ namespace CategoryManager.v8
 
         private void Button1_Click(object sender, EventArgs e)
         {
-            if (Operators.CompareString(TextBox1.Text, "", false) != 0)
+            if (Operators.CompareString(TextBox1.Text, "", false) != 0 && ComboBox1.SelectedValue is not null)
             {
                 if (frmAdmin.sql.SQLExecute(string.Format("INSERT INTO MasterLayers_Categories (Parent_id,Cat_Name) VALUES ('{0}','{1}');", QuoteLiteral(ComboBox1.SelectedValue.ToString()), QuoteLiteral(TextBox1.Text))))
                 {
