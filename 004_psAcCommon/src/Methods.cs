@@ -135,7 +135,7 @@ namespace psAcCommon
             catch (Exception ex)
             {
                 MessageBox.Show("Error in getAttIniAttributes: " + ex.Message);
-                System.Environment.Exit(0);
+                return new string[0];
             }
             return null;
         }
@@ -556,7 +556,7 @@ namespace psAcCommon
             bool result = false;
             using (var acTrans = localDb.TransactionManager.StartTransaction()) {
 
-                var br = (BlockReference)acTrans.GetObject(id, OpenMode.ForRead);
+                var br = acTrans.GetObject(id, OpenMode.ForRead) as BlockReference;
 
                 if (br != null && br.AttributeCollection.Count > 0) {
                     for (int i = 0; i < br.AttributeCollection.Count; i++) {

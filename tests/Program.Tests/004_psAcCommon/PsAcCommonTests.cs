@@ -142,6 +142,14 @@ namespace psAcCommon.Tests
             ObjectId id = Open<BlockReference>(desk).ObjectId;
             Assert.True(psAcCommon.Methods.isThisAProjectSymbol(id));
             Assert.False(psAcCommon.Methods.isThisAProjectSymbol(Open<BlockReference>(plain).ObjectId));
+            var line = new Line(Point3d.Origin, new Point3d(1, 1, 0));   // not a block reference: not a symbol
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                ((BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite)).AppendEntity(line);
+                tr.AddNewlyCreatedDBObject(line, true);
+                tr.Commit();
+            }
+            Assert.False(psAcCommon.Methods.isThisAProjectSymbol(line.ObjectId));
 
             psSymbol ps = getPsSymbolMethods.getPsSymbol(id, db, false);
             Assert.Equal("DESK-1", ps.partNumber);
