@@ -139,6 +139,7 @@ namespace psAcCommon
                 }
             }
 
+            File.Delete(tempFile);
             return tabArray;
         }
 
