@@ -143,6 +143,7 @@ namespace psAcCommon
             promptInsert.SetRejectMessage("\nMust be block reference...");
             promptInsert.AddAllowedClass(typeof(adb.BlockReference), true);
             acet.PromptEntityResult res = acDocEd.GetEntity(promptInsert);
+            if (res.Status != acet.PromptStatus.OK) { return returnIdCol; }
             adb.Transaction trans = acDB.TransactionManager.StartTransaction();
             using (trans)
             {
