@@ -119,12 +119,13 @@ namespace psAcCommon
 				Database dxf2dDatabase = null;
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - Database established\n\t"); Timer.startTimer(); }
 				dxf2dDatabase = new Database(false, true);
+				try {
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - new Database defined\n\t"); Timer.startTimer(); }
 				dxf2dDatabase.DxfIn(dxf2dFileInfo.FullName, string.Format(@"{0}{1}", FullPathSavePointer, "log.txt"));
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - DxfIn run\n\t"); Timer.startTimer(); }
 				acCurDb.Insert(symbol2d, dxf2dDatabase, updateBlockDefinition);
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - inserted into current database\n\t"); Timer.startTimer(); }
-				dxf2dDatabase.Dispose();
+				} finally { dxf2dDatabase.Dispose(); }
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - database disposed\n\t"); Timer.startTimer(); }
 				using (ResultBuffer rb = new ResultBuffer( // Generate a preview (thumbnail) image for the block.
 						new TypedValue(5005, "._BLOCKICON"),
@@ -169,12 +170,13 @@ namespace psAcCommon
 				if (uniqueDxf3dPathFileInfo.Exists) {
 					if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - uniqueDxf3dPathFile exists\n\t"); Timer.startTimer(); }
 					dxf3dDatabase = new Database(false, true);
+					try {
 					if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - uniqueDxf3dPathFile redefined for confirmation\n\t"); Timer.startTimer(); }
 					dxf3dDatabase.DxfIn(uniqueDxf3dPathFileInfo.FullName, string.Format(@"{0}{1}", FullPathSavePointer, "log.txt"));
 					if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - DxfIn run\n\t"); Timer.startTimer(); }
 					acCurDb.Insert(uniqueSpSymbol3D, dxf3dDatabase, updateBlockDefinition);
 					if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - inserted into current database\n\t"); Timer.startTimer(); }
-					dxf3dDatabase.Dispose();
+					} finally { dxf3dDatabase.Dispose(); }
 					if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - database disposed\n\t"); Timer.startTimer(); }
 				}
 				using (ResultBuffer rb = new ResultBuffer( // Generate a preview (thumbnail) image for the block.
@@ -185,8 +187,8 @@ namespace psAcCommon
 			}
 			if (dxf3dFileInfo.Exists) { System.IO.File.Delete(dxf3dPathFile); }
 
-			if (dxf2dFileInfo == null) { nordeTix.Methods.pln(string.Format("Failed to find the 2D DXF file:  {0} in {1}.psm", symbol2d, psm2dFilename)); }
-			else if (dxf3dFileInfo == null) { nordeTix.Methods.pln(string.Format("Failed to find the 3D DXF file:  {0} in {1}.psm", symbol3d, psm3dFilename)); }
+			if (valid.str(dxf2dFile) && !dxf2dFileInfo.Exists) { nordeTix.Methods.pln(string.Format("Failed to find the 2D DXF file:  {0} in {1}.psm", symbol2d, psm2dFilename)); }
+			else if (valid.str(dxf3dFile) && !dxf3dFileInfo.Exists) { nordeTix.Methods.pln(string.Format("Failed to find the 3D DXF file:  {0} in {1}.psm", symbol3d, psm3dFilename)); }
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
 		}

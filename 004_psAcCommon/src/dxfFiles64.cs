@@ -257,6 +257,7 @@ namespace psAcCommon
                     nordeTix.Timer.startTimer();
                 }
                 d = new Database(false, true);
+                try {
                 if (Commands.dev)
                 {
                     nordeTix.Timer.stopTimer();
@@ -277,7 +278,7 @@ namespace psAcCommon
                     ac.pln("\n2d dxf file import - inserted into current database\n\t");
                     nordeTix.Timer.startTimer();
                 }
-                d.Dispose();
+                } finally { d.Dispose(); }
 
                 if (Commands.dev)
                 {
@@ -416,6 +417,7 @@ namespace psAcCommon
                         nordeTix.Timer.startTimer();
                     }
                     d = new Database(false, true);
+                    try {
                     if (Commands.dev)
                     {
                         nordeTix.Timer.stopTimer();
@@ -436,7 +438,7 @@ namespace psAcCommon
                         ac.pln("\n3d dxf file import - inserted into current database\n\t");
                         nordeTix.Timer.startTimer();
                     }
-                    d.Dispose();
+                    } finally { d.Dispose(); }
                     if (Commands.dev)
                     {
                         nordeTix.Timer.stopTimer();
@@ -465,11 +467,11 @@ namespace psAcCommon
             }
             #endregion
 
-            if (fi == null)
+            if (valid.str(dxf2dFile) && !fi.Exists)
             {
                 ac.pln(string.Format("Failed to find the 2D DXF file:  {0} in {1}.psm", symbol2d, psm2dFilename));
             }
-            else if (fileInfo3d == null)
+            else if (valid.str(dxf3dFile) && !fileInfo3d.Exists)
             {
                 ac.pln(string.Format("Failed to find the 3D DXF file:  {0} in {1}.psm", symbol3d, psm3dFilename));
             }
