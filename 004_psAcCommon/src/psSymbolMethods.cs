@@ -11,7 +11,7 @@ namespace psAcCommon
         public static bool isPanelBuilder(psSymbol ps)
         {
             bool c = false;
-            if (String.Compare(ps.blockName.Substring(0, 3), "PB_", true) == 0) { c = true; }
+            if (ps.blockName != null && ps.blockName.Length >= 3 && String.Compare(ps.blockName.Substring(0, 3), "PB_", true) == 0) { c = true; }
             return c;
         }
         public static bool isSymbol2d(bool isPanelBuilder, bool isSymbol2d3d, bool isSymbol3d)
@@ -29,7 +29,7 @@ namespace psAcCommon
         public static bool isSymbol3d(psSymbol ps)
         {
             bool c = false;
-            if (ps != null && Common.valid.str(ps.blockName) && ps.blockName.Contains(ps.partNumber) && ps.blockName.Substring(ps.blockName.Length - 2) == "-3") { c = true; }
+            if (ps != null && Common.valid.str(ps.blockName) && ps.blockName.Contains(ps.partNumber) && ps.blockName.EndsWith("-3", StringComparison.Ordinal)) { c = true; }
             return c;
         }
         public static string[] get2dAnd3dBlockNames(BlockReference br, Database acDb, Transaction acTrans)
@@ -47,7 +47,7 @@ namespace psAcCommon
                     {
                         if (acTrans.GetObject(id, OpenMode.ForRead).GetRXClass().DxfName == "INSERT")
                         {
-                            BlockReference b = (BlockReference)acTrans.GetObject(id, OpenMode.ForWrite);
+                            BlockReference b = (BlockReference)acTrans.GetObject(id, OpenMode.ForRead);
                             if (b != null) { ssBlockNames.Add(b.Name); }
                         }
                     }
