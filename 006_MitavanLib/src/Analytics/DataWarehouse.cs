@@ -67,7 +67,7 @@ namespace Mitavan.Lib.Analytics
 
 
         ~DataWarehouse() {
-            Dispose();
+            Dispose(false);
         }
 
         protected virtual void Dispose(bool disposing) {
