@@ -228,7 +228,7 @@ namespace Mitavan.Lib.Analytics
         ///  LiteDB instance needs to be disposed before deleting files created.
         /// </summary>
         ~Snowplow() {
-            Dispose();
+            Dispose(false);
         }
 
         /// <summary>
@@ -239,6 +239,7 @@ namespace Mitavan.Lib.Analytics
         protected virtual void Dispose(bool disposing) {
             if (!_disposed) {
                 if (disposing) {
+                    AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
                     if (storage != null) {
                         storage.Dispose(); //So files can be deleted.
                         storage = null;
