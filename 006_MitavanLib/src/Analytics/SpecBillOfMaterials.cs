@@ -79,7 +79,7 @@ namespace Mitavan.Lib.Analytics
 
             public void AddRowData(GenericContext pData) {
 
-                partData.Add(pData);
+                contextList.Add(pData);
 
             }
 
@@ -136,7 +136,7 @@ namespace Mitavan.Lib.Analytics
             }
 
         ~SpecBillOfMaterials() {
-            Dispose();
+            Dispose(false);
         }
 
         /// <summary>

@@ -128,6 +128,8 @@ namespace Program.Tests.MitavanLib
                 {
                     bom.AddPartData(new PartEntryData { EnterpriseCode = "ABC", PartNumber = "DESK-1", Quantity = 2 });
                     Assert.Equal(1, bom.GetRowCount());
+                    bom.AddRowData(new global::Snowplow.Tracker.Models.Contexts.GenericContext().SetSchema("iglu:com.mitavan.analytics.cil/bill_of_materials_entry/jsonschema/1-0-0").Add("part_number", "LAMP-2").Build());
+                    Assert.Equal(2, bom.GetRowCount());
                     Assert.True(bom.Submit());
                     Assert.Equal(0, bom.GetRowCount());
                 }
@@ -137,6 +139,7 @@ namespace Program.Tests.MitavanLib
             Assert.Contains("\"total_list\":345.5", Base64Url((string)ev["ue_px"]));
             string cx = Base64Url((string)ev["cx"]);
             Assert.Contains("\"part_number\":\"DESK-1\"", cx);
+            Assert.Contains("\"part_number\":\"LAMP-2\"", cx);
             Assert.DoesNotContain("ABC123", cx);
         }
 
