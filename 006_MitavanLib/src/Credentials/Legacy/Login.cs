@@ -775,11 +775,19 @@ namespace Mitavan.Lib.Credentials.Legacy {
             dtNotifications.Columns.Add("Email");
             dtNotifications.Columns.Add("App");
 
-            dtNotifications.Rows.Add(1, "Offline Mode", "You are in offline mode.", "Mitavan", "Mitavan", null, DateTime.UtcNow.ToString("MM/dd/yyyy"), "Support@LanleVel.com", "Offline Users");
+            dtNotifications.Rows.Add(1, "Offline Mode", "You are in offline mode.", "Mitavan", "Mitavan", null, DateTime.UtcNow.Date, "Support@LanleVel.com", "Offline Users");
 
             this.NotificationsURL = this.WriteHTML(dtNotifications);
 
-            string html = File.ReadAllText(this.NotificationsURL);
+            string html = "";
+            try
+            {
+                html = File.ReadAllText(this.NotificationsURL);
+            }
+            catch (Exception ex)
+            {
+                Message(ex.ToString(), false);
+            }
             return html;
         }
 
@@ -1031,7 +1039,7 @@ namespace Mitavan.Lib.Credentials.Legacy {
                                     img = String.Format("data:image/jpg;base64,{0}", base64);
                                 }
 
-                                writer.WriteLine("<div class='card'><div class='card-header'><img src='" + img + "' class='profilepic2' /><div class='user-name'>" + dr["Title"]?.ToString() + "</div><div class='user-companyname'>" + DateTime.Parse(dr["Date"].ToString(), CultureInfo.InvariantCulture).ToString("D", CultureInfo.InvariantCulture) + "</div></div><hr noshade style='margin: 5px 0px 0px 0px; height: 2px; border: none; color: #f0f0f0; background-color: #f0f0f0;'><div class='card-content'><div class='card-content-inner'>" + dr["Message"].ToString() + "</div></div><hr noshade style='margin: 5px 0px 0px 0px; height: 2px; border: none; color: #f0f0f0; background-color: #f0f0f0;'><div class='card-footer'><div></div></div>	</div>");
+                                writer.WriteLine("<div class='card'><div class='card-header'><img src='" + img + "' class='profilepic2' /><div class='user-name'>" + dr["Title"]?.ToString() + "</div><div class='user-companyname'>" + Convert.ToDateTime(dr["Date"], CultureInfo.InvariantCulture).ToString("D", CultureInfo.InvariantCulture) + "</div></div><hr noshade style='margin: 5px 0px 0px 0px; height: 2px; border: none; color: #f0f0f0; background-color: #f0f0f0;'><div class='card-content'><div class='card-content-inner'>" + dr["Message"].ToString() + "</div></div><hr noshade style='margin: 5px 0px 0px 0px; height: 2px; border: none; color: #f0f0f0; background-color: #f0f0f0;'><div class='card-footer'><div></div></div>	</div>");
 
                             }
 
@@ -1161,7 +1169,7 @@ namespace Mitavan.Lib.Credentials.Legacy {
         {
             string productKey = @"SOFTWARE\Wow6432Node\Microsoft\Windows NT\CurrentVersion";
             Microsoft.Win32.RegistryKey localKey = Microsoft.Win32.Registry.LocalMachine;
-            Microsoft.Win32.RegistryKey prodKey = localKey.OpenSubKey(productKey);
+            using Microsoft.Win32.RegistryKey prodKey = localKey.OpenSubKey(productKey) ?? localKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion");
             string name = "Unknown Operating System";
             if (prodKey.GetValue("ProductName") != null)
             {
@@ -1179,7 +1187,7 @@ namespace Mitavan.Lib.Credentials.Legacy {
         {
             string productKey = @"SOFTWARE\Wow6432Node\Microsoft\Windows NT\CurrentVersion";
             Microsoft.Win32.RegistryKey localKey = Microsoft.Win32.Registry.LocalMachine;
-            Microsoft.Win32.RegistryKey prodKey = localKey.OpenSubKey(productKey);
+            using Microsoft.Win32.RegistryKey prodKey = localKey.OpenSubKey(productKey) ?? localKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion");
             string buildNumberString = (string)prodKey.GetValue("CurrentBuild");
             int buildNumber = int.Parse(buildNumberString);
             return buildNumber >= 22000;
@@ -1244,8 +1252,9 @@ namespace Mitavan.Lib.Credentials.Legacy {
             if (byteArray != null)
             {
                 using (var ms = new MemoryStream(byteArray))
+                using (var img = Image.FromStream(ms))
                 {
-                    return Image.FromStream(ms);
+                    return new Bitmap(img);
                 }
             }
             else
