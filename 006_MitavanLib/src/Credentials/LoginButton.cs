@@ -43,6 +43,10 @@ namespace Mitavan.Lib.Credentials
             if (rib == null) return;
             ri = rib.GetItemByName(this.Name);
             frm = (Form)rib.Parent;
+            frm.LocationChanged -= new EventHandler(frm_LocationChanged);
+            frm.SizeChanged -= new EventHandler(frm_SizeChanged);
+            frm.Activated -= new EventHandler(frm_GotFocus);
+            frm.LostFocus -= new EventHandler(frm_GotFocus);
             frm.LocationChanged += new EventHandler(frm_LocationChanged);
             frm.SizeChanged += new EventHandler(frm_SizeChanged);
             frm.Activated += new EventHandler(frm_GotFocus);
@@ -60,9 +64,10 @@ namespace Mitavan.Lib.Credentials
         void frm_LocationChanged(object sender, EventArgs e)
         {
             rec = rib.GetItemBounds(ri);
-            profile.Location = new System.Drawing.Point(frm.Location.X + rec.Location.X - profile.Width + rec.Width
+            System.Drawing.Point p = rib.PointToScreen(rec.Location);
+            profile.Location = new System.Drawing.Point(p.X - profile.Width + rec.Width
                 ,
-                frm.Location.Y + rec.Location.Y + rec.Height);
+                p.Y + rec.Height);
             
         }
         void frm_SizeChanged(object sender, EventArgs e)
@@ -108,6 +113,10 @@ namespace Mitavan.Lib.Credentials
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (profile != null))
+            {
+                profile.Dispose();
             }
             base.Dispose(disposing);
         }
