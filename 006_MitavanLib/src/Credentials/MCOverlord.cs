@@ -156,6 +156,10 @@ public class MCOverlord
                     var windowReply = showMCLoginWindow();
                     if (windowReply == DialogResult.Cancel) return false;
                 }
+                else
+                {
+                    return false;
+                }
             }
         }
 
@@ -230,7 +234,7 @@ public class MCOverlord
         string reply = null;
         var pipeName = $@"BriveRioPipe.{SoftwareName}.{Process.GetCurrentProcess().Id}";
         // Create named pipe client
-        var pipeClient = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut, PipeOptions.Asynchronous);
+        using var pipeClient = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut, PipeOptions.Asynchronous);
 
         using (var cts = new CancellationTokenSource(10 * 60 * 1000))
         {
@@ -1154,7 +1158,7 @@ public class MCOverlord
             if (!isPMAccess)
             {
                 //This is just a patch and shouldn't be needed on the next release
-                p2.Text = FormatNotifications(p2.Text, p2.PostUrl);
+                p2.Text = FormatNotifications(p2.Text, p.PostUrl);
             }
 
             p2.Timestamp = p.Date;
