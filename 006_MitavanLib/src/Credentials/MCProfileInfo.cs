@@ -54,6 +54,11 @@ namespace Mitavan.Lib.Credentials
             lastChanged = -1;
             userImagePath = null;
             profileData = null;
+            uid = null;
+            country = null;
+            company = null;
+            TestEnterprises = new List<int>();
+            dtUserSoftware?.Rows.Clear();
         }
 
         public void Clear()
@@ -83,7 +88,8 @@ namespace Mitavan.Lib.Credentials
                         lastChanged = int.TryParse(cur.Value, out tempLastModified) ? tempLastModified : -1;
                         break;
                     case "userimagePath":
-                        userImagePath = new Uri(cur.Value);
+                        Uri tempImagePath;
+                        userImagePath = Uri.TryCreate(cur.Value, UriKind.Absolute, out tempImagePath) ? tempImagePath : null;
                         break;
                     case "initials":
                         initials = cur.Value;
