@@ -36,7 +36,7 @@ namespace Mitavan.Lib.Credentials
 
         public bool responseLoaded()
         {
-            return _response != null;
+            return _response != null || ResponseXml != null;
         }
 
         public string ResponseXml { get; set; }
