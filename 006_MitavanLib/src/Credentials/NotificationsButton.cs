@@ -38,6 +38,11 @@ namespace Mitavan.Lib.Credentials
             ri = (RibbonItem)rib.GetItemByName(Name);
 
             frm = (Form)rib.Parent;
+            frm.LocationChanged -= new EventHandler(frm_LocationChanged);
+            frm.SizeChanged -= new EventHandler(frm_SizeChanged);
+            frm.Activated -= new EventHandler(frm_GotFocus);
+            frm.LostFocus -= new EventHandler(frm_GotFocus);
+
             frm.LocationChanged += new EventHandler(frm_LocationChanged);
             frm.SizeChanged += new EventHandler(frm_SizeChanged);
 
@@ -60,7 +65,8 @@ namespace Mitavan.Lib.Credentials
         private void frm_LocationChanged(object sender, EventArgs e)
         {
             rec = rib.GetItemBounds(ri);
-            notifications.Location = new Point(frm.Location.X + rec.Location.X - notifications.Width + rec.Width, frm.Location.Y + rec.Location.Y + rec.Height);
+            Point p = rib.PointToScreen(rec.Location);
+            notifications.Location = new Point(p.X - notifications.Width + rec.Width, p.Y + rec.Height);
         }
 
         private void frm_SizeChanged(object sender, EventArgs e)
