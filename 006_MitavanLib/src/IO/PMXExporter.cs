@@ -326,7 +326,7 @@ namespace Mitavan.Lib.IO
         {
             if (line.Length > 0)
             {
-                string[] parts = line.Split('=');
+                string[] parts = line.Split(new[] { '=' }, 2);
                 if (parts.Length == 2)
                 {
                     key = parts[0];
@@ -753,7 +753,7 @@ namespace Mitavan.Lib.IO
 
                 if (File.Exists(filepath))
                 {
-                    Image image = Utilities.GetImageFromFileNonLocking(filepath);
+                    using Image image = Utilities.GetImageFromFileNonLocking(filepath);
                     byte[] pictureData = Utilities.ImageToByteArray(image);
 
                     PictureData pictures = new PictureData

@@ -177,12 +177,13 @@ namespace Program.Tests.MitavanLib
             string dir = Path.Combine(Path.GetTempPath(), "pmx-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string sif = Path.Combine(dir, "in.sif"), pmx = Path.Combine(dir, "out.pmx");
-            File.WriteAllText(sif, "SF=in.sif\r\nST=Office\r\nPN=DESK-1\r\nPD=Desk\r\nQT=2\r\nPL=100\r\nON=OAK\r\nOD=Oak top\r\nAN=Note\r\nAD=Left\r\nPN=CHAIR\r\nQT=4\r\n");
+            File.WriteAllText(sif, "SF=in.sif\r\nST=Office\r\nPN=DESK-1\r\nPD=Desk\r\nQT=2\r\nPL=100\r\nON=OAK\r\nOD=Oak top\r\nAN=Note\r\nAD=Left\r\nPN=CHAIR\r\nPD=Chair, seat H=18\r\nQT=4\r\n");
             Assert.True(Mitavan.Lib.IO.PMXExporter.ExportMitavanSifToPMX(sif, Path.Combine(dir, "temp.pmx"), pmx));
             var db = new LanleVel.Specification.Database(pmx);
             Assert.Equal("Office", db.GetProjectInformationClass().ProjectName);
             var items = db.GetItemDataList();
             Assert.Equal(new[] { "DESK-1|2|200", "CHAIR|4|0" }, items.Select(i => i.PartNumber + "|" + i.Quantity + "|" + i.ListPriceExtended));
+            Assert.Equal("Chair, seat H=18", items[1].PartDescription);
             Assert.Equal("OAK|Oak top", db.GetOptionList(items[0].ID.ToString()).Select(o => o.Code + "|" + o.Description).Single());
             Assert.Equal("Note|Left", db.GetAttributeList(items[0].ID.Value).Select(a => a.Note + "|" + a.Description).Single());
         }
