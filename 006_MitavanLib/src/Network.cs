@@ -16,7 +16,7 @@ namespace Mitavan.Lib
                 Folders.Create(folderpath);
 
                 // Get filename from url
-                string filename = System.IO.Path.GetFileName(url);
+                string filename = System.IO.Path.GetFileName(url.Split('?', '#')[0].TrimEnd('/'));
 
                 string fullpath = folderpath + @"\" + filename;
 

@@ -40,6 +40,8 @@ namespace Program.Tests.MitavanLib
             {
                 Network.DownloadFile(root + "files/ABC.xml", folder);
                 Assert.Equal("content of /files/ABC.xml", File.ReadAllText(Path.Combine(folder, "ABC.xml")));
+                Network.DownloadFile(root + "files/DEF.xml?v=2", folder);
+                Assert.Equal("content of /files/DEF.xml", File.ReadAllText(Path.Combine(folder, "DEF.xml")));
                 Assert.Equal("content of /files/version", Network.DownloadString(root + "files/version"));
                 var ex = Assert.Throws<WebException>(() => Network.DownloadString(root + "missing"));
                 Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)ex.Response).StatusCode);
