@@ -93,14 +93,20 @@ public sealed class TutorialController : IDisposable
 
     private void OnEngineCompleted(object? sender, EventArgs e)
     {
+        _resolveRetryTimer.Stop();
+        _pendingStepChange = null;
         RestoreVisibilityOverrides();
+        ClearActionHandlers();
         _renderer.Hide();
         Completed?.Invoke(this, EventArgs.Empty);
     }
 
     private void OnEngineCancelled(object? sender, EventArgs e)
     {
+        _resolveRetryTimer.Stop();
+        _pendingStepChange = null;
         RestoreVisibilityOverrides();
+        ClearActionHandlers();
         _renderer.Hide();
     }
 
@@ -270,10 +276,18 @@ public sealed class TutorialController : IDisposable
         var seen = new HashSet<object>(ReferenceEqualityComparer.Instance);
         object? current = target;
 
+        var chain = new List<object>();
+
         while (current is not null && seen.Add(current))
         {
-            SetVisibleTrueIfHidden(current);
+            chain.Add(current);
             current = GetLinkedParent(current);
+        }
+
+        // Make ancestors visible first so each child reports its own visibility.
+        for (int i = chain.Count - 1; i >= 0; i--)
+        {
+            SetVisibleTrueIfHidden(chain[i]);
         }
     }
 
