@@ -1026,6 +1026,13 @@ namespace Mitavan.Lib.Tutorials
                 {
                     if (rel.Width > 0 && rel.Height > 0)
                     {
+                        if (linkedObj is Control linkedControl)
+                        {
+                            bounds = linkedControl.RectangleToScreen(linkedControl.ClientRectangle);
+                            isScreen = true;
+                            return true;
+                        }
+
                         bounds = rel;
                         isScreen = relIsScreen;
                         return true;
