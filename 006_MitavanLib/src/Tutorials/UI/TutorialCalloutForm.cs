@@ -38,6 +38,9 @@ internal sealed class TutorialCalloutForm : UserControl
     /// </summary>
     private Rectangle _highlightScreen = Rectangle.Empty;
 
+    /// <summary>Hit-test hooks on the inner non-button child windows that cover this control.</summary>
+    private readonly List<HitTestPassThrough> _passThroughHooks = new();
+
     public event EventHandler? NextClicked;
     public event EventHandler? BackClicked;
     public event EventHandler? SkipClicked;
@@ -117,6 +120,11 @@ internal sealed class TutorialCalloutForm : UserControl
         _calloutPanel.Controls.Add(_layout);
         Controls.Add(_calloutPanel);
 
+        foreach (var child in new Control[] { _calloutPanel, _layout, _titleLabel, _bodyLabel, _indexLabel, _buttonRow })
+        {
+            _passThroughHooks.Add(new HitTestPassThrough(this, child));
+        }
+
         _nextButton.Click += (_, _) => NextClicked?.Invoke(this, EventArgs.Empty);
         _backButton.Click += (_, _) => BackClicked?.Invoke(this, EventArgs.Empty);
         _skipButton.Click += (_, _) => SkipClicked?.Invoke(this, EventArgs.Empty);
@@ -140,6 +148,42 @@ internal sealed class TutorialCalloutForm : UserControl
         }
 
         base.WndProc(ref m);
+    }
+
+    /// <summary>True when a hit-test at <paramref name="lParam"/> lies in the highlight and not over an enabled button.</summary>
+    private bool IsPassThroughHit(IntPtr lParam)
+    {
+        if (_highlightScreen.Width <= 0 || _highlightScreen.Height <= 0)
+        {
+            return false;
+        }
+
+        var screen = ScreenPointFromNcHitTestLParam(lParam);
+        return _highlightScreen.Contains(screen) && !CursorOverEnabledButton(this, PointToClient(screen));
+    }
+
+    /// <summary>Returns <see cref="HtTransparent"/> from a child window for points that should fall through.</summary>
+    private sealed class HitTestPassThrough : NativeWindow
+    {
+        private readonly TutorialCalloutForm _owner;
+
+        public HitTestPassThrough(TutorialCalloutForm owner, Control child)
+        {
+            _owner = owner;
+            child.HandleCreated += (_, _) => AssignHandle(child.Handle);
+            child.HandleDestroyed += (_, _) => ReleaseHandle();
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WmNcHitTest && _owner.IsPassThroughHit(m.LParam))
+            {
+                m.Result = (IntPtr)HtTransparent;
+                return;
+            }
+
+            base.WndProc(ref m);
+        }
     }
 
     /// <summary>Decodes <see cref="WmNcHitTest"/> LParam to screen coordinates (int uses low/high signed 16-bit words).</summary>
