@@ -645,13 +645,21 @@ namespace Mitavan.Lib.UI
             parent.Controls.Add (newControl);
             parent.Controls.SetChildIndex (newControl, index);
 
-            // Update field reference
-            var fields = parent.GetType ().GetField (oldControl.Name,
-                System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            // Update field reference, declared by the nearest container (the form or a user control) that holds it
+            var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Control owner = parent;
+            var fields = owner.GetType ().GetField (oldControl.Name, flags);
+            while (fields == null && owner.Parent != null)
+            {
+                owner = owner.Parent;
+                fields = owner.GetType ().GetField (oldControl.Name, flags);
+            }
             if (fields != null && fields.FieldType == typeof (TabControl))
             {
-                fields.SetValue (parent, newControl);
+                fields.SetValue (owner, newControl);
             }
+
+            oldControl.Dispose ();
         }
 
         private void ApplyLabelTheme (Control ctrl)
