@@ -32,7 +32,10 @@ namespace Mitavan.Lib
             {
                 using (var fs = new FileStream (imageFilePath, FileMode.Open, FileAccess.Read))
                 {
-                    image = Image.FromStream (fs);
+                    var ms = new MemoryStream ();
+                    fs.CopyTo (ms);
+                    ms.Position = 0;
+                    image = Image.FromStream (ms);
                 }
 
                 return image;
@@ -46,8 +49,10 @@ namespace Mitavan.Lib
         {
             using (var ms = new MemoryStream ())
             {
-                Bitmap b = new Bitmap (image);
-                b.Save (ms, ImageFormat.Png);
+                using (Bitmap b = new Bitmap (image))
+                {
+                    b.Save (ms, ImageFormat.Png);
+                }
                 return ms.ToArray ();
             }
         }
@@ -81,7 +86,8 @@ namespace Mitavan.Lib
             string directoryPath = Path.GetDirectoryName (to);
 
             // Create the directory if it does not exist
-            Directory.CreateDirectory (directoryPath);
+            if (!string.IsNullOrEmpty (directoryPath))
+                Directory.CreateDirectory (directoryPath);
 
             // Move the file
             File.Move (from, to);
