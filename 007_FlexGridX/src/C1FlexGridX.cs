@@ -174,7 +174,7 @@ namespace FlexGridX
                             }
                             else
                             {
-                                Cols.Remove(i);
+                                Cols.Remove(c1);
                             }
                         }
                     };
@@ -326,9 +326,9 @@ namespace FlexGridX
             Column tmpCol = Cols.Grid.SortColumn;
             if (tmpCol != null && tmpCol.Name == col)
             {
-                string id = this[e.Row, "ID"].ToString();
-                string lineNumber= this[e.Row, "LINE_NUMBER"].ToString();
-                C1FlexGridX.Sort_OldVal = this[e.Row, e.Col].ToString();
+                string id = Convert.ToString(this[e.Row, "ID"]);
+                string lineNumber= Convert.ToString(this[e.Row, "LINE_NUMBER"]);
+                C1FlexGridX.Sort_OldVal = Convert.ToString(this[e.Row, e.Col]);
                 Sort_Row = e.Row.ToString();
                 Sort_Col = e.Col.ToString();
                 Sort_NewVal = Editor.Text;
@@ -357,7 +357,7 @@ namespace FlexGridX
                     else
                     {
                         valueAfterChange = Editor.Text;
-                        if (valueAfterChange == "")
+                        if (valueAfterChange != "")
                             valueAfterChange = valueAfterChange.Trim('\r', '\n', ' ');
                     }
                     DataTable dt = (DataTable)DataSource;

@@ -52,6 +52,7 @@ namespace FlexGridX.Tests
             Check(() => g.Cols[1].Name, () => g.DragCol(1, 3));
             Assert.Equal(7, undone);
             Assert.Equal(7, redone);
+            Check(() => g.Cols.Count, () => g.Cols.Count += 3); // several columns added at once
 
             g.MaximumUndoOperationCount = 2;
             for (int i = 0; i < 4; i++) g[2, "PART_NUM"] = "V" + i;
