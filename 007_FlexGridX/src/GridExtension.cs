@@ -39,8 +39,14 @@ namespace FlexGridX
                 break;
             }
 
+            bool skipped = false;
             foreach (RowCol item in source)
             {
+                if (!skipped)
+                {
+                    skipped = true;
+                    continue;
+                }
                 value = func(value, item);
             }
             return value;

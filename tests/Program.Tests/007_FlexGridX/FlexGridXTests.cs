@@ -80,6 +80,9 @@ namespace FlexGridX.Tests
             Assert.Equal(2, g.Rows.Where(r => r.Index >= 2).Count());
             Assert.Equal(3, g.Rows.LastOrDefault(r => true).Index);
             Assert.False(g.Rows.All(r => r.Index > 0));
+            int width = ((Column)g.Cols[0]).Width; // sum the widths, starting from the first column
+            g.Cols.Aggregate((a, b) => { width += ((Column)b).Width; return b; });
+            Assert.Equal(g.Cols.Cast<Column>().Sum(c => c.Width), width);
         }
     }
 }
