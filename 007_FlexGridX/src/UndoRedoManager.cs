@@ -121,6 +121,7 @@ namespace FlexGridX
         public void AddToStack(ReversibleCommand stackobject)
         {
             UndoStack.Push(stackobject);
+            RedoStack.Clear();
             Perform(stackobject, false);
 
             OnUndoRedoStackUpdate(UndoRedoEventArgs.Create(UndoRedoUpdateEnum.RedoStackCleared | UndoRedoUpdateEnum.ActionPerformed
@@ -129,6 +130,7 @@ namespace FlexGridX
         internal void Execute(ReversibleCommand stackobject)
         {
             UndoStack.Push(stackobject);
+            RedoStack.Clear();
             Perform(stackobject, false);
 
             OnUndoRedoStackUpdate(UndoRedoEventArgs.Create(UndoRedoUpdateEnum.RedoStackCleared | UndoRedoUpdateEnum.ActionPerformed

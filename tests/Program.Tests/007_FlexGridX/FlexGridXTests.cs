@@ -59,6 +59,10 @@ namespace FlexGridX.Tests
             Assert.Equal(2, g.UndoRedoManager.UndoStackCount);
             g.PerformUndo(); g.PerformUndo(); g.PerformUndo();
             Assert.Equal("V1", g[2, "PART_NUM"]);
+            System.Action<object[]> set = v => g[3, "PART_NUM"] = v[0];
+            g.ExecuteCommand(ReversibleCommand.CreateCommand(set, set, new object[] { "N" }, new object[] { g[3, "PART_NUM"] }));
+            g.PerformRedo(); // after a new command there is nothing left to redo
+            Assert.Equal(new object[] { "V1", "N" }, new[] { g[2, "PART_NUM"], g[3, "PART_NUM"] });
         }
 
         // Job 7: the GridExtension helpers over rows, columns and cells.
