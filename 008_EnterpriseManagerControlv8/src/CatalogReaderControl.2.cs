@@ -615,7 +615,7 @@ namespace EnterpriseManagerControl.v8
             if (nodeSelected.Level == 1)
             {
                //This is the content area ... i.e. Tables, Chairs, etc
-               mfgInfo = (ManufactureInformation)nodeSelected.Tag;
+               mfgInfo = MakeCopyOf((ManufactureInformation)nodeSelected.Tag);
                nodeSelected.ToolTipText = mfgInfo.CatalogInfo.Code + " Version: " + mfgInfo.CatalogInfo.Version;
 
 
