@@ -782,7 +782,7 @@ namespace EnterpriseManagerControl.v8
                                 catNode = node.Nodes.Add(cat.Code, DisplayNameForCatalog(cat));
 
                                 // set this to a catalog object for catalog binding ... at least to start to work more on this ...
-                                copyEnterpriseMFGInfo = CopyToCatalogInformation(copyEnterpriseMFGInfo, cat);
+                                copyEnterpriseMFGInfo = CopyToCatalogInformation(CopyToManufactureInformation(ent), cat);
 
                                 // check for setup for Fenvalor ... or for any other variations that my require a separate treatment here
                                 bool catalogSetupCompleted = SetupForFenvalorCatalogs(ref copyEnterpriseMFGInfo, cat.ID);
