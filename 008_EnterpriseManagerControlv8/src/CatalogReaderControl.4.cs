@@ -169,6 +169,11 @@ namespace EnterpriseManagerControl.v8
 
                 }
 
+                if (partOptionsForm != null)
+                {
+                    partOptionsForm.Dispose();
+                }
+
                 //------------------------------------------
                 //Reset for new catalog lookup
                 this.OriginalOptionGroupList.Clear();
@@ -212,8 +217,8 @@ namespace EnterpriseManagerControl.v8
 
         private void listView2_DrawColumnHeader(object sender, System.Windows.Forms.DrawListViewColumnHeaderEventArgs e)
         {
-            e.Graphics.FillRectangle(Brushes.GreenYellow, e.Bounds);
             e.DrawBackground();
+            e.Graphics.FillRectangle(Brushes.GreenYellow, e.Bounds);
             e.DrawText();
         }
 
@@ -302,9 +307,9 @@ namespace EnterpriseManagerControl.v8
                     histList = new StringCollection();
                 }
 
-                if (histList.Count > 10) //keep 10 history items
+                if (histList.Count >= 10 && !histList.Contains(SearchText)) //keep 10 history items
                 {
-                    histList.RemoveAt(0);
+                    histList.RemoveAt(histList.Count - 1);
                 }
 
                 if (histList.Contains(SearchText)) //Don't add duplicates
@@ -445,7 +450,7 @@ namespace EnterpriseManagerControl.v8
                     int defaultPriceZone = GetCatalogDefaultPriceZone(partInformation.PartInformation.CatalogId);
                     double listPrice = this.catalogs.GetPartPrice(partInformation.PartInformation.ID,
                                                                     partInformation.PartInformation.CatalogId,
-                                                                    partInformation.PartInformation.PriceZone);
+                                                                    defaultPriceZone);
 
 
                     PartInformation pInfo = this.catalogs.GetPartDetailInformation(1, partInformation.PartInformation.Name, partInformation.PartInformation.ID, partInformation.CatalogInfo.ID);

@@ -440,6 +440,24 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Contains("TC-200", File.ReadAllText(export));
         }
 
+        // Job 6: a part dragged out of the search results is priced in the catalog's default zone, the zone it goes out with.
+        [Fact]
+        public void Dragging_a_found_part_out_prices_it_in_the_default_zone()
+        {
+            var ds = new DataSet();
+            ds.ReadXml(active);
+            ds.Tables["cat"].Rows[0]["PriceZone"] = 2;
+            ds.WriteXml(active, XmlWriteMode.WriteSchema);
+            control.ReloadInformation();
+            control.SearchByPart();
+            Search(control, "TC-");
+            ListView found = Find<ListView>("partlistView");
+            EndDragSoon(control);
+            Call(control, "generic_ItemDrag", found, new ItemDragEventArgs(MouseButtons.Left, found.Items[1]));
+            var dragged = (ManufactureInformation)control.DraggedItem;
+            Assert.Equal(("TC-200", 2, 150.0), (dragged.PartInformation.Name, dragged.PartInformation.PriceZone, dragged.PartInformation.ListPrice));
+        }
+
         // Job 7: the rest of the caller's API: data path, a part's catalog level found in the tree, layouts saved and restored,
         // batch pricing of a list (a line of a catalog that is not active comes back with its error), temp files cleared.
         [Fact]
