@@ -466,6 +466,8 @@ namespace EnterpriseManagerControl.v8
                 byte[] byteArray = partPreviewControl1.GetImageBytes();
                 var stream = new MemoryStream(byteArray);
                 var img = Image.FromStream(stream);
+                img.Dispose();
+                stream.Dispose();
                 mfgInfo.PartInformation.ImageInformation.ImageName = imgpath;
             }
             catch (Exception theException)
@@ -525,7 +527,7 @@ namespace EnterpriseManagerControl.v8
 
         private void toolStripMenuItemCopyPartInfo_Click(object sender, EventArgs e)
         {
-            if (EnterpriseTreeView.SelectedNode.Level>2)
+            if (EnterpriseTreeView.SelectedNode != null && EnterpriseTreeView.SelectedNode.Level>2)
             {
                 var currentNode = EnterpriseTreeView.SelectedNode;
 
