@@ -189,6 +189,7 @@ namespace EnterpriseManagerControl.v8
 			catch (Exception e)
 			{
 				Global.logger.Error("Errors Processing Manufacturer Information." + e.ToString(), null, true);
+				in_MfgInformation.ErrorInformation = new ErrorInformation("ERROR: ", "Errors Processing Manufacturer Information. ");
 			}
 
 			return in_MfgInformation;
@@ -207,6 +208,7 @@ namespace EnterpriseManagerControl.v8
 				if (in_MfgInformation == null)
 				{
 					Global.logger.Info("ProcessManufacturerInformation:  No information to process. ");
+					in_MfgInformation = new ManufactureInformation();
 					in_MfgInformation.ErrorInformation = new ErrorInformation("ERROR:", "Manufacturer information does not exist or not activated. ");
 					NotifyCallingApplication(in_MfgInformation);
 					return;
@@ -295,7 +297,7 @@ namespace EnterpriseManagerControl.v8
 				}
 
 				// Both manufacturer and catalog provided, but no part number, select node in the browse tree
-				if (in_MfgInformation.Code.Length == 0 && in_MfgInformation.CatalogInfo.Code.Length > 0 && in_MfgInformation.PartInformation.Name.Length == 0)
+				if (in_MfgInformation.Code.Length > 0 && in_MfgInformation.CatalogInfo.Code.Length > 0 && in_MfgInformation.PartInformation.Name.Length == 0)
 				{
 					SelectBrowserTreeNode(NodeLevel.Catalog, in_MfgInformation.CatalogInfo.Code);
 					return;
@@ -455,6 +457,15 @@ namespace EnterpriseManagerControl.v8
 			catch (Exception e)
 			{
 				Global.logger.Error("Errors processing incoming Manufacturer Information." + e.ToString(), null, true);
+				try
+				{
+					in_MfgInformation.ErrorInformation = new ErrorInformation("ERROR: ", "Errors processing incoming Manufacturer Information. ");
+					NotifyCallingApplication(in_MfgInformation);
+				}
+				catch (Exception notifyException)
+				{
+					Global.logger.Error("Problems processing notification information to calling application. " + notifyException.ToString(), null, true);
+				}
 			}
 		}
 
