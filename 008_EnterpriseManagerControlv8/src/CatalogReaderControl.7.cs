@@ -146,6 +146,7 @@ namespace EnterpriseManagerControl.v8
                 {
                     this.Cursor = System.Windows.Forms.Cursors.Default;
                     Global.logger.Error("Export file does not exist." + mfgExportFile);
+                    return;
                 }
 
                 Utilities.LaunchApplication("Notepad.exe", mfgExportFile);
@@ -242,6 +243,7 @@ namespace EnterpriseManagerControl.v8
             {
                 CustomCatalogLocationForm customCatalogLocationForm = new CustomCatalogLocationForm();
                 DialogResult dialogResult = customCatalogLocationForm.ShowDialog();
+                customCatalogLocationForm.Dispose();
 
                 if(dialogResult == DialogResult.OK)
                 {
