@@ -144,12 +144,9 @@ namespace EnterpriseManagerControl.v8
             {
                 if (m_masterConnection != null)
                 {
-                    if (m_masterConnection.Container != null)
-                    {
-                        if (m_masterConnection.State == ConnectionState.Open)
-                            m_masterConnection.Close();
-                        m_masterConnection = null;
-                    }
+                    if (m_masterConnection.State == ConnectionState.Open)
+                        m_masterConnection.Close();
+                    m_masterConnection = null;
                 }
             }
 
