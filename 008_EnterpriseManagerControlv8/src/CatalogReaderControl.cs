@@ -824,6 +824,7 @@ namespace EnterpriseManagerControl.v8
             }
             catch (Exception ee)
             {
+                this.Cursor = System.Windows.Forms.Cursors.Default;
                 Global.logger.Error("Problems with loading custom catalog information. " + ee.ToString(), null, true, "Error");
             }
         }
