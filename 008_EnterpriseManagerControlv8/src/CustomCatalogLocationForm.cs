@@ -43,8 +43,8 @@ namespace EnterpriseManagerControl.v8
         {
             try
             {
-                FolderBrowserDialog dlg = new FolderBrowserDialog();
-
+                using (FolderBrowserDialog dlg = new FolderBrowserDialog())
+                {
                 DialogResult res = dlg.ShowDialog();
 
                 if (res == DialogResult.OK)
@@ -54,6 +54,7 @@ namespace EnterpriseManagerControl.v8
                     Settings.Default.CustomCatalogPath = folderPath;
                     Settings.Default.Save();
                     Global.logger.Info("Custom Catalog Path = " + folderPath);
+                }
                 }
 
             }
@@ -78,6 +79,7 @@ namespace EnterpriseManagerControl.v8
             catch (Exception ex)
             {
                 Global.logger.Error("Problems saving Custom catalog location. " + ex.ToString());
+                this.DialogResult = DialogResult.None;
             }
         }
 
