@@ -116,6 +116,7 @@ namespace EnterpriseManagerControl.v8
             {
                 components.Dispose();
             }
+            if (disposing) functionItemToolTip.Dispose();
             base.Dispose(disposing);
         }
 
