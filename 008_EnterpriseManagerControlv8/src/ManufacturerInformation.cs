@@ -168,6 +168,7 @@ namespace EnterpriseManagerControl.v8
             m_CatalogInfo.Code = in_CatalogCode;
             m_PartInformation = new PartInformation();
             m_PartInformation.Name = in_partNumber;
+            m_layerMaterialList = new LayerMaterialInformation();
             m_tagInformation = new TagInformation();
             m_swatchCollectionData = new Dictionary<string, ImageData>();
             m_errorInfo = new ErrorInformation("", "");
