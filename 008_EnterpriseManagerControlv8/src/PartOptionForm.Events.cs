@@ -58,8 +58,8 @@ namespace EnterpriseManagerControl.v8
 
                 //subtract
                 upchargelabel.Text = Utilities.SubtractFromTotal(upchargelabel.Text, poBackup.Price);
-                totalPriceLabel.Text = Utilities.SubtractFromTotal(theApplication.mfgInfo.PartInformation.ListPrice.ToString(), upchargelabel.Text);
-                theApplication.mfgInfo.PartInformation.ListPrice = Convert.ToDouble(totalPriceLabel.Text);
+                totalPriceLabel.Text = Utilities.GetSubTotal(theApplication.mfgInfo.PartInformation.ListPrice.ToString(), upchargelabel.Text);
+                theApplication.mfgInfo.PartInformation.ListPrice = Convert.ToDouble(basePricelabel.Text);
 
                 if (theApplication.currentOptionGroup == theApplication.OriginalOptionGroupList[0])
                 {
@@ -119,10 +119,12 @@ namespace EnterpriseManagerControl.v8
         private void toolStripModifyOption_Click(object sender, EventArgs e)
         {
             DataGridViewSelectedRowCollection selectedRows = selectedOptiondataGridView.SelectedRows;
-            DataGridViewRow tempRow = selectedOptiondataGridView.Rows[0];
-            string rowData = "\nPrompt: " + tempRow.Cells[1].Value.ToString();
-            rowData += "\nCode: " + tempRow.Cells[2].Value.ToString();
-            rowData += "\nDescription: " + tempRow.Cells[3].Value.ToString();
+            if (selectedRows.Count == 0)
+                return;
+            DataGridViewRow tempRow = selectedRows[0];
+            string rowData = "\nPrompt: " + tempRow.Cells[1].Value?.ToString();
+            rowData += "\nCode: " + tempRow.Cells[2].Value?.ToString();
+            rowData += "\nDescription: " + tempRow.Cells[3].Value?.ToString();
             MessageBox.Show("Will modify the selected option. " + rowData);
         }
 
