@@ -267,8 +267,8 @@ public partial class PartOptionsForm : DefaultForm
 
                     Global.logger.Info("Time to process Fenvalor end-point for next available feature set. " + myTimer.ElaspedTime(), false);
 
-                    nextOptionsSet = CollectFenvalorNextOptionList(fenvalorResultsFromProcessFileName,
-                        theApplication.OriginalOptionGroupList);
+                    nextOptionsSet = response != null ? CollectFenvalorNextOptionList(fenvalorResultsFromProcessFileName,
+                        theApplication.OriginalOptionGroupList) : null;
 
                     if (nextOptionsSet == null)
                     {
@@ -362,7 +362,7 @@ public partial class PartOptionsForm : DefaultForm
 
                     totalUpcharges = pd.GetTotalUpCharges(fenvalorResultsFromProcessFileName);
 
-                    upchargelabel.Text = string.Format("{0:N2}", totalUpcharges.ToString());
+                    upchargelabel.Text = string.Format("{0:N2}", totalUpcharges);
                     totalPriceLabel.Text = Utilities.GetSubTotal(theApplication.mfgInfo.PartInformation.ListPrice.ToString(), upchargelabel.Text);
 
                     MapUpChargesToOptions();
@@ -548,6 +548,7 @@ public partial class PartOptionsForm : DefaultForm
             catch (Exception ex)
             {
                 Cursor = Cursors.Default;
+                UseWaitCursor = false;
                 Global.logger.Error("Problems ProcessEndPoint. " + ex.ToString(), null, true, "Error");
                 return null;
             }
@@ -672,7 +673,7 @@ public partial class PartOptionsForm : DefaultForm
                     if ((po.Material != "") && (po.Layer == ""))
                     {
                         po.Layer = (string)LayerAndMaterialStack.Pop();
-                        layers.AddRange(po.Layer.Split('|'));
+                        layers = new List<string>(po.Layer.Split('|'));
                     }
                 }
 
