@@ -66,6 +66,12 @@ namespace EnterpriseManagerControl.v8
                 int iRow = -1;
                 PartOptions nextOpt = in_partOpts;
 
+                if (in_partOpts == null && availableOptiondataGridView.SelectedRows.Count == 0)
+                {
+                    Global.logger.Warn("TransferOptionsToSelectedGrid: no row selected in available options grid. Skipping transfer.");
+                    return -1;
+                }
+
                 // -----------------------------------------------------------------------
                 // Pre-process: if we're stepping through single options one at a time,
                 // find or create a correctly positioned row instead of always appending.
@@ -126,12 +132,6 @@ namespace EnterpriseManagerControl.v8
 
                 if (in_partOpts == null)
                 {
-                    if (availableOptiondataGridView.SelectedRows.Count == 0)
-                    {
-                        Global.logger.Warn("TransferOptionsToSelectedGrid: no row selected in available options grid. Skipping transfer.");
-                        return -1;
-                    }
-
                     selectedOptiondataGridView.Rows[iRow].Cells[0].Value = availableOptiondataGridView.SelectedRows[0].Cells[0].Value;
                     selectedOptiondataGridView.Rows[iRow].Cells[1].Value = optionPromptlabel.Text;
                     selectedOptiondataGridView.Rows[iRow].Cells[2].Value = availableOptiondataGridView.SelectedRows[0].Cells[1].Value;
@@ -872,7 +872,7 @@ namespace EnterpriseManagerControl.v8
                 theOptionData.Columns.Add(subGroup);
 
                 string myAppData = Utilities.GetUserApplicationDataFolder();
-                myAppData = myAppData + "\\" + aDistinctData.TableName + ".xml";
+                myAppData = myAppData + "\\DistinctOptionCodes.xml";
 
 
                 for (int i = 0; i < mfgInfo.PartInformation.PartOptions.Count; ++i)
