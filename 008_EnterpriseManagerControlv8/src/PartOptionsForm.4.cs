@@ -101,7 +101,7 @@ namespace EnterpriseManagerControl.v8
                         Global.logger.Info($"Process incoming options: No match because of '?' Unselected option code: {mfgInfo.PartInformation.PartOptions[i].Code}", false);
                         //We have an entry from the source file that was unidentified.
                         //hit 36464 "swatch": {}
-                        thisPartOption = new PartOptions(currentOptionGroupPriceList[0]);
+                        thisPartOption = currentOptionGroupPriceList.Count > 0 ? new PartOptions(currentOptionGroupPriceList[0]) : new PartOptions();
                         thisPartOption.Code = mfgInfo.PartInformation.PartOptions[i].Code;
                         thisPartOption.Description = mfgInfo.PartInformation.PartOptions[i].Description;
                         var editedImage = mfgInfo.PartInformation.PartOptions[i].SwatchData;
@@ -188,8 +188,8 @@ namespace EnterpriseManagerControl.v8
                                 var localimage = GetSwatchFor(ref thisPartOption);
                                 if (localimage != null && thisPartOption.SwatchData != null)
                                 {
-                                    Bitmap bitmap = new Bitmap(localimage);
-                                    thisPartOption.SwatchData.ThumbNailImage = bitmap.GetThumbnailImage(24, 24, null, default);
+                                    using (Bitmap bitmap = new Bitmap(localimage))
+                                        thisPartOption.SwatchData.ThumbNailImage = bitmap.GetThumbnailImage(24, 24, null, default);
                                 }
                             }
 
@@ -198,8 +198,8 @@ namespace EnterpriseManagerControl.v8
                                 var localimage = GetSwatchFor(ref thisPartOption);
                                 if (localimage != null && thisPartOption.SwatchData != null)
                                 {
-                                    Bitmap bitmap = new Bitmap(localimage);
-                                    thisPartOption.SwatchData.ThumbNailImage = bitmap.GetThumbnailImage(24, 24, null, default);
+                                    using (Bitmap bitmap = new Bitmap(localimage))
+                                        thisPartOption.SwatchData.ThumbNailImage = bitmap.GetThumbnailImage(24, 24, null, default);
                                 }
                             }
 
@@ -337,6 +337,8 @@ namespace EnterpriseManagerControl.v8
             catch (System.Exception exc)
             {
                 Global.logger.Error("Incoming option processing error: " + exc.ToString());
+                if (mfgInfo?.PartInformation != null)
+                    mfgInfo.PartInformation.OptionsComplete = 0;
             }
             return mfgInfo;
         }
@@ -429,8 +431,8 @@ namespace EnterpriseManagerControl.v8
                         Global.logger.Info("Reprocessing option group: " + theApplication.currentOptionGroup, false);
 
                         upchargelabel.Text = Utilities.SubtractFromTotal(upchargelabel.Text, theProcessedOption.Option.Price);
-                        totalPriceLabel.Text = Utilities.SubtractFromTotal(theApplication.mfgInfo.PartInformation.ListPrice.ToString(), upchargelabel.Text);
-                        theApplication.mfgInfo.PartInformation.ListPrice = Convert.ToDouble(totalPriceLabel.Text);
+                        totalPriceLabel.Text = Utilities.GetSubTotal(theApplication.mfgInfo.PartInformation.ListPrice.ToString(), upchargelabel.Text);
+                        theApplication.mfgInfo.PartInformation.ListPrice = Convert.ToDouble(basePricelabel.Text);
                         if (theApplication.currentOptionGroup == theApplication.OriginalOptionGroupList[0])
                         {
                             backupbutton.Enabled = false;
@@ -668,6 +670,7 @@ namespace EnterpriseManagerControl.v8
                 theStandardOptionData.OptionsToAdd = uniqueOptionSet;
                 theCriteriaForm.StandardOptInformation = theStandardOptionData;
                 DialogResult result = theCriteriaForm.ShowDialog(); //TopMost form
+                theCriteriaForm.Dispose();
                 if (result == DialogResult.OK)
                 {
                     SuperToolTip("Standard Options", "Option information was added to standard options table.");
@@ -680,9 +683,11 @@ namespace EnterpriseManagerControl.v8
             }
         }
 
+        private ToolTip m_messageToolTip;
+
         private void ShowToolTip(object sender, string message)
         {
-            new ToolTip().Show(message, this, Cursor.Position.X - Location.X, Cursor.Position.Y - Location.Y, 2000);
+            (m_messageToolTip ?? (m_messageToolTip = new ToolTip())).Show(message, this, Cursor.Position.X - Location.X, Cursor.Position.Y - Location.Y, 2000);
         }
 
         /// <summary>
@@ -721,6 +726,7 @@ namespace EnterpriseManagerControl.v8
 
                 var standardOptionsEditor = new StandardOptionsLibrary.Form1();
                 standardOptionsEditor.ShowDialog(); //TopMost Form.
+                standardOptionsEditor.Dispose();
                 theApplication.LoadStandardOptionTableData();
             }
             catch (System.Exception exc)
