@@ -32,7 +32,7 @@ namespace EnterpriseManagerControl.v8
                     {
                         IsPriceComparison = true;
                         operatorPart = filterValue.StartsWith("<=") || filterValue.StartsWith(">=") ? filterValue.Substring(0, 2) : filterValue.Substring(0, 1);
-                        priceValue = double.Parse(filterValue.Substring(operatorPart.Length).Trim());
+                        IsPriceComparison = double.TryParse(filterValue.Substring(operatorPart.Length).Trim(), out priceValue);
                     }
 
                     List<PartOptions> filteredOptions = new List<PartOptions>();
@@ -94,22 +94,22 @@ namespace EnterpriseManagerControl.v8
                     if (filterValue.StartsWith("<="))
                     {
                         currentOperator = "<=";
-                        priceValueForComparison = double.Parse(filterValue.Substring(2).Trim());
+                        isRowPriceComparison = double.TryParse(filterValue.Substring(2).Trim(), out priceValueForComparison);
                     }
                     else if (filterValue.StartsWith(">="))
                     {
                         currentOperator = ">=";
-                        priceValueForComparison = double.Parse(filterValue.Substring(2).Trim());
+                        isRowPriceComparison = double.TryParse(filterValue.Substring(2).Trim(), out priceValueForComparison);
                     }
                     else if (filterValue.StartsWith("<"))
                     {
                         currentOperator = "<";
-                        priceValueForComparison = double.Parse(filterValue.Substring(1).Trim());
+                        isRowPriceComparison = double.TryParse(filterValue.Substring(1).Trim(), out priceValueForComparison);
                     }
                     else if (filterValue.StartsWith(">"))
                     {
                         currentOperator = ">";
-                        priceValueForComparison = double.Parse(filterValue.Substring(1).Trim());
+                        isRowPriceComparison = double.TryParse(filterValue.Substring(1).Trim(), out priceValueForComparison);
                     }
                 }
 
