@@ -317,7 +317,10 @@ namespace EnterpriseManagerControl.v8
             Image newImage = null;
             using (var fileStream = new FileStream(imageFilename, FileMode.Open, FileAccess.Read))
             {
-                newImage = Image.FromStream(fileStream);
+                using (var loadedImage = Image.FromStream(fileStream))
+                {
+                    newImage = new Bitmap(loadedImage);
+                }
             }
             return newImage;
         }
@@ -360,6 +363,7 @@ namespace EnterpriseManagerControl.v8
                     ps.StartInfo.CreateNoWindow = true;
                     ps.StartInfo.UseShellExecute = true;
                     ps.Start();
+                    ps.Dispose();
                 }
                 else
                 {
@@ -402,7 +406,7 @@ namespace EnterpriseManagerControl.v8
             // Check to see if this can be a double value    
             if (double.TryParse(in_value, out numVal))
             {
-                retval = in_value;
+                retval = numVal.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -425,8 +429,8 @@ namespace EnterpriseManagerControl.v8
                 in_value2 = "0.00";
             }
 
-            double value1 = Convert.ToDouble(in_value1, System.Globalization.CultureInfo.InvariantCulture);
-            double value2 = Convert.ToDouble(in_value2, System.Globalization.CultureInfo.InvariantCulture);
+            double value1 = Convert.ToDouble(in_value1);
+            double value2 = Convert.ToDouble(in_value2);
 
             double total = value1 - value2;
             retval = string.Format("{0:N2}", total);
@@ -497,7 +501,10 @@ namespace EnterpriseManagerControl.v8
 
                 using (var ms = new MemoryStream(byteArray))
                 {
-                    return Image.FromStream(ms);
+                    using (var loadedImage = Image.FromStream(ms))
+                    {
+                        return new Bitmap(loadedImage);
+                    }
                 }
             }
             catch (Exception anEx)
@@ -682,7 +689,7 @@ namespace EnterpriseManagerControl.v8
                 string matPath = Mitavan.Lib.PMPointer.GetMaterialsPath(in_enterpriseID.ToString());
                 retVal = matPath + @"\" + materialName + ".mat";
                 Global.logger.Info("Acquiring Material: " + retVal);
-                if (Directory.Exists(retVal))
+                if (Directory.Exists(matPath))
                 {
                     string[] matfiles = Directory.GetFiles(matPath, materialName + ".mat");
 
@@ -722,7 +729,7 @@ namespace EnterpriseManagerControl.v8
                 {
                     retVal[i] = materialsPath + @"\" + materialValues[i] + ".mat";
                     Global.logger.Info("Acquiring Material: " + retVal[i]);
-                    if (Directory.Exists(retVal[i]))
+                    if (Directory.Exists(materialsPath))
                     {
                         string[] matfiles = Directory.GetFiles(materialsPath, materialValues[i] + ".mat");
 
@@ -1110,7 +1117,7 @@ namespace EnterpriseManagerControl.v8
 
         public static int GetDecimalPlaces(decimal number)
         {
-            string inputString = number.ToString();
+            string inputString = number.ToString(System.Globalization.CultureInfo.InvariantCulture);
             int indexOfDecPoint = inputString.IndexOf('.');
             if (indexOfDecPoint == -1)
             {
