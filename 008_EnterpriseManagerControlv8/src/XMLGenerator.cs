@@ -281,6 +281,7 @@ namespace EnterpriseManagerControl.v8
                 {
                     xmlTW.Close();
                 }
+                throw;
             }
         }
 
@@ -611,7 +612,7 @@ namespace EnterpriseManagerControl.v8
                                 strTemporaryValue = elementList[j].InnerText;
                                 partInformation.RegenerateImage = Convert.ToInt32(strTemporaryValue);
                             }
-                            if (elementList[j].Name == "Option")
+                            if (elementList[j].Name == "OptioningComplete")
                             {
                                 //go to the next element / catalog
                                 j = elementList.Count + 1;
@@ -702,7 +703,7 @@ namespace EnterpriseManagerControl.v8
                             if (elementList[j].Name == "UserEnteredText")
                             {
                                 strTemporaryValue = elementList[j].InnerText;
-                                partOptions.Material = strTemporaryValue;
+                                partOptions.UserEnteredText = strTemporaryValue;
                             }
                             if (elementList[j].Name == "OptionCount")
                             {

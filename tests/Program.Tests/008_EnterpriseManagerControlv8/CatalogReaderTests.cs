@@ -558,8 +558,13 @@ namespace Program.Tests.EnterpriseManagerControl
             string file = Path.Combine(dir, "line.xml");
             ManufactureInformation line = Line("TC-100", "F1");
             line.Code = "ACM";
+            line.PartInformation.PartOptions[0].Material = "Gold";
+            line.PartInformation.PartOptions[0].UserEnteredText = "Navy wool";
+            line.PartInformation.OptionsComplete = 1;
             new XMLGenerator("", "").Export(line, "");
             File.Copy(global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD), file, true);
+            ManufactureInformation read = new XMLGenerator("", "").Import(file); // the file read back keeps what was written
+            Assert.Equal(("Gold", "Navy wool", 1), (read.PartInformation.PartOptions.Single().Material, read.PartInformation.PartOptions.Single().UserEnteredText, read.PartInformation.OptionsComplete));
             control.PriceLine(file);
             ManufactureInformation priced = changed.Single(c => c != null);
             Assert.Equal(("TC-100", 510.0, "F1"), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.PartOptions.Single().Code));
