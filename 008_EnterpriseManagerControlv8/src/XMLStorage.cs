@@ -13,19 +13,23 @@ namespace EnterpriseManagerControl.v8
         {
             //Create a File for storing the Tree Data
             XmlTextWriter xr = new XmlTextWriter(@"C:\temp\SavedTree.xml", System.Text.Encoding.UTF8);
+            try
+            {
 
             // Using the XmlTextWriter for writing file
             xr.Formatting = Formatting.Indented;  // This would align all savings properly
             xr.WriteStartDocument();        //Like <?xml Version="1.0 encoding="utf-8" ?> 
             xr.WriteStartElement(in_tree.Text);   //Like <Tree>  // each newly created node is child node of Tree element
 
-            foreach (TreeNode  n in in_tree.Nodes)
-            {   // The function TreeNode2Xml loop for each child node to traverse the Attributes and child nodes
-                TreeNode2Xml(n.Nodes, xr); 
-            }
+            // The function TreeNode2Xml loop for each child node to traverse the Attributes and child nodes
+            TreeNode2Xml(in_tree.Nodes, xr);
             xr.WriteEndElement();
-            //Closing the file
-            xr.Close();
+            }
+            finally
+            {
+                //Closing the file
+                xr.Close();
+            }
         }
 
         void TreeNode2Xml(TreeNodeCollection tnc, XmlTextWriter xr)
@@ -42,10 +46,11 @@ namespace EnterpriseManagerControl.v8
                        xr.WriteAttributeString(attri.Name.ToString(),attri.Value.ToString()); 
                     }
                 }
-                //Closing ELEMENT TAG
-                xr.WriteEndElement();
                 //Writing Node Value
                 xr.WriteString(LN.Text);
+                TreeNode2Xml(LN.Nodes, xr);
+                //Closing ELEMENT TAG
+                xr.WriteEndElement();
             }
             
         }
