@@ -53,10 +53,10 @@ namespace dictionaryTools {
                     } else {
                         ed.WriteMessage("\nxRecord " + dictionaryKey + " not found.");
                     }
+                    acTrans.Commit();
                 } catch (System.Exception) {
                     acTrans.Abort();
                 }
-                acTrans.Commit();
             }
         }
 
@@ -86,8 +86,9 @@ namespace dictionaryTools {
                         acTrans.AddNewlyCreatedDBObject(xRL, true);
                     }
                     acTrans.Commit();
-                } catch (System.Exception) {
+                } catch (System.Exception ex) {
                     acTrans.Abort();
+                    ed.WriteMessage("\nxRecord not saved: " + ex.Message);
                 }
             }
         }
@@ -114,10 +115,10 @@ namespace dictionaryTools {
                     } else {
                         ed.WriteMessage("\nxRecord " + dictionaryKey + " not found.");
                     }
+                    acTrans.Commit();
                 } catch (System.Exception) {
                     acTrans.Abort();
                 }
-                acTrans.Commit();
             }
         }
 
@@ -130,6 +131,8 @@ namespace dictionaryTools {
                 try {
                     string dictionaryKey = "test";
                     PromptIntegerOptions pIntOpts = new PromptIntegerOptions("Enter xRecord value: ");
+                    pIntOpts.LowerLimit = short.MinValue;
+                    pIntOpts.UpperLimit = short.MaxValue;
                     PromptIntegerResult pInRes = ed.GetInteger(pIntOpts);
                     if (pInRes.Status == PromptStatus.OK) {
                         int result = pInRes.Value;
@@ -140,14 +143,15 @@ namespace dictionaryTools {
                         }
                         ResultBuffer rb = new ResultBuffer();
                         Xrecord xRL = new Xrecord();
-                        rb.Add(new TypedValue((int)DxfCode.Int16, result));
+                        rb.Add(new TypedValue((int)DxfCode.Int16, (short)result));
                         xRL.Data = rb;
                         dic.SetAt(dictionaryKey, xRL);
                         acTrans.AddNewlyCreatedDBObject(xRL, true);
                     }
                     acTrans.Commit();
-                } catch (System.Exception) {
+                } catch (System.Exception ex) {
                     acTrans.Abort();
+                    ed.WriteMessage("\nxRecord not saved: " + ex.Message);
                 }
             }
         }
@@ -227,7 +231,7 @@ namespace dictionaryTools {
             FileInfo file = null;
             DirectoryInfo folder = new DirectoryInfo(InternetCache);
             file = Methods.WriteBinaryXData(id, "file", folder);
-            Show(file);
+            if (file != null) Show(file);
         }
 
         [CommandMethod("GetSelXData")]
