@@ -172,12 +172,16 @@ namespace dictionaryTools
 
         public static void AppendXData(ObjectId EntityID, string AppName, TypedValue XDataToAppend)
         {
-
+            AddXDataApp(AppName);
             using (Transaction tr = EntityID.Database.TransactionManager.StartTransaction())
             {
    
                 AcDbInterface.Entity entity = (AcDbInterface.Entity)EntityID.GetObject(Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
                 ResultBuffer rb = entity.GetXDataForApplication(AppName);
+                if (rb == null)
+                {
+                    rb = new ResultBuffer(new TypedValue((int)DxfCode.ExtendedDataRegAppName, AppName));
+                }
                 rb.Add(XDataToAppend);
                 entity.XData = rb;
 
@@ -286,8 +290,9 @@ namespace dictionaryTools
                     }
                     tr.Commit();
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    ed.WriteMessage("\nxRecord " + key + " could not be read: " + ex.Message);
                     tr.Abort();
                 }
             }
@@ -324,8 +329,9 @@ namespace dictionaryTools
                     }
                     tr.Commit();
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    ed.WriteMessage("\nxRecord " + key + " could not be read: " + ex.Message);
                     tr.Abort();
                 }
             }
@@ -423,14 +429,15 @@ namespace dictionaryTools
                     }
                     ResultBuffer keyItem = new ResultBuffer();
                     Xrecord myXRecord = new Xrecord();
-                    keyItem.Add(new TypedValue((int)DxfCode.Integer16, value));
+                    keyItem.Add(new TypedValue((int)DxfCode.Integer16, System.Convert.ToInt16(value)));
                     myXRecord.Data = keyItem;
                     dict.SetAt(key, myXRecord);
                     tr.AddNewlyCreatedDBObject(myXRecord, true);
                     tr.Commit();
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    ed.WriteMessage("\nxRecord " + key + " not saved: " + ex.Message);
                     tr.Abort();
                 }
             }
@@ -445,6 +452,10 @@ namespace dictionaryTools
 
                 AcDbInterface.Entity entity =(AcDbInterface.Entity) tr.GetObject(EntityID, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
                 ResultBuffer buffer = entity.GetXDataForApplication(AppName);
+                if (buffer == null)
+                {
+                    return null;
+                }
 
                 bool canWrite = false;
 
@@ -466,6 +477,7 @@ namespace dictionaryTools
                         }
                         if ((string)tv.Value == "}")
                         {
+                            canWrite = false;
                         }
                     }
                     if (canWrite & tv.TypeCode == 1004)
@@ -516,6 +528,7 @@ namespace dictionaryTools
                         }
                         if ((string)tv.Value == "}")
                         {
+                            canWrite = false;
                         }
                     }
                     if (canWrite & tv.TypeCode == System.Convert.ToInt16(DxfCode.BinaryChunk))

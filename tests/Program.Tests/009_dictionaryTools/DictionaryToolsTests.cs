@@ -14,7 +14,7 @@ namespace Program.Tests.dictionaryTools
         {
             string dwg = Acad.Drawing(out string[] h, (Acad.Line(0, 0, 1, 1), "0"), (Acad.Line(5, 5, 6, 6), "0"));
             string output = Acad.Run(dwg, "NETLOAD", typeof(global::dictionaryTools.Methods).Assembly.Location,
-                "setXrecordStringTest", "hello world", "getXrecordStringTest",
+                "setXrecordStringTest", "hello world", "getXrecordStringTest", "AppendSelXData", h[1],
                 "AddSelXData", h[0], "AppendSelXData", h[0], "GetSelXData", h[0],
                 "AddDictionaryToSel", h[1], "GetExtDictionarySel", h[1],
                 "LinkParentChild", h[0], h[1]);
@@ -22,6 +22,8 @@ namespace Program.Tests.dictionaryTools
             Assert.Contains("1003: Roads", output);
             Assert.Contains("1000: Text2", output);
             Assert.Contains("AU2009_Store\n  AU2009_XRecord\n    1: cool\n    1: cool2", output);
+            // Appended to a line with no XData yet, before the app is registered: the XData is started with it.
+            Assert.Equal("Text2", global::dictionaryTools.Methods.GetXData(Acad.Get<Autodesk.AutoCAD.DatabaseServices.Line>(h[1]).ObjectId, "AppName").AsArray()[1].Value);
             Assert.Equal(h[1], global::dictionaryTools.Methods.GetXData(Acad.Get<Autodesk.AutoCAD.DatabaseServices.Line>(h[0]).ObjectId, "child").AsArray()[1].Value.ToString());
         }
 
