@@ -203,6 +203,7 @@ namespace dordeLin {
 			// Application.ShowModalDialog blocks the command until the form closes and parents the
 			// form to the AutoCAD main window.
 			Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(frm);
+			frm.Dispose();
 		}
         [CommandMethod("psSetLayersClearRegistry")]
         public void psSetLayersClearRegistry() {
