@@ -135,6 +135,10 @@ namespace dordeLin
                 {
 
                 }
+                finally
+                {
+                    regKey.Close();
+                }
             }
             optbtnDrawOpening.Checked = false;
             optbtnDrawDoor.Checked = true;
@@ -163,7 +167,7 @@ namespace dordeLin
                         optbtn170.Checked = true;
                         return;
                     }
-                } catch { }
+                } catch { } finally { regKey.Close(); }
             }
             optbtn45.Checked = true;
             optbtn90.Checked = false;
@@ -185,6 +189,7 @@ namespace dordeLin
                     }
                 }
                 catch { }
+                finally { regKey.Close(); }
             }
             chkbxDrawDoubleDoors.Checked = false;
         }
@@ -259,6 +264,7 @@ namespace dordeLin
             {
                 deleteRegistrySubKeys(regKey, "optbtnDrawDoor");
                 regKey.SetValue("optbtnDrawDoor", OpeningDraw.drawDoor ? "true" : "false");
+                regKey.Close();
             }
         }
 
@@ -279,7 +285,10 @@ namespace dordeLin
                 regKey = Registry.CurrentUser.CreateSubKey(regFolder);
 
             if (regKey != null)
+            {
                 regKey.SetValue("optbtnDoorOpeningAngle", result);
+                regKey.Close();
+            }
         }
 
         private void saveDrawDoubleDoors()
@@ -296,6 +305,7 @@ namespace dordeLin
             {
                 deleteRegistrySubKeys(regKey, "chkbxDrawDoubleDoors");
                 regKey.SetValue("chkbxDrawDoubleDoors", drawDoubleDoors ? "true" : "false");
+                regKey.Close();
             }
         }
 
