@@ -125,7 +125,7 @@ namespace dordeLin
 		}
 		private void txtBxLayerName_TextChanged(object sender, EventArgs e)
 		{
-			if (txtBxLayerName.Text != "") btnApply.Enabled = true;
+			btnApply.Enabled = txtBxLayerName.Text != "";
 		}
 		private void txtBxLayerName_Leave(object sender, EventArgs e)
 		{
