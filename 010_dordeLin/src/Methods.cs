@@ -431,7 +431,7 @@ namespace dordeLin
             do
             {
                 psr = ed.GetSelection(pso);
-                if (psr.Status == PromptStatus.OK && psr.Value.Count == maxWallLines)
+                if (psr.Status != PromptStatus.OK || psr.Value.Count == maxWallLines)
                     redo = false;
                 else
                     nordeTix.Methods.pln(string.Format("\nThis command" + " needs you to select {0}" + " wall lines and" + " you selected {1}.\nPlease select"
@@ -506,10 +506,19 @@ namespace dordeLin
         public static void getWallWidth()
         {
             ObjectId wallLineId = getWallLine();
+            if (wallLineId.IsNull)
+                return;
             Document doc = acApp.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
-            ObjectId wallLine02Id = nordeTix.Methods.objectIDFromHandle(db, getOtherWallLineHandle(wallLineId));
-            DocumentLock acLckDoc = acApp.DocumentManager.MdiActiveDocument.LockDocument();
+            string wallLine02Handle = getOtherWallLineHandle(wallLineId);
+            ObjectId wallLine02Id = wallLine02Handle == null ? ObjectId.Null : nordeTix.Methods.objectIDFromHandle(db, wallLine02Handle);
+            if (wallLine02Id.IsNull)
+            {
+                nordeTix.Methods.pln("The other wall line could not be found.");
+                return;
+            }
+            using (DocumentLock acLckDoc = acApp.DocumentManager.MdiActiveDocument.LockDocument())
+            {
             using (Transaction acTrans =
                         doc.TransactionManager.
                         StartTransaction())
@@ -524,7 +533,7 @@ namespace dordeLin
                 }
                 acTrans.Commit();
             }
-            acLckDoc.Dispose();
+            }
         }
 
         public static ObjectId getWindowLine()
@@ -652,7 +661,7 @@ namespace dordeLin
             {
                 value = Convert.ToInt16(z);
             }
-            catch (Autodesk.AutoCAD.Runtime.Exception)
+            catch (System.Exception)
             {
                 throw new Autodesk.AutoCAD.Runtime.Exception(ErrorStatus.ValueOutOfRange);
             }
@@ -1006,8 +1015,7 @@ namespace dordeLin
             for (int i = 0; i < wallHeights.Length; i++)
                 dWallHeights[i] = Convert.ToDouble(wallHeights[i]);
             for (int i = 0; i < dWallHeights.Length; i++)
-                if (Wall.defaultWallHeights.Contains(dWallHeights[i])
-                    && !dWallCmbbx.Contains(dWallHeights[i]))
+                if (!dWallCmbbx.Contains(dWallHeights[i]))
                 {
                     dWallCmbbx = (double[])Common.Methods.ResizeArray(dWallCmbbx, dWallCmbbx.Length + 1);
                     dWallCmbbx[dWallCmbbx.Length - 1] = dWallHeights[i];
@@ -1187,6 +1195,7 @@ namespace dordeLin
                 if (whf.DialogResult == DialogResult.OK)
                     if (whf.wallHeight > 0)
                         wallHeight = whf.wallHeight;
+                whf.Dispose();
             }
             else
                 wallHeight = wh01;
@@ -1216,6 +1225,7 @@ namespace dordeLin
                     rkSubKey.SetValue(chkbxDrawJambs.Name, 1.ToString());
                 else
                     rkSubKey.SetValue(chkbxDrawJambs.Name, 0.ToString());
+                rkSubKey.Close();
             }
             return valueToSave;
         }
@@ -1336,7 +1346,7 @@ namespace dordeLin
             {
                 strng = cntrl.Items[i].ToString();
                 dInt = Convert.ToInt16(strng);
-                if (!defaultValues.Contains(dInt))
+                if (!defaultValues.Contains(dInt) && !intWallCmbbx.Contains(dInt))
 
                 {
                     intWallCmbbx = (int[])Common.Methods.ResizeArray(intWallCmbbx, intWallCmbbx.Length + 1);
@@ -1428,7 +1438,7 @@ namespace dordeLin
         public static void setDrawJambs(string regFolder, CheckBox chkbxDrawJambs, ComboBox cmbbxJambWidth
             , ComboBox cmbbxJambDepth)
         {
-            RegistryKey rkwRET = Registry.CurrentUser.OpenSubKey(regFolder);
+            using (RegistryKey rkwRET = Registry.CurrentUser.OpenSubKey(regFolder))
             if (rkwRET != null)
             {
                 try
@@ -1503,6 +1513,7 @@ namespace dordeLin
                 var result = selectionSetTools.Methods.ssGetWithFilter(tvs, prompt);
 
                 IdIn = new ObjectIdCollection();
+                retry = false;
                 if (result.Status == PromptStatus.OK)
                 {
                     var selSet = result.Value;
@@ -1543,7 +1554,7 @@ namespace dordeLin
         public static SelectionSet ssGetWallLineAtPoint(Point3d pnt, int pickSize)
         {
             SelectionSet ret = selectionSetTools.Methods.ssGetAtPoint(pnt, pickSize);
-            return ret != null && ret.GetObjectIds().Length > 0 && !isWall(ret.GetObjectIds()[0])
+            return ret != null && ret.GetObjectIds().Length > 0 && isWall(ret.GetObjectIds()[0])
                 ? ret
                 : null;
         }

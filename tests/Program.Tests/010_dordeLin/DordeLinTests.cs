@@ -18,7 +18,10 @@ namespace dordeLin.Tests
         static readonly string Plugin = typeof(dordeLin.Methods).Assembly.Location;
 
         // Each wall: two lines (a→b and the same moved by offset), tagged wallSegment, each naming the other, height 96.
-        static string Drawing(out List<string> handles, params (Point3d a, Point3d b, Vector3d offset)[] walls)
+        static string Drawing(out List<string> handles, params (Point3d a, Point3d b, Vector3d offset)[] walls) => Drawing(new Entity[0], out handles, walls);
+
+        // The same, with other entities drawn after the walls.
+        static string Drawing(Entity[] others, out List<string> handles, params (Point3d a, Point3d b, Vector3d offset)[] walls)
         {
             handles = new List<string>();
             string path = Path.Combine(Path.GetTempPath(), "dordeLin-" + Guid.NewGuid().ToString("N") + ".dwg");
@@ -42,6 +45,7 @@ namespace dordeLin.Tests
                         handles.Add(l1.Handle.ToString());
                         handles.Add(l2.Handle.ToString());
                     }
+                    foreach (Entity e in others) { ms.AppendEntity(e); tr.AddNewlyCreatedDBObject(e, true); }
                     tr.Commit();
                 }
                 db.SaveAs(path, DwgVersion.Current);
@@ -212,9 +216,13 @@ namespace dordeLin.Tests
         [Fact]
         public void WallDataCommandsChangeAndReportHeightAndWidth()
         {
-            string dwg = Drawing(out var h, W(0, 0, 100, 0, 0, -6.5));
+            // psGetWallWidth cancelled, then on a line that is no wall, ends without an exception.
+            var line = new Line(new Point3d(0, 50, 0), new Point3d(100, 50, 0));
+            string dwg = Drawing(new Entity[] { line }, out var h, W(0, 0, 100, 0, 0, -6.5));
             string output = Run(dwg, "OSMODE", "33", "psChangeWallHeight", h[0], "set cmbbxHeight 120", "click btnApply",
+                "psGetWallWidth", "(command)", "psGetWallWidth", line.Handle.ToString(),
                 "psGetWallWidth", h[1], "psListWallHeights", "psFindOtherWallLine", h[0], "0,0");
+            Assert.DoesNotContain("Exception", output);
             Assert.Equal(120, Methods.getWallHeight(Id(h[0])), 6);
             Assert.Equal(120, Methods.getWallHeight(Id(h[1])), 6);
             Assert.Contains("Wall width: 6.5", output);
