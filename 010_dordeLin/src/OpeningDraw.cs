@@ -146,7 +146,7 @@ namespace dordeLin
 
                                     if (openingType.ToLower() == "door")
                                     {
-                                        if (openingType.ToLower() != "door" && drawJambs)
+                                        if (drawDoor && drawJambs)
                                             openingWidth = ((drawDoubleDoors ? doorWidth * 2 : doorWidth) + (jambWidth * 2));
                                         else
                                             openingWidth = (drawDoubleDoors ? doorWidth * 2 : doorWidth);
@@ -254,7 +254,7 @@ namespace dordeLin
 
                                         SysVarsSet.setOrthoMode(oldOrtho);
 
-                                        if (pt != PromptStatus.Cancel)
+                                        if (pt == PromptStatus.OK)
                                         {
                                             intPt1 = blockReference.Position;   //A ponto de inserção está dentro o block reference, que é a mesma coisa que esta propriedade!
 
@@ -440,7 +440,7 @@ namespace dordeLin
                                             }
                                         }
                                         else
-                                            blockReference.Erase();                                        
+                                            if (!blockReference.IsErased) blockReference.Erase();
 
                                         blnReturn = false;
                                     }

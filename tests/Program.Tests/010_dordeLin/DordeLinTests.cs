@@ -184,10 +184,10 @@ namespace dordeLin.Tests
             Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "set cmbbxHeight 80", "click btnApply", h[0], "100,0");
             var all = Entities();
             Assert.Single(all, e => e.e is Polyline2d && e.tag.StartsWith("Door"));
-            Line left = LineAt(0, 0, 64, 0), right = LineAt(102, 0, 200, 0);
-            Assert.Equal(LineAt(0, -4.5, 64, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(left.ObjectId));
-            Assert.Equal(LineAt(102, -4.5, 200, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(right.ObjectId));
-            Line jamb = LineAt(64, -4.5, 64, 0), otherJamb = LineAt(102, -4.5, 102, 0);
+            Line left = LineAt(0, 0, 62, 0), right = LineAt(100, 0, 200, 0);
+            Assert.Equal(LineAt(0, -4.5, 62, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(left.ObjectId));
+            Assert.Equal(LineAt(100, -4.5, 200, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(right.ObjectId));
+            Line jamb = LineAt(62, -4.5, 62, 0), otherJamb = LineAt(100, -4.5, 100, 0);
             Assert.True(Methods.isWallOpeningJamb(jamb.ObjectId));
             Assert.Equal(otherJamb.ObjectId, Methods.getOtherWallLineObjectId(jamb.ObjectId));
             Assert.Equal(jamb.ObjectId, Methods.getOtherWallLineObjectId(otherJamb.ObjectId));
