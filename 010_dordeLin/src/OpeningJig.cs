@@ -28,7 +28,7 @@ namespace dordeLin
 						return (true);
 					} else if ((int)m.WParam == 32)  // Spacebar key
 					{
-						currentJig.iterateDoorSwing();
+						if (currentJig.allowSwingChange) currentJig.iterateDoorSwing();
 						Cursor.Position = Cursor.Position;
 						return (true);
 					}
@@ -209,6 +209,7 @@ namespace dordeLin
 		public void Cleanup()
 		{
 			System.Windows.Forms.Application.RemoveMessageFilter(messageFilter);
+			acActiveDocEd.PointMonitor -= new PointMonitorEventHandler(ed_PointMonitor);
 		}
 		private void doorEntityHideUnhide()
 		{
