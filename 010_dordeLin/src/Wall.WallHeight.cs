@@ -84,9 +84,11 @@ namespace dordeLin
                             suggestedHeights[suggestedHeights.Length - 1] = selectedHeight;
                         }
 
-                        WallHeightForm wallHeightForm = new WallHeightForm(suggestedHeights);
-                        Application.ShowModalDialog(wallHeightForm);
-                        if (wallHeightForm.DialogResult == DialogResult.OK && wallHeightForm.wallHeight > 0) result = wallHeightForm.wallHeight;
+                        using (WallHeightForm wallHeightForm = new WallHeightForm(suggestedHeights))
+                        {
+                            Application.ShowModalDialog(wallHeightForm);
+                            if (wallHeightForm.DialogResult == DialogResult.OK && wallHeightForm.wallHeight > 0) result = wallHeightForm.wallHeight;
+                        }
 
 
                         if (selectedLine != null && otherLine != null && result > 0)
