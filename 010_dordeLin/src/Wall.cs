@@ -138,7 +138,7 @@ namespace dordeLin
                         {
                             bUndo = wJig.bUndo;
 
-                            ptColl.Remove(ptColl[ptColl.Count - 1]);
+                            ptColl.RemoveAt(ptColl.Count - 1);
                             using (Transaction tr = doc.TransactionManager.StartTransaction())
                             {
                                 btr = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
@@ -307,9 +307,11 @@ namespace dordeLin
 
                                 using (Transaction tr = doc.TransactionManager.StartTransaction())
                                 {
-                                    clsl = (Line)tr.GetObject(idsStartCursor[i], OpenMode.ForRead);
+                                    clsl = tr.GetObject(idsStartCursor[i], OpenMode.ForRead) as Line;
                                     tr.Commit();
                                 }
+
+                                if (clsl == null) continue;
 
                                 intersStartLeft = nordeTix.Methods.inters(clsl.StartPoint, clsl.EndPoint, startLineLeft.StartPoint, startLineLeft.EndPoint, false);
 
@@ -350,7 +352,7 @@ namespace dordeLin
 
                             using (Transaction tr = doc.TransactionManager.StartTransaction())
                             {
-                                cele = (Line)tr.GetObject(idsEndCursor[idsEndCursor.Length - 1], OpenMode.ForRead);
+                                cele = (Line)tr.GetObject(idsEndCursor[0], OpenMode.ForRead);
                                 tr.Commit();
                             }
 
@@ -358,7 +360,7 @@ namespace dordeLin
 
                             intersEndRight = nordeTix.Methods.inters(cele.StartPoint, cele.EndPoint, endLineRight.StartPoint, endLineRight.EndPoint, false);
 
-                            if (cele != null && intersEndLeft.Length > 0 && intersEndRight.Length > 0)
+                            if (cele != null && intersEndLeft != null && intersEndRight != null && intersEndLeft.Length > 0 && intersEndRight.Length > 0)
                             {
                                 breakLine(cele, intersEndLeft[0], intersEndRight[0], ltrWall);
 

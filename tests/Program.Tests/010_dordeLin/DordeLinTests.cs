@@ -156,11 +156,13 @@ namespace dordeLin.Tests
             Assert.All(all, e => Assert.Equal(e.e is Line ? "ArWall" : "ArDoor", e.e.Layer));
         }
 
+        // A circle touches the broken wall at the start point.
         [Fact]
         public void DrawWallsLeavesTheBrokenWallItsOwnHeight()
         {
-            string dwg = Drawing(out _, W(0, 0, 200, 0, 0, -4.5));
-            Run(dwg, "psDrawWalls", "set cmbbxWidth 4.5", "set cmbbxHeight 132", "set chkbxBreak true", "click btnApply", "100,0", "100,100", "");
+            string dwg = Drawing(new Entity[] { new Circle(new Point3d(100, 10, 0), Vector3d.ZAxis, 10) }, out _, W(0, 0, 200, 0, 0, -4.5));
+            string output = Run(dwg, "psDrawWalls", "set cmbbxWidth 4.5", "set cmbbxHeight 132", "set chkbxBreak true", "click btnApply", "100,0", "100,100", "");
+            Assert.DoesNotContain("Exception", output);
             Assert.Equal(132, Methods.getWallHeight(LineAt(104.5, 0, 104.5, 100).ObjectId), 6);
             Assert.Equal(96, Methods.getWallHeight(LineAt(104.5, 0, 200, 0).ObjectId), 6);
         }
