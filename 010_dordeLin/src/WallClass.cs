@@ -137,20 +137,18 @@ namespace dordeLin
             if (points != null && points.Count == 2)
             {
                 Point3d a, b;
-                a = new Point3d();
+                a = points[0];
                 if (prevLine != null)
                 {
                     Point3d[] atis = nordeTix.Methods.inters(prevLine.StartPoint, prevLine.EndPoint, points[0], points[1], false);
                    if(atis !=null) a = atis[0];
                 }
-                if (a == Point3d.Origin) a = points[0];
-                b = new Point3d();
+                b = points[1];
                 if (nextLine != null)
                 {
                    Point3d[] b1 = nordeTix.Methods.inters(nextLine.StartPoint, nextLine.EndPoint, points[0], points[1], false);
                     if (b1 != null)b=b1[0];
                 }
-                if (b == Point3d.Origin) b = points[1];
 
                 bool use = true;
                 

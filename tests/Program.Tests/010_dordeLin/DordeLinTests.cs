@@ -109,6 +109,15 @@ namespace dordeLin.Tests
             Assert.Equal(4.5, Methods.getWallWidth(inner, outer), 6);
         }
 
+        // The outer corner of this wall lies on the origin and is trimmed as any other.
+        [Fact]
+        public void DrawWallsTrimsACornerAtTheOrigin()
+        {
+            Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "4.5,100", "4.5,4.5", "100,4.5", "");
+            LineAt(0, 100, 0, 0);
+            LineAt(0, 0, 100, 0);
+        }
+
         // A wall whose end is picked at its start point has no length: the command ends with nothing drawn.
         [Fact]
         public void DrawWallsEndsWithoutDrawingAZeroLengthWall()
