@@ -160,6 +160,7 @@ namespace dordeLin
                         rdBtnJustifyLeft.Checked = true;
                         break;
                 }
+                vRegKey.Close();
             }
             else
                 // FIRST TIME USING THIS FORM
@@ -195,6 +196,7 @@ namespace dordeLin
                         rdBtnEndCapNone.Checked = true;
                         break;
                 }
+                vRegKey.Close();
             }
             else
                 // FIRST TIME USING THIS FORM
@@ -217,6 +219,7 @@ namespace dordeLin
                 int vSize = Convert.ToInt16(vRegKey.GetValue("trkBrPickSize"));
 
                 trkBrPickSize.Value = vSize;
+                vRegKey.Close();
             }
             else
                 // FIRST TIME USING THIS FORM
@@ -317,6 +320,7 @@ namespace dordeLin
 
                     vRegKey.SetValue("rdBtnJustify", vSelection.ToString());
                 }
+                vRegKey.Close();
 
             }
         }
@@ -346,6 +350,7 @@ namespace dordeLin
 
                     vRegKey.SetValue("rdBtnEndCaps", vSelection.ToString());
                 }
+                vRegKey.Close();
 
             }
         }
@@ -370,6 +375,7 @@ namespace dordeLin
                     vRegKey.SetValue("chkbxBreak", vSelection.ToString());
 
                 vRegKey.SetValue("trkBrPickSize", trkBrPickSize.Value.ToString());
+                vRegKey.Close();
             }
 
         }
