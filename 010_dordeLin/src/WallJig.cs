@@ -89,14 +89,15 @@ namespace dordeLin {
                 lineRight = new Line(p3d[2], p3d[3]);
 
                 text = new DBText();
-                text.Height = nordeTix.Methods.screenAspectRatio10();  
                 text.SetDatabaseDefaults();
+                text.Height = nordeTix.Methods.screenAspectRatio10();  
                 text.Justify = AttachmentPoint.MiddleCenter;
                 text.Rotation = angle + Common.Angles.Degrees_Radians_Conversion(180, false);
                 text.TextString = nordeTix.Methods.ToDistance(lineLeft.Length); ;
                 Point3d pNew = lineLeft.StartPoint.Polar(lineLeft.Angle, lineLeft.Length / 2);
                 pNew = pNew.Polar(lineLeft.Angle + Common.Angles.Degrees_Radians_Conversion(270, false), Wall.wallWidth / 4);
                 text.Position = pNew;
+                text.AlignmentPoint = pNew;
 
                 draw.Geometry.Draw(lineLeft);
                 draw.Geometry.Draw(lineRight);
