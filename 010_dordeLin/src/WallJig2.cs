@@ -146,6 +146,8 @@ namespace dordeLin
                     if (p1 != new Point3d() && p2 != new Point3d() && p3 != new Point3d() && p4 != new Point3d()) {
                         linePoints = getPoints(Wall2.wallJustification, p1, p2, p3, p4, Wall2.halfWallWidth());
                         if (linePoints != null && linePoints.Count == 16) {
+                            if (lineLeft != null) lineLeft.Dispose();
+                            if (lineRight != null) lineRight.Dispose();
                             lineLeft =  new Line(linePoints[0], linePoints[1]);
                             lineRight = new Line(linePoints[2], linePoints[3]);
                             Line divider1 = new Line(linePoints[4], linePoints[5]);
@@ -177,7 +179,7 @@ namespace dordeLin
                                     break;
                                 case 1:		// Center
                                     double dLength01 = p1.DistanceTo(p2);
-                                    double dLength02 = p2.DistanceTo(p3);
+                                    double dLength02 = p1.DistanceTo(p3);
                                     mtx.Contents = string.Format("{0} x {1}\nCenter to Center",
                                         nordeTix.Methods.ToDistance(dLength01), nordeTix.Methods.ToDistance(dLength02));
                                     break;
@@ -189,6 +191,13 @@ namespace dordeLin
                             Point3d ptText = p1.midPoint(p3);
                             mtx.Location = ptText;
                             draw.Geometry.Draw(mtx);
+                            divider1.Dispose();
+                            divider2.Dispose();
+                            divider3.Dispose();
+                            divider4.Dispose();
+                            divider5.Dispose();
+                            divider6.Dispose();
+                            mtx.Dispose();
                         }
                     }
                 } else {
@@ -229,8 +238,8 @@ namespace dordeLin
                             lineRight = new Line(pts[2], pts[3]);
 
                             DBText txt = new DBText();
-                            txt.Height = nordeTix.Methods.screenAspectRatio10();
                             txt.SetDatabaseDefaults();
+                            txt.Height = nordeTix.Methods.screenAspectRatio10();
                             txt.Justify = AttachmentPoint.MiddleCenter;
                             txt.Rotation = ang + Angles.Degrees_Radians_Conversion(180);
                             txt.TextString = nordeTix.Methods.ToDistance(lineLeft.Length);
