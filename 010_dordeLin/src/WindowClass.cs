@@ -165,14 +165,14 @@ namespace dordeLin
                     Autodesk.AutoCAD.DatabaseServices.Line bottomLine = new Line(jambClassOne.rightBotPoint, jambClassTwo.leftBotPoint);
                     if (bottomLine != null)
                     {
-                        bottomLine.Layer = windowLayer.Name;
+                        bottomLine.Layer = windowLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, btr, bottomLine);
                         applyWindowXData(xDataWindowLine, bottomLine.ObjectId);
                     }
                     Autodesk.AutoCAD.DatabaseServices.Line topLine = new Line(jambClassOne.rightTopPoint, jambClassTwo.leftTopPoint);
                     if (topLine != null)
                     {
-                        topLine.Layer = windowLayer.Name;
+                        topLine.Layer = windowLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, btr, topLine);
                         applyWindowXData(xDataWindowLine, topLine.ObjectId);
                     }
@@ -181,7 +181,7 @@ namespace dordeLin
                         Autodesk.AutoCAD.DatabaseServices.Line glassLine = new Line(jambClassOne.rightMidPoint, jambClassTwo.leftMidPoint);
                         if (glassLine != null)
                         {
-                            glassLine.Layer = windowGlassLayer.Name;
+                            glassLine.Layer = windowGlassLayer?.Name ?? "0";
                             addEntityToBlockDefinition(acTrans, btr, glassLine);
                             applyWindowXData(xDataWindowGlass, glassLine.ObjectId);
                         }
@@ -197,7 +197,7 @@ namespace dordeLin
                             Autodesk.AutoCAD.DatabaseServices.Line windowPaneLine = new Line(paneStartPoint, paneEndPoint);
                             if (windowPaneLine != null)
                             {
-                                windowPaneLine.Layer = windowGlassLayer.Name;
+                                windowPaneLine.Layer = windowGlassLayer?.Name ?? "0";
                                 addEntityToBlockDefinition(acTrans, btr, windowPaneLine);
                                 applyWindowXData(xDataWindowGlass, windowPaneLine.ObjectId);
                             }
@@ -223,7 +223,7 @@ namespace dordeLin
                     Autodesk.AutoCAD.DatabaseServices.Line windowLine = new Line(glassLineStart, glassLineStart.Polar(0, openingWidth));
                     if (windowLine != null)
                     {
-                        windowLine.Layer = windowGlassLayer.Name;
+                        windowLine.Layer = windowGlassLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, btr, windowLine);
                         applyWindowXData(xDataWindowGlass, windowLine.ObjectId);
                     }
@@ -234,14 +234,14 @@ namespace dordeLin
                     Autodesk.AutoCAD.DatabaseServices.Line sillOutsideLine = new Line(sill01StartPoint(), sill01EndPoint());
                     if (sillOutsideLine != null)
                     {
-                        sillOutsideLine.Layer = windowSillLayer.Name;
+                        sillOutsideLine.Layer = windowSillLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, btr, sillOutsideLine);
                         applyWindowXData(xDataWindowSill, sillOutsideLine.ObjectId);
                     }
                     Autodesk.AutoCAD.DatabaseServices.Line sillInsideLine = new Line(sill02StartPoint(), sill02EndPoint());
                     if (sillInsideLine != null)
                     {
-                        sillInsideLine.Layer = windowSillLayer.Name;
+                        sillInsideLine.Layer = windowSillLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, btr, sillInsideLine);
                         applyWindowXData(xDataWindowSill, sillInsideLine.ObjectId);
                     }
@@ -251,9 +251,9 @@ namespace dordeLin
                 Autodesk.AutoCAD.DatabaseServices.Line sideTwoWallLine = new Line(sill01EndPoint(), sill02EndPoint());
                 if (sideOneWallLine != null && sideTwoWallLine != null)
                 {
-                    sideOneWallLine.Layer = wallLayer.Name;
+                    sideOneWallLine.Layer = wallLayer?.Name ?? "0";
                     addEntityToBlockDefinition(acTrans, btr, sideOneWallLine);
-                    sideTwoWallLine.Layer = wallLayer.Name;
+                    sideTwoWallLine.Layer = wallLayer?.Name ?? "0";
                     addEntityToBlockDefinition(acTrans, btr, sideTwoWallLine);
                     Wall2.applyWallXData(Wall2.xDataWallWindowJamb, sideTwoWallLine.Handle.ToString(), wallHeight, headerHeight, headerHeight - windowHeight, sideOneWallLine.ObjectId);
                     Wall2.applyWallXData(Wall2.xDataWallWindowJamb, sideOneWallLine.Handle.ToString(), wallHeight, headerHeight, headerHeight - windowHeight, sideTwoWallLine.ObjectId);
@@ -311,7 +311,7 @@ namespace dordeLin
         static void applyWindowXData(string xDataTitle, ObjectId id)
         {
             // Add the window XData to the entity we have just drawn
-            ResultBuffer rb = new ResultBuffer();
+            using ResultBuffer rb = new ResultBuffer();
 
             rb.Add(new TypedValue((int)DxfCode.ExtendedDataRegAppName, Commands.psDrawWindowsSoftwareName));
             rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, xDataTitle));
