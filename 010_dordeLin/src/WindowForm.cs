@@ -79,6 +79,9 @@ namespace dordeLin
         /// </summary>
         private void optbtnDrawMultPanes_CheckedChanged(object sender, EventArgs e)
         {
+            if (!optbtnDrawMultPanes.Checked)
+                return;
+
             if (!loading && !isOpeningBigEnough())
             {
                 ACApp.ShowAlertDialog("The number of panes is too many to fit in the window width.");
@@ -276,6 +279,10 @@ namespace dordeLin
                 catch
                 {
                 }
+                finally
+                {
+                    windowhKey.Close();
+                }
             }
 
             optbtnDrawOnePane.Checked = true;
@@ -389,6 +396,7 @@ namespace dordeLin
             {
                 Common.Methods.deleteRegistrySubKeys(windowKey, "optbtnDrawOnePane");
                 windowKey.SetValue("optbtnDrawOnePane", OpeningDraw.windowOnePane ? "true" : "false");
+                windowKey.Close();
             }
         }
 
