@@ -40,8 +40,10 @@ namespace dordeLin
         private void cmbBxLayerName_SelectedIndexChanged(object sender, EventArgs e)
         {
             var ltr = layerTools.Methods.getLayer(this.cmbBxLayerName.Text);
-            aFormControls.setButtonColorText(this.btnColor, ltr.Color);
-            aFormControls.setButtonLinetypeText(this.btnLinetype, Linetypes.getLinetype(ltr.LinetypeObjectId));
+            this.clr = ltr.Color;
+            this.ltr = Linetypes.getLinetype(ltr.LinetypeObjectId);
+            aFormControls.setButtonColorText(this.btnColor, this.clr);
+            aFormControls.setButtonLinetypeText(this.btnLinetype, this.ltr);
         }
         private void btnColor_Click(object sender, EventArgs e)
         {
@@ -171,7 +173,8 @@ namespace dordeLin
                 ObjectId tempWallLineId = per2.ObjectId;
                 Document adoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
                 Database adb = adoc.Database;
-                var myId = nordeTix.Methods.objectIDFromHandle(adb, Methods.getOtherWallLineHandle(tempWallLineId));
+                string otherHandle = Methods.getOtherWallLineHandle(tempWallLineId);
+                var myId = otherHandle == null ? ObjectId.Null : nordeTix.Methods.objectIDFromHandle(adb, otherHandle);
                 if (myId != ObjectId.Null)
                 {
                     DocumentLock docLock = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument();
