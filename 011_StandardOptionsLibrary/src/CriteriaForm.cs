@@ -272,9 +272,11 @@ namespace StandardOptionsLibrary
 
                 // BEGIN TKT #48074 - Handle Exceptions
             }
-            catch (Exception exc)
+            catch (Exception)
             {
-                throw exc;
+                // Restore the default cursor
+                Cursor = Cursors.Default;
+                throw;
             }
             // END TKT #48074 - Handle Exceptions
         }
