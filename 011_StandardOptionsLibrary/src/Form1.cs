@@ -73,7 +73,7 @@ namespace StandardOptionsLibrary
             string stdOptFileName = Settings.Default.LastUsedStandardOptionTable;
             if(stdOptFileName == "")
             {
-                stdOptFileName = defaultStdOptTable;                    
+                stdOptFileName = GetApplicationFolder(defaultStdOptTable);
                 Settings.Default.LastUsedStandardOptionTable = stdOptFileName;
                 Settings.Default.Save();
             }
@@ -385,6 +385,16 @@ namespace StandardOptionsLibrary
                             {
                                 isFound = true;                                
                             }                            
+                        }
+                        break;
+                    case SearchCriteria.CAT_CODE:
+                        {
+                            filterExpression = string.Format(catColName + " = '{0}' ", in_criteria);
+                            foundRows = inOptionTable.Select(filterExpression);
+                            if (foundRows.Length != 0)
+                            {
+                                isFound = true;
+                            }
                         }
                         break;
                     case SearchCriteria.ENT_CODE:
@@ -786,8 +796,8 @@ namespace StandardOptionsLibrary
                                 int index = dataString.IndexOf('*');
                                 if (index == dataString.Length - 1)
                                 {
-                                    string newPattern = optionObject.PartNumber.Substring(0, index);
-                                    bMatchPartNumberAndOptionDescAndOptionCode = dataString.StartsWith(newPattern); ;
+                                    string newPattern = optionObject.PartNumber.Length >= index ? optionObject.PartNumber.Substring(0, index) : null;
+                                    bMatchPartNumberAndOptionDescAndOptionCode = newPattern != null && dataString.StartsWith(newPattern); ;
                                     if (bMatchPartNumberAndOptionDescAndOptionCode)
                                     {
                                         if (potentialOptionMatch == optionObject.OptionCode &&
@@ -1425,7 +1435,7 @@ namespace StandardOptionsLibrary
                 workOption.PartNumber = generalApplication;
                 workOption.OptionCode = in_optionCode;
                 workOption.OptionDescription = in_optionDescription;                                
-                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, workOption.OptionCode);
+                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, ReplaceSingleQuotes(workOption.OptionCode));
                 DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                 if (foundRows.Length == 0)
                 {
@@ -1463,7 +1473,7 @@ namespace StandardOptionsLibrary
                 workOption.PartNumber = generalApplication;
                 workOption.OptionCode = in_OptionSet.Code;
                 workOption.OptionDescription = in_OptionSet.Description;
-                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, workOption.OptionCode);
+                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, ReplaceSingleQuotes(workOption.OptionCode));
                 DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                 if (foundRows.Length == 0)
                 {
@@ -1543,7 +1553,7 @@ namespace StandardOptionsLibrary
                     workOption.PartNumber = generalApplication;
                     workOption.OptionCode = in_optionCode[index];
                     workOption.OptionDescription = in_optionDescription[index];
-                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, workOption.OptionCode);
+                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, ReplaceSingleQuotes(workOption.OptionCode));
                     DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                     if (foundRows.Length == 0)
                     {
@@ -1583,7 +1593,7 @@ namespace StandardOptionsLibrary
                     workOption.PartNumber = generalApplication;
                     workOption.OptionCode = in_optionSets[index].Code;
                     workOption.OptionDescription = in_optionSets[index].Description;
-                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, workOption.OptionCode);
+                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", generalApplication, ReplaceSingleQuotes(workOption.OptionCode));
                     DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                     if (foundRows.Length == 0)
                     {
@@ -1619,9 +1629,11 @@ namespace StandardOptionsLibrary
                 LoadData(szType);                
                 StandardOptionsTable workOption = new StandardOptionsTable();
                 workOption.PartNumber = partName;
+                workOption.EnterpriseCode = EntCode;
+                workOption.CatalogCode = CatalogCode;
                 workOption.OptionCode = in_optionCode;
                 workOption.OptionDescription = in_optionDescription;
-                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", partName, workOption.OptionCode);
+                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", ReplaceSingleQuotes(partName), ReplaceSingleQuotes(workOption.OptionCode));
                 DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                 if (foundRows.Length == 0)
                 {
@@ -1660,7 +1672,7 @@ namespace StandardOptionsLibrary
                 workOption.PartNumber = partName;
                 workOption.OptionCode = in_optionSet.Code;
                 workOption.OptionDescription = in_optionSet.Description;
-                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", partName, workOption.OptionCode);
+                string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", ReplaceSingleQuotes(partName), ReplaceSingleQuotes(workOption.OptionCode));
                 DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                 if (foundRows.Length == 0)
                 {
@@ -1701,7 +1713,7 @@ namespace StandardOptionsLibrary
                     workOption.PartNumber = partName;
                     workOption.OptionCode = in_optionCode[index];
                     workOption.OptionDescription = in_optionDescription[index];
-                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", partName, workOption.OptionCode);
+                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", ReplaceSingleQuotes(partName), ReplaceSingleQuotes(workOption.OptionCode));
                     DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                     if (foundRows.Length == 0)
                     {
@@ -1739,9 +1751,11 @@ namespace StandardOptionsLibrary
                 {
                     StandardOptionsTable workOption = new StandardOptionsTable();
                     workOption.PartNumber = partName;
+                    workOption.EnterpriseCode = EntCode;
+                    workOption.CatalogCode = CatalogCode;
                     workOption.OptionCode = in_optionSets[index].Code;
                     workOption.OptionDescription = in_optionSets[index].Description;
-                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", partName, workOption.OptionCode);
+                    string filterExpression = string.Format("PART_NUM='{0}' AND OPTION_CODE='{1}'", ReplaceSingleQuotes(partName), ReplaceSingleQuotes(workOption.OptionCode));
                     DataRow[] foundRows = globalstandardOptionDataTable.Select(filterExpression);
                     if (foundRows.Length == 0)
                     {
@@ -1953,6 +1967,7 @@ namespace StandardOptionsLibrary
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -2068,7 +2083,7 @@ namespace StandardOptionsLibrary
                 {
                     string szFilename = openFileDialog1.FileName;
                     string extention = Path.GetExtension(openFileDialog1.FileName);
-                    if (extention == stdtableExtension)
+                    if (string.Equals(extention, stdtableExtension, StringComparison.OrdinalIgnoreCase))
                     {
                         LoadData(szFilename);
                         Settings.Default.LastUsedStandardOptionTable = openFileDialog1.FileName;
@@ -2112,7 +2127,7 @@ namespace StandardOptionsLibrary
         {
             try
             {                
-                string retVal = GetApplicationFolder(Settings.Default.LastUsedStandardOptionTable);
+                string retVal = Path.IsPathRooted(Settings.Default.LastUsedStandardOptionTable) ? Settings.Default.LastUsedStandardOptionTable : GetApplicationFolder(Settings.Default.LastUsedStandardOptionTable);
                 return retVal;
             }
             catch (Exception ex)
@@ -2357,12 +2372,18 @@ namespace StandardOptionsLibrary
                 string line;
                 string delimiter = "�";
                 string[] delim = new[] { delimiter };
+                if (MessageBox.Show("Opening this file replaces the current standard options table. \nCurrent data will be lost.",
+                                    "Open Standard Options", MessageBoxButtons.YesNo) != DialogResult.Yes)
+                    return;
                 ClearCurrentTable();
                 using (StreamReader sr = new StreamReader(workFileName))
                 {
                     while (!bGood)
                     {
-                        line = sr.ReadLine().TrimEnd();
+                        line = sr.ReadLine();
+                        if (line == null)
+                            break;
+                        line = line.TrimEnd();
                         // skip the section header line
                         if (line != "[SORT FORMAT]")                            
                         {
@@ -2462,7 +2483,7 @@ namespace StandardOptionsLibrary
                                 for (int counter = 0; counter < optCodeList.Count(); counter ++ )
                                 {
                                     workOption.OptionCode = optCodeList[counter];
-                                    workOption.OptionDescription = descList[counter];
+                                    workOption.OptionDescription = counter < descList.Length ? descList[counter] : "";
                                     globalstandardOptionDataTable.Rows.Add(
                                         workOption.PartNumber,
                                         workOption.EnterpriseCode,

@@ -99,6 +99,9 @@ namespace StandardOptionsLibrary.Tests
                 Assert.Empty(Rows(Path.Combine(dir, "copy.sotx")));
                 Field<Button>(f, "unloadtablebutton").PerformClick();
                 Assert.Equal("", f.GetCurrentStandardOptionTableName());
+                File.WriteAllText(sot, "[SORT FORMAT]\nRow1=-pP8\uFFFD-CB1\uFFFD-CB2\uFFFD-DOne\nNumRows=1\n"); // one description for two codes
+                f.loadSpec4StandardOptions(sot);
+                Assert.Equal(new[] { "P8/B1/One", "P8/B2/" }, data().AsEnumerable().Select(r => r["PART_NUM"] + "/" + r["OPTION_CODE"] + "/" + r["OPTION_DESC"]));
 
                 f.SetCurrentStandardOptionTableName(table);
                 f.GetStandardOptionTable().Rows.Add("P5", "", "", "", "", "", "", "", "Z", "Zed", 0);
@@ -193,6 +196,11 @@ namespace StandardOptionsLibrary.Tests
             Assert.Equal(new[] { "C1", "C2", "C3" }, f.LookupByCriteriaList("P*", SearchCriteria.PART_NUM, t).Select(o => o.Code).OrderBy(c => c));
             Assert.Equal(new[] { "C1", "C2" }, f.LookupByCriteriaList("ACM", SearchCriteria.ENT_CODE, t).Select(o => o.Code).OrderBy(c => c));
             Assert.True(f.LookupByCriteria(new StandardOptionsTable { PartNumber = "P1", EnterpriseCode = "ACM", OptionCode = "C2", OptionDescription = "Blue" }, t));
+            Assert.True(f.LookupByCriteria("CAT", SearchCriteria.CAT_CODE, t));
+            t.Rows.Add("P10*", "", "", "", "", "", "", "", "C1", "Red", 0); // a part family longer than P1
+            Assert.Equal(new[] { "C1" }, best("P1"));
+            Assert.True(f.AddOptionWithPart("ACM", "CAT", "P4", "C4", "Oak"));
+            Assert.Equal("ACM/CAT", string.Join(";", f.GetStandardOptionTable().Select("PART_NUM = 'P4'").Select(r => r["ENT_CODE"] + "/" + r["CAT_CODE"])));
         }
 
         // Job 3: "Standard Option Information": options added with criteria (part and tag 1) on Apply.
