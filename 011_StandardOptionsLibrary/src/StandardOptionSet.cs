@@ -69,7 +69,7 @@ namespace StandardOptionsLibrary
             int hashCode = Code == null ? 0 : Code.GetHashCode();
 
             //Get hash code for the description field
-            int optDescHashCode = Description.GetHashCode();
+            int optDescHashCode = Description == null ? 0 : Description.GetHashCode();
 
             //Return a single number with the combination of the above two arguments
             return hashCode ^ optDescHashCode;
@@ -93,7 +93,7 @@ namespace StandardOptionsLibrary
                 return true;
 
             //Are all fields equal? Let's check
-            return Code.Equals(other.Code) && Description.Equals(other.Description);
+            return string.Equals(Code, other.Code) && string.Equals(Description, other.Description);
         }
 
 
