@@ -170,6 +170,7 @@ namespace StandardOptionsLibrary
             OptionCode = in_table.OptionCode;
             OptionDescription = in_table.OptionDescription;
             OptionsCombined = in_table.OptionsCombined;
+            Count = in_table.Count;
             ObjectData = in_table.ObjectData;
         }
 
