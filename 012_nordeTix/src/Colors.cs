@@ -1,6 +1,6 @@
 /*
- * Builds AutoCAD Color objects from stored strings or numbers and accepts color numbers only in
- * the range 1-255. The five-argument createColor uses the ACI index when the method string names
+ * Builds AutoCAD Color objects from stored strings or numbers and accepts ACI color numbers only in
+ * the range 1-255 and RGB components in 0-255. The five-argument createColor uses the ACI index when the method string names
  * ByAci. Otherwise it tries the RGB strings, and as a last resort falls back to ACI 1. The
  * single-value overloads return null instead of falling back.
  */
@@ -16,7 +16,7 @@ namespace nordeTix {
 			if (colorMethod != null) {
 				if (colorMethod == ColorMethod.ByAci.ToString() && isValidColorNumber(colorIndex))
 					newColor = Color.FromColorIndex(ColorMethod.ByAci, System.Convert.ToInt16(colorIndex));
-				else if (isValidColorNumber(colorR) && isValidColorNumber(colorG) && isValidColorNumber(colorB))
+				else if (isValidRgbComponent(colorR) && isValidRgbComponent(colorG) && isValidRgbComponent(colorB))
 					newColor = Color.FromRgb(System.Convert.ToByte(colorR), System.Convert.ToByte(colorG), System.Convert.ToByte(colorB));
 				else
 					newColor = Color.FromColorIndex(ColorMethod.ByAci, 1);
@@ -38,10 +38,11 @@ namespace nordeTix {
 		}
 		public static bool isValidColorNumber(string colorNumber) {
 			if (Common.valid.str(colorNumber)) {
-				// Convert.ToInt16 throws FormatException for non-numeric text and
-				// OverflowException outside the short range, so such strings throw instead of
-				// returning false.
-				int number = System.Convert.ToInt16(colorNumber);
+				// Non-numeric text and numbers outside the short range return false.
+				short parsed;
+				if (!short.TryParse(colorNumber, out parsed))
+					return false;
+				int number = parsed;
 				return isValidColorNumber(number);
 			} else
 				return false;
@@ -60,6 +61,10 @@ namespace nordeTix {
 				return true;
 			else
 				return false;
+		}
+		private static bool isValidRgbComponent(string value) {
+			byte component;
+			return Common.valid.str(value) && byte.TryParse(value, out component);
 		}
 	}
 }

@@ -38,5 +38,13 @@ namespace Program.Tests.nordeTix
             Assert.True(start.midPoint(end).isBetween(start, end));
             Assert.False(new Point3d(2, 2.1, 0).isBetween(start, end));
         }
+
+        // A layer colour saved as RGB (Set Layers) comes back with its zero channels; a saved index that is no number falls back to ACI 1.
+        [Fact]
+        public void CreateColor_KeepsZeroRgbChannels_AndFallsBackOnText()
+        {
+            Assert.Equal(System.Drawing.Color.FromArgb(0, 128, 0).ToArgb(), nt.Colors.createColor("ByColor", "3", "0", "128", "0").ColorValue.ToArgb());
+            Assert.Equal(1, nt.Colors.createColor("ByAci", "red", "", "", "").ColorIndex);
+        }
     }
 }
