@@ -37,20 +37,22 @@ namespace nordeTix {
 
 			if (bDistanceInputForm == true) {
 				// ***************ENABLE THIS ONLY IF PROMPTING ANGLE****************
-				distanceInputForm m_inputForm = new distanceInputForm(_registryValues, _registryAngles);
-				Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(m_inputForm);
-				if (m_inputForm.DialogResult == System.Windows.Forms.DialogResult.OK)
-					return m_inputForm.passBackString;
-				else
-					return null;
+				using (distanceInputForm m_inputForm = new distanceInputForm(_registryValues, _registryAngles)) {
+					Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(m_inputForm);
+					if (m_inputForm.DialogResult == System.Windows.Forms.DialogResult.OK)
+						return m_inputForm.passBackString;
+					else
+						return null;
+				}
 				// ***************ENABLE THIS ONLY IF PROMPTING ANGLE****************
 			} else {
-				inputForm m_inputForm = new inputForm(_registryValues);
-				Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(m_inputForm);
-				if (m_inputForm.DialogResult == System.Windows.Forms.DialogResult.OK)
-					return m_inputForm.passBackString;
-				else
-					return null;
+				using (inputForm m_inputForm = new inputForm(_registryValues)) {
+					Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(m_inputForm);
+					if (m_inputForm.DialogResult == System.Windows.Forms.DialogResult.OK)
+						return m_inputForm.passBackString;
+					else
+						return null;
+				}
 			}
 		}
 		public static void clearRegistry() {
