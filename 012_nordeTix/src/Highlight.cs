@@ -117,8 +117,15 @@ namespace nordeTix {
                     tgPolylines[i].Dispose();
                 }
             }
-            TransientManager.CurrentTransientManager.EraseTransient(txt01, flags);
-            TransientManager.CurrentTransientManager.EraseTransient(txt02, flags);
+            tgPolylines = new Polyline[0];
+            if (!txt01.IsDisposed) {
+                TransientManager.CurrentTransientManager.EraseTransient(txt01, flags);
+                txt01.Dispose();
+            }
+            if (!txt02.IsDisposed) {
+                TransientManager.CurrentTransientManager.EraseTransient(txt02, flags);
+                txt02.Dispose();
+            }
         }
 
         static Line targetLine;

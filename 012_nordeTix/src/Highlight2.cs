@@ -67,6 +67,7 @@ namespace nordeTix {
                     tgPolylines[i].Dispose();
                 }
             }
+            tgPolylines = new Polyline[0];
         }
 
         static Line targetLine;
