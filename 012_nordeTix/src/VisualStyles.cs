@@ -63,18 +63,20 @@ namespace nordeTix
                     DBVisualStyle vsr = null;
                     while (vdEnumerator.MoveNext())
                     {
-                        vsr = (DBVisualStyle)tr.GetObject(
+                        DBVisualStyle candidate = (DBVisualStyle)tr.GetObject(
                               vdEnumerator.Value,
                               OpenMode.ForWrite,
                               false,
                               false);
-                                    if (visualStyle.ToUpper() == vsr.Description.ToUpper())
+                                    if (visualStyle.ToUpper() == candidate.Description.ToUpper())
                                       {
+                                          vsr = candidate;
                                           break;
                                       }
                     }
 
-                    vp.VisualStyleId = vsr.Id;
+                    if (vsr != null)
+                        vp.VisualStyleId = vsr.Id;
 
                     Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument
                                         .Editor.UpdateTiledViewportsFromDatabase();
