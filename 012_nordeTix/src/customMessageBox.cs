@@ -15,7 +15,9 @@ namespace nordeTix {
 			mMsgBx.btn2.Text = btn2Title;
 			mMsgBx.StartPosition = FormStartPosition.CenterParent;
 			DialogResult dr = Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, mMsgBx, false);
-			return mMsgBx.Button_id;
+			string buttonId = mMsgBx.Button_id;
+			mMsgBx.Dispose();
+			return buttonId;
 		}
 	}
 }
