@@ -344,10 +344,10 @@ namespace nordeTix
             this.btnDPoint.Size = new System.Drawing.Size(22, 22);
             this.btnDPoint.TabIndex = 0;
             this.btnDPoint.Text = ".";
-            this.toolTipDDash.SetToolTip(this.btnDPoint, "Dash");
-            this.toolTip1.SetToolTip(this.btnDPoint, "Inch");
+            this.toolTipDDash.SetToolTip(this.btnDDash, "Dash");
+            this.toolTip1.SetToolTip(this.btnDInch, "Inch");
             this.toolTipDPoint.SetToolTip(this.btnDPoint, "Dot/Point");
-            this.toolTipDFeet.SetToolTip(this.btnDPoint, "Feet");
+            this.toolTipDFeet.SetToolTip(this.btnDFeet, "Feet");
             this.btnDPoint.UseVisualStyleBackColor = true;
             this.btnDPoint.Click += new System.EventHandler(this.btnDPoint_Click);
             // 
