@@ -103,6 +103,7 @@ namespace nordeTix
 
             //add that to text box
             this.txtBxDistance.Text = distancePassBackString;
+            applyShouldApplyBeEnabled();
         }
 
         /// <summary>
@@ -183,6 +184,7 @@ namespace nordeTix
 
             //add that to text box
             this.txtBxAngle.Text = anglePassBackString;
+            applyShouldApplyBeEnabled();
         }
 
         private void lstBxASaved_SelectedIndexChanged(object sender, EventArgs e)
@@ -210,7 +212,7 @@ namespace nordeTix
             string tempDistancePassback = (String)this.txtBxDistance.Text;
             // Compares against the array passed to the constructor, not the list box; a value
             // already in it is not saved again and its place in the stored order stays the same.
-            if (!previousDistanceValues.Contains(tempDistancePassback))
+            if (previousDistanceValues == null || !previousDistanceValues.Contains(tempDistancePassback))
             {
                 // At most 25 entries are kept: the new value plus up to 24 from the list.
                 string[] values = new string[25];
@@ -249,7 +251,7 @@ namespace nordeTix
             //get the angle text box and save it if previously unsaved
             string tempAnglePassback = (String)this.txtBxAngle.Text;
             // Same new-entry, cap and join steps as for distances, stored under the angle name.
-            if (!previousAngleValues.Contains(tempAnglePassback))
+            if (previousAngleValues == null || !previousAngleValues.Contains(tempAnglePassback))
             {
                 string[] values = new string[25];
                 Int32 _i = 0;
