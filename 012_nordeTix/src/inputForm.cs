@@ -249,6 +249,8 @@ namespace nordeTix
         /// </summary>
         private void lstBxDSaved_DoubleClick(object sender, EventArgs e)
         {
+            if (lstBxDSaved.SelectedIndex < 0) { return; }
+
             string[] _storeMyArray = new string[25]; 
 
             int _insertIndex = 0;
@@ -313,7 +315,7 @@ namespace nordeTix
 
             // Example: list A,B and text "5'<45" saves "5'<45;A;B". With nothing clicked the text
             // is empty, so the saved string starts with the separator, as in ";A;B".
-            if (!this.previousValues.Contains(_tempString))
+            if (this.previousValues == null || !this.previousValues.Contains(_tempString))
             {
                 string[] _storeMyArray = new string[25];
 
@@ -327,7 +329,7 @@ namespace nordeTix
                 {
                     string _item = lstBxDSaved.Items[i].ToString();
 
-                    if (i == _storeMyArray.Count()) { break; }
+                    if (_insertIndex == _storeMyArray.Count()) { break; }
 
                     if (!_storeMyArray.Contains(_item))
                     {

@@ -79,6 +79,11 @@ namespace Program.Tests.nordeTix
             Assert.Contains("((5005,12))", output);
             Assert.Equal("12", global::Common.Methods.readLast(@"Software\nordeTix\DistanceInput", "savedDistanceValues"));
 
+            // With the most entries kept (25) already saved, a new one goes first and the last saved one drops out.
+            global::Common.Methods.saveLast(@"Software\nordeTix\DistanceInput", "savedDistanceValues", string.Join(";", System.Linq.Enumerable.Range(31, 25)));
+            Assert.Contains("((5005,12))", Host.Run(Load, "(c:DistanceInput)", "click btn01", "click btn02", "click grphbtnApply", "QUIT"));
+            Assert.Equal("12;" + string.Join(";", System.Linq.Enumerable.Range(31, 24)), global::Common.Methods.readLast(@"Software\nordeTix\DistanceInput", "savedDistanceValues"));
+
             Host.Run(Load, "distanceInputClearRegistry", "QUIT");
             Assert.Null(global::Common.Methods.readLast(@"Software\nordeTix\DistanceInput", "savedDistanceValues"));
         }
