@@ -22,6 +22,7 @@ namespace blockTools {
         [CommandMethod("listAllBlockNames")]
         public static void testAllBlocks() {
             string[] names = Methods.allBlocks(true);
+            Editor acDocEd = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             foreach (string name in names)
                 acDocEd.WriteMessage("\n" + name);
             acDocEd.WriteMessage("\n");
