@@ -4,9 +4,8 @@ internal static class ByteExt {
     
     public static System.Drawing.Image ToImage(this byte[] byteArrayIn) {
         System.Drawing.Image returnImage = null;
-        using ( System.IO.MemoryStream ms = new(byteArrayIn) ) {
-            returnImage = System.Drawing.Image.FromStream(ms);
-        }
+        System.IO.MemoryStream ms = new(byteArrayIn);
+        returnImage = System.Drawing.Image.FromStream(ms);
 
         bool cmyk = IsCmyk(returnImage);
 
@@ -14,6 +13,7 @@ internal static class ByteExt {
             var newImage = new System.Drawing.Bitmap(returnImage.Width, returnImage.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             using System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(newImage);
             g.DrawImage(returnImage, new System.Drawing.Rectangle(0, 0, newImage.Width, newImage.Height));
+            returnImage.Dispose();
             return newImage;
         }
 
