@@ -236,8 +236,8 @@ namespace PartPreview
 
         private void GreyScaleToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            //== If Hidden Lines mode is on, then don't allow this function to work.
-            if (vp.ActiveViewport.DisplayMode == displayType.HiddenLines)
+            //== If Hidden Lines mode is on, then don't allow grey scale to be turned on.
+            if (vp.ActiveViewport.DisplayMode == displayType.HiddenLines && GreyScaleToolStripMenuItem.CheckState == CheckState.Checked)
             {
                 GreyScaleToolStripMenuItem.CheckState = CheckState.Unchecked;
                 return;

@@ -234,8 +234,13 @@ namespace PartPreview.Tests
             Item("WireframeToolStripMenuItem").PerformClick();
             Assert.Equal(displayType.Wireframe, vp.ActiveViewport.DisplayMode);
             Assert.Equal(4, (int)Setting("displaymode"));
+            int seat = vp.Layers["SEAT"].Color.ToArgb();
+            Item("GreyScaleToolStripMenuItem").PerformClick(); // on
             Item("HiddenToolStripMenuItem").PerformClick();
             Assert.Equal(1, (int)Setting("displaymode"));
+            Item("GreyScaleToolStripMenuItem").PerformClick(); // off again in hidden-lines mode
+            Assert.Equal(seat, vp.Layers["SEAT"].Color.ToArgb());
+            Assert.False((bool)Setting("displaygreyscale"));
             Item("LowQualityToolStripMenuItem").PerformClick();
             Assert.Equal(Item("LowQualityToolStripMenuItem").Checked, (bool)Setting("lowquality"));
             Item("GridToolStripMenuItem").PerformClick();
