@@ -42,6 +42,8 @@ namespace PartPreview
 
                 entidx = vp.GetEntityUnderMouseCursor(Globals.mousepos, true);
 
+                if (entidx == -1) { vp.SetParentAsCurrent(true); return; }
+
                 var entity = vp.Blocks[br.BlockName].Entities[entidx];
 
                 vp.Entities.Remove(entity);
@@ -193,12 +195,13 @@ namespace PartPreview
         public byte[] GetImageBytes()
         {
 
-            System.Drawing.Bitmap b = vp.RenderToBitmap();
-            System.Drawing.Bitmap t = MakeTransparent(b, Color.White);
+            using (System.Drawing.Bitmap b = vp.RenderToBitmap())
+            using (System.Drawing.Bitmap t = MakeTransparent(b, Color.White))
+            {
+                ImageConverter converter = new ImageConverter();
 
-            ImageConverter converter = new ImageConverter();
-
-            return (byte[])converter.ConvertTo(t, typeof(byte[]));
+                return (byte[])converter.ConvertTo(t, typeof(byte[]));
+            }
 
         }
 
@@ -403,6 +406,8 @@ namespace PartPreview
                     }
 
 
+                    img.Dispose();
+
                     modCommon.WriteErrorLog(vp, "Creating Material: " + _materialpaths[i], modCommon.PMErrorType.Debug);
                     vp.Materials.Add(mymat);
                     vp.Invalidate();
@@ -517,6 +522,8 @@ namespace PartPreview
                             mymat.AlphaMapImage = devDept.Eyeshot.Control.Extensions.ToByteArray(img);
                     }
 
+
+                    img.Dispose();
 
                     modCommon.WriteErrorLog(vp, "Creating Material: " + materials[i].FilePath, modCommon.PMErrorType.Debug);
                     vp.Materials.Add(mymat);
@@ -713,6 +720,8 @@ namespace PartPreview
 
                 entidx = vp.GetEntityUnderMouseCursor(Globals.mousepos, true);
 
+                if (entidx == -1) { vp.SetParentAsCurrent(true); return; }
+
                 var entity = vp.Blocks[br.BlockName].Entities[entidx];
 
                 MatMaterials.vp = vp;
@@ -751,6 +760,8 @@ namespace PartPreview
                 vp.SetCurrent(br, true);
 
                 entidx = vp.GetEntityUnderMouseCursor(Globals.mousepos, true);
+
+                if (entidx == -1) { vp.SetParentAsCurrent(true); return; }
 
                 var entity = vp.Blocks[br.BlockName].Entities[entidx];
 
