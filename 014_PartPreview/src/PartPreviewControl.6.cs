@@ -9,6 +9,10 @@ int entUmc = this.vp.GetEntityUnderMouseCursor(Globals.mousepos, true);
 			devDept.Eyeshot.Entities.BlockReference bR = ((devDept.Eyeshot.Entities.BlockReference)(ent));
 			this.vp.SetCurrent(bR, true);
 			int entUmc2 = this.vp.GetEntityUnderMouseCursor(Globals.mousepos, true);
+			if ((entUmc2 == -1)) {
+				this.vp.SetParentAsCurrent(true);
+				return;
+			}
 			devDept.Eyeshot.Entities.Entity ent2 = this.vp.Blocks[bR.BlockName].Entities[entUmc2];
 			if ((ent2.MaterialName == null)) {
 				this.vp.SetParentAsCurrent(true);
@@ -45,6 +49,7 @@ int entUmc = this.vp.GetEntityUnderMouseCursor(Globals.mousepos, true);
 				devDept.Eyeshot.Entities.Mesh meshEnt = ((devDept.Eyeshot.Entities.Mesh)(ent2));
 				meshEnt.ApplyMaterial(mat.Name, devDept.Geometry.textureMappingType.Cylindrical, uScale, vScale);
 			}
+			img.Dispose();
 			this.vp.SetParentAsCurrent(true);
 			this.vp.Refresh();
 			this.vp.Entities.Regen();
