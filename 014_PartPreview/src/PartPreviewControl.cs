@@ -46,6 +46,7 @@ namespace PartPreview
         private double myZR = "0".ToDouble();
         private Queue q = new Queue();
         private int[] gs_lyrs = new int[] { };
+        private ToolTip entityToolTip = null;
 
         //Constructor
         public PartPreviewControl()
@@ -359,6 +360,7 @@ namespace PartPreview
                     vp.SetCurrent(blockRef, true); // use same ent as current ent
 
                     int subEntitiesIndex = vp.GetEntityUnderMouseCursor(e.Location, true);
+                    if (subEntitiesIndex == -1) { vp.SetParentAsCurrent(true); return; }
                     Entity subEnt = vp.Blocks[blockRef.BlockName].Entities[subEntitiesIndex];
 
                     vp.SetParentAsCurrent(true); // goes back to previous current
@@ -366,7 +368,7 @@ namespace PartPreview
                     info = string.Format("{0} ({1})", subEnt.LayerName, subEnt.GetType().Name);
                 }
 
-                var ttip = new ToolTip();
+                var ttip = entityToolTip ?? (entityToolTip = new ToolTip());
                 ttip.ShowAlways = true;
                 ttip.SetToolTip(vp, info);
             }
