@@ -85,7 +85,7 @@ namespace PartPreview
             // Save to settings
             Properties.Settings.Default.materialpage = current_page;
             Properties.Settings.Default.materialoffset = page_offset;
-            Properties.Settings.Default.materialsize = page_size;
+            Properties.Settings.Default.materialsize = ComboBox1.Text.ToInt32();
             Properties.Settings.Default.materiallist = this.lstEnts.SelectedIndex;
             Properties.Settings.Default.Save();
         }
@@ -132,14 +132,21 @@ namespace PartPreview
                     {
                         if ((System.IO.Directory.GetFiles(swatchespath).Count() != 0 & System.IO.File.Exists(manifestpath)))
                         {
-                            var doc = new XmlDocument();
-                            doc.Load(manifestpath);
-                            if (doc.SelectNodes("enterprise/data/swatches").Count != 0)
+                            try
                             {
-                                listboxitem li = new listboxitem();
-                                li.Text = doc.SelectNodes("enterprise/name")[0].InnerText;
-                                li.Tag = ent_folder;
-                                ents.Add(li);
+                                var doc = new XmlDocument();
+                                doc.Load(manifestpath);
+                                if (doc.SelectNodes("enterprise/data/swatches").Count != 0)
+                                {
+                                    listboxitem li = new listboxitem();
+                                    li.Text = doc.SelectNodes("enterprise/name")[0].InnerText;
+                                    li.Tag = ent_folder;
+                                    ents.Add(li);
+                                }
+                            }
+                            catch (Exception)
+                            {
+                                Globals.logger.Error(string.Format("Invalid manifest: {0}", manifestpath));
                             }
                         }
                     }
@@ -215,10 +222,8 @@ namespace PartPreview
         /// <returns></returns>
         public Image FastLoad(string path)
         {
-            using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(path)))
-            {
-                return Image.FromStream(ms);
-            }
+            MemoryStream ms = new MemoryStream(File.ReadAllBytes(path));
+            return Image.FromStream(ms);
         }
 
         /// <summary>
@@ -259,13 +264,21 @@ namespace PartPreview
                 {
                     if (mat.TextureImage == null)
                     {
-                        imgMat.Images.Add((Image)CreateMaterialSphere(mat).GetThumbnailImage(64, 64, null, IntPtr.Zero).Clone());
+                        using (Bitmap sphereImg = CreateMaterialSphere(mat))
+                        using (Image sphereThumb = sphereImg.GetThumbnailImage(64, 64, null, IntPtr.Zero))
+                        {
+                            imgMat.Images.Add((Image)sphereThumb.Clone());
+                        }
 
                     }
 
                     else
                     {
-                        imgMat.Images.Add((Image)mat.TextureImage.ToImage().GetThumbnailImage(64, 64, null, IntPtr.Zero).Clone());
+                        using (Image texImg = mat.TextureImage.ToImage())
+                        using (Image texThumb = texImg.GetThumbnailImage(64, 64, null, IntPtr.Zero))
+                        {
+                            imgMat.Images.Add((Image)texThumb.Clone());
+                        }
 
                     }
 
@@ -430,14 +443,19 @@ namespace PartPreview
             Properties.Settings.Default.materialsize =  ComboBox1.Text.ToInt32();
             page_size = ComboBox1.Text.ToInt32();
             page_offset = 0;
+            page = 1;
 
             if (btnClear.Enabled == false)
             {
+                if (dt != null)
+                    pages = (int)Math.Ceiling(Convert.ToDecimal(dt.Rows.Count) / page_size);
                 this.LoadPage();
             }
 
             else
             {
+                if (myArr != null)
+                    pages = (int)Math.Ceiling(Convert.ToDecimal(myArr.Length) / page_size);
                 this.LoadSearchPage();
             }
             Properties.Settings.Default.Save();
@@ -501,6 +519,8 @@ namespace PartPreview
 
             try
             {
+                if (dt == null)
+                    return;
                 this.Cursor = Cursors.WaitCursor;
                 var results = dt.Select("filename LIKE '*" + EscapeLikeValue(search_text) + "*'");
 
@@ -515,6 +535,7 @@ namespace PartPreview
                     this.page_offset = 0;
                     page = 0;
                     pages = 0;
+                    this.Cursor = Cursors.Default;
                     this.imgMat.Images.Clear();
                     this.lvwMats.Clear();
                     this.lvwMats.LargeImageList = this.imgMat;
@@ -525,7 +546,7 @@ namespace PartPreview
                 {
                     this.page_offset = 0;
                     page = (int)Math.Ceiling(Convert.ToDecimal((page_offset + page_size) / page_size));
-                    pages = (int)Math.Ceiling(Convert.ToDecimal(myArr.Length / ComboBox1.Text.ToInt32()));
+                    pages = (int)Math.Ceiling(Convert.ToDecimal(myArr.Length) / ComboBox1.Text.ToInt32());
                     this.LoadSearchPage();
                 }
                 lblPages.Text = string.Format("Page: {0} of {1}", page, pages);
@@ -545,7 +566,7 @@ namespace PartPreview
             if (btnClear.Enabled == false)
             {
 
-                if (!(page_offset + page_size < swatch_filepaths.Length))
+                if (!(page_offset < swatch_filepaths.Length))
                 {
                     page_offset = swatch_filepaths.Length - page_size;
 
@@ -557,7 +578,7 @@ namespace PartPreview
 
             else
             {
-                if (!(page_offset + page_size < myArr.Length))
+                if (!(page_offset < myArr.Length))
                 {
                     page_offset = myArr.Length - page_size;
                 }
@@ -570,6 +591,7 @@ namespace PartPreview
 
         private void btnBack_Click(object sender, EventArgs e)
         {
+            page_size = ComboBox1.Text.ToInt32();
             page_offset = page_offset - page_size;
             if (!(page_offset > 0))
             {
@@ -628,7 +650,7 @@ namespace PartPreview
                 page_offset = 0;
                 page_size = ComboBox1.Text.ToInt32();
                 page = (int)Math.Ceiling(Convert.ToDecimal((page_offset + page_size) / page_size));
-                pages = (int)Math.Ceiling(Convert.ToDecimal(dt.Rows.Count / ComboBox1.Text.ToInt32()));
+                pages = (int)Math.Ceiling(Convert.ToDecimal(dt.Rows.Count) / ComboBox1.Text.ToInt32());
                 lblPages.Text = string.Format("Page: {0} of {1}", page, pages);
                 LoadPage();
             }
@@ -674,7 +696,9 @@ namespace PartPreview
                     if (System.IO.File.Exists(image_file))
                     {
                         Image f = this.FastLoad(image_file);
-                        Image fC = (Image)f.GetThumbnailImage(64, 64, null, IntPtr.Zero).Clone();
+                        Image fThumb = f.GetThumbnailImage(64, 64, null, IntPtr.Zero);
+                        Image fC = (Image)fThumb.Clone();
+                        fThumb.Dispose();
                         imgMat.Images.Add(fC);
                         f.Dispose();
 
@@ -761,7 +785,9 @@ namespace PartPreview
                     if (System.IO.File.Exists(image_file))
                     {
                         Image f = this.FastLoad(image_file);
-                        Image fC = (Image)f.GetThumbnailImage(64, 64, null, IntPtr.Zero).Clone();
+                        Image fThumb = f.GetThumbnailImage(64, 64, null, IntPtr.Zero);
+                        Image fC = (Image)fThumb.Clone();
+                        fThumb.Dispose();
                         imgMat.Images.Add(fC);
                         f.Dispose();
 

@@ -175,6 +175,8 @@ namespace PartPreview.Tests
                     list.SelectedIndex = 1; Seen();
                     list.SelectedIndex = 2; Seen();
                     Get<Button>(f, "btnNext").PerformClick(); Seen();
+                    Get<Button>(f, "btnNext").PerformClick(); Seen();
+                    Get<Button>(f, "btnBack").PerformClick(); Seen();
                     Get<TextBox>(f, "txtSearch").Text = "Oak";
                     Call(f, "TextBox1_KeyUp", null, null);
                     seen.Add(string.Join(",", mats.Items.Cast<ListViewItem>().Select(i => i.Text.Substring(0, 3)).Distinct()) + " " + mats.Items.Count);
@@ -185,7 +187,7 @@ namespace PartPreview.Tests
                 Item("ToolStripMenuItem1").PerformClick(); // Set Material
             }
             finally { PMPointer.SaveDataPath(old); }
-            Assert.Equal(new[] { "1 Page: 1 of 1", "23 Page: 1 of 1", "50 Page: 1 of 2", "60 Page: 2 of 2", "Oak 10" }, seen);
+            Assert.Equal(new[] { "1 Page: 1 of 1", "23 Page: 1 of 1", "50 Page: 1 of 3", "50 Page: 2 of 3", "10 Page: 3 of 3", "50 Page: 2 of 3", "Oak 10" }, seen);
             var seat = vp.Blocks["CHAIR"].Entities.Where(e => e.LayerName == "SEAT").ToList();
             Assert.Equal(picked, Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
         }
