@@ -62,6 +62,7 @@ namespace scaleTools
                 for (int i = 0; i < ids.Length; i++)
                 {
                     ObjectId id = ids[i];
+                    scaleFactor = 0;
                     double origScaleFactor = 0;
                     using (Transaction tr = doc.TransactionManager.StartTransaction())
                     {

@@ -49,12 +49,14 @@ namespace Program.Tests.scaleTools
         [Fact]
         public void ScaleBlocks_TakesThePickFirstSetOnceAndEnterLeavesTheScale()
         {
-            string dwg = Drawing(out string[] inserts, 1, 1);
-            // The block selected before the command is scaled to 3; the next commands ask for their own block: Half halves
-            // it, and Enter at the scale prompt (whose default is not in use) leaves it as it was.
-            Acad.Run(dwg, "NETLOAD", typeof(global::scaleTools.Methods).Assembly.Location, "SELECT " + inserts[0], "scaleBlocks", "3",
+            string dwg = Drawing(out string[] inserts, 1, 1, -1);
+            // The blocks selected before the command: the first is scaled to 3, the mirrored one after it is left as it is; the
+            // next commands ask for their own block: Half halves it, and Enter at the scale prompt (whose default is not in use)
+            // leaves it as it was.
+            Acad.Run(dwg, "NETLOAD", typeof(global::scaleTools.Methods).Assembly.Location, "SELECT " + inserts[0] + " " + inserts[2], "scaleBlocks", "3",
                 "scaleBlocks", inserts[1], "Half", "scaleBlocks", inserts[1], "");
             Assert.Equal(3, Acad.Get<BlockReference>(inserts[0]).ScaleFactors.X, 6);
+            Assert.Equal(-1, Acad.Get<BlockReference>(inserts[2]).ScaleFactors.X, 6);
             Assert.Equal(0.5, Acad.Get<BlockReference>(inserts[1]).ScaleFactors.X, 6);
         }
     }
