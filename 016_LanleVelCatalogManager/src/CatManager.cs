@@ -157,6 +157,12 @@ namespace LanleVel.CatalogManager
                 return this.Open(Enterprises, Catalogs, Test_Catalogs, Manifest, Price_List, showManager);
             }
 
+            if (resMissing)
+            {
+                this.CloseProgressBar(ref frmProg);
+                return false;
+            }
+
             var updated = Globals.Lib.GetUpdated(ref frmProg);
             this.CloseProgressBar(ref frmProg);
             if (updated != null)

@@ -157,6 +157,11 @@ namespace LanleVel.CatalogManager.Tests
             Assert.True(cm.Open(Ent(), Cat(false), null, Manifest("1.0.08"), Lst(), true));
             Assert.Equal(2, windows);
             Assert.Equal(new Dictionary<long, string> { { 10L, "1.0.0 zone 2" } }, ActiveCatalogs());
+
+            Globals.Lib = null; // the next start finds no catalogs on the server
+            onForm = f => f.DialogResult = DialogResult.OK;
+            Assert.False(cm.Check(Ent(), Cat(false).Clone(), null));
+            Assert.Contains("Catalogs are missing on the server.", shown);
         }
     }
 }
