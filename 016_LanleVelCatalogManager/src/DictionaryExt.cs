@@ -9,7 +9,7 @@ namespace LanleVel.CatalogManager
         public static bool ContainsPair<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
         {
             TValue val;
-            return dictionary.TryGetValue(key, out val) && val.Equals(value);
+            return dictionary.TryGetValue(key, out val) && EqualityComparer<TValue>.Default.Equals(val, value);
         }
     }
 }
