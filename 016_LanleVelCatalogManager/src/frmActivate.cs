@@ -10,7 +10,7 @@ namespace LanleVel.CatalogManager
     public partial class frmActivate : C1.Win.Ribbon.C1RibbonForm
     {
         DataTable dt;
-        Color myColor;
+        Color myColor = SystemColors.GrayText;
         public frmActivate(DataTable _dt)
         {
             InitializeComponent();
@@ -71,8 +71,8 @@ namespace LanleVel.CatalogManager
                     }
                 }
 
-                int _verticalScrollBarWidth = SystemInformation.VerticalScrollBarWidth / (int)Mitavan.Lib.UI.DPI.GetDpiScaleForControl(this.c1TrueDBGrid1);
-                int _clientWidth = this.c1TrueDBGrid1.ClientSize.Width / (int)Mitavan.Lib.UI.DPI.GetDpiScaleForControl(this.c1TrueDBGrid1);
+                int _verticalScrollBarWidth = (int)(SystemInformation.VerticalScrollBarWidth / Mitavan.Lib.UI.DPI.GetDpiScaleForControl(this.c1TrueDBGrid1));
+                int _clientWidth = (int)(this.c1TrueDBGrid1.ClientSize.Width / Mitavan.Lib.UI.DPI.GetDpiScaleForControl(this.c1TrueDBGrid1));
 
                 // Calculate the remaining space
                 int remainingSpace = _clientWidth - totalColumnWidth - _verticalScrollBarWidth;
@@ -117,31 +117,31 @@ namespace LanleVel.CatalogManager
                     break;
                 case "DISABLE":
                     break;
-                case "CAT_NAME":
+                case "Catalog":
                     if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor =  myColor;
                     }
                     break;
-                case "CAT_CODE":
+                case "Code":
                     if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
                     }
                     break;
-                case "VER":
+                case "Version":
                     if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
                     }
                     break;
-                case "START_DATE":
+                case "Start Date":
                     if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
                     }
                     break;
-                case "END_DATE":
+                case "End Date":
                     if (Convert.ToInt32(this.c1TrueDBGrid1[e.Row, "DISABLE"]) == 2)
                     {
                         e.CellStyle.ForeColor = myColor;
@@ -152,19 +152,21 @@ namespace LanleVel.CatalogManager
 
         private void button5_Click(object sender, EventArgs e)
         {
-            frmDate frm = new frmDate();
-            var res = frm.ShowDialog();
-            if (res == DialogResult.OK)
+            using (frmDate frm = new frmDate())
             {
-                LanleVel.CatalogManager.Properties.Settings.Default.remindme = true;
-                LanleVel.CatalogManager.Properties.Settings.Default.reminddate = frm.dtpDate.Value;
-                LanleVel.CatalogManager.Properties.Settings.Default.Save();
-                DialogResult = DialogResult.Cancel;
-            }
-            else
-            {
-                LanleVel.CatalogManager.Properties.Settings.Default.remindme = false;
-                LanleVel.CatalogManager.Properties.Settings.Default.Save();
+                var res = frm.ShowDialog();
+                if (res == DialogResult.OK)
+                {
+                    LanleVel.CatalogManager.Properties.Settings.Default.remindme = true;
+                    LanleVel.CatalogManager.Properties.Settings.Default.reminddate = frm.dtpDate.Value;
+                    LanleVel.CatalogManager.Properties.Settings.Default.Save();
+                    DialogResult = DialogResult.Cancel;
+                }
+                else
+                {
+                    LanleVel.CatalogManager.Properties.Settings.Default.remindme = false;
+                    LanleVel.CatalogManager.Properties.Settings.Default.Save();
+                }
             }
         }
 
