@@ -193,6 +193,14 @@ namespace prideRa
                 }
                 this.newJigPosition = newJigPosition;
             }
+            else
+            {
+                if (this.newJigPosition == curPPR.Value)
+                {
+                    return SamplerStatus.NoChange;
+                }
+                this.newJigPosition = curPPR.Value;
+            }
             insertPn.rotationBasePoint = curPPR.Value;
             return SamplerStatus.OK;
         }
