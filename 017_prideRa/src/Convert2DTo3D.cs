@@ -142,7 +142,7 @@ namespace prideRa
                 }
 
                 ProgressMeter pm = new ProgressMeter();
-                int objectCount = newobjectIds.Count;
+                int objectCount = (objectIdBlockList != null) ? objectIdBlockList.Length : res.Value.Count;
                         
                 // Start the meter    
                 pm.Start("Converting to 3D");
@@ -207,7 +207,7 @@ namespace prideRa
                                   if (psEntity != null && psAcCommon.Methods.isThisAProjectSymbol(psEntity.Id))
                                     {
                                         // Convert to 3d from block with attributes
-                                        Convert3DFromBlockAttributes(psEntity, br, db, ps, allAttributeTagsAndValues);
+                                        isSupported = Convert3DFromBlockAttributes(psEntity, br, db, ps, allAttributeTagsAndValues);
                                     }
 
                                 // Convert to 3d from block with XData
@@ -568,7 +568,8 @@ namespace prideRa
                     var blockRefFrom = (Entity)tr.GetObject(objectId, OpenMode.ForWrite, false);
                     var copyToBlockRef = (Entity)blockRefFrom.Clone();
 
-                    tr.CopyFrom(copyToBlockRef);
+                    btr.AppendEntity(copyToBlockRef);
+                    tr.AddNewlyCreatedDBObject(copyToBlockRef, true);
                 }
                 tr.Commit();
             }
@@ -762,6 +763,7 @@ namespace prideRa
                     ObjectId btrId = ObjectId.Null;
                     BlockTableRecord btr = new BlockTableRecord();
 
+                    bool isNewBlock = !bt.Has(blockName);
                     if (!bt.Has(blockName))
                     {
                         btr.Name = blockName;
@@ -779,7 +781,10 @@ namespace prideRa
 
                     ObjectIdCollection objIdCol2 = new ObjectIdCollection(idArray);
                     IdMapping map2 = new IdMapping();
-                    db.DeepCloneObjects(objIdCol2, btrId, map2, false);
+                    if (isNewBlock)
+                    {
+                        db.DeepCloneObjects(objIdCol2, btrId, map2, false);
+                    }
 
                     foreach (ObjectId id1 in idArray)
                     {
@@ -839,8 +844,12 @@ namespace prideRa
             {
                 ed.WriteMessage(er.Message);
             }
+            finally
+            {
+                docLock.Dispose();
+            }
 
-            return br.Id;
+            return br != null ? br.Id : ObjectId.Null;
         }
 
         public static ObjectId insertOutPnGuts(string psPlacementOptionsValue, string blockName, string psEnterpriseCode, string[] values, Point3d point, double degrees)

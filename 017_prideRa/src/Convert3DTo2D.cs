@@ -103,7 +103,7 @@ namespace prideRa
                     bool flg = false;
 
                     ProgressMeter progressMeter = new ProgressMeter();
-                    int count = newobjectIds.Count;
+                    int count = psr.Value.Count;
                     progressMeter.Start("Converting to 2D");
                     progressMeter.SetLimit(count);
 
