@@ -102,6 +102,7 @@ namespace prideRa
 
             Line topLine = new Line(centerLine1.StartPoint, centerLine2.StartPoint);
             draw.Geometry.Draw(topLine);
+            topLine.Dispose();
 
             pt1 = nordeTix.GeomExt.Polar(centerLine1.StartPoint, dirRun, strtOffset);
 
@@ -109,6 +110,7 @@ namespace prideRa
 
             topLine = new Line(pt1, pt2);
             draw.Geometry.Draw(topLine);
+            topLine.Dispose();
 
             Point3d sp = pt1;
             for (int i =0; i< pnls;i++)
@@ -117,12 +119,16 @@ namespace prideRa
                 pt2 = nordeTix.GeomExt.Polar(pt1, dirRise_1, tdpth);
                 topLine = new Line(pt1, pt2);
                 draw.Geometry.Draw(topLine);
+                topLine.Dispose();
 
                 sp = pt1;
             }
 
             topLine = new Line(centerLine1.EndPoint, centerLine2.EndPoint);
             draw.Geometry.Draw(topLine);
+            topLine.Dispose();
+            centerLine1.Dispose();
+            centerLine2.Dispose();
 
             return true;
         }
