@@ -121,6 +121,10 @@ namespace prideRa
                     }
                     tr.Commit();
 
+                    DataGridView grid = new DataGridView();
+                    grid.Dock = DockStyle.Fill;
+                    grid.DataSource = dt;
+                    this.Controls.Add(grid);
                 }
                 catch (Autodesk.AutoCAD.Runtime.Exception ex)
                 {
