@@ -177,6 +177,7 @@ namespace prideRa
         private void btnPlace_Click(object sender, EventArgs e)
         {
             makeInsertion = true;
+            CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
             CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
             ManufactureInformation mfcInfo = new ManufactureInformation();
             if (isTextChanged)
@@ -185,16 +186,10 @@ namespace prideRa
                 {
                     string input = pn = txtPartNumber.Text.ToString();
 
-                    lstPartNumber.Items.Add(input);
-
-                    int idx = lstPartNumber.Items.Count - 1;
-                    lstPartNumber.SetSelected(idx, true);
-                    //Update the list in the registry
                     mfcInfo.Code = "";
                     mfcInfo.CatalogInfo.Code = "";
-                    mfcInfo.PartInformation.Name = lstPartNumber.Text.ToString();
+                    mfcInfo.PartInformation.Name = input;
 
-                    SaveToRegFolder();
                     insertPn.skipInserting = false;
                     bool s = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
                     if (!s)
@@ -208,6 +203,12 @@ namespace prideRa
                         makeInsertion= false;
                         return;
                     }
+                    lstPartNumber.Items.Add(input);
+
+                    int idx = lstPartNumber.Items.Count - 1;
+                    lstPartNumber.SetSelected(idx, true);
+                    //Update the list in the registry
+                    SaveToRegFolder();
                     SortPartNumbers();
                 }
             }
@@ -273,6 +274,7 @@ namespace prideRa
             RegistryKey hnd = Registry.CurrentUser.OpenSubKey(OemPn.regFolder, true);
             if (hnd == null) hnd = Registry.CurrentUser.CreateSubKey(OemPn.regFolder);
             if (hnd != null) Common.Methods.deleteRegistrySubKeys(hnd, "lstPartNumber");
+            if (hnd != null) hnd.Close();
             txtPartNumber.Focus();
             txtPartNumber.Select(txtPartNumber.Text.Length, 0);
             isTextFocused = true;
@@ -334,6 +336,7 @@ namespace prideRa
         /// <param name="e"></param>
         private void lstPartNumber_DoubleClick(object sender, EventArgs e)
         {
+            CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
             CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
             ManufactureInformation mfc2 = new ManufactureInformation();
 
@@ -390,9 +393,10 @@ namespace prideRa
         {
             if (txtPartNumber.Text != "")
             {
+                CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
                 CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
                 ManufactureInformation mfc = new ManufactureInformation();
-                DragDropControl dd = new DragDropControl();
+                DragDropControl dd = this;
                 runFromDD = true;
 
                 mfc.Code = "";
