@@ -72,9 +72,9 @@ namespace prideRa
 
         public static Bitmap GetBitmap(Entity ent, Size size, System.Drawing.Color backgroundColor,GraphicsKernel gk)
         {
-            // This bitmap is replaced by the result of RenderToImage, and the requested size
+            // The bitmap comes from RenderToImage, and the requested size
             // reaches the render through device.OnSize.
-            Bitmap bit = new Bitmap(size.Width, size.Height);
+            Bitmap bit = null;
             using (var view = new Autodesk.AutoCAD.GraphicsSystem.View())
             {
                 using (var device =GraphicsManager.CreateAutoCADOffScreenDevice(gk))
