@@ -150,7 +150,10 @@ namespace prideRa
             }
             catch (System.Exception ex)
             { MessageBox.Show("Problems occurred: " + ex.ToString()); }
-
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -197,6 +200,8 @@ namespace prideRa
                 CatalogPalette.psPaletteSet.Visible = false;
             }
 
+            ProgressMeter ps_ProgressBar = null;
+
             try
             {
                 // A DXF start filter of "INSERT" limits the selection to block references, which
@@ -225,7 +230,7 @@ namespace prideRa
                 CreateDataBase();
 
                 //Progress meter
-                ProgressMeter ps_ProgressBar = new ProgressMeter();
+                ps_ProgressBar = new ProgressMeter();
 
                 // Set the maximum number of ticks in the progress bar
                 int tickmax = idArray.Length;
@@ -593,10 +598,8 @@ namespace prideRa
                                     if (txt == ".") { txt = ""; }
                                     partData.Tag5 = txt;
                                     partData.ListPrice = mfginfoReturned.PartInformation.ListPrice;
-                                    // The extended price starts equal to one unit's price whatever
-                                    // the quantity; it is recomputed as quantity times list price
-                                    // only when a later block increments this row.
-                                    partData.ListPriceExtended = partData.ListPrice;
+                                    // The extended price is the quantity times one unit's price.
+                                    partData.ListPriceExtended = partData.Quantity * partData.ListPrice;
                                     // InsertItemData returns the new row's ID, which becomes the
                                     // foreign key for the block link and the option rows.
                                     catalogId = spDB.InsertItemData(partData);
@@ -656,20 +659,20 @@ namespace prideRa
                                             // so each code takes the next description, prompt and
                                             // price in turn when the loop conditions let it; id,
                                             // ip and pb only move forward.
-                                            while (id < stringDescription[id].Count())
+                                            while (id < stringDescription.Length)
                                             {
                                                 optionData.Description = stringDescription[id].ToString();
                                                 id++;
-                                                while (ip < stringPrompt[ip].Count())
+                                                while (ip < stringPrompt.Length)
                                                 {
                                                     optionData.Prompt = stringPrompt[ip].ToString();
                                                     ip++;
-                                                    while (pb < stringPrice[pb].Count())
+                                                    while (pb < stringPrice.Length)
                                                     {
-                                                        // The price text must parse as a number;
+                                                        // A non-empty price text must parse as a number;
                                                         // double.Parse throws FormatException otherwise, and
                                                         // that exception is not caught in this method.
-                                                        optionData.Price = double.Parse(stringPrice[pb].ToString());
+                                                        optionData.Price = string.IsNullOrEmpty(stringPrice[pb]) ? 0.0 : double.Parse(stringPrice[pb].ToString());
                                                         pb++;
                                                         break;
                                                     }
@@ -843,6 +846,7 @@ namespace prideRa
                 ps_DisplayFromDB.TotalListPrice(TotalListPrice);
 
                 ps_ProgressBar.Stop();
+                ps_ProgressBar = null;
 
                 // Modal, so the code below runs only after the dialog closes; the grid and
                 // IdArrayXData stay in the static fields for the update methods.
@@ -858,6 +862,8 @@ namespace prideRa
             finally
             {
                 acTrans.Dispose();
+                ps_ProgressBar?.Stop();
+                con.Close();
                 runEQC = false;
             }
         }
@@ -1121,6 +1127,7 @@ namespace prideRa
             finally
             {
                 con.Close();
+                acTrans.Dispose();
             }
         }
 
@@ -1205,6 +1212,7 @@ namespace prideRa
             finally
             {
                 con.Close();
+                acTrans.Dispose();
             }
         }
 
@@ -1277,6 +1285,7 @@ namespace prideRa
             finally
             {
                 con.Close();
+                acTrans.Dispose();
             }
         }
 
@@ -1300,6 +1309,7 @@ namespace prideRa
             {
                 // The codes read below come from the first selected row, and the option cells are
                 // written to that same row.
+                if (dataGridView.SelectedRows.Count == 0) return;
                 DataGridViewRow row = dataGridView.SelectedRows[0];
 
                 //Get selected part number
@@ -1418,10 +1428,9 @@ namespace prideRa
                     string[] stringDescription = strDescription.Split(splitComma);
                     string[] stringPrice = strPrice.Split(splitComma);
 
-                    // The ID used for the database rewrite comes from the row holding the current
-                    // cell, which is not necessarily the selected row whose cells were updated
-                    // above.
-                    row = dataGridView.CurrentCell.OwningRow;
+                    // The ID used for the database rewrite comes from the selected row whose cells
+                    // were updated above.
+                    row = dataGridView.SelectedRows[0];
                     string ID = row.Cells["ID"].Value.ToString();
 
                     //Update SQLite
@@ -1462,6 +1471,11 @@ namespace prideRa
             }
             catch (System.Exception ex)
             { MessageBox.Show("Problems occurred: " + ex.ToString()); }
+            finally
+            {
+                con.Close();
+                acTrans.Dispose();
+            }
         }
         //==============================================================================
     }

@@ -16,9 +16,9 @@ namespace prideRa.EditTests
     {
         static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
 
-        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes, and a
-        // symbol TABLE of part table if one is named; a text.
-        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN", string table = null)
+        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE, quantity attributes,
+        // and a symbol TABLE of part table if one is named; a text.
+        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN", string table = null, string quantity = "1")
         {
             string path = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".dwg");
             using (var db = new Database(true, true))
@@ -30,7 +30,7 @@ namespace prideRa.EditTests
                     var symbols = new System.Collections.Generic.List<string>();
                     foreach (string name in table == null ? new[] { "DESK" } : new[] { "DESK", "TABLE" })
                     {
-                        string[] tags = { "PSPN", name == "DESK" ? part : table, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", "1" };
+                        string[] tags = { "PSPN", name == "DESK" ? part : table, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", quantity };
                         var btr = new BlockTableRecord { Name = name };
                         bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
                         var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
@@ -284,6 +284,20 @@ namespace prideRa.EditTests
             {
                 c.Open();
                 Assert.Equal("ED-100 2.0 510.0 1020.0 B7", cmd.ExecuteScalar());
+            }
+        }
+
+        // EQC of one symbol whose quantity attribute is 2: its line in the spec file is 2 at twice the unit price.
+        [Fact]
+        public void EqcPricesTheSymbolsQuantity()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", quantity: "2");
+            WithCatalog(() => Behind(drawing, "LoadXDataToPS.SelectXData", desks[0], "close"));
+            using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.GetTempPath() + "SimpleDataBase.pmx;Password=<db-password>"))
+            using (var cmd = new System.Data.SQLite.SQLiteCommand("SELECT PART_NUM || ' ' || QTY || ' ' || LIST_PRICE || ' ' || LIST_PRICE_EXT FROM ITEM_DATA", c))
+            {
+                c.Open();
+                Assert.Equal("ED-100 2.0 510.0 1020.0", cmd.ExecuteScalar());
             }
         }
 
