@@ -47,9 +47,15 @@ namespace prideRa
                     {
                         Database dbToImporto = null;
                         dbToImporto = new Database(false, true);
-                        dbToImporto.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, $"{tempPath}{"log.txt"}");
-                        acCurDb.Insert(symbol2d, dbToImporto, false);
-                        dbToImporto.Dispose();
+                        try
+                        {
+                            dbToImporto.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, $"{tempPath}{"log.txt"}");
+                            acCurDb.Insert(symbol2d, dbToImporto, false);
+                        }
+                        finally
+                        {
+                            dbToImporto.Dispose();
+                        }
                         using (ResultBuffer rbBlockIcon = new ResultBuffer())
                         {
                             rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
@@ -69,7 +75,6 @@ namespace prideRa
 
                             dbToImporto.DxfIn(file.FullName, $"{tempPath}{"log.txt"}");
                             acCurDb.Insert("nogra", dbToImporto, false);
-                            dbToImporto.Dispose();
                             using (ResultBuffer rbBlockIcon = new ResultBuffer())
                             {
                                 rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
@@ -80,6 +85,10 @@ namespace prideRa
                         catch (System.Exception)
                         {
                             MessageBox.Show("nogra.dxf file not find");
+                        }
+                        finally
+                        {
+                            dbToImporto.Dispose();
                         }
                     }
                 }
@@ -99,7 +108,7 @@ namespace prideRa
                         {
                             rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
                             rbBlockIcon.Add(new TypedValue((int)5005, uniqueSpSymbol3D));
-                            nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
+                            if (nordeTix.Methods.isAutoCAD()) nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                         }
                     }
                 }
@@ -119,7 +128,7 @@ namespace prideRa
                         if (dialogResult == System.Windows.Forms.DialogResult.OK)
                         {
                             psCommon.registry.psPlacementOptionSet("2D");
-                            makePnBlockDefMethod(psPlacementOptionsValue, acActiveDoc, acCurDb, acTrans, acBlkTbl, CatalogPaletteControl.CatalogCode, CatalogPaletteControl.EnterpriseCode, psSyladsSymbols, symbol2d, symbol3d, uniqueSpSymbol3D, blockName, updateBlockDefinition);
+                            makePnBlockDefMethod("2D", acActiveDoc, acCurDb, acTrans, acBlkTbl, CatalogPaletteControl.EnterpriseCode, CatalogPaletteControl.CatalogCode, psSyladsSymbols, symbol2d, symbol3d, uniqueSpSymbol3D, blockName, updateBlockDefinition);
                             check2D = true;
                             psCommon.registry.psPlacementOptionSet("2D3D");
                         }
@@ -168,6 +177,7 @@ namespace prideRa
                 ObjectId idb = getNonErasedTableRecordId(acBlkTbl.Id, uniqueSpSymbol3D);
                 acBlkRef3d = new BlockReference(new Point3d(), idb);
                 if (layerTools.Methods.existLayer(ps3dLayerName)) acBlkRef3d.Layer = ps3dLayerName;
+                if (psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue)) acBlkRef3d.Dispose();
 
                 IdMapping acIdMap = new IdMapping();
                 acCurDb.DeepCloneObjects(ids2dAttr, acCurDb.CurrentSpaceId, acIdMap, false);
