@@ -61,9 +61,15 @@ namespace prideRa
               Database acSrcDb = null;
 
               acSrcDb = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
-              acSrcDb.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, psLogFilepath + "log.txt");
-              acCurDb.Insert(symbol2d, acSrcDb, false);
-              acSrcDb.Dispose();
+              try
+              {
+                acSrcDb.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, psLogFilepath + "log.txt");
+                acCurDb.Insert(symbol2d, acSrcDb, false);
+              }
+              finally
+              {
+                acSrcDb.Dispose();
+              }
 
               // Add blockicon command for each new block definition
               using (ResultBuffer acRbBlk = new ResultBuffer())
@@ -110,7 +116,8 @@ namespace prideRa
                 acRbBlk.Add(new TypedValue((int)LispDataType.Text, uniqueSpSymbol3D));
 
                 // Execute the commands to build the preview icon
-                acedCmd(acRbBlk.UnmanagedObject);
+                if (isAutoCAD())
+                  acedCmd(acRbBlk.UnmanagedObject);
               }
             }
           }
@@ -157,7 +164,7 @@ namespace prideRa
             if (result == DialogResult.OK)
             {
               psCommon.registry.psPlacementOptionSet("2D");
-              makePnBlockDefMethod(psPlacementOptionsValue, acActiveDoc, acCurDb, acTrans, acBlkTbl, CatalogPaletteControl.CatalogCode, CatalogPaletteControl.EnterpriseCode, psSyladsSymbols, symbol2d, symbol3d, uniqueSpSymbol3D, blockName, updateBlockDefinition);
+              makePnBlockDefMethod("2D", acActiveDoc, acCurDb, acTrans, acBlkTbl, CatalogPaletteControl.CatalogCode, CatalogPaletteControl.EnterpriseCode, psSyladsSymbols, symbol2d, symbol3d, uniqueSpSymbol3D, blockName, updateBlockDefinition);
               check2D = true;
               psCommon.registry.psPlacementOptionSet("2D3D");
             }
@@ -218,6 +225,8 @@ namespace prideRa
         // Assign the layer of the original block
         if (layerTools.Methods.existLayer(symbol3dLayer))
           blockRef3d.Layer = symbol3dLayer;
+        if (psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue))
+          blockRef3d.Dispose();
 
         IdMapping iMap = new IdMapping();
         acCurDb.DeepCloneObjects(ids, acCurDb.CurrentSpaceId, iMap, false);
