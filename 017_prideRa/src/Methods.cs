@@ -1080,9 +1080,7 @@ namespace prideRa
 
             if (intValues.Length > 0)
                 for (int i = 0; i < intValues.Length; i++)
-                    if (dordeLin.Wall.defaultWallHeights.Contains(
-                        intValues[i]) &&
-                        !values.Contains(intValues[i]))
+                    if (!values.Contains(intValues[i]))
                     {
                         values = (double[])Common.Methods.ResizeArray(
                             values, values.Length + 1);
@@ -1403,6 +1401,7 @@ namespace prideRa
 
                                 e.Context.DrawContext.Geometry.Draw(
                                     polyLine01);
+                                polyLine01.Dispose();
 
                                 Polyline polyLine02 =
                                     new Polyline(2);
@@ -1415,6 +1414,7 @@ namespace prideRa
                                 polyLine02.Highlight();
                                 e.Context.DrawContext.Geometry.Draw(
                                     polyLine02);
+                                polyLine02.Dispose();
                             }
                         }
                     }
@@ -1513,6 +1513,8 @@ namespace prideRa
                 if (wallHeightForm.DialogResult == System.Windows.Forms.DialogResult.OK &&
                     wallHeightForm.wallHeight > 0)
                     returnValue = wallHeightForm.wallHeight;
+
+                wallHeightForm.Dispose();
             }
             else
                 returnValue = a;
@@ -2070,7 +2072,8 @@ namespace prideRa
                 int activemCodeCount = activeMfrCode.Count();
                 string activeCode = "";
 
-                activeCode = activeMfrCode[activeManufactureIndex];
+                if (activeManufactureIndex >= 0)
+                    activeCode = activeMfrCode[activeManufactureIndex];
 
                 Debug.WriteLine("EnterpriseCode: " + EnterpriseCode);
 				Debug.WriteLine("CatalogCode: " + CatalogCode);
@@ -2251,6 +2254,8 @@ namespace prideRa
                 else
                     regKey.SetValue(
                         chkbxDrawJambs.Name, 0.ToString());
+
+                regKey.Close();
             }
 
             return valueToSave;
@@ -2628,6 +2633,8 @@ namespace prideRa
                 }
                 catch
                 { }
+                finally
+                { regJamb.Close(); }
             }
 
             chkbxDrawJambs.Checked = true;
