@@ -19,7 +19,7 @@ namespace prideRa
         public static double reqAngle;
         public static void ShowNumInc()
         {
-            NumInc numInc = new NumInc();
+            using (NumInc numInc = new NumInc())
             {
                 DialogResult result = numInc.ShowDialog();
                 if (result == DialogResult.OK)
@@ -154,6 +154,7 @@ namespace prideRa
                     // drag with changing outlines
                     GeometryJig geometryJig = new GeometryJig(no, borderType, borderEntities, dbText);
                     PromptResult promptResult = editor.Drag(geometryJig);
+                    while (promptResult.Status == PromptStatus.Keyword) promptResult = editor.Drag(geometryJig);
                     res = promptResult.Status;
                     if ((res != PromptStatus.OK) && (res != PromptStatus.Keyword)) return;
                     tr.Commit();
@@ -212,7 +213,6 @@ namespace prideRa
                 Autodesk.AutoCAD.GraphicsInterface.WorldGeometry geometry = draw.Geometry;
                 if (geometry != null)
                 {
-                    Point3d MidPoint = StandardFunctions.GetEntityCenter(dbText.GeometricExtents);
                     dbText.Position = currentPosition;
                     if(no.TextAlignment !="Left")
                     {
@@ -221,6 +221,7 @@ namespace prideRa
                     }
                     dbText.AdjustAlignment(dbText.Database);
                     dbText.Rotation = reqAngle;
+                    Point3d MidPoint = StandardFunctions.GetEntityCenter(dbText.GeometricExtents);
                     geometry.Draw(dbText);
 
                     if (reqBorder == BorderType.Circle)
@@ -249,8 +250,8 @@ namespace prideRa
                         // fixed value
                         double x1fix = textBoxExtents.MinPoint.X - (no.BorderFixedWidth / 2);
                         double y1fix = textBoxExtents.MinPoint.Y - (no.BorderFixedHeight / 2);
-                        double x2fix = textBoxExtents.MaxPoint.X + (no.BorderFixedHeight / 2);
-                        double y2fix = textBoxExtents.MaxPoint.Y + (no.BorderFixedWidth / 2);
+                        double x2fix = textBoxExtents.MaxPoint.X + (no.BorderFixedWidth / 2);
+                        double y2fix = textBoxExtents.MaxPoint.Y + (no.BorderFixedHeight / 2);
 
                         Autodesk.AutoCAD.DatabaseServices.Line bottomSide = borderEntities[0] as Autodesk.AutoCAD.DatabaseServices.Line;
                         Autodesk.AutoCAD.DatabaseServices.Line rightSide = borderEntities[1] as Autodesk.AutoCAD.DatabaseServices.Line;
@@ -360,9 +361,9 @@ namespace prideRa
                             Autodesk.AutoCAD.DatabaseServices.Arc leftSide = borderEntities[2] as Autodesk.AutoCAD.DatabaseServices.Arc;
                             Autodesk.AutoCAD.DatabaseServices.Arc rightSide = borderEntities[3] as Autodesk.AutoCAD.DatabaseServices.Arc;
                             topSide.StartPoint = new Point3d(dbText.GeometricExtents.MinPoint.X - no.BorderFixedWidth / 2, dbText.GeometricExtents.MaxPoint.Y + no.BorderFixedHeight / 2, 0);
-                            topSide.EndPoint = new Point3d(dbText.GeometricExtents.MaxPoint.X + no.BorderFixedHeight / 2, dbText.GeometricExtents.MaxPoint.Y + no.BorderFixedWidth / 2, 0);
-                            bottomSide.StartPoint = new Point3d(dbText.GeometricExtents.MaxPoint.X + no.BorderFixedHeight / 2, dbText.GeometricExtents.MinPoint.Y - no.BorderFixedWidth / 2, 0);
-                            bottomSide.EndPoint = new Point3d(dbText.GeometricExtents.MinPoint.X - no.BorderFixedHeight / 2, dbText.GeometricExtents.MinPoint.Y - no.BorderFixedWidth / 2, 0);
+                            topSide.EndPoint = new Point3d(dbText.GeometricExtents.MaxPoint.X + no.BorderFixedWidth / 2, dbText.GeometricExtents.MaxPoint.Y + no.BorderFixedHeight / 2, 0);
+                            bottomSide.StartPoint = new Point3d(dbText.GeometricExtents.MaxPoint.X + no.BorderFixedWidth / 2, dbText.GeometricExtents.MinPoint.Y - no.BorderFixedHeight / 2, 0);
+                            bottomSide.EndPoint = new Point3d(dbText.GeometricExtents.MinPoint.X - no.BorderFixedWidth / 2, dbText.GeometricExtents.MinPoint.Y - no.BorderFixedHeight / 2, 0);
                             leftSide.Center = new Point3d(dbText.GeometricExtents.MinPoint.X - no.BorderFixedWidth / 2, (dbText.GeometricExtents.MaxPoint.Y + dbText.GeometricExtents.MinPoint.Y) / 2, 0);
                             leftSide.Radius = ((dbText.GeometricExtents.MaxPoint.Y + no.BorderFixedHeight) - dbText.GeometricExtents.MinPoint.Y) / 2;
                             leftSide.StartAngle = Math.PI / 2;
