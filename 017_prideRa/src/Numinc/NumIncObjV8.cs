@@ -355,7 +355,12 @@ namespace prideRa.Numinc
                         {
                             if (sb[i] == 'A' && incrementVal == -1)
                             {
-                                sb[i] = (char)(sb[i] + incrementVal);
+                                if ((i - 1) < 0)
+                                {
+                                    break;
+                                }
+                                sb[i] = 'Z';
+                                sb[i - 1] = (char)(Convert.ToUInt16(sb[i - 1]) + incrementVal);
                             }
                             else
                             {
@@ -376,6 +381,18 @@ namespace prideRa.Numinc
                             else
                             {
                                 carryFlag = true;
+                            }
+                        }
+                        else if (incrementVal == -1 && sb[i] == '@')
+                        {
+                            sb[i] = 'Z';
+                            if ((i - 1) >= 0)
+                            {
+                                sb[i - 1] = (char)(Convert.ToUInt16(sb[i - 1]) + incrementVal);
+                            }
+                            else
+                            {
+                                sb.Remove(0, 1);
                             }
                         }
                         else
@@ -438,7 +455,7 @@ namespace prideRa.Numinc
                             var shiftedCharVal = Convert.ToUInt16(sb1[j]) + 1;
                             if (shiftedCharVal > 90)
                             {
-                                if (shiftedCharVal == 91 && sb[0] != 'z')
+                                if (shiftedCharVal == 91 && !value.All(c => c == 'z' || c == 'Z'))
                                 {
                                     char[] valueChar = value.ToCharArray();
                                     string value_2 = ""; //nondg
@@ -450,7 +467,7 @@ namespace prideRa.Numinc
                                         if (Char.IsLetter(valueChar[k]))
                                         {
                                             string data = System.Convert.ToString(valueChar[k]);
-                                            if (data == "z")
+                                            if (data == "z" || data == "Z")
                                             {
                                                 charListNonDg.Add("a");
                                             }
@@ -458,11 +475,11 @@ namespace prideRa.Numinc
                                             {
                                                 value_2 = IncrementAlphaNumericValue(data);
 
-                                                if (valueChar[k + 1] == 'z')
+                                                if (value.Substring(k + 1).All(c => c == 'z' || c == 'Z'))
                                                 {
-                                                    value_3 = "a";
+                                                    value_3 = value.Substring(k + 1).Replace('z', 'a').Replace('Z', 'A');
 
-                                                    String valueOut = value_2 + value_3;
+                                                    String valueOut = value.Substring(0, k) + value_2 + value_3;
                                                     return valueOut;
 
                                                 }
@@ -511,6 +528,16 @@ namespace prideRa.Numinc
                             }
                             else
                             {
+                                int p = sb.Length - 1;
+                                while (p >= 0 && (sb[p] == '9' || sb[p] == 'z' || sb[p] == 'Z'))
+                                    p--;
+                                if (p >= 0)
+                                {
+                                    sb[p]++;
+                                    for (int q = p + 1; q < sb.Length; q++)
+                                        sb[q] = sb[q] == '9' ? '0' : (sb[q] == 'z' ? 'a' : 'A');
+                                    return new string(sb);
+                                }
                                 if (shiftedCharVal == 58 && sb[0] != 'z')
                                 {
                                     char[] valueChar = value.ToCharArray();

@@ -144,6 +144,14 @@ namespace prideRa.EditTests
             }
         }
 
+        // NumInc's label A19 is followed by A20.
+        [Fact]
+        public void NumIncIncrementsALetteredNumber()
+        {
+            Run(Drawing(out string[] desks, out string text), "NumInc", "set Middle A19", "click btnOK", "5,5", "10,10", "");
+            Assert.Equal(new[] { "A19", "A20" }, ModelSpace<DBText>().Select(t => t.TextString).Where(t => t != "note"));
+        }
+
         // NumInc's circle border is drawn around the placed number.
         [Fact]
         public void NumIncDrawsTheCircleAroundTheNumber()
