@@ -134,6 +134,7 @@ namespace prideRa
                 OptionCopy.chkBxTag4ToValue = (int)rKey.GetValue("chkBxTag4To", 1);
                 OptionCopy.chkBxTag5ToValue = (int)rKey.GetValue("chkBxTag5To", 1);
                 OptionCopy.rdBtnEntireDrawingValue = (int)rKey.GetValue("rdBtnEntireDrawing", 1);
+                rKey.Close();
             }
 
             // Setting Checked raises CheckedChanged only when the value actually changes. The
@@ -207,8 +208,8 @@ namespace prideRa
                 setChkBxTag5To(false);
             }
 
-            if (valid.str(OptionCopy.selectedPartPn)) txtbxPartNumberTo.Text = OptionCopy.psToCopy.partNumber;
-            else txtbxPartNumberTo.Text = OptionCopy.selectedPartPn;            
+            if (valid.str(OptionCopy.selectedPartPn)) txtbxPartNumberTo.Text = OptionCopy.selectedPartPn;
+            else txtbxPartNumberTo.Text = OptionCopy.psToCopy.partNumber;            
 
             // The combo lists come from OptionCopy's attribute value arrays. Items.Contains
             // compares strings exactly, so the source part's catalog code is preselected only on a
@@ -482,6 +483,7 @@ namespace prideRa
                 pKey.SetValue("chkBxTag4To", OptionCopy.chkBxTag4ToValue);
                 pKey.SetValue("chkBxTag5To", OptionCopy.chkBxTag5ToValue);               
                 pKey.SetValue("rdBtnEntireDrawing", OptionCopy.rdBtnEntireDrawingValue);
+                pKey.Close();
             }
             #endregion
         }

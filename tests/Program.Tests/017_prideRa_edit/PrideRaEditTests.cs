@@ -404,6 +404,32 @@ namespace prideRa.EditTests
             Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
         }
 
+        // optionCopy to a picked target part: the picked symbol's part (TC-200) is the target that the form shows and applies
+        // to; the source's other symbol (ED-100) keeps its options.
+        [Fact]
+        public void OptionCopyAppliesToThePickedTargetPart()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200");
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(desks[0], 16)), 0), OpenMode.ForRead);
+                    psAcCommon.Methods.setOptionAttributeValues(tr, br, "\\,\\F2");
+                    tr.Commit();
+                }
+                db.SaveAs(drawing, DwgVersion.Current);
+            }
+            try
+            {
+                WithCatalog(() => Behind(drawing, "OptionCopy.optionCopyMethod", desks[0], "set chkBxPartNumberTo true", "click btnPartNumber", desks[2],
+                    "set rdBtnEntireDrawing true", "click btnApply"));
+            }
+            finally { OptionCopy.selectedPartPn = null; }
+            Assert.Equal(("\\,\\F1", "\\,\\F2"), (Att(desks[1], "PSON"), Att(desks[2], "PSON")));
+        }
+
         // optionView: optionViewForm's edits of the picked symbol (tag 1, options, rotation, scale) are written to it; the
         // form shows again until cancelled.
         [Fact]
