@@ -307,6 +307,7 @@ namespace prideRa
                                     }
                                     else if (frmOpt.DialogResult == DialogResult.Cancel)
                                         keepGoing = false;
+                                    frmOpt.Dispose();
                                     break;
                             }
                         } while (keepGoing == true);
