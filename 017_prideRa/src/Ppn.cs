@@ -40,6 +40,7 @@ namespace prideRa
                 {
                     Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
                     ObjectId symbolId = blockTools.Methods.getBlockTableRecordId(symbolName, doc.Database);
+                    if (symbolId.Equals(ObjectId.Null)) symbolId = blockTools.Methods.getBlockTableRecordId(symbol3DName, doc.Database);
                     if (!symbolId.Equals(ObjectId.Null))
                     {
                         using (Transaction acTrans = doc.TransactionManager.StartTransaction())
