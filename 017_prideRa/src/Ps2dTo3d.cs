@@ -25,6 +25,8 @@ namespace prideRa
         public static void ps2dTo3dMethod()
         {
             psCursorPartInfo.psCursorInfoOff();
+            try
+            {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
 
@@ -123,10 +125,10 @@ namespace prideRa
                 }
                 if (Enumerable.Count(doneSolid3ds) > 0)
                 {
-                    for (int i = 0; i < doneSolid3ds.Length; i++)
+                    int i = 0;
                     {
                         Solid3d myCylinder1 = (Solid3d)acTrans.GetObject(doneSolid3ds[i], OpenMode.ForWrite);
-                        for (int j = 0; j < doneSolid3ds.Length; j++)
+                        for (int j = 1; j < doneSolid3ds.Length; j++)
                         {
                             if (i != j)
                             {
@@ -135,6 +137,7 @@ namespace prideRa
                                 // Boolean unite the second solid with
                                 // the first
                                 myCylinder1.BooleanOperation(BooleanOperationType.BoolUnite, nextItem);
+                                nextItem.Erase();
 
                             }
                         }
@@ -142,7 +145,11 @@ namespace prideRa
                 }
                 acTrans.Commit();
             }
-            psCursorPartInfo.psCursorInfoOn();
+            }
+            finally
+            {
+                psCursorPartInfo.psCursorInfoOn();
+            }
         }
         public static ObjectId drawPoly(Transaction acTrans, BlockTableRecord btr, Point3d a, Point3d b, Point3d c, Point3d d, double bottomElevation, double topElevation, double height)
         {
@@ -189,7 +196,7 @@ namespace prideRa
         {
             DBObjectCollection curves = new DBObjectCollection();
             DBObjectCollection objs = new DBObjectCollection();
-            Region region = new Region();
+            Region region = null;
             if (pline3d != null)
                 objs.Add(pline3d);
             else if (pline2d != null)
@@ -198,6 +205,8 @@ namespace prideRa
             region = (Region)curves[0];
             Solid3d sol = new Solid3d();
             sol.Extrude(region, height, 0.0);
+            foreach (DBObject curve in curves)
+                curve.Dispose();
             btr.AppendEntity(sol);
             acTrans.AddNewlyCreatedDBObject(sol, true);
 

@@ -570,7 +570,7 @@ namespace prideRa.EditTests
         static string[] BlockNames() => ModelSpace<BlockReference>().Select(b => b.Name).ToArray();
 
         // ps2dTo3d makes each wall of an L (two walls drawn with dordeLin's psDrawWalls) a solid of its length, width and
-        // height, standing on the floor, and unites them (the solid united into the other is left empty); psSolidToMesh
+        // height, standing on the floor, and unites them (the solid united into the other is erased); psSolidToMesh
         // covers the picked solid with faces.
         [Fact]
         public void Ps2dTo3dAndSolidToMesh()
@@ -578,8 +578,8 @@ namespace prideRa.EditTests
             Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "100,0", "100,100", "",
                 "ps2dTo3d", "psSolidToMesh", "last");
             Solid3d[] solids = ModelSpace<Solid3d>();
-            Assert.Equal(2, solids.Length);
-            Extents3d wall = solids[1].GeometricExtents;
+            Assert.Single(solids);
+            Extents3d wall = solids[0].GeometricExtents;
             Assert.Equal((0.0, -4.5, 0.0, 104.5, 100.0, dordeLin.Methods.getWallHeight(ModelSpace<Line>()[0].ObjectId)),
                 (Math.Round(wall.MinPoint.X, 9) + 0, Math.Round(wall.MinPoint.Y, 9), Math.Round(wall.MinPoint.Z, 9) + 0, Math.Round(wall.MaxPoint.X, 9), Math.Round(wall.MaxPoint.Y, 9), Math.Round(wall.MaxPoint.Z, 9)));
             Face[] faces = ModelSpace<Face>();
