@@ -128,6 +128,8 @@ namespace Program.Tests.MitavanLib
                 {
                     bom.AddPartData(new PartEntryData { EnterpriseCode = "ABC", PartNumber = "DESK-1", Quantity = 2 });
                     Assert.Equal(1, bom.GetRowCount());
+                    bom.AddRowData(new global::Snowplow.Tracker.Models.Contexts.GenericContext().SetSchema("iglu:com.mitavan.analytics.cil/bill_of_materials_entry/jsonschema/1-0-0").Add("part_number", "LAMP-2").Build());
+                    Assert.Equal(2, bom.GetRowCount());
                     Assert.True(bom.Submit());
                     Assert.Equal(0, bom.GetRowCount());
                 }
@@ -137,6 +139,7 @@ namespace Program.Tests.MitavanLib
             Assert.Contains("\"total_list\":345.5", Base64Url((string)ev["ue_px"]));
             string cx = Base64Url((string)ev["cx"]);
             Assert.Contains("\"part_number\":\"DESK-1\"", cx);
+            Assert.Contains("\"part_number\":\"LAMP-2\"", cx);
             Assert.DoesNotContain("ABC123", cx);
         }
 
@@ -174,12 +177,13 @@ namespace Program.Tests.MitavanLib
             string dir = Path.Combine(Path.GetTempPath(), "pmx-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string sif = Path.Combine(dir, "in.sif"), pmx = Path.Combine(dir, "out.pmx");
-            File.WriteAllText(sif, "SF=in.sif\r\nST=Office\r\nPN=DESK-1\r\nPD=Desk\r\nQT=2\r\nPL=100\r\nON=OAK\r\nOD=Oak top\r\nAN=Note\r\nAD=Left\r\nPN=CHAIR\r\nQT=4\r\n");
+            File.WriteAllText(sif, "SF=in.sif\r\nST=Office\r\nPN=DESK-1\r\nPD=Desk\r\nQT=2\r\nPL=100\r\nON=OAK\r\nOD=Oak top\r\nAN=Note\r\nAD=Left\r\nPN=CHAIR\r\nPD=Chair, seat H=18\r\nQT=4\r\n");
             Assert.True(Mitavan.Lib.IO.PMXExporter.ExportMitavanSifToPMX(sif, Path.Combine(dir, "temp.pmx"), pmx));
             var db = new LanleVel.Specification.Database(pmx);
             Assert.Equal("Office", db.GetProjectInformationClass().ProjectName);
             var items = db.GetItemDataList();
             Assert.Equal(new[] { "DESK-1|2|200", "CHAIR|4|0" }, items.Select(i => i.PartNumber + "|" + i.Quantity + "|" + i.ListPriceExtended));
+            Assert.Equal("Chair, seat H=18", items[1].PartDescription);
             Assert.Equal("OAK|Oak top", db.GetOptionList(items[0].ID.ToString()).Select(o => o.Code + "|" + o.Description).Single());
             Assert.Equal("Note|Left", db.GetAttributeList(items[0].ID.Value).Select(a => a.Note + "|" + a.Description).Single());
         }

@@ -52,12 +52,17 @@ namespace FlexGridX.Tests
             Check(() => g.Cols[1].Name, () => g.DragCol(1, 3));
             Assert.Equal(7, undone);
             Assert.Equal(7, redone);
+            Check(() => g.Cols.Count, () => g.Cols.Count += 3); // several columns added at once
 
             g.MaximumUndoOperationCount = 2;
             for (int i = 0; i < 4; i++) g[2, "PART_NUM"] = "V" + i;
             Assert.Equal(2, g.UndoRedoManager.UndoStackCount);
             g.PerformUndo(); g.PerformUndo(); g.PerformUndo();
             Assert.Equal("V1", g[2, "PART_NUM"]);
+            System.Action<object[]> set = v => g[3, "PART_NUM"] = v[0];
+            g.ExecuteCommand(ReversibleCommand.CreateCommand(set, set, new object[] { "N" }, new object[] { g[3, "PART_NUM"] }));
+            g.PerformRedo(); // after a new command there is nothing left to redo
+            Assert.Equal(new object[] { "V1", "N" }, new[] { g[2, "PART_NUM"], g[3, "PART_NUM"] });
         }
 
         // Job 7: the GridExtension helpers over rows, columns and cells.
@@ -79,6 +84,9 @@ namespace FlexGridX.Tests
             Assert.Equal(2, g.Rows.Where(r => r.Index >= 2).Count());
             Assert.Equal(3, g.Rows.LastOrDefault(r => true).Index);
             Assert.False(g.Rows.All(r => r.Index > 0));
+            int width = ((Column)g.Cols[0]).Width; // sum the widths, starting from the first column
+            g.Cols.Aggregate((a, b) => { width += ((Column)b).Width; return b; });
+            Assert.Equal(g.Cols.Cast<Column>().Sum(c => c.Width), width);
         }
     }
 }

@@ -440,6 +440,24 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Contains("TC-200", File.ReadAllText(export));
         }
 
+        // Job 6: a part dragged out of the search results is priced in the catalog's default zone, the zone it goes out with.
+        [Fact]
+        public void Dragging_a_found_part_out_prices_it_in_the_default_zone()
+        {
+            var ds = new DataSet();
+            ds.ReadXml(active);
+            ds.Tables["cat"].Rows[0]["PriceZone"] = 2;
+            ds.WriteXml(active, XmlWriteMode.WriteSchema);
+            control.ReloadInformation();
+            control.SearchByPart();
+            Search(control, "TC-");
+            ListView found = Find<ListView>("partlistView");
+            EndDragSoon(control);
+            Call(control, "generic_ItemDrag", found, new ItemDragEventArgs(MouseButtons.Left, found.Items[1]));
+            var dragged = (ManufactureInformation)control.DraggedItem;
+            Assert.Equal(("TC-200", 2, 150.0), (dragged.PartInformation.Name, dragged.PartInformation.PriceZone, dragged.PartInformation.ListPrice));
+        }
+
         // Job 7: the rest of the caller's API: data path, a part's catalog level found in the tree, layouts saved and restored,
         // batch pricing of a list (a line of a catalog that is not active comes back with its error), temp files cleared.
         [Fact]
@@ -540,8 +558,13 @@ namespace Program.Tests.EnterpriseManagerControl
             string file = Path.Combine(dir, "line.xml");
             ManufactureInformation line = Line("TC-100", "F1");
             line.Code = "ACM";
+            line.PartInformation.PartOptions[0].Material = "Gold";
+            line.PartInformation.PartOptions[0].UserEnteredText = "Navy wool";
+            line.PartInformation.OptionsComplete = 1;
             new XMLGenerator("", "").Export(line, "");
             File.Copy(global::EnterpriseManagerControl.v8.Utilities.GetMFGExportFile(CatalogReaderControl.CallingApplicationEnum.AutoCAD), file, true);
+            ManufactureInformation read = new XMLGenerator("", "").Import(file); // the file read back keeps what was written
+            Assert.Equal(("Gold", "Navy wool", 1), (read.PartInformation.PartOptions.Single().Material, read.PartInformation.PartOptions.Single().UserEnteredText, read.PartInformation.OptionsComplete));
             control.PriceLine(file);
             ManufactureInformation priced = changed.Single(c => c != null);
             Assert.Equal(("TC-100", 510.0, "F1"), (priced.PartInformation.Name, priced.PartInformation.ListPrice, priced.PartInformation.PartOptions.Single().Code));

@@ -18,7 +18,10 @@ namespace dordeLin.Tests
         static readonly string Plugin = typeof(dordeLin.Methods).Assembly.Location;
 
         // Each wall: two lines (a→b and the same moved by offset), tagged wallSegment, each naming the other, height 96.
-        static string Drawing(out List<string> handles, params (Point3d a, Point3d b, Vector3d offset)[] walls)
+        static string Drawing(out List<string> handles, params (Point3d a, Point3d b, Vector3d offset)[] walls) => Drawing(new Entity[0], out handles, walls);
+
+        // The same, with other entities drawn after the walls.
+        static string Drawing(Entity[] others, out List<string> handles, params (Point3d a, Point3d b, Vector3d offset)[] walls)
         {
             handles = new List<string>();
             string path = Path.Combine(Path.GetTempPath(), "dordeLin-" + Guid.NewGuid().ToString("N") + ".dwg");
@@ -42,6 +45,7 @@ namespace dordeLin.Tests
                         handles.Add(l1.Handle.ToString());
                         handles.Add(l2.Handle.ToString());
                     }
+                    foreach (Entity e in others) { ms.AppendEntity(e); tr.AddNewlyCreatedDBObject(e, true); }
                     tr.Commit();
                 }
                 db.SaveAs(path, DwgVersion.Current);
@@ -105,6 +109,15 @@ namespace dordeLin.Tests
             Assert.Equal(4.5, Methods.getWallWidth(inner, outer), 6);
         }
 
+        // The outer corner of this wall lies on the origin and is trimmed as any other.
+        [Fact]
+        public void DrawWallsTrimsACornerAtTheOrigin()
+        {
+            Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "4.5,100", "4.5,4.5", "100,4.5", "");
+            LineAt(0, 100, 0, 0);
+            LineAt(0, 0, 100, 0);
+        }
+
         // A wall whose end is picked at its start point has no length: the command ends with nothing drawn.
         [Fact]
         public void DrawWallsEndsWithoutDrawingAZeroLengthWall()
@@ -152,11 +165,13 @@ namespace dordeLin.Tests
             Assert.All(all, e => Assert.Equal(e.e is Line ? "ArWall" : "ArDoor", e.e.Layer));
         }
 
+        // A circle touches the broken wall at the start point.
         [Fact]
         public void DrawWallsLeavesTheBrokenWallItsOwnHeight()
         {
-            string dwg = Drawing(out _, W(0, 0, 200, 0, 0, -4.5));
-            Run(dwg, "psDrawWalls", "set cmbbxWidth 4.5", "set cmbbxHeight 132", "set chkbxBreak true", "click btnApply", "100,0", "100,100", "");
+            string dwg = Drawing(new Entity[] { new Circle(new Point3d(100, 10, 0), Vector3d.ZAxis, 10) }, out _, W(0, 0, 200, 0, 0, -4.5));
+            string output = Run(dwg, "psDrawWalls", "set cmbbxWidth 4.5", "set cmbbxHeight 132", "set chkbxBreak true", "click btnApply", "100,0", "100,100", "");
+            Assert.DoesNotContain("Exception", output);
             Assert.Equal(132, Methods.getWallHeight(LineAt(104.5, 0, 104.5, 100).ObjectId), 6);
             Assert.Equal(96, Methods.getWallHeight(LineAt(104.5, 0, 200, 0).ObjectId), 6);
         }
@@ -180,10 +195,10 @@ namespace dordeLin.Tests
             Run(dwg, "psDrawDoors", "set cmbbxWidth 36", "set cmbbxHeight 80", "click btnApply", h[0], "100,0");
             var all = Entities();
             Assert.Single(all, e => e.e is Polyline2d && e.tag.StartsWith("Door"));
-            Line left = LineAt(0, 0, 64, 0), right = LineAt(102, 0, 200, 0);
-            Assert.Equal(LineAt(0, -4.5, 64, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(left.ObjectId));
-            Assert.Equal(LineAt(102, -4.5, 200, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(right.ObjectId));
-            Line jamb = LineAt(64, -4.5, 64, 0), otherJamb = LineAt(102, -4.5, 102, 0);
+            Line left = LineAt(0, 0, 62, 0), right = LineAt(100, 0, 200, 0);
+            Assert.Equal(LineAt(0, -4.5, 62, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(left.ObjectId));
+            Assert.Equal(LineAt(100, -4.5, 200, -4.5).Handle.ToString(), Methods.getOtherWallLineHandle(right.ObjectId));
+            Line jamb = LineAt(62, -4.5, 62, 0), otherJamb = LineAt(100, -4.5, 100, 0);
             Assert.True(Methods.isWallOpeningJamb(jamb.ObjectId));
             Assert.Equal(otherJamb.ObjectId, Methods.getOtherWallLineObjectId(jamb.ObjectId));
             Assert.Equal(jamb.ObjectId, Methods.getOtherWallLineObjectId(otherJamb.ObjectId));
@@ -212,9 +227,13 @@ namespace dordeLin.Tests
         [Fact]
         public void WallDataCommandsChangeAndReportHeightAndWidth()
         {
-            string dwg = Drawing(out var h, W(0, 0, 100, 0, 0, -6.5));
+            // psGetWallWidth cancelled, then on a line that is no wall, ends without an exception.
+            var line = new Line(new Point3d(0, 50, 0), new Point3d(100, 50, 0));
+            string dwg = Drawing(new Entity[] { line }, out var h, W(0, 0, 100, 0, 0, -6.5));
             string output = Run(dwg, "OSMODE", "33", "psChangeWallHeight", h[0], "set cmbbxHeight 120", "click btnApply",
+                "psGetWallWidth", "(command)", "psGetWallWidth", line.Handle.ToString(),
                 "psGetWallWidth", h[1], "psListWallHeights", "psFindOtherWallLine", h[0], "0,0");
+            Assert.DoesNotContain("Exception", output);
             Assert.Equal(120, Methods.getWallHeight(Id(h[0])), 6);
             Assert.Equal(120, Methods.getWallHeight(Id(h[1])), 6);
             Assert.Contains("Wall width: 6.5", output);

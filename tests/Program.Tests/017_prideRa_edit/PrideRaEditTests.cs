@@ -16,9 +16,9 @@ namespace prideRa.EditTests
     {
         static readonly string Plugin = typeof(prideRa.Commands).Assembly.Location;
 
-        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE attributes, and a
-        // symbol TABLE of part table if one is named; a text.
-        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN", string table = null)
+        // Two project symbols DESK (handles in desks) with part, catalogue, enterprise, options, tag, TYPE, quantity attributes,
+        // and a symbol TABLE of part table if one is named; a text.
+        static string Drawing(out string[] desks, out string text, string part = "DESK-1", string catalog = "HMI1", string enterprise = "HMI", string options = "\\,\\FIN", string table = null, string quantity = "1")
         {
             string path = Path.Combine(Path.GetTempPath(), "prideRaEdit-" + Guid.NewGuid().ToString("N") + ".dwg");
             using (var db = new Database(true, true))
@@ -30,7 +30,7 @@ namespace prideRa.EditTests
                     var symbols = new System.Collections.Generic.List<string>();
                     foreach (string name in table == null ? new[] { "DESK" } : new[] { "DESK", "TABLE" })
                     {
-                        string[] tags = { "PSPN", name == "DESK" ? part : table, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", "1" };
+                        string[] tags = { "PSPN", name == "DESK" ? part : table, "PSMC", catalog, "PSEC", enterprise, "PSON", options, "TAG1", "A", "TYPE", "C:\\old\\desk.typ", "PSUT1", "", "PSUT2", "", "PSUT3", "", "PSQT", quantity };
                         var btr = new BlockTableRecord { Name = name };
                         bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
                         var edge = new Line(Point3d.Origin, new Point3d(10, 0, 0));
@@ -142,6 +142,14 @@ namespace prideRa.EditTests
                 Assert.Contains("7", texts);
                 Assert.Contains("8", texts);
             }
+        }
+
+        // NumInc's label A19 is followed by A20.
+        [Fact]
+        public void NumIncIncrementsALetteredNumber()
+        {
+            Run(Drawing(out string[] desks, out string text), "NumInc", "set Middle A19", "click btnOK", "5,5", "10,10", "");
+            Assert.Equal(new[] { "A19", "A20" }, ModelSpace<DBText>().Select(t => t.TextString).Where(t => t != "note"));
         }
 
         // NumInc's circle border is drawn around the placed number.
@@ -287,6 +295,20 @@ namespace prideRa.EditTests
             }
         }
 
+        // EQC of one symbol whose quantity attribute is 2: its line in the spec file is 2 at twice the unit price.
+        [Fact]
+        public void EqcPricesTheSymbolsQuantity()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", quantity: "2");
+            WithCatalog(() => Behind(drawing, "LoadXDataToPS.SelectXData", desks[0], "close"));
+            using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.GetTempPath() + "SimpleDataBase.pmx;Password=<db-password>"))
+            using (var cmd = new System.Data.SQLite.SQLiteCommand("SELECT PART_NUM || ' ' || QTY || ' ' || LIST_PRICE || ' ' || LIST_PRICE_EXT FROM ITEM_DATA", c))
+            {
+                c.Open();
+                Assert.Equal("ED-100 2.0 510.0 1020.0", cmd.ExecuteScalar());
+            }
+        }
+
         // oemPn's part-number dialog (its work past the licence check) finds the part typed in the catalog and places it at
         // the picked point; SXD writes that part's XData (as the search leaves it in insertPn, priced through the catalog
         // reader) onto the picked symbol; GXD prints it; DXD puts it in its table, and the part number edited in its grid is
@@ -380,6 +402,32 @@ namespace prideRa.EditTests
             Assert.Equal(1, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
             Run(drawing, "optionCopyClearRegistry");
             Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
+        }
+
+        // optionCopy to a picked target part: the picked symbol's part (TC-200) is the target that the form shows and applies
+        // to; the source's other symbol (ED-100) keeps its options.
+        [Fact]
+        public void OptionCopyAppliesToThePickedTargetPart()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200");
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(desks[0], 16)), 0), OpenMode.ForRead);
+                    psAcCommon.Methods.setOptionAttributeValues(tr, br, "\\,\\F2");
+                    tr.Commit();
+                }
+                db.SaveAs(drawing, DwgVersion.Current);
+            }
+            try
+            {
+                WithCatalog(() => Behind(drawing, "OptionCopy.optionCopyMethod", desks[0], "set chkBxPartNumberTo true", "click btnPartNumber", desks[2],
+                    "set rdBtnEntireDrawing true", "click btnApply"));
+            }
+            finally { OptionCopy.selectedPartPn = null; }
+            Assert.Equal(("\\,\\F1", "\\,\\F2"), (Att(desks[1], "PSON"), Att(desks[2], "PSON")));
         }
 
         // optionView: optionViewForm's edits of the picked symbol (tag 1, options, rotation, scale) are written to it; the
@@ -522,7 +570,7 @@ namespace prideRa.EditTests
         static string[] BlockNames() => ModelSpace<BlockReference>().Select(b => b.Name).ToArray();
 
         // ps2dTo3d makes each wall of an L (two walls drawn with dordeLin's psDrawWalls) a solid of its length, width and
-        // height, standing on the floor, and unites them (the solid united into the other is left empty); psSolidToMesh
+        // height, standing on the floor, and unites them (the solid united into the other is erased); psSolidToMesh
         // covers the picked solid with faces.
         [Fact]
         public void Ps2dTo3dAndSolidToMesh()
@@ -530,8 +578,8 @@ namespace prideRa.EditTests
             Run(null, "NETLOAD " + typeof(dordeLin.Methods).Assembly.Location, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "0,0", "100,0", "100,100", "",
                 "ps2dTo3d", "psSolidToMesh", "last");
             Solid3d[] solids = ModelSpace<Solid3d>();
-            Assert.Equal(2, solids.Length);
-            Extents3d wall = solids[1].GeometricExtents;
+            Assert.Single(solids);
+            Extents3d wall = solids[0].GeometricExtents;
             Assert.Equal((0.0, -4.5, 0.0, 104.5, 100.0, dordeLin.Methods.getWallHeight(ModelSpace<Line>()[0].ObjectId)),
                 (Math.Round(wall.MinPoint.X, 9) + 0, Math.Round(wall.MinPoint.Y, 9), Math.Round(wall.MinPoint.Z, 9) + 0, Math.Round(wall.MaxPoint.X, 9), Math.Round(wall.MaxPoint.Y, 9), Math.Round(wall.MaxPoint.Z, 9)));
             Face[] faces = ModelSpace<Face>();
