@@ -380,23 +380,29 @@ namespace prideRa.EditTests
             Assert.Contains("User is not authorized", output);
         }
 
+        // Sets the options (PSON) of the symbol with the given handle in the saved drawing.
+        static void SetOptions(string drawing, string handle, string options)
+        {
+            using (var db = new Database(false, true))
+            {
+                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0), OpenMode.ForRead);
+                    psAcCommon.Methods.setOptionAttributeValues(tr, br, options);
+                    tr.Commit();
+                }
+                db.SaveAs(drawing, DwgVersion.Current);
+            }
+        }
+
         // optionCopy: the picked symbol's options (F2) are copied onto every symbol of the drawing (optionCopyForm's choice,
         // kept in the registry); optionCopyClearRegistry removes the kept choices.
         [Fact]
         public void OptionCopyCopiesOptionsAndClearRegistryForgetsTheChoices()
         {
             string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F2");
-            using (var db = new Database(false, true))
-            {
-                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
-                using (Transaction tr = db.TransactionManager.StartTransaction())
-                {
-                    var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(desks[1], 16)), 0), OpenMode.ForRead);
-                    psAcCommon.Methods.setOptionAttributeValues(tr, br, "\\,\\F1");
-                    tr.Commit();
-                }
-                db.SaveAs(drawing, DwgVersion.Current);
-            }
+            SetOptions(drawing, desks[1], "\\,\\F1");
             WithCatalog(() => Behind(drawing, "OptionCopy.optionCopyMethod", desks[0], "set rdBtnEntireDrawing true", "click btnApply"));
             Assert.Equal("\\,\\F2", Att(desks[1], "PSON"));
             Assert.Equal(1, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(OptionCopy.regFolder).GetValue("rdBtnEntireDrawing"));
@@ -410,17 +416,7 @@ namespace prideRa.EditTests
         public void OptionCopyAppliesToThePickedTargetPart()
         {
             string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200");
-            using (var db = new Database(false, true))
-            {
-                db.ReadDwgFile(drawing, FileOpenMode.OpenForReadAndAllShare, false, null);
-                using (Transaction tr = db.TransactionManager.StartTransaction())
-                {
-                    var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(desks[0], 16)), 0), OpenMode.ForRead);
-                    psAcCommon.Methods.setOptionAttributeValues(tr, br, "\\,\\F2");
-                    tr.Commit();
-                }
-                db.SaveAs(drawing, DwgVersion.Current);
-            }
+            SetOptions(drawing, desks[0], "\\,\\F2");
             try
             {
                 WithCatalog(() => Behind(drawing, "OptionCopy.optionCopyMethod", desks[0], "set chkBxPartNumberTo true", "click btnPartNumber", desks[2],
