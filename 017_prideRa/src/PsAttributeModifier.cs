@@ -28,6 +28,7 @@ namespace prideRa
             Document myDoc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
             Database db = myDoc.Database;
             Editor ed = myDoc.Editor;
+            pss = null;
             PromptSelectionResult psrx = myDoc.Editor.SelectImplied();
             if (psrx.Status == PromptStatus.OK)
             {
@@ -60,7 +61,7 @@ namespace prideRa
                 pss = psAcCommon.getpsSymbolHITMethods.getAllSpecificPsBlockReferencesInModelSpaceCollection(myPs.partNumber);
             }
 
-            if (pss.Count > 0)
+            if (pss != null && pss.Count > 0)
             {
                 nordeTix.CommandLine.UndoMark();
                 psAttributeModifierForm addForm = new psAttributeModifierForm();
@@ -70,6 +71,7 @@ namespace prideRa
                 {
                     nordeTix.CommandLine.Undo();
                 }
+                addForm.Dispose();
             }
         }
     }

@@ -185,6 +185,10 @@ namespace prideRa.EditTests
             Run(Drawing(out string[] desks, out string text), "psAttributeModifier", desks[0], "set dgvAttributes[0,1] 3", "click btnApply");
             Assert.Equal(3, Open<AttributeReference>(AttId(desks[1], "PSPN")).Height);
             Assert.Equal(1, Open<AttributeReference>(AttId(desks[1], "TAG1")).Height);
+            // A pre-selection without a project symbol opens no dialog on the symbols of the run before.
+            string output = Run(Drawing(out desks, out text), "SELECT " + text, "psAttributeModifier");
+            Assert.DoesNotContain("[psAttributeModifierForm]", output);
+            Assert.DoesNotContain("Unhandled exception", output);
         }
 
         // updateTypePaths replaces the folder of the TYPE attribute paths with the chosen existing folder.
