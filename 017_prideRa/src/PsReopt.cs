@@ -93,14 +93,14 @@ namespace prideRa
 
                             acTrans.Commit();
                         }
+                        Reoption();
+                        UpdateOptions();
                     }
-                    Reoption();
-                    UpdateOptions();
 
                 }
                 catch(System.Exception Ex)
                 {
-                    acCurDb.WriteMessage("No selected block");
+                    acCurDb.WriteMessage(ps == null ? "No selected block" : "Error" + Ex.Message);
                 }
                 runPsReopt = false;
 

@@ -280,6 +280,10 @@ namespace prideRa.EditTests
             Assert.Equal("\\,\\F2", Att(desks[0], "PSON"));
             Assert.Equal("\\,\\F2\\X9", Att(desks[1], "PSON"));
             Assert.Equal(new[] { "DESK", "DESK" }, BlockNames());
+            // Then a symbol without a catalog code keeps its options: the part of the run before is not written onto it.
+            drawing = Drawing(out desks, out text, "ED-100", "", "ACM", "\\,\\X9");
+            WithCatalog(() => Behind(drawing, "PsReopt.PsReoptBlock", desks[0]));
+            Assert.Equal("\\,\\X9", Att(desks[0], "PSON"));
         }
 
         // EQC: both symbols priced into the spec file as one line (quantity 2, 500.00 + F1 10.00); the tag edited in
