@@ -29,11 +29,15 @@ namespace prideRa
                     DirectoryInfo diTempFolder = Common.Windows.MakeTemporaryFolder();
                     if (diTempFolder.Exists)
                     {
-                        SevenZipExtractor szeExtractor = new SevenZipExtractor(openFileDialog.FileName);
+                        try
+                        {
+                        ReadOnlyCollection<String> lsArchiveFiles;
+                        using (SevenZipExtractor szeExtractor = new SevenZipExtractor(openFileDialog.FileName))
+                        {
+                            szeExtractor.ExtractArchive(diTempFolder.FullName);
 
-                        szeExtractor.ExtractArchive(diTempFolder.FullName);
-
-                        ReadOnlyCollection<String> lsArchiveFiles = szeExtractor.ArchiveFileNames;
+                            lsArchiveFiles = szeExtractor.ArchiveFileNames;
+                        }
                         String sptgsFile = Properties.Settings.Default.sOriginsFilePath;
 
                         if (lsArchiveFiles.Contains(sptgsFile))
@@ -51,7 +55,8 @@ namespace prideRa
                                     if (linesRead != null)
                                     {
                                         FilePathOrigins fpo = new FilePathOrigins(diTempFolder, linesRead);
-                                        psUnZipFilesForm frm = new psUnZipFilesForm(fiZipFile, fpo);
+                                        using (psUnZipFilesForm frm = new psUnZipFilesForm(fiZipFile, fpo))
+                                        {
                                         frm.StartPosition = FormStartPosition.CenterScreen;
                                         // call modal form using AutoCAD exposed method
                                         Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, frm, true);
@@ -82,9 +87,15 @@ namespace prideRa
                                                 if (!fi.Exists) fpo.dwgFile.fileOrigin.CopyTo(fpo.dwgFile.fileDestination.FullName);
                                             }
                                         }
+                                        }
                                     }
                                 }
                             }
+                        }
+                        }
+                        finally
+                        {
+                            diTempFolder.Delete(true);
                         }
                     }
                 }
