@@ -2169,7 +2169,7 @@ namespace prideRa
                 Symbol2D = doc.SelectSingleNode("Manufacturer/Catalog/Part/Drawing2D").InnerText;
                 Symbol3D = doc.SelectSingleNode("Manufacturer/Catalog/Part/Drawing3D").InnerText;
                 Quantity = doc.SelectSingleNode("Manufacturer/Catalog/Part/Quantity").InnerText;
-                if (Convert.ToInt32(Quantity) == 0)
+                if (string.IsNullOrEmpty(Quantity) || Convert.ToInt32(Quantity) == 0)
                 {
                     Quantity = "1";
                 }

@@ -140,7 +140,7 @@ namespace prideRa
                 blockInfoXML.PartRegenerateImage = xml.SelectSingleNode("Manufacturer/Catalog/Part/RegenerateImage").InnerText;
                 blockInfoXML.PartId = xml.SelectSingleNode("Manufacturer/Catalog/Part/Id").InnerText;
                 blockInfoXML.PartQuantity = xml.SelectSingleNode("Manufacturer/Catalog/Part/Quantity").InnerText;
-                if (Convert.ToInt32(blockInfoXML.PartQuantity) == 0) { blockInfoXML.PartQuantity = "1"; }
+                if (string.IsNullOrEmpty(blockInfoXML.PartQuantity) || Convert.ToInt32(blockInfoXML.PartQuantity) == 0) { blockInfoXML.PartQuantity = "1"; }
                 blockInfoXML.PartName = xml.SelectSingleNode("Manufacturer/Catalog/Part/Name").InnerText;
                 blockInfoXML.PartDescription = xml.SelectSingleNode("Manufacturer/Catalog/Part/Description").InnerText;
                 blockInfoXML.PartListPrice = xml.SelectSingleNode("Manufacturer/Catalog/Part/ListPrice").InnerText;
