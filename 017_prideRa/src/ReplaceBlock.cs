@@ -67,7 +67,7 @@ namespace prideRa
             
             if(replaceBlockForm.blnReplaceBlocksWasClicked)
             {
-                replaceBlockOneToMany(); 
+                replaceBlockOneToMany(frmReplace); 
             }
             else
             {
@@ -179,7 +179,7 @@ namespace prideRa
                                             if (br != null && isPartNumberMatched(selectedPartNumber, selectedBlocks[x].partNumber))
                                             {
                                                 ObjectId layoutId = blockTools.Methods.getLayout(db, br.BlockName);
-                                                Layout lo = new Layout();
+                                                Layout lo = null;
                                                 if (!layoutId.IsNull)
                                                 {
                                                     lo = (Layout)trans.GetObject(layoutId, OpenMode.ForRead);
@@ -241,7 +241,7 @@ namespace prideRa
             }
             for (int x = 0, y = 1; x < last50PartNumbers.Length; x++, y++)
             {
-                if (last50PartNumbersSorted[0] == last50PartNumbers[x])
+                if (last50PartNumbersSorted.Count > 0 && last50PartNumbersSorted[0] == last50PartNumbers[x])
                 {
                     x = x + 1;
                 }
@@ -249,20 +249,21 @@ namespace prideRa
                 if (x < last50PartNumbers.Length) last50PartNumbersSorted.Add(last50PartNumbers[x]);
             }
 
-            Common.Methods.saveLast50(OemPn.regFolder, "lstPartNumber", last50PartNumbersSorted[0], last50PartNumbersSorted.ToArray());
+            if (last50PartNumbersSorted.Count > 0) Common.Methods.saveLast50(OemPn.regFolder, "lstPartNumber", last50PartNumbersSorted[0], last50PartNumbersSorted.ToArray());
         }
 
         public static string getNameOfBlockWithoutAttributes(string nameBlock)
         {
             Editor ed = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             Database db = HostApplicationServices.WorkingDatabase;
-            Transaction trans = db.TransactionManager.StartTransaction();
+            using (Transaction trans = db.TransactionManager.StartTransaction())
+            {
+                ObjectId[] blockName = psAcCommon.getPsSymbolMethods.blockName;
+                BlockReference br = (BlockReference)trans.GetObject(blockName[0], OpenMode.ForRead);
+                nameBlock = br.Name;
 
-            ObjectId[] blockName = psAcCommon.getPsSymbolMethods.blockName;
-            BlockReference br = (BlockReference)trans.GetObject(blockName[0], OpenMode.ForRead);
-            nameBlock = br.Name;
-
-            trans.Commit();
+                trans.Commit();
+            }
 
             return nameBlock;
         }
@@ -290,7 +291,7 @@ namespace prideRa
                     if (br != null && br.Name == getNameOfBlockWithoutAttributes(nameBlock))
                     {
                         ObjectId layoutId = blockTools.Methods.getLayout(db, br.BlockName);
-                        Layout lo = new Layout();
+                        Layout lo = null;
                         if (!layoutId.IsNull)
                         {
                             lo = (Layout)trans.GetObject(layoutId, OpenMode.ForRead);
@@ -345,7 +346,7 @@ namespace prideRa
                     if (br != null && br.Name == getNameOfBlockWithoutAttributes(nameBlock))
                     {
                         ObjectId layoutId = blockTools.Methods.getLayout(db, br.BlockName);
-                        Layout lo = new Layout();
+                        Layout lo = null;
                         if (!layoutId.IsNull)
                         {
                             lo = (Layout)trans.GetObject(layoutId, OpenMode.ForRead);
@@ -398,7 +399,7 @@ namespace prideRa
                     if (br != null)
                     {
                         ObjectId layoutId = blockTools.Methods.getLayout(db, br.BlockName);
-                        Layout lo = new Layout();
+                        Layout lo = null;
                         if (!layoutId.IsNull)
                         {
                             lo = (Layout)trans.GetObject(layoutId, OpenMode.ForRead);
@@ -423,10 +424,9 @@ namespace prideRa
             }
         }
 
-        public static void replaceBlockOneToMany()
+        public static void replaceBlockOneToMany(replaceBlockForm frmReplaceBlock)
         {
 
-            replaceBlockForm frmReplaceBlock = new replaceBlockForm();
             string selectedPartNumber = frmReplaceBlock.txtbxSelectedPartNumberValue.Text;
 
 
@@ -449,7 +449,7 @@ namespace prideRa
                                 if (br != null && !isPartNumberMatched(insertPn.fPartNum, selectedBlocks[x].partNumber))
                                 {
                                     ObjectId layoutId = blockTools.Methods.getLayout(db, br.BlockName);
-                                    Layout lo = new Layout();
+                                    Layout lo = null;
                                     if (!layoutId.IsNull)
                                     {
                                         lo = (Layout)trans.GetObject(layoutId, OpenMode.ForRead);
@@ -545,7 +545,10 @@ namespace prideRa
                             }
                         }
                     }
-                    catch { }
+                    catch (System.Exception ex)
+                    {
+                        Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\nUnable to update attributes: " + ex.Message);
+                    }
                 }
             }
         }
@@ -581,7 +584,10 @@ namespace prideRa
                             }
                         }
                     }
-                    catch { }
+                    catch (System.Exception ex)
+                    {
+                        Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\nUnable to update attributes: " + ex.Message);
+                    }
                 }
             }
         }
