@@ -59,6 +59,18 @@ namespace prideRa
                 MessageBox.Show("Please select the file for converting");
                 return;
             }
+            int parsedColumns;
+            if (this.radInsertIntoGrid.Checked == true && !int.TryParse(this.txtNumberOfColumns.Text, out parsedColumns))
+            {
+                MessageBox.Show("Please enter a valid number of columns");
+                return;
+            }
+            double parsedDistance;
+            if (!double.TryParse(this.cmbDistance.Text, out parsedDistance))
+            {
+                MessageBox.Show("Please select the distance between objects");
+                return;
+            }
             this.Hide();
             string ZPN = "";
             string PN = "";
@@ -169,6 +181,12 @@ namespace prideRa
                         {
                             PromptPointOptions opt = new PromptPointOptions("Pick Center Point For Inserting: ");
                             PromptPointResult rs = ed.GetPoint(opt);
+                            if (rs.Status != PromptStatus.OK)
+                            {
+                                runSifToDWG = false;
+                                Cursor.Current = Cursors.Default;
+                                return;
+                            }
                             bPickPoint = false;
 
                             left_X = x = rs.Value.X;

@@ -189,6 +189,20 @@ namespace prideRa.Tests
             Assert.Contains("2 found", list);
         }
 
+        // A SIFTODWG whose point prompt is cancelled places nothing and leaves placing from the palette on.
+        [Fact]
+        public void SifToDwgCancelledAtThePointPlacesNothing()
+        {
+            string sif = Path.Combine(dir, "cancel.sif");
+            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=1" });
+            Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
+            PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "(command)");
+            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                Assert.Empty(((BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead)).Cast<ObjectId>());
+            Assert.False(SifToDWG.runSifToDWG);
+        }
+
         // Each SIFTODWG run names only its own missing parts (NOPE-2, whose symbol is in neither folder), not an earlier
         // command's: after a ZXFLOAD of NOPE-2, a file whose parts are all found completes successfully.
         [Fact]
