@@ -131,12 +131,13 @@ namespace prideRa {
 
                                             // The old reference's position is in the parent copy's
                                             // coordinates, so the new reference lands where the
-                                            // old one was; only position and rotation are carried
-                                            // over.
+                                            // old one was; only position, rotation and scale are
+                                            // carried over.
                                             BlockReference nestedRef = new BlockReference(blkRef.Position, bcNested.ObjectId);
                                             blkClone.AppendEntity(nestedRef);
                                             trans.AddNewlyCreatedDBObject(nestedRef, true);
                                             nestedRef.Rotation = blkRef.Rotation;
+                                            nestedRef.ScaleFactors = blkRef.ScaleFactors;
                                             // Erasing the old reference means the copy no longer
                                             // uses the original nested definition. On a repeat
                                             // pick the old reference is already a copy, so this
@@ -160,14 +161,15 @@ namespace prideRa {
                                     }
 
                                     // The new reference goes into the current space at the hidden
-                                    // block's position and rotation, so it takes the original's
-                                    // place on screen.
+                                    // block's position, rotation and scale, so it takes the
+                                    // original's place on screen.
                                     BlockTableRecord curBlock2 = trans.GetObject(acBlkTbl[blkCloneName], OpenMode.ForRead) as BlockTableRecord;//curBlock
                                     BlockTableRecord currspace2 = trans.GetObject(db.CurrentSpaceId, OpenMode.ForWrite) as BlockTableRecord;
                                     BlockReference b2 = new BlockReference(block.Position, curBlock2.ObjectId);
                                     currspace2.AppendEntity(b2);
                                     trans.AddNewlyCreatedDBObject(b2, true);
                                     b2.Rotation = block.Rotation;
+                                    b2.ScaleFactors = block.ScaleFactors;
                                 }
                             }
 
@@ -443,7 +445,7 @@ namespace prideRa {
                     using (Transaction trans = db.TransactionManager.StartTransaction()) {
                         ObjectId[] idArray = res.Value.GetObjectIds();
                         foreach (ObjectId id in idArray) {
-                            Entity ent = trans.GetObject(id, OpenMode.ForWrite) as Entity;
+                            Entity ent = trans.GetObject(id, OpenMode.ForWrite, false, true) as Entity;
                             BlockReference blk = ent as BlockReference;
                             if (blk != null) {
                                 // A name counts as a copy only if it is longer than the suffix and
@@ -470,7 +472,7 @@ namespace prideRa {
                     using (Transaction trans = db.TransactionManager.StartTransaction()) {
                         ObjectId[] idArray = res.Value.GetObjectIds();
                         foreach (ObjectId id in idArray) {
-                            Entity ent = trans.GetObject(id, OpenMode.ForWrite) as Entity;
+                            Entity ent = trans.GetObject(id, OpenMode.ForWrite, false, true) as Entity;
                             // Every hidden entity is made visible, including ones that were not
                             // hidden by thruViewMethod.
                             if (ent.Visible == false) { //rendiamo visibili anche le blocks reference di PRINT-PLC!
