@@ -1,7 +1,7 @@
 /*
  * Shows a modal dialog, started by the ThruViewSettings command, for editing the opacity and
  * reflectivity of the material named in materialName. ShowModalForm reads both values from the
- * drawing as fractions, scales them to whole percentages and loads them into two 1–100 sliders,
+ * drawing as fractions, scales them to whole percentages and loads them into two 0–100 sliders,
  * each mirrored by a value label. The OK handler reads the labels back, divides by 100 and writes
  * the material inside a locked document transaction. Defaults loads ThruView's default values into
  * the sliders. Every database step first checks that the material exists, and nothing is written
@@ -222,7 +222,7 @@ namespace prideRa
         }
 
         /// <summary>
-        /// Both sliders get the range 1–100 with the Scroll and Click handlers wired, and OK and
+        /// Both sliders get the range 0–100 with the Scroll and Click handlers wired, and OK and
         /// Cancel become the form's Enter and Esc buttons.
         /// </summary>
         private void InitializeComponent()
@@ -244,7 +244,7 @@ namespace prideRa
             // 
             this.trkBrOpacity.Location = new System.Drawing.Point(12, 22);
             this.trkBrOpacity.Maximum = 100;
-            this.trkBrOpacity.Minimum = 1;
+            this.trkBrOpacity.Minimum = 0;
             this.trkBrOpacity.Name = "trkBrOpacity";
             this.trkBrOpacity.Size = new System.Drawing.Size(260, 45);
             this.trkBrOpacity.TabIndex = 0;
@@ -309,7 +309,7 @@ namespace prideRa
             // 
             this.trkBrReflectivity.Location = new System.Drawing.Point(12, 86);
             this.trkBrReflectivity.Maximum = 100;
-            this.trkBrReflectivity.Minimum = 1;
+            this.trkBrReflectivity.Minimum = 0;
             this.trkBrReflectivity.Name = "trkBrReflectivity";
             this.trkBrReflectivity.Size = new System.Drawing.Size(260, 45);
             this.trkBrReflectivity.TabIndex = 5;

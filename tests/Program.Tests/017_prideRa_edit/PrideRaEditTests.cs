@@ -498,6 +498,10 @@ namespace prideRa.EditTests
             Assert.False(Open<BlockReference>(desks[0]).Visible);
             Assert.Contains("DESK-PsWoAttsAndPnts", BlockNames());
             Assert.Equal(0.4, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Opacity.Percentage, 6);
+            // A reflectivity of 0 is set and shown again.
+            Run(drawing, "thruView", desks[0], "", "ThruViewSettings", "set trkBrReflectivity 0", "click btnOK", "ThruViewSettings", "set trkBrOpacity 30", "click btnOK");
+            Assert.Equal(0, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Reflectivity);
+            Assert.Equal(0.3, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Opacity.Percentage, 6);
             Run(drawing, "thruView", desks[0], "", "thruView-Restore");
             Assert.True(Open<BlockReference>(desks[0]).Visible);
             Assert.DoesNotContain("DESK-PsWoAttsAndPnts", BlockNames());
