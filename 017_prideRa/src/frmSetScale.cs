@@ -47,7 +47,7 @@ namespace prideRa
             // to parsing.
             if (currentScale == "")
             {
-                currentScale = "1.0";
+                currentScale = 1.0m.ToString();
             }   
 
             // Convert.ToDecimal uses the current culture, so non-numeric text throws
