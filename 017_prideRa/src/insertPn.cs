@@ -85,7 +85,7 @@ namespace prideRa
                         {
                             try
                             {
-                                BlockReference blockRef = (BlockReference)acTrans.GetObject(ide, OpenMode.ForWrite);
+                                BlockReference blockRef = (BlockReference)acTrans.GetObject(ide, OpenMode.ForRead);
                                 if (blockRef != null)
                                 {
                                     if (ide == id)
@@ -749,6 +749,8 @@ namespace prideRa
                         {
                             if (bt.Has(blockName))
                             {
+                                while (bt.Has("Test" + counter.ToString()))
+                                    counter++;
                                 if (!bt.Has("Test" + counter.ToString()))
                                 {
                                     BlockTableRecord oldDef = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForWrite);
