@@ -59,7 +59,7 @@ namespace prideRa
                         if (dialogResult == System.Windows.Forms.DialogResult.OK)
                         {
                             psCommon.registry.psPlacementOptionSet("2D");
-                            makePnBlockDefMethod(psPlacementOptionsValue, acActiveDoc, acCurDb, acTrans, acBlkTbl, insertPn.fCatalogCode, insertPn.fEnterpriseCatalog, psSyladsSymbols, symbol2d, symbol3d, uniqueSpSymbol3D, blockName, updateBlockDefinition);
+                            makePnBlockDefMethod("2D", acActiveDoc, acCurDb, acTrans, acBlkTbl, insertPn.fCatalogCode, insertPn.fEnterpriseCatalog, psSyladsSymbols, symbol2d, symbol3d, uniqueSpSymbol3D, blockName, updateBlockDefinition);
                             check2D = true;
                             psCommon.registry.psPlacementOptionSet("2D3D");
                         }
