@@ -43,7 +43,7 @@ namespace prideRa
         if (!diBraviTecTypicals.Exists)
           diBraviTecTypicals = psAcCommon.Methods.makeTypicalsFolder();
 
-        diBraviTecSpecials = new DirectoryInfo(baseFolder);
+        diBraviTecSpecials = psAcCommon.Methods.makeSpecialsFolder();
         if (!diBraviTecSpecials.Exists)
           diBraviTecSpecials = psAcCommon.Methods.makeSpecialsFolder();
       }

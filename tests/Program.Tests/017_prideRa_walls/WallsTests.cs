@@ -360,6 +360,12 @@ namespace prideRa.WallsTests
             string file = Path.Combine(makeTypical.diBraviTecSpecials.FullName, name + ".dwg");
             Assert.True(File.Exists(file));
             File.Delete(file);
+            // A typicals base folder chosen before (kept in the registry) leaves the specials in their own folder.
+            string specials = makeTypical.diBraviTecSpecials.FullName;
+            Common.Methods.saveLast(makeTypical.regFolder, "baseFolder", makeTypical.diBraviTecTypicals.FullName);
+            try { Run(dwg, "Special"); }
+            finally { Common.Methods.deleteRegistryKey(makeTypical.regFolder, "baseFolder"); }
+            Assert.Equal(specials, makeTypical.diBraviTecSpecials.FullName);
         }
 
         [Fact]
