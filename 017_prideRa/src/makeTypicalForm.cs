@@ -73,11 +73,6 @@ namespace prideRa
                 txtbxNewTypicalDescription.Text = "";
                 txtbxNewTypicalDescription.ForeColor = System.Drawing.Color.Black;
             }
-            else if (txtbxNewTypicalDescription.Text == "")
-            {
-                txtbxNewTypicalDescription.Text = sMakeDescription;
-                txtbxNewTypicalDescription.ForeColor = System.Drawing.Color.Gray;
-            }
         }
 
         private void txtbxNewTypicalDescription_Click(object sender, EventArgs e)

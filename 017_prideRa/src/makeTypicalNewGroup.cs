@@ -29,8 +29,14 @@ namespace prideRa {
         }
         private void btnApply_Click(object sender, EventArgs e) {
             if (this.txtBxNewGroupName.Text != this.sNewGroup && tn != null) {
-                System.IO.DirectoryInfo di = new DirectoryInfo(tn.Tag.ToString());
-                di.CreateSubdirectory(this.txtBxNewGroupName.Text);
+                try {
+                    System.IO.DirectoryInfo di = new DirectoryInfo(tn.Tag.ToString());
+                    di.CreateSubdirectory(this.txtBxNewGroupName.Text);
+                } catch (Exception ex) {
+                    MessageBoxHelper.PrepToCenterMessageBoxOnForm(this);
+                    MessageBox.Show(String.Format("The folder could not be created: {0}", ex.Message));
+                    return;
+                }
                 this.Close();
             } else if (this.txtBxNewGroupName.Text == this.sNewGroup) {
                 MessageBoxHelper.PrepToCenterMessageBoxOnForm(this);
@@ -56,9 +62,6 @@ namespace prideRa {
             if (this.txtBxNewGroupName.Text == this.sNewGroup) {
                 this.txtBxNewGroupName.Text = "";
                 this.txtBxNewGroupName.ForeColor = Color.Black;
-            } else if (this.txtBxNewGroupName.Text == "") {
-                this.txtBxNewGroupName.Text = this.sNewGroup;
-                this.txtBxNewGroupName.ForeColor = Color.Gray;
             }
         }
 
