@@ -236,7 +236,8 @@ namespace prideRa
         private void trVwTypicals_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             TreeNode tn = e.Node;
-            if (tn != null && Common.valid.str(tn.Name) && tn.Name.Length > 4 && tn.Tag != null)
+            if (tn != null && Common.valid.str(tn.Name) && tn.Name.Length > 4 && tn.Tag != null
+                && tn.Tag.ToString().EndsWith(".dwg", StringComparison.OrdinalIgnoreCase))
                 insertBlock(tn.Name.Substring(0, tn.Name.Length - 4), tn.Tag.ToString());
         }
         private void updateTypicalToolStripMenuItem_Click(object sender, EventArgs e)
@@ -602,6 +603,11 @@ namespace prideRa
                     {
                         try
                         {
+                            lblEnterpriseValue.Text = "";
+                            txtbxcatalogNames.Text = "";
+                            lblDescriptionValue.Text = "";
+                            txtbxQuantities.Text = "";
+                            pictureBox.Image = null;
                             using (Database odb = new Database(false, true))
                             {
                                 odb.ReadDwgFile(fi.FullName, FileOpenMode.OpenForReadAndReadShare, true, null);
@@ -610,7 +616,7 @@ namespace prideRa
                                 {
                                     IDictionaryEnumerator IDicEnum = odb.SummaryInfo.CustomProperties;
                                     Dictionary<string, string> custPropVals = new Dictionary<string, string>();
-                                    while (IDicEnum.MoveNext()) custPropVals.Add(IDicEnum.Key.ToString().ToLower(), IDicEnum.Value.ToString());
+                                    while (IDicEnum.MoveNext()) custPropVals[IDicEnum.Key.ToString().ToLower()] = IDicEnum.Value.ToString();
                                     if (custPropVals != null)
                                     {
                                         // Reads Catalog Symbol Enterprise, Description
@@ -665,7 +671,10 @@ namespace prideRa
                             pictureBox.Image = makeTypicalForm.GetPreviewBitmapFromDwg(fi.FullName);
                             pictureBox.Show();
                         }
-                        catch { }
+                        catch (System.Exception ex)
+                        {
+                            if (dev) nordeTix.Methods.pln(String.Format("\n {0}", ex.Message));
+                        }
                     }
                 }
                 else // FOLDER 
