@@ -30,6 +30,7 @@ namespace prideRa
       oemPnform.Text = "Enter Part Number ";
       oemPnform.StartPosition = FormStartPosition.CenterScreen;
       Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, oemPnform, true);
+      oemPnform.Dispose();
       if (!(string.IsNullOrEmpty(insertPn.fPartNum)) && (!(string.IsNullOrEmpty(insertPn.fCatalogCode))))
       {
         insertPn.repeat = true;
