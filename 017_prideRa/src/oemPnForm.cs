@@ -44,6 +44,7 @@ namespace prideRa
     {
       // Hooks the reader form's handler before the search so the data-changed event raised during
       // SearchForParts reaches it.
+      catalogReaderControlForm.catalogReaderControl1.MfcInformationDataChanged -= this.catalogReaderControlForm.MfcInformationDataChanged;
       catalogReaderControlForm.catalogReaderControl1.MfcInformationDataChanged += this.catalogReaderControlForm.MfcInformationDataChanged;
       EnterpriseManagerControl.v8.ManufactureInformation manufactureInformationRequest = new EnterpriseManagerControl.v8.ManufactureInformation();
       manufactureInformationRequest.Code = "";
@@ -74,6 +75,7 @@ namespace prideRa
       // cmboxPartNumber name that the recent list is saved under.
       if (psKey == null) psKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(OemPn.regFolder);
       if (psKey != null) Common.Methods.deleteRegistrySubKeys(psKey, "cmboxPartNumber");
+      psKey?.Close();
     }
 
     private void btnCatalogReader_Click(object sender, System.EventArgs e)
