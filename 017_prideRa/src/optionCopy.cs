@@ -104,6 +104,7 @@ namespace prideRa
             BlockReference br = (BlockReference)trans.GetObject(psToCopy.id, OpenMode.ForRead);
             // Hooks the palette's handler to the reader control before PriceLine so that
             // data-changed events raised during the request reach it.
+            CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= CatalogPaletteControl.MfcInformationDataChanged;
             CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += CatalogPaletteControl.MfcInformationDataChanged;
             EnterpriseManagerControl.v8.ManufactureInformation manufactureInformationRequest = new EnterpriseManagerControl.v8.ManufactureInformation();
             // Only the enterprise code, catalog code and part number identify the part; the other
@@ -203,7 +204,7 @@ namespace prideRa
           case 3:
             psSymbol[] partsToApply;
             if (rdBtnEntireDrawingValue == 1) partsToApply = allPsBlocks;
-            else partsToApply = applyToSelectedParts;
+            else partsToApply = applyToSelectedParts ?? new psSymbol[0];
             for (int i = 0; i < partsToApply.Count(); i++)
             {
               psSymbol p = partsToApply[i];
@@ -261,6 +262,7 @@ namespace prideRa
         Common.Methods.deleteRegistryKey(regFolder, "chkBxTag4To");
         Common.Methods.deleteRegistryKey(regFolder, "chkBxTag5To");
         Common.Methods.deleteRegistryKey(regFolder, "rdBtnEntireDrawing");
+        psKey.Close();
       }
     }
   }
