@@ -1514,7 +1514,7 @@ namespace prideRa
                 using (Transaction tr = doc.TransactionManager.StartTransaction())
                 {
                     Inserted = false;
-                    bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                    bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
                     curSpace = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
 
                     if (!bt.Has(bName))

@@ -954,7 +954,7 @@ namespace prideRa
             using (Transaction tr = acDoc.TransactionManager.StartTransaction())
             {
                 // Get the current database
-                bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
 
                 ms = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
 

@@ -497,8 +497,8 @@ namespace prideRa
 
             using (Transaction trans = acad.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
             {
-                // Open the Block table for write
-                acBlkTbl = trans.GetObject(db.BlockTableId, OpenMode.ForWrite) as BlockTable;
+                // Open the Block table for read
+                acBlkTbl = trans.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
                 acBlkTblRec = trans.GetObject(db.CurrentSpaceId, OpenMode.ForWrite) as BlockTableRecord;
 
                 if (acBlkTbl.Has(blockName) == false)

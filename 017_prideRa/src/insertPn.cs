@@ -378,7 +378,7 @@ namespace prideRa
                     {
                         // Get the block table
                         //
-                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
                         BlockTableRecord btr = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
 
                         if (!bt.Has(blockName) | updateBlockDefinition)
@@ -741,7 +741,7 @@ namespace prideRa
                     {
                         // Get the block table
                         //
-                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
                         BlockTableRecord btr = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
 
                         // Rename the existing 2D definition so that it gets rebuilt

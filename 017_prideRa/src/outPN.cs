@@ -73,6 +73,8 @@ namespace prideRa
             insertPn.psPlacementOptionsValue = psCommon.registry.psPlacementOptionGet();
             if (nordeTix.Methods.isWorkSpace() || psCommon.registry.isPsPlacementOption2D3D(insertPn.psPlacementOptionsValue)) Methods.addSysVarAppEvent();
 
+            try
+            {
             if (valid.str(sPN) && valid.str(sCatalog))
             {
                 if (insertPn.crossRefValues == null || insertPn.crossRefValues.Length == 0)
@@ -120,8 +122,12 @@ namespace prideRa
                 }
             }
 
-            CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged
+            }
+            finally
+            {
+                CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged
                         -= new EventHandler<CatalogReaderControl.MfcInformationDataChangedEventArgs>(zxfPnForm.MfcInformationDataChanged);
+            }
 
             insertPn.crossRefValues = null;
             return insertPn.brPnId;
@@ -201,7 +207,7 @@ namespace prideRa
             BlockReference blockReference;
             using (Transaction transaction = document.TransactionManager.StartTransaction())
             {
-                BlockTable blockTable = (BlockTable)transaction.GetObject(database.BlockTableId, OpenMode.ForWrite);
+                BlockTable blockTable = (BlockTable)transaction.GetObject(database.BlockTableId, OpenMode.ForRead);
                 BlockTableRecord currentSpace = (BlockTableRecord)transaction.GetObject(database.CurrentSpaceId, OpenMode.ForWrite);
 
                 if (!blockTable.Has(blockName))
@@ -344,7 +350,7 @@ namespace prideRa
             }
             CombineBlocks();
             Methods.managePs2dPs3dLayers();
-            return blockReference.Id;
+            return insertPn.brPnId;
         }
 
         public static void CombineBlocks()
@@ -366,6 +372,7 @@ namespace prideRa
                 {
                     ed.WriteMessage("\nBlock already exit with this name!");
                     ot.Commit();
+                    lstBlockReferences.Clear();
                     return;
                 }
 
@@ -381,6 +388,7 @@ namespace prideRa
                 //Explode the block references and copy all the entities in a DBObjectCollection
                 for (int i = 0; i < lstBlockReferences.Count; i++)
                 {
+                    lstBlockReferences[i] = ot.GetObject(lstBlockReferences[i].ObjectId, OpenMode.ForRead) as BlockReference;
                     lstBlockReferences[i].Explode(explodedEnts[i]);
                 }
 
@@ -447,6 +455,7 @@ namespace prideRa
                     BlockReference blockRefNew = new BlockReference(lstBlockReferences[0].Position, newBTRID);
                     btrCurrent.AppendEntity(blockRefNew);
                     ot.AddNewlyCreatedDBObject(blockRefNew, true);
+                    insertPn.brPnId = blockRefNew.ObjectId;
 
                     foreach (ObjectId id in newBTR)
                     {
@@ -469,7 +478,7 @@ namespace prideRa
 
                     for (int i = 0; i < lstBlockReferences.Count; i++)
                     {
-                        lstBlockReferences[i] = ot.GetObject(lstBlockReferences[i].ObjectId, OpenMode.ForWrite) as BlockReference;
+                        lstBlockReferences[i].UpgradeOpen();
                     }
 
                     //Delete the original block references and its entities

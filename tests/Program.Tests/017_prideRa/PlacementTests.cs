@@ -99,11 +99,13 @@ namespace prideRa.Tests
             Assert.Contains("at point, X=70.0000  Y=80.0000", list);
         }
 
-        // Job 7, OUT: places its fixed test part (NSAMF1FP of catalog TST) at the origin, turned -90 degrees.
+        // Job 7, OUT: places its fixed test part (NSAMF1FP of catalog TST) at the origin, turned -90 degrees; a second OUT in
+        // an earlier drawing, which already holds the merged block, leaves nothing of its part for this one to merge.
         [Fact]
         public void OutPlacesItsTestPart()
         {
             outPN.lstBlockReferences.Clear();
+            PrideRaHost.Run(null, "CatInit", "OUT", "", "OUT", "");
             PrideRaHost.Run(null, "CatInit", "OUT", "");
             Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
             using (Transaction tr = db.TransactionManager.StartTransaction())
