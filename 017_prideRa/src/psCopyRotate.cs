@@ -47,6 +47,7 @@ namespace prideRa
                                     if (br2 is not null) psAcCommon.Methods.setAttributeValues(t, br2, symbol);
                                 }
                             }
+                            else loop = false;
                         }
                         t.Commit();
                     }

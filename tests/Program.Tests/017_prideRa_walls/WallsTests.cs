@@ -299,6 +299,16 @@ namespace prideRa.WallsTests
             Assert.Equal((new Point3d(50, 50, 0), Math.Round(Math.PI / 2, 6)), (copy.Position, Math.Round(copy.Rotation, 6)));
         }
 
+        // A project symbol without its catalog code is not copied, and the command ends.
+        [Fact]
+        public void CopyRotateEndsOnASymbolWithoutItsCatalogCode()
+        {
+            string dwg = Drawing(out string desk, out _);
+            File.WriteAllText(dwg, File.ReadAllText(dwg).Replace(">HMI1<", "><"));
+            Run(dwg, "psCopyRotate", desk);
+            Assert.Single(Entities().OfType<BlockReference>().Where(b => b.Name == "DESK"));
+        }
+
         [Fact]
         public void UnZipFilesPutsTheArchivedFilesWhereChosen()
         {
