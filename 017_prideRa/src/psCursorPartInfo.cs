@@ -75,7 +75,7 @@ namespace prideRa
         {
             Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
             ed.PointMonitor -= new PointMonitorEventHandler(pointMonitor_PartInfo);
-            ed.TurnForcedPickOn();
+            ed.TurnForcedPickOff();
         }
 
         public static void psCursorInfoOn()
@@ -83,6 +83,7 @@ namespace prideRa
             if (Common.Methods.readLast(psCursorPartInfo.regFolder, "isItOn") == "1")
             {
                 Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
+                ed.TurnForcedPickOn();
                 ed.PointMonitor += new PointMonitorEventHandler(psCursorPartInfo.pointMonitor_PartInfo);
             }
         }
