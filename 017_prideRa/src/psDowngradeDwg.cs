@@ -55,13 +55,16 @@ namespace prideRa
                                 psAcCommon.Methods.setAttributeValues(t, br2d, symbol);
                                 btr2ds.AppendEntity(br2d);
                                 t.AddNewlyCreatedDBObject(br2d, add: true);
-                                br2d.UpgradeOpen();
+                                if (!br2d.IsWriteEnabled) br2d.UpgradeOpen();
                                 Methods.getDictionaryAttributeInformation(t, btr2d, br2d);
                                 br.UpgradeOpen();
                                 br.Erase();
                             }
                         }
-                        catch { }
+                        catch (System.Exception ex)
+                        {
+                            mdiActiveDoc.Editor.WriteMessage("\n" + ex.Message);
+                        }
                     }
                     t.Commit();
                 }
