@@ -60,7 +60,12 @@ namespace prideRa
                         {
                             insertPn.SetSnap();
                             BlockJig blockJig = new(t, br, dictionaryInfo, dragPoints);
-                            if (blockJig.Run() != PromptStatus.OK)  t.Dispose();
+                            if (blockJig.Run() != PromptStatus.OK)
+                            {
+                                blockJig.Cleanup();
+                                insertPn.ResetSnap();
+                                return;
+                            }
                             blockJig.Cleanup();
                             insertPn.ResetSnap();
 
