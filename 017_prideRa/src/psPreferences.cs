@@ -488,12 +488,13 @@ namespace prideRa
     {
         public static void psPreferences()
         {
-            psPreferencesForm dlg = new psPreferencesForm();
+            using (psPreferencesForm dlg = new psPreferencesForm())
+            {
+                dlg.StartPosition = FormStartPosition.CenterScreen;
 
-            dlg.StartPosition = FormStartPosition.CenterScreen;
-
-            Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(
-                Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, dlg, false);
+                Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(
+                    Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, dlg, false);
+            }
         }
     }
 
