@@ -100,8 +100,8 @@ namespace prideRa
                 {
                     if (!bDirSelected)
                     {
-                        DirectoryInfo di = fpo.prjFolders[i].directoryDestination;
-                        if (di.Exists)
+                        DirectoryInfo di = fpo.prjFolders[i].directoryDestination.Parent;
+                        if (di != null && di.Exists)
                             fldrBrwsrDlg.SelectedPath = di.FullName;
                         result = fldrBrwsrDlg.ShowDialog(this);
                     }
