@@ -123,6 +123,7 @@ namespace prideRa
 
                                     if (Common.valid.str(insertPn.fPartNum) && Common.valid.str(insertPn.fCatalogCode))
                                     {
+                                        CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= CatalogPaletteControl.MfcInformationDataChanged;
                                         CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += CatalogPaletteControl.MfcInformationDataChanged;
 
                                         EnterpriseManagerControl.v8.ManufactureInformation information = new EnterpriseManagerControl.v8.ManufactureInformation();
@@ -147,7 +148,7 @@ namespace prideRa
 
                                         if (!insertPn.brPnId.IsNull)
                                         {
-                                            entity.UpgradeOpen();
+                                            if (!entity.IsWriteEnabled) entity.UpgradeOpen();
                                             entity.Erase();
                                         }
                                     }
@@ -168,8 +169,8 @@ namespace prideRa
                     }
                     meter.Stop();
                 }
-                runPsUpgradeDWG = false;
             }
+            runPsUpgradeDWG = false;
         }
     }
 }

@@ -710,6 +710,10 @@ namespace prideRa.EditTests
             Assert.Equal(new[] { "DESK", "TC100" }, symbols.Select(b => b.Name).OrderBy(n => n));
             Assert.Equal("ED-100", Att(symbols.Single(b => b.Name == "TC100").Handle.ToString(), "PSPN"));
             Assert.Equal("A", Att(desks[1], "TAG1"));
+            // A drawing without symbols ends it at once with its running flag put back, so the catalog palette inserts again.
+            try { WithActiveAcme(() => Behind(null, "PsUpgradeDwg.psUpgradeDwgMethod")); }
+            finally { prideRa.Tests.PrideRaHost.NewCatalogPalette(); }
+            Assert.False((bool)typeof(prideRa.Commands).Assembly.GetType("prideRa.PsUpgradeDwg").GetField("runPsUpgradeDWG").GetValue(null));
         }
 
         static string AttId(string handle, string tag)
