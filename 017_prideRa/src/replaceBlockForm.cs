@@ -35,6 +35,7 @@ namespace prideRa
         private string lastCRSelectionMethod = null;
         private string lastThisSelectionMethod = null;
         private string lastThisListboxSelectionIndex = null;
+        private ToolTip replaceWithToolTip = new ToolTip();
         Label[] selectLabels = new Label[4];
         Label[] selectLabelsValues = new Label[4];
         Label[] withLabels = new Label[4];
@@ -120,6 +121,7 @@ namespace prideRa
             mfg.PartInformation.Name = cmboxPartNumber.Text.ToString();
 
             var found = CPATForm.catalogReaderControl1.SearchForParts(mfg, true);
+            cpatForm.Close();
             if (!found)
             {
                 MessageBox.Show("Part is not found");
@@ -131,8 +133,10 @@ namespace prideRa
                     insertPn.fPartNum = CatalogPaletteControl.blockData[1];
                     insertPn.fCatalogCode = CatalogPaletteControl.blockData[4];
                     insertPn.fOptions = CatalogPaletteControl.blockData[5];
+                    insertPn.fEnterpriseCatalog = CatalogPaletteControl.blockData[0];
                     insertPn.skipInserting = true;
                     insertPn.skipRotating = true;
+                    insertPn.rotationAngle = 0.0;
                     insertPn.repeat = false;
                     insertPn.crossRefValues = null;
                     insertPn.hideBlock = true;
@@ -140,12 +144,14 @@ namespace prideRa
                     if (!replaceWithId.IsNull)
                     {
                         runCatalogTab();
+                        insertPn.hideBlock = false;
                         Methods.loadPartNumbers(cmboxPartNumber);
                         return;
                     }
                 }
                 clearReplaceWith();
                 pctBxReplaceWithPreview.Image = null;
+                insertPn.hideBlock = false;
                 updateApplyButton();
             }
 
@@ -158,7 +164,7 @@ namespace prideRa
             if (ps != null && ps.id != ObjectId.Null && Common.valid.str(ps.blockName))
             {
                 psSelected = ps;
-                thisAllBlockReferencesNames = new string[thisAllBraviTec.Count() - 1];
+                thisAllBlockReferencesNames = new string[thisAllBraviTec.Count()];
                 int j = 0;
                 for (int i = 0; i < thisAllBraviTec.Count(); i++)
                     if (psSelected.partNumber != thisAllBraviTec[i].partNumber)
@@ -170,6 +176,8 @@ namespace prideRa
                         }
                         else Array.Resize(ref thisAllBlockReferencesNames, thisAllBlockReferencesNames.Length - 1); // do not add block references without partnumber
                     }
+                Array.Resize(ref thisAllBlockReferencesNames, j);
+                lstbxThis.Items.Clear();
                 lstbxThis.Items.AddRange(thisAllBlockReferencesNames);
                 updatePictureBox(db, pctBxSelectedPreview, ps);          
                 if (Common.valid.str(ps.partNumber))
@@ -349,8 +357,7 @@ namespace prideRa
             {
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.Name)) lblReplaceWithEnterpriseValue.Text = CatalogPaletteControl.mfgInfoReturned.Name;
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.PartInformation.Description)) lblReplaceWithDescriptionValue.Text = CatalogPaletteControl.mfgInfoReturned.PartInformation.Description;
-                ToolTip tp = new ToolTip();
-                tp.SetToolTip(lblReplaceWithDescriptionValue, lblReplaceWithDescriptionValue.Text);
+                replaceWithToolTip.SetToolTip(lblReplaceWithDescriptionValue, lblReplaceWithDescriptionValue.Text);
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.CatalogInfo.Name)) lblReplaceWithCatalogNameValue.Text = CatalogPaletteControl.mfgInfoReturned.CatalogInfo.Name;
                 if (Common.valid.str(ps.partNumber)) lblReplaceWithPartNumberValue.Text = ps.partNumber;
             }
@@ -359,7 +366,7 @@ namespace prideRa
         private void loadPreviousSavedValues()
         {
             lastThisSelectionMethod = Common.Methods.readLast(ReplaceBlock.regFolder, "thisSelectionMethod");
-            if (Common.valid.str(lastTabUsed) && lastThisSelectionMethod == "list") rdBtnThisBlockList.Checked = true;
+            if (Common.valid.str(lastThisSelectionMethod) && lastThisSelectionMethod == "list") rdBtnThisBlockList.Checked = true;
             else rdBtnThisSelect.Checked = true;
             lastCRSelectionMethod = Common.Methods.readLast(ReplaceBlock.regFolder, "crSelectionMethod");
             if (Common.valid.str(lastCRSelectionMethod) && lastCRSelectionMethod == "enter") rdBtnCREnter.Checked = true;

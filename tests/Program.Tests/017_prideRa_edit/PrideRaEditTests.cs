@@ -488,6 +488,33 @@ namespace prideRa.EditTests
             Assert.Equal("ED-100", Att(symbols[0].Handle.ToString(), "PSPN"));
         }
 
+        // replaceBlock, a part number searched on the catalog reader tab: ED-100 replaces every TC-200 symbol, and a part
+        // placed from the catalog palette afterwards is shown.
+        [Fact]
+        public void ReplaceBlockWithASearchedPartLeavesLaterPartsShown()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-200", "TST", "ACM", "");
+            var flags = (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating);
+            try
+            {
+                WithCatalog(() =>
+                {
+                    prideRa.Tests.PrideRaHost.PaletteSearchingByPartNumber();
+                    Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabCatalogReader", "set rdBtnCREnter true",
+                        "set cmboxPartNumber ED-100", "click btnSearch", "click acceptButton", "click btnApplyAll", "dclick EnterpriseTreeView Acme",
+                        "dclick EnterpriseTreeView TST", "dclick EnterpriseTreeView Seating", "dclick EnterpriseTreeView Task", "dclick EnterpriseTreeView ED-100",
+                        "click acceptButton", "50,60", "");
+                });
+            }
+            finally
+            {
+                (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating) = flags;
+                prideRa.Tests.PrideRaHost.NewCatalogPalette();
+                Common.Methods.saveLast(ReplaceBlock.regFolder, "crSelectionMethod", "reader");   // the form's kept choice, as the other cases take it
+            }
+            Assert.Equal(new[] { ("TC100", true), ("TC100", true), ("TC100", true) }, ModelSpace<BlockReference>().Select(b => (b.Name, b.Visible)));
+        }
+
         // thruView hides the picked symbol behind a see-through copy (material psClear); ThruViewSettings sets the
         // material's opacity from its slider; thruView-Restore removes the copies and shows the symbol again.
         [Fact]
