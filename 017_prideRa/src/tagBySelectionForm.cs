@@ -118,6 +118,7 @@ namespace prideRa
                         break;
                     }
                 }
+                regKeyPm.Close();
             }
             else
             {
@@ -270,6 +271,7 @@ namespace prideRa
                     }
 
                 }
+                regKeyPm.Close();
             }
 
             // The command reads these copies after the modal dialog returns; ticks and texts line
