@@ -28,6 +28,7 @@ namespace prideRa
                 uTextForm uTextFrm = new uTextForm();
                 uTextFrm.StartPosition = FormStartPosition.CenterParent;
                 Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, uTextFrm, false);
+                uTextFrm.Dispose();
 
                 if (uTextAttTag1 > -1 && uTextAttTag2 > -1 && uTextAttTag3 > -1)
                 {
