@@ -1,7 +1,7 @@
 /*
  * Shows one existing path beside an editable new path and lets the user pick the new folder by
  * browsing. OK is enabled only while the new path passes valid.str and names an existing
- * directory; this is checked in the constructor and after each browse. The result goes back
+ * directory; this is checked in the constructor, after each browse and on OK. The result goes back
  * through the static newPath field, which OK sets to the text box value and Cancel sets to null.
  * Both buttons set cont to false before hiding the form.
  */
@@ -81,6 +81,11 @@ namespace prideRa
 
         private void btnOK_Click(object sender, EventArgs e)
         {
+            if (!areValuesValid())
+            {
+                this.acceptDisable();
+                return;
+            }
             newPath = txtBxNewPath.Text;
             cont = false;
             this.Hide();

@@ -91,6 +91,11 @@ namespace prideRa
 
         private void btnOK_Click(object sender, EventArgs e)
         {
+            if (!areValuesValid())
+            {
+                acceptDisable();
+                return;
+            }
             prideRa.UpdateTypePaths.cont = true;
 
             //reg variables
