@@ -113,6 +113,7 @@ namespace prideRa
 
                 if(Common.valid.str(txtBxNewPath.Text))
                     key.SetValue("newPath", txtBxNewPath.Text);
+                key.Close();
 
                 if (rdBtnAll.Checked)
                 {
