@@ -153,6 +153,7 @@ namespace prideRa
                         new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "TC="))//33 ; TC      
                         );
 
+                System.IO.File.Delete(af);
                 // Assigning XData replaces what this application name held on obj before; the
                 // buffer is disposed once it has been assigned.
                 obj.XData = rb;
