@@ -81,7 +81,7 @@ namespace prideRa
                 return;
             if (lines.Length < 0)
                 return;
-            foreach (var item in lines)
+            foreach (var item in System.Linq.Enumerable.Concat(lines, new[] { "" }))
             {
                 // Keywords are matched anywhere in the line, case-insensitively, and tested in
                 // this order, so a line holding both "base" and "mc" counts as base. The value
@@ -162,9 +162,9 @@ namespace prideRa
                         string newString = Regex.Replace(trimmedPos, @"\s+", " ");
                         char[] delimitingChars = { ' ', '\t' };
                         string[] numbers = newString.Split(delimitingChars);
-                        X0 = double.Parse(numbers[0]);
-                        Y0 = double.Parse(numbers[1]);
-                        Z0 = double.Parse(numbers[2]);
+                        X0 = double.Parse(numbers[0], System.Globalization.CultureInfo.InvariantCulture);
+                        Y0 = double.Parse(numbers[1], System.Globalization.CultureInfo.InvariantCulture);
+                        Z0 = double.Parse(numbers[2], System.Globalization.CultureInfo.InvariantCulture);
                         intAddOrientation = true;
                         intAddPart = false;
                     }
@@ -183,7 +183,7 @@ namespace prideRa
                     else
                     {
                         orientation = item.Substring(7);
-                        orietation0 = double.Parse(orientation);
+                        orietation0 = double.Parse(orientation, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 else if (catCode != "" && mfgCode != "" && intAddOrientation)

@@ -154,6 +154,23 @@ namespace prideRa.Tests
             Assert.Contains("Tag: DESCRIP   Value: Stool", list);
         }
 
+        // ZXFLOAD places the file's last part, which ends with its orient line, at its dot-decimal position on a
+        // machine whose decimal mark is a comma.
+        [Fact]
+        public void ZxfLoadPlacesTheLastPartAtItsDotDecimalPosition()
+        {
+            string zxf = Path.Combine(dir, "last.zxf");
+            File.WriteAllLines(zxf, new[] { "base NSAMF1FP", "mc TST", "pos 10.5 20 0", "orient 90" });
+            outPN.lstBlockReferences.Clear();
+            Utils.AddCommand("prideRa tests", "ZXFLOAD-PASSED", "ZXFLOAD-PASSED", CommandFlags.Modal, () => new zxfPnForm().ShowDialog());
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            string list;
+            try { list = PrideRaHost.Run(null, "ZXFLOAD-PASSED", "click btnOpenFile", "file " + zxf, "click btnOK", "", "LIST", "all"); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.Contains("at point, X=10.5000  Y=20.0000", list);
+        }
+
         // Job 6, SIFTODWG: the .sif dialog (what SIFTODWG opens past the check) places each part as many times as its quantity,
         // in a column from the picked point, and starts no other insertion: the script's next line is a command again; every
         // copy of a part carries its options; a part without a TG= line gets no tag, and none the options of a part without
