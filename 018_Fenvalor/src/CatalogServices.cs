@@ -53,7 +53,7 @@ namespace Fenvalor //from Fenvalor Schema
 
         public string toXmlString()
         {
-            string result = $"<Feature><Code>{Code}</Code><Name>{Name}</Name></Feature>";
+            string result = $"<Feature><Code>{System.Security.SecurityElement.Escape(Code)}</Code><Name>{System.Security.SecurityElement.Escape(Name)}</Name></Feature>";
             return result;
         }
 
