@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -35,7 +36,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 
@@ -62,6 +63,7 @@ namespace Fenvalor
 				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = client.Execute(request);
+				client.Dispose();
 
 				if (response.ErrorException != null) //Exception during communication process
 				{
@@ -100,7 +102,17 @@ namespace Fenvalor
 			String xmlBody = "";
 			String fileName = InputProcessXmlFile;
 			if (File.Exists(fileName))
-				xmlBody = GetProcessXMLBody(fileName);
+			{
+				try
+				{
+					xmlBody = GetProcessXMLBody(fileName);
+				}
+				catch (XmlException e)
+				{
+					MessageBox.Show(e.Message + "\r\n" + e.ToString(), "PEC Specification Process");
+					return result;
+				}
+			}
 			else
 			{
 				MessageBox.Show("No XML body to post. Run the Create process and collect product info first.");
@@ -111,7 +123,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 
@@ -142,6 +154,7 @@ namespace Fenvalor
 				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = client.Execute(request);
+				client.Dispose();
 				if (response.ErrorException != null)
 				{
 					MessageBox.Show(response.ErrorException.Message + "\r\n" + response.ErrorException.ToString(), "Fenvalor Specification Process");
@@ -174,7 +187,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 
@@ -201,6 +214,7 @@ namespace Fenvalor
 				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = await client.ExecuteAsync(request);
+				client.Dispose();
 
 				if (response.ErrorException != null) //Exception during communication process
 				{
@@ -239,7 +253,17 @@ namespace Fenvalor
 			String xmlBody = "";
 			String fileName = InputProcessXmlFile;
 			if (File.Exists(fileName))
-				xmlBody = GetProcessXMLBody(fileName);
+			{
+				try
+				{
+					xmlBody = GetProcessXMLBody(fileName);
+				}
+				catch (XmlException e)
+				{
+					MessageBox.Show(e.Message + "\r\n" + e.ToString(), "PEC Specification Process");
+					return result;
+				}
+			}
 			else
 			{
 				MessageBox.Show("No XML body to post. Run the Create process and collect product info first.");
@@ -250,7 +274,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 
@@ -281,6 +305,7 @@ namespace Fenvalor
 				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = await client.ExecutePostAsync(request);
+				client.Dispose();
 				if (response.ErrorException != null)
 				{
 					MessageBox.Show(response.ErrorException.Message + "\r\n" + response.ErrorException.ToString(), "Fenvalor Specification Process");

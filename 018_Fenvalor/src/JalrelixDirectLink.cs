@@ -92,6 +92,7 @@ namespace Fenvalor
                 request.AddStringBody(inputXmlBody, RestSharp.DataFormat.Xml);
 
                 var response = await client.ExecuteAsync(request);
+                client.Dispose();
 
                 // Content is read whatever the status code, so an error response's body comes back
                 // the same way as a successful one.

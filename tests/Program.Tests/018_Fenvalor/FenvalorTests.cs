@@ -64,7 +64,11 @@ namespace Fenvalor.Tests
             string created = Path.Combine(Path.GetTempPath(), "fenvalor_create.xml"), selected = Path.Combine(Path.GetTempPath(), "fenvalor_selected.xml"),
                 processed = Path.Combine(Path.GetTempPath(), "fenvalor_process.xml");
             string endPoint = FenvalorCatalogServices.BuildCreateEndPointCommand(Chair());
-            FenvalorCatalogServices.GetSpecCreate(FenvalorCatalogServices.PCE, endPoint, created);
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH"); // a user's culture with a Buddhist-era year
+            try { FenvalorCatalogServices.GetSpecCreate(FenvalorCatalogServices.PCE, endPoint, created); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.StartsWith(DateTime.UtcNow.Year + "-", FenvalorHeader.TimeStamp); // the signed timestamp header keeps the Gregorian year
             var doc = new XmlDocument();
             doc.Load(created);
             ProductData pd = Chair();
