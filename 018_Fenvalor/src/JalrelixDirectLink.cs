@@ -18,6 +18,7 @@ using RestSharp;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace Fenvalor
 {
@@ -47,7 +48,7 @@ namespace Fenvalor
                 string serviceRootUrl = "/v4/ServiceRoot/"; // Replace with your actual service URL
                 // UTC to whole seconds with a literal T and Z. The same string goes into both the
                 // signed message and the timestamp header, so the two cannot drift apart.
-                string timeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+                string timeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
                 // Nonce and request ID are fresh GUIDs on every call, so two calls never produce
                 // the same signed message.
                 string nonce = Guid.NewGuid().ToString();
@@ -96,12 +97,12 @@ namespace Fenvalor
 
                 // Content is read whatever the status code, so an error response's body comes back
                 // the same way as a successful one.
-                result = response.Content.ToString();
+                result = response.Content ?? response.ErrorMessage ?? "";
                 // The message box appears only while a debugger is attached and blocks until it is
                 // dismissed.
                 if (Debugger.IsAttached)
                 {
-                    MessageBox.Show("Response content: " + response.Content.ToString(), @"Jalrelix Derect Link");
+                    MessageBox.Show("Response content: " + result, @"Jalrelix Derect Link");
                 }
             }
             catch (Exception ex)
@@ -173,7 +174,7 @@ namespace Fenvalor
         /// </summary>
         private static void AddSignature(HttpRequestMessage request, string signatureKeyBase64, string callerSystem, string callerPartner)
         {
-            var timestamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+            var timestamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
             var nonce = Guid.NewGuid().ToString();
             var requestId = Guid.NewGuid().ToString();
             var serviceName = GetHeader(request, "X-Fenvalor-ServiceName");
@@ -255,7 +256,7 @@ namespace Fenvalor
             /// reuse the value.
             /// </summary>
             public static string TimeStamp {
-                get { return DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"); }
+                get { return DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture); }
             }
             /// <summary>
             /// A new GUID on every read, like TimeStamp.
