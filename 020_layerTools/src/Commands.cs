@@ -17,9 +17,9 @@ namespace layerTools
     {
         #region var
 
-        public static Document acActiveDoc = Application.DocumentManager.MdiActiveDocument;
-        public static Editor acDocEd = acActiveDoc.Editor;
-        public static Database acCurDb = acActiveDoc.Database;
+        public static Document acActiveDoc { get { return Application.DocumentManager.MdiActiveDocument; } }
+        public static Editor acDocEd { get { return acActiveDoc.Editor; } }
+        public static Database acCurDb { get { return acActiveDoc.Database; } }
 
         #endregion
 
@@ -159,16 +159,17 @@ namespace layerTools
                     if (debuggableAttribute.IsJITOptimizerDisabled)
                     {
                         Type type = typeof(Commands);
-                        MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                        MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
                         List<string> methodNames = new List<string>();
                         for (int i = 0; i < methods.Length; ++i)
                         {
                             MethodInfo method = methods[i];
+                            if (method.IsSpecialName) continue;
                             string name = method.Name;
-                            methodNames.Add(name.ToUpper());
                             Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n\t{0}", name);
-                            if (methodNames.IndexOf(name.ToUpper()) < 0)
+                            if (methodNames.IndexOf(name.ToUpper()) >= 0)
                                 Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\tDUPLICATE!");
+                            methodNames.Add(name.ToUpper());
                         }
                     }
                 }

@@ -28,9 +28,9 @@ namespace layerTools
 {
     public partial class listEntitiesOnLayerForm : Form
     {
-        private static Document acActiveDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-        private static Editor acActiveDocEd = acActiveDoc.Editor;
-        private static Database acCurDb = acActiveDoc.Database;
+        private static Document acActiveDoc { get { return Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument; } }
+        private static Editor acActiveDocEd { get { return acActiveDoc.Editor; } }
+        private static Database acCurDb { get { return acActiveDoc.Database; } }
 
         string layerSelected = null;
         bool purgeYesNo = false;

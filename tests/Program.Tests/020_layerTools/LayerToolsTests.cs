@@ -30,6 +30,12 @@ namespace Program.Tests.layerTools
                 "set lstBxLayers A  (Entities: 1, Blocks: 1)", "click btnMerge",
                 "set lstBxMergeTo B  (Entities: 1, Blocks: 1)", "click btnOK", "click btnOK");
             Assert.Equal("B", Acad.Get<Line>(h[0]).Layer);
+
+            // Run again in another drawing: the form erases from the drawing now open.
+            string dwg2 = Acad.Drawing(out string[] h2, (Acad.Line(0, 0, 1, 1), "C"));
+            Acad.Run(dwg2, "NETLOAD", plugin, "listEntitiesOnLayer", "set rdBtnErase true", "set lstBxLayers C  (Entities: 1, Blocks: 1)", "click btnOK");
+            Database db2 = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            Assert.True(db2.GetObjectId(false, new Handle(System.Convert.ToInt64(h2[0], 16)), 0).IsErased);
         }
 
         // With entity counts on, the list leaves the xref layer out: the saved layers are picked again by name.
