@@ -21,6 +21,7 @@ namespace layerTools
             form.StartPosition = FormStartPosition.CenterParent;
             Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(
                   Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, form, true);
+            form.Dispose();
            
         }
     }

@@ -281,6 +281,7 @@ namespace layerTools
                 if(chkBxEntityCount.Checked) mergeActionUpdateLyrList(namesPlusCounts(layerNames, xrefYesNo),layerName, saveText);
                 else mergeActionUpdateLyrList(layerNames, layerName, saveText);
             }
+            merge.Dispose();
            
         }
         void mergeActionUpdateLyrList(string[] layerNames, string layerName, string lyrSelected)
