@@ -13,6 +13,8 @@ namespace Common
         {
             FileStream objFileStream = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             BinaryReader objBinaryReader = new BinaryReader(objFileStream);
+            try
+            {
 
             // Read past unnecessary fields to the pointer 
             long myLong = Byte.Parse("D", System.Globalization.NumberStyles.AllowHexSpecifier);
@@ -92,9 +94,9 @@ namespace Common
                     bmpBitmapFile.CopyTo(newBitmapHeader, 14);
 
                     // Create the BMP stream from the preview source...
-                    MemoryStream objBitmapStream = new MemoryStream(newBitmapHeader);
-
-                    Bitmap objBitmap = new Bitmap(objBitmapStream);
+                    using (MemoryStream objBitmapStream = new MemoryStream(newBitmapHeader))
+                    using (Bitmap objBitmap = new Bitmap(objBitmapStream))
+                    {
 
                     Size picBoxSize = new Size();
 
@@ -104,7 +106,13 @@ namespace Common
                     Bitmap resizedImage = new Bitmap(objBitmap, picBoxSize);
 
                     // Set the picbox image
+                    Image oldImage = picBox.Image;
                     picBox.Image = resizedImage;
+                    if (oldImage != null)
+                    {
+                        oldImage.Dispose();
+                    }
+                    }
                 }
 
                 if (boolWMF)
@@ -120,7 +128,11 @@ namespace Common
                 }
             }
 
-            objFileStream.Close();
+            }
+            finally
+            {
+                objFileStream.Close();
+            }
         }
     }
 }
