@@ -34,13 +34,13 @@ namespace psCommon
         public void Increment()
         {
             DateTime Now2 = System.DateTime.Now;
-            TimeSpan tsRunTime= System.DateTime.Now.TimeOfDay - now.TimeOfDay;
+            TimeSpan tsRunTime= System.DateTime.Now - now;
             string sTsRunTime = tsRunTime.ToString().TrimEnd(charsToTrim).TrimStart(charsToTrim);
             // Past one second only one decimal is kept, so "3.1234567" becomes "3.1". Below one
             // second the fraction stays whole, and the next step adds a leading zero, turning ".5"
             // into "0.5".
             if (tsRunTime > new TimeSpan(0, 0, 1) && sTsRunTime.Contains('.')) sTsRunTime = sTsRunTime.Substring(0, sTsRunTime.IndexOf('.') + 2);
-            if (sTsRunTime.Substring(0,1) == ".") sTsRunTime = "0" + sTsRunTime;
+            if (sTsRunTime.Length == 0 || sTsRunTime.Substring(0,1) == ".") sTsRunTime = "0" + sTsRunTime;
             // Shows the count before this call's step, so the first call reads "0 of N".
             txtBxRunningTime.Text = String.Format("{0} of {1} Running time: {2}", prgrssBr.Value.ToString(), max.ToString(), sTsRunTime);
 
