@@ -59,7 +59,7 @@ namespace BriveRio
 
                 if (logout)
                 {
-                    if (AuthClient.Client != null)
+                    if (AuthClient.Client != null || hasRefreshToken)
                     {
                         if (hasRefreshToken)
                         {
@@ -319,7 +319,7 @@ namespace BriveRio
             {
                 value = null;
                 key = null;
-                var split = args[i].Split('=');
+                var split = args[i].Split(new[] { '=' }, 2);
 
                 key = split[0];
 
@@ -368,7 +368,7 @@ namespace BriveRio
                         Globals.VersionId = value;
                         break;
                     case "--pid":
-                        Globals.LaunchPid = int.Parse(value);
+                        if (int.TryParse(value, out var pid)) Globals.LaunchPid = pid;
                         break;
                     case "--iconUri":
                         Globals.IconUri = value;
