@@ -96,7 +96,7 @@ namespace BriveRio
                                 }
 
                                 // Timeout
-                                var cts = new System.Threading.CancellationTokenSource();
+                                using var cts = new System.Threading.CancellationTokenSource();
                                 cts.CancelAfter(TimeSpan.FromSeconds(seconds));
 
                                 var refreshResult = await AuthClient.Client.RefreshTokenAsync(refreshToken!, AuthClient.extraParameters(), cts.Token);

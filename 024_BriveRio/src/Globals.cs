@@ -451,6 +451,7 @@ namespace BriveRio
                         app.RequestShutdown();
                     }
                 }
+                return;
             }
 
             // let frontend know to start the timer
@@ -459,7 +460,7 @@ namespace BriveRio
                 webView.PostWebMessageAsJson("{\"type\":\"auth-start\", \"timeoutSeconds\":600}");
             }
 
-            var cts = new CancellationTokenSource();
+            using var cts = new CancellationTokenSource();
             cts.CancelAfter(TimeSpan.FromSeconds(600));
 
             // This will open the system browsers and wait for the user to sign-in.
@@ -503,7 +504,7 @@ namespace BriveRio
 
                 if (hasWebView)
                 {
-                    string returnString = "{\"type\":\"auth-error-show-1\",\"message\":\"" + loginResult?.Error + "\"}";
+                    string returnString = "{\"type\":\"auth-error-show-1\",\"message\":\"" + System.Text.Json.JsonEncodedText.Encode(loginResult?.Error ?? string.Empty).ToString() + "\"}";
                     webView.PostWebMessageAsJson(returnString);
                 }
                 else if (Globals.SkipLoginWindow)
