@@ -61,7 +61,7 @@ namespace BriveRio
         /// </summary>
         public string LoggingFilePath()
         {
-            return string.Format("{0}\\{1}", this.LoggingDirectory, this.LoggingFileName);
+            return System.IO.Path.Combine(this.LoggingDirectory, this.LoggingFileName);
         }
 
         public string TimeStampString()
@@ -107,6 +107,10 @@ namespace BriveRio
             {
                 try
                 {
+                    if (File.Exists(LoggingFilePath()))
+                    {
+                        RotateLogs();
+                    }
                     LoggingFileName = DefaultNewLoggingFileName;
                     loggingFileValid = true;
                 }
