@@ -229,7 +229,7 @@ namespace BriveRio
                         string key = keyValuePair[0].Trim(trimChars);
                         string value = keyValuePair[1].Trim(trimChars);
                         Logger.Log("Setting: Key=" + key + ", Value=" + (key == cProxyPass ? "***" : value));
-                        Settings.Add(key, value);
+                        Settings[key] = value;
                     }
                 }
             }
@@ -277,7 +277,7 @@ namespace BriveRio
                         CredentialCache cache = new CredentialCache();
                         if (httpProxyAddress != null)
                             cache.Add(httpProxyAddress, "Basic", new NetworkCredential(proxyUser, proxyPass));
-                        if (httpsProxyAddress != null)
+                        if (httpsProxyAddress != null && httpsProxyAddress != httpProxyAddress)
                             cache.Add(httpsProxyAddress, "Basic", new NetworkCredential(proxyUser, proxyPass));
 
                         _Credentials = cache;
