@@ -86,6 +86,11 @@ namespace BriveRio
                     }
                 }
 
+                if (redirectUrl == null && cancellationToken.IsCancellationRequested)
+                {
+                    return new BrowserResult { ResultType = BrowserResultType.Timeout, Error = "Login was cancelled or timed out." };
+                }
+
                 return new BrowserResult { ResultType = BrowserResultType.Success, Response = redirectUrl };
             }
             catch (Exception ex)
