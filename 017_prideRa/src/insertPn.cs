@@ -85,7 +85,7 @@ namespace prideRa
                         {
                             try
                             {
-                                BlockReference blockRef = (BlockReference)acTrans.GetObject(ide, OpenMode.ForWrite);
+                                BlockReference blockRef = (BlockReference)acTrans.GetObject(ide, OpenMode.ForRead);
                                 if (blockRef != null)
                                 {
                                     if (ide == id)
@@ -378,7 +378,7 @@ namespace prideRa
                     {
                         // Get the block table
                         //
-                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
                         BlockTableRecord btr = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
 
                         if (!bt.Has(blockName) | updateBlockDefinition)
@@ -741,7 +741,7 @@ namespace prideRa
                     {
                         // Get the block table
                         //
-                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                        BlockTable bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
                         BlockTableRecord btr = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
 
                         // Rename the existing 2D definition so that it gets rebuilt
@@ -749,6 +749,8 @@ namespace prideRa
                         {
                             if (bt.Has(blockName))
                             {
+                                while (bt.Has("Test" + counter.ToString()))
+                                    counter++;
                                 if (!bt.Has("Test" + counter.ToString()))
                                 {
                                     BlockTableRecord oldDef = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForWrite);

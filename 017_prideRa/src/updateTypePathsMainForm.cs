@@ -91,6 +91,11 @@ namespace prideRa
 
         private void btnOK_Click(object sender, EventArgs e)
         {
+            if (!areValuesValid())
+            {
+                acceptDisable();
+                return;
+            }
             prideRa.UpdateTypePaths.cont = true;
 
             //reg variables
@@ -108,6 +113,7 @@ namespace prideRa
 
                 if(Common.valid.str(txtBxNewPath.Text))
                     key.SetValue("newPath", txtBxNewPath.Text);
+                key.Close();
 
                 if (rdBtnAll.Checked)
                 {

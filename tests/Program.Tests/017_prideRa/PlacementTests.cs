@@ -99,11 +99,13 @@ namespace prideRa.Tests
             Assert.Contains("at point, X=70.0000  Y=80.0000", list);
         }
 
-        // Job 7, OUT: places its fixed test part (NSAMF1FP of catalog TST) at the origin, turned -90 degrees.
+        // Job 7, OUT: places its fixed test part (NSAMF1FP of catalog TST) at the origin, turned -90 degrees; a second OUT in
+        // an earlier drawing, which already holds the merged block, leaves nothing of its part for this one to merge.
         [Fact]
         public void OutPlacesItsTestPart()
         {
             outPN.lstBlockReferences.Clear();
+            PrideRaHost.Run(null, "CatInit", "OUT", "", "OUT", "");
             PrideRaHost.Run(null, "CatInit", "OUT", "");
             Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
             using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -152,6 +154,23 @@ namespace prideRa.Tests
             Assert.Contains("Tag: DESCRIP   Value: Stool", list);
         }
 
+        // ZXFLOAD places the file's last part, which ends with its orient line, at its dot-decimal position on a
+        // machine whose decimal mark is a comma.
+        [Fact]
+        public void ZxfLoadPlacesTheLastPartAtItsDotDecimalPosition()
+        {
+            string zxf = Path.Combine(dir, "last.zxf");
+            File.WriteAllLines(zxf, new[] { "base NSAMF1FP", "mc TST", "pos 10.5 20 0", "orient 90" });
+            outPN.lstBlockReferences.Clear();
+            Utils.AddCommand("prideRa tests", "ZXFLOAD-PASSED", "ZXFLOAD-PASSED", CommandFlags.Modal, () => new zxfPnForm().ShowDialog());
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            string list;
+            try { list = PrideRaHost.Run(null, "ZXFLOAD-PASSED", "click btnOpenFile", "file " + zxf, "click btnOK", "", "LIST", "all"); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.Contains("at point, X=10.5000  Y=20.0000", list);
+        }
+
         // Job 6, SIFTODWG: the .sif dialog (what SIFTODWG opens past the check) places each part as many times as its quantity,
         // in a column from the picked point, and starts no other insertion: the script's next line is a command again; every
         // copy of a part carries its options; a part without a TG= line gets no tag, and none the options of a part without
@@ -187,6 +206,20 @@ namespace prideRa.Tests
             string list = PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100",
                 "set radInsertIntoColumn True", "click btnOK", "5,5", "close", "LIST", "all");
             Assert.Contains("2 found", list);
+        }
+
+        // A SIFTODWG whose point prompt is cancelled places nothing and leaves placing from the palette on.
+        [Fact]
+        public void SifToDwgCancelledAtThePointPlacesNothing()
+        {
+            string sif = Path.Combine(dir, "cancel.sif");
+            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=1" });
+            Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
+            PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set cmbDistance 100", "click btnOK", "(command)");
+            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                Assert.Empty(((BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead)).Cast<ObjectId>());
+            Assert.False(SifToDWG.runSifToDWG);
         }
 
         // Each SIFTODWG run names only its own missing parts (NOPE-2, whose symbol is in neither folder), not an earlier

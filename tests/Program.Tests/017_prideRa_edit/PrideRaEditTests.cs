@@ -185,6 +185,10 @@ namespace prideRa.EditTests
             Run(Drawing(out string[] desks, out string text), "psAttributeModifier", desks[0], "set dgvAttributes[0,1] 3", "click btnApply");
             Assert.Equal(3, Open<AttributeReference>(AttId(desks[1], "PSPN")).Height);
             Assert.Equal(1, Open<AttributeReference>(AttId(desks[1], "TAG1")).Height);
+            // A pre-selection without a project symbol opens no dialog on the symbols of the run before.
+            string output = Run(Drawing(out desks, out text), "SELECT " + text, "psAttributeModifier");
+            Assert.DoesNotContain("[psAttributeModifierForm]", output);
+            Assert.DoesNotContain("Unhandled exception", output);
         }
 
         // updateTypePaths replaces the folder of the TYPE attribute paths with the chosen existing folder.
@@ -276,6 +280,10 @@ namespace prideRa.EditTests
             Assert.Equal("\\,\\F2", Att(desks[0], "PSON"));
             Assert.Equal("\\,\\F2\\X9", Att(desks[1], "PSON"));
             Assert.Equal(new[] { "DESK", "DESK" }, BlockNames());
+            // Then a symbol without a catalog code keeps its options: the part of the run before is not written onto it.
+            drawing = Drawing(out desks, out text, "ED-100", "", "ACM", "\\,\\X9");
+            WithCatalog(() => Behind(drawing, "PsReopt.PsReoptBlock", desks[0]));
+            Assert.Equal("\\,\\X9", Att(desks[0], "PSON"));
         }
 
         // EQC: both symbols priced into the spec file as one line (quantity 2, 500.00 + F1 10.00); the tag edited in
@@ -480,6 +488,33 @@ namespace prideRa.EditTests
             Assert.Equal("ED-100", Att(symbols[0].Handle.ToString(), "PSPN"));
         }
 
+        // replaceBlock, a part number searched on the catalog reader tab: ED-100 replaces every TC-200 symbol, and a part
+        // placed from the catalog palette afterwards is shown.
+        [Fact]
+        public void ReplaceBlockWithASearchedPartLeavesLaterPartsShown()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "TC-200", "TST", "ACM", "");
+            var flags = (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating);
+            try
+            {
+                WithCatalog(() =>
+                {
+                    prideRa.Tests.PrideRaHost.PaletteSearchingByPartNumber();
+                    Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabCatalogReader", "set rdBtnCREnter true",
+                        "set cmboxPartNumber ED-100", "click btnSearch", "click acceptButton", "click btnApplyAll", "dclick EnterpriseTreeView Acme",
+                        "dclick EnterpriseTreeView TST", "dclick EnterpriseTreeView Seating", "dclick EnterpriseTreeView Task", "dclick EnterpriseTreeView ED-100",
+                        "click acceptButton", "50,60", "");
+                });
+            }
+            finally
+            {
+                (insertPn.repeat, insertPn.skipInserting, insertPn.skipRotating) = flags;
+                prideRa.Tests.PrideRaHost.NewCatalogPalette();
+                Common.Methods.saveLast(ReplaceBlock.regFolder, "crSelectionMethod", "reader");   // the form's kept choice, as the other cases take it
+            }
+            Assert.Equal(new[] { ("TC100", true), ("TC100", true), ("TC100", true) }, ModelSpace<BlockReference>().Select(b => (b.Name, b.Visible)));
+        }
+
         // thruView hides the picked symbol behind a see-through copy (material psClear); ThruViewSettings sets the
         // material's opacity from its slider; thruView-Restore removes the copies and shows the symbol again.
         [Fact]
@@ -490,6 +525,10 @@ namespace prideRa.EditTests
             Assert.False(Open<BlockReference>(desks[0]).Visible);
             Assert.Contains("DESK-PsWoAttsAndPnts", BlockNames());
             Assert.Equal(0.4, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Opacity.Percentage, 6);
+            // A reflectivity of 0 is set and shown again.
+            Run(drawing, "thruView", desks[0], "", "ThruViewSettings", "set trkBrReflectivity 0", "click btnOK", "ThruViewSettings", "set trkBrOpacity 30", "click btnOK");
+            Assert.Equal(0, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Reflectivity);
+            Assert.Equal(0.3, Open<Material>(ThruView.zzGetMaterialID("psClear").Handle.ToString()).Opacity.Percentage, 6);
             Run(drawing, "thruView", desks[0], "", "thruView-Restore");
             Assert.True(Open<BlockReference>(desks[0]).Visible);
             Assert.DoesNotContain("DESK-PsWoAttsAndPnts", BlockNames());
@@ -698,6 +737,10 @@ namespace prideRa.EditTests
             Assert.Equal(new[] { "DESK", "TC100" }, symbols.Select(b => b.Name).OrderBy(n => n));
             Assert.Equal("ED-100", Att(symbols.Single(b => b.Name == "TC100").Handle.ToString(), "PSPN"));
             Assert.Equal("A", Att(desks[1], "TAG1"));
+            // A drawing without symbols ends it at once with its running flag put back, so the catalog palette inserts again.
+            try { WithActiveAcme(() => Behind(null, "PsUpgradeDwg.psUpgradeDwgMethod")); }
+            finally { prideRa.Tests.PrideRaHost.NewCatalogPalette(); }
+            Assert.False((bool)typeof(prideRa.Commands).Assembly.GetType("prideRa.PsUpgradeDwg").GetField("runPsUpgradeDWG").GetValue(null));
         }
 
         static string AttId(string handle, string tag)

@@ -299,6 +299,16 @@ namespace prideRa.WallsTests
             Assert.Equal((new Point3d(50, 50, 0), Math.Round(Math.PI / 2, 6)), (copy.Position, Math.Round(copy.Rotation, 6)));
         }
 
+        // A project symbol without its catalog code is not copied, and the command ends.
+        [Fact]
+        public void CopyRotateEndsOnASymbolWithoutItsCatalogCode()
+        {
+            string dwg = Drawing(out string desk, out _);
+            File.WriteAllText(dwg, File.ReadAllText(dwg).Replace(">HMI1<", "><"));
+            Run(dwg, "psCopyRotate", desk);
+            Assert.Single(Entities().OfType<BlockReference>().Where(b => b.Name == "DESK"));
+        }
+
         [Fact]
         public void UnZipFilesPutsTheArchivedFilesWhereChosen()
         {
@@ -360,6 +370,12 @@ namespace prideRa.WallsTests
             string file = Path.Combine(makeTypical.diBraviTecSpecials.FullName, name + ".dwg");
             Assert.True(File.Exists(file));
             File.Delete(file);
+            // A typicals base folder chosen before (kept in the registry) leaves the specials in their own folder.
+            string specials = makeTypical.diBraviTecSpecials.FullName;
+            Common.Methods.saveLast(makeTypical.regFolder, "baseFolder", makeTypical.diBraviTecTypicals.FullName);
+            try { Run(dwg, "Special"); }
+            finally { Common.Methods.deleteRegistryKey(makeTypical.regFolder, "baseFolder"); }
+            Assert.Equal(specials, makeTypical.diBraviTecSpecials.FullName);
         }
 
         [Fact]
