@@ -751,12 +751,9 @@ namespace prideRa
                             {
                                 while (bt.Has("Test" + counter.ToString()))
                                     counter++;
-                                if (!bt.Has("Test" + counter.ToString()))
-                                {
-                                    BlockTableRecord oldDef = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForWrite);
-                                    oldDef.Name = "Test" + counter.ToString();
-                                    counter++;
-                                }
+                                BlockTableRecord oldDef = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForWrite);
+                                oldDef.Name = "Test" + counter.ToString();
+                                counter++;
                             }
                         }
 
