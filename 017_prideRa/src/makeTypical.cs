@@ -44,8 +44,6 @@ namespace prideRa
           diBraviTecTypicals = psAcCommon.Methods.makeTypicalsFolder();
 
         diBraviTecSpecials = psAcCommon.Methods.makeSpecialsFolder();
-        if (!diBraviTecSpecials.Exists)
-          diBraviTecSpecials = psAcCommon.Methods.makeSpecialsFolder();
       }
       else
       {
