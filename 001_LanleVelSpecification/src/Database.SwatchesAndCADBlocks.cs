@@ -389,31 +389,31 @@ namespace LanleVel.Specification
                     for (int i = 0; i < tempCADBlockInformation.Rows.Count; i++)
                     {
                         DataDefinitions.CADBlockInformation tempInfo = new DataDefinitions.CADBlockInformation();
-                        var item1 = "ID";
-                        object check1 = tempCADBlockInformation.Rows[i][item1];
-                        if (check1 != null && check1 != DBNull.Value)
+                        var columnName = "ID";
+                        object columnValue = tempCADBlockInformation.Rows[i][columnName];
+                        if (columnValue != null && columnValue != DBNull.Value)
                         {
-                            tempInfo.ID = Convert.ToInt32((Int64)tempCADBlockInformation.Rows[i][item1]);
+                            tempInfo.ID = Convert.ToInt32((Int64)tempCADBlockInformation.Rows[i][columnName]);
 
                         }
-                        item1 = "PART_ID";
-                        check1 = tempCADBlockInformation.Rows[i][item1];
-                        if (check1 != null && check1 != DBNull.Value)
+                        columnName = "PART_ID";
+                        columnValue = tempCADBlockInformation.Rows[i][columnName];
+                        if (columnValue != null && columnValue != DBNull.Value)
                         {
-                            tempInfo.PartID = Convert.ToInt32((Int64)tempCADBlockInformation.Rows[i][item1]);
+                            tempInfo.PartID = Convert.ToInt32((Int64)tempCADBlockInformation.Rows[i][columnName]);
                         }
 
-                        item1 = "BLOCK_ID";
-                        check1 = tempCADBlockInformation.Rows[i][item1];
-                        if (check1 != null && check1 != DBNull.Value)
+                        columnName = "BLOCK_ID";
+                        columnValue = tempCADBlockInformation.Rows[i][columnName];
+                        if (columnValue != null && columnValue != DBNull.Value)
                         {
-                            tempInfo.BlockID = (string)tempCADBlockInformation.Rows[i][item1];
+                            tempInfo.BlockID = (string)tempCADBlockInformation.Rows[i][columnName];
                         }
-                        item1 = "DRAWING_NAME";
-                        check1 = tempCADBlockInformation.Rows[i][item1];
-                        if (check1 != null && check1 != DBNull.Value)
+                        columnName = "DRAWING_NAME";
+                        columnValue = tempCADBlockInformation.Rows[i][columnName];
+                        if (columnValue != null && columnValue != DBNull.Value)
                         {
-                            tempInfo.DrawingName = (string)tempCADBlockInformation.Rows[i][item1];
+                            tempInfo.DrawingName = (string)tempCADBlockInformation.Rows[i][columnName];
                         }
 
                         CADBlockInformationList.Add(tempInfo);
