@@ -430,38 +430,30 @@ namespace CategoryManager.v8
 
             // Create Layer Type DropDwon 
             var tbl = new DataTable();
-            var _tbl = tbl;
-            _tbl.Columns.Add("type_id");
-            _tbl.Columns.Add("type_Name");
-            _tbl.Rows.Add("0", "Symbol");
-            _tbl.Rows.Add("1", "Part Number");
-            _tbl.Rows.Add("2", "Install Text");
-            _tbl = null;
+            tbl.Columns.Add("type_id");
+            tbl.Columns.Add("type_Name");
+            tbl.Rows.Add("0", "Symbol");
+            tbl.Rows.Add("1", "Part Number");
+            tbl.Rows.Add("2", "Install Text");
             tbl.AcceptChanges();
 
-            var dbox = C1TrueDBDropdown1;
-            dbox.DataSource = tbl;
-            dbox.DisplayMember = "type_Name";
-            dbox.ValueMember = "type_id";
-            dbox.AccessibleRole = AccessibleRole.ButtonDropDownGrid;
-            dbox.ColumnHeaders = false;
-            dbox.DisplayColumns["type_id"].Visible = false;
-            dbox.DisplayColumns["type_Name"].Visible = true;
-            dbox = null;
+            C1TrueDBDropdown1.DataSource = tbl;
+            C1TrueDBDropdown1.DisplayMember = "type_Name";
+            C1TrueDBDropdown1.ValueMember = "type_id";
+            C1TrueDBDropdown1.AccessibleRole = AccessibleRole.ButtonDropDownGrid;
+            C1TrueDBDropdown1.ColumnHeaders = false;
+            C1TrueDBDropdown1.DisplayColumns["type_id"].Visible = false;
+            C1TrueDBDropdown1.DisplayColumns["type_Name"].Visible = true;
 
             // Set the dropdown and make it a dropdown list
-            var grid = C1TrueDBGrid1;
-            grid.Columns["Lyr_Type"].DropDown = C1TrueDBDropdown1;
-            grid.Splits[0].DisplayColumns["Lyr_Type"].DropDownList = true;
-            grid = null;
+            C1TrueDBGrid1.Columns["Lyr_Type"].DropDown = C1TrueDBDropdown1;
+            C1TrueDBGrid1.Splits[0].DisplayColumns["Lyr_Type"].DropDownList = true;
 
 
-            var _grid = C1TrueDBGrid1;
-            _grid.Splits[0].DisplayColumns["Lyr_id"].Visible = false;
-            _grid.Splits[0].DisplayColumns["Lyr_Name"].Locked = true;
-            _grid.Columns["Lyr_Name"].Caption = "Layer Name";
-            _grid.Columns["Lyr_Type"].Caption = "Layer Type";
-            _grid = null;
+            C1TrueDBGrid1.Splits[0].DisplayColumns["Lyr_id"].Visible = false;
+            C1TrueDBGrid1.Splits[0].DisplayColumns["Lyr_Name"].Locked = true;
+            C1TrueDBGrid1.Columns["Lyr_Name"].Caption = "Layer Name";
+            C1TrueDBGrid1.Columns["Lyr_Type"].Caption = "Layer Type";
 
             foreach (C1.Win.TrueDBGrid.C1DisplayColumn column in C1TrueDBGrid1.Splits[0].DisplayColumns)
                 column.AutoSize();
@@ -531,7 +523,7 @@ namespace CategoryManager.v8
         private void AddLayersToolStripMenuItem_Click(System.Object sender, System.EventArgs e)
         {
             frmAddLayers frm = new frmAddLayers();
-            if ((DialogResult)frm.ShowDialog() == DialogResult.OK)
+            if (frm.ShowDialog() == DialogResult.OK)
             {
                 string q = "";
                 string c = frm.TextBox1.Text;

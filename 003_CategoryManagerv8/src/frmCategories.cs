@@ -360,11 +360,11 @@ namespace CategoryManager.v8
 
         public frmCategories()
         {
-            Load += frmAddCategory_Load;
+            Load += frmCategories_Load;
             InitializeComponent();
         }
 
-        private void frmAddCategory_Load(object sender, EventArgs e)
+        private void frmCategories_Load(object sender, EventArgs e)
         {
             LoadParents();
         }

@@ -92,11 +92,9 @@ namespace CategoryManager.v8
         private string GetFrozenLayers(string thawedlayers)
         {
             var result = "";
-            var dt = new DataTable();
-            var nd = new DataTable();
             var thawedList = thawedlayers.Split('|').ToList();
-            dt = sql.SQLQueryDT("SELECT * FROM MasterLayers_Layers ORDER BY Lyr_Name ASC;");
-            nd = sql.SQLQueryDT("SELECT * FROM sdb.MasterLayers_Layers ORDER BY Lyr_Name ASC;");
+            var dt = sql.SQLQueryDT("SELECT * FROM MasterLayers_Layers ORDER BY Lyr_Name ASC;");
+            var nd = sql.SQLQueryDT("SELECT * FROM sdb.MasterLayers_Layers ORDER BY Lyr_Name ASC;");
             dt.Merge(nd);
             foreach (DataRow row in dt.Rows)
             {
@@ -220,8 +218,7 @@ namespace CategoryManager.v8
 
         private void LoadStates()
         {
-            var table = new DataTable();
-            table = sql.SQLQueryDT("SELECT * FROM sdb.MasterLayers_States ORDER BY state_name ASC;");
+            var table = sql.SQLQueryDT("SELECT * FROM sdb.MasterLayers_States ORDER BY state_name ASC;");
             var row = table.NewRow();
             row["state_id"] = 0;
             row["state_name"] = "Default";
@@ -371,12 +368,12 @@ namespace CategoryManager.v8
         {
             isLoading = true;
             TriStateTreeView1.Nodes.Clear();
-            LoadTree2("MasterLayers_Parent", "MasterLayers_Categories", 0);
-            LoadTree2("sdb.MasterLayers_Parent", "sdb.MasterLayers_Categories", 1);
+            LoadTreeFromTables("MasterLayers_Parent", "MasterLayers_Categories", 0);
+            LoadTreeFromTables("sdb.MasterLayers_Parent", "sdb.MasterLayers_Categories", 1);
             isLoading = false;
         }
 
-        private void LoadTree2(string parent_table, string category_table, int tbl_id)
+        private void LoadTreeFromTables(string parent_table, string category_table, int tbl_id)
         {
             var dt = sql.SQLQueryDT(string.Format("SELECT * FROM {0} ORDER BY Parent_Name ASC;", parent_table));
             foreach (DataRow row in dt.Rows)
@@ -388,12 +385,9 @@ namespace CategoryManager.v8
                 child.Tag = row;
                 var nd = sql.SQLQueryDT(string.Format("SELECT * FROM {1} WHERE Parent_id='{0}' ORDER BY Cat_Name ASC;", SqlText(Convert.ToString(row["id"])), category_table));
                 var column = new DataColumn();
-                {
-                    ref var withBlock = ref column;
-                    withBlock.ColumnName = "Tbl_id";
-                    withBlock.DataType = typeof(int);
-                    withBlock.DefaultValue = false;
-                }
+                column.ColumnName = "Tbl_id";
+                column.DataType = typeof(int);
+                column.DefaultValue = false;
 
                 nd.Columns.Add(column);
                 foreach (DataRow categoryRow in nd.Rows)
