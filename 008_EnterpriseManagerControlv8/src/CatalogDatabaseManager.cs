@@ -2169,8 +2169,7 @@ namespace EnterpriseManagerControl.v8
                             {
                                 reader.Read();
                                 string priceValue = (string)reader["PRICE"];
-                                double temp2 = Decimal.ToDouble(Decimal.Round(decimal.Parse(priceValue, NumberStyles.AllowDecimalPoint /*decimal*/ | NumberStyles.AllowThousands /*100,000 would come out as 100.000*/ | NumberStyles.AllowCurrencySymbol /*currency symbol*/), 2));
-                                price = temp2;
+                                price = Decimal.ToDouble(Decimal.Round(decimal.Parse(priceValue, NumberStyles.AllowDecimalPoint /*decimal*/ | NumberStyles.AllowThousands /*100,000 would come out as 100.000*/ | NumberStyles.AllowCurrencySymbol /*currency symbol*/), 2));
                             }
                         }
                     }

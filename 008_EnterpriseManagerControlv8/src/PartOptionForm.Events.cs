@@ -287,7 +287,7 @@ namespace EnterpriseManagerControl.v8
                             swatchPictureBox.Image = null;
                             return;
                         }
-                        ImageData swatchImageData = (ImageData)availableSwatchCollection[sourceFileName];
+                        ImageData swatchImageData = availableSwatchCollection[sourceFileName];
                         if (swatchImageData != null)
                         {
                             Global.logger.Info("Viewing swatch image: " + swatchImageData.ImageName);
@@ -325,7 +325,7 @@ namespace EnterpriseManagerControl.v8
                                 swatchPictureBox.Image = null;
                                 return;
                             }
-                            ImageData swatchImageData = (ImageData)availableSwatchCollection[sourceFileName];
+                            ImageData swatchImageData = availableSwatchCollection[sourceFileName];
                             if (swatchImageData != null)
                             {
                                 Global.logger.Info("Viewing swatch image: " + swatchImageData.ImageName);
