@@ -94,7 +94,7 @@ namespace PartPreview
         #endregion
 
         #region "    ===== WORK EVENTS =====    "
-        private void viewportLayout1_WorkCompleted(object sender, WorkCompletedEventArgs e)
+        private void vp_WorkCompleted(object sender, WorkCompletedEventArgs e)
         {
             if (e.WorkUnit is ReadDXF rdxf)
             {
@@ -117,7 +117,7 @@ namespace PartPreview
             }
         }
 
-        private void viewportLayout1_WorkFailed(object sender, WorkFailedEventArgs e)
+        private void vp_WorkFailed(object sender, WorkFailedEventArgs e)
         {
             NotBusyCursor();
             if (e.WorkUnit is ReadDXF rdxf)
@@ -132,7 +132,7 @@ namespace PartPreview
             }
         }
 
-        private void viewportLayout1_WorkCancelled(object sender, EventArgs e)
+        private void vp_WorkCancelled(object sender, EventArgs e)
         {
             NotBusyCursor();
             modCommon.WriteErrorLog(vp, "Work Cancelled", modCommon.PMErrorType.Debug);

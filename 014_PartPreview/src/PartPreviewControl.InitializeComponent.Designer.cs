@@ -276,7 +276,7 @@ namespace PartPreview
             this.vp.ViewportBorder = new BorderSettings(Color.FromArgb(130, 130, 130), 0, false);
             this.vp.Viewports.Add(item);
             this.vp.Wireframe = wireframe;
-            this.vp.MouseDoubleClick += new MouseEventHandler(this.ViewportLayout1_MouseDoubleClick);
+            this.vp.MouseDoubleClick += new MouseEventHandler(this.vp_MouseDoubleClick);
             this.vp.MouseDown += new MouseEventHandler(this.vp_MouseDown);
             this.vp.MouseMove += new MouseEventHandler(this.vp_MouseMove);
             base.AutoScaleDimensions = new SizeF(96f, 96f);

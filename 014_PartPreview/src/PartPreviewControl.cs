@@ -69,9 +69,9 @@ namespace PartPreview
                 imgCrypto = new ImageCrypto();
 
                 vp.ErrorOccurred += vp_error;
-                vp.WorkCompleted += viewportLayout1_WorkCompleted;
-                vp.WorkFailed += viewportLayout1_WorkFailed;
-                vp.WorkCancelled += viewportLayout1_WorkCancelled;
+                vp.WorkCompleted += vp_WorkCompleted;
+                vp.WorkFailed += vp_WorkFailed;
+                vp.WorkCancelled += vp_WorkCancelled;
 
                 // Subscribe to the ToolBarButton click events
                 var zoomfitbutton = vp.ActiveViewport.ToolBars.FirstOrDefault().Buttons.OfType<ZoomFitToolBarButton>().FirstOrDefault();
@@ -344,7 +344,7 @@ namespace PartPreview
             }
         }
 
-        private void ViewportLayout1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void vp_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             int entitiesIndex = vp.GetEntityUnderMouseCursor(e.Location, true);
             if (entitiesIndex != -1)
