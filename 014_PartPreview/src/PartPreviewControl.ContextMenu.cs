@@ -45,13 +45,13 @@ namespace PartPreview
         {
             lastAppliedMaterials.Add("ApplyMaterialToLayers");
             // LOOK FOR A MATCH FOR THE SPECIFIED LAYERS AND APPLY A MATERIAL
-            foreach (BlockReference bdlk in vp.Entities.Where(o => o is BlockReference))
+            foreach (BlockReference blockRef in vp.Entities.Where(o => o is BlockReference))
             {
                 lastAppliedMaterials.Add("=====================================");
-                lastAppliedMaterials.Add("Block Name: " + (bdlk as BlockReference).BlockName);
+                lastAppliedMaterials.Add("Block Name: " + blockRef.BlockName);
                 lastAppliedMaterials.Add("=====================================");
                 int i = 0;
-                vp.SetCurrent(bdlk, true);
+                vp.SetCurrent(blockRef, true);
                 //=== LOOK FOR A MATERIAL PATH AND A MATCHING LAYER ===
                 foreach (string _layer in _layers)
                 {
@@ -75,13 +75,13 @@ namespace PartPreview
         {
             lastAppliedMaterials.Add("ApplyMaterialToLayers");
             // LOOK FOR A MATCH FOR THE SPECIFIED LAYERS AND APPLY A MATERIAL
-            foreach (BlockReference bdlk in vp.Entities.Where(o => o is BlockReference))
+            foreach (BlockReference blockRef in vp.Entities.Where(o => o is BlockReference))
             {
                 lastAppliedMaterials.Add("=====================================");
-                lastAppliedMaterials.Add("Block Name: " + (bdlk as BlockReference).BlockName);
+                lastAppliedMaterials.Add("Block Name: " + blockRef.BlockName);
                 lastAppliedMaterials.Add("=====================================");
                 int i = 0;
-                vp.SetCurrent(bdlk, true);               
+                vp.SetCurrent(blockRef, true);               
                 //=== LOOK FOR A MATERIAL PATH AND A MATCHING LAYER ===
                 foreach (PartPreviewMaterial mat in materials)
                 {
@@ -367,7 +367,7 @@ namespace PartPreview
         
         public void SaveFile(string filename, int filetype)
         {
-            WriteFileAsync foo = null;
+            WriteFileAsync writer = null;
             switch (filetype)
             {
                 case 1:
@@ -375,31 +375,31 @@ namespace PartPreview
             
             
                     var saveparams = Activator.CreateInstance(myAssembly.GetExportedTypes().Where(x => x.Name == "WriteAutodeskParams").FirstOrDefault(), vp.Document);
-                    foo = (WriteFileAsync)Activator.CreateInstance(myAssembly.GetExportedTypes().Where(x => x.Name == "WriteAutodesk").FirstOrDefault(), new[] { saveparams, filename });
+                    writer = (WriteFileAsync)Activator.CreateInstance(myAssembly.GetExportedTypes().Where(x => x.Name == "WriteAutodesk").FirstOrDefault(), new[] { saveparams, filename });
                     break;
                 case 3:
                     var pars1 = new WriteParamsWithMaterials(vp, false, false);
-                    foo = new WriteWebGL(pars1, filename, default, null);
+                    writer = new WriteWebGL(pars1, filename, default, null);
                     break;
             
                 case 4:
                     var pars2a = new WriteParamsWithMaterials(vp, false, false);
-                    foo = new WriteWebGL(pars2a, filename, default, "template.html");
+                    writer = new WriteWebGL(pars2a, filename, default, "template.html");
                     break;
             
                 case 5:
                     var savepdfparams = Activator.CreateInstance(myAssembly.GetExportedTypes().Where(x => x.Name == "Write3DPdfParams").FirstOrDefault(), vp.Document, false, false);
                     
                     //== SEND MATERIAL PALLET TO EXPORT FUNCTION
-                    dynamic foo2 = savepdfparams;
-                    foo2.Materials = vp.Materials;
+                    dynamic pdfParams = savepdfparams;
+                    pdfParams.Materials = vp.Materials;
                     
                     //====== FINISH EXPORT PROCESS =======
-                    foo = (WriteFileAsync)Activator.CreateInstance(myAssembly.GetExportedTypes().Where(x => x.Name == "Write3DPDF").FirstOrDefault(), new object[] { savepdfparams, filename });
+                    writer = (WriteFileAsync)Activator.CreateInstance(myAssembly.GetExportedTypes().Where(x => x.Name == "Write3DPDF").FirstOrDefault(), new object[] { savepdfparams, filename });
                     break;
             }
 
-            vp.StartWork(foo);
+            vp.StartWork(writer);
         }
         #endregion
         #region "    ====== RELOAD EVENTS ======   "

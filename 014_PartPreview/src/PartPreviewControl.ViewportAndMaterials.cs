@@ -328,7 +328,7 @@ namespace PartPreview
                         continue;
 
 
-                    var mymat = new Material(matfilename);
+                    Material mymat;
 
                     //if they request a specfic generic material then we just return that.
 
@@ -442,7 +442,7 @@ namespace PartPreview
                         continue;
 
 
-                    var mymat = new Material(matfilename);
+                    Material mymat;
 
                     //if they request a specfic generic material then we just return that.
 

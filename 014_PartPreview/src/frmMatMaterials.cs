@@ -110,15 +110,15 @@ namespace PartPreview
                 var ents = new List<listboxitem>();
 
                 // Add default folder items   
-                listboxitem litem1 = new listboxitem();
-                litem1.Text = "Selected Materials";
-                litem1.Tag = "SELECTED";
-                lstBoxItems.Add(litem1);
+                listboxitem selectedMaterialsItem = new listboxitem();
+                selectedMaterialsItem.Text = "Selected Materials";
+                selectedMaterialsItem.Tag = "SELECTED";
+                lstBoxItems.Add(selectedMaterialsItem);
 
-                listboxitem litem2 = new listboxitem();
-                litem2.Text = "Generic Materials";
-                litem2.Tag = "GENERIC";
-                lstBoxItems.Add(litem2);
+                listboxitem genericMaterialsItem = new listboxitem();
+                genericMaterialsItem.Text = "Generic Materials";
+                genericMaterialsItem.Tag = "GENERIC";
+                lstBoxItems.Add(genericMaterialsItem);
 
                 // Add enterprises
                 foreach (string ent_folder in System.IO.Directory.GetDirectories(PMPointer.GetDataPath()))
@@ -388,8 +388,7 @@ namespace PartPreview
             this.viewportlayout1.Entities.Clear();
             this.viewportlayout1.Entities.Add(sphere);
             this.viewportlayout1.ZoomFit();
-            var img = this.viewportlayout1.RenderToBitmap(1);
-            return img;
+            return this.viewportlayout1.RenderToBitmap(1);
         }
 
         /// <summary>
@@ -454,8 +453,8 @@ namespace PartPreview
 
             else
             {
-                if (myArr != null)
-                    pages = (int)Math.Ceiling(Convert.ToDecimal(myArr.Length) / page_size);
+                if (search_filepaths != null)
+                    pages = (int)Math.Ceiling(Convert.ToDecimal(search_filepaths.Length) / page_size);
                 this.LoadSearchPage();
             }
             Properties.Settings.Default.Save();
@@ -480,7 +479,7 @@ namespace PartPreview
         private int pages;
         private ArraySegment<string> pagemats;
         private DataTable dt;
-        string[] myArr;
+        string[] search_filepaths;
 
         private void Button3_Click(object sender, EventArgs e)
         {
@@ -529,8 +528,8 @@ namespace PartPreview
                 {
                     ar.Add(results[i]["filepath"]);
                 }
-                myArr = (string[])ar.ToArray(typeof(string));
-                if (myArr.Length == 0)
+                search_filepaths = (string[])ar.ToArray(typeof(string));
+                if (search_filepaths.Length == 0)
                 {
                     this.page_offset = 0;
                     page = 0;
@@ -546,7 +545,7 @@ namespace PartPreview
                 {
                     this.page_offset = 0;
                     page = (int)Math.Ceiling(Convert.ToDecimal((page_offset + page_size) / page_size));
-                    pages = (int)Math.Ceiling(Convert.ToDecimal(myArr.Length) / ComboBox1.Text.ToInt32());
+                    pages = (int)Math.Ceiling(Convert.ToDecimal(search_filepaths.Length) / ComboBox1.Text.ToInt32());
                     this.LoadSearchPage();
                 }
                 lblPages.Text = string.Format("Page: {0} of {1}", page, pages);
@@ -578,9 +577,9 @@ namespace PartPreview
 
             else
             {
-                if (!(page_offset < myArr.Length))
+                if (!(page_offset < search_filepaths.Length))
                 {
-                    page_offset = myArr.Length - page_size;
+                    page_offset = search_filepaths.Length - page_size;
                 }
                 page = (int)Math.Ceiling(Convert.ToDecimal((page_offset + page_size) / page_size));
                 lblPages.Text = string.Format("Page: {0} of {1}", page, pages);
@@ -670,7 +669,7 @@ namespace PartPreview
                 this.Cursor = Cursors.WaitCursor;
                 if (dt.Rows.Count < ComboBox1.Text.ToInt32())
                 {
-                    this.page_size = (int)dt.Rows.Count;
+                    this.page_size = dt.Rows.Count;
                 }
 
                 else if (page == pages)
@@ -755,15 +754,15 @@ namespace PartPreview
             {
                 this.Cursor = Cursors.WaitCursor;
 
-                if (myArr.Length < ComboBox1.Text.ToInt32())
+                if (search_filepaths.Length < ComboBox1.Text.ToInt32())
                 {
-                    this.page_size = myArr.Length;
+                    this.page_size = search_filepaths.Length;
                 }
 
                 else if (page == pages)
 
                 {
-                    this.page_size = myArr.Length - (page * ComboBox1.Text.ToInt32()) + ComboBox1.Text.ToInt32();
+                    this.page_size = search_filepaths.Length - (page * ComboBox1.Text.ToInt32()) + ComboBox1.Text.ToInt32();
                 }
 
                 else
@@ -778,7 +777,7 @@ namespace PartPreview
                 this.lvwMats.SmallImageList = this.imgMat;
 
                 lvwMats.BeginUpdate();
-                pagemats = new ArraySegment<string>(myArr, page_offset, page_size);
+                pagemats = new ArraySegment<string>(search_filepaths, page_offset, page_size);
                 int x = 0;
                 foreach (string image_file in pagemats)
                 {
@@ -802,7 +801,7 @@ namespace PartPreview
                 }
                 lvwMats.EndUpdate();
                 lblItems.Text = String.Format("Items: {0}", this.lvwMats.Items.Count);
-                lblTotalItems.Text = String.Format("Total Items: {0}", myArr.Length);
+                lblTotalItems.Text = String.Format("Total Items: {0}", search_filepaths.Length);
                 lblPages.Text = String.Format("Page: {0} of {1}", page, pages);
                 if (page == pages)
                 {
