@@ -481,7 +481,7 @@ namespace PartPreview
         private DataTable dt;
         string[] search_filepaths;
 
-        private void Button3_Click(object sender, EventArgs e)
+        private void btnClear_Click(object sender, EventArgs e)
         {
             btnClear.Enabled = false;
             this.EnterpriseSelected();
@@ -1010,7 +1010,7 @@ namespace PartPreview
             this.btnClear.TabIndex = 5;
             this.btnClear.Text = "Clear";
             this.btnClear.UseVisualStyleBackColor = true;
-            this.btnClear.Click += Button3_Click;
+            this.btnClear.Click += btnClear_Click;
             // 
             // txtSearch
             // 
