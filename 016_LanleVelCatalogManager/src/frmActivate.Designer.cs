@@ -69,7 +69,7 @@ namespace LanleVel.CatalogManager
             this.btnActivate.TabIndex = 1;
             this.btnActivate.Text = "Activate";
             this.btnActivate.UseVisualStyleBackColor = true;
-            this.btnActivate.Click += new System.EventHandler(this.button1_Click);
+            this.btnActivate.Click += new System.EventHandler(this.btnActivate_Click);
             // 
             // label2
             // 
@@ -116,7 +116,7 @@ namespace LanleVel.CatalogManager
             this.btnRemindMe.TabIndex = 7;
             this.btnRemindMe.Text = "Remind Me Later";
             this.btnRemindMe.UseVisualStyleBackColor = true;
-            this.btnRemindMe.Click += new System.EventHandler(this.button5_Click);
+            this.btnRemindMe.Click += new System.EventHandler(this.btnRemindMe_Click);
             // 
             // c1TrueDBGrid1
             // 

@@ -84,7 +84,7 @@ namespace LanleVel.CatalogManager
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnActivate_Click(object sender, EventArgs e)
         {
             if (Globals.Lib.ActivateUpdated(dt))
             {
@@ -150,7 +150,7 @@ namespace LanleVel.CatalogManager
             }
         }
 
-        private void button5_Click(object sender, EventArgs e)
+        private void btnRemindMe_Click(object sender, EventArgs e)
         {
             using (frmDate frm = new frmDate())
             {
