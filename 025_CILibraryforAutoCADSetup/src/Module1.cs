@@ -196,7 +196,7 @@ namespace CILibraryforAutoCADSetup
         public static void ShowComplete(string latestVersion)
         {
             var frm = new frmCompleted();
-            frm.Shown -= frm.frmMain_Shown;
+            frm.Shown -= frm.frmCompleted_Shown;
             frm.Label4.Text = "CI Library for AutoCAD\r\nUpdate Complete";
             frm.Label2.Text = "Version: " + latestVersion;
             frm.ShowDialog();

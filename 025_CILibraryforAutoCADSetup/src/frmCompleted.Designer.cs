@@ -46,8 +46,8 @@ namespace CILibraryforAutoCADSetup
 
         public frmCompleted()
 		{
-			Shown += this.frmMain_Shown;
-			Load += this.frmMain_Load;
+			Shown += this.frmCompleted_Shown;
+			Load += this.frmCompleted_Load;
 			InitializeComponent();
 		}
 
@@ -55,11 +55,11 @@ namespace CILibraryforAutoCADSetup
 		{
 		}
 
-		public void frmMain_Shown(object sender, EventArgs e)
+		public void frmCompleted_Shown(object sender, EventArgs e)
 		{
 		}
 
-		private void frmMain_Load(object sender, EventArgs e)
+		private void frmCompleted_Load(object sender, EventArgs e)
 		{
             
         }
