@@ -8,12 +8,12 @@ namespace BraviTecSplash
     {
         public frmSplash()
         {
-            Load += SplashScreen_Load;
+            Load += frmSplash_Load;
             MouseClick += frmSplash_MouseClick;
             InitializeComponent();
         }
 
-        private void SplashScreen_Load(object sender, EventArgs e)
+        private void frmSplash_Load(object sender, EventArgs e)
         {
             string squirrelPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             string sMainFolder = Directory.GetParent(squirrelPath).FullName;
