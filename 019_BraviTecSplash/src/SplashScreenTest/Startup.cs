@@ -5,9 +5,6 @@ using System.Runtime.ConstrainedExecution;
 using System.Windows.Forms;
 using BraviTecSplash;
 
-using _IAcadApplication = Autodesk.AutoCAD.ApplicationServices.Application;
-using _IAcadException = Autodesk.AutoCAD.Runtime.Exception;
-
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -44,7 +41,7 @@ namespace BraviTecSplash.SplashScreenTest
             frmSplash1.TopMost = true;
             frmSplash1.ShowInTaskbar = false;
 
-            _IAcadApplication.ShowModelessDialog(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, frmSplash1, false);
+            Autodesk.AutoCAD.ApplicationServices.Application.ShowModelessDialog(Autodesk.AutoCAD.ApplicationServices.Core.Application.MainWindow.Handle, frmSplash1, false);
             frmSplash1.Update();
             System.Threading.Thread.Sleep(3000);
             frmSplash1.Close();
@@ -63,10 +60,9 @@ namespace BraviTecSplash.SplashScreenTest
                 proc.StartInfo.WorkingDirectory = sMainFolder;
                 proc.Start();
             }
-            catch (_IAcadException pserr)
+            catch (Autodesk.AutoCAD.Runtime.Exception pserr)
             {
-                _IAcadException sError = pserr;
-                Interaction.MsgBox(sError.ToString(), MsgBoxStyle.ApplicationModal, null);
+                Interaction.MsgBox(pserr.ToString(), MsgBoxStyle.ApplicationModal, null);
             }
         }
         [CommandMethod("ABOUTPS")]
