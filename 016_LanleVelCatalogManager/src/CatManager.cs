@@ -20,8 +20,7 @@ namespace LanleVel.CatalogManager
         {
             while (true)
             {
-                var res1 = CheckCatalogsMissing(Enterprises, Catalogs);
-                Globals.isCatalogsMissing = res1;
+                Globals.isCatalogsMissing = CheckCatalogsMissing(Enterprises, Catalogs);
 
                 if (Globals.frm == null)
                     Globals.frm = new frmCatalogManager(Enterprises, Catalogs, Test_Catalogs, Manifest, Price_List);

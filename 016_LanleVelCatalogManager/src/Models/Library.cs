@@ -80,14 +80,14 @@ namespace LanleVel.CatalogManager.Models
         }
         private void RemoveTestCatalogs()
         {
-            string ents = "";
+            string entid = "";
             DataRow[] test_rows = dtCatalogs.Select("DISABLE='2'");
             for (int row = test_rows.Length - 1; row >= 0; row--)
             {
-                ents = test_rows[row]["ENT_ID"].ToString();
+                entid = test_rows[row]["ENT_ID"].ToString();
                 if (dtTestCatalogs != null && dtTestCatalogs.Columns.Count > 0)
                 {
-                    DataRow[] filtered_rows = dtTestCatalogs.Select("EnterpriseId=" + ents);
+                    DataRow[] filtered_rows = dtTestCatalogs.Select("EnterpriseId=" + entid);
                     DataRow[] unassigned_rows = dtTestCatalogs.Select("EnterpriseId=0");
                     if (filtered_rows.Count() == 0 & unassigned_rows.Count() == 0)
                     {
@@ -250,8 +250,8 @@ namespace LanleVel.CatalogManager.Models
             {
                 string catcode = filtered_rows[i]["CAT_CODE"].ToString();
                 string entid = filtered_rows[i]["ENT_ID"].ToString();
-                DataRow[] check = cached_cats.AsEnumerable().Where(c => c.Field<String>("CAT_CODE") == catcode && c.Field<String>("ENT_ID") == entid).ToArray();
-                if (check.Count() == 0)
+                DataRow[] cached_rows = cached_cats.AsEnumerable().Where(c => c.Field<String>("CAT_CODE") == catcode && c.Field<String>("ENT_ID") == entid).ToArray();
+                if (cached_rows.Count() == 0)
                 {
                     cached_cats.Rows.Add(catcode, entid);
                     filtered_rows[i]["isCurrent"] = true;
