@@ -464,21 +464,20 @@ namespace CILibraryforAutoCADSetup
                         {
                             foreach (var key in regList)
                             {
-                                string vizlist;
-                                vizlist = $@"{tmppath}\{key}";
-                                if (vizlist.Contains("R24."))
+                                string profileKey = $@"{tmppath}\{key}";
+                                if (profileKey.Contains("R24."))
                                 {
-                                    acads.Add(vizlist);
+                                    acads.Add(profileKey);
                                     R24Exists = true;
                                 }
-                                if (vizlist.Contains("R25."))
+                                if (profileKey.Contains("R25."))
                                 {
-                                    acads.Add(vizlist);
+                                    acads.Add(profileKey);
                                     R25Exists = true;
                                 }
-                                if (vizlist.Contains("R26."))
+                                if (profileKey.Contains("R26."))
                                 {
-                                    acads.Add(vizlist);
+                                    acads.Add(profileKey);
                                     R26Exists = true;
                                 }
                             }
