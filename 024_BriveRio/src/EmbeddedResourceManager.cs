@@ -58,7 +58,7 @@ public static class EmbeddedResourceManager
         byte[] bytes;
         if (!_resourceCache.TryGetValue(path, out bytes))
         {
-            string resourceName = "BriveRio.web." + path.Replace('/', '.');      // 'replace; will cost some time, so only do it if 'path' is not already in the cache
+            string resourceName = ResourceRoot + "." + path.Replace('/', '.');      // 'replace; will cost some time, so only do it if 'path' is not already in the cache
 
             using (Stream stream = _asm.GetManifestResourceStream(resourceName))
             {

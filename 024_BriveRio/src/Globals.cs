@@ -302,7 +302,7 @@ namespace BriveRio
 
             // Create the expected pipe name. Then create a pipe client and attempt
             // to connect to the server.
-            string pipeName = "BriveRioPipe." + Globals.LaunchApplicationName + "." + Globals.LaunchPid;
+            string pipeName = Constants.ApplicationPipeName + "." + Globals.LaunchApplicationName + "." + Globals.LaunchPid;
             try
             {
                 // Do this async so that if the pipe server is not released synchronously, this
@@ -461,7 +461,7 @@ namespace BriveRio
             }
 
             using var cts = new CancellationTokenSource();
-            cts.CancelAfter(TimeSpan.FromSeconds(600));
+            cts.CancelAfter(TimeSpan.FromSeconds(Constants.RedirectTimeoutDuration));
 
             // This will open the system browsers and wait for the user to sign-in.
             Duende.IdentityModel.OidcClient.LoginResult? loginResult = null;

@@ -264,8 +264,8 @@ namespace BriveRio
 
             _Credentials = null;                                            // reset credentials, they should only be set below
 
-            Uri httpsProxyAddress = GetProxyAddress("https");
-            Uri httpProxyAddress = GetProxyAddress("http");
+            Uri httpsProxyAddress = GetProxyAddress(cHttps);
+            Uri httpProxyAddress = GetProxyAddress(cHttp);
             if (httpsProxyAddress != null || httpProxyAddress != null)      // only set credentials for cases where we have atleast one http proxy
             {
                 if (Settings.ContainsKey(cProxyUser) && Settings.ContainsKey(cProxyPass))

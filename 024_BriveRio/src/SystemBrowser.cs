@@ -16,7 +16,7 @@ namespace BriveRio
     {
         private readonly int _port;
 
-        public string RedirectUri => $"{"http://127.0.0.1"}:{_port}/";
+        public string RedirectUri => $"{Constants.LoopbackAddress}:{_port}/";
 
         public SystemBrowser(int port)
         {
