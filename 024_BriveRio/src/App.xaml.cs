@@ -191,7 +191,7 @@ namespace BriveRio
 
                 if (Globals.SkipLoginWindow)
                 {
-                    await Globals.OpenAuth(null, Globals.Sigunup);
+                    await Globals.OpenAuth(null, Globals.Signup);
                     return;
                 }
 
@@ -357,7 +357,7 @@ namespace BriveRio
                         Globals.SkipLoginWindow = true;
                         break;
                     case "--signup":
-                        Globals.Sigunup = true;
+                        Globals.Signup = true;
                         break;
                     case "--proxy":
                     case "-p":

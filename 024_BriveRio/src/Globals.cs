@@ -241,7 +241,7 @@ namespace BriveRio
         /// <summary>
         /// This value is set from passed in argument `--signup`.
         /// </summary>
-        public static bool Sigunup
+        public static bool Signup
         {
             get { return _signup; }
             set
