@@ -35,7 +35,7 @@ namespace Mitavan.Lib.Credentials
             rib = (C1Ribbon)OwnerControl;
             if (rib == null) return;
             
-            ri = (RibbonItem)rib.GetItemByName(Name);
+            ri = rib.GetItemByName(Name);
 
             frm = (Form)rib.Parent;
             frm.LocationChanged -= new EventHandler(frm_LocationChanged);
