@@ -589,8 +589,7 @@ namespace Mitavan.Lib
             string filepath = GetFileName("");
             if (System.IO.File.Exists(filepath))
             {
-                System.Diagnostics.Process program = null;
-                program = new System.Diagnostics.Process();
+                System.Diagnostics.Process program = new System.Diagnostics.Process();
                 program.StartInfo.FileName = filepath;
                 program.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
                 program.StartInfo.CreateNoWindow = true;
@@ -609,8 +608,7 @@ namespace Mitavan.Lib
             string filepath = System.IO.Path.GetDirectoryName(GetFileName(""));
             if (System.IO.Directory.Exists(filepath))
             {
-                System.Diagnostics.Process program = null;
-                program = new System.Diagnostics.Process();
+                System.Diagnostics.Process program = new System.Diagnostics.Process();
                 program.StartInfo.FileName = filepath;
                 program.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
                 program.StartInfo.CreateNoWindow = true;

@@ -36,8 +36,7 @@ namespace Mitavan.Lib
 
                 using System.Net.WebClient wc = new System.Net.WebClient();
 
-                string dfs = wc.DownloadString(url);
-                return dfs;
+                return wc.DownloadString(url);
             }
             catch (System.Exception)
             {

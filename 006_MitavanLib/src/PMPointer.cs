@@ -268,17 +268,15 @@ namespace Mitavan.Lib
         //Write INI Value - keep for legacy code
         private static void WriteINI(string iniFileName, string Section, string ParamName, string ParamVal)
         {
-            int OpStation = WritePrivateProfileString(Section, ParamName, ParamVal, iniFileName);
+            WritePrivateProfileString(Section, ParamName, ParamVal, iniFileName);
         }
 
         //Read INI Value - keep for legacy code
         private static string ReadINI(string IniFileName, string Section, string ParamName, string ParamDefault)
         {
-            string strReturn = null;
             string sReturnString = new string(' ', 1024);
             long lSize = GetPrivateProfileString(Section, ParamName, ParamDefault, sReturnString, sReturnString.Length, IniFileName);
-            strReturn = sReturnString.PadLeft(System.Convert.ToInt32(lSize));
-            return strReturn;
+            return sReturnString.PadLeft(System.Convert.ToInt32(lSize));
         }
     }
 }

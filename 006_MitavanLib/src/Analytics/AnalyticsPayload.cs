@@ -60,8 +60,7 @@ namespace Mitavan.Lib.Analytics
             get {
                 if (isInital && System.IO.Directory.Exists(EnterpriseFolder)) {
                     DateTime creationTime = System.IO.Directory.GetCreationTime(EnterpriseFolder);
-                    var x = new DateTimeOffset(creationTime);
-                    return x.ToUnixTimeMilliseconds();
+                    return new DateTimeOffset(creationTime).ToUnixTimeMilliseconds();
                 }
                 return DateTimeOffset.Now.ToUnixTimeMilliseconds();
             }

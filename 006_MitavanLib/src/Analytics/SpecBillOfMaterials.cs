@@ -128,11 +128,9 @@ namespace Mitavan.Lib.Analytics
             /// entry.
             /// </summary>
             public bool Submit(){
-                bool retval = true;
-
                     sp.SubmitBOM( m_dataId, headerEventData, contextList);
                 Clear();
-                return retval;
+                return true;
             }
 
         ~SpecBillOfMaterials() {
