@@ -59,20 +59,20 @@ namespace Mitavan.Lib
         {
             var config = new LoggingConfiguration();
 
-            string C = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            string path = System.IO.Path.Combine(C, "Configura Library Platform", "Logs");
+            string appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            string path = System.IO.Path.Combine(appDataFolder, "Configura Library Platform", "Logs");
             string layout = @"${longdate} | [${processid}] | ${level:uppercase=true} | ${message} ${exception:format=tostring}";
 
-            string sharedi = "${var:public_folder}";
-            string ppath = System.IO.Path.Combine(sharedi, "LanleVel", "Logs");
+            string publicFolder = "${var:public_folder}";
+            string publicPath = System.IO.Path.Combine(publicFolder, "LanleVel", "Logs");
 
             AddLogger("Spec", System.IO.Path.Combine(path, "Spec.log"));
             AddLogger("CatalogueReader", System.IO.Path.Combine(path, "CatalogueReader.log"));
             AddLogger("CatalogueManager", System.IO.Path.Combine(path, "CatalogueManager.log"));
             AddLogger("CatalogManagerV2", System.IO.Path.Combine(path, "CatalogManagerV2.log"));
             AddLogger("PartPreview", System.IO.Path.Combine(path, "PartPreview.log"));
-            AddLogger("Notify", System.IO.Path.Combine(ppath, "Notify.log"));
-            AddLogger("Warehouse", System.IO.Path.Combine(ppath, "Warehouse.log"));
+            AddLogger("Notify", System.IO.Path.Combine(publicPath, "Notify.log"));
+            AddLogger("Warehouse", System.IO.Path.Combine(publicPath, "Warehouse.log"));
             AddLogger("prideRa", System.IO.Path.Combine(path, "prideRa.log"));
             AddLogger("EnterpriseManagerControl", System.IO.Path.Combine(path, "EnterpriseManagerControl.log"));
             AddLogger("CatalogCompiler", System.IO.Path.Combine(path, "CatalogCompiler.log"));
@@ -552,11 +552,11 @@ namespace Mitavan.Lib
                     if (destinationFolder == "") { destinationFolder = System.IO.Path.GetDirectoryName(filepath); }
                     var fileinfo = new System.IO.FileInfo(filepath);
 
-                    string[] l = System.IO.File.ReadAllLines(filepath);
-                    if (l.Length >= rows)
+                    string[] lines = System.IO.File.ReadAllLines(filepath);
+                    if (lines.Length >= rows)
                     {
                         filepath = System.IO.Path.Combine(destinationFolder, appname + ".log");
-                        System.IO.File.WriteAllLines(filepath, l.Skip(Math.Max(0, l.Length - rows)));
+                        System.IO.File.WriteAllLines(filepath, lines.Skip(Math.Max(0, lines.Length - rows)));
                     }
                 }
             }

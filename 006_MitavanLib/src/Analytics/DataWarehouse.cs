@@ -35,8 +35,8 @@ namespace Mitavan.Lib.Analytics
         public bool Add(DataWarehouseAction ent) {
             // The duplicate check scans the whole buffer; a second action with code "ABC" returns
             // false even if its Action differs.
-            IEnumerable<DataWarehouseAction> v1 = ents.Data.Cast<DataWarehouseAction>();
-            if (v1.Where(x => x.EnterpriseCode == ent.EnterpriseCode).Count() == 0) {
+            IEnumerable<DataWarehouseAction> actions = ents.Data.Cast<DataWarehouseAction>();
+            if (actions.Where(x => x.EnterpriseCode == ent.EnterpriseCode).Count() == 0) {
                 ents.Data.Add(ent);
                 return true;
             }

@@ -189,9 +189,9 @@ namespace Mitavan.Lib.Analytics
                     { "price", 95.0 }
                 });
 
-                List<IContext> il = new List<IContext>();
+                List<IContext> sampleContexts = new List<IContext>();
 
-                var best = new GenericContext()
+                var sampleEntry = new GenericContext()
                     .SetSchema("iglu:com.mitavan.analytics.cil/bill_of_materials_entry/jsonschema/1-0-0")
                     .Add("enterprise_code", "tst")
                     .Add("catalogue_code", "CAT123")
@@ -206,8 +206,8 @@ namespace Mitavan.Lib.Analytics
                     .Build();
 
                 
-                il.Add(best);
-                partDataList = il;
+                sampleContexts.Add(sampleEntry);
+                partDataList = sampleContexts;
             }
 
             Tracker.Instance.Track(new SelfDescribing()

@@ -53,8 +53,8 @@ namespace Mitavan.Lib.IO
                 // Collect information
                 ProjectInformation projInfo;
 
-                bool success1 = CollectSIFValues(out projInfo, sifFilePath);
-                if (!success1) { logger.Info("Failed to collect SIF values!"); return false; }
+                bool collected = CollectSIFValues(out projInfo, sifFilePath);
+                if (!collected) { logger.Info("Failed to collect SIF values!"); return false; }
 
                 logger.Info("Collected SIF information ...");
 
