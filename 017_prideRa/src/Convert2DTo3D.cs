@@ -700,8 +700,8 @@ namespace prideRa
                                 // Add the _BLOCKICON command
                                 using (ResultBuffer rb = new ResultBuffer())
                                 {
-                                    rb.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                                    rb.Add(new TypedValue((int)5005, mg.BlockName));
+                                    rb.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                                    rb.Add(new TypedValue((int)LispDataType.Text, mg.BlockName));
                                     nordeTix.Methods.acedCmd(rb.UnmanagedObject);
                                 }
 

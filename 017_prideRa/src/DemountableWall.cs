@@ -222,8 +222,8 @@ namespace prideRa
             {
                 ResultBuffer newEntityData = new ResultBuffer();
 
-                newEntityData.Add(new TypedValue(1001, Commands.psDemountableWallSoftwareName)); //current software 
-                newEntityData.Add(new TypedValue(1000, xDataTitle));
+                newEntityData.Add(new TypedValue((int)DxfCode.ExtendedDataRegAppName, Commands.psDemountableWallSoftwareName)); //current software 
+                newEntityData.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, xDataTitle));
 
                 dictionaryTools.Methods.AddXData(objectIdToAddXdataTo, newEntityData);
             }

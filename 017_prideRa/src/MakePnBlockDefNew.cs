@@ -58,8 +58,8 @@ namespace prideRa
                         }
                         using (ResultBuffer rbBlockIcon = new ResultBuffer())
                         {
-                            rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                            rbBlockIcon.Add(new TypedValue((int)5005, symbol2d));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, symbol2d));
                             if (nordeTix.Methods.isAutoCAD()) nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                         }
                     }
@@ -77,8 +77,8 @@ namespace prideRa
                             acCurDb.Insert("nogra", dbToImporto, false);
                             using (ResultBuffer rbBlockIcon = new ResultBuffer())
                             {
-                                rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                                rbBlockIcon.Add(new TypedValue((int)5005, "nogra"));
+                                rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                                rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "nogra"));
                                 if (nordeTix.Methods.isAutoCAD()) nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                             }
                         }
@@ -106,8 +106,8 @@ namespace prideRa
                         }
                         using (ResultBuffer rbBlockIcon = new ResultBuffer())
                         {
-                            rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                            rbBlockIcon.Add(new TypedValue((int)5005, uniqueSpSymbol3D));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, uniqueSpSymbol3D));
                             if (nordeTix.Methods.isAutoCAD()) nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                         }
                     }
