@@ -27,10 +27,10 @@ namespace prideRa
 
         public static void MfcInformationDataChanged(object sender, EventArgs args)
         {
-            CatalogReaderControl.MfcInformationDataChangedEventArgs e = (CatalogReaderControl.MfcInformationDataChangedEventArgs)(object)args;
-            if ((object)e != null)
+            CatalogReaderControl.MfcInformationDataChangedEventArgs e = (CatalogReaderControl.MfcInformationDataChangedEventArgs)args;
+            if (e != null)
             {
-                if ((object)e.mfgInformation != null) CatalogPaletteControl.mfgInfoReturned = e.mfgInformation;
+                if (e.mfgInformation != null) CatalogPaletteControl.mfgInfoReturned = e.mfgInformation;
             }
         }
         private void XMLFileGenerated(object sender, EventArgs args)

@@ -231,7 +231,7 @@ namespace prideRa
 
         public static ObjectId checkForDemountablePanelInSS(SelectionSet ss)
         {
-            if ((object)ss != null && ss.GetObjectIds().Length != 0 && isDemountablePanel(ss.GetObjectIds()[0])) return ss.GetObjectIds()[0];
+            if (ss != null && ss.GetObjectIds().Length != 0 && isDemountablePanel(ss.GetObjectIds()[0])) return ss.GetObjectIds()[0];
             else return ObjectId.Null;
         }
         public static ObjectId getDemountablePanel() { return checkForDemountablePanelInSS(ssGetDemountablePanel()); }
@@ -248,7 +248,7 @@ namespace prideRa
             SelectionSet ss;
 
             do { ss = selectionSetTools.Methods.ssGetSingleLine(prompt); }
-            while ((object)ss != null && ss.GetObjectIds().Length != 0 && !isDemountablePanel(ss.GetObjectIds()[0]));
+            while (ss != null && ss.GetObjectIds().Length != 0 && !isDemountablePanel(ss.GetObjectIds()[0]));
 
             return ss;
         }
