@@ -45,8 +45,7 @@ namespace prideRa
                 {
                     if (CatalogPaletteControl.dxf2dFileInfo != null && CatalogPaletteControl.dxf2dFileInfo.Exists)
                     {
-                        Database dbToImporto = null;
-                        dbToImporto = new Database(false, true);
+                        Database dbToImporto = new Database(false, true);
                         try
                         {
                             dbToImporto.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, $"{tempPath}{"log.txt"}");
@@ -137,8 +136,7 @@ namespace prideRa
                 }
             }
 
-            BlockTableRecord acCurSpaceBlkTblRec = default(BlockTableRecord);
-            acCurSpaceBlkTblRec = (BlockTableRecord)acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite);
+            BlockTableRecord acCurSpaceBlkTblRec = (BlockTableRecord)acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite);
 
             BlockTableRecord acBlk2dTblRec = null;
             BlockReference acBlkRef2d = null;
@@ -161,8 +159,8 @@ namespace prideRa
                     string strDxf = ent.GetRXClass().DxfName;
                     if (strDxf == "ATTDEF")
                     {
-                        AttributeDefinition strVal = ent as AttributeDefinition;
-                        if (strVal != null)
+                        AttributeDefinition attDef = ent as AttributeDefinition;
+                        if (attDef != null)
                             ids2dAttr.Add(objId);
                     }
                 }

@@ -58,9 +58,7 @@ namespace prideRa
           {
             if (CatalogPaletteControl.dxf2dFileInfo.Exists)
             {
-              Database acSrcDb = null;
-
-              acSrcDb = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
+              Database acSrcDb = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
               try
               {
                 acSrcDb.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, psLogFilepath + "log.txt");
