@@ -45,15 +45,15 @@ namespace prideRa
                 {
                     if (CatalogPaletteControl.dxf2dFileInfo != null && CatalogPaletteControl.dxf2dFileInfo.Exists)
                     {
-                        Database dbToImporto = new Database(false, true);
+                        Database dbToImport = new Database(false, true);
                         try
                         {
-                            dbToImporto.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, $"{tempPath}{"log.txt"}");
-                            acCurDb.Insert(symbol2d, dbToImporto, false);
+                            dbToImport.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, $"{tempPath}{"log.txt"}");
+                            acCurDb.Insert(symbol2d, dbToImport, false);
                         }
                         finally
                         {
-                            dbToImporto.Dispose();
+                            dbToImport.Dispose();
                         }
                         using (ResultBuffer rbBlockIcon = new ResultBuffer())
                         {
@@ -64,16 +64,16 @@ namespace prideRa
                     }
                     else
                     {
-                        Database dbToImporto = null;
+                        Database dbToImport = null;
                         CatalogPaletteControl.Symbol2D = "nogra";
-                        dbToImporto = new Database(false, true);
+                        dbToImport = new Database(false, true);
                         try
                         {
                             string szPathName = HostApplicationServices.Current.FindFile("nogra.dxf", acCurDb, FindFileHint.Default);
                             FileInfo file = new FileInfo(szPathName);
 
-                            dbToImporto.DxfIn(file.FullName, $"{tempPath}{"log.txt"}");
-                            acCurDb.Insert("nogra", dbToImporto, false);
+                            dbToImport.DxfIn(file.FullName, $"{tempPath}{"log.txt"}");
+                            acCurDb.Insert("nogra", dbToImport, false);
                             using (ResultBuffer rbBlockIcon = new ResultBuffer())
                             {
                                 rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
@@ -87,7 +87,7 @@ namespace prideRa
                         }
                         finally
                         {
-                            dbToImporto.Dispose();
+                            dbToImport.Dispose();
                         }
                     }
                 }
@@ -95,13 +95,13 @@ namespace prideRa
                 {
                     if (CatalogPaletteControl.dxf3dFileInfo != null && CatalogPaletteControl.dxf3dFileInfo.Exists)
                     {
-                        Database dbToImporto = null;
+                        Database dbToImport = null;
                         if (CatalogPaletteControl.dxf3dFileInfo.Exists)
                         {
-                            dbToImporto = new Database(false, true);
-                            dbToImporto.DxfIn(CatalogPaletteControl.dxf3dFileInfo.FullName, $"{tempPath}{"log.txt"}");
-                            acCurDb.Insert(uniqueSpSymbol3D, dbToImporto, updateBlockDefinition);
-                            dbToImporto.Dispose();
+                            dbToImport = new Database(false, true);
+                            dbToImport.DxfIn(CatalogPaletteControl.dxf3dFileInfo.FullName, $"{tempPath}{"log.txt"}");
+                            acCurDb.Insert(uniqueSpSymbol3D, dbToImport, updateBlockDefinition);
+                            dbToImport.Dispose();
                         }
                         using (ResultBuffer rbBlockIcon = new ResultBuffer())
                         {

@@ -20,7 +20,7 @@ namespace prideRa
 
     public static void makePnBlockDefMethod(string psPlacementOptionsValue, Autodesk.AutoCAD.ApplicationServices.Document acActiveDoc, Autodesk.AutoCAD.DatabaseServices.Database acCurDb, Autodesk.AutoCAD.DatabaseServices.Transaction acTrans, Autodesk.AutoCAD.DatabaseServices.BlockTable acBlkTbl, String psActiveEnterpriseCode, String psCatalog, String psSyladsSymbols, String symbol2d, String symbol3d, String uniqueSpSymbol3D, String blockName, bool updateBlockDefinition)
     {
-      string psLogFilepath = IOPath.GetTempPath();
+      string tempPath = IOPath.GetTempPath();
 
 
       check2D = false;
@@ -61,7 +61,7 @@ namespace prideRa
               Database acSrcDb = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
               try
               {
-                acSrcDb.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, psLogFilepath + "log.txt");
+                acSrcDb.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, tempPath + "log.txt");
                 acCurDb.Insert(symbol2d, acSrcDb, false);
               }
               finally
@@ -100,7 +100,7 @@ namespace prideRa
               if (CatalogPaletteControl.dxf3dFileInfo.Exists)
               {
                 acSrcDb = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
-                acSrcDb.DxfIn(CatalogPaletteControl.dxf3dFileInfo.FullName, psLogFilepath + "log.txt");
+                acSrcDb.DxfIn(CatalogPaletteControl.dxf3dFileInfo.FullName, tempPath + "log.txt");
                 acCurDb.Insert(uniqueSpSymbol3D, acSrcDb, updateBlockDefinition);
 
                 acSrcDb.Dispose();
@@ -217,8 +217,8 @@ namespace prideRa
       {
         btr3d = (BlockTableRecord)acTrans.GetObject(acBlkTbl[uniqueSpSymbol3D], OpenMode.ForRead);
 
-        ObjectId p = (getNonErasedTableRecordId(acBlkTbl.Id, uniqueSpSymbol3D));
-        blockRef3d = new BlockReference(new Autodesk.AutoCAD.Geometry.Point3d(0, 0, 0), p);
+        ObjectId block3dId = (getNonErasedTableRecordId(acBlkTbl.Id, uniqueSpSymbol3D));
+        blockRef3d = new BlockReference(new Autodesk.AutoCAD.Geometry.Point3d(0, 0, 0), block3dId);
 
         // Assign the layer of the original block
         if (layerTools.Methods.existLayer(symbol3dLayer))
