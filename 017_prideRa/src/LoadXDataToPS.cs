@@ -1146,8 +1146,8 @@ namespace prideRa
 
             try
             {
-                string temp = "";
-                string temp1 = "";
+                string enterpriseCode = "";
+                string catalogCode = "";
                  con.Open();
 
                 foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId oi in IdArrayXData)
@@ -1173,14 +1173,14 @@ namespace prideRa
                             reader0.Read();
                             // Reads the single ITEM_DATA row for the linked ID; DBNull gives an
                             // empty string, which is then written to the attribute.
-                            temp = reader0.GetValue(0).ToString();
+                            enterpriseCode = reader0.GetValue(0).ToString();
                             reader0.Close();
 
                             using (Transaction acTrans1 = doc.TransactionManager.StartTransaction())
                             {
                                 BlockReference brReader1 = (BlockReference)acTrans1.GetObject(oi, OpenMode.ForWrite);
                                 if (brReader1 != null)
-                                    if (brReader1.AttributeCollection.Count > 0) psAcCommon.Methods.setEnterpriseCodeAttributeValues(acTrans1, brReader1, temp);
+                                    if (brReader1.AttributeCollection.Count > 0) psAcCommon.Methods.setEnterpriseCodeAttributeValues(acTrans1, brReader1, enterpriseCode);
                                 acTrans1.Commit();
                             }
 
@@ -1189,14 +1189,14 @@ namespace prideRa
                             cmd1.Parameters.AddWithValue("@id", SQL_PartId[0]);
                             SQLiteDataReader reader1 = cmd1.ExecuteReader();
                             reader1.Read();
-                            temp1 = reader1.GetValue(0).ToString();
+                            catalogCode = reader1.GetValue(0).ToString();
                             reader1.Close();
 
                             using (Transaction acTrans1 = doc.TransactionManager.StartTransaction())
                             {
                                 BlockReference brReader1 = (BlockReference)acTrans1.GetObject(oi, OpenMode.ForWrite);
                                 if (brReader1 != null)
-                                    if (brReader1.AttributeCollection.Count > 0) psAcCommon.Methods.setCatalogCodeAttributeValues(acTrans1, brReader1, temp1);
+                                    if (brReader1.AttributeCollection.Count > 0) psAcCommon.Methods.setCatalogCodeAttributeValues(acTrans1, brReader1, catalogCode);
                                 acTrans1.Commit();
                             }
                             
