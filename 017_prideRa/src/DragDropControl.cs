@@ -191,8 +191,8 @@ namespace prideRa
                     mfcInfo.PartInformation.Name = input;
 
                     insertPn.skipInserting = false;
-                    bool s = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
-                    if (!s)
+                    bool partFound = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
+                    if (!partFound)
                     {
                         MessageBox.Show("Part is not found");
                         UpdatePartNumberTextBox();
@@ -404,8 +404,8 @@ namespace prideRa
                 mfc.PartInformation.Name = (partNumber != null) ? partNumber.Text.ToString() : "";
                 //! the information I need to check what was clicked
                 insertPn.skipInserting = false;
-                bool t = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfc, false);
-                if (!t)
+                bool partFound = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfc, false);
+                if (!partFound)
                 {
                     dd.UpdatePartNumberTextBox();
                     dd.isTextFocused = true;
