@@ -275,7 +275,7 @@ namespace prideRa
             }
         }
 
-        private void lstPartNumber_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
+        private void catalogReaderControl1_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
         {
             if (e.Action == DragAction.Drop)
             {
@@ -1837,7 +1837,7 @@ namespace prideRa
             catalogReaderControl1.StandardOptioning = false;
             catalogReaderControl1.TabIndex = 0;
             catalogReaderControl1.TestingCatalogData = null;
-            catalogReaderControl1.QueryContinueDrag += new System.Windows.Forms.QueryContinueDragEventHandler(this.lstPartNumber_QueryContinueDrag);
+            catalogReaderControl1.QueryContinueDrag += new System.Windows.Forms.QueryContinueDragEventHandler(this.catalogReaderControl1_QueryContinueDrag);
             catalogReaderControl1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.catalogReaderControl1_MouseDown);
             // 
             // CatalogPaletteControl
