@@ -670,7 +670,7 @@ namespace prideRa
                     downLoader.GetBlock(CatalogPaletteControl.ManufactureID, CatalogPaletteControl.Symbol3D, false, true);
                 }
             }
-            string path8 = Path.GetTempPath() + "LanleVel Temp\\3D";
+            string temp3dFolder = Path.GetTempPath() + "LanleVel Temp\\3D";
 
             // Add block to block table and create blocks
             try
@@ -685,13 +685,13 @@ namespace prideRa
                     {
                         // Create a full path to the file inc. the block name
                         // which will be the name when added to the block table
-                        string path10 = path8 + "\\" + mg.BlockName;
+                        string blockFilePath = temp3dFolder + "\\" + mg.BlockName;
 
                         try
                         {
                             using (Database blkDb = new Database(false, true))
                             {
-                                blkDb.DxfIn(path10, path8 + "\\log.txt");
+                                blkDb.DxfIn(blockFilePath, temp3dFolder + "\\log.txt");
 
                                 db.Insert(mg.BlockName, blkDb, true);
                                 // Add a reference to it (using its full path, if necessary),

@@ -219,8 +219,8 @@ namespace prideRa
                 mfcInfo.PartInformation.Name = lstPartNumber.Text.ToString();
                 SaveToRegFolder();
                 insertPn.skipInserting = false;
-                bool q = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
-                if (!q)
+                bool partFound = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
+                if (!partFound)
                 {
                     MessageBox.Show("Part is not found");
                     UpdatePartNumberTextBox();
