@@ -36,11 +36,11 @@ namespace prideRa
                 ObjectId[] idArray = ss.GetObjectIds(); 
                 using (Transaction myT = myDoc.TransactionManager.StartTransaction())
                 {
-                    for (int blockID = 0; blockID < Enumerable.Count(idArray); blockID++)
+                    for (int blockIndex = 0; blockIndex < Enumerable.Count(idArray); blockIndex++)
                     {
                         try
                         {
-                            BlockReference myBlockReference = (BlockReference)myT.GetObject(idArray[blockID], OpenMode.ForRead);
+                            BlockReference myBlockReference = (BlockReference)myT.GetObject(idArray[blockIndex], OpenMode.ForRead);
                             if (myBlockReference != null)
                             {
                                 if (psAcCommon.Methods.isThisAProjectSymbol(myBlockReference.Id))

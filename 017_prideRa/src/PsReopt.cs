@@ -23,8 +23,8 @@ namespace prideRa
         public static void PsReoptBlock()
         {
             Document acDoc = Application.DocumentManager.MdiActiveDocument;
-            Editor acCurDb = acDoc.Editor;
-            Database acCurDb1 = acDoc.Database;
+            Editor acDocEd = acDoc.Editor;
+            Database acCurDb = acDoc.Database;
             if (CatalogPaletteControl.catalogReaderControl1 == null)
             {
 
@@ -59,19 +59,19 @@ namespace prideRa
                             mfgInfo.PartInformation.Name = ps.partNumber;
                             mfgInfo.PartInformation.Description = "";
 
-                            String[,] blockAttributes = blockTools.Methods.getAllAttributeTagsAndValues(objAcBlockRef, acCurDb1);
+                            String[,] blockAttributes = blockTools.Methods.getAllAttributeTagsAndValues(objAcBlockRef, acCurDb);
                             String optionsAttributeValues = psAcCommon.Methods.getOptionsAttributeValue(blockAttributes);
                             if(!string.IsNullOrEmpty(optionsAttributeValues) && optionsAttributeValues != "\\," && optionsAttributeValues != "," && optionsAttributeValues != ".")
                             {
-                                string[] v = optionsAttributeValues.Remove(0, 3).Split(new[] { "\\" }, StringSplitOptions.None);
+                                string[] optionCodes = optionsAttributeValues.Remove(0, 3).Split(new[] { "\\" }, StringSplitOptions.None);
                                 mfgInfo.PartInformation.PartOptions = new List<PartOptions>();
-                                for (int i = 0; i < v.Count(); i++)
+                                for (int i = 0; i < optionCodes.Count(); i++)
                                 {
                                     EnterpriseManagerControl.v8.PartOptions po = new EnterpriseManagerControl.v8.PartOptions();
                                     po.OptionGroup = "";
                                     po.SubOption = "";
                                     po.OptionID = 0;
-                                    po.Code = v[i];
+                                    po.Code = optionCodes[i];
                                     po.Description = "";
                                     po.Prompt = "";
                                     po.Price = "";
@@ -100,7 +100,7 @@ namespace prideRa
                 }
                 catch(System.Exception Ex)
                 {
-                    acCurDb.WriteMessage(ps == null ? "No selected block" : "Error" + Ex.Message);
+                    acDocEd.WriteMessage(ps == null ? "No selected block" : "Error" + Ex.Message);
                 }
                 runPsReopt = false;
 
@@ -147,8 +147,8 @@ namespace prideRa
         public static void UpdateOptions()
         {
             Document acDoc = Application.DocumentManager.MdiActiveDocument;
-            Editor acCurDb = acDoc.Editor;
-            Database acCurDb1 = acDoc.Database;
+            Editor acDocEd = acDoc.Editor;
+            Database acCurDb = acDoc.Database;
 
             try
             {
@@ -179,7 +179,7 @@ namespace prideRa
             }
             catch (System.Exception Ex)
             {
-                acCurDb.WriteMessage("Error" + Ex.Message);
+                acDocEd.WriteMessage("Error" + Ex.Message);
 
             }
         }
