@@ -1200,8 +1200,7 @@ public class Commands {
             PromptDistanceOptions pdo = new PromptDistanceOptions("\nEnter the distance to move the block in Z direction: ");
             pdo.AllowNegative = false;
 
-            PromptDistanceOptions pdo1 = pdo;
-            PromptDoubleResult pdr = ed.GetDistance(pdo1);
+            PromptDoubleResult pdr = ed.GetDistance(pdo);
             if (pdr.Status != PromptStatus.OK)
                 return;
             double distance = pdr.Value;

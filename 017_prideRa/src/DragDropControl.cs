@@ -396,7 +396,6 @@ namespace prideRa
                 CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
                 CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
                 ManufactureInformation mfc = new ManufactureInformation();
-                DragDropControl dd = this;
                 runFromDD = true;
 
                 mfc.Code = "";
@@ -407,20 +406,20 @@ namespace prideRa
                 bool partFound = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfc, false);
                 if (!partFound)
                 {
-                    dd.UpdatePartNumberTextBox();
-                    dd.isTextFocused = true;
+                    UpdatePartNumberTextBox();
+                    isTextFocused = true;
                     txtPartNumber.Focus();
                     txtPartNumber.Select(txtPartNumber.Text.Length, 0);
-                    dd.isTextChanged = false;
+                    isTextChanged = false;
                     makeInsertion = false;
                     return;
                 }
                 else
                 {
                     pn = mfc.PartInformation.Name;
-                    dd.UpdatePartNumberTextBox();
-                    dd.UpdatePartNumbersListBox();
-                    dd.SortPartNumbers();
+                    UpdatePartNumberTextBox();
+                    UpdatePartNumbersListBox();
+                    SortPartNumbers();
                     dragBoxFromMouseDown = Rectangle.Empty;
                     runFromDD = false;
                 }

@@ -556,14 +556,12 @@ namespace prideRa
                         // If it is a constant, skip and continue.
                         if (!ad.Constant)
                         {
-                            // cast and store.
-                            AttributeDefinition ATTDEF = ad;
                             AttributeReference ar = new AttributeReference();
-                            ar.SetAttributeFromBlock(ATTDEF, br.BlockTransform);
-                            ar.Position = ATTDEF.Position.TransformBy(br.BlockTransform);
-                            if (ATTDEF.Justify != AttachmentPoint.BaseLeft)
+                            ar.SetAttributeFromBlock(ad, br.BlockTransform);
+                            ar.Position = ad.Position.TransformBy(br.BlockTransform);
+                            if (ad.Justify != AttachmentPoint.BaseLeft)
                             {
-                                ar.AlignmentPoint = ATTDEF.AlignmentPoint.TransformBy(br.BlockTransform);
+                                ar.AlignmentPoint = ad.AlignmentPoint.TransformBy(br.BlockTransform);
                             }
                             if (ar.IsMTextAttribute)
                             {
