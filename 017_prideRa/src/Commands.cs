@@ -393,9 +393,9 @@ public class Commands {
         if (pr.Status != PromptStatus.OK) return;
         string blName1 = pr.StringResult.ToUpper();
 
-        using (Transaction btr = doc.TransactionManager.StartTransaction())
+        using (Transaction tr = doc.TransactionManager.StartTransaction())
         {
-            var blTbl = (BlockTable)btr.GetObject(db.BlockTableId, OpenMode.ForRead);
+            var blTbl = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
             if (blTbl.Has(blName1))
             {
                 pr = ed.GetString("\nИмя второго блока: ");
@@ -412,9 +412,9 @@ public class Commands {
                     {
 
                         ObjectIdCollection ids = new ObjectIdCollection();
-                        var blTblRec1 = btr.GetObject(blTbl[blName1], OpenMode.ForRead)
+                        var blTblRec1 = tr.GetObject(blTbl[blName1], OpenMode.ForRead)
                             as BlockTableRecord;
-                        var blTblRec2 = btr.GetObject(blTbl[blName2], OpenMode.ForRead)
+                        var blTblRec2 = tr.GetObject(blTbl[blName2], OpenMode.ForRead)
                             as BlockTableRecord;
 
                         ids.Add(blTblRec1.Cast<ObjectId>().ToArray());
@@ -425,7 +425,7 @@ public class Commands {
 
                         blTbl.UpgradeOpen();
                         ObjectId blNewOID = blTbl.Add(blNew);
-                        btr.AddNewlyCreatedDBObject(blNew, true);
+                        tr.AddNewlyCreatedDBObject(blNew, true);
 
                         IdMapping map = new IdMapping();
                         db.DeepCloneObjects(ids, blNewOID, map, false);
@@ -446,7 +446,7 @@ public class Commands {
             {
                 ed.WriteMessage("\nБлок \"{0}\" не найден.", blName1);
             }
-            btr.Commit();
+            tr.Commit();
         }
     }
 
