@@ -437,15 +437,15 @@ namespace prideRa
 
                     offsetValue = tempMGlist1.ToArray();
 
-                    int main = 0;
+                    int offsetIndex = 0;
                     for (int i = 0; i < tempMGlist.Count(); i++)
                     {
                         CatalogPaletteControl.BlockData blockData = new CatalogPaletteControl.BlockData();
                         blockData.BlockName = tempMGlist[i] + ".dxf";
                         List<string> tempArray = new List<string>();
-                        if ((main + 4) > offsetValue.Length)
+                        if ((offsetIndex + 4) > offsetValue.Length)
                         {
-                            int totalCount = main + 4;
+                            int totalCount = offsetIndex + 4;
                             tempArray = offsetValue.ToList();
                             tempArray.Clear();
                             for (int j = 0; j < totalCount; j++)
@@ -457,10 +457,10 @@ namespace prideRa
                         {
                             offsetValue = tempArray.ToArray();
                         }
-                        blockData.InsertionPoint = new Point3d(Convert.ToDouble(offsetValue[main]),
-                            Convert.ToDouble(offsetValue[(1 + main)]), Convert.ToDouble(offsetValue[(2 + main)]));
-                        blockData.Angle = Convert.ToDouble(offsetValue[(3 + main)]);
-                        main = main + 4;
+                        blockData.InsertionPoint = new Point3d(Convert.ToDouble(offsetValue[offsetIndex]),
+                            Convert.ToDouble(offsetValue[(1 + offsetIndex)]), Convert.ToDouble(offsetValue[(2 + offsetIndex)]));
+                        blockData.Angle = Convert.ToDouble(offsetValue[(3 + offsetIndex)]);
+                        offsetIndex = offsetIndex + 4;
 
                         CatalogPaletteControl.mgBlocksData2D.Add(blockData);
                     }
@@ -526,15 +526,15 @@ namespace prideRa
 
                     offsetValue = tempMGlist1.ToArray();
 
-                    int main = 0;
+                    int offsetIndex = 0;
                     for (int i = 0; i < tempMGlist.Count(); i++)
                     {
                         CatalogPaletteControl.BlockData blockData = new CatalogPaletteControl.BlockData();
                         blockData.BlockName = tempMGlist[i] + ".dxf";
                         List<string> tempArray = new List<string>();
-                        if ((main + 4) > offsetValue.Length)
+                        if ((offsetIndex + 4) > offsetValue.Length)
                         {
-                            int totalCount = main + 4;
+                            int totalCount = offsetIndex + 4;
                             tempArray = offsetValue.ToList();
                             tempArray.Clear();
                             for (int j = 0; j < totalCount; j++)
@@ -546,14 +546,14 @@ namespace prideRa
                         {
                             offsetValue = tempArray.ToArray();
                         }
-                        blockData.InsertionPoint = new Point3d(Convert.ToDouble(offsetValue[main]),
-                            Convert.ToDouble(offsetValue[(1 + main)]), Convert.ToDouble(offsetValue[(2 + main)]));
-                        blockData.Angle = Convert.ToDouble(offsetValue[(3 + main)]);
+                        blockData.InsertionPoint = new Point3d(Convert.ToDouble(offsetValue[offsetIndex]),
+                            Convert.ToDouble(offsetValue[(1 + offsetIndex)]), Convert.ToDouble(offsetValue[(2 + offsetIndex)]));
+                        blockData.Angle = Convert.ToDouble(offsetValue[(3 + offsetIndex)]);
                         if (blockInfoXML.PartDefaultHeight != "")
                             blockData.Default3DHt = Convert.ToDouble(blockInfoXML.PartDefaultHeight);
                         else
                             blockData.Default3DHt = 0;
-                        main = main + 4;
+                        offsetIndex = offsetIndex + 4;
 
                         CatalogPaletteControl.mgBlocksData3D.Add(blockData);
                     }
