@@ -238,9 +238,9 @@ namespace prideRa {
             materialClear.SelfIllumination = 0.0;
             materialClear.Translucence = 0.1;
 
-            ObjectId r = ObjectId.Null;
+            ObjectId materialId = ObjectId.Null;
             using (Transaction trans = doc.TransactionManager.StartTransaction()) {
-                r = ObjectId.Null;
+                materialId = ObjectId.Null;
                 // If the name is already taken, the method returns before writing, and the
                 // transaction is disposed without a commit.
                 if (zzExistMaterial(materialClear.Name)) return; //sei nei guai!
@@ -251,7 +251,7 @@ namespace prideRa {
                   )) {
                     // The dictionary key and the material name are the same string, which is what
                     // entities refer to.
-                    r =
+                    materialId =
                       materialDictionary.SetAt(materialClear.Name, materialClear);
 
                     trans.AddNewlyCreatedDBObject(materialClear, true);
@@ -277,12 +277,12 @@ namespace prideRa {
             Document doc = AE.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             bool ret = false;
-            ObjectId r = ObjectId.Null;
+            ObjectId materialId = ObjectId.Null;
             using (Transaction trans = doc.TransactionManager.StartTransaction()) {
                 using (DBDictionary materialDictionary = (DBDictionary)trans.GetObject(db.MaterialDictionaryId, OpenMode.ForRead)) {
                     // Only an id that is found and not Null counts as existing.
-                    if (materialDictionary.Contains(matname)) r = materialDictionary.GetAt(matname);
-                    if (r != ObjectId.Null) ret = true;
+                    if (materialDictionary.Contains(matname)) materialId = materialDictionary.GetAt(matname);
+                    if (materialId != ObjectId.Null) ret = true;
                 }
                 trans.Commit();
             }
@@ -296,15 +296,15 @@ namespace prideRa {
             Document doc = AE.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
 
-            ObjectId r = ObjectId.Null;
+            ObjectId materialId = ObjectId.Null;
 
             using (Transaction trans = doc.TransactionManager.StartTransaction()) {
                 using (DBDictionary materialDictionary = (DBDictionary)trans.GetObject(db.MaterialDictionaryId, OpenMode.ForRead)) {
-                    if (materialDictionary.Contains(matname)) r = materialDictionary.GetAt(matname);
+                    if (materialDictionary.Contains(matname)) materialId = materialDictionary.GetAt(matname);
                 }
                 trans.Commit();
             }
-            return r;
+            return materialId;
         }
 
         /// <summary>
@@ -410,17 +410,17 @@ namespace prideRa {
         public static ObjectId zzGetCurrentVisualStyleID() {
             Document doc = AE.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
-            ObjectId r = ObjectId.Null;
+            ObjectId visualStyleId = ObjectId.Null;
             using (Transaction trans = doc.TransactionManager.StartTransaction()) {
                 using (DBDictionary visualStyleDictionary = (DBDictionary)trans.GetObject(db.VisualStyleDictionaryId, OpenMode.ForRead)) {
                     foreach (DBDictionaryEntry item in visualStyleDictionary) {
                         string key = item.Key;
                     }
-                    if (visualStyleDictionary.Contains("Realistic")) r = visualStyleDictionary.GetAt("Realistic");
+                    if (visualStyleDictionary.Contains("Realistic")) visualStyleId = visualStyleDictionary.GetAt("Realistic");
                 }
                 trans.Commit();
             }
-            return r;
+            return visualStyleId;
         }
 
 
