@@ -73,8 +73,8 @@ namespace prideRa
             {
                 Methods.addSysVarAppEvent();
             }
-            string lstBlock = CatalogPaletteControl.blockData[0];
-            if ((Valid.str(lstBlock)) && (Valid.str(fPartNum)) && (Valid.str(fCatalogCode)))
+            string enterpriseCode = CatalogPaletteControl.blockData[0];
+            if ((Valid.str(enterpriseCode)) && (Valid.str(fPartNum)) && (Valid.str(fCatalogCode)))
             {
                 if ((!string.IsNullOrEmpty(CatalogPaletteControl.blockData[2])) && (!string.IsNullOrEmpty(CatalogPaletteControl.blockData[3]))) // To make sure data is not null to process for deletion.
                 {
@@ -104,10 +104,10 @@ namespace prideRa
                     }
                     if ((!string.IsNullOrEmpty(CatalogPaletteControl.blockData[2])) && (!string.IsNullOrEmpty(CatalogPaletteControl.blockData[3])))
                     {
-                        string block2dName = PSM.make2d3dBlockName(lstBlock, CatalogPaletteControl.blockData[4], CatalogPaletteControl.blockData[2], CatalogPaletteControl.blockData[3]);
-                        if (!string.IsNullOrEmpty(block2dName))
+                        string blockName = PSM.make2d3dBlockName(enterpriseCode, CatalogPaletteControl.blockData[4], CatalogPaletteControl.blockData[2], CatalogPaletteControl.blockData[3]);
+                        if (!string.IsNullOrEmpty(blockName))
                         {
-                            brPnId = insertPnGutsForPsUpgrade(psPlacementOptionsValue, block2dName, lstBlock, CatalogPaletteControl.blockData, updateBlockDefinition);
+                            brPnId = insertPnGutsForPsUpgrade(psPlacementOptionsValue, blockName, enterpriseCode, CatalogPaletteControl.blockData, updateBlockDefinition);
                         }
                     }
                 }
@@ -127,10 +127,10 @@ namespace prideRa
             {
                 if ((!string.IsNullOrEmpty(CatalogPaletteControl.blockData[2])) && (!string.IsNullOrEmpty(CatalogPaletteControl.blockData[3]))) // To make sure data is not null to process for deletion.
                 {
-                    string block2dName = PSM.make2d3dBlockName(CatalogPaletteControl.blockData[0], CatalogPaletteControl.blockData[4], CatalogPaletteControl.blockData[2], CatalogPaletteControl.blockData[3]);
-                    if (!string.IsNullOrEmpty(block2dName))
+                    string blockName = PSM.make2d3dBlockName(CatalogPaletteControl.blockData[0], CatalogPaletteControl.blockData[4], CatalogPaletteControl.blockData[2], CatalogPaletteControl.blockData[3]);
+                    if (!string.IsNullOrEmpty(blockName))
                     {
-                        brPnId = insertPnGuts(psPlacementOptionsValue, block2dName, CatalogPaletteControl.blockData[0], CatalogPaletteControl.blockData, updateBlockDefinition);
+                        brPnId = insertPnGuts(psPlacementOptionsValue, blockName, CatalogPaletteControl.blockData[0], CatalogPaletteControl.blockData, updateBlockDefinition);
                     }
                 }
             }
@@ -278,22 +278,22 @@ namespace prideRa
                 for (int i = 0; i < values.Length; i++)
                     nordeTix.Methods.pln($"\n{values[i].ToString()}");
             }
-            string eWM_Block2dName = values[2];
-            string eWM_Block3dName = values[3];
-            string orientationValue = values[0];
-            string hpMBHP = values[5];
-            string hpMBHX = values[6];
-            string hpMBHY = values[7];
-            string hpMBHZ = values[8];
-            string hpMBHA = values[9];
-            string hpMBHB = values[10];
-            string hpMBHC = values[11];
-            string hpMBHD = values[12];
-            string hpMBHO = values[13];
-            string hpMBHS = values[14];
-            string hpMBHU = values[15];
-            string hpMBHW = values[16];
-            string hpMBHY1 = values[17];
+            string symbol2d = values[2];
+            string symbol3d = values[3];
+            string enterpriseCode = values[0];
+            string options = values[5];
+            string iText = values[6];
+            string iText2 = values[7];
+            string iText3 = values[8];
+            string iText4 = values[9];
+            string iText5 = values[10];
+            string iText6 = values[11];
+            string quantity = values[12];
+            string description = values[13];
+            string conn1 = values[14];
+            string conn2 = values[15];
+            string conn3 = values[16];
+            string conn4 = values[17];
 
             string[] attDefsPartNum = psAcCommon.Methods.attDefsPartNum;
             string[] attDefsEnterpriseCode = psAcCommon.Methods.attDefsEnterpriseCode;
@@ -320,24 +320,24 @@ namespace prideRa
             //23.08.17
             if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue))
             {
-                if (eWM_Block3dName == "")
-                    eWM_Block3dName = eWM_Block2dName;
+                if (symbol3d == "")
+                    symbol3d = symbol2d;
 
-                if (eWM_Block2dName == "")
-                    eWM_Block2dName = eWM_Block3dName;
+                if (symbol2d == "")
+                    symbol2d = symbol3d;
             }
             string block3dName = null;
             if ((psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue)) || (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue)))
             {
-                if (Valid.str(eWM_Block3dName))
+                if (Valid.str(symbol3d))
                 {
-                    if (eWM_Block3dName.Substring(eWM_Block3dName.Length - 2) != "-3")
+                    if (symbol3d.Substring(symbol3d.Length - 2) != "-3")
                     {
-                        block3dName = psAcCommon.Methods.makeUniqueSymbol3d(eWM_Block3dName);
+                        block3dName = psAcCommon.Methods.makeUniqueSymbol3d(symbol3d);
                     }
                     else
                     {
-                        block3dName = eWM_Block3dName;
+                        block3dName = symbol3d;
                     }
                 }
             }
@@ -345,13 +345,13 @@ namespace prideRa
             //23.08.17
             if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue))
             {
-                blockName = eWM_Block2dName;
-                eWM_Block3dName = null;
+                blockName = symbol2d;
+                symbol3d = null;
             }
             else if (psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue))
             {
                 blockName = block3dName;
-                eWM_Block2dName = null;
+                symbol2d = null;
             }
             // Make sure the 2D and 3D layers are visible, even if they weren't the last time
             // this setting was used.
@@ -384,7 +384,7 @@ namespace prideRa
                         if (!bt.Has(blockName) | updateBlockDefinition)
                         {
                             bt.UpgradeOpen();
-                            MakePnBlockDefNew.makePnBlockDefMethod(psPlacementOptionsValue, doc, db, tr, bt, orientationValue, psEnterpriseCode, psSyladsSymbols, eWM_Block2dName, eWM_Block3dName, block3dName, blockName, updateBlockDefinition);
+                            MakePnBlockDefNew.makePnBlockDefMethod(psPlacementOptionsValue, doc, db, tr, bt, enterpriseCode, psEnterpriseCode, psSyladsSymbols, symbol2d, symbol3d, block3dName, blockName, updateBlockDefinition);
                             if (!bt.Has(blockName))
                             {
                                 doc.Editor.WriteMessage("\nBlock not found.");
@@ -401,7 +401,7 @@ namespace prideRa
                         Vector3d originVector;
                         if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue))
                         {
-                            blockDef = (BlockTableRecord)tr.GetObject(bt[eWM_Block2dName], OpenMode.ForRead);
+                            blockDef = (BlockTableRecord)tr.GetObject(bt[symbol2d], OpenMode.ForRead);
                             originVector = new Vector3d(blockDef.Origin.X, blockDef.Origin.Y, blockDef.Origin.Z);
                             nodeVectors = blockTools.Methods.getBlockReferenceNodeVectors(blockDef, tr, originVector);
                         }
@@ -410,9 +410,9 @@ namespace prideRa
                             blockDef = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForRead);
                             originVector = new Vector3d(blockDef.Origin.X, blockDef.Origin.Y, blockDef.Origin.Z);
                             if (dev) ed.WriteMessage("\n **** Start getting Nodes ****");
-                            if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && blockTools.Methods.existBlock(eWM_Block2dName))
+                            if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && blockTools.Methods.existBlock(symbol2d))
                             {
-                                BlockTableRecord block2dDef = (BlockTableRecord)tr.GetObject(bt[eWM_Block2dName], OpenMode.ForRead);
+                                BlockTableRecord block2dDef = (BlockTableRecord)tr.GetObject(bt[symbol2d], OpenMode.ForRead);
                                 nodeVectors = blockTools.Methods.getBlockReferenceNodeVectors(block2dDef, tr, originVector);
                             }
                             else
@@ -553,7 +553,7 @@ namespace prideRa
                                 }
                                 else if (attDefsQty.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHD)) attRef.TextString = hpMBHD;
+                                    if (Valid.str(quantity)) attRef.TextString = quantity;
                                 }
                                 else if (attDefsOptions.Contains(attRef.Tag))
                                 {
@@ -561,47 +561,47 @@ namespace prideRa
                                 }
                                 else if (attDefsDescrip.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHO)) attRef.TextString = hpMBHO;
+                                    if (Valid.str(description)) attRef.TextString = description;
                                 }
                                 else if (attDefsIText.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHX)) attRef.TextString = hpMBHX;
+                                    if (Valid.str(iText)) attRef.TextString = iText;
                                 }
                                 else if (attDefsIText2.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHY)) attRef.TextString = hpMBHY;
+                                    if (Valid.str(iText2)) attRef.TextString = iText2;
                                 }
                                 else if (attDefsIText3.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHZ)) attRef.TextString = hpMBHZ;
+                                    if (Valid.str(iText3)) attRef.TextString = iText3;
                                 }
                                 else if (attDefsIText4.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHA)) attRef.TextString = hpMBHA;
+                                    if (Valid.str(iText4)) attRef.TextString = iText4;
                                 }
                                 else if (attDefsIText5.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHB)) attRef.TextString = hpMBHB;
+                                    if (Valid.str(iText5)) attRef.TextString = iText5;
                                 }
                                 else if (attDefsIText6.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHC)) attRef.TextString = hpMBHC;
+                                    if (Valid.str(iText6)) attRef.TextString = iText6;
                                 }
                                 else if (attDefsConn1.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHS)) attRef.TextString = hpMBHS;
+                                    if (Valid.str(conn1)) attRef.TextString = conn1;
                                 }
                                 else if (attDefsConn2.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHU)) attRef.TextString = hpMBHU;
+                                    if (Valid.str(conn2)) attRef.TextString = conn2;
                                 }
                                 else if (attDefsConn3.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHW)) attRef.TextString = hpMBHW;
+                                    if (Valid.str(conn3)) attRef.TextString = conn3;
                                 }
                                 else if (attDefsConn4.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHY1)) attRef.TextString = hpMBHY1;
+                                    if (Valid.str(conn4)) attRef.TextString = conn4;
                                 }
                                 else if (attDefsTag1.Contains(attRef.Tag))
                                 {
@@ -643,22 +643,22 @@ namespace prideRa
             fCatalogCode = values[4];
             fPartNum = values[1];
 
-            string eWM_Block2dName = values[2];
-            string eWM_Block3dName = values[3];
-            string orientationValue = values[0];
-            string hpMBHP = values[5];
-            string hpMBHX = values[6];
-            string hpMBHY = values[7];
-            string hpMBHZ = values[8];
-            string hpMBHA = values[9];
-            string hpMBHB = values[10];
-            string hpMBHC = values[11];
-            string hpMBHD = values[12];
-            string hpMBHO = values[13];
-            string hpMBHS = values[14];
-            string hpMBHU = values[15];
-            string hpMBHW = values[16];
-            string hpMBHY1 = values[17];
+            string symbol2d = values[2];
+            string symbol3d = values[3];
+            string enterpriseCode = values[0];
+            string options = values[5];
+            string iText = values[6];
+            string iText2 = values[7];
+            string iText3 = values[8];
+            string iText4 = values[9];
+            string iText5 = values[10];
+            string iText6 = values[11];
+            string quantity = values[12];
+            string description = values[13];
+            string conn1 = values[14];
+            string conn2 = values[15];
+            string conn3 = values[16];
+            string conn4 = values[17];
 
             string[] attDefsPartNum = psAcCommon.Methods.attDefsPartNum;
             string[] attDefsEnterpriseCode = psAcCommon.Methods.attDefsEnterpriseCode;
@@ -684,37 +684,37 @@ namespace prideRa
 
             if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue))
             {
-                if (eWM_Block3dName == "")
-                    eWM_Block3dName = eWM_Block2dName;
+                if (symbol3d == "")
+                    symbol3d = symbol2d;
 
-                if (eWM_Block2dName == "")
-                    eWM_Block2dName = eWM_Block3dName;
+                if (symbol2d == "")
+                    symbol2d = symbol3d;
             }
             string block3dName = null;
             if ((psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue)) || (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue)))
             {
-                if (Valid.str(eWM_Block3dName))
+                if (Valid.str(symbol3d))
                 {
-                    if (eWM_Block3dName.Substring(eWM_Block3dName.Length - 2) != "-3")
+                    if (symbol3d.Substring(symbol3d.Length - 2) != "-3")
                     {
-                        block3dName = psAcCommon.Methods.makeUniqueSymbol3d(eWM_Block3dName);
+                        block3dName = psAcCommon.Methods.makeUniqueSymbol3d(symbol3d);
                     }
                     else
                     {
-                        block3dName = eWM_Block3dName;
+                        block3dName = symbol3d;
                     }
                 }
             }
 
             if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue))
             {
-                blockName = eWM_Block2dName;
-                eWM_Block3dName = null;
+                blockName = symbol2d;
+                symbol3d = null;
             }
             else if (psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue))
             {
                 blockName = block3dName;
-                eWM_Block2dName = null;
+                symbol2d = null;
             }
             // Make sure the 2D and 3D layers are visible, even if they weren't the last time
             // this setting was used.
@@ -760,7 +760,7 @@ namespace prideRa
                         if (!bt.Has(blockName) | updateBlockDefinition)
                         {
                             bt.UpgradeOpen();
-                            MakePnBlockDefNew.makePnBlockDefMethod(psPlacementOptionsValue, doc, db, tr, bt, orientationValue, psEnterpriseCode, psSyladsSymbols, eWM_Block2dName, eWM_Block3dName, block3dName, blockName, updateBlockDefinition);
+                            MakePnBlockDefNew.makePnBlockDefMethod(psPlacementOptionsValue, doc, db, tr, bt, enterpriseCode, psEnterpriseCode, psSyladsSymbols, symbol2d, symbol3d, block3dName, blockName, updateBlockDefinition);
                             if (!bt.Has(blockName))
                             {
                                 doc.Editor.WriteMessage("\nBlock not found.");
@@ -777,7 +777,7 @@ namespace prideRa
                         Vector3d originVector;
                         if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue))
                         {
-                            blockDef = (BlockTableRecord)tr.GetObject(bt[eWM_Block2dName], OpenMode.ForRead);
+                            blockDef = (BlockTableRecord)tr.GetObject(bt[symbol2d], OpenMode.ForRead);
                             originVector = new Vector3d(blockDef.Origin.X, blockDef.Origin.Y, blockDef.Origin.Z);
                             nodeVectors = blockTools.Methods.getBlockReferenceNodeVectors(blockDef, tr, originVector);
                         }
@@ -786,9 +786,9 @@ namespace prideRa
                             blockDef = (BlockTableRecord)tr.GetObject(bt[blockName], OpenMode.ForRead);
                             originVector = new Vector3d(blockDef.Origin.X, blockDef.Origin.Y, blockDef.Origin.Z);
                             if (dev) ed.WriteMessage("\n **** Start getting Nodes ****");
-                            if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && blockTools.Methods.existBlock(eWM_Block2dName))
+                            if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && blockTools.Methods.existBlock(symbol2d))
                             {
-                                BlockTableRecord block2dDef = (BlockTableRecord)tr.GetObject(bt[eWM_Block2dName], OpenMode.ForRead);
+                                BlockTableRecord block2dDef = (BlockTableRecord)tr.GetObject(bt[symbol2d], OpenMode.ForRead);
                                 nodeVectors = blockTools.Methods.getBlockReferenceNodeVectors(block2dDef, tr, originVector);
                             }
                             else
@@ -927,7 +927,7 @@ namespace prideRa
                                 }
                                 else if (attDefsQty.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHD)) attRef.TextString = hpMBHD;
+                                    if (Valid.str(quantity)) attRef.TextString = quantity;
                                 }
                                 else if (attDefsOptions.Contains(attRef.Tag))
                                 {
@@ -935,47 +935,47 @@ namespace prideRa
                                 }
                                 else if (attDefsDescrip.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHO)) attRef.TextString = hpMBHO;
+                                    if (Valid.str(description)) attRef.TextString = description;
                                 }
                                 else if (attDefsIText.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHX)) attRef.TextString = hpMBHX;
+                                    if (Valid.str(iText)) attRef.TextString = iText;
                                 }
                                 else if (attDefsIText2.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHY)) attRef.TextString = hpMBHY;
+                                    if (Valid.str(iText2)) attRef.TextString = iText2;
                                 }
                                 else if (attDefsIText3.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHZ)) attRef.TextString = hpMBHZ;
+                                    if (Valid.str(iText3)) attRef.TextString = iText3;
                                 }
                                 else if (attDefsIText4.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHA)) attRef.TextString = hpMBHA;
+                                    if (Valid.str(iText4)) attRef.TextString = iText4;
                                 }
                                 else if (attDefsIText5.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHB)) attRef.TextString = hpMBHB;
+                                    if (Valid.str(iText5)) attRef.TextString = iText5;
                                 }
                                 else if (attDefsIText6.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHC)) attRef.TextString = hpMBHC;
+                                    if (Valid.str(iText6)) attRef.TextString = iText6;
                                 }
                                 else if (attDefsConn1.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHS)) attRef.TextString = hpMBHS;
+                                    if (Valid.str(conn1)) attRef.TextString = conn1;
                                 }
                                 else if (attDefsConn2.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHU)) attRef.TextString = hpMBHU;
+                                    if (Valid.str(conn2)) attRef.TextString = conn2;
                                 }
                                 else if (attDefsConn3.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHW)) attRef.TextString = hpMBHW;
+                                    if (Valid.str(conn3)) attRef.TextString = conn3;
                                 }
                                 else if (attDefsConn4.Contains(attRef.Tag))
                                 {
-                                    if (Valid.str(hpMBHY1)) attRef.TextString = hpMBHY1;
+                                    if (Valid.str(conn4)) attRef.TextString = conn4;
                                 }
                                 else if (attDefsTag1.Contains(attRef.Tag))
                                 {
