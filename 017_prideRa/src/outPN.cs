@@ -139,24 +139,24 @@ namespace prideRa
             Editor editor = document.Editor;
             Database database = document.Database;
 
-            string val = values[4];
-            string val1 = values[1];
-            string val2 = values[2];
-            string val3 = values[3];
-            string val0 = values[0];
-            string val5 = values[5];
-            string val6 = values[6];
-            string val7 = values[7];
-            string val8 = values[8];
-            string val9 = values[9];
-            string val10 = values[10];
-            string val11 = values[11];
-            string val12 = values[12];
-            string val13 = values[13];
-            string val14 = values[14];
-            string val15 = values[15];
-            string val16 = values[16];
-            string val17 = values[17];
+            string catalogCode = values[4];
+            string partNumber = values[1];
+            string symbol2d = values[2];
+            string symbol3d = values[3];
+            string enterpriseCode = values[0];
+            string options = values[5];
+            string iText = values[6];
+            string iText2 = values[7];
+            string iText3 = values[8];
+            string iText4 = values[9];
+            string iText5 = values[10];
+            string iText6 = values[11];
+            string quantity = values[12];
+            string description = values[13];
+            string conn1 = values[14];
+            string conn2 = values[15];
+            string conn3 = values[16];
+            string conn4 = values[17];
 
             string[] attDefsPartNum = psAcCommon.Methods.attDefsPartNum;
             string[] attDefsEnterpriseCode = psAcCommon.Methods.attDefsEnterpriseCode;
@@ -182,21 +182,21 @@ namespace prideRa
 
             psPlacementOptionsValue = psCommon.registry.psPlacementOptionGet();
             if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue))
-            { if (val3 == "") val3 = val2; if (val2 == "") val2 = val3; }
+            { if (symbol3d == "") symbol3d = symbol2d; if (symbol2d == "") symbol2d = symbol3d; }
 
             string blockName3d = null;
 
             if (psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue) || psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue))
             {
                 //3D BlockName
-                if (valid.str(val3))
-                { if (val3.Substring(val3.Length - 2) != "-3") blockName3d = psAcCommon.Methods.makeUniqueSymbol3d(val3); else blockName3d = val3; }
+                if (valid.str(symbol3d))
+                { if (symbol3d.Substring(symbol3d.Length - 2) != "-3") blockName3d = psAcCommon.Methods.makeUniqueSymbol3d(symbol3d); else blockName3d = symbol3d; }
             }
 
             if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue))
-            { blockName = val2; val3 = null; }
+            { blockName = symbol2d; symbol3d = null; }
             else if (psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue))
-            { blockName = blockName3d; val2 = null; }
+            { blockName = blockName3d; symbol2d = null; }
 
             if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue) ||
                 psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && nordeTix.Methods.isPlanView())
@@ -215,7 +215,7 @@ namespace prideRa
                     blockTable.UpgradeOpen();
 
                     MakePnBlockDefNew.makePnBlockDefMethod(psPlacementOptionsValue, document, database, transaction, blockTable,
-                        val0, psEnterpriseCode, insertPn.psSyladsSymbols, val2, val3, blockName3d, blockName, false);
+                        enterpriseCode, psEnterpriseCode, insertPn.psSyladsSymbols, symbol2d, symbol3d, blockName3d, blockName, false);
 
                     if (!blockTable.Has(blockName))
                     {
@@ -230,7 +230,7 @@ namespace prideRa
                 Vector3d[] nodeVectors = null;
                 if (psCommon.registry.isPsPlacementOption2D(psPlacementOptionsValue))
                 {
-                    BlockTableRecord blockTableRecord = (BlockTableRecord)transaction.GetObject(blockTable[val2], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+                    BlockTableRecord blockTableRecord = (BlockTableRecord)transaction.GetObject(blockTable[symbol2d], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
                     Vector3d p = new Vector3d(blockTableRecord.Origin.X, blockTableRecord.Origin.Y, blockTableRecord.Origin.Z);
                     nodeVectors = blockTools.Methods.getBlockReferenceNodeVectors(blockTableRecord, transaction, p);
                 }
@@ -239,9 +239,9 @@ namespace prideRa
                     BlockTableRecord blockTableRecord = (BlockTableRecord)transaction.GetObject(blockTable[blockName], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
                     Vector3d p = new Vector3d(blockTableRecord.Origin.X, blockTableRecord.Origin.Y, blockTableRecord.Origin.Z);
 
-                    if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && blockTools.Methods.existBlock(val2))
+                    if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && blockTools.Methods.existBlock(symbol2d))
                     {
-                        BlockTableRecord blockTableRecord2d = (BlockTableRecord)transaction.GetObject(blockTable[val2], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+                        BlockTableRecord blockTableRecord2d = (BlockTableRecord)transaction.GetObject(blockTable[symbol2d], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
                         nodeVectors = blockTools.Methods.getBlockReferenceNodeVectors(blockTableRecord2d, transaction, p);
                     }
                     else
@@ -284,40 +284,40 @@ namespace prideRa
                     if (attRef != null)
                     {
                         if (attDefsPartNum.Contains(attRef.Tag))
-                        { if (valid.str(val1)) attRef.TextString = val1; }
+                        { if (valid.str(partNumber)) attRef.TextString = partNumber; }
                         else if (attDefsEnterpriseCode.Contains(attRef.Tag))
                         { if (valid.str(psEnterpriseCode)) attRef.TextString = psEnterpriseCode; }
                         else if (attDefsCatalogCode.Contains(attRef.Tag))
-                        { if (valid.str(val)) attRef.TextString = val; }
+                        { if (valid.str(catalogCode)) attRef.TextString = catalogCode; }
                         else if (attDefsQty.Contains(attRef.Tag))
-                        { if (valid.str(val12)) attRef.TextString = val12; }
+                        { if (valid.str(quantity)) attRef.TextString = quantity; }
                         else if (attDefsOptions.Contains(attRef.Tag))
                         {
-                            if (valid.str(val5)) attRef.TextString = val5;
+                            if (valid.str(options)) attRef.TextString = options;
                             if (!string.IsNullOrEmpty(opt)) attRef.TextString = opt;
                         }
                         else if (attDefsDescrip.Contains(attRef.Tag))
-                        { if (valid.str(val13)) attRef.TextString = val13; }
+                        { if (valid.str(description)) attRef.TextString = description; }
                         else if (attDefsIText.Contains(attRef.Tag))
-                        { if (valid.str(val6)) attRef.TextString = val6; }
+                        { if (valid.str(iText)) attRef.TextString = iText; }
                         else if (attDefsIText2.Contains(attRef.Tag))
-                        { if (valid.str(val7)) attRef.TextString = val7; }
+                        { if (valid.str(iText2)) attRef.TextString = iText2; }
                         else if (attDefsIText3.Contains(attRef.Tag))
-                        { if (valid.str(val8)) attRef.TextString = val8; }
+                        { if (valid.str(iText3)) attRef.TextString = iText3; }
                         else if (attDefsIText4.Contains(attRef.Tag))
-                        { if (valid.str(val9)) attRef.TextString = val9; }
+                        { if (valid.str(iText4)) attRef.TextString = iText4; }
                         else if (attDefsIText5.Contains(attRef.Tag))
-                        { if (valid.str(val10)) attRef.TextString = val10; }
+                        { if (valid.str(iText5)) attRef.TextString = iText5; }
                         else if (attDefsIText6.Contains(attRef.Tag))
-                        { if (valid.str(val11)) attRef.TextString = val11; }
+                        { if (valid.str(iText6)) attRef.TextString = iText6; }
                         else if (attDefsConn1.Contains(attRef.Tag))
-                        { if (valid.str(val14)) attRef.TextString = val14; }
+                        { if (valid.str(conn1)) attRef.TextString = conn1; }
                         else if (attDefsConn2.Contains(attRef.Tag))
-                        { if (valid.str(val15)) attRef.TextString = val15; }
+                        { if (valid.str(conn2)) attRef.TextString = conn2; }
                         else if (attDefsConn3.Contains(attRef.Tag))
-                        { if (valid.str(val16)) attRef.TextString = val16; }
+                        { if (valid.str(conn3)) attRef.TextString = conn3; }
                         else if (attDefsConn4.Contains(attRef.Tag))
-                        { if (valid.str(val17)) attRef.TextString = val17; }
+                        { if (valid.str(conn4)) attRef.TextString = conn4; }
                         else if (attDefsTag1.Contains(attRef.Tag))
                         {
                             if (valid.str(insertPn.t1)) attRef.TextString = insertPn.t1;
