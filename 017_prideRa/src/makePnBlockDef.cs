@@ -68,8 +68,7 @@ namespace prideRa
                 }
             }
 
-            BlockTableRecord acCurSpaceBlkTblRec = default(BlockTableRecord);
-            acCurSpaceBlkTblRec = (BlockTableRecord)acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite);
+            BlockTableRecord acCurSpaceBlkTblRec = (BlockTableRecord)acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite);
 
             BlockTableRecord acBlk2dTblRec = null;
             BlockReference acBlkRef2d = null;
@@ -92,8 +91,8 @@ namespace prideRa
                     string strDxf = ent.GetRXClass().DxfName;
                     if (strDxf == "ATTDEF")
                     {
-                        AttributeDefinition strVal = ent as AttributeDefinition;
-                        if (strVal != null)
+                        AttributeDefinition attDef = ent as AttributeDefinition;
+                        if (attDef != null)
                             ids2dAttr.Add(objId);
                     }
                 }
