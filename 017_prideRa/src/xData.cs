@@ -119,38 +119,38 @@ namespace prideRa
                 // the EC= value at 19 and the MC= value at 20. The reader takes these as
                 // partNumber, enterpriseCode and manufactureCode.
                 ResultBuffer rb = new ResultBuffer(
-                        new TypedValue(1001, "XData"),  //this is a standard enterpise identifier, must have this metadata to assiogm propert for part RFQ and caulcualting price
-                        new TypedValue(1000, insertPn.crossRefValues[2]), //2 : enterprise                                        
-                        new TypedValue(1000, insertPn.crossRefValues[3]),//3 : CATALOG_CODE
-                        new TypedValue(1000, insertPn.fPartNum),//4 : NODE_NAME (part number)
-                        new TypedValue(1000, insertPn.crossRefValues[5]),//5 : deliverable
-                        new TypedValue(1000, insertPn.crossRefValues[6]),//6 : fgold
-                        new TypedValue(1000, insertPn.crossRefValues[7]),//7 : land
-                        new TypedValue(1000, insertPn.crossRefValues[8]),//8 : dgold
-                        new TypedValue(1000, insertPn.crossRefValues[9]),//9 : price_type
-                        new TypedValue(1000, insertPn.crossRefValues[10]),//10 : SAP_VERSION
-                        new TypedValue(1000, insertPn.crossRefValues[11]), //11: MFC_CODE
-                        new TypedValue(1000, insertPn.crossRefValues[13]),//13 : leadcode
-                        new TypedValue(1000, insertPn.crossRefValues[14]),//14 : ifm
-                        new TypedValue(1000, insertPn.crossRefValues[15]),//15 : plmkey
-                        new TypedValue(1000, insertPn.crossRefValues[16]),//16 : leg_nbr
-                        new TypedValue(1000, insertPn.crossRefValues[17]),//17 : model
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PD=")),  //18 : PD
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PE=")),  //19 : PE
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "ED=")),//20 : ED
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "EC=")),//21 : EC
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "MC=")),//22 : MG
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "DE=")),//23 : DE
-                        new TypedValue(1000, insertPn.crossRefValues[12]),//24 : data field 1 ( item number value)
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "WT=")),//25 : paw
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "VO=")),//26 : paf
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PL=")),//27 : PL
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "MD=")),//28 : MD
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PZ=")),//29 : PZ
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "IM=")),//30 : CS
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PC=")),//31 : PC USE FALLBACK PRICE
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "CG=")),//32 : CG standard cost
-                        new TypedValue(1000, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "TC="))//33 ; TC      
+                        new TypedValue((int)DxfCode.ExtendedDataRegAppName, "XData"),  //this is a standard enterpise identifier, must have this metadata to assiogm propert for part RFQ and caulcualting price
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[2]), //2 : enterprise                                        
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[3]),//3 : CATALOG_CODE
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.fPartNum),//4 : NODE_NAME (part number)
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[5]),//5 : deliverable
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[6]),//6 : fgold
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[7]),//7 : land
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[8]),//8 : dgold
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[9]),//9 : price_type
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[10]),//10 : SAP_VERSION
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[11]), //11: MFC_CODE
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[13]),//13 : leadcode
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[14]),//14 : ifm
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[15]),//15 : plmkey
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[16]),//16 : leg_nbr
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[17]),//17 : model
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PD=")),  //18 : PD
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PE=")),  //19 : PE
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "ED=")),//20 : ED
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "EC=")),//21 : EC
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "MC=")),//22 : MG
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "DE=")),//23 : DE
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, insertPn.crossRefValues[12]),//24 : data field 1 ( item number value)
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "WT=")),//25 : paw
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "VO=")),//26 : paf
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PL=")),//27 : PL
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "MD=")),//28 : MD
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PZ=")),//29 : PZ
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "IM=")),//30 : CS
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "PC=")),//31 : PC USE FALLBACK PRICE
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "CG=")),//32 : CG standard cost
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, psAcCommon.CatalogReader.readCatalogReaderTempFile(af, "TC="))//33 ; TC      
                         );
 
                 System.IO.File.Delete(af);
@@ -180,16 +180,16 @@ namespace prideRa
                 AddRegAppTableRecordName("XData");
 
                 ResultBuffer rb = new ResultBuffer(
-                        new TypedValue(1001, "XData"),
-                        new TypedValue(1000, Convert2DTo3D._enterpriseCode),//2: Enterprise from catalog ID name string
-                        new TypedValue(1000, Convert2DTo3D._partNumber), //NODE_TEXT represents the part number
-                        new TypedValue(1000, Convert2DTo3D._symbol2D), // 2D symbol name,
-                        new TypedValue(1000, Convert2DTo3D._symbol3D), // 3D symbol name,
-                        new TypedValue(1000, Convert2DTo3D._catalogCode),  // CATALOG_CODE represents MFC_TEXT not CATALOG_TEXT anymore //MFC_CODE is tied to the NODE_XML,
-                        new TypedValue(1000, Convert2DTo3D._options), // Options,
-                        new TypedValue(1000, Convert2DTo3D._quantity),   // Quantity
-                        new TypedValue(1000, Convert2DTo3D.positionBlock),   // Position
-                        new TypedValue(1000, Convert2DTo3D.rotationBlock)
+                        new TypedValue((int)DxfCode.ExtendedDataRegAppName, "XData"),
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D._enterpriseCode),//2: Enterprise from catalog ID name string
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D._partNumber), //NODE_TEXT represents the part number
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D._symbol2D), // 2D symbol name,
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D._symbol3D), // 3D symbol name,
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D._catalogCode),  // CATALOG_CODE represents MFC_TEXT not CATALOG_TEXT anymore //MFC_CODE is tied to the NODE_XML,
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D._options), // Options,
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D._quantity),   // Quantity
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D.positionBlock),   // Position
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, Convert2DTo3D.rotationBlock)
                         );
                 obj.XData = rb;
                 rb.Dispose();
@@ -223,34 +223,34 @@ namespace prideRa
                 if (ReadXML.blockInfoXML.ManufacturerName == "HON" || ReadXML.blockInfoXML.MultiGraphicInformationMGType.Split(',')[0] == "2")
                 {
                     rb = new ResultBuffer(
-                            new TypedValue(1001, "XData"),
-                            new TypedValue(1000, ReadXML.blockInfoXML.ManufacturerId),          //2: Enterprise from catalog ID name string
-                            new TypedValue(1000, ReadXML.blockInfoXML.ManufacturerCode),        // CATALOG_CODE represents MFC_TEXT not CATALOG_TEXT anymore //MFC_CODE is tied to the NODE_XML,
-                            new TypedValue(1000, ReadXML.blockInfoXML.ManufacturerName),
-                            new TypedValue(1000, ReadXML.blockInfoXML.CatalogId),
-                            new TypedValue(1000, ReadXML.blockInfoXML.CatalogCode),
-                            new TypedValue(1000, ReadXML.blockInfoXML.PartName),                  //NODE_TEXT represents the part number
-                            new TypedValue(1000, ReadXML.blockInfoXML.CatalogDescription),
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2D),                  // 2D symbol name,
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3D+ "|" +  ReadXML.blockInfoXML.PartDrawing3D),                 // 3D symbol name, only the value where the graphic type = 2, value after| is always the graphic in that value
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2DOffset),
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3DOffset + "|0;0;0;0")
+                            new TypedValue((int)DxfCode.ExtendedDataRegAppName, "XData"),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.ManufacturerId),          //2: Enterprise from catalog ID name string
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.ManufacturerCode),        // CATALOG_CODE represents MFC_TEXT not CATALOG_TEXT anymore //MFC_CODE is tied to the NODE_XML,
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.ManufacturerName),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.CatalogId),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.CatalogCode),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.PartName),                  //NODE_TEXT represents the part number
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.CatalogDescription),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2D),                  // 2D symbol name,
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3D+ "|" +  ReadXML.blockInfoXML.PartDrawing3D),                 // 3D symbol name, only the value where the graphic type = 2, value after| is always the graphic in that value
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2DOffset),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3DOffset + "|0;0;0;0")
                             );
                 }
                 else {
                     rb = new ResultBuffer(
-                            new TypedValue(1001, "XData"),
-                            new TypedValue(1000, ReadXML.blockInfoXML.ManufacturerId),          //2: Enterprise from catalog ID name string
-                            new TypedValue(1000, ReadXML.blockInfoXML.ManufacturerCode),        // CATALOG_CODE represents MFC_TEXT not CATALOG_TEXT anymore //MFC_CODE is tied to the NODE_XML,
-                            new TypedValue(1000, ReadXML.blockInfoXML.ManufacturerName),
-                            new TypedValue(1000, ReadXML.blockInfoXML.CatalogId),
-                            new TypedValue(1000, ReadXML.blockInfoXML.CatalogCode),
-                            new TypedValue(1000, ReadXML.blockInfoXML.PartName),                  //NODE_TEXT represents the part number
-                            new TypedValue(1000, ReadXML.blockInfoXML.CatalogDescription),
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2D),                  // 2D symbol name,
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3D),                 // 3D symbol name, 
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2DOffset),
-                            new TypedValue(1000, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3DOffset)
+                            new TypedValue((int)DxfCode.ExtendedDataRegAppName, "XData"),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.ManufacturerId),          //2: Enterprise from catalog ID name string
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.ManufacturerCode),        // CATALOG_CODE represents MFC_TEXT not CATALOG_TEXT anymore //MFC_CODE is tied to the NODE_XML,
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.ManufacturerName),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.CatalogId),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.CatalogCode),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.PartName),                  //NODE_TEXT represents the part number
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.CatalogDescription),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2D),                  // 2D symbol name,
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3D),                 // 3D symbol name, 
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing2DOffset),
+                            new TypedValue((int)DxfCode.ExtendedDataAsciiString, ReadXML.blockInfoXML.MultiGraphicInformationDrawing3DOffset)
                              );
                 }
                 obj.XData = rb;
