@@ -109,10 +109,10 @@ namespace prideRa.Numinc
                 {
                     SymbolTable styleTable = (SymbolTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead);
 
-                    foreach (ObjectId layerId in styleTable)
+                    foreach (ObjectId styleId in styleTable)
                     {
-                        TextStyleTableRecord layerTableRecord = (TextStyleTableRecord)tr.GetObject(layerId, OpenMode.ForRead); //gets all the text style names
-                        allstyleNames.Add(layerTableRecord.Name);
+                        TextStyleTableRecord styleRecord = (TextStyleTableRecord)tr.GetObject(styleId, OpenMode.ForRead); //gets all the text style names
+                        allstyleNames.Add(styleRecord.Name);
                     }
                     tr.Commit(); // we don't do anything to the database.
                 }
@@ -185,7 +185,6 @@ namespace prideRa.Numinc
             }
             else
             {
-                string returnvalue1 = "";
                 string returnvalue2 = "";
                 char[] charArr = input.ToCharArray();
                 char[] charInt = new char[charArr.Length];
@@ -432,7 +431,7 @@ namespace prideRa.Numinc
                     sb[i]++;
                     for (int _i = i + 1; _i < sb.Length; _i++)
                     {
-                        val = (int)Convert.ToInt32(sb[_i]);
+                        val = Convert.ToInt32(sb[_i]);
                         if (val >= 65 && val <= 90)
                             sb[_i] = 'A';
                         else if (val >= 97 && val <= 122)
@@ -445,7 +444,6 @@ namespace prideRa.Numinc
                 //If Character is Z
                 else if (val == 90 || val == 57 || val == 122)
                 {
-                    String value1 = "A"; ;
                     var carryFlag = false;
                     var sb1 = new StringBuilder(value.ToUpper());
                     for (var j = sb1.Length - 1; j >= 0; j--)
@@ -559,8 +557,7 @@ namespace prideRa.Numinc
                                     }
 
                                     value_2 = String.Concat(charListNonDg);
-                                    string input = System.Convert.ToString(value_2);
-                                    value_2 = IncrementAlphaNumericValue(input);
+                                    value_2 = IncrementAlphaNumericValue(value_2);
                                     value_3 = String.Concat(charlistDg);
                                     String charValue = value_2 + value_3;
                                     return charValue;
