@@ -74,9 +74,9 @@ namespace prideRa
             CurrentBlockName = e.BlockName;
 
             // CMDACTIVE is nonzero while any command, script or dialog is active.
-            int definesModeCMDACTIVE = Convert.ToInt32(Application.GetSystemVariable("CMDACTIVE"));
+            int cmdActive = Convert.ToInt32(Application.GetSystemVariable("CMDACTIVE"));
 
-            if (definesModeCMDACTIVE > 0)
+            if (cmdActive > 0)
             {
                 //We're in an Autocad command
                 //so to avoid causing crash or
