@@ -118,9 +118,9 @@ namespace prideRa
             manufactureInformationRequest.PartInformation.Description = "";
 
             //Set Part Options
-            var aad = blockTools.Methods.getAllAttributeTagsAndValues(br, db);
+            var attributeTagsAndValues = blockTools.Methods.getAllAttributeTagsAndValues(br, db);
 
-            var partOptionsString = psAcCommon.Methods.getOptionsAttributeValue(aad, false);
+            var partOptionsString = psAcCommon.Methods.getOptionsAttributeValue(attributeTagsAndValues, false);
             // Empty options and the bare separators "\,", "," and "." mean no options, so no
             // option list is sent.
             if (!string.IsNullOrEmpty(partOptionsString) && partOptionsString != @"\," && partOptionsString != "," && partOptionsString != ".")
@@ -133,17 +133,17 @@ namespace prideRa
               manufactureInformationRequest.PartInformation.PartOptions = new List<PartOptions>();
               for (var i = 0; i < partOptionsStringArray.Count(); i++)
               {
-                var temp = new EnterpriseManagerControl.v8.PartOptions();
-                temp.OptionGroup = "";
-                temp.SubOption = "";
-                temp.OptionID = 0;
-                temp.Code = partOptionsStringArray[i];
-                temp.Description = "";
-                temp.Prompt = "";
-                temp.Price = "";
-                temp.Layer = "";
-                temp.Material = "";
-                manufactureInformationRequest.PartInformation.PartOptions.Add(temp);
+                var partOption = new EnterpriseManagerControl.v8.PartOptions();
+                partOption.OptionGroup = "";
+                partOption.SubOption = "";
+                partOption.OptionID = 0;
+                partOption.Code = partOptionsStringArray[i];
+                partOption.Description = "";
+                partOption.Prompt = "";
+                partOption.Price = "";
+                partOption.Layer = "";
+                partOption.Material = "";
+                manufactureInformationRequest.PartInformation.PartOptions.Add(partOption);
               }
 
             }
@@ -221,14 +221,14 @@ namespace prideRa
 
               // A flag passes when its filter is off. A part gets the source options only when all
               // seven flags pass, so with every filter off every part in the set is changed.
-              bool pn1 = ((chkBxPartNumberToValue == 1) && rPn.IsMatch(p.partNumber)) || (chkBxPartNumberToValue == 0);
-              bool pn2 = ((chkBxCatalogCodeToValue == 1) && rCat.IsMatch(p.catalogCode)) || (chkBxCatalogCodeToValue == 0);
-              bool pn3 = ((chkBxTag1ToValue == 1) && rTag1.IsMatch(p.tag1)) || (chkBxTag1ToValue == 0);
-              bool pn4 = ((chkBxTag2ToValue == 1) && rTag2.IsMatch(p.tag2)) || (chkBxTag2ToValue == 0);
-              bool pn5 = ((chkBxTag3ToValue == 1) && rTag3.IsMatch(p.tag3)) || (chkBxTag3ToValue == 0);
-              bool pn6 = ((chkBxTag4ToValue == 1) && rTag4.IsMatch(p.tag4)) || (chkBxTag4ToValue == 0);
-              bool pn7 = ((chkBxTag5ToValue == 1) && rTag5.IsMatch(p.tag5)) || (chkBxTag5ToValue == 0);
-              if (pn1 && pn2 && pn3 && pn4 && pn5 && pn6 && pn7) psAcCommon.Methods.setOptionAttributeValues(null, p.id, psToCopy.options);
+              bool partNumberMatches = ((chkBxPartNumberToValue == 1) && rPn.IsMatch(p.partNumber)) || (chkBxPartNumberToValue == 0);
+              bool catalogCodeMatches = ((chkBxCatalogCodeToValue == 1) && rCat.IsMatch(p.catalogCode)) || (chkBxCatalogCodeToValue == 0);
+              bool tag1Matches = ((chkBxTag1ToValue == 1) && rTag1.IsMatch(p.tag1)) || (chkBxTag1ToValue == 0);
+              bool tag2Matches = ((chkBxTag2ToValue == 1) && rTag2.IsMatch(p.tag2)) || (chkBxTag2ToValue == 0);
+              bool tag3Matches = ((chkBxTag3ToValue == 1) && rTag3.IsMatch(p.tag3)) || (chkBxTag3ToValue == 0);
+              bool tag4Matches = ((chkBxTag4ToValue == 1) && rTag4.IsMatch(p.tag4)) || (chkBxTag4ToValue == 0);
+              bool tag5Matches = ((chkBxTag5ToValue == 1) && rTag5.IsMatch(p.tag5)) || (chkBxTag5ToValue == 0);
+              if (partNumberMatches && catalogCodeMatches && tag1Matches && tag2Matches && tag3Matches && tag4Matches && tag5Matches) psAcCommon.Methods.setOptionAttributeValues(null, p.id, psToCopy.options);
             }
             optionCopyCaseSwitch = 0;
             // Applying ends the loop without showing the dialog again.
