@@ -149,12 +149,12 @@ namespace prideRa
 
                     if (Common.valid.str(psEntity.partNumber))
                     {
-                        int test = Common.ArrayObject.doesContain(aPnPQ, 0, psEntity.partNumber);
-                        if (test >= 0)
+                        int partRow = Common.ArrayObject.doesContain(aPnPQ, 0, psEntity.partNumber);
+                        if (partRow >= 0)
                         {
-                            int prt = Convert.ToInt16(aPnPQ[test, 1]);
-                            prt = prt + 1;
-                            aPnPQ[test, 1] = prt.ToString();
+                            int partCount = Convert.ToInt16(aPnPQ[partRow, 1]);
+                            partCount = partCount + 1;
+                            aPnPQ[partRow, 1] = partCount.ToString();
                         }
                         else
                         {
