@@ -70,11 +70,11 @@ namespace prideRa
             double X0 = 0;
             double Y0 = 0;
             double Z0 = 0;
-            double orietation0 = 0;
-            // intAddPart is true from an mc line until its pos line; intAddOrientation is true
+            double orientation0 = 0;
+            // addPart is true from an mc line until its pos line; addOrientation is true
             // from a usable pos line until the part is placed.
-            bool intAddPart = false;
-            bool intAddOrientation = false;
+            bool addPart = false;
+            bool addOrientation = false;
 
             var lines = psCommon.Methods.readZxfFile();
             if (lines == null)
@@ -99,7 +99,7 @@ namespace prideRa
                     // outPnMethod.
                     mfgCode = item.Substring(3);
                     partNumber = "";
-                    intAddPart = true;
+                    addPart = true;
                 }
 
                 else if (item.IndexOf("qty", StringComparison.OrdinalIgnoreCase) >= 0)
@@ -109,7 +109,7 @@ namespace prideRa
                     int.TryParse(item.Substring(4), out qty);
                 }
 
-                else if (item.IndexOf("pos", StringComparison.OrdinalIgnoreCase) >= 0 && catCode != "" && intAddPart)
+                else if (item.IndexOf("pos", StringComparison.OrdinalIgnoreCase) >= 0 && catCode != "" && addPart)
                 {
                     // pos is used only after a base line and an mc line for the current part.
                     pos = item.Substring(4);
@@ -142,15 +142,15 @@ namespace prideRa
                             X0 = x;
                             Y0 = 0;
                             Z0 = 0;
-                            intAddOrientation = true;
-                            intAddPart = false;
+                            addOrientation = true;
+                            addPart = false;
                         }
                         else if (!resultYesNo)
                         {
                             // Declining skips this part: without the orientation flag, the
                             // placement branch never fires for it.
-                            intAddOrientation = false;
-                            intAddPart = false;
+                            addOrientation = false;
+                            addPart = false;
                         }
                     }
                     else
@@ -165,8 +165,8 @@ namespace prideRa
                         X0 = double.Parse(numbers[0], System.Globalization.CultureInfo.InvariantCulture);
                         Y0 = double.Parse(numbers[1], System.Globalization.CultureInfo.InvariantCulture);
                         Z0 = double.Parse(numbers[2], System.Globalization.CultureInfo.InvariantCulture);
-                        intAddOrientation = true;
-                        intAddPart = false;
+                        addOrientation = true;
+                        addPart = false;
                     }
                 }
 
@@ -178,15 +178,15 @@ namespace prideRa
                     //if pos is a string meaning the part has no dimension, then there is no orientation
                     if (outcome)
                     {
-                        orietation0 = 0;
+                        orientation0 = 0;
                     }
                     else
                     {
                         orientation = item.Substring(7);
-                        orietation0 = double.Parse(orientation, System.Globalization.CultureInfo.InvariantCulture);
+                        orientation0 = double.Parse(orientation, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
-                else if (catCode != "" && mfgCode != "" && intAddOrientation)
+                else if (catCode != "" && mfgCode != "" && addOrientation)
                 {
                     // Any other line after a usable pos triggers placement. When qty is above 0,
                     // the pos X is replaced by the running x, which grows by 100 per copy:
@@ -197,16 +197,16 @@ namespace prideRa
                         for (int i = 0; qty > i; i++)
                         {
                             X0 = x;
-                            outPN.outPnMethod(partNumber, catCode, mfgCode, X0, Y0, Z0, orietation0);
+                            outPN.outPnMethod(partNumber, catCode, mfgCode, X0, Y0, Z0, orientation0);
                             x = x + 100; //touching for i = more than 1 qty
                         }
                     }
                     else
-                        outPN.outPnMethod(partNumber, catCode, mfgCode, X0, Y0, Z0, orietation0);
+                        outPN.outPnMethod(partNumber, catCode, mfgCode, X0, Y0, Z0, orientation0);
                     Cursor.Current = Cursors.WaitCursor;
                     // Clearing codes, position and rotation means the next part needs its own base
                     // and mc lines before it can be placed.
-                    intAddOrientation = false;
+                    addOrientation = false;
                     partNumber = "";
                     catCode = "";
                     mfgCode = "";
@@ -215,7 +215,7 @@ namespace prideRa
                     X0 = 0;
                     Y0 = 0;
                     Z0 = 0;
-                    orietation0 = 0;
+                    orientation0 = 0;
                     runZXF = false;
                 }
 
