@@ -188,15 +188,15 @@ namespace prideRa
                         CatalogPalette.psPaletteSet.Visible = false; // hide palette to avoid crash when alt+tabbing
                     }
                     runReplaceBlock = true;
-                    EnterpriseManagerControl.v8.ManufactureInformation selectedLabel = new EnterpriseManagerControl.v8.ManufactureInformation();
-                    selectedLabel.Code = "";
-                    selectedLabel.CatalogInfo.Code = ps.catalogCode;
-                    selectedLabel.CatalogInfo.Name = "";
-                    selectedLabel.CatalogInfo.Version = "";
-                    selectedLabel.PartInformation.ID = 0;
-                    selectedLabel.PartInformation.Name = ps.partNumber;
-                    selectedLabel.PartInformation.Description = "";
-                    EnterpriseManagerControl.v8.ManufactureInformation mfg_01 = CatalogPaletteControl.catalogReaderControl1.GetPartInformation(selectedLabel);
+                    EnterpriseManagerControl.v8.ManufactureInformation manufactureInformationRequest = new EnterpriseManagerControl.v8.ManufactureInformation();
+                    manufactureInformationRequest.Code = "";
+                    manufactureInformationRequest.CatalogInfo.Code = ps.catalogCode;
+                    manufactureInformationRequest.CatalogInfo.Name = "";
+                    manufactureInformationRequest.CatalogInfo.Version = "";
+                    manufactureInformationRequest.PartInformation.ID = 0;
+                    manufactureInformationRequest.PartInformation.Name = ps.partNumber;
+                    manufactureInformationRequest.PartInformation.Description = "";
+                    EnterpriseManagerControl.v8.ManufactureInformation mfg_01 = CatalogPaletteControl.catalogReaderControl1.GetPartInformation(manufactureInformationRequest);
                     if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.Name.ToString())) lblSelectedEnterpriseValue.Text = CatalogPaletteControl.mfgInfoReturned.Name;
                     if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.PartInformation.Description.ToString())) lblSelectedDescriptionValue.Text = CatalogPaletteControl.mfgInfoReturned.PartInformation.Description;
                     ToolTip tp = new ToolTip();
