@@ -82,7 +82,7 @@ namespace prideRa
 
                             // Both arrays are in slot order, so index 0 pairs tick 1 with value 1,
                             // and so on up to index 4 for slot 5.
-                            bool[] attNameValues = new bool[]
+                            bool[] attTagTicks = new bool[]
                                 { chkbxValue1, chkbxValue2, chkbxValue3, chkbxValue4, chkbxValue5 };
                             string[] attTagValues = new string[]
                                 { cmbbxValue1, cmbbxValue2, cmbbxValue3, cmbbxValue4, cmbbxValue5 };
@@ -95,7 +95,7 @@ namespace prideRa
                                 if (acBlkRef != null && acBlkRef.AttributeCollection.Count > 0)
                                 {
                                     // Set Block Attributes for Type 1
-                                    psAcCommon.Methods.setTagAttributeValues(acTrans, acBlkRef, attNameValues, attTagValues);
+                                    psAcCommon.Methods.setTagAttributeValues(acTrans, acBlkRef, attTagTicks, attTagValues);
                                 }
                             }
                             // One commit after the loop; if anything throws first, disposing the
