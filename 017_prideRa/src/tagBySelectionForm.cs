@@ -205,7 +205,7 @@ namespace prideRa
                     {
                         string regKeyName = "cmbbxTagValue" + level;
 
-                        ComboBox cmbbx = new ComboBox();
+                        ComboBox cmbbx = null;
                         switch (level)
                         {
                             case 1:
@@ -240,7 +240,7 @@ namespace prideRa
                     {
                         string regKeyName = "chkbxTagValue" + level;
 
-                        CheckBox chkbx = new CheckBox();
+                        CheckBox chkbx = null;
                         switch (level)
                         {
                             case 1:
