@@ -525,8 +525,8 @@ namespace dordeLin {
 
         private static void applyDoorXData(string xDataTitle, ObjectId id) {
             ResultBuffer rb = new ResultBuffer();
-            rb.Add(new TypedValue(1001, Commands.psDrawDoorsSoftwareName));
-            rb.Add(new TypedValue(1000, xDataTitle));
+            rb.Add(new TypedValue((int)DxfCode.ExtendedDataRegAppName, Commands.psDrawDoorsSoftwareName));
+            rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, xDataTitle));
             dictionaryTools.Methods.AddXData(id, rb);
         }
         #endregion

@@ -185,7 +185,7 @@ namespace dordeLin
                 while (ResBufEn.MoveNext())
                 {
                     TypedValue rb2 = ResBufEn.Current;
-                    if (rb2.TypeCode == 1005)
+                    if (rb2.TypeCode == (int)DxfCode.ExtendedDataHandle)
                         return rb2.Value.ToString();
                 }
             }
@@ -310,7 +310,7 @@ namespace dordeLin
                 while (resBufEn.MoveNext())
                 {
                     TypedValue rb2 = resBufEn.Current;
-                    if (rb2.TypeCode == 1040)
+                    if (rb2.TypeCode == (int)DxfCode.ExtendedDataReal)
                         return Convert.ToDouble(rb2.Value);
                 }
             }
@@ -345,7 +345,7 @@ namespace dordeLin
             Document doc = acApp.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
             Database db = doc.Database;
-            TypedValue[] tvs = new TypedValue[] { new TypedValue(0, "LINE") };
+            TypedValue[] tvs = new TypedValue[] { new TypedValue((int)DxfCode.Start, "LINE") };
 
             SelectionFilter sf = new SelectionFilter(tvs);
             PromptSelectionResult ss = ed.SelectAll(sf);
@@ -1504,7 +1504,7 @@ namespace dordeLin
             ObjectIdCollection IdIn = new ObjectIdCollection();
             acDbMgd.TypedValue[] tvs = new acDbMgd.TypedValue[1]
             {
-                    new acDbMgd.TypedValue(0, "LINE")
+                    new acDbMgd.TypedValue((int)acDbMgd.DxfCode.Start, "LINE")
             };
 
             bool retry = false;
@@ -1722,7 +1722,7 @@ namespace dordeLin
                 while (resBufEn.MoveNext())
                 {
                     TypedValue rb2 = resBufEn.Current;
-                    if (rb2.TypeCode == 1040)
+                    if (rb2.TypeCode == (int)DxfCode.ExtendedDataReal)
                     {
                         retHeights[i] = Convert.ToDouble(rb2.Value);
                         i++;
@@ -1745,7 +1745,7 @@ namespace dordeLin
                 while (resBufEn.MoveNext())
                 {
                     TypedValue rb2 = resBufEn.Current;
-                    if (rb2.TypeCode == 1040)
+                    if (rb2.TypeCode == (int)DxfCode.ExtendedDataReal)
                     {
                         retHeights[i] = Convert.ToDouble(rb2.Value);
                         i++;
@@ -1768,7 +1768,7 @@ namespace dordeLin
                 while (resBufEn.MoveNext())
                 {
                     TypedValue rb2 = resBufEn.Current;
-                    if (rb2.TypeCode == 1040)
+                    if (rb2.TypeCode == (int)DxfCode.ExtendedDataReal)
                     {
                         retHeights[i] = Convert.ToDouble(rb2.Value);
                         i++;

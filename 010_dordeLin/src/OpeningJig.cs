@@ -258,7 +258,7 @@ namespace dordeLin
 				while (acResBufEnums.MoveNext())
 				{
 					TypedValue acTypVal = acResBufEnums.Current;
-					if (acTypVal.TypeCode == 1000)
+					if (acTypVal.TypeCode == (int)DxfCode.ExtendedDataAsciiString)
 					{
 						attribString = acTypVal.Value.ToString();
 						return (attribString);
