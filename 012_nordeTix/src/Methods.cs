@@ -673,7 +673,7 @@ namespace nordeTix
         }
         public static ObjectId objectIDFromHandle(Database dbIn, string HandleIn)
         {
-            ResultBuffer rb = new ResultBuffer(new TypedValue(Convert.ToInt16(DxfCode.Handle), HandleIn));
+            ResultBuffer rb = new ResultBuffer(new TypedValue((int)DxfCode.Handle, HandleIn));
             TypedValue[] TV = rb.AsArray();
             string h_test = TV[0].Value.ToString();
             if (h_test.Length > 0)
@@ -692,8 +692,8 @@ namespace nordeTix
         {
             using (ResultBuffer rb = new ResultBuffer())
             {
-                rb.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                rb.Add(new TypedValue((int)5005, blockName));
+                rb.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                rb.Add(new TypedValue((int)LispDataType.Text, blockName));
                 acedCmd(rb.UnmanagedObject);
             }
         }
