@@ -63,7 +63,7 @@ namespace nordeTix {
             } else DrawTGPolyline(e.Context.RawPoint, targetLine, 0);
 
             Point3d pt = e.Context.ComputedPoint;
-            double txtSz = Methods.screenAspectRatio((byte)5) * 2;
+            double txtSz = Methods.screenAspectRatio(5) * 2;
             IntegerCollection flags = new IntegerCollection();
 
             txt01 = new DBText(); txt01.Height = txtSz;
@@ -87,7 +87,7 @@ namespace nordeTix {
             nPlines = (int)(Math.Truncate(targetLine.Length / screenRatio)) / 4;
             plineLength = targetLine.Length / nPlines;
 
-            Point3d pt1 = ((Curve)targetLine).StartPoint;
+            Point3d pt1 = targetLine.StartPoint;
             Point3d pt2 = GeomExt.Polar(pt1, lineAngle, plineLength);
             for (int i = 0; i < nPlines; i++) {
                 if (widthIndex % 8 == 0) {
@@ -96,7 +96,7 @@ namespace nordeTix {
                     flyPolyline.AddVertexAt(0, pt2.Convert2d(planeXY), 0.0, 1.00, 1.00);
                     flyPolyline.SetDatabaseDefaults();
                     if (colorIndex > 0 && colorIndex < 256) flyPolyline.ColorIndex = colorIndex;
-                    flyPolyline.ConstantWidth = Methods.screenAspectRatio((byte)5);
+                    flyPolyline.ConstantWidth = Methods.screenAspectRatio(5);
                     IntegerCollection flags = new IntegerCollection();
                     TransientManager.CurrentTransientManager.AddTransient(flyPolyline, TransientDrawingMode.DirectShortTerm, 128, flags);
                     tgPolylines = (Polyline[])Common.Methods.ResizeArray(tgPolylines, tgPolylines.Length + 1);

@@ -38,7 +38,7 @@ namespace nordeTix {
             nPlines = (int)(Math.Truncate(targetLine.Length / screenRatio)) / 4;
             plineLength = targetLine.Length / nPlines;
 
-            Point3d pt1 = ((Curve)targetLine).StartPoint;
+            Point3d pt1 = targetLine.StartPoint;
             Point3d pt2 = GeomExt.Polar(pt1, lineAngle, plineLength);
             for (int i = 0; i < nPlines; i++) {
                 if (widthIndex % 8 == 0) {
@@ -46,7 +46,7 @@ namespace nordeTix {
                     flyPolyline.AddVertexAt(0, pt1.Convert2d(planeXY), 0.0, 1.00, 1.00);
                     flyPolyline.AddVertexAt(0, pt2.Convert2d(planeXY), 0.0, 1.00, 1.00);
                     flyPolyline.SetDatabaseDefaults();
-                    flyPolyline.ConstantWidth = Methods.screenAspectRatio((byte)5);
+                    flyPolyline.ConstantWidth = Methods.screenAspectRatio(5);
                     IntegerCollection flags = new IntegerCollection();
                     TransientManager.CurrentTransientManager.AddTransient(flyPolyline, TransientDrawingMode.DirectShortTerm, 128, flags);
                     tgPolylines = (Polyline[])Common.Methods.ResizeArray(tgPolylines, tgPolylines.Length + 1);

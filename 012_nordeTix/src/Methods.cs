@@ -331,7 +331,7 @@ namespace nordeTix
             else
                 doc = ed;
 
-            double radius = (double)SysVarsGet.getPickBox() / (double)SysVarsGet.getScreenSize().Y * SysVarsGet.getViewSize();
+            double radius = (double)SysVarsGet.getPickBox() / SysVarsGet.getScreenSize().Y * SysVarsGet.getViewSize();
             Matrix3d mat = doc.CurrentUserCoordinateSystem;
             Point3d cen = SysVarsGet.getViewCtr().TransformBy(mat.Inverse());
             Point3d smallBox = new Point3d(cen.X - radius, cen.Y - radius, cen.Z).TransformBy(mat);
