@@ -121,8 +121,8 @@ namespace nordeTix
         /// These append only the denominator, so the digits already typed become the numerator: "3"
         /// then n/16 gives "3/16", and "5-3" then n/16 gives "5-3/16".
         /// </summary>
-        private void btnDN16_Click(object sender, EventArgs e) { buildDistanceString((String)"/16"); }
-        private void btnDN32_Click(object sender, EventArgs e) { buildDistanceString((String)"/32"); }
+        private void btnDN16_Click(object sender, EventArgs e) { buildDistanceString("/16"); }
+        private void btnDN32_Click(object sender, EventArgs e) { buildDistanceString("/32"); }
 
         private void lstBxDSaved_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -209,73 +209,73 @@ namespace nordeTix
         private void grphbtnApply_Click(object sender, EventArgs e)
         {
             //get the distance text box and save it if previously unsaved
-            string tempDistancePassback = (String)this.txtBxDistance.Text;
+            string tempDistancePassback = this.txtBxDistance.Text;
             // Compares against the array passed to the constructor, not the list box; a value
             // already in it is not saved again and its place in the stored order stays the same.
             if (previousDistanceValues == null || !previousDistanceValues.Contains(tempDistancePassback))
             {
                 // At most 25 entries are kept: the new value plus up to 24 from the list.
                 string[] values = new string[25];
-                Int32 _i = 0;
+                Int32 filledCount = 0;
 
                 //set first string to this distance
-                values[_i] = tempDistancePassback;
-                _i++;
+                values[filledCount] = tempDistancePassback;
+                filledCount++;
 
                 //repopulate values, skipping duplicates
                 for (Int32 i = 0; i < this.lstBxDSaved.Items.Count; i++)
                 {
                     String temp = this.lstBxDSaved.Items[i].ToString();
                     // Once all 25 slots are filled, the rest of the list is dropped.
-                    if (_i == values.Count()) break;
+                    if (filledCount == values.Count()) break;
                     // Contains also scans the still-null slots, so it finds only real matches; a
                     // repeated list entry is kept once.
-                    if (!values.Contains(temp)) { values[_i] = temp; _i++; } //only add to list if not there
+                    if (!values.Contains(temp)) { values[filledCount] = temp; filledCount++; } //only add to list if not there
                 }
 
                 // Joins the filled slots with ";": a new "5'" with the list ["3'", "4'"] gives
                 // "5';3';4'".
-                string newVariable = values[0];
+                string joinedValues = values[0];
                 for (int i = 1; i < values.Count(); i++)
                 {
                     // Slots are filled from the front, so the first null marks the end of the
                     // data.
                     if (values[i] == null) break;
-                    newVariable = (String.Format("{0};{1}", newVariable, values[i]));
+                    joinedValues = (String.Format("{0};{1}", joinedValues, values[i]));
                 }
 
                 // Only the stored value changes; this form's list box is left as it was.
-                Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName, newVariable);
+                Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName, joinedValues);
             }
 
             //get the angle text box and save it if previously unsaved
-            string tempAnglePassback = (String)this.txtBxAngle.Text;
+            string tempAnglePassback = this.txtBxAngle.Text;
             // Same new-entry, cap and join steps as for distances, stored under the angle name.
             if (previousAngleValues == null || !previousAngleValues.Contains(tempAnglePassback))
             {
                 string[] values = new string[25];
-                Int32 _i = 0;
+                Int32 filledCount = 0;
 
                 //set first string to this angle
-                values[_i] = tempAnglePassback;
-                _i++;
+                values[filledCount] = tempAnglePassback;
+                filledCount++;
 
                 //repopulate values, skipping duplicates
                 for (Int32 i = 0; i < this.lstBxASaved.Items.Count; i++)
                 {
                     String temp = this.lstBxASaved.Items[i].ToString();
-                    if (_i == values.Count()) break;
-                    if (!values.Contains(temp)) { values[_i] = temp; _i++; } //only add to list if not there
+                    if (filledCount == values.Count()) break;
+                    if (!values.Contains(temp)) { values[filledCount] = temp; filledCount++; } //only add to list if not there
                 }
 
-                string newVariable = values[0];
+                string joinedValues = values[0];
                 for (int i = 1; i < values.Count(); i++)
                 {
                     if (values[i] == null) break;
-                    newVariable = (String.Format("{0};{1}", newVariable, values[i]));
+                    joinedValues = (String.Format("{0};{1}", joinedValues, values[i]));
                 }
 
-                Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.angleRegistryName, newVariable);
+                Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.angleRegistryName, joinedValues);
             }
 
             // AutoCAD reads "@distance<angle" as a point relative to the last one: "5'" and "90"

@@ -276,16 +276,16 @@ namespace nordeTix
 
             // Joins filled slots with semicolons; slots are filled from the front without gaps, so
             // the first null ends the list, e.g. "C;A;B".
-            string _tempString = _storeMyArray[0];
+            string _joinedValues = _storeMyArray[0];
 
             for (int i = 1; i < _storeMyArray.Count(); i++)
             {
                 if ( _storeMyArray[i] == null) { break; }
 
-                _tempString = string.Format("{0};{1}", _tempString, _storeMyArray[i]);
+                _joinedValues = string.Format("{0};{1}", _joinedValues, _storeMyArray[i]);
             }
             // Same folder and key as Apply, so both handlers overwrite one stored list.
-            Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName, _tempString);
+            Common.Methods.saveLast(DistanceInput.regFolder, DistanceInput.distanceRegistryName, _joinedValues);
 
             this.DialogResult = DialogResult.OK;
             Close();
@@ -309,19 +309,19 @@ namespace nordeTix
                 _isDistance = true;
             }
 
-            string _tempString = "";
+            string _enteredText = "";
 
-            _tempString = txtBxPassBack.Text;
+            _enteredText = txtBxPassBack.Text;
 
             // Example: list A,B and text "5'<45" saves "5'<45;A;B". With nothing clicked the text
             // is empty, so the saved string starts with the separator, as in ";A;B".
-            if (this.previousValues == null || !this.previousValues.Contains(_tempString))
+            if (this.previousValues == null || !this.previousValues.Contains(_enteredText))
             {
                 string[] _storeMyArray = new string[25];
 
                 int _insertIndex = 0;
 
-                _storeMyArray[_insertIndex] = _tempString;
+                _storeMyArray[_insertIndex] = _enteredText;
 
                 _insertIndex++;
 
