@@ -361,7 +361,7 @@ namespace dordeLin
         {
             if (colorMethod != null && colorIndex != null && colorR != null && colorG != null && colorB != null)
                 uc.clr = nordeTix.Colors.createColor(colorMethod, colorIndex, colorR, colorG, colorB);
-            else uc.clr = Color.FromColorIndex(ColorMethod.ByAci, (short)1);
+            else uc.clr = Color.FromColorIndex(ColorMethod.ByAci, 1);
 
             if (uc.clr != null) nordeTix.aFormControls.setButtonColorText(uc.btnColor, uc.clr);
         }

@@ -64,10 +64,10 @@ namespace dordeLin
             ltr = aFormControls.linetypeButton(btnLinetype, ltr);
             for (int i = 0; i < LayersSetArchForm.allUCs.Length; i++)
             {
-                if ((LayersSetArchForm.allUCs[i].cmbBxLayerName.Text == cmbBxLayerName.Text) && ((SymbolTableRecord)LayersSetArchForm.allUCs[i].ltr).Name != ((SymbolTableRecord)ltr).Name)
+                if ((LayersSetArchForm.allUCs[i].cmbBxLayerName.Text == cmbBxLayerName.Text) && LayersSetArchForm.allUCs[i].ltr.Name != ltr.Name)
                 {
                     LayersSetArchForm.allUCs[i].ltr = ltr;
-                    LayersSetArchForm.setLinetype(LayersSetArchForm.allUCs[i], ((SymbolTableRecord)ltr).Name);
+                    LayersSetArchForm.setLinetype(LayersSetArchForm.allUCs[i], ltr.Name);
                 }
             }
         } 
