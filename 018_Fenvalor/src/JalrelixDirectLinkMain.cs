@@ -84,7 +84,7 @@ namespace Fenvalor
         // Store response for config setup
         private List<JalrelixDirectLink.ConfigItemsType> ConfigItems = new List<JalrelixDirectLink.ConfigItemsType>();
         private List<JalrelixDirectLink.ConfigItemsValue> SelectedConfigItemsValues = new List<JalrelixDirectLink.ConfigItemsValue>();
-        private List<JalrelixDirectLink.ConfigItemsData> ResponseConfigItemsDataData = new List<JalrelixDirectLink.ConfigItemsData>();
+        private List<JalrelixDirectLink.ConfigItemsData> ResponseConfigItemsData = new List<JalrelixDirectLink.ConfigItemsData>();
 
         private int configitemCount = 0;
         public JalrelixDirectLinkMain(List<JalrelixOrderLineItemData> in_orderLineItems)
@@ -190,7 +190,7 @@ namespace Fenvalor
                 configitemCount = 0;
                 ConfigItems = new List<JalrelixDirectLink.ConfigItemsType>();
                 SelectedConfigItemsValues = new List<JalrelixDirectLink.ConfigItemsValue>();
-                ResponseConfigItemsDataData = new List<JalrelixDirectLink.ConfigItemsData>();
+                ResponseConfigItemsData = new List<JalrelixDirectLink.ConfigItemsData>();
                 cboConfigTypes.Items.Clear();
                 cboConfigTypes.ResetText();
                 lblConfigType.Text = "";
@@ -285,11 +285,11 @@ namespace Fenvalor
 
                 string inquiryXmlBody = JalrelixDirectLinkXmlBuilder.buildInquiryRequestXmlBody(ConfigItems[configitemCount], JalrelixDirectLink.HSSWebServices.TargetSystem, SelectedConfigItemsValues);
                 string inquiryResponseData = await JalrelixDirectLink.ProcessInformationHttpRequest(inquiryXmlBody, "generalInformationInquiry", "01.00.02");
-                ResponseConfigItemsDataData = GetResponseData(inquiryResponseData);
+                ResponseConfigItemsData = GetResponseData(inquiryResponseData);
 
-                if (ResponseConfigItemsDataData.Count > 0)
+                if (ResponseConfigItemsData.Count > 0)
                 {
-                    foreach (JalrelixDirectLink.ConfigItemsData data in ResponseConfigItemsDataData)
+                    foreach (JalrelixDirectLink.ConfigItemsData data in ResponseConfigItemsData)
                     {
                         cboConfigTypes.Items.Add(data.Description);
                     }
@@ -338,14 +338,14 @@ namespace Fenvalor
                         string inquiryResponseData = await JalrelixDirectLink.ProcessInformationHttpRequest(xmlBody, "generalInformationInquiry", "01.00.02");
 
 
-                        ResponseConfigItemsDataData = new List<JalrelixDirectLink.ConfigItemsData>();
+                        ResponseConfigItemsData = new List<JalrelixDirectLink.ConfigItemsData>();
                         cboConfigTypes.Items.Clear();
                         cboConfigTypes.Text = "Select " + ConfigItems[configitemCount].Description;
-                        ResponseConfigItemsDataData = GetResponseData(inquiryResponseData);
+                        ResponseConfigItemsData = GetResponseData(inquiryResponseData);
 
-                        if (ResponseConfigItemsDataData.Count > 0)
+                        if (ResponseConfigItemsData.Count > 0)
                         {
-                            foreach (JalrelixDirectLink.ConfigItemsData data in ResponseConfigItemsDataData)
+                            foreach (JalrelixDirectLink.ConfigItemsData data in ResponseConfigItemsData)
                             {
                                 cboConfigTypes.Items.Add(data.Description);
                             }
@@ -406,7 +406,7 @@ namespace Fenvalor
                     currentItem.Value = cboConfigTypes.Text;
                     currentItem.Type = ConfigItems[configitemCount - 1].Type;
                     currentItem.Description = ConfigItems[configitemCount - 1].Description;
-                    currentItem.Id = ResponseConfigItemsDataData.Where(x => x.Description == cboConfigTypes.Text).Select(x => x.Id).FirstOrDefault();
+                    currentItem.Id = ResponseConfigItemsData.Where(x => x.Description == cboConfigTypes.Text).Select(x => x.Id).FirstOrDefault();
 
                     // Check if the type already exists
                     foreach (JalrelixDirectLink.ConfigItemsValue data in SelectedConfigItemsValues)

@@ -325,8 +325,8 @@ namespace Fenvalor
                         isValueRequired = false;
                         if (o_ValidationMessageList!=null && o_ValidationMessageList.Count>0)
                         {
-                            string strValue1 = o_ValidationMessageList.Item(0).InnerText;
-                            if (strValue1.Contains("Value is required"))
+                            string validationMessage = o_ValidationMessageList.Item(0).InnerText;
+                            if (validationMessage.Contains("Value is required"))
                             {
                                 isValueRequired = true;
                             }
@@ -625,20 +625,20 @@ namespace Fenvalor
                     }
                 }
 
-                var productPriceInfo1 = (XmlElement)productTag[0];
-                XmlNodeList prodCodeValue = productPriceInfo1.GetElementsByTagName("Code");
+                var productElement = (XmlElement)productTag[0];
+                XmlNodeList prodCodeValue = productElement.GetElementsByTagName("Code");
                 string prodCode = prodCodeValue.Item(0).InnerText;
 
-                XmlNodeList prodDescValue = productPriceInfo1.GetElementsByTagName("Description");
+                XmlNodeList prodDescValue = productElement.GetElementsByTagName("Description");
 
-                XmlNodeList prodPriceListValue = productPriceInfo1.GetElementsByTagName("Price");
-                if (productPriceInfo1.HasAttribute("Currency"))
+                XmlNodeList prodPriceListValue = productElement.GetElementsByTagName("Price");
+                if (productElement.HasAttribute("Currency"))
                 {
-                    if (productPriceInfo1.GetAttribute("Currency") == "USD")
+                    if (productElement.GetAttribute("Currency") == "USD")
                     {
-                        if (productPriceInfo1.HasAttribute("PriceList"))
+                        if (productElement.HasAttribute("PriceList"))
                         {
-                            if (productPriceInfo1.GetAttribute("PriceList") == "200")
+                            if (productElement.GetAttribute("PriceList") == "200")
                             {
                                 string prodPriceValue = prodPriceListValue.Item(0).InnerText;
                             }
