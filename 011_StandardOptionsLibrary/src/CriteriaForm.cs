@@ -284,51 +284,51 @@ namespace StandardOptionsLibrary
 
         private void checkBoxPartNumber_CheckedChanged(object sender, EventArgs e)
         {
-            CheckBox tmp = (CheckBox)sender;
-            c1TextBoxPartNumber.Enabled = tmp.Checked;
+            CheckBox checkBox = (CheckBox)sender;
+            c1TextBoxPartNumber.Enabled = checkBox.Checked;
         }
 
         private void checkBoxCatCode_CheckedChanged(object sender, EventArgs e)
         {
-            CheckBox tmp = (CheckBox)sender;
-            c1TextBoxCatalogCode.Enabled = tmp.Checked;
+            CheckBox checkBox = (CheckBox)sender;
+            c1TextBoxCatalogCode.Enabled = checkBox.Checked;
         }
 
         private void checkBoxMfg_CheckedChanged(object sender, EventArgs e)
         {
-            CheckBox tmp = (CheckBox)sender;
-            c1TextBoxMfg.Enabled = tmp.Checked;
+            CheckBox checkBox = (CheckBox)sender;
+            c1TextBoxMfg.Enabled = checkBox.Checked;
         }
 
 
         private void TagCheckChanged(object sender, EventArgs e)
         {
-            CheckBox tmp = (CheckBox)sender;
-            switch (tmp.Name)
+            CheckBox checkBox = (CheckBox)sender;
+            switch (checkBox.Name)
             {
                 case "checkBoxTag1":
                     {
-                        c1TextBoxTag1.Enabled = tmp.Checked;
+                        c1TextBoxTag1.Enabled = checkBox.Checked;
                         break;
                     }
                 case "checkBoxTag2":
                     {
-                        c1TextBoxTag2.Enabled = tmp.Checked;
+                        c1TextBoxTag2.Enabled = checkBox.Checked;
                         break;
                     }
                 case "checkBoxTag3":
                     {
-                        c1TextBoxTag3.Enabled = tmp.Checked;
+                        c1TextBoxTag3.Enabled = checkBox.Checked;
                         break;
                     }
                 case "checkBoxTag4":
                     {
-                        c1TextBoxTag4.Enabled = tmp.Checked;
+                        c1TextBoxTag4.Enabled = checkBox.Checked;
                         break;
                     }
                 case "checkBoxTag5":
                     {
-                        c1TextBoxTag5.Enabled = tmp.Checked;
+                        c1TextBoxTag5.Enabled = checkBox.Checked;
                         break;
                     }
                 default:

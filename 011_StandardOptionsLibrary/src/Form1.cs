@@ -500,11 +500,11 @@ namespace StandardOptionsLibrary
 
             try
             {                
-                string szType = GetCurrentStandardOptionTableName ();
+                string tableFileName = GetCurrentStandardOptionTableName ();
 
                 if (in_StdOptionDataTable == null)
                 {                    
-                    LoadData(szType);
+                    LoadData(tableFileName);
                 }
                 else
                 {
@@ -735,10 +735,10 @@ namespace StandardOptionsLibrary
                 //
                 //  First we load the complete stadard optiont table
                 //
-                string szType = GetCurrentStandardOptionTableName();
+                string tableFileName = GetCurrentStandardOptionTableName();
                 if (in_StdOptionDataTable == null)
                 {
-                    LoadData(szType);
+                    LoadData(tableFileName);
                 }
                 else
                 {
@@ -1067,10 +1067,10 @@ namespace StandardOptionsLibrary
                 //
                 //  First we load the complete stadard optiont table
                 //
-                string szType = GetCurrentStandardOptionTableName();
+                string tableFileName = GetCurrentStandardOptionTableName();
                 if (in_StdOptionDataTable == null)
                 {
-                    LoadData(szType);
+                    LoadData(tableFileName);
                 }
                 else
                 {
@@ -1397,8 +1397,8 @@ namespace StandardOptionsLibrary
             bool returnValue = false;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 for (int index = 0; index < inOptions.Count; index++)
                 {
                     StandardOptionsTable workOption = inOptions[index];
@@ -1415,7 +1415,7 @@ namespace StandardOptionsLibrary
                         workOption.OptionDescription,
                         0);
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1429,8 +1429,8 @@ namespace StandardOptionsLibrary
             bool returnValue = false;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 StandardOptionsTable workOption = new StandardOptionsTable();
                 workOption.PartNumber = generalApplication;
                 workOption.OptionCode = in_optionCode;
@@ -1451,7 +1451,7 @@ namespace StandardOptionsLibrary
                         workOption.OptionCode,
                         workOption.OptionDescription,
                         0);
-                    SaveData(szType);
+                    SaveData(tableFileName);
                 }
 
                 return (true);
@@ -1467,8 +1467,8 @@ namespace StandardOptionsLibrary
             bool returnValue = false;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 StandardOptionsTable workOption = new StandardOptionsTable();
                 workOption.PartNumber = generalApplication;
                 workOption.OptionCode = in_OptionSet.Code;
@@ -1489,7 +1489,7 @@ namespace StandardOptionsLibrary
                         workOption.OptionCode,
                         workOption.OptionDescription,
                         0);
-                    SaveData(szType);
+                    SaveData(tableFileName);
                 }
 
                 return (true);
@@ -1508,8 +1508,8 @@ namespace StandardOptionsLibrary
                 if (in_optionsToAdd.Count == 0)
                     return returnValue;
                 StandardOptionsTable workOption = in_StdTable;
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 for (int index = 0; index < in_optionsToAdd.Count; index++)
                 {
                     StandardOptionSet objOptionSet = in_optionsToAdd[index];
@@ -1531,7 +1531,7 @@ namespace StandardOptionsLibrary
                             0);
                     }
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1545,8 +1545,8 @@ namespace StandardOptionsLibrary
             bool returnValue = false;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 for (int index = 0; index < in_optionCode.Length; index++)
                 {
                     StandardOptionsTable workOption = new StandardOptionsTable();
@@ -1571,7 +1571,7 @@ namespace StandardOptionsLibrary
                             0);
                     }
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1585,8 +1585,8 @@ namespace StandardOptionsLibrary
             bool returnValue = false;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 for (int index = 0; index < in_optionSets.Count; index++)
                 {
                     StandardOptionsTable workOption = new StandardOptionsTable();
@@ -1611,7 +1611,7 @@ namespace StandardOptionsLibrary
                             0);
                     }
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1625,8 +1625,8 @@ namespace StandardOptionsLibrary
             bool returnValue = false;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);                
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);                
                 StandardOptionsTable workOption = new StandardOptionsTable();
                 workOption.PartNumber = partName;
                 workOption.EnterpriseCode = EntCode;
@@ -1650,7 +1650,7 @@ namespace StandardOptionsLibrary
                         workOption.OptionDescription,
                         0);
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1666,8 +1666,8 @@ namespace StandardOptionsLibrary
             {
                 if (partName == "" || in_optionSet == null)
                     return returnValue;
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 StandardOptionsTable workOption = new StandardOptionsTable();
                 workOption.PartNumber = partName;
                 workOption.OptionCode = in_optionSet.Code;
@@ -1689,7 +1689,7 @@ namespace StandardOptionsLibrary
                         workOption.OptionDescription,
                         0);
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1705,8 +1705,8 @@ namespace StandardOptionsLibrary
             {
                 if (in_optionCode.Length != in_optionDescription.Length)
                     return returnValue;
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 for (int index = 0; index < in_optionCode.Length; index++)
                 {
                     StandardOptionsTable workOption = new StandardOptionsTable();
@@ -1731,7 +1731,7 @@ namespace StandardOptionsLibrary
                             0);
                     }
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1745,8 +1745,8 @@ namespace StandardOptionsLibrary
             bool returnValue = false;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 for (int index = 0; index < in_optionSets.Count; index++)
                 {
                     StandardOptionsTable workOption = new StandardOptionsTable();
@@ -1773,7 +1773,7 @@ namespace StandardOptionsLibrary
                             0);
                     }
                 }
-                SaveData(szType);
+                SaveData(tableFileName);
                 return (true);
             }
             catch (Exception ex)
@@ -1795,9 +1795,9 @@ namespace StandardOptionsLibrary
         {
             if (c1FlexGridPartView.DataSource != null)
             {
-                string szType = GetCurrentStandardOptionTableName();
+                string tableFileName = GetCurrentStandardOptionTableName();
                 globalstandardOptionDataTable.Clear();
-                SaveData(szType);
+                SaveData(tableFileName);
             }
         }
 
@@ -1823,8 +1823,8 @@ namespace StandardOptionsLibrary
 
         private void closeButton_Click(object sender, EventArgs e)
         {
-            string szType = GetCurrentStandardOptionTableName();
-            SaveData(szType);
+            string tableFileName = GetCurrentStandardOptionTableName();
+            SaveData(tableFileName);
             Settings.Default.DisplayTags = tagDisplayCheckBox.Checked;
             Settings.Default.Save();
             Close();
@@ -1834,20 +1834,20 @@ namespace StandardOptionsLibrary
         {
             try
             {
-                string szType = "";
+                string tableFileName = "";
                 string workFileName = in_fileName;
                 if (workFileName == "")
                     return;
                 else
                 {
-                    szType = workFileName;
+                    tableFileName = workFileName;
                 }
                 DataTable data = (DataTable)c1FlexGridPartView.DataSource;
                 DataView view = data.DefaultView;
                 view.Sort = "[PART_NUM] DESC";
-                DataTable sortedTable2 = view.ToTable();                
-                sortedTable2.TableName = data.TableName;
-                    sortedTable2.WriteXml(szType, XmlWriteMode.WriteSchema);
+                DataTable sortedTable = view.ToTable();                
+                sortedTable.TableName = data.TableName;
+                    sortedTable.WriteXml(tableFileName, XmlWriteMode.WriteSchema);
             }
             catch (Exception ex)
             {
@@ -1924,27 +1924,27 @@ namespace StandardOptionsLibrary
         {
             try
             {
-                string szType = in_fileName;
-                if (szType == "")
+                string tableFileName = in_fileName;
+                if (tableFileName == "")
                 {
-                    szType = GetApplicationFolder(defaultStdOptTable);
+                    tableFileName = GetApplicationFolder(defaultStdOptTable);
                 }
                 else
                 {
                     if (File.Exists(in_fileName))
                     {
-                        szType = in_fileName;
+                        tableFileName = in_fileName;
                     }
                     else
                     {
-                        szType = in_fileName;
+                        tableFileName = in_fileName;
                     }
 
                 }
                 globalstandardOptionDataTable = new DataTable("StandardOptions");
-                if (File.Exists(szType))
+                if (File.Exists(tableFileName))
                 {
-                    globalstandardOptionDataTable.ReadXml(szType);
+                    globalstandardOptionDataTable.ReadXml(tableFileName);
                     globalstandardOptionDataTable.Columns[partColName].Caption = "Part Number";
                     globalstandardOptionDataTable.Columns[entColName].Caption = "Manufacturer Code";
                     globalstandardOptionDataTable.Columns[catColName].Caption = "Catalog Code";
@@ -1962,7 +1962,7 @@ namespace StandardOptionsLibrary
                 }                
                 PreparePartViewGrid();
                 PrepareOptionViewGrid();                
-                optionsTableName.Text = szType;
+                optionsTableName.Text = tableFileName;
 
             }
             catch (Exception ex)
@@ -2048,14 +2048,14 @@ namespace StandardOptionsLibrary
                     return;
                 if (dlgResult == DialogResult.OK)
                 {
-                    string szType = theDialog.FileName;                    
-                    szType = Path.ChangeExtension(szType, null);
-                    szType += stdtableExtension;
+                    string tableFileName = theDialog.FileName;                    
+                    tableFileName = Path.ChangeExtension(tableFileName, null);
+                    tableFileName += stdtableExtension;
                     DataTable data = (DataTable)c1FlexGridPartView.DataSource;
                     data.TableName = stdoptionTableName;                    
-                        data.WriteXml(szType, XmlWriteMode.WriteSchema);
-                    optionsTableName.Text = szType;
-                    Settings.Default.LastUsedStandardOptionTable = szType;
+                        data.WriteXml(tableFileName, XmlWriteMode.WriteSchema);
+                    optionsTableName.Text = tableFileName;
+                    Settings.Default.LastUsedStandardOptionTable = tableFileName;
                     Settings.Default.Save();
                     string szOldSORT = Path.GetFileName(szname);
                     if(szOldSORT.StartsWith("ProjectSpec5"))
@@ -2173,8 +2173,8 @@ namespace StandardOptionsLibrary
             List<StandardOptionsTable> stdOptList = new List<StandardOptionsTable>();
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 DataTable table = (DataTable)c1FlexGridPartView.DataSource;
                 table.TableName = stdoptionTableName;
                 for (int rowCounter = 0; rowCounter < table.Rows.Count; rowCounter++)
@@ -2247,8 +2247,8 @@ namespace StandardOptionsLibrary
             retVal.TableName = stdoptionTableName;
             try
             {
-                string szType = GetCurrentStandardOptionTableName();
-                LoadData(szType);
+                string tableFileName = GetCurrentStandardOptionTableName();
+                LoadData(tableFileName);
                 retVal = (DataTable)c1FlexGridPartView.DataSource;
                 return retVal;
             }
@@ -2703,8 +2703,8 @@ namespace StandardOptionsLibrary
                                                                         "Unload Standard Options", MessageBoxButtons.YesNo);
                 if (result == DialogResult.Yes)
                 {
-                    string szType = GetCurrentStandardOptionTableName();
-                    SaveData(szType);
+                    string tableFileName = GetCurrentStandardOptionTableName();
+                    SaveData(tableFileName);
                     globalstandardOptionDataTable.Clear();
                     optionsTableName.Text = "";
                     SetCurrentStandardOptionTableName("");
