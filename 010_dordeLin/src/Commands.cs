@@ -47,10 +47,10 @@ namespace dordeLin {
                 {
                     if (CustAttributes[0] is DebuggableAttribute)
                     {
-                        DebuggableAttribute debugebbleAttribute = CustAttributes[0] as DebuggableAttribute;
+                        DebuggableAttribute debuggableAttribute = CustAttributes[0] as DebuggableAttribute;
                         // A typical Debug build sets IsJITOptimizerDisabled, which is the only
                         // signal used here to switch development mode on.
-                        if (debugebbleAttribute.IsJITOptimizerDisabled == true)
+                        if (debuggableAttribute.IsJITOptimizerDisabled == true)
                         {
                             dev = true;
                             Type classType = typeof(Commands);

@@ -928,11 +928,11 @@ namespace dordeLin
             for (int i = 0; i < wallHeights.Length; i++)
                 if (wallHeights[i] != wallWidth)
                 {
-                    double wallHeght = Convert.ToDouble(wallHeights[i]);
-                    if (wallHeght > 0)
+                    double wallHeight = Convert.ToDouble(wallHeights[i]);
+                    if (wallHeight > 0)
                     {
                         dWallHeights = (double[])Common.Methods.ResizeArray(dWallHeights, dWallHeights.Length + 1);
-                        dWallHeights[dWallHeights.Length - 1] = wallHeght;
+                        dWallHeights[dWallHeights.Length - 1] = wallHeight;
                     }
                 }
             double[] dWallCmbbx = new double[0];
