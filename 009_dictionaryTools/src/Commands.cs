@@ -160,22 +160,22 @@ namespace dictionaryTools {
         public void AddSelXData() {
             // Create an xdata buffer with every possible data type
             ResultBuffer rb = new ResultBuffer(
-                new TypedValue(1001, "AppName"),
-                new TypedValue(1000, "Text"),
-                new TypedValue(1003, "Roads"),
-                new TypedValue(1004, new byte[] { 1, 2, 3, 4, 5 }),
-                new TypedValue(1005, "188"),
-                new TypedValue(1010, new Point3d(0.0, 0.0, 0.0)), // 3D world point
-                new TypedValue(1011, new Point3d(0.0, 0.0, 0.0)), // 3D world point
-                new TypedValue(1012, new Point3d(1.0, 1.0, 0.0)),
-                new TypedValue(1013, new Point3d(-3, -3, 0)),
-                new TypedValue(1040, Math.PI),
-                new TypedValue(1041, 2),
-                new TypedValue(1042, 4),
-                new TypedValue(1070, -32768),
-                new TypedValue(1070, 32767),
-                new TypedValue(1071, -2147483648L),
-                new TypedValue(1071, 2147483647)
+                new TypedValue((int)DxfCode.ExtendedDataRegAppName, "AppName"),
+                new TypedValue((int)DxfCode.ExtendedDataAsciiString, "Text"),
+                new TypedValue((int)DxfCode.ExtendedDataLayerName, "Roads"),
+                new TypedValue((int)DxfCode.ExtendedDataBinaryChunk, new byte[] { 1, 2, 3, 4, 5 }),
+                new TypedValue((int)DxfCode.ExtendedDataHandle, "188"),
+                new TypedValue((int)DxfCode.ExtendedDataXCoordinate, new Point3d(0.0, 0.0, 0.0)), // 3D world point
+                new TypedValue((int)DxfCode.ExtendedDataWorldXCoordinate, new Point3d(0.0, 0.0, 0.0)), // 3D world point
+                new TypedValue((int)DxfCode.ExtendedDataWorldXDisp, new Point3d(1.0, 1.0, 0.0)),
+                new TypedValue((int)DxfCode.ExtendedDataWorldXDir, new Point3d(-3, -3, 0)),
+                new TypedValue((int)DxfCode.ExtendedDataReal, Math.PI),
+                new TypedValue((int)DxfCode.ExtendedDataDist, 2),
+                new TypedValue((int)DxfCode.ExtendedDataScale, 4),
+                new TypedValue((int)DxfCode.ExtendedDataInteger16, -32768),
+                new TypedValue((int)DxfCode.ExtendedDataInteger16, 32767),
+                new TypedValue((int)DxfCode.ExtendedDataInteger32, -2147483648L),
+                new TypedValue((int)DxfCode.ExtendedDataInteger32, 2147483647)
              );
 
             // Ask for entity to add to
@@ -194,18 +194,18 @@ namespace dictionaryTools {
                     return;
                 } else {
                     ResultBuffer rb = new ResultBuffer(
-                        new TypedValue(1001, "file"),
-                        new TypedValue(1000, fInfo.Name),
-                        new TypedValue(1002, "{")
+                        new TypedValue((int)DxfCode.ExtendedDataRegAppName, "file"),
+                        new TypedValue((int)DxfCode.ExtendedDataAsciiString, fInfo.Name),
+                        new TypedValue((int)DxfCode.ExtendedDataControlString, "{")
                     );
                     BinaryReader reader = new BinaryReader(fInfo.Open(FileMode.Open));
                     Byte[] data = null;
                     data = reader.ReadBytes(127);
                     while (data.Length != 0) {
-                        rb.Add(new TypedValue(1004, data));
+                        rb.Add(new TypedValue((int)DxfCode.ExtendedDataBinaryChunk, data));
                         data = reader.ReadBytes(127);
                     }
-                    rb.Add(new TypedValue(1002, "}"));
+                    rb.Add(new TypedValue((int)DxfCode.ExtendedDataControlString, "}"));
                     reader.Close();
                     ObjectId id = acApp.DocumentManager.MdiActiveDocument.Editor.GetEntity("Select:").ObjectId;
                     Methods.AddXData(id, rb);
@@ -260,7 +260,7 @@ namespace dictionaryTools {
                     while (rbe.MoveNext()) {
                         TypedValue tv = rbe.Current;
                         acApp.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n{0}: {1}", tv.TypeCode, tv.Value);
-                        if (tv.TypeCode == 1001) {
+                        if (tv.TypeCode == (int)DxfCode.ExtendedDataRegAppName) {
                         }
                     }
                 }
@@ -274,11 +274,11 @@ namespace dictionaryTools {
             string childString = nordeTix.Methods.HandleFromObjectID(HostApplicationServices.WorkingDatabase, childId);
             if (Methods.GetXData(parentId, "child") == null) {
                 ResultBuffer rb = new ResultBuffer(
-                    new TypedValue(1001, "child"),
-                    new TypedValue(1005, childString));
+                    new TypedValue((int)DxfCode.ExtendedDataRegAppName, "child"),
+                    new TypedValue((int)DxfCode.ExtendedDataHandle, childString));
                 Methods.AddXData(parentId, rb);
             } else {
-                Methods.AppendXData(parentId, "child", new TypedValue(1005, childString));
+                Methods.AppendXData(parentId, "child", new TypedValue((int)DxfCode.ExtendedDataHandle, childString));
             }           
         }
         [CommandMethod("ShowChildOfSelected")]
@@ -299,7 +299,7 @@ namespace dictionaryTools {
             ObjectId id = acApp.DocumentManager.MdiActiveDocument.Editor.GetEntity("Select:").ObjectId;
 
             // Add it
-            Methods.AppendXData(id, "AppName", new TypedValue(1000, "Text2"));
+            Methods.AppendXData(id, "AppName", new TypedValue((int)DxfCode.ExtendedDataAsciiString, "Text2"));
         }
         [CommandMethod("SeeExtDictionary")]
         public void SeeExtDictionary() {

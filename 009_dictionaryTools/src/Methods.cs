@@ -469,7 +469,7 @@ namespace dictionaryTools
                 System.IO.BinaryWriter damageOutput = new System.IO.BinaryWriter(result.OpenWrite());
                 foreach (TypedValue tv in buffer)
                 {
-                    if (tv.TypeCode == 1002)
+                    if (tv.TypeCode == (int)DxfCode.ExtendedDataControlString)
                     {
                         if ((string)tv.Value == "{")
                         {
@@ -480,7 +480,7 @@ namespace dictionaryTools
                             canWrite = false;
                         }
                     }
-                    if (canWrite & tv.TypeCode == 1004)
+                    if (canWrite & tv.TypeCode == (int)DxfCode.ExtendedDataBinaryChunk)
                     {
                         damageOutput.Write((byte[])tv.Value);
                     }
