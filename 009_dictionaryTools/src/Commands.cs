@@ -199,8 +199,7 @@ namespace dictionaryTools {
                         new TypedValue((int)DxfCode.ExtendedDataControlString, "{")
                     );
                     BinaryReader reader = new BinaryReader(fInfo.Open(FileMode.Open));
-                    Byte[] data = null;
-                    data = reader.ReadBytes(127);
+                    Byte[] data = reader.ReadBytes(127);
                     while (data.Length != 0) {
                         rb.Add(new TypedValue((int)DxfCode.ExtendedDataBinaryChunk, data));
                         data = reader.ReadBytes(127);
@@ -219,8 +218,7 @@ namespace dictionaryTools {
             ObjectId id = acApp.DocumentManager.MdiActiveDocument.Editor.GetEntity("Select:").ObjectId;
             FolderBrowserDialog folderDialog = new FolderBrowserDialog(); 
             if (folderDialog.ShowDialog() == DialogResult.OK) {
-                FileInfo file = null;
-                file = Methods.WriteBinaryXData(id, "file", new DirectoryInfo(folderDialog.SelectedPath));
+                FileInfo file = Methods.WriteBinaryXData(id, "file", new DirectoryInfo(folderDialog.SelectedPath));
             } else {
                 return;
             }
@@ -228,9 +226,8 @@ namespace dictionaryTools {
         [CommandMethod("ShowFileFromSelected")]
         public void ShowFileFromSelected() {
             ObjectId id = acApp.DocumentManager.MdiActiveDocument.Editor.GetEntity("Select:").ObjectId;
-            FileInfo file = null;
             DirectoryInfo folder = new DirectoryInfo(InternetCache);
-            file = Methods.WriteBinaryXData(id, "file", folder);
+            FileInfo file = Methods.WriteBinaryXData(id, "file", folder);
             if (file != null) Show(file);
         }
 
@@ -344,8 +341,7 @@ namespace dictionaryTools {
                 rb.Add(new TypedValue(Convert.ToInt16(DxfCode.Text), fInfo.Name));
                 rb.Add(new TypedValue(Convert.ToInt16(DxfCode.ControlString), "{"));
                 BinaryReader reader = new BinaryReader(fInfo.Open(FileMode.Open));
-                Byte[] data = null;
-                data = reader.ReadBytes(127);
+                Byte[] data = reader.ReadBytes(127);
                 while (data.Length != 0) {
                     rb.Add(new TypedValue(Convert.ToInt16(DxfCode.BinaryChunk), data));
                     data = reader.ReadBytes(127);
