@@ -466,7 +466,7 @@ namespace dictionaryTools
                     result.Delete();
                 }
 
-                System.IO.BinaryWriter damageOutput = new System.IO.BinaryWriter(result.OpenWrite());
+                System.IO.BinaryWriter fileWriter = new System.IO.BinaryWriter(result.OpenWrite());
                 foreach (TypedValue tv in buffer)
                 {
                     if (tv.TypeCode == (int)DxfCode.ExtendedDataControlString)
@@ -482,11 +482,11 @@ namespace dictionaryTools
                     }
                     if (canWrite & tv.TypeCode == (int)DxfCode.ExtendedDataBinaryChunk)
                     {
-                        damageOutput.Write((byte[])tv.Value);
+                        fileWriter.Write((byte[])tv.Value);
                     }
                 }
-                damageOutput.Flush();
-                damageOutput.Close();
+                fileWriter.Flush();
+                fileWriter.Close();
 
             }
 
@@ -516,7 +516,7 @@ namespace dictionaryTools
                     result.Delete();
                 }
 
-                System.IO.BinaryWriter damageOutput = new System.IO.BinaryWriter(result.OpenWrite());
+                System.IO.BinaryWriter fileWriter = new System.IO.BinaryWriter(result.OpenWrite());
 
                 foreach (TypedValue tv in buffer)
                 {
@@ -533,12 +533,12 @@ namespace dictionaryTools
                     }
                     if (canWrite & tv.TypeCode == System.Convert.ToInt16(DxfCode.BinaryChunk))
                     {
-                        damageOutput.Write((byte[])tv.Value);
+                        fileWriter.Write((byte[])tv.Value);
                     }
 
                 }
-                damageOutput.Flush();
-                damageOutput.Close();   
+                fileWriter.Flush();
+                fileWriter.Close();   
 
             }
 
