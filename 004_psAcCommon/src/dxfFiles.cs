@@ -128,8 +128,8 @@ namespace psAcCommon
 				} finally { dxf2dDatabase.Dispose(); }
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - database disposed\n\t"); Timer.startTimer(); }
 				using (ResultBuffer rb = new ResultBuffer( // Generate a preview (thumbnail) image for the block.
-						new TypedValue(5005, "._BLOCKICON"),
-						new TypedValue(5005, symbol2d)
+						new TypedValue((int)LispDataType.Text, "._BLOCKICON"),
+						new TypedValue((int)LispDataType.Text, symbol2d)
 					)) { nordeTix.Methods.acedCmd(rb.UnmanagedObject); }
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - block icon created\n\t"); Timer.startTimer(); }
 			}
@@ -180,8 +180,8 @@ namespace psAcCommon
 					if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - database disposed\n\t"); Timer.startTimer(); }
 				}
 				using (ResultBuffer rb = new ResultBuffer( // Generate a preview (thumbnail) image for the block.
-						new TypedValue(5005, "._BLOCKICON"),
-						new TypedValue(5005, uniqueSpSymbol3D)
+						new TypedValue((int)LispDataType.Text, "._BLOCKICON"),
+						new TypedValue((int)LispDataType.Text, uniqueSpSymbol3D)
 					)) { nordeTix.Methods.acedCmd(rb.UnmanagedObject); }
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - block icon created\n\t"); Timer.startTimer(); }
 			}
