@@ -185,7 +185,7 @@ namespace layerTools
 
                     try
                     {
-                        TypedValue[] aTypedVals = new TypedValue[] { new TypedValue(8, layerNameTrimmed) };
+                        TypedValue[] aTypedVals = new TypedValue[] { new TypedValue((int)DxfCode.LayerName, layerNameTrimmed) };
                         SelectionFilter aFilt = new SelectionFilter(aTypedVals);
                         PromptSelectionResult aResult = acActiveDocEd.SelectAll(aFilt);
                         if (aResult.Status == PromptStatus.OK)
