@@ -228,19 +228,19 @@ namespace psAcCommon
                             // Retrieve Price, Code and Descriptio attributes:
 
                             // retrieve the current active enterprise code:
-                            string originalEnterpriseCode = (string)psCommon.Methods.getPsActiveEnterpriseCode();
+                            string originalEnterpriseCode = psCommon.Methods.getPsActiveEnterpriseCode();
                             // enterpriseName is looked up only when the symbol carries an
                             // enterprise code. Otherwise it keeps whatever value the new
                             // psSymbolHIW started with.
                             if (ps.enterpriseCode != null)
                             {
-                                ps.enterpriseName = (string)psCommon.Methods.getPsEnterpriseName(ps.enterpriseCode);
+                                ps.enterpriseName = psCommon.Methods.getPsEnterpriseName(ps.enterpriseCode);
                             }
                             // Compares by name, not by code, against the enterprise active right
                             // now. Example: if the symbol's code resolves to the same name as the
                             // active enterprise, enterpriseCodeSet becomes true, no switch is made
                             // and the price lookup runs.
-                            ps.enterpriseCodeSet = ps.enterpriseName == (string)psCommon.Methods.getPsActiveEnterpriseName();
+                            ps.enterpriseCodeSet = ps.enterpriseName == psCommon.Methods.getPsActiveEnterpriseName();
                             // The active enterprise is switched only when the names differ and
                             // enterpriseCodeIndex is positive. The call goes to the 64-bit or
                             // 32-bit catalogue reader to match the operating system, and its bool
@@ -282,7 +282,7 @@ namespace psAcCommon
                             // its result overwrites enterpriseCodeSet.
                             if(ps.enterpriseName!=null && originalEnterpriseCode != null && ps.enterpriseCode!= originalEnterpriseCode)
                             {
-                                if ((string)psCommon.Methods.getPsEnterpriseName(originalEnterpriseCode) != psCommon.Methods.getPsActiveEnterpriseName())
+                                if (psCommon.Methods.getPsEnterpriseName(originalEnterpriseCode) != psCommon.Methods.getPsActiveEnterpriseName())
                                 {
                                     if (Common.Windows.Is64BitOperatingSystem)
                                     { ps.enterpriseCodeSet = CatalogReader64.SetActiveEnterprise(ps.enterpriseCodeIndex); }
