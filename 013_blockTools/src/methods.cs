@@ -516,7 +516,7 @@ namespace blockTools
             ObjectIdCollection acObjIdColl =
                 getAllBlockReferences(null, true, false, null);
             Document doc=
-                (Document)Application.DocumentManager.MdiActiveDocument;
+                Application.DocumentManager.MdiActiveDocument;
             Database db= doc.Database;
             Transaction acTrans = db.TransactionManager.StartTransaction();
             using (acTrans)
@@ -861,7 +861,7 @@ namespace blockTools
         #region setTypeAttributePaths
         public static void setTypeAttributePaths(string[,] oldNewPaths)
         {
-            Document doc=(Document)Application.DocumentManager.MdiActiveDocument;
+            Document doc=Application.DocumentManager.MdiActiveDocument;
             Database db= doc.Database;
             string[] ftr=new string[1];
             ObjectId[] attsFound=new ObjectId[1];
