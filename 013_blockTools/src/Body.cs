@@ -46,8 +46,7 @@ namespace blockTools {
 
         [CommandMethod("testGetLayoutNames")]
         public static void testGetLayoutNames() {
-            string[] names;
-            names = Methods.getLayoutNames(null);
+            string[] names = Methods.getLayoutNames(null);
             for (int i = 0; i < names.Count(); i++)
                 nordeTix.Methods.pln($"\n{i.ToString()}\t{names[i]}");
         }
