@@ -17,8 +17,8 @@ namespace Common
             {
 
             // Read past unnecessary fields to the pointer 
-            long myLong = Byte.Parse("D", System.Globalization.NumberStyles.AllowHexSpecifier);
-            objBinaryReader.BaseStream.Seek(myLong, SeekOrigin.Begin);
+            long imageAddressOffset = Byte.Parse("D", System.Globalization.NumberStyles.AllowHexSpecifier);
+            objBinaryReader.BaseStream.Seek(imageAddressOffset, SeekOrigin.Begin);
 
             // Read the start address of the preview data image into it
             int intImageAddress = objBinaryReader.ReadInt32();
@@ -33,38 +33,36 @@ namespace Common
             byte[] bytARXIdentifier = new byte[16] {0x1F,  0x25, 0x6D, 0x7,  0xD4, 0x36, 0x28, 0x28, 0x9D, 0x57, 0xCA, 0x3F, 0x9D, 0x44, 0x10, 0x2B};
             byte[] bytBMPBOTHHeader = new byte[16] {0xE0,  0xDA, 0x92, 0xF8, 0x2B, 0xC9, 0xD7, 0xD7, 0x62, 0xA8, 0x35, 0xC0, 0x62, 0xBB, 0xEF, 0xD4};
 
-            byte[] bytIdentifier = new byte[16];
-
-            bytIdentifier = objBinaryReader.ReadBytes(16);
+            byte[] bytIdentifier = objBinaryReader.ReadBytes(16);
 
             if (bytARXIdentifier.SequenceEqual(bytIdentifier))
             {
                 // Read in how many sections...
                 int myInt = objBinaryReader.ReadInt32();
-                byte intPlacement = objBinaryReader.ReadByte();
+                byte sectionCount = objBinaryReader.ReadByte();
 
-                int thumbBMPstart = 0;
-                int thumbBMPSize = 0;
-                int thumbWMFsize = 0;
-                int thumbWMFstart = 0;
+                int headerStart = 0;
+                int headerSize = 0;
+                int bmpStart = 0;
+                int bmpSize = 0;
                 bool bmpExists = false;
                 bool wmfExists = false;
                 bool boolWMF = false;
 
-                for (int i = 0; i < intPlacement; i++)
+                for (int i = 0; i < sectionCount; i++)
                 {
-                    byte temp = objBinaryReader.ReadByte();
+                    byte sectionType = objBinaryReader.ReadByte();
 
-                    switch (temp)
+                    switch (sectionType)
                     {
                         case 1:
-                            thumbBMPstart = objBinaryReader.ReadInt32();
-                            thumbBMPSize = objBinaryReader.ReadInt32();
+                            headerStart = objBinaryReader.ReadInt32();
+                            headerSize = objBinaryReader.ReadInt32();
                             break;
 
                         case 2:
-                            thumbWMFsize = objBinaryReader.ReadInt32();
-                            thumbWMFstart = objBinaryReader.ReadInt32();
+                            bmpStart = objBinaryReader.ReadInt32();
+                            bmpSize = objBinaryReader.ReadInt32();
                             bmpExists = true;
                             break;
 
@@ -78,23 +76,22 @@ namespace Common
 
                 if (bmpExists)
                 {
-                    objBinaryReader.BaseStream.Seek(thumbWMFsize, SeekOrigin.Begin);
+                    objBinaryReader.BaseStream.Seek(bmpStart, SeekOrigin.Begin);
 
-                    byte[] newBitmapHeader = new byte[thumbWMFstart + 14];
+                    byte[] bitmapFileBytes = new byte[bmpSize + 14];
 
-                    newBitmapHeader[0] = 0x42;
-                    newBitmapHeader[1] = 0x4D;
+                    bitmapFileBytes[0] = 0x42;
+                    bitmapFileBytes[1] = 0x4D;
 
-                    newBitmapHeader[10] = 0x36;
+                    bitmapFileBytes[10] = 0x36;
 
-                    newBitmapHeader[11] = 0x4;
+                    bitmapFileBytes[11] = 0x4;
 
-                    byte[] bmpBitmapFile = new byte[thumbWMFstart];
-                    bmpBitmapFile = objBinaryReader.ReadBytes(thumbWMFstart);
-                    bmpBitmapFile.CopyTo(newBitmapHeader, 14);
+                    byte[] bitmapData = objBinaryReader.ReadBytes(bmpSize);
+                    bitmapData.CopyTo(bitmapFileBytes, 14);
 
                     // Create the BMP stream from the preview source...
-                    using (MemoryStream objBitmapStream = new MemoryStream(newBitmapHeader))
+                    using (MemoryStream objBitmapStream = new MemoryStream(bitmapFileBytes))
                     using (Bitmap objBitmap = new Bitmap(objBitmapStream))
                     {
 
