@@ -91,7 +91,7 @@ namespace selectionSetTools
                 Layout lout = null;
                 foreach (DBDictionaryEntry item in layoutDict)
                 {
-                    lout = tr.GetObject(item.m_value, OpenMode.ForRead) as Layout;
+                    lout = tr.GetObject(item.Value, OpenMode.ForRead) as Layout;
                     BlockTableRecord btr = (BlockTableRecord)tr.GetObject(lout.BlockTableRecordId, OpenMode.ForRead);
                     foreach (ObjectId id in btr)
                     {
