@@ -589,9 +589,9 @@ namespace psCommon
                         for (int i = 1; i < j; i++)
                         {
                             // Read each entry                
-                            string[] test = Ini.IniReadValue(psSymbolsInstalledFilePath, enterpriseString, i.ToString()).Split(new char[] { '\0' });
+                            string[] entryValue = Ini.IniReadValue(psSymbolsInstalledFilePath, enterpriseString, i.ToString()).Split(new char[] { '\0' });
                             arrayDisplayToUser = (string[])Common.Methods.ResizeArray(arrayDisplayToUser, arrayDisplayToUser.Length + 1);
-                            arrayDisplayToUser[arrayDisplayToUser.Length - 1] = test[0];
+                            arrayDisplayToUser[arrayDisplayToUser.Length - 1] = entryValue[0];
                         }
                     }
                 }
@@ -617,9 +617,9 @@ namespace psCommon
                 for (int i = 1; i < j; i++)
                 {
                     // Read each entry                
-                    string[] test = Ini.IniReadValue(psSymbolsInstalledFilePath, "Installed Manufacturers", i.ToString()).Split(new char[] { '\0' });
+                    string[] entryValue = Ini.IniReadValue(psSymbolsInstalledFilePath, "Installed Manufacturers", i.ToString()).Split(new char[] { '\0' });
                     arrayDisplayToUser = (string[])Common.Methods.ResizeArray(arrayDisplayToUser, arrayDisplayToUser.Length + 1);
-                    arrayDisplayToUser[arrayDisplayToUser.Length - 1] = test[0];
+                    arrayDisplayToUser[arrayDisplayToUser.Length - 1] = entryValue[0];
                 }
             }
             return arrayDisplayToUser;
@@ -1345,9 +1345,8 @@ namespace psCommon
         public static int getRememberPosition()
         {
             int retValue = 0;
-            int methodTryValue = 0;
             Common.IniFile pakData = new Common.IniFile(psPlaceAPathFilename);
-            methodTryValue = pakData.GetInteger("Prefs", "RememberPos", retValue);
+            int methodTryValue = pakData.GetInteger("Prefs", "RememberPos", retValue);
             return methodTryValue;
 
         }
@@ -1430,7 +1429,6 @@ namespace psCommon
         /// <returns>A string array.</returns>
         public static string[] readXrfData()
         {
-            DataTable dt01 = new DataTable("XrfData");
             if (psSymbolsActiveIni != null && psSymbolsActiveIni.Count<string>() > 0)
             {
                 string[] arrayDisplayToUser = new string[0];

@@ -33,7 +33,6 @@ namespace psCommon
 
         public void Increment()
         {
-            DateTime Now2 = System.DateTime.Now;
             TimeSpan tsRunTime= System.DateTime.Now - now;
             string sTsRunTime = tsRunTime.ToString().TrimEnd(charsToTrim).TrimStart(charsToTrim);
             // Past one second only one decimal is kept, so "3.1234567" becomes "3.1". Below one
