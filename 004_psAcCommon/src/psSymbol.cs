@@ -365,8 +365,7 @@ namespace psAcCommon
 
                                 if (thePsBlockRef.enterpriseCodeSet)
                                 {
-                                    string[][] thePriceLine = null;
-                                    thePriceLine = PriceLine.GetPL(thePsBlockRef.partNumber, thePsBlockRef.catalogCode, thePsBlockRef.options);
+                                    string[][] thePriceLine = PriceLine.GetPL(thePsBlockRef.partNumber, thePsBlockRef.catalogCode, thePsBlockRef.options);
 
                                     if (!string.IsNullOrEmpty(thePriceLine[0][0]))
                                     {
