@@ -95,14 +95,14 @@ namespace layerTools
 
         public static LayerTableRecord createLayer(string layerName, Color layerColor, LinetypeTableRecord layerLineType, string layerDescription)
         {
-            var docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            var dwg = docMgr.Database;
+            var doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            var db = doc.Database;
             LayerTableRecord newLayer = null;
-            using (var trans = docMgr.Database.TransactionManager.StartTransaction())
+            using (var trans = doc.Database.TransactionManager.StartTransaction())
             {
                 try
                 {
-                    LayerTable layerTable = (LayerTable)trans.GetObject(dwg.LayerTableId, OpenMode.ForWrite);
+                    LayerTable layerTable = (LayerTable)trans.GetObject(db.LayerTableId, OpenMode.ForWrite);
                     newLayer = new LayerTableRecord();
                     newLayer.Name = layerName;
                     newLayer.Color = layerColor;
@@ -196,16 +196,16 @@ namespace layerTools
 
         public static LayerTableRecord getLayer(string layerName)
         {
-            var docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            var dwg = docMgr.Database;
+            var doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            var db = doc.Database;
             LayerTableRecord actualLayer = null;
             if (Common.valid.str(layerName))
             {
-                using (var trans = docMgr.Database.TransactionManager.StartTransaction())
+                using (var trans = doc.Database.TransactionManager.StartTransaction())
                 {
                     try
                     {
-                        LayerTable layerTable = (LayerTable)trans.GetObject(dwg.LayerTableId, OpenMode.ForRead);
+                        LayerTable layerTable = (LayerTable)trans.GetObject(db.LayerTableId, OpenMode.ForRead);
                         actualLayer = (LayerTableRecord)trans.GetObject(layerTable[layerName], OpenMode.ForRead);
                         trans.Commit();
                     }
@@ -255,11 +255,11 @@ namespace layerTools
 
         public static void setLayerState(string layer, int caseSwitch, bool doRegen)
         {
-            Document docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Database dwg = docMgr.Database;
-            using (Transaction acTrans = dwg.TransactionManager.StartTransaction())
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Database db = doc.Database;
+            using (Transaction acTrans = db.TransactionManager.StartTransaction())
             {
-                LayerTable layerTable = acTrans.GetObject(dwg.LayerTableId, OpenMode.ForRead) as LayerTable;
+                LayerTable layerTable = acTrans.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
                 if (layerTable.Has(layer))
                 {
                     try
@@ -268,18 +268,18 @@ namespace layerTools
                         switch (caseSwitch)
                         {
                             case 0: { if (tblRecord.IsOff) tblRecord.IsOff = false; break; }
-                            case 1: { if (dwg.Clayer != tblRecord.ObjectId) { if (!tblRecord.IsOff) tblRecord.IsOff = true; } break; }
+                            case 1: { if (db.Clayer != tblRecord.ObjectId) { if (!tblRecord.IsOff) tblRecord.IsOff = true; } break; }
                             case 2: { if (tblRecord.IsFrozen) tblRecord.IsFrozen = false; break; }
-                            case 3: { if (dwg.Clayer != tblRecord.ObjectId) { if (!tblRecord.IsFrozen) tblRecord.IsFrozen = true; } break; }
+                            case 3: { if (db.Clayer != tblRecord.ObjectId) { if (!tblRecord.IsFrozen) tblRecord.IsFrozen = true; } break; }
                             case 4: { if (tblRecord.Name.Contains("|")) { if (!tblRecord.IsFrozen) tblRecord.IsFrozen = true; } break; }
                             case 5: { if (tblRecord.IsLocked) tblRecord.IsLocked = false; break; }
-                            case 6: { if (dwg.Clayer != tblRecord.ObjectId) { if (!tblRecord.IsLocked) tblRecord.IsLocked = true; } break; }
+                            case 6: { if (db.Clayer != tblRecord.ObjectId) { if (!tblRecord.IsLocked) tblRecord.IsLocked = true; } break; }
                         }
                     }
                     catch { }
                 }
 
-                if (doRegen) { docMgr.Editor.Regen(); }
+                if (doRegen) { doc.Editor.Regen(); }
 
                 acTrans.Commit();
             }
@@ -301,11 +301,11 @@ namespace layerTools
 
         public static bool isLayerState(string layer, int caseSwitch)
         {
-            Document docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Database dwg = docMgr.Database;
-            using (Transaction acTrans = dwg.TransactionManager.StartTransaction())
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Database db = doc.Database;
+            using (Transaction acTrans = db.TransactionManager.StartTransaction())
             {
-                LayerTable layerTable = acTrans.GetObject(dwg.LayerTableId, OpenMode.ForRead) as LayerTable;
+                LayerTable layerTable = acTrans.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
                 if (layerTable.Has(layer))
                 {
                     LayerTableRecord tblRecord = acTrans.GetObject(layerTable[layer], OpenMode.ForRead) as LayerTableRecord;
@@ -328,14 +328,14 @@ namespace layerTools
 
         public static void turnCurrentLayerOff()
         {
-            Document docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Database dwg = docMgr.Database;
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Database db = doc.Database;
 
-            using (Transaction acTrans = dwg.TransactionManager.StartTransaction())
+            using (Transaction acTrans = db.TransactionManager.StartTransaction())
             {
-                LayerTable layerTable = acTrans.GetObject(dwg.LayerTableId, OpenMode.ForRead) as LayerTable;
+                LayerTable layerTable = acTrans.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
 
-                LayerTableRecord CurrLayer = acTrans.GetObject(dwg.Clayer, OpenMode.ForWrite) as LayerTableRecord;
+                LayerTableRecord CurrLayer = acTrans.GetObject(db.Clayer, OpenMode.ForWrite) as LayerTableRecord;
                 if (!CurrLayer.IsOff) { CurrLayer.IsOff = true; }
 
                 acTrans.Commit();
@@ -344,10 +344,10 @@ namespace layerTools
 
         public static void selectedLyrOnFrzOrLck(string commandType)
         {
-            Document docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Editor ed = docMgr.Editor;
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
 
-            Database dwg = docMgr.Database;
+            Database db = doc.Database;
 
             bool found = false;
 
@@ -356,12 +356,12 @@ namespace layerTools
                 PromptEntityResult objE = ed.GetEntity("\nSelect entity on layer to turn " + commandType + ": ");
                 if (objE.Status == PromptStatus.OK)
                 {
-                    using (DocumentLock m_d = docMgr.LockDocument())
+                    using (DocumentLock m_d = doc.LockDocument())
                     {
-                        using (Transaction acTrans = dwg.TransactionManager.StartTransaction())
+                        using (Transaction acTrans = db.TransactionManager.StartTransaction())
                         {
                             LayerTableRecord layer = null;
-                            LayerTable layerTable = acTrans.GetObject(dwg.LayerTableId, OpenMode.ForRead) as LayerTable;
+                            LayerTable layerTable = acTrans.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
                             Entity ent = (Entity)objE.ObjectId.GetObject(OpenMode.ForRead);
                             string layName = ent.Layer;
                             LayerTableRecord layLayer = (LayerTableRecord)acTrans.GetObject(layerTable[layName], OpenMode.ForWrite);
@@ -398,7 +398,7 @@ namespace layerTools
                                         }
                                         else if (commandType == "Freeze")
                                         {
-                                            if (dwg.Clayer != layLayer.ObjectId && dwg.Clayer != layLayer_save.ObjectId)
+                                            if (db.Clayer != layLayer.ObjectId && db.Clayer != layLayer_save.ObjectId)
                                             {
                                                 if (!layLayer.IsFrozen && !layLayer_save.IsFrozen)
                                                 {
@@ -415,13 +415,13 @@ namespace layerTools
                                             }
                                             else
                                             {
-                                                if (dwg.Clayer == layLayer_save.ObjectId && !layLayer.IsFrozen) { layer = layLayer; }
-                                                else if (dwg.Clayer == layLayer.ObjectId && !layLayer_save.IsFrozen) { layer = layLayer_save; }
+                                                if (db.Clayer == layLayer_save.ObjectId && !layLayer.IsFrozen) { layer = layLayer; }
+                                                else if (db.Clayer == layLayer.ObjectId && !layLayer_save.IsFrozen) { layer = layLayer_save; }
                                             }
                                         }
                                         else if (commandType == "Lock")
                                         {
-                                            if (dwg.Clayer != layLayer.ObjectId && dwg.Clayer != layLayer_save.ObjectId)
+                                            if (db.Clayer != layLayer.ObjectId && db.Clayer != layLayer_save.ObjectId)
                                             {
                                                 if (!layLayer.IsLocked && !layLayer_save.IsLocked)
                                                 {
@@ -438,8 +438,8 @@ namespace layerTools
                                             }
                                             else
                                             {
-                                                if (dwg.Clayer == layLayer_save.ObjectId && !layLayer.IsLocked) { layer = layLayer; }
-                                                else if (dwg.Clayer == layLayer.ObjectId && !layLayer_save.IsLocked) { layer = layLayer_save; }
+                                                if (db.Clayer == layLayer_save.ObjectId && !layLayer.IsLocked) { layer = layLayer; }
+                                                else if (db.Clayer == layLayer.ObjectId && !layLayer_save.IsLocked) { layer = layLayer_save; }
                                             }
                                         }
                                     }
@@ -452,12 +452,12 @@ namespace layerTools
                                 if (commandType == "Off") { if (!layer.IsOff) layer.IsOff = true; }
                                 else if (commandType == "Freeze")
                                 {
-                                    if (dwg.Clayer != layer.ObjectId) { if (!layer.IsFrozen) layer.IsFrozen = true; }
+                                    if (db.Clayer != layer.ObjectId) { if (!layer.IsFrozen) layer.IsFrozen = true; }
                                     else { ed.WriteMessage("\nThe layer selected (" + layer.Name + ") is the Current layer and cannot be frozen."); }
                                 }
                                 else if (commandType == "Lock")
                                 {
-                                    if (dwg.Clayer != layer.ObjectId) { if (!layer.IsLocked) layer.IsLocked = true; }
+                                    if (db.Clayer != layer.ObjectId) { if (!layer.IsLocked) layer.IsLocked = true; }
                                     else { ed.WriteMessage("\nThe layer selected (" + layer.Name + ") is the Current layer and cannot be locked."); }
                                 }
                                 ed.WriteMessage(" " + layer.Name);
@@ -515,13 +515,13 @@ namespace layerTools
 
         public static bool layersAreAllLayersOff()
         {
-            Document docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Editor ed = docMgr.Editor;
-            Database dwg = docMgr.Database;
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
+            Database db = doc.Database;
             bool passed = true;
-            using (Transaction acTrans = dwg.TransactionManager.StartTransaction())
+            using (Transaction acTrans = db.TransactionManager.StartTransaction())
             {
-                LayerTable layerTable = acTrans.GetObject(dwg.LayerTableId, OpenMode.ForRead) as LayerTable;
+                LayerTable layerTable = acTrans.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
 
                 foreach (ObjectId Oid in layerTable)
                 {
@@ -538,13 +538,13 @@ namespace layerTools
 
         public static bool layersAreAllLayersFrozen()
         {
-            Document docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Editor ed = docMgr.Editor;
-            Database dwg = docMgr.Database;
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
+            Database db = doc.Database;
             bool passed = true;
-            using (Transaction acTrans = dwg.TransactionManager.StartTransaction())
+            using (Transaction acTrans = db.TransactionManager.StartTransaction())
             {
-                LayerTable layerTable = acTrans.GetObject(dwg.LayerTableId, OpenMode.ForRead) as LayerTable;
+                LayerTable layerTable = acTrans.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
 
                 foreach (ObjectId Oid in layerTable)
                 {
@@ -561,13 +561,13 @@ namespace layerTools
 
         public static bool layersAreAllLayersLocked()
         {
-            Document docMgr = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-            Editor ed = docMgr.Editor;
-            Database dwg = docMgr.Database;
+            Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            Editor ed = doc.Editor;
+            Database db = doc.Database;
             bool passed = true;
-            using (Transaction acTrans = dwg.TransactionManager.StartTransaction())
+            using (Transaction acTrans = db.TransactionManager.StartTransaction())
             {
-                LayerTable layerTable = acTrans.GetObject(dwg.LayerTableId, OpenMode.ForRead) as LayerTable;
+                LayerTable layerTable = acTrans.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
 
                 foreach (ObjectId Oid in layerTable)
                 {
