@@ -1933,9 +1933,9 @@ namespace EnterpriseManagerControl.v8
                     string searchBy = EnterpriseManagerControl.v8.Properties.Settings.Default.SearchBy;
                     if (searchBy == "Part")
                     {
-                        string temp = "";
-                        if (implyWildcard) temp = "%"; //We are in the dropdown, include trailing wildcard
-                        searchCmdWhereString = string.Format(" part_info.PART_NUM LIKE '{0}{1}' ", in_mfgInformation.PartInformation.Name.Replace("'", "''"), temp);
+                        string wildcard = "";
+                        if (implyWildcard) wildcard = "%"; //We are in the dropdown, include trailing wildcard
+                        searchCmdWhereString = string.Format(" part_info.PART_NUM LIKE '{0}{1}' ", in_mfgInformation.PartInformation.Name.Replace("'", "''"), wildcard);
                         searchCmdSortString = "ENT_NAME ASC, PART_NUM ASC ";
                     }
                     if (searchBy == "Description")
@@ -2531,7 +2531,7 @@ namespace EnterpriseManagerControl.v8
                         using var reader = ExecuteSQLiteReader(cmd, "GetCatalogPartMaterialLayerData");
                         if (reader.HasRows)
                         {
-                            string temp = "";
+                            string material = "";
                             o_materials = new List<string>();
                             o_layers = new List<string>();
                             while (reader.Read())
@@ -2539,16 +2539,16 @@ namespace EnterpriseManagerControl.v8
                                 object t = reader["MATERIAL"];
                                 if (t != DBNull.Value)
                                 {
-                                    temp = (string)t;
+                                    material = (string)t;
                                 }
                                 t = reader["LAYER"];
                                 if (t != DBNull.Value)
                                 {
-                                    string tempString = (string)t;
-                                    string[] subLayers = tempString.Split('|');
+                                    string layerList = (string)t;
+                                    string[] subLayers = layerList.Split('|');
                                     for (int x = 0; x < subLayers.Count(); x++)
                                     {
-                                        o_materials.Add(temp);
+                                        o_materials.Add(material);
                                         o_layers.Add(subLayers[x]);
                                     }
                                 }
@@ -2896,14 +2896,12 @@ namespace EnterpriseManagerControl.v8
                             t = reader["DWG_2D"];
                             if (t != DBNull.Value)
                             {
-                                string tempDwg2D = GetFirstOccurance(t);
-                                tempPart.Drawing2D = tempDwg2D;
+                                tempPart.Drawing2D = GetFirstOccurance(t);
                             }
                             t = reader["DWG_3D"];
                             if (t != DBNull.Value)
                             {
-                                string tempDwg3D = GetFirstOccurance(t);
-                                tempPart.Drawing3D = tempDwg3D;
+                                tempPart.Drawing3D = GetFirstOccurance(t);
                             }
                             t = reader["AON"];
                             if (t != DBNull.Value)
@@ -3083,14 +3081,12 @@ namespace EnterpriseManagerControl.v8
                             t = reader["DWG_2D"];
                             if (t != DBNull.Value)
                             {
-                                string tempDwg2D = GetFirstOccurance(t);
-                                tempPart.Drawing2D = tempDwg2D;
+                                tempPart.Drawing2D = GetFirstOccurance(t);
                             }
                             t = reader["DWG_3D"];
                             if (t != DBNull.Value)
                             {
-                                string tempDwg3D = GetFirstOccurance(t);
-                                tempPart.Drawing3D = tempDwg3D;
+                                tempPart.Drawing3D = GetFirstOccurance(t);
                             }
                             t = reader["AON"];
                             if (t != DBNull.Value)
@@ -3393,15 +3389,15 @@ namespace EnterpriseManagerControl.v8
                 return path;
             }
         }
-        private static string GetFirstOccurance(object temp)
+        private static string GetFirstOccurance(object value)
         {
-            string temp1 = (string)temp;
-            if (temp1.Contains('|'))
+            string text = (string)value;
+            if (text.Contains('|'))
             {
-                string[] temp2 = temp1.Split('|');
-                temp1 = temp2[0];
+                string[] parts = text.Split('|');
+                text = parts[0];
             }
-            return temp1;
+            return text;
         }
         public ManufactureInformation GetManufactureInformation(int in_catalogId)
         {

@@ -666,15 +666,15 @@ namespace EnterpriseManagerControl.v8
             return str;
         }
 
-        private static string GetFirstOccurance(object temp)
+        private static string GetFirstOccurance(object value)
         {
-            var returnvalue = (string)temp;
-            if (returnvalue.Contains("|"))
+            var text = (string)value;
+            if (text.Contains("|"))
             {
-                var result = returnvalue.Split('|');
-                returnvalue = result[0];
+                var parts = text.Split('|');
+                text = parts[0];
             }
-            return returnvalue;
+            return text;
         }
 
         public List<ManufactureInformation> ProcessManufacturerInformationsList(List<ManufactureInformation> mfgList)
