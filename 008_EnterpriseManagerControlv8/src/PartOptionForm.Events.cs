@@ -292,7 +292,7 @@ namespace EnterpriseManagerControl.v8
                         {
                             Global.logger.Info("Viewing swatch image: " + swatchImageData.ImageName);
                             swatchPictureBox.Image = this.swatchList.Images[swatchImageData.ListIndex];
-                            if (swatchImageData.ImageName != "BlankImage")
+                            if (swatchImageData.ImageName != blankSwatchName)
                             {
                                 swatchLabelName.Text = swatchImageData.ImageName;
                             }
@@ -330,7 +330,7 @@ namespace EnterpriseManagerControl.v8
                             {
                                 Global.logger.Info("Viewing swatch image: " + swatchImageData.ImageName);
                                 swatchPictureBox.Image = this.swatchList.Images[swatchImageData.ListIndex];
-                                if (swatchImageData.ImageName != "BlankImage")
+                                if (swatchImageData.ImageName != blankSwatchName)
                                 {
                                     swatchLabelName.Text = swatchImageData.ImageName;
                                 }

@@ -69,7 +69,7 @@ namespace EnterpriseManagerControl.v8
                         {
                         mfgInfo.PartInformation.OptionsComplete = SetFenvalorProductCompleteStatus() ? 1 : 0;
                         var productOptions = GetFenvalorDefaultPartFeatures(theApplication.getFenvalorXMLDocment(fenvalorResultsFromProcessFileName),true);
-                        if (mfgInfo.PartInformation.Note == "This product can only be specified via SmartTools") return mfgInfo;
+                        if (mfgInfo.PartInformation.Note == CatalogReaderControl.FenvalorSmartTools) return mfgInfo;
                             if (productOptions != null && productOptions.Count > 0)
                         {
                             for(int k=0; k < productOptions.Count; k++)

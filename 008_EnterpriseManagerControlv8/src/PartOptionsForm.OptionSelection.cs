@@ -432,7 +432,7 @@ public partial class PartOptionsForm : DefaultForm
                     if (pdt.IsSmartToolsOnly == true)
                     {
                         if (checkIsValid)
-                            mfgInfo.PartInformation.Note = "This product can only be specified via SmartTools";
+                            mfgInfo.PartInformation.Note = CatalogReaderControl.FenvalorSmartTools;
                         return null;
                     }
                 }

@@ -400,7 +400,7 @@ namespace EnterpriseManagerControl.v8
         {
             availableOptiondataGridView.Select();
             availableOptiondataGridView.Rows.Clear();
-            if (mfgInfo.PartInformation.Note == "This product can only be specified via SmartTools")
+            if (mfgInfo.PartInformation.Note == CatalogReaderControl.FenvalorSmartTools)
             {
                 optionPromptlabel.Text = "This product can only be specified via SmartTools";
                 optionPromptlabel.ForeColor = Color.Red;
@@ -524,7 +524,7 @@ namespace EnterpriseManagerControl.v8
                 Global.logger.Info("Processing selected options ...");
 
 
-                if (mfgInfo.PartInformation.Note != "This product can only be specified via SmartTools")
+                if (mfgInfo.PartInformation.Note != CatalogReaderControl.FenvalorSmartTools)
                 {
                     CollectSelectedOptions(); 
                 }
