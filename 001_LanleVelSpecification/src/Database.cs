@@ -445,8 +445,7 @@ namespace LanleVel.Specification
 
         public void CopyCurrentDatabaseToTemp(Database db, string tempDatabasePath)
         {
-            string temp = db.CurrentDatabase;
-            System.IO.File.Copy(temp, tempDatabasePath, true);
+            System.IO.File.Copy(db.CurrentDatabase, tempDatabasePath, true);
         }
 
         public System.Data.DataTable GetPartOptionsGrouped()

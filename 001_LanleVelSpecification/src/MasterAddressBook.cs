@@ -1616,9 +1616,9 @@ namespace LanleVel.Specification
                 try
                 {
                     System.IO.StreamReader sr = new System.IO.StreamReader(psCIFName);
-                    string is1;
-                    string os1 = "";
-                    string os2 = "";
+                    string line;
+                    string fieldName = "";
+                    string fieldValue = "";
 
 
                     List<CompanyInformation> companyList = new List<CompanyInformation>();
@@ -1626,21 +1626,21 @@ namespace LanleVel.Specification
 
                     while (sr.Peek() != -1)  // Stop when at end of file
                     {
-                        is1 = sr.ReadLine().Trim();
+                        line = sr.ReadLine().Trim();
 
-                        if (is1.Length > 0)
+                        if (line.Length > 0)
                         {
-                            if (is1 != "[Company]")
+                            if (line != "[Company]")
                             {
 
-                                if (is1.Contains("="))
+                                if (line.Contains("="))
                                 {
 
-                                    int charPos = is1.IndexOf("=");
-                                    os1 = is1.Substring(0, charPos);
-                                    os2 = is1.Substring(charPos + 1);
-                                    os2 = ReplaceSingleQuotes(os2);
-                                    switch (os1)
+                                    int charPos = line.IndexOf("=");
+                                    fieldName = line.Substring(0, charPos);
+                                    fieldValue = line.Substring(charPos + 1);
+                                    fieldValue = ReplaceSingleQuotes(fieldValue);
+                                    switch (fieldName)
                                     {
                                         case "Company":
 
@@ -1648,43 +1648,43 @@ namespace LanleVel.Specification
                                             companyList.Add(newComp);
                                             listPos++;
 
-                                            companyList[listPos].Company = os2;
+                                            companyList[listPos].Company = fieldValue;
                                             break;
                                         case "Code":
-                                            companyList[listPos].Code = os2;
+                                            companyList[listPos].Code = fieldValue;
                                             break;
                                         case "City":
-                                            companyList[listPos].City = os2;
+                                            companyList[listPos].City = fieldValue;
                                             break;
                                         case "State":
-                                            companyList[listPos].State = os2;
+                                            companyList[listPos].State = fieldValue;
                                             break;
                                         case "Address1":
-                                            companyList[listPos].Address1 = os2;
+                                            companyList[listPos].Address1 = fieldValue;
                                             break;
                                         case "Address2":
-                                            companyList[listPos].Address2 = os2;
+                                            companyList[listPos].Address2 = fieldValue;
                                             break;
                                         case "Address3":
-                                            companyList[listPos].Address3 = os2;
+                                            companyList[listPos].Address3 = fieldValue;
                                             break;
                                         case "Zip":
-                                            companyList[listPos].PostalCode = os2;
+                                            companyList[listPos].PostalCode = fieldValue;
                                             break;
                                         case "Country":
-                                            companyList[listPos].Country = os2;
+                                            companyList[listPos].Country = fieldValue;
                                             break;
                                         case "Name":
-                                            companyList[listPos].ContactName = os2;
+                                            companyList[listPos].ContactName = fieldValue;
                                             break;
                                         case "Phone":
-                                            companyList[listPos].Phone = os2;
+                                            companyList[listPos].Phone = fieldValue;
                                             break;
                                         case "Email":
-                                            companyList[listPos].Email = os2;
+                                            companyList[listPos].Email = fieldValue;
                                             break;
                                         case "Custom":
-                                            companyList[listPos].Custom = os2;
+                                            companyList[listPos].Custom = fieldValue;
                                             break;
                                         default:
 
@@ -2736,10 +2736,10 @@ namespace LanleVel.Specification
                             {
                                 while (reader.Read())
                                 {
-                                    var tmp = reader["COMPANY"];
-                                    if (tmp != DBNull.Value)
+                                    var company = reader["COMPANY"];
+                                    if (company != DBNull.Value)
                                     {
-                                        companys.Add(tmp.ToString());
+                                        companys.Add(company.ToString());
                                     }
                                 }
                             }
