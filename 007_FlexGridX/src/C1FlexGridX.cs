@@ -323,8 +323,8 @@ namespace FlexGridX
 
             string col = Cols[e.Col].Name;
             int ColIndx = Cols["RECORD_LOCKED"].Index;
-            Column tmpCol = Cols.Grid.SortColumn;
-            if (tmpCol != null && tmpCol.Name == col)
+            Column sortColumn = Cols.Grid.SortColumn;
+            if (sortColumn != null && sortColumn.Name == col)
             {
                 string id = Convert.ToString(this[e.Row, "ID"]);
                 string lineNumber= Convert.ToString(this[e.Row, "LINE_NUMBER"]);
@@ -380,8 +380,7 @@ namespace FlexGridX
             try
             {
                 DataTable dt = (DataTable)DataSource;
-                DataTable dtClone = new DataTable();
-                dtClone = dt.Clone();
+                DataTable dtClone = dt.Clone();
                 if (ID != "")
                 {
                     var results = dt.Select("ID='" + ID.Replace("'", "''") + "'");

@@ -66,32 +66,32 @@ namespace FlexGridX
         {
             if(UndoStackCount>0)
             {
-                var iN = UndoStack.ToList();
-                int lC = UndoStackCount;
-                if (iN != null)
+                var undoItems = UndoStack.ToList();
+                int itemCount = UndoStackCount;
+                if (undoItems != null)
                 {
-                    for (var s = 0; s < lC; s++)
+                    for (var s = 0; s < itemCount; s++)
                     {
-                        if(iN[s].SheetName==sheetname)
+                        if(undoItems[s].SheetName==sheetname)
                         {
-                            UndoStack.RemoveListObject(iN[s]);
+                            UndoStack.RemoveListObject(undoItems[s]);
                         }
                     }
                 }
             }
             if (RedoStackCount > 0)
             {
-                var isN = RedoStack.ToList();
-                if (isN != null)
+                var redoItems = RedoStack.ToList();
+                if (redoItems != null)
                 {
-                    int lC = RedoStackCount;
-                    if (isN != null)
+                    int itemCount = RedoStackCount;
+                    if (redoItems != null)
                     {
-                        for (var s = 0; s < lC; s++)
+                        for (var s = 0; s < itemCount; s++)
                         {
-                            if (isN[s].SheetName == sheetname)
+                            if (redoItems[s].SheetName == sheetname)
                             {
-                               RedoStack.RemoveListObject(isN[s]);
+                               RedoStack.RemoveListObject(redoItems[s]);
                             }
                         }
                     }
