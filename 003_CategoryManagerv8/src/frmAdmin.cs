@@ -492,7 +492,7 @@ namespace CategoryManager.v8
                 string q = "";
                 string lyr_id = Conversions.ToString(C1TrueDBGrid1.Columns["Lyr_id"].Value);
                 string cat_id = Conversions.ToString(C1TrueDBGrid1.Columns[e.ColIndex].Tag);
-                string _type = Conversions.ToString(C1TrueDBGrid1.Columns["Lyr_type"].Value);
+                string layerType = Conversions.ToString(C1TrueDBGrid1.Columns["Lyr_type"].Value);
                 if (e.Column.Name != "Layer Type")
                 {
                     if (Operators.ConditionalCompareObjectEqual(C1TrueDBGrid1.Columns[e.ColIndex].Value, true, false))
@@ -504,7 +504,7 @@ namespace CategoryManager.v8
                 }
                 else
                 {
-                    q = "UPDATE MasterLayers_Layers SET Lyr_Type='" + SqlText(_type) + "' WHERE Lyr_id='" + SqlText(lyr_id) + "';";
+                    q = "UPDATE MasterLayers_Layers SET Lyr_Type='" + SqlText(layerType) + "' WHERE Lyr_id='" + SqlText(lyr_id) + "';";
                 }
                 sql.SQLExecute(q);
             }
@@ -554,13 +554,13 @@ namespace CategoryManager.v8
                     q = "Are you sure you want to remove these layers?";
                 if (Interaction.MsgBox(q, MsgBoxStyle.YesNo, "Layer Manager") == MsgBoxResult.Yes)
                 {
-                    string _q = "";
+                    string deleteQuery = "";
                     foreach (object nrow in C1TrueDBGrid1.SelectedRows)
                     {
                         var lyr_id = Conversions.ToString(C1TrueDBGrid1.Columns["Lyr_id"].CellValue(Conversions.ToInteger(nrow)));
-                        _q = _q + "DELETE FROM MasterLayers_Layers WHERE Lyr_id='" + SqlText(lyr_id) + "';";
+                        deleteQuery = deleteQuery + "DELETE FROM MasterLayers_Layers WHERE Lyr_id='" + SqlText(lyr_id) + "';";
                     }
-                    sql.SQLExecute(_q);
+                    sql.SQLExecute(deleteQuery);
 
                     string parentid = Conversions.ToString(cboParents.SelectedValue);
                     LoadLayers(parentid);

@@ -112,8 +112,6 @@ namespace CategoryManager.v8
         private string GetThawedLayers()
         {
             var result = "";
-            var dt = new DataTable();
-            var nd = new DataTable();
             foreach (TreeNode parentNode in TriStateTreeView1.Nodes)
             {
                 foreach (TreeNode categoryNode in parentNode.Nodes)
@@ -144,8 +142,8 @@ namespace CategoryManager.v8
 
                         if (layerType != -1)
                         {
-                            dt = sql.SQLQueryDT("SELECT * FROM MasterLayers_Assigned mla LEFT JOIN MasterLayers_Layers mll ON mla.Lyr_id = mll.Lyr_id WHERE Cat_id='" + SqlText(catId) + "' AND Lyr_Type='" + Conversions.ToString(layerType) + "';");
-                            nd = sql.SQLQueryDT("SELECT * FROM sdb.MasterLayers_Assigned mla LEFT JOIN sdb.MasterLayers_Layers mll ON mla.Lyr_id = mll.Lyr_id WHERE Cat_id='" + SqlText(catId) + "' AND Lyr_Type='" + Conversions.ToString(layerType) + "';");
+                            var dt = sql.SQLQueryDT("SELECT * FROM MasterLayers_Assigned mla LEFT JOIN MasterLayers_Layers mll ON mla.Lyr_id = mll.Lyr_id WHERE Cat_id='" + SqlText(catId) + "' AND Lyr_Type='" + Conversions.ToString(layerType) + "';");
+                            var nd = sql.SQLQueryDT("SELECT * FROM sdb.MasterLayers_Assigned mla LEFT JOIN sdb.MasterLayers_Layers mll ON mla.Lyr_id = mll.Lyr_id WHERE Cat_id='" + SqlText(catId) + "' AND Lyr_Type='" + Conversions.ToString(layerType) + "';");
                             dt.Merge(nd);
                             foreach (DataRow layerRow in dt.Rows)
                             {
