@@ -138,9 +138,7 @@ namespace LanleVel.Specification
         {
             try
             {
-                DataTable tbl = new DataTable();
-
-                tbl = GetAttributeData((int)partID);
+                DataTable tbl = GetAttributeData((int)partID);
 
                 attributeNotes = "";
                 attributeDescriptions = "";

@@ -179,8 +179,7 @@ namespace LanleVel.Specification
         {
             try
             {
-                List<AdditionalCharge> ac = new List<AdditionalCharge>();
-                ac = GetAdditionalChargeData();
+                List<AdditionalCharge> ac = GetAdditionalChargeData();
                 if (ac.Count > 0)
                 {
                     for (int i = 0; i < ac.Count; i += 1)
@@ -203,8 +202,7 @@ namespace LanleVel.Specification
         {
             try
             {
-                List<AddedTax> tx = new List<AddedTax>();
-                tx = GetTaxData();
+                List<AddedTax> tx = GetTaxData();
                 if (tx.Count > 0)
                 {
                     for (int i = 0; i < tx.Count; i += 1)

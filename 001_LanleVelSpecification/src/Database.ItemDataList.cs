@@ -801,9 +801,8 @@ namespace LanleVel.Specification
             // return value
             string retPartNameDesc = "";
 
-            DataTable tableItemData = new DataTable();
             // get all
-            tableItemData = GetItemData(in_partID);
+            DataTable tableItemData = GetItemData(in_partID);
 
             if (tableItemData.Rows.Count > 0)
             {
@@ -820,9 +819,8 @@ namespace LanleVel.Specification
             // return value
             string retPartName = "";
 
-            DataTable tableItemData = new DataTable();
             // get all
-            tableItemData = GetItemData(in_partID);
+            DataTable tableItemData = GetItemData(in_partID);
 
             if (tableItemData.Rows.Count > 0)
             {
@@ -838,9 +836,8 @@ namespace LanleVel.Specification
             // return value
             string retPartDesc = "";
 
-            DataTable tableItemData = new DataTable();
             // get all
-            tableItemData = GetItemData(in_partID);
+            DataTable tableItemData = GetItemData(in_partID);
 
             if (tableItemData.Rows.Count > 0)
             {

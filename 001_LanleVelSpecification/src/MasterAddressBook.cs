@@ -1586,9 +1586,7 @@ namespace LanleVel.Specification
 
         public DialogResult ImportCompanyAddressTable(string in_connection)
         {
-            List<CompanyInformation> companyList = new List<CompanyInformation>();
-
-            companyList = GetAllCompanyInfo(in_connection);
+            List<CompanyInformation> companyList = GetAllCompanyInfo(in_connection);
 
             if (companyList.Count > 0)
             {
