@@ -76,8 +76,7 @@ namespace EnterpriseManagerControl.v8
 					Global.logger.Info("Getting Part Information.");
 
 					// Get Part information
-					DataTable dtParts = new DataTable();
-					dtParts = catalogs.GetPartInformation(1, in_MfgInformation.PartInformation.Name, in_MfgInformation.CatalogInfo.ID.ToString());
+					DataTable dtParts = catalogs.GetPartInformation(1, in_MfgInformation.PartInformation.Name, in_MfgInformation.CatalogInfo.ID.ToString());
 					if (dtParts.Rows.Count == 0)
 					{
 						in_MfgInformation.ErrorInformation = new ErrorInformation("ERROR: ", " Part does not exist in catalog.");
@@ -321,8 +320,7 @@ namespace EnterpriseManagerControl.v8
 				}
 
 				// Get Part information
-				DataTable dtParts = new DataTable();
-				dtParts = catalogs.GetPartInformation(1, in_MfgInformation.PartInformation.Name, in_MfgInformation.CatalogInfo.ID.ToString());
+				DataTable dtParts = catalogs.GetPartInformation(1, in_MfgInformation.PartInformation.Name, in_MfgInformation.CatalogInfo.ID.ToString());
 				if (dtParts.Rows.Count == 0)
 				{
 					in_MfgInformation.ErrorInformation = new ErrorInformation("ERROR: ", " Part does not exist in catalog.");

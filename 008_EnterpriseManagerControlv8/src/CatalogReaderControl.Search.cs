@@ -102,8 +102,7 @@ namespace EnterpriseManagerControl.v8
         {
             try
             {
-                Dictionary<String, String> prompts = new Dictionary<string, string>();
-                prompts = GetPartFeatureGroups(doc);
+                Dictionary<String, String> prompts = GetPartFeatureGroups(doc);
 
                 List<String> groups = new List<String>();
                 foreach (var group in prompts) 
@@ -204,8 +203,7 @@ namespace EnterpriseManagerControl.v8
             try
             {
                 // lets test a database query for over-written function assisted pricing ... there is a bit more to this ...  6/7/2016 *** 
-                List<PartInformation> parts = new List<PartInformation>();
-                parts = catalogs.GetPartDetailInformationList(1, in_mfg.PartInformation.Name, 
+                List<PartInformation> parts = catalogs.GetPartDetailInformationList(1, in_mfg.PartInformation.Name, 
                         in_mfg.PartInformation.ID, in_mfg.PartInformation.CatalogId);
 
                 part = new PartInformation(parts[0]);

@@ -335,8 +335,7 @@ namespace EnterpriseManagerControl.v8
                         return;
                     }
 
-                    System.Data.DataTable data = new System.Data.DataTable();
-                    data = catalogs.GetPartInformation(1, in_MfgInformation.PartInformation.Name, in_MfgInformation.CatalogInfo.ID.ToString());
+                    System.Data.DataTable data = catalogs.GetPartInformation(1, in_MfgInformation.PartInformation.Name, in_MfgInformation.CatalogInfo.ID.ToString());
                     if (data.Rows.Count == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("Part does not exist in catalog", htoc_title, MessageBoxButtons.OK, MessageBoxIcon.Warning);

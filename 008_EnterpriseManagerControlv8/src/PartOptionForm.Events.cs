@@ -94,8 +94,7 @@ namespace EnterpriseManagerControl.v8
                         Global.logger.Info("Connecting to Fenvalor end-point for part information ... ");
                         String responseFromServer = ProcessEndPoint(fenvalorResultsFromProcessFileName, fenvalorSelectedFeaturesXMLFile);
                         Global.logger.Info("Finished collecting information from Fenvalor end-point. ");
-                        List<PartOptions>  currentPartOptionList = new List<PartOptions>();
-                        currentPartOptionList = CollectFenvalorNextOptionList(fenvalorResultsFromProcessFileName, theApplication.OriginalOptionGroupList);
+                        List<PartOptions> currentPartOptionList = CollectFenvalorNextOptionList(fenvalorResultsFromProcessFileName, theApplication.OriginalOptionGroupList);
                         PopulateWithNextOption(((PartOptions)selectedOptiondataGridView.Rows[selectedOptiondataGridView.Rows.Count - 1].Tag), currentPartOptionList);
                     }
                     else
