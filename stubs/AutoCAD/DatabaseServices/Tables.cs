@@ -250,8 +250,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public struct DBDictionaryEntry
     {
-        readonly ObjectId m_value;
-        readonly string m_key;
+        internal ObjectId m_value;
+        internal string m_key;
         public DBDictionaryEntry(string key, ObjectId value) { m_key = key; m_value = value; }
         public string Key => m_key;
         public ObjectId Value => m_value;
