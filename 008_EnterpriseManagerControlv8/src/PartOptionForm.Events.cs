@@ -94,8 +94,7 @@ namespace EnterpriseManagerControl.v8
                         Global.logger.Info("Connecting to Fenvalor end-point for part information ... ");
                         String responseFromServer = ProcessEndPoint(fenvalorResultsFromProcessFileName, fenvalorSelectedFeaturesXMLFile);
                         Global.logger.Info("Finished collecting information from Fenvalor end-point. ");
-                        List<PartOptions>  currentPartOptionList = new List<PartOptions>();
-                        currentPartOptionList = CollectFenvalorNextOptionList(fenvalorResultsFromProcessFileName, theApplication.OriginalOptionGroupList);
+                        List<PartOptions> currentPartOptionList = CollectFenvalorNextOptionList(fenvalorResultsFromProcessFileName, theApplication.OriginalOptionGroupList);
                         PopulateWithNextOption(((PartOptions)selectedOptiondataGridView.Rows[selectedOptiondataGridView.Rows.Count - 1].Tag), currentPartOptionList);
                     }
                     else
@@ -287,12 +286,12 @@ namespace EnterpriseManagerControl.v8
                             swatchPictureBox.Image = null;
                             return;
                         }
-                        ImageData swatchImageData = (ImageData)availableSwatchCollection[sourceFileName];
+                        ImageData swatchImageData = availableSwatchCollection[sourceFileName];
                         if (swatchImageData != null)
                         {
                             Global.logger.Info("Viewing swatch image: " + swatchImageData.ImageName);
                             swatchPictureBox.Image = this.swatchList.Images[swatchImageData.ListIndex];
-                            if (swatchImageData.ImageName != "BlankImage")
+                            if (swatchImageData.ImageName != blankSwatchName)
                             {
                                 swatchLabelName.Text = swatchImageData.ImageName;
                             }
@@ -325,12 +324,12 @@ namespace EnterpriseManagerControl.v8
                                 swatchPictureBox.Image = null;
                                 return;
                             }
-                            ImageData swatchImageData = (ImageData)availableSwatchCollection[sourceFileName];
+                            ImageData swatchImageData = availableSwatchCollection[sourceFileName];
                             if (swatchImageData != null)
                             {
                                 Global.logger.Info("Viewing swatch image: " + swatchImageData.ImageName);
                                 swatchPictureBox.Image = this.swatchList.Images[swatchImageData.ListIndex];
-                                if (swatchImageData.ImageName != "BlankImage")
+                                if (swatchImageData.ImageName != blankSwatchName)
                                 {
                                     swatchLabelName.Text = swatchImageData.ImageName;
                                 }

@@ -466,10 +466,10 @@ namespace dictionaryTools
                     result.Delete();
                 }
 
-                System.IO.BinaryWriter damageOutput = new System.IO.BinaryWriter(result.OpenWrite());
+                System.IO.BinaryWriter fileWriter = new System.IO.BinaryWriter(result.OpenWrite());
                 foreach (TypedValue tv in buffer)
                 {
-                    if (tv.TypeCode == 1002)
+                    if (tv.TypeCode == (int)DxfCode.ExtendedDataControlString)
                     {
                         if ((string)tv.Value == "{")
                         {
@@ -480,13 +480,13 @@ namespace dictionaryTools
                             canWrite = false;
                         }
                     }
-                    if (canWrite & tv.TypeCode == 1004)
+                    if (canWrite & tv.TypeCode == (int)DxfCode.ExtendedDataBinaryChunk)
                     {
-                        damageOutput.Write((byte[])tv.Value);
+                        fileWriter.Write((byte[])tv.Value);
                     }
                 }
-                damageOutput.Flush();
-                damageOutput.Close();
+                fileWriter.Flush();
+                fileWriter.Close();
 
             }
 
@@ -516,7 +516,7 @@ namespace dictionaryTools
                     result.Delete();
                 }
 
-                System.IO.BinaryWriter damageOutput = new System.IO.BinaryWriter(result.OpenWrite());
+                System.IO.BinaryWriter fileWriter = new System.IO.BinaryWriter(result.OpenWrite());
 
                 foreach (TypedValue tv in buffer)
                 {
@@ -533,12 +533,12 @@ namespace dictionaryTools
                     }
                     if (canWrite & tv.TypeCode == System.Convert.ToInt16(DxfCode.BinaryChunk))
                     {
-                        damageOutput.Write((byte[])tv.Value);
+                        fileWriter.Write((byte[])tv.Value);
                     }
 
                 }
-                damageOutput.Flush();
-                damageOutput.Close();   
+                fileWriter.Flush();
+                fileWriter.Close();   
 
             }
 

@@ -670,7 +670,7 @@ namespace prideRa
                     downLoader.GetBlock(CatalogPaletteControl.ManufactureID, CatalogPaletteControl.Symbol3D, false, true);
                 }
             }
-            string path8 = Path.GetTempPath() + "LanleVel Temp\\3D";
+            string temp3dFolder = Path.GetTempPath() + "LanleVel Temp\\3D";
 
             // Add block to block table and create blocks
             try
@@ -685,13 +685,13 @@ namespace prideRa
                     {
                         // Create a full path to the file inc. the block name
                         // which will be the name when added to the block table
-                        string path10 = path8 + "\\" + mg.BlockName;
+                        string blockFilePath = temp3dFolder + "\\" + mg.BlockName;
 
                         try
                         {
                             using (Database blkDb = new Database(false, true))
                             {
-                                blkDb.DxfIn(path10, path8 + "\\log.txt");
+                                blkDb.DxfIn(blockFilePath, temp3dFolder + "\\log.txt");
 
                                 db.Insert(mg.BlockName, blkDb, true);
                                 // Add a reference to it (using its full path, if necessary),
@@ -700,8 +700,8 @@ namespace prideRa
                                 // Add the _BLOCKICON command
                                 using (ResultBuffer rb = new ResultBuffer())
                                 {
-                                    rb.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                                    rb.Add(new TypedValue((int)5005, mg.BlockName));
+                                    rb.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                                    rb.Add(new TypedValue((int)LispDataType.Text, mg.BlockName));
                                     nordeTix.Methods.acedCmd(rb.UnmanagedObject);
                                 }
 

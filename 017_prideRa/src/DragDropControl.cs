@@ -191,8 +191,8 @@ namespace prideRa
                     mfcInfo.PartInformation.Name = input;
 
                     insertPn.skipInserting = false;
-                    bool s = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
-                    if (!s)
+                    bool partFound = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
+                    if (!partFound)
                     {
                         MessageBox.Show("Part is not found");
                         UpdatePartNumberTextBox();
@@ -219,8 +219,8 @@ namespace prideRa
                 mfcInfo.PartInformation.Name = lstPartNumber.Text.ToString();
                 SaveToRegFolder();
                 insertPn.skipInserting = false;
-                bool q = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
-                if (!q)
+                bool partFound = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfcInfo, true);
+                if (!partFound)
                 {
                     MessageBox.Show("Part is not found");
                     UpdatePartNumberTextBox();
@@ -396,7 +396,6 @@ namespace prideRa
                 CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged -= new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
                 CatalogPaletteControl.catalogReaderControl1.MfcInformationDataChanged += new EventHandler<EnterpriseManagerControl.v8.CatalogReaderControl.MfcInformationDataChangedEventArgs>(MfcInformationDataChanged);
                 ManufactureInformation mfc = new ManufactureInformation();
-                DragDropControl dd = this;
                 runFromDD = true;
 
                 mfc.Code = "";
@@ -404,23 +403,23 @@ namespace prideRa
                 mfc.PartInformation.Name = (partNumber != null) ? partNumber.Text.ToString() : "";
                 //! the information I need to check what was clicked
                 insertPn.skipInserting = false;
-                bool t = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfc, false);
-                if (!t)
+                bool partFound = CatalogPaletteControl.catalogReaderControl1.SearchForParts(mfc, false);
+                if (!partFound)
                 {
-                    dd.UpdatePartNumberTextBox();
-                    dd.isTextFocused = true;
+                    UpdatePartNumberTextBox();
+                    isTextFocused = true;
                     txtPartNumber.Focus();
                     txtPartNumber.Select(txtPartNumber.Text.Length, 0);
-                    dd.isTextChanged = false;
+                    isTextChanged = false;
                     makeInsertion = false;
                     return;
                 }
                 else
                 {
                     pn = mfc.PartInformation.Name;
-                    dd.UpdatePartNumberTextBox();
-                    dd.UpdatePartNumbersListBox();
-                    dd.SortPartNumbers();
+                    UpdatePartNumberTextBox();
+                    UpdatePartNumbersListBox();
+                    SortPartNumbers();
                     dragBoxFromMouseDown = Rectangle.Empty;
                     runFromDD = false;
                 }

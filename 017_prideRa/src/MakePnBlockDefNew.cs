@@ -45,40 +45,39 @@ namespace prideRa
                 {
                     if (CatalogPaletteControl.dxf2dFileInfo != null && CatalogPaletteControl.dxf2dFileInfo.Exists)
                     {
-                        Database dbToImporto = null;
-                        dbToImporto = new Database(false, true);
+                        Database dbToImport = new Database(false, true);
                         try
                         {
-                            dbToImporto.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, $"{tempPath}{"log.txt"}");
-                            acCurDb.Insert(symbol2d, dbToImporto, false);
+                            dbToImport.DxfIn(CatalogPaletteControl.dxf2dFileInfo.FullName, $"{tempPath}{"log.txt"}");
+                            acCurDb.Insert(symbol2d, dbToImport, false);
                         }
                         finally
                         {
-                            dbToImporto.Dispose();
+                            dbToImport.Dispose();
                         }
                         using (ResultBuffer rbBlockIcon = new ResultBuffer())
                         {
-                            rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                            rbBlockIcon.Add(new TypedValue((int)5005, symbol2d));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, symbol2d));
                             if (nordeTix.Methods.isAutoCAD()) nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                         }
                     }
                     else
                     {
-                        Database dbToImporto = null;
+                        Database dbToImport = null;
                         CatalogPaletteControl.Symbol2D = "nogra";
-                        dbToImporto = new Database(false, true);
+                        dbToImport = new Database(false, true);
                         try
                         {
                             string szPathName = HostApplicationServices.Current.FindFile("nogra.dxf", acCurDb, FindFileHint.Default);
                             FileInfo file = new FileInfo(szPathName);
 
-                            dbToImporto.DxfIn(file.FullName, $"{tempPath}{"log.txt"}");
-                            acCurDb.Insert("nogra", dbToImporto, false);
+                            dbToImport.DxfIn(file.FullName, $"{tempPath}{"log.txt"}");
+                            acCurDb.Insert("nogra", dbToImport, false);
                             using (ResultBuffer rbBlockIcon = new ResultBuffer())
                             {
-                                rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                                rbBlockIcon.Add(new TypedValue((int)5005, "nogra"));
+                                rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                                rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "nogra"));
                                 if (nordeTix.Methods.isAutoCAD()) nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                             }
                         }
@@ -88,7 +87,7 @@ namespace prideRa
                         }
                         finally
                         {
-                            dbToImporto.Dispose();
+                            dbToImport.Dispose();
                         }
                     }
                 }
@@ -96,18 +95,18 @@ namespace prideRa
                 {
                     if (CatalogPaletteControl.dxf3dFileInfo != null && CatalogPaletteControl.dxf3dFileInfo.Exists)
                     {
-                        Database dbToImporto = null;
+                        Database dbToImport = null;
                         if (CatalogPaletteControl.dxf3dFileInfo.Exists)
                         {
-                            dbToImporto = new Database(false, true);
-                            dbToImporto.DxfIn(CatalogPaletteControl.dxf3dFileInfo.FullName, $"{tempPath}{"log.txt"}");
-                            acCurDb.Insert(uniqueSpSymbol3D, dbToImporto, updateBlockDefinition);
-                            dbToImporto.Dispose();
+                            dbToImport = new Database(false, true);
+                            dbToImport.DxfIn(CatalogPaletteControl.dxf3dFileInfo.FullName, $"{tempPath}{"log.txt"}");
+                            acCurDb.Insert(uniqueSpSymbol3D, dbToImport, updateBlockDefinition);
+                            dbToImport.Dispose();
                         }
                         using (ResultBuffer rbBlockIcon = new ResultBuffer())
                         {
-                            rbBlockIcon.Add(new TypedValue((int)5005, "._BLOCKICON"));
-                            rbBlockIcon.Add(new TypedValue((int)5005, uniqueSpSymbol3D));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, "._BLOCKICON"));
+                            rbBlockIcon.Add(new TypedValue((int)LispDataType.Text, uniqueSpSymbol3D));
                             if (nordeTix.Methods.isAutoCAD()) nordeTix.Methods.acedCmd(rbBlockIcon.UnmanagedObject);
                         }
                     }
@@ -137,8 +136,7 @@ namespace prideRa
                 }
             }
 
-            BlockTableRecord acCurSpaceBlkTblRec = default(BlockTableRecord);
-            acCurSpaceBlkTblRec = (BlockTableRecord)acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite);
+            BlockTableRecord acCurSpaceBlkTblRec = (BlockTableRecord)acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite);
 
             BlockTableRecord acBlk2dTblRec = null;
             BlockReference acBlkRef2d = null;
@@ -161,8 +159,8 @@ namespace prideRa
                     string strDxf = ent.GetRXClass().DxfName;
                     if (strDxf == "ATTDEF")
                     {
-                        AttributeDefinition strVal = ent as AttributeDefinition;
-                        if (strVal != null)
+                        AttributeDefinition attDef = ent as AttributeDefinition;
+                        if (attDef != null)
                             ids2dAttr.Add(objId);
                     }
                 }
