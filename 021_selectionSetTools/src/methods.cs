@@ -24,6 +24,7 @@ namespace selectionSetTools
             TypedValue[] values = new TypedValue[]
             {
                 new TypedValue((int)DxfCode.Start, "INSERT"),
+                new TypedValue((int) DxfCode.AttributesFollow, 1)
             };
 
             return ssGetWithFilter(values, prompt);

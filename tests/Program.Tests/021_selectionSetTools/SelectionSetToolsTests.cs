@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
@@ -37,6 +38,38 @@ namespace Program.Tests.selectionSetTools
             // Beside the L (inside its extents, 0.9 from its segments) nothing; on its lower segment the L.
             string output = Acad.Run(dwg, "NETLOAD", typeof(global::selectionSetTools.Methods).Assembly.Location, "ssGetAtPoint2", "0,0", "ssGetAtPoint2", "0,-1");
             Assert.Equal(1, Regex.Matches(output, "Entitys at point selected: 1").Count);
+        }
+
+        // Of two inserts, one with an attribute and one without, the selection of inserts with attributes keeps the first.
+        [Fact]
+        public void SsGetInsertsWithAttributes_LeavesOutInsertsWithoutAttributes()
+        {
+            string dwg = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ssAtt-" + System.Guid.NewGuid().ToString("N") + ".dwg");
+            var refs = new BlockReference[2];
+            using (var db = new Database(true, true))
+            {
+                using (Transaction tr = db.TransactionManager.StartTransaction())
+                {
+                    var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                    var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                    var btr = new BlockTableRecord { Name = "B" };
+                    bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                    for (int i = 0; i < 2; i++)
+                    {
+                        refs[i] = new BlockReference(Point3d.Origin, btr.ObjectId);
+                        ms.AppendEntity(refs[i]); tr.AddNewlyCreatedDBObject(refs[i], true);
+                    }
+                    var ar = new AttributeReference { Tag = "FOO", TextString = "x" };
+                    refs[0].AttributeCollection.AppendAttribute(ar); tr.AddNewlyCreatedDBObject(ar, true);
+                    tr.Commit();
+                }
+                db.SaveAs(dwg, DwgVersion.Current);
+            }
+            string[] picked = null;
+            Autodesk.AutoCAD.Internal.Utils.AddCommand("selectionSetTools tests", "SSATT", "SSATT", Autodesk.AutoCAD.Runtime.CommandFlags.Modal,
+                () => picked = global::selectionSetTools.Methods.ssGetInsertsWithAttributes("Select: ").Value.GetObjectIds().Select(i => i.Handle.ToString()).ToArray());
+            Acad.Run(dwg, "SSATT", "all", "");
+            Assert.Equal(new[] { refs[0].Handle.ToString() }, picked);
         }
     }
 }
