@@ -278,15 +278,15 @@ namespace psAcCommon
                             // Runs after the price lookup only when the symbol named an
                             // enterprise, an earlier active code was read, and the two codes
                             // differ. If the earlier code's name is no longer the active one,
-                            // SetActiveEnterprise is called again with ps.enterpriseCodeIndex, and
-                            // its result overwrites enterpriseCodeSet.
+                            // SetActiveEnterprise is called again with the earlier code's place in
+                            // the active enterprises list, and its result overwrites enterpriseCodeSet.
                             if(ps.enterpriseName!=null && originalEnterpriseCode != null && ps.enterpriseCode!= originalEnterpriseCode)
                             {
                                 if (psCommon.Methods.getPsEnterpriseName(originalEnterpriseCode) != psCommon.Methods.getPsActiveEnterpriseName())
                                 {
                                     if (Common.Windows.Is64BitOperatingSystem)
-                                    { ps.enterpriseCodeSet = CatalogReader64.SetActiveEnterprise(ps.enterpriseCodeIndex); }
-                                    else { ps.enterpriseCodeSet = CatalogReader32.SetActiveEnterprise(ps.enterpriseCodeIndex); }
+                                    { ps.enterpriseCodeSet = CatalogReader64.SetActiveEnterprise(Array.IndexOf(psCommon.Methods.getActiveManufactureCode(), originalEnterpriseCode) + 1); }
+                                    else { ps.enterpriseCodeSet = CatalogReader32.SetActiveEnterprise(Array.IndexOf(psCommon.Methods.getActiveManufactureCode(), originalEnterpriseCode) + 1); }
                                     // **** NOTE: enterpriseCodeSet is a bool
                                 }
                             }
