@@ -377,22 +377,22 @@ namespace dordeLin {
                             );
                     }
                     if (doorUpLeft != null) {
-                        doorUpLeft.Layer = doorLayer.Name;
+                        doorUpLeft.Layer = doorLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, acBlkTblRec, doorUpLeft);
                         applyDoorXData(xDataDoorUL, doorUpLeft.ObjectId);
                     }
                     if (doorUpRight != null) {
-                        doorUpRight.Layer = doorLayer.Name;
+                        doorUpRight.Layer = doorLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, acBlkTblRec, doorUpRight);
                         applyDoorXData(xDataDoorUR, doorUpRight.ObjectId);
                     }
                     if (doorLowLeft != null) {
-                        doorLowLeft.Layer = doorLayer.Name;
+                        doorLowLeft.Layer = doorLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, acBlkTblRec, doorLowLeft);
                         applyDoorXData(xDataDoorLL, doorLowLeft.ObjectId);
                     }
                     if (doorLowRight != null) {
-                        doorLowRight.Layer = doorLayer.Name;
+                        doorLowRight.Layer = doorLayer?.Name ?? "0";
                         addEntityToBlockDefinition(acTrans, acBlkTblRec, doorLowRight);
                         applyDoorXData(xDataDoorLR, doorLowRight.ObjectId);
                     }
@@ -416,9 +416,9 @@ namespace dordeLin {
                 Line opening01 = new Line(openingLine01StartPoint(), openingLine01EndPoint());
                 Line opening02 = new Line(openingLine02StartPoint(), openingLine02EndPoint());
                 if (opening01 != null) {
-                    opening01.Layer = wallLayer.Name;
+                    opening01.Layer = wallLayer?.Name ?? "0";
                     addEntityToBlockDefinition(acTrans, acBlkTblRec, opening01);
-                    opening02.Layer = wallLayer.Name;
+                    opening02.Layer = wallLayer?.Name ?? "0";
                     addEntityToBlockDefinition(acTrans, acBlkTblRec, opening02);
                     Wall2.applyWallXData(Wall.xDataWallOpeningJamb, opening02.Handle.ToString(), wallHeight, doorHeight, opening01.ObjectId);
                     Wall2.applyWallXData(Wall.xDataWallOpeningJamb, opening01.Handle.ToString(), wallHeight, doorHeight, opening02.ObjectId);

@@ -206,6 +206,26 @@ namespace dordeLin.Tests
             Assert.Equal(80, Methods.getDoorHeightFromWallOpeningLine(jamb.ObjectId), 6);
         }
 
+        // A door made with the four-argument constructor before any door got its layers (as at a session's start): its four
+        // leaves and two opening lines go on 0.
+        [Fact]
+        public void DoorMadeWithoutLayersGoesOnLayerZero()
+        {
+            Run(null);
+            foreach (string name in new[] { "doorLayer", "doorJambLayer", "wallLayer" })
+                typeof(DoorClass).GetProperty(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            var door = new DoorClass(96, true, 80, 36);
+            Database db = CoreApp.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                var btr = (BlockTableRecord)tr.GetObject(bt[door.getBlockName2d()], OpenMode.ForRead);
+                var layers = btr.Cast<ObjectId>().Select(id => ((Entity)tr.GetObject(id, OpenMode.ForRead)).Layer).ToList();
+                Assert.Equal(6, layers.Count);
+                Assert.All(layers, l => Assert.Equal("0", l));
+            }
+        }
+
         [Fact]
         public void DrawWindowTagsItsJambsWithHeadAndSillHeights()
         {
