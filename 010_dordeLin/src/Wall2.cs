@@ -526,15 +526,15 @@ namespace dordeLin
                         //TEST TO SEE IF FIRST POINT IS ON THE INSIDE OF AN EXISTING WALL
                         if (isStartedOnWall(tempPnt, leftLine, rightLine) == true && wallIntersections == true)
                         {
-                            //Set the idsStarts Objects to Lines
-                            for (int x = 0; x < idsStarts.Length; x++)
+                            //Set the idsStartCursor Objects to Lines
+                            for (int x = 0; x < idsStartCursor.Length; x++)
                             {
                                 Line acWalLineSeg;
 
                                 using (Transaction acTrans = acActiveDoc.TransactionManager.StartTransaction())
                                 {
                                     //Open the Block table record for read
-                                    acWalLineSeg = (Line)acTrans.GetObject(idsStarts[x], OpenMode.ForRead);
+                                    acWalLineSeg = (Line)acTrans.GetObject(idsStartCursor[x], OpenMode.ForRead);
 
                                     acTrans.Commit();
                                 }
@@ -579,13 +579,13 @@ namespace dordeLin
 
                         if (isEndedOnWall(tempPntLast, leftLineLast, rightLineLast) == true && wallIntersections == true)
                         {
-                            //Set the idsEnds Objects to Lines
+                            //Set the idsEndCursor Objects to Lines
                             Line acWalLineSeg;
 
                             using (Transaction acTrans = acActiveDoc.TransactionManager.StartTransaction())
                             {
                                 //Open the Block table record for read
-                                acWalLineSeg = (Line)acTrans.GetObject(idsEnds[idsEnds.Length - 1], OpenMode.ForRead);
+                                acWalLineSeg = (Line)acTrans.GetObject(idsEndCursor[idsEndCursor.Length - 1], OpenMode.ForRead);
 
                                 acTrans.Commit();
                             }
