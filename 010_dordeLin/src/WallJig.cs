@@ -85,6 +85,9 @@ namespace dordeLin {
             double angle = (basePoint.Convert2d(planeXY) - cursorPoint.Convert2d(planeXY)).Angle;  // Angle in radians
             Point3dCollection p3d = Methods.getPoints(Wall.wallJustification, basePoint, cursorPoint, angle, Wall.halfWallWidth());
             if (p3d != null && p3d.Count == 4) {
+                if (lineLeft != null) lineLeft.Dispose();
+                if (lineRight != null) lineRight.Dispose();
+                if (text != null) text.Dispose();
                 lineLeft = new Line(p3d[0], p3d[1]);
                 lineRight = new Line(p3d[2], p3d[3]);
 
@@ -102,7 +105,7 @@ namespace dordeLin {
                 draw.Geometry.Draw(lineLeft);
                 draw.Geometry.Draw(lineRight);
                 draw.Geometry.Draw(text);
-                draw.Geometry.Draw(new Circle(cursorPoint, Vector3d.ZAxis, 1.5));
+                using (Circle circle = new Circle(cursorPoint, Vector3d.ZAxis, 1.5)) draw.Geometry.Draw(circle);
             }
             return true;
         }
