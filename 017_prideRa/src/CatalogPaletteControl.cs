@@ -502,7 +502,7 @@ namespace prideRa
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Editor ed = doc.Editor;
-            DocumentLock docLock = doc.LockDocument();
+            using DocumentLock docLock = doc.LockDocument();
             List<string> listAD = new List<string>();
             List<ObjectId> attId = new List<ObjectId>();
             string newBlockName = "";
@@ -925,7 +925,7 @@ namespace prideRa
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Database db = doc.Database;
             Editor ed = doc.Editor;
-            DocumentLock docLock = doc.LockDocument();
+            using DocumentLock docLock = doc.LockDocument();
             List<string> listAD = new List<string>();
             List<ObjectId> attId = new List<ObjectId>();
             string newBlockName = "";
