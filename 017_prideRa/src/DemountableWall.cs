@@ -55,6 +55,7 @@ namespace prideRa
             Point3dCollection pts = new Point3dCollection();
             BlockTableRecord btr;
             SelectionSet ss = null;
+            List<ObjectIdCollection> segmentPanels = new List<ObjectIdCollection>(); // the panels each segment laid, for undo
             
             bool bkeepgoing = true;
 
@@ -87,7 +88,7 @@ namespace prideRa
 
                 if (_pr.Status == PromptStatus.OK || _pr.Status == PromptStatus.Keyword)
                 {
-                    if (_jig.bUndo && pts.Count > 0) //if undo, remove from pts collections and tg
+                    if (_jig.bUndo && pts.Count > 0) //if undo, remove from pts collections and erase the last segment's panels
                     {
                         bUndo = _jig.bUndo;
 
@@ -96,6 +97,11 @@ namespace prideRa
                         using (Transaction tg = activeDocument.TransactionManager.StartTransaction())
                         {
                             btr = (BlockTableRecord)tg.GetObject(database.CurrentSpaceId, OpenMode.ForWrite, false);
+                            if (segmentPanels.Count > 0)
+                            {
+                                foreach (ObjectId panelId in segmentPanels[segmentPanels.Count - 1]) tg.GetObject(panelId, OpenMode.ForWrite).Erase();
+                                segmentPanels.RemoveAt(segmentPanels.Count - 1);
+                            }
 
                             tg.Commit();
                         }
@@ -109,6 +115,8 @@ namespace prideRa
                         using (Transaction tr = activeDocument.TransactionManager.StartTransaction())
                         {
                             btr = (BlockTableRecord)tr.GetObject(database.CurrentSpaceId, OpenMode.ForWrite, false);
+                            ObjectIdCollection panels = new ObjectIdCollection();
+                            segmentPanels.Add(panels);
 
                             Point2d pt1;
                             Point2d pt2;
@@ -156,6 +164,7 @@ namespace prideRa
                             tr.AddNewlyCreatedDBObject(plinePanel, true);
 
                             applyWallXData(xDataPanelSeg, plinePanel.ObjectId);
+                            panels.Add(plinePanel.ObjectId);
 
                             Point2d sp = nordeTix.GeomExt.Polar(pt2d_1, dirRun, strtOffset);
 
@@ -177,6 +186,7 @@ namespace prideRa
                                 tr.AddNewlyCreatedDBObject(plinePanel, true);
 
                                 applyWallXData(xDataPanelSeg, plinePanel.ObjectId);
+                                panels.Add(plinePanel.ObjectId);
 
                                 sp = nordeTix.GeomExt.Polar(sp, dirRun, twdth);
                             }
@@ -197,6 +207,7 @@ namespace prideRa
                             tr.AddNewlyCreatedDBObject(plinePanel, true);
 
                             applyWallXData(xDataPanelSeg, plinePanel.ObjectId);
+                            panels.Add(plinePanel.ObjectId);
 
                             tr.Commit();
                         }

@@ -127,6 +127,14 @@ namespace prideRa.WallsTests
         }
 
         [Fact]
+        public void DemountableWallUndoErasesTheLastSegmentsPanels()
+        {
+            Run(null, "psDemountableWall", "0,0", "100,0", "Undo", "0,50", "");
+            // Only the 50-long run from 0,0 up stays: one 36-inch panel and a 7-inch piece at each end.
+            Assert.Equal(new[] { 7.0, 7.0, 36.0 }, Entities().OfType<Polyline>().Select(p => Math.Round(p.GetPoint2dAt(0).GetDistanceTo(p.GetPoint2dAt(1)), 6)).OrderBy(d => d));
+        }
+
+        [Fact]
         public void MoveRotateMovesTheSymbolThenTurnsItTowardsThePick()
         {
             string dwg = Drawing(out string desk, out _);
