@@ -357,11 +357,14 @@ namespace Fenvalor
                     else
                     {
 
-                        //Get the last Selected Item to the Selected ConfigItemsValues
-                        JalrelixDirectLink.ConfigItemsValue lastData = new JalrelixDirectLink.ConfigItemsValue();
-                        lastData.Type = ConfigItems[configitemCount].Type;
-                        lastData.Description = ConfigItems[configitemCount].Description;
-                        SelectedConfigItemsValues.Add(lastData);
+                        //Get the last Selected Item to the Selected ConfigItemsValues (a single type was prompted at Config Setup and is selected already)
+                        if (configitemCount < ConfigItems.Count)
+                        {
+                            JalrelixDirectLink.ConfigItemsValue lastData = new JalrelixDirectLink.ConfigItemsValue();
+                            lastData.Type = ConfigItems[configitemCount].Type;
+                            lastData.Description = ConfigItems[configitemCount].Description;
+                            SelectedConfigItemsValues.Add(lastData);
+                        }
 
                         toolStripStatusLabel.Text = "Configuration items successfully processed. Ready for order creation.";
 

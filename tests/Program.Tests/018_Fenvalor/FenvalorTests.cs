@@ -255,5 +255,57 @@ namespace Fenvalor.Tests
                 JalrelixDirectLink.HSSWebServices.SignatureKey = key; // the dialog signs with its Security Key box: the settings' key again for the tests that follow
             }
         }
+
+        // A server with a single setup type: Next after its choice finishes the setup (it indexed past the list).
+        [Fact]
+        public void DirectLinkDialogSingleSetupType()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "fenvalor_onetype"), url = JalrelixDirectLink.HSSWebServices.ServiceBaseURL, key = JalrelixDirectLink.HSSWebServices.SignatureKey;
+            Directory.CreateDirectory(data);
+            File.Copy(Path.Combine(Dir, "FenvalorData", "Catalog.xml"), Path.Combine(data, "Catalog.xml"), true);
+            File.WriteAllText(Path.Combine(data, "Setup.xml"), "<SetupData><Services><system>HSS</system></Services><Setup system=\"ERP\" type=\"SUB\" description=\"Subsidiary\" promptOrder=\"1\" />" +
+                "<Entry type=\"SUB\" id=\"4\" description=\"Fenvalor North America\" /></SetupData>");
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new FenvalorServer.Server(port, fixture.Key, data);
+            server.Start();
+            var previous = SynchronizationContext.Current;
+            var context = new PumpedContext();
+            var closer = new System.Windows.Forms.Timer { Interval = 50 };
+            closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList().ForEach(f => f.Close());
+            var form = new JalrelixDirectLinkMain(new List<JalrelixOrderLineItemData>());
+            T Get<T>(string name) => (T)typeof(JalrelixDirectLinkMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            void Until(Func<bool> done)
+            {
+                for (var clock = Stopwatch.StartNew(); !done() && clock.Elapsed.TotalSeconds < 20; Thread.Sleep(10)) { context.Run(); Application.DoEvents(); }
+                Assert.True(done(), Get<ToolStripStatusLabel>("toolStripStatusLabel").Text);
+            }
+            try
+            {
+                JalrelixDirectLink.HSSWebServices.ServiceBaseURL = "http://localhost:" + port;
+                form.Show();
+                SynchronizationContext.SetSynchronizationContext(context);
+                closer.Start();
+                Get<TextBox>("txtSecurityKey").Text = fixture.Key;
+                Get<Button>("btnConfigSetup").PerformClick();
+                var choices = Get<ComboBox>("cboConfigTypes");
+                Until(() => choices.Items.Contains("Fenvalor North America") && Get<ToolStripStatusLabel>("toolStripStatusLabel").Text.StartsWith("Config request"));
+                choices.SelectedItem = "Fenvalor North America";
+                Get<Button>("btnNext").PerformClick();
+                Until(() => Get<Button>("btnInboundOrder").Enabled);
+                Assert.Equal("Fenvalor North America", Get<C1.Win.FlexGrid.C1FlexGrid>("c1FlexgridConfigTypes")[1, "VALUE"]);
+            }
+            finally
+            {
+                closer.Stop();
+                form.Close();
+                server.Stop();
+                SynchronizationContext.SetSynchronizationContext(previous);
+                JalrelixDirectLink.HSSWebServices.ServiceBaseURL = url;
+                JalrelixDirectLink.HSSWebServices.SignatureKey = key;
+            }
+        }
     }
 }
