@@ -1408,6 +1408,7 @@ namespace LanleVel.Specification
                     catch (Exception)
                     {
                         transaction.Rollback();
+                        throw;
                     }
                     finally
                     {

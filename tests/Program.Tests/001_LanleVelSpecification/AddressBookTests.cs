@@ -59,5 +59,14 @@ namespace LanleVelSpecification.Tests
             Assert.Equal(4, book.ReadAllCompanyTYPE().Count);
             Assert.Single(book.GetCustomSIFProfileName());
         }
+
+        [Fact]
+        public void FailedInsertIsReportedNotDropped()
+        {
+            var dir = NewFolder();
+            new MasterAddressBook(dir, "Address.db").PerformCommand("DROP TABLE TAX;"); // an older book without the tax table
+            var book = new MasterAddressBook(dir, "Address.db");
+            Assert.ThrowsAny<Exception>(() => book.InsertAddedTax(new TaxInformation { Description = "VAT", TaxRate = 5 }));
+        }
     }
 }
