@@ -503,6 +503,8 @@ namespace EnterpriseManagerControl.v8
             if (PartOptions != null)
                 foreach(PartOptions partOpts in PartOptions)
                     theClone.PartOptions.Add(partOpts);
+            theClone.MediaFiles = new List<string>(MediaFiles);
+            theClone.ImageInformation = new ImageData(ImageInformation);
 
             return theClone;
             }

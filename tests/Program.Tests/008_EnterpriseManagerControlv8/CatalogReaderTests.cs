@@ -868,5 +868,18 @@ namespace Program.Tests.EnterpriseManagerControl
                 .Descendants("Option").Single();
             Assert.Equal(("Gold", "SEAT", "90"), ((string)option.Element("Material"), (string)option.Element("Layer"), (string)option.Element("MaterialRotation")));
         }
+
+        [Fact]
+        public void DeepCopy_of_a_part_has_its_own_media_files_and_image_data()
+        {
+            var part = new PartInformation();
+            part.MediaFiles.Add("TC-100.pdf");
+            part.ImageInformation.ImageName = "TC-100.png";
+            var copy = part.DeepCopy();
+            copy.ClearMediaFiles();
+            copy.ImageInformation.ImageName = "";
+            Assert.Equal(new[] { "TC-100.pdf" }, part.MediaFiles);
+            Assert.Equal("TC-100.png", part.ImageInformation.ImageName);
+        }
     }
 }
