@@ -534,10 +534,12 @@ namespace dordeLin
                                 using (Transaction acTrans = acActiveDoc.TransactionManager.StartTransaction())
                                 {
                                     //Open the Block table record for read
-                                    acWalLineSeg = (Line)acTrans.GetObject(idsStartCursor[x], OpenMode.ForRead);
+                                    acWalLineSeg = acTrans.GetObject(idsStartCursor[x], OpenMode.ForRead) as Line;
 
                                     acTrans.Commit();
                                 }
+
+                                if (acWalLineSeg == null) continue;
 
                                 //Set the iStarts, and iStartR intersects to Point3d coordinates
                                 iStarts = nordeTix.Methods.inters(acWalLineSeg.StartPoint, acWalLineSeg.EndPoint, leftLine.StartPoint, leftLine.EndPoint, false);
@@ -585,7 +587,7 @@ namespace dordeLin
                             using (Transaction acTrans = acActiveDoc.TransactionManager.StartTransaction())
                             {
                                 //Open the Block table record for read
-                                acWalLineSeg = (Line)acTrans.GetObject(idsEndCursor[idsEndCursor.Length - 1], OpenMode.ForRead);
+                                acWalLineSeg = (Line)acTrans.GetObject(idsEndCursor[0], OpenMode.ForRead);
 
                                 acTrans.Commit();
                             }
