@@ -195,7 +195,8 @@ namespace dordeLin
         public static ObjectId getOtherWallLineObjectId(ObjectId id)
         {
             Database db = acApp.DocumentManager.MdiActiveDocument.Database;
-            return nordeTix.Methods.objectIDFromHandle(db, getOtherWallLineHandle(id));
+            string handle = getOtherWallLineHandle(id);
+            return handle == null ? ObjectId.Null : nordeTix.Methods.objectIDFromHandle(db, handle);
         }
 
         public static SelectionSet ssGetWallSegmentLineAtPoint(Point3d pnt, int pickSize)
@@ -509,9 +510,7 @@ namespace dordeLin
             if (wallLineId.IsNull)
                 return;
             Document doc = acApp.DocumentManager.MdiActiveDocument;
-            Database db = doc.Database;
-            string wallLine02Handle = getOtherWallLineHandle(wallLineId);
-            ObjectId wallLine02Id = wallLine02Handle == null ? ObjectId.Null : nordeTix.Methods.objectIDFromHandle(db, wallLine02Handle);
+            ObjectId wallLine02Id = getOtherWallLineObjectId(wallLineId);
             if (wallLine02Id.IsNull)
             {
                 nordeTix.Methods.pln("The other wall line could not be found.");

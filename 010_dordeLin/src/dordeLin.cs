@@ -172,9 +172,7 @@ namespace dordeLin
             {
                 ObjectId tempWallLineId = per2.ObjectId;
                 Document adoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-                Database adb = adoc.Database;
-                string otherHandle = Methods.getOtherWallLineHandle(tempWallLineId);
-                var myId = otherHandle == null ? ObjectId.Null : nordeTix.Methods.objectIDFromHandle(adb, otherHandle);
+                var myId = Methods.getOtherWallLineObjectId(tempWallLineId);
                 if (myId != ObjectId.Null)
                 {
                     DocumentLock docLock = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument();
