@@ -219,6 +219,8 @@ namespace dordeLin
                         if (intersectionPoint != null && intersectionPoint.Length > 0) {
                             linePoints = getPoints(Wall2.wallJustification, basePoint, intersectionPoint[0], Wall2.rightEndPoint, Wall2.halfWallWidth());
                             if (linePoints != null && linePoints.Count == 8) {
+                                if (lineLeft != null) lineLeft.Dispose();
+                                if (lineRight != null) lineRight.Dispose();
                                 lineLeft  = new Line(linePoints[0], linePoints[1]);
                                 lineRight = new Line(linePoints[2], linePoints[3]);
                                 Line divider1 = new Line(linePoints[4], linePoints[5]);
@@ -228,12 +230,16 @@ namespace dordeLin
                                 draw.Geometry.Draw(lineRight);
                                 draw.Geometry.Draw(divider1);
                                 draw.Geometry.Draw(divider2);
+                                divider1.Dispose();
+                                divider2.Dispose();
                             }
                         }
                     } else if (cPoints > 0) {
                         double ang = (basePoint.Convert2d(planeXY) - cursorPoint.Convert2d(planeXY)).Angle;
                         Point3dCollection pts = getPoints(Wall2.wallJustification, basePoint, cursorPoint, ang, Wall2.halfWallWidth());
                         if (pts != null && pts.Count > 0 && pts.Count == 4) {
+                            if (lineLeft != null) lineLeft.Dispose();
+                            if (lineRight != null) lineRight.Dispose();
                             lineLeft =  new Line(pts[0], pts[1]);
                             lineRight = new Line(pts[2], pts[3]);
 
@@ -249,6 +255,7 @@ namespace dordeLin
                             draw.Geometry.Draw(lineLeft);
                             draw.Geometry.Draw(lineRight);
                             draw.Geometry.Draw(txt);
+                            txt.Dispose();
                         }
                     }
                 }
