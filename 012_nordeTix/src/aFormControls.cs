@@ -98,8 +98,6 @@ namespace nordeTix {
                         setButtonWhite(btn, text);
                 }
             }
-            else if (clr.ColorValue.R > 190 && clr.ColorValue.G > 190 && clr.ColorValue.B > 190)
-                btn.ForeColor = System.Drawing.Color.Black;
             else
                 btn.ForeColor = System.Drawing.Color.Black;
             // Every path returns true, so colorButton never prompts a second time.
