@@ -15,14 +15,13 @@ using nordeTix;
 
 namespace blockTools {
     public class Commands {
-        public static Document acActiveDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-        public static Editor acDocEd = acActiveDoc.Editor;
-        public static Database acCurDb = acActiveDoc.Database;
+        public static Document acActiveDoc { get { return Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument; } }
+        public static Editor acDocEd { get { return acActiveDoc.Editor; } }
+        public static Database acCurDb { get { return acActiveDoc.Database; } }
 
         [CommandMethod("listAllBlockNames")]
         public static void testAllBlocks() {
             string[] names = Methods.allBlocks(true);
-            Editor acDocEd = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             foreach (string name in names)
                 acDocEd.WriteMessage("\n" + name);
             acDocEd.WriteMessage("\n");
