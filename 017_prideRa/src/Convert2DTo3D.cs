@@ -764,7 +764,7 @@ namespace prideRa
                     BlockTableRecord btr = new BlockTableRecord();
 
                     bool isNewBlock = !bt.Has(blockName);
-                    if (!bt.Has(blockName))
+                    if (isNewBlock)
                     {
                         btr.Name = blockName;
                         bt.Add(btr);
