@@ -1313,12 +1313,9 @@ namespace prideRa
                 DataGridViewRow row = dataGridView.SelectedRows[0];
 
                 //Get selected part number
-                if (dataGridView.SelectedRows.Count != 0)
-                {
-                    partNumber = row.Cells["PART_NUM"].Value.ToString();
-                    catalogCode = row.Cells["CAT_CODE"].Value.ToString();
-                    enterpriseCode = row.Cells["ENT_CODE"].Value.ToString();
-                }
+                partNumber = row.Cells["PART_NUM"].Value.ToString();
+                catalogCode = row.Cells["CAT_CODE"].Value.ToString();
+                enterpriseCode = row.Cells["ENT_CODE"].Value.ToString();
 
                  con.Open();
 
@@ -1430,7 +1427,6 @@ namespace prideRa
 
                     // The ID used for the database rewrite comes from the selected row whose cells
                     // were updated above.
-                    row = dataGridView.SelectedRows[0];
                     string ID = row.Cells["ID"].Value.ToString();
 
                     //Update SQLite
