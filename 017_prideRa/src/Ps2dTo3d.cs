@@ -125,22 +125,15 @@ namespace prideRa
                 }
                 if (Enumerable.Count(doneSolid3ds) > 0)
                 {
-                    int i = 0;
+                    Solid3d myCylinder1 = (Solid3d)acTrans.GetObject(doneSolid3ds[0], OpenMode.ForWrite);
+                    for (int j = 1; j < doneSolid3ds.Length; j++)
                     {
-                        Solid3d myCylinder1 = (Solid3d)acTrans.GetObject(doneSolid3ds[i], OpenMode.ForWrite);
-                        for (int j = 1; j < doneSolid3ds.Length; j++)
-                        {
-                            if (i != j)
-                            {
-                                Solid3d nextItem = (Solid3d)acTrans.GetObject(doneSolid3ds[j], OpenMode.ForWrite);
+                        Solid3d nextItem = (Solid3d)acTrans.GetObject(doneSolid3ds[j], OpenMode.ForWrite);
 
-                                // Boolean unite the second solid with
-                                // the first
-                                myCylinder1.BooleanOperation(BooleanOperationType.BoolUnite, nextItem);
-                                nextItem.Erase();
-
-                            }
-                        }
+                        // Boolean unite the second solid with
+                        // the first
+                        myCylinder1.BooleanOperation(BooleanOperationType.BoolUnite, nextItem);
+                        nextItem.Erase();
                     }
                 }
                 acTrans.Commit();
