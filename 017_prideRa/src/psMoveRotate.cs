@@ -60,14 +60,10 @@ namespace prideRa
                         {
                             insertPn.SetSnap();
                             BlockJig blockJig = new(t, br, dictionaryInfo, dragPoints);
-                            if (blockJig.Run() != PromptStatus.OK)
-                            {
-                                blockJig.Cleanup();
-                                insertPn.ResetSnap();
-                                return;
-                            }
+                            PromptStatus moveStatus = blockJig.Run();
                             blockJig.Cleanup();
                             insertPn.ResetSnap();
+                            if (moveStatus != PromptStatus.OK) return;
 
                             var dbo = t.GetObject(br.Id, OpenMode.ForRead);
                             var ent = dbo as Entity;
