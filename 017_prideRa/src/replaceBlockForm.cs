@@ -174,9 +174,8 @@ namespace prideRa
                             thisAllBlockReferencesNames[j] = thisAllBraviTec[i].partNumber;
                             j++;
                         }
-                        else Array.Resize(ref thisAllBlockReferencesNames, thisAllBlockReferencesNames.Length - 1); // do not add block references without partnumber
                     }
-                Array.Resize(ref thisAllBlockReferencesNames, j);
+                Array.Resize(ref thisAllBlockReferencesNames, j); // block references without partnumber are not added
                 lstbxThis.Items.Clear();
                 lstbxThis.Items.AddRange(thisAllBlockReferencesNames);
                 updatePictureBox(db, pctBxSelectedPreview, ps);          
