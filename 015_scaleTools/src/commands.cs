@@ -58,11 +58,10 @@ namespace scaleTools
 
                 PromptDoubleResult prDR = ed.GetDouble(prDO);
 
-                double scaleFactor = 0;
                 for (int i = 0; i < ids.Length; i++)
                 {
                     ObjectId id = ids[i];
-                    scaleFactor = 0;
+                    double scaleFactor = 0;
                     double origScaleFactor = 0;
                     using (Transaction tr = doc.TransactionManager.StartTransaction())
                     {
