@@ -2,7 +2,7 @@
  * Builds and sends bill-of-materials analytics. SpecBOMHeaderData turns project-level values into
  * the header dictionary, and SpecBillOfMaterials wraps that as a self-describing event, converts
  * each PartEntryData into a part-entry context and passes both to the Snowplow wrapper's
- * SubmitBOM. Part contexts accumulate in contextList until Submit sends them and clears the lists.
+ * SubmitBOM. Part contexts accumulate in contextList until Submit sends them and clears it.
  * Dispose releases the wrapper together with its local files.
  */
 using NLog.Targets;
@@ -55,7 +55,6 @@ namespace Mitavan.Lib.Analytics
 
         public class SpecBillOfMaterials : IDisposable {
             public List<IContext> contextList = new List<IContext>();
-            private readonly List<IContext> partData;
             private Snowplow sp = null;
             private bool _disposed=false;
 
@@ -70,7 +69,6 @@ namespace Mitavan.Lib.Analytics
 
             public SpecBillOfMaterials(SpecBOMHeaderData hd, bool processLocal = false,bool useRemoveTestServer=false) {
                 sp = new Snowplow("Spec Application", processLocal, useRemoteTestServer: useRemoveTestServer);
-                partData = new List<IContext>();
                 m_dataId = hd.DataId;
                  // The header dictionary is captured once here, so later changes to the header
                  // object do not reach the event that is sent.
@@ -113,7 +111,6 @@ namespace Mitavan.Lib.Analytics
                 /// Clears cached bom event data
                 /// </summary>
                 public void Clear() {
-                partData.Clear();
                 contextList.Clear();
             }
 
