@@ -133,18 +133,10 @@ internal sealed class TutorialCalloutForm : UserControl
 
     protected override void WndProc(ref Message m)
     {
-        if (m.Msg == WmNcHitTest && _highlightScreen.Width > 0 && _highlightScreen.Height > 0)
+        if (m.Msg == WmNcHitTest && IsPassThroughHit(m.LParam))
         {
-            var screen = ScreenPointFromNcHitTestLParam(m.LParam);
-            if (_highlightScreen.Contains(screen))
-            {
-                var clientInCallout = PointToClient(screen);
-                if (!CursorOverEnabledButton(this, clientInCallout))
-                {
-                    m.Result = (IntPtr)HtTransparent;
-                    return;
-                }
-            }
+            m.Result = (IntPtr)HtTransparent;
+            return;
         }
 
         base.WndProc(ref m);
