@@ -356,9 +356,7 @@ namespace FlexGridX
                     }
                     else
                     {
-                        valueAfterChange = Editor.Text;
-                        if (valueAfterChange != "")
-                            valueAfterChange = valueAfterChange.Trim('\r', '\n', ' ');
+                        valueAfterChange = Editor.Text.Trim('\r', '\n', ' ');
                     }
                     DataTable dt = (DataTable)DataSource;
                     if (this[e.Row, e.Col] != null)
