@@ -419,18 +419,8 @@ namespace EnterpriseManagerControl.v8
         {
             string retval = "0.00";
 
-            if (in_value1 == "")
-            {
-                in_value1 = "0.00";
-            }
-
-            if (in_value2 == "")
-            {
-                in_value2 = "0.00";
-            }
-
-            double value1 = Convert.ToDouble(in_value1);
-            double value2 = Convert.ToDouble(in_value2);
+            double value1 = Convert.ToDouble(ConvertToNumberString(in_value1), System.Globalization.CultureInfo.InvariantCulture);
+            double value2 = Convert.ToDouble(ConvertToNumberString(in_value2), System.Globalization.CultureInfo.InvariantCulture);
 
             double total = value1 - value2;
             retval = string.Format("{0:N2}", total);

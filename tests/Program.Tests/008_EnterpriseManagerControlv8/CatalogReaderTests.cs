@@ -881,5 +881,15 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(new[] { "TC-100.pdf" }, part.MediaFiles);
             Assert.Equal("TC-100.png", part.ImageInformation.ImageName);
         }
+
+        // An option's upcharge taken off the labels (which start at "0.00") in a decimal-comma culture.
+        [Fact]
+        public void SubtractFromTotal_reads_the_labels_in_a_decimal_comma_culture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try { Assert.Equal(("0,00", "12,50"), (global::EnterpriseManagerControl.v8.Utilities.SubtractFromTotal("0.00", ""), global::EnterpriseManagerControl.v8.Utilities.SubtractFromTotal("15,00", "2,50"))); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+        }
     }
 }
