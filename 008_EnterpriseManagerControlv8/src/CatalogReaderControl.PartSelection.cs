@@ -307,17 +307,17 @@ namespace EnterpriseManagerControl.v8
                     histList = new StringCollection();
                 }
 
-                if (histList.Count >= 10 && !histList.Contains(SearchText)) //keep 10 history items
-                {
-                    histList.RemoveAt(histList.Count - 1);
-                }
-
                 if (histList.Contains(SearchText)) //Don't add duplicates
                 {
                     return;
                 }
                 else
                 {
+                    if (histList.Count >= 10) //keep 10 history items
+                    {
+                        histList.RemoveAt(histList.Count - 1);
+                    }
+
                     histList.Insert(0, SearchText);
 
                     if (SelectedDesc == 1)
