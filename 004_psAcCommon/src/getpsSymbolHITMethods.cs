@@ -284,9 +284,10 @@ namespace psAcCommon
                             {
                                 if (psCommon.Methods.getPsEnterpriseName(originalEnterpriseCode) != psCommon.Methods.getPsActiveEnterpriseName())
                                 {
+                                    int originalEnterpriseIndex = Array.IndexOf(psCommon.Methods.getActiveManufactureCode(), originalEnterpriseCode) + 1;
                                     if (Common.Windows.Is64BitOperatingSystem)
-                                    { ps.enterpriseCodeSet = CatalogReader64.SetActiveEnterprise(Array.IndexOf(psCommon.Methods.getActiveManufactureCode(), originalEnterpriseCode) + 1); }
-                                    else { ps.enterpriseCodeSet = CatalogReader32.SetActiveEnterprise(Array.IndexOf(psCommon.Methods.getActiveManufactureCode(), originalEnterpriseCode) + 1); }
+                                    { ps.enterpriseCodeSet = CatalogReader64.SetActiveEnterprise(originalEnterpriseIndex); }
+                                    else { ps.enterpriseCodeSet = CatalogReader32.SetActiveEnterprise(originalEnterpriseIndex); }
                                     // **** NOTE: enterpriseCodeSet is a bool
                                 }
                             }
