@@ -389,12 +389,7 @@ namespace LanleVel.Specification {
             byte[] y = b as byte[];
             if (x == null || y == null)
                 return a.Equals(b);
-            if (x.Length != y.Length)
-                return false;
-            for (int i = 0; i < x.Length; i++)
-                if (x[i] != y[i])
-                    return false;
-            return true;
+            return System.Linq.Enumerable.SequenceEqual(x, y);
         }
 
         private void AppendConflict(string propID, object thisValue, object itemValue, ref List<KeyValuePair<string, string>> conflictList)
