@@ -185,7 +185,7 @@ namespace blockTools
             ObjectIdCollection ids=getAllBlockReferences(DB,
                 onlyMS,
                 onlyWithAttributes,
-                null);
+                blockName);
             string[] result = new string[0];
             if (ids != null)
             {
