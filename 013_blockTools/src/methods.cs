@@ -752,7 +752,7 @@ namespace blockTools
                             ObjectContextManager objectContextManager = DB.ObjectContextManager;
                             ObjectContextCollection objectContextCollection = objectContextManager.GetContextCollection("ACDB_ANNOTATIONSCALES");
 
-                            if (blockTableRecord3.Annotative == AnnotativeStates.False)
+                            if (blockTableRecord3.Annotative == AnnotativeStates.True)
                             {
                                 DBObject dbObject = tr.GetObject(result, OpenMode.ForRead);
                                 if (dbObject != null)
@@ -778,7 +778,7 @@ namespace blockTools
                                         ObjectId attRefId=
                                             br.AttributeCollection.AppendAttribute(attRef);
                                         tr.AddNewlyCreatedDBObject(attRef, true);
-                                        if (blockTableRecord3.Annotative == AnnotativeStates.False)
+                                        if (blockTableRecord3.Annotative == AnnotativeStates.True)
                                         {
                                             DBObject dbObject2 = tr.GetObject(attRefId, OpenMode.ForRead);
                                             if (dbObject2 != null) Autodesk.AutoCAD.Internal.ObjectContexts.AddContext(dbObject2, objectContextCollection.CurrentContext);
