@@ -159,8 +159,8 @@ namespace FlexGridX
         /// <returns></returns>
         public void RemoveListObject(T item)
         {
-            _list.Remove(item);
-            _count--;
+            if (_list.Remove(item))
+                _count--;
         }
 
         /// <summary>

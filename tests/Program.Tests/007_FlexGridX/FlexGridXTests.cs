@@ -65,6 +65,17 @@ namespace FlexGridX.Tests
             Assert.Equal(new object[] { "V1", "N" }, new[] { g[2, "PART_NUM"], g[3, "PART_NUM"] });
         }
 
+        // Removing an operation the stack does not hold leaves its count, and the next undo, as they were.
+        [Fact]
+        public void RemovingAnItemNotInTheStackKeepsItsCount()
+        {
+            var stack = new LeakingStack<string>();
+            stack.Push("a");
+            stack.RemoveListObject("b");
+            Assert.Equal(1, stack.Count);
+            Assert.Equal("a", stack.Pop());
+        }
+
         // Job 7: the GridExtension helpers over rows, columns and cells.
         [Fact]
         public void GridExtensionHelpers()
