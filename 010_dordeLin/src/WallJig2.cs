@@ -207,7 +207,7 @@ namespace dordeLin
                         double angle3 = Angles.Degrees_Radians_Conversion(angle1, true);
                         double angle4 = Angles.Degrees_Radians_Conversion(angle2, true);
 
-                        if ((angle1 > angle2) && angle1 < angle2 + Angles.radians180) {
+                        if (((angle1 > angle2) && angle1 < angle2 + Angles.radians180) || angle1 < angle2 - Angles.radians180) {
                             Point3d pt1 = Wall2.rightEndPoint.Polar(Wall2.endWallLineAngle + Angles.radians090, 1);
                             Point3d pt2 = basePoint.Polar(Wall2.endWallLineAngle + Angles.radians180, 1);
                             intersectionPoint = nordeTix.Methods.inters(Wall2.rightEndPoint, pt1, basePoint, pt2, false);
