@@ -1,5 +1,6 @@
 using System.IO;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
 using Program.Tests.psCommon;
 using Xunit;
 
@@ -20,6 +21,27 @@ namespace Program.Tests.blockTools
             Assert.Contains("rotation angle 90.0000", output);
             foreach (string name in new[] { "callout", "detailCutArrow" })
                 Assert.True(File.Exists(Path.Combine(folder, name + ".dwg")), name);
+        }
+
+        // Asked for one block's name, only the references of that block are named.
+        [Fact]
+        public void GetAllBlockReferenceNames_KeepsToTheNamedBlock()
+        {
+            using (var db = new Database(true, true))
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                foreach (string name in new[] { "A", "B" })
+                {
+                    var btr = new BlockTableRecord { Name = name };
+                    bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                    var br = new BlockReference(Point3d.Origin, btr.ObjectId);
+                    ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
+                }
+                tr.Commit();
+                Assert.Equal(new[] { "B" }, global::blockTools.Methods.getAllBlockReferenceNames(db, true, false, "B"));
+            }
         }
     }
 }
