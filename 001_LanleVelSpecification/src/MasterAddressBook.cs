@@ -1638,7 +1638,6 @@ namespace LanleVel.Specification
                                     int charPos = line.IndexOf("=");
                                     fieldName = line.Substring(0, charPos);
                                     fieldValue = line.Substring(charPos + 1);
-                                    fieldValue = ReplaceSingleQuotes(fieldValue);
                                     switch (fieldName)
                                     {
                                         case "Company":

@@ -51,6 +51,17 @@ namespace LanleVelSpecification.Tests
         }
 
         [Fact]
+        public void CifImportKeepsApostrophesAsWritten()
+        {
+            var dir = NewFolder();
+            var book = new MasterAddressBook(dir, "Address.db");
+            File.WriteAllText(dir + "in.cif", "[Company]\nCompany=O'Neil & Sons\nAddress1=1 King's Road\n");
+            Assert.Equal(DialogResult.Yes, book.ImportPSCIF(dir + "in.cif"));
+            var company = book.GetAllCompanyInfo(book.ConnectionString).Single();
+            Assert.Equal("O'Neil & Sons|1 King's Road", company.Company + "|" + company.Address1);
+        }
+
+        [Fact]
         public void ReopeningAnAddressBookDoesNotSeedAgain()
         {
             var dir = NewFolder();
