@@ -3540,9 +3540,9 @@ namespace EnterpriseManagerControl.v8
                     {
                         DataRow row = tempData.Rows[x];
                         ulong tempID = (ulong)(long)row["ID"];
-                        ulong tempParent = (ulong)row["PARENT"];
-                        int tempLevel = (int)row["LEVEL"];
-                        int tempType = (int)row["TOC_TYPE"];
+                        ulong tempParent = (ulong)(long)row["PARENT"];
+                        int tempLevel = (int)(long)row["LEVEL"];
+                        int tempType = (int)(long)row["TOC_TYPE"];
                         if (tempParent == 0)
                         {
                             string desc = GetNodeDescription(1, tempID, catalogID);

@@ -487,6 +487,17 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Empty(shown.Where(t => !t.StartsWith("Part")));
         }
 
+        [Fact]
+        public void Complete_table_of_contents_holds_the_levels_and_parts()
+        {
+            TreeNode toc = new CatalogDatabaseManager(0).GetCompleteTOC(10);
+            Assert.Equal("Table of Contents", toc.Text);
+            TreeNode task = toc.Nodes["1"].Nodes["2"];
+            Assert.Equal(("Seating", "Task"), (toc.Nodes["1"].Text, task.Text));
+            Assert.Equal(new[] { "TC-100", "TC-200" }, task.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Empty(shown);
+        }
+
         // Job 7: batch pricing of a list (GetPriceFromCatalogList) finds each line's enterprise, catalog and part, and the
         // part's price in the master database: two parts of CH and one of a second active catalog DK, whose DK-2 (not asked)
         // has TC-100's id.
