@@ -140,6 +140,20 @@ namespace LanleVel.CatalogManager.Tests
             Assert.Empty(shown);
         }
 
+        // Versions 9.0 and 10.0 of one catalog: 10.0 is the current one, and an update of an active 9.0.
+        [Fact]
+        public void LaterVersionIsCurrentAndAnUpdate()
+        {
+            var cat = Cat(false);
+            cat.Rows[0]["VER"] = "9.0";
+            cat.Rows.Add(11L, "CH", "10.0", 10L, 1L, 1L, "2025-01-01", "2099-01-01", 0L, null, "Chairs", 3L);
+            var lib = new Models.Library(Ent(), cat);
+            Assert.Equal(new[] { 11L, 20L }, lib.dtCatalogs.Select("isCurrent = true").Select(r => (long)r["CAT_ID"]).OrderBy(id => id));
+            lib.dtCatalogsActive.Select("CAT_ID = 10")[0]["Active"] = true;
+            frmProgress none = null;
+            Assert.Equal(new[] { 11L }, lib.GetUpdated(ref none).AsEnumerable().Select(r => (long)r["CAT_ID"]));
+        }
+
         // Job 5: Open writes the list without the window, and with it loops while the window answers Retry (Refresh).
         [Fact]
         public void OpenLoopsOnRefreshAndSaves()
