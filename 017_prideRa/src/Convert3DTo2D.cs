@@ -121,8 +121,9 @@ namespace prideRa
                             progressMeter.MeterProgress();
                             System.Windows.Forms.Application.DoEvents();
                             Entity entity = tr.GetObject(objectId, OpenMode.ForWrite) as Entity;
-                            BlockReference blk = (BlockReference)tr.GetObject(objectId, OpenMode.ForRead);
-                            ResultBuffer xData = blk.GetXDataForApplication("xData");
+                            BlockReference blk = tr.GetObject(objectId, OpenMode.ForRead) as BlockReference;
+                            ResultBuffer xData = blk?.GetXDataForApplication("xData");
+                            if (xData == null) continue;
                             TypedValue[] values = xData.AsArray();
                             PartNumber = values[2].Value.ToString();
                             EnterpriceCode = values[1].Value.ToString();
