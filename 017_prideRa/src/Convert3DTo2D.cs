@@ -321,6 +321,7 @@ namespace prideRa
                         BlockReference blk = tr.GetObject(objectId, OpenMode.ForRead) as BlockReference;
                         Point3d point_3D = blk.Position;
                         ResultBuffer xData = blk.GetXDataForApplication("xData");
+                        if (xData == null) continue;
                         TypedValue[] values = xData.AsArray();
                         PartNumber = values[2].Value.ToString();
                         EnterpriceCode = values[1].Value.ToString();

@@ -656,6 +656,27 @@ namespace prideRa.EditTests
             Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
+        // 3DTO2D passes over what carries no part XData (a text, a symbol left in 2D) and swaps the 3D symbol for its 2D
+        // block, both on a copy moved by the picked points and in place.
+        [Fact]
+        public void Convert3DTo2DPassesOverWhatHasNoPartXData()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1"), option = psCommon.registry.psPlacementOptionGet();
+            try
+            {
+                WithCatalog(() =>
+                {
+                    Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck",
+                        "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes", "SAVEAS", drawing);
+                    string picked = text + " " + desks[1] + " " + ModelSpace<BlockReference>().Single(b => b.Name.EndsWith("-3")).Handle;
+                    Run(drawing, "psPreferences", "set rdBtn2d true", "click btnApply", "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck",
+                        "Convert3DTo2D.Converting3DTo2D", picked, "click Yes", "0,0", "0,100", "prideRaBehindTheCheck", "Convert3DTo2D.Converting3DTo2D", picked, "click No", "click Yes");
+                });
+            }
+            finally { psCommon.registry.psPlacementOptionSet(option); }
+            Assert.Equal(new[] { "DESK", "DESK", "TC100", "TC100" }, BlockNames().OrderBy(n => n));
+        }
+
         // 2DTO3D of a part whose 3D drawing has gone from the catalog, after a SIFTODWG (its work past the check) placed a part
         // in 2D in another drawing twice (its block there the second time), and after a 2DTO3D of another part (TC-200, its 3D block built from the drawings the
         // catalog reader's export names), builds no 3D block from a file fetched before it: the not-found path runs each
