@@ -109,7 +109,7 @@ namespace prideRa
             SelectionSet sset = psr.Value; //set a selectionset with the choosen objects
             ObjectId[] idArray = sset.GetObjectIds(); //get all objectID's
 
-            IdArrayXData = idArray;  //make an undo refference for the call after this
+            IdArrayXData = idArray.Where(id => tr.GetObject(id, OpenMode.ForRead).GetXDataForApplication("xData") != null).ToArray();  //make an undo refference for the call after this
 
             con.Open();
 
@@ -229,7 +229,7 @@ namespace prideRa
                     SelectionSet sset = psr.Value; //set a selectionset with the choosen objects
                     ObjectId[] idArray = sset.GetObjectIds(); //get all objectID's
 
-                    IdArrayXData = idArray;  //make an undo refference for the call after this
+                    IdArrayXData = idArray.Where(id => tr.GetObject(id, OpenMode.ForRead).GetXDataForApplication("xData") != null).ToArray();  //make an undo refference for the call after this
 
                     foreach (ObjectId id in idArray)
                     {
@@ -238,7 +238,7 @@ namespace prideRa
 
                         ResultBuffer rb = bref.GetXDataForApplication("xData");
 
-                        if (bref != null)
+                        if (bref != null && rb != null)
                         {
                              TypedValue[] myArray = rb.AsArray();
                              

@@ -319,8 +319,8 @@ namespace prideRa.EditTests
 
         // oemPn's part-number dialog (its work past the licence check) finds the part typed in the catalog and places it at
         // the picked point; SXD writes that part's XData (as the search leaves it in insertPn, priced through the catalog
-        // reader) onto the picked symbol; GXD prints it; DXD puts it in its table, and the part number edited in its grid is
-        // written back to the XData; a second DXD makes its table again.
+        // reader) onto the picked symbol; GXD prints it; DXD puts it in its table (of a selection with a symbol without XData too),
+        // and the part number edited in its grid is written back to the XData; a second DXD makes its table again.
         [Fact]
         public void SxdGxdDxdSetPrintAndEditXData()
         {
@@ -334,7 +334,7 @@ namespace prideRa.EditTests
                 {
                     prideRa.Tests.PrideRaHost.PaletteSearchingByPartNumber();
                     output = Behind(drawing, "OemPn.oemPnMethod", "set cmboxPartNumber ED-100", "click btnPlace", "click acceptButton", "50,60", "", "",
-                        "SXD", desks[0], "GXD", desks[0], "DXD", desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave", "DXD", desks[0], "close");
+                        "SXD", desks[0], "GXD", desks[0], "DXD", desks[1] + " " + desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave", "DXD", desks[0], "close");
                 }));
                 ResultBuffer rb = Open<BlockReference>(desks[0]).GetXDataForApplication("XData");
                 Assert.Equal(new object[] { "XData", "TC100", "TC100_3D", "NEWPN" }, rb.AsArray().Take(4).Select(v => v.Value));
