@@ -64,6 +64,7 @@ namespace prideRa
           psPalette = new makeTypicalUserControl(isSpecial);
           psPaletteSet.Add(name, psPalette); //don't change
         }
+        else psPalette.loadTreeView(isSpecial);
         psPaletteSet.Visible = true;
       }
       psCursorPartInfo.psCursorInfoOn();

@@ -475,7 +475,7 @@ namespace prideRa
                 } while (doWhile);
             }
         }
-        private void loadTreeView(bool isSpecial = false)
+        internal void loadTreeView(bool isSpecial = false)
         {
             trVwTypicals.Nodes.Clear();
             TreeNode tn = new TreeNode(makeTypical.diBraviTecTypicals.Name, 0, 0);

@@ -438,5 +438,14 @@ namespace prideRa.WallsTests
             using (Transaction tr = db.TransactionManager.StartTransaction())
                 Assert.True(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead)).Has("CombinedBlock"));
         }
+
+        // The typicals palette shown again by Special opens on the specials folder.
+        [Fact]
+        public void SpecialAfterMakeTypicalOpensTheSpecials()
+        {
+            Run(null, "psMakeTypical", "set trVwTypicals " + TypicalsNode(), "Special");
+            var tree = (System.Windows.Forms.TreeView)makeTypical.psPalette.Controls.Find("trVwTypicals", true)[0];
+            Assert.Equal(makeTypical.diBraviTecSpecials.Name, tree.SelectedNode.Text);
+        }
     }
 }
