@@ -84,6 +84,7 @@ namespace prideRa
                                             {
                                                 if (fpo.dwgFile.fileDestination.Exists) fpo.dwgFile.fileDestination.Delete();
                                                 FileInfo fi = new FileInfo(fpo.dwgFile.fileDestination.FullName);
+                                                fpo.dwgFile.fileDestination.Directory.Create();
                                                 if (!fi.Exists) fpo.dwgFile.fileOrigin.CopyTo(fpo.dwgFile.fileDestination.FullName);
                                             }
                                         }
@@ -108,6 +109,7 @@ namespace prideRa
             {
                 if (filesList[i].fileDestination.Exists) filesList[i].fileDestination.Delete();
                 FileInfo fi = new FileInfo(filesList[i].fileDestination.FullName);
+                filesList[i].fileDestination.Directory.Create();
                 if (!fi.Exists) filesList[i].fileOrigin.CopyTo(filesList[i].fileDestination.FullName);
             }
         }
@@ -272,7 +274,7 @@ namespace prideRa
         private bool isValid()
         {
             bool b = false;
-            if ((fileOrigin != null) && (fileOrigin.Exists) && (fileDestination != null) && (fileDestination.Exists)) b = true;
+            if ((fileOrigin != null) && (fileOrigin.Exists) && (fileDestination != null)) b = true;
             return b;
         }
     }

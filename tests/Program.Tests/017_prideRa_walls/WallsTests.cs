@@ -447,5 +447,20 @@ namespace prideRa.WallsTests
             var tree = (System.Windows.Forms.TreeView)makeTypical.psPalette.Controls.Find("trVwTypicals", true)[0];
             Assert.Equal(makeTypical.diBraviTecSpecials.Name, tree.SelectedNode.Text);
         }
+
+        // A drawing and SIF file unzipped where they came from, a folder since removed, are put back there.
+        [Fact]
+        public void UnZipFilesPutsTheFilesBackIntoARemovedFolder()
+        {
+            string dir = Folder();
+            string dwg = Path.Combine(dir, "gone.dwg");
+            File.Copy(Drawing(out _, out _), dwg);
+            File.WriteAllText(Path.Combine(dir, "gone.sif"), "PN=DESK-1");
+            Run(dwg, "psZipFiles", "click btnOK");
+            Directory.Delete(dir, true);
+            Run(null, "psUnZipFiles", "file " + Path.Combine(psAcCommon.Methods.sBraviTecZipFilesPath, "gone.pws"), "click grphbtnApply");
+            Assert.True(File.Exists(dwg));
+            Assert.Equal("PN=DESK-1", File.ReadAllText(Path.Combine(dir, "gone.sif")));
+        }
     }
 }
