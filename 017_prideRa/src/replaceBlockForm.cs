@@ -354,6 +354,22 @@ namespace prideRa
         {
             if (ps != null)
             {
+                if (ps != psCatalogReader && Common.valid.str(ps.partNumber))
+                {
+                    // a block of a drawing: its part is looked up, as the selected block's is, for the labels below
+                    if (CatalogPaletteControl.catalogReaderControl1 == null)
+                    {
+                        CatalogPalette.CreateCatalogPalette();
+                        CatalogPalette.psPaletteSet.Visible = false; // hide palette to avoid crash when alt+tabbing
+                    }
+                    runReplaceBlock = true;
+                    EnterpriseManagerControl.v8.ManufactureInformation manufactureInformationRequest = new EnterpriseManagerControl.v8.ManufactureInformation();
+                    manufactureInformationRequest.Code = "";
+                    manufactureInformationRequest.CatalogInfo.Code = ps.catalogCode;
+                    manufactureInformationRequest.PartInformation.Name = ps.partNumber;
+                    CatalogPaletteControl.catalogReaderControl1.GetPartInformation(manufactureInformationRequest);
+                    runReplaceBlock = false;
+                }
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.Name)) lblReplaceWithEnterpriseValue.Text = CatalogPaletteControl.mfgInfoReturned.Name;
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.PartInformation.Description)) lblReplaceWithDescriptionValue.Text = CatalogPaletteControl.mfgInfoReturned.PartInformation.Description;
                 replaceWithToolTip.SetToolTip(lblReplaceWithDescriptionValue, lblReplaceWithDescriptionValue.Text);

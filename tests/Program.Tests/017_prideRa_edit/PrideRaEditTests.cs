@@ -773,5 +773,23 @@ namespace prideRa.EditTests
                 return br.AttributeCollection.Cast<ObjectId>().First(i => ((AttributeReference)tr.GetObject(i, OpenMode.ForRead)).Tag == tag).Handle.ToString();
             }
         }
+
+        // replaceBlock, the "this drawing" tab: the replace-with labels show the part picked (TC-200, a stool), not the
+        // selected symbol's (ED-100, a task chair), looked up last. The form's label is read while the form waits for a line.
+        [Fact]
+        public void ReplaceBlockLabelsThePartPickedInTheDrawing()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200");
+            string shown = null;
+            EventHandler look = (s, e) => { foreach (var f in System.Windows.Forms.Application.OpenForms.OfType<replaceBlockForm>()) shown = f.Controls.Find("lblReplaceWithDescriptionValue", true)[0].Text; };
+            System.Windows.Forms.Application.Idle += look;
+            try
+            {
+                WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabFromThisDwg",
+                    "set rdBtnThisSelect true", "click btnThisSelect", desks[2], "set rdBtnThisSelect true", "close"));
+            }
+            finally { System.Windows.Forms.Application.Idle -= look; }
+            Assert.Equal("Stool", shown);
+        }
     }
 }
