@@ -319,8 +319,8 @@ namespace prideRa.EditTests
 
         // oemPn's part-number dialog (its work past the licence check) finds the part typed in the catalog and places it at
         // the picked point; SXD writes that part's XData (as the search leaves it in insertPn, priced through the catalog
-        // reader) onto the picked symbol; GXD prints it; DXD puts it in its table, and the part number edited in its grid is
-        // written back to the XData; a second DXD makes its table again.
+        // reader) onto the picked symbol; GXD prints it; DXD puts it in its table (of a selection with a symbol without XData too),
+        // and the part number edited in its grid is written back to the XData; a second DXD makes its table again.
         [Fact]
         public void SxdGxdDxdSetPrintAndEditXData()
         {
@@ -334,7 +334,7 @@ namespace prideRa.EditTests
                 {
                     prideRa.Tests.PrideRaHost.PaletteSearchingByPartNumber();
                     output = Behind(drawing, "OemPn.oemPnMethod", "set cmboxPartNumber ED-100", "click btnPlace", "click acceptButton", "50,60", "", "",
-                        "SXD", desks[0], "GXD", desks[0], "DXD", desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave", "DXD", desks[0], "close");
+                        "SXD", desks[0], "GXD", desks[0], "DXD", desks[1] + " " + desks[0], "set dataGridView1[0,3] NEWPN", "click btnSave", "DXD", desks[0], "close");
                 }));
                 ResultBuffer rb = Open<BlockReference>(desks[0]).GetXDataForApplication("XData");
                 Assert.Equal(new object[] { "XData", "TC100", "TC100_3D", "NEWPN" }, rb.AsArray().Take(4).Select(v => v.Value));
@@ -656,6 +656,27 @@ namespace prideRa.EditTests
             Assert.Equal(new Scale3d(1), ModelSpace<BlockReference>()[1].ScaleFactors);
         }
 
+        // 3DTO2D passes over what carries no part XData (a text, a symbol left in 2D) and swaps the 3D symbol for its 2D
+        // block, both on a copy moved by the picked points and in place.
+        [Fact]
+        public void Convert3DTo2DPassesOverWhatHasNoPartXData()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1"), option = psCommon.registry.psPlacementOptionGet();
+            try
+            {
+                WithCatalog(() =>
+                {
+                    Run(drawing, "psPreferences", "set rdBtn3d true", "click btnApply", "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck",
+                        "Convert2DTo3D.Converting2DTo3D", desks[0], "click No", "click Yes", "SAVEAS", drawing);
+                    string picked = text + " " + desks[1] + " " + ModelSpace<BlockReference>().Single(b => b.Name.EndsWith("-3")).Handle;
+                    Run(drawing, "psPreferences", "set rdBtn2d true", "click btnApply", "NETLOAD " + typeof(BehindTheCheck).Assembly.Location, "prideRaBehindTheCheck",
+                        "Convert3DTo2D.Converting3DTo2D", picked, "click Yes", "0,0", "0,100", "prideRaBehindTheCheck", "Convert3DTo2D.Converting3DTo2D", picked, "click No", "click Yes");
+                });
+            }
+            finally { psCommon.registry.psPlacementOptionSet(option); }
+            Assert.Equal(new[] { "DESK", "DESK", "TC100", "TC100" }, BlockNames().OrderBy(n => n));
+        }
+
         // 2DTO3D of a part whose 3D drawing has gone from the catalog, after a SIFTODWG (its work past the check) placed a part
         // in 2D in another drawing twice (its block there the second time), and after a 2DTO3D of another part (TC-200, its 3D block built from the drawings the
         // catalog reader's export names), builds no 3D block from a file fetched before it: the not-found path runs each
@@ -751,6 +772,24 @@ namespace prideRa.EditTests
                 var br = (BlockReference)tr.GetObject(db.GetObjectId(false, new Handle(Convert.ToInt64(handle, 16)), 0), OpenMode.ForRead);
                 return br.AttributeCollection.Cast<ObjectId>().First(i => ((AttributeReference)tr.GetObject(i, OpenMode.ForRead)).Tag == tag).Handle.ToString();
             }
+        }
+
+        // replaceBlock, the "this drawing" tab: the replace-with labels show the part picked (TC-200, a stool), not the
+        // selected symbol's (ED-100, a task chair), looked up last. The form's label is read while the form waits for a line.
+        [Fact]
+        public void ReplaceBlockLabelsThePartPickedInTheDrawing()
+        {
+            string drawing = Drawing(out string[] desks, out string text, "ED-100", "TST", "ACM", "\\,\\F1", "TC-200");
+            string shown = null;
+            EventHandler look = (s, e) => { foreach (var f in System.Windows.Forms.Application.OpenForms.OfType<replaceBlockForm>()) shown = f.Controls.Find("lblReplaceWithDescriptionValue", true)[0].Text; };
+            System.Windows.Forms.Application.Idle += look;
+            try
+            {
+                WithCatalog(() => Behind(drawing, "ReplaceBlock.replaceBlockMethod", "click btnSelect", desks[0], "click tabFromThisDwg",
+                    "set rdBtnThisSelect true", "click btnThisSelect", desks[2], "set rdBtnThisSelect true", "close"));
+            }
+            finally { System.Windows.Forms.Application.Idle -= look; }
+            Assert.Equal("Stool", shown);
         }
     }
 }
