@@ -236,12 +236,13 @@ namespace LanleVel.CatalogManager.Models
                 }
             }
         }
+        private static Version VersionOf(DataRow row) => Version.TryParse(row.Field<String>("VER"), out Version ver) ? ver : null;
         private void SetCurrent()
         {
             string myTime = DateTime.Now.ToString("yyyy-MM-dd");
             DataRow[] filtered_rows = dtCatalogs.AsEnumerable()
                 .Where(c => DateTime.Parse(c.Field<String>("END_DATE")) >= DateTime.Parse(myTime))
-                .OrderByDescending(c => Version.TryParse(c.Field<String>("VER"), out Version ver) ? ver : null).ToArray();
+                .OrderByDescending(VersionOf).ToArray();
 
             DataTable cached_cats = new DataTable();
             cached_cats.Columns.Add("CAT_CODE");
@@ -286,9 +287,9 @@ namespace LanleVel.CatalogManager.Models
                     frmProg.progressBar1.Value += 1;
                 }
 
-                DataRow[] filter_org_id_all_cats = dtCatalogsActive.AsEnumerable().Where(c => c.Field<Int64>("ORIGIN_CAT_ID") == org_id).OrderByDescending(c => Version.TryParse(c.Field<String>("VER"), out Version ver) ? ver : null).ToArray();
-                DataRow[] active_org_id = filter_org_id_all_cats.AsEnumerable().Where(c => c.Field<Boolean>("Active")).OrderByDescending(c => Version.TryParse(c.Field<String>("VER"), out Version ver) ? ver : null).ToArray();
-                DataRow remote_row = dtCatalogs.AsEnumerable().Where(c => c.Field<Int64>("ORIGIN_CAT_ID") == org_id).OrderByDescending(c => Version.TryParse(c.Field<String>("VER"), out Version ver) ? ver : null).FirstOrDefault();
+                DataRow[] filter_org_id_all_cats = dtCatalogsActive.AsEnumerable().Where(c => c.Field<Int64>("ORIGIN_CAT_ID") == org_id).OrderByDescending(VersionOf).ToArray();
+                DataRow[] active_org_id = filter_org_id_all_cats.AsEnumerable().Where(c => c.Field<Boolean>("Active")).OrderByDescending(VersionOf).ToArray();
+                DataRow remote_row = dtCatalogs.AsEnumerable().Where(c => c.Field<Int64>("ORIGIN_CAT_ID") == org_id).OrderByDescending(VersionOf).FirstOrDefault();
 
 
                 if (filter_org_id_all_cats.Count() == 0)
