@@ -181,28 +181,13 @@ namespace prideRa
                 updatePictureBox(db, pctBxSelectedPreview, ps);          
                 if (Common.valid.str(ps.partNumber))
                 {
-                    if (CatalogPaletteControl.catalogReaderControl1 == null)
-                    {
-                        CatalogPalette.CreateCatalogPalette();
-                        CatalogPalette.psPaletteSet.Visible = false; // hide palette to avoid crash when alt+tabbing
-                    }
-                    runReplaceBlock = true;
-                    EnterpriseManagerControl.v8.ManufactureInformation manufactureInformationRequest = new EnterpriseManagerControl.v8.ManufactureInformation();
-                    manufactureInformationRequest.Code = "";
-                    manufactureInformationRequest.CatalogInfo.Code = ps.catalogCode;
-                    manufactureInformationRequest.CatalogInfo.Name = "";
-                    manufactureInformationRequest.CatalogInfo.Version = "";
-                    manufactureInformationRequest.PartInformation.ID = 0;
-                    manufactureInformationRequest.PartInformation.Name = ps.partNumber;
-                    manufactureInformationRequest.PartInformation.Description = "";
-                    EnterpriseManagerControl.v8.ManufactureInformation mfg_01 = CatalogPaletteControl.catalogReaderControl1.GetPartInformation(manufactureInformationRequest);
+                    lookUpPart(ps);
                     if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.Name.ToString())) lblSelectedEnterpriseValue.Text = CatalogPaletteControl.mfgInfoReturned.Name;
                     if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.PartInformation.Description.ToString())) lblSelectedDescriptionValue.Text = CatalogPaletteControl.mfgInfoReturned.PartInformation.Description;
                     ToolTip tp = new ToolTip();
                     tp.SetToolTip(lblSelectedDescriptionValue, lblSelectedDescriptionValue.Text);
                     if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.CatalogInfo.Name.ToString())) lblSelectedcatalogNameValue.Text = CatalogPaletteControl.mfgInfoReturned.CatalogInfo.Name;
                     lblSelectedPartNumberValue.Text = ps.partNumber; 
-                    runReplaceBlock = false;
                 }
                 else clearSelected();
                 if (Common.valid.str(lastTabUsed) && lastTabUsed == "catalogReader") tbCntrl.SelectedIndex = 0;
@@ -350,26 +335,32 @@ namespace prideRa
             Label[] lblArray = { lbl1, lbl2, lbl3, lbl4 };
             return lblArray;
         }
+        // the catalog reader looks up the part of ps; the answer is left in CatalogPaletteControl.mfgInfoReturned
+        private static void lookUpPart(psSymbol ps)
+        {
+            if (CatalogPaletteControl.catalogReaderControl1 == null)
+            {
+                CatalogPalette.CreateCatalogPalette();
+                CatalogPalette.psPaletteSet.Visible = false; // hide palette to avoid crash when alt+tabbing
+            }
+            runReplaceBlock = true;
+            EnterpriseManagerControl.v8.ManufactureInformation manufactureInformationRequest = new EnterpriseManagerControl.v8.ManufactureInformation();
+            manufactureInformationRequest.Code = "";
+            manufactureInformationRequest.CatalogInfo.Code = ps.catalogCode;
+            manufactureInformationRequest.CatalogInfo.Name = "";
+            manufactureInformationRequest.CatalogInfo.Version = "";
+            manufactureInformationRequest.PartInformation.ID = 0;
+            manufactureInformationRequest.PartInformation.Name = ps.partNumber;
+            manufactureInformationRequest.PartInformation.Description = "";
+            CatalogPaletteControl.catalogReaderControl1.GetPartInformation(manufactureInformationRequest);
+            runReplaceBlock = false;
+        }
         private void labelReplaceWith(psSymbol ps)
         {
             if (ps != null)
             {
-                if (ps != psCatalogReader && Common.valid.str(ps.partNumber))
-                {
-                    // a block of a drawing: its part is looked up, as the selected block's is, for the labels below
-                    if (CatalogPaletteControl.catalogReaderControl1 == null)
-                    {
-                        CatalogPalette.CreateCatalogPalette();
-                        CatalogPalette.psPaletteSet.Visible = false; // hide palette to avoid crash when alt+tabbing
-                    }
-                    runReplaceBlock = true;
-                    EnterpriseManagerControl.v8.ManufactureInformation manufactureInformationRequest = new EnterpriseManagerControl.v8.ManufactureInformation();
-                    manufactureInformationRequest.Code = "";
-                    manufactureInformationRequest.CatalogInfo.Code = ps.catalogCode;
-                    manufactureInformationRequest.PartInformation.Name = ps.partNumber;
-                    CatalogPaletteControl.catalogReaderControl1.GetPartInformation(manufactureInformationRequest);
-                    runReplaceBlock = false;
-                }
+                // a block of a drawing: its part is looked up, as the selected block's is, for the labels below
+                if (ps != psCatalogReader && Common.valid.str(ps.partNumber)) lookUpPart(ps);
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.Name)) lblReplaceWithEnterpriseValue.Text = CatalogPaletteControl.mfgInfoReturned.Name;
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.PartInformation.Description)) lblReplaceWithDescriptionValue.Text = CatalogPaletteControl.mfgInfoReturned.PartInformation.Description;
                 replaceWithToolTip.SetToolTip(lblReplaceWithDescriptionValue, lblReplaceWithDescriptionValue.Text);
