@@ -217,11 +217,11 @@ namespace Fenvalor
     
         public static List<CatalogData> GetActiveCatalogList(bool showRestrictedCatalog = false, bool showFeatureCatalog = false)
         {
-            List<CatalogData> catDataList = GetCatalogList(showRestrictedCatalog, showFeatureCatalog);
+            List<CatalogData> catDataList = GetCatalogList(true, showFeatureCatalog);
 
             if (catDataList != null && catDataList.Count > 0)
             {
-                return GenerateCatalogListXml(catDataList);
+                return GenerateCatalogListXml(catDataList).Where(cat => showRestrictedCatalog || cat.Restricted != "true").ToList();
             }
             return null;
         }

@@ -122,7 +122,7 @@ namespace Fenvalor.Tests
             Assert.Equal(new[] { "16", "21", "0.5" }, new[] { start, end, step });
         }
 
-        // Job 4: the active list keeps AMER OCD current catalogs and survives its own rewrite.
+        // Job 4: the active list keeps AMER OCD current catalogs and survives its own rewrite, which keeps the restricted ones.
         [Fact]
         public void ActiveCatalogListRewrite()
         {
@@ -135,8 +135,8 @@ namespace Fenvalor.Tests
 
             Assert.Equal(new[] { "A", "E" }, CatalogList.GetActiveCatalogList().Select(c => c.Code));
             List<CatalogData> reread = CatalogList.GetCatalogList(true, true);
-            Assert.Equal(new[] { "VA", "VE" }, reread.Select(c => c.VendorCode));
-            Assert.Equal("false", reread[1].Restricted);
+            Assert.Equal(new[] { "VA", "VD", "VE" }, reread.Select(c => c.VendorCode));
+            Assert.Equal("true", reread[1].Restricted);
         }
 
         // Job 5: SCS0/1/2.ASC from CatalogContents.xml and PriceList.xml.
