@@ -2185,7 +2185,7 @@ namespace LanleVel.Specification
                 using (SQLiteConnection conn = new SQLiteConnection(ConnectionString, true))
                 {
                     conn.Open();
-                    string whereString = "LIKE '%' || @company || '%' ";
+                    string whereString = "= @company ";
 
                     string deleteCompany = "DELETE FROM COMPANY WHERE COMPANY " + whereString + " ;";
 

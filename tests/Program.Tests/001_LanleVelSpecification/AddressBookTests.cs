@@ -51,6 +51,16 @@ namespace LanleVelSpecification.Tests
         }
 
         [Fact]
+        public void DeleteCompanyDeletesOnlyThatCompany()
+        {
+            var book = new MasterAddressBook(NewFolder(), "Address.db");
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Acme" });
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Acme Corp" });
+            book.DeleteCompany("Acme");
+            Assert.Equal(new[] { "Acme Corp" }, book.GetAllCompanyInfo(book.ConnectionString).Select(c => c.Company));
+        }
+
+        [Fact]
         public void CifImportKeepsApostrophesAsWritten()
         {
             var dir = NewFolder();
