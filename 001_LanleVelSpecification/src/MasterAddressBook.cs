@@ -2160,7 +2160,7 @@ namespace LanleVel.Specification
                 using (SQLiteConnection conn = new SQLiteConnection(ConnectionString, true))
                 {
                     conn.Open();
-                    string whereString = "LIKE '%' || @profile || '%' ";
+                    string whereString = "= @profile ";
 
                     string deleteCustomSIF = "DELETE FROM CUSTOMSIFCODES WHERE Profile " + whereString + " ;";
 

@@ -61,6 +61,15 @@ namespace LanleVelSpecification.Tests
         }
 
         [Fact]
+        public void DeleteCustomProfileKeepsProfilesContainingItsName()
+        {
+            var book = new MasterAddressBook(NewFolder(), "Address.db");
+            book.InsertCustomSIFCodes(new CustomSIFCodes { Profile = "Spec" });
+            book.DeleteCustomProfile("Spec");
+            Assert.Equal(new[] { "ProjectSpec" }, book.GetCustomSIFProfileName());
+        }
+
+        [Fact]
         public void CifImportKeepsApostrophesAsWritten()
         {
             var dir = NewFolder();
