@@ -2756,7 +2756,13 @@ namespace LanleVel.Specification
         public DataRow[] searchRow(string searchstring)
         {
             DataTable dt = new DataTable();
-            DataRow[] findRow = dt.Select("select * from COMPANY where COMPANY.company like  '%'" + searchstring + "'%';");
+            using (SQLiteConnection conn = new SQLiteConnection(ConnectionString, true))
+            using (SQLiteDataAdapter adapter = new SQLiteDataAdapter("select * from COMPANY where COMPANY.company like '%' || @company || '%';", conn))
+            {
+                adapter.SelectCommand.Parameters.AddWithValue("@company", searchstring);
+                adapter.Fill(dt);
+            }
+            DataRow[] findRow = dt.Select();
             return findRow;
 
         }

@@ -70,6 +70,15 @@ namespace LanleVelSpecification.Tests
         }
 
         [Fact]
+        public void SearchRowFindsTheMatchingCompanies()
+        {
+            var book = new MasterAddressBook(NewFolder(), "Address.db");
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Acme Corp" });
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Beta Inc" });
+            Assert.Equal(new[] { "Acme Corp" }, book.searchRow("Acme").Select(r => (string)r["COMPANY"]));
+        }
+
+        [Fact]
         public void CifImportKeepsApostrophesAsWritten()
         {
             var dir = NewFolder();
