@@ -325,7 +325,7 @@ namespace LanleVel.Specification
                 dbConnection.Open();
                 string sql = "select ID from " + tableName + " order by rowid desc limit 1;";
                 SQLiteCommand command = new SQLiteCommand(sql, dbConnection);
-                result = (long)command.ExecuteScalar();
+                result = (long?)command.ExecuteScalar() ?? -1;
 
                 dbConnection.Close();
 

@@ -235,6 +235,14 @@ namespace LanleVelSpecification.Tests
             Assert.Equal("spring", db.GetDiscountNotes().descriptionNotes);
         }
         [Fact]
+        public void NextRowIDOfAnEmptyTableIsMinusOne()
+        {
+            var db = NewDb();
+            Assert.Equal(-1, db.NextRowID("NOTES"));
+            db.InsertNotes(new NotesTable { Notes = "n" });
+            Assert.Equal(2, db.NextRowID("NOTES"));
+        }
+        [Fact]
         public void Job8_MigrateAnOlderFile()
         {
             var db = NewDb();
