@@ -811,7 +811,7 @@ namespace EnterpriseManagerControl.v8
                             object t = row["ID"];
                             if (t != DBNull.Value)
                             {
-                                optionID = (int)t;
+                                optionID = (int)(long)t;
                             }
                             t = row["OPT_ON"];
                             if (t != DBNull.Value)

@@ -330,6 +330,13 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(new[] { "TC-200" }, Find<ComboBox>("partSearchBox").Items.Cast<string>());
         }
     
+        // The options of an option table, as id:code:sub code:description:table:swatch.
+        [Fact]
+        public void GetOptions_lists_the_options_of_the_table()
+        {
+            Assert.Equal(new[] { "1:F1::Blue fabric:FAB:", "2:F2::Red leather:FAB:" }, new CatalogDatabaseManager(0).GetOptions("FAB", 10));
+        }
+
         // Job 7: prideRa prices a line it holds (part and options given): the hidden options dialog prices it, notifies and closes by itself.
         [Fact]
         public void PriceLine_prices_the_part_with_its_options()
