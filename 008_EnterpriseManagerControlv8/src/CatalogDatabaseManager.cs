@@ -2434,6 +2434,7 @@ namespace EnterpriseManagerControl.v8
                 t = in_row["PROGRAM_ID"];
                 if (t != DBNull.Value)
                 {
+                    tempCatInfo.ProgramId = (long)t;
                     switch (tempCatInfo.ProgramId)
                     {
                         case 1:

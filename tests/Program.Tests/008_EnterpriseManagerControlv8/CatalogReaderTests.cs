@@ -330,6 +330,17 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(new[] { "TC-200" }, Find<ComboBox>("partSearchBox").Items.Cast<string>());
         }
     
+        // A found part of a Haworth catalog (PROGRAM_ID 2) carries its program and catalog type.
+        [Fact]
+        public void Found_part_carries_the_catalog_type_of_its_program()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 2;");
+            control.SearchByPart();
+            Search(control, "TC-100");
+            CatalogInformation found = ((ManufactureInformation)Find<ListView>("partlistView").Items[0].Tag).CatalogInfo;
+            Assert.Equal((2L, "HAWORTH"), (found.ProgramId, found.CatType));
+        }
+
         // The options of an option table, as id:code:sub code:description:table:swatch.
         [Fact]
         public void GetOptions_lists_the_options_of_the_table()
