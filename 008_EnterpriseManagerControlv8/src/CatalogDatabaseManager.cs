@@ -1589,13 +1589,13 @@ namespace EnterpriseManagerControl.v8
                 DataRow tempDr = dt.Rows[0]; ;
 
                 object t = tempDr["ENTID"];
-                if (t != DBNull.Value) { in_MfgInformation.ID = (ulong)t; }
+                if (t != DBNull.Value) { in_MfgInformation.ID = (ulong)(long)t; }
                 t = tempDr["ENT_CODE"];
                 if (t != DBNull.Value) { in_MfgInformation.Code = (string)t; }
                 t = tempDr["ENT_NAME"];
                 if (t != DBNull.Value) { in_MfgInformation.Name = (string)t; }
                 t = tempDr["CAT_ID"];
-                if (t != DBNull.Value) { in_MfgInformation.CatalogInfo.ID = (ulong)t; }
+                if (t != DBNull.Value) { in_MfgInformation.CatalogInfo.ID = (ulong)(long)t; }
                 t = tempDr["CAT_CODE"];
                 if (t != DBNull.Value) { in_MfgInformation.CatalogInfo.Code = (string)t; }
                 t = tempDr["CAT_NAME"];

@@ -348,6 +348,17 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(new[] { "1:F1::Blue fabric:FAB:", "2:F2::Red leather:FAB:" }, new CatalogDatabaseManager(0).GetOptions("FAB", 10));
         }
 
+        // A search result maps onto the line: enterprise and catalog ids, catalog code and version.
+        [Fact]
+        public void MapMfgInformationFromSearch_takes_the_ids_of_the_found_part()
+        {
+            control.SearchByPart();
+            var db = new CatalogDatabaseManager(0);
+            var line = new ManufactureInformation();
+            db.MapMfgInformationFromSearch(ref line, db.SearchForParts(Line("TC-100"), ""));
+            Assert.Equal((1UL, 10UL, "CH", "1.0.0"), (line.ID, line.CatalogInfo.ID, line.CatalogInfo.Code, line.CatalogInfo.Version));
+        }
+
         // Job 7: prideRa prices a line it holds (part and options given): the hidden options dialog prices it, notifies and closes by itself.
         [Fact]
         public void PriceLine_prices_the_part_with_its_options()
