@@ -113,8 +113,7 @@ namespace dordeLin
 								}
 								l2.UpgradeOpen();
 								l3.UpgradeOpen();
-								Plane plane = new Plane(new Point3d(0, 0, 0), Vector3d.ZAxis);
-								if (l2.Angle == l2.StartPoint.GetVectorTo(trn1).AngleOnPlane(plane))
+								if (nordeTix.Methods.arePointsEqual(l2.GetClosestPointTo(trn1, true), trn1))
 								{
 									if (l2.StartPoint.DistanceTo(trn1) < l2.EndPoint.DistanceTo(trn1))
 										l2.StartPoint = trn1;

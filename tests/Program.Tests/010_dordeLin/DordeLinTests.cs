@@ -289,6 +289,22 @@ namespace dordeLin.Tests
             Assert.Single(Entities(), e => e.e is Line l && l.StartPoint.Y == -4.5 && l.EndPoint.X == 120 && Math.Abs(l.StartPoint.X - 1.864) < 1e-3);
         }
 
+        // A side wall at a slant, drawn towards the wall it meets or away from it: each of its lines runs on to the wall line.
+        [Theory]
+        [InlineData(40, -50, 65, -5)]
+        [InlineData(65, -5, 40, -50)]
+        public void WallTrimOpenTRunsEachSideLineOnToTheWall(double x1, double y1, double x2, double y2)
+        {
+            string dwg = Drawing(out var h, W(0, 0, 100, 0, 0, 4.5), W(x1, y1, x2, y2, 5, 0));
+            Run(dwg, "psWallTrimOpenT", h[0] + " " + h[2] + " " + h[3]);
+            Assert.Equal(5, Entities().Count);
+            foreach (Line l in Entities().Where(t => t.handle == h[2] || t.handle == h[3]).Select(t => (Line)t.e))
+            {
+                Assert.Equal(0, l.Delta.CrossProduct(new Vector3d(25, 45, 0)).Length, 6);
+                Assert.Contains(new[] { l.StartPoint, l.EndPoint }, p => Math.Abs(p.Y) < 1e-6);
+            }
+        }
+
         [Fact]
         public void QueriesAnswerForTheirKindOnly()
         {
