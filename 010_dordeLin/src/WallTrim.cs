@@ -348,6 +348,8 @@ namespace dordeLin
 							if (l1 != null && l2 != null && l3 != null && l4 != null && l5 != null && l6 != null)
 							{
 								ObjectId[] ids2 = wallTrimL(perpendicularTo2Lines);
+								if (ids2[0] == ObjectId.Null)
+									return;
 								
 								Line[] linesEnumerato1 = new Line[2];
 								Line[] linesNonEnumerato1 = new Line[2];
@@ -427,8 +429,9 @@ namespace dordeLin
                     {
                         PromptPointOptions pp = new PromptPointOptions(pickInsidePointPrompt);
                         PromptPointResult pr = ed.GetPoint(pp);
-                        if (pr.Status == PromptStatus.OK)
-                            insidePoint = pr.Value;
+                        if (pr.Status != PromptStatus.OK)
+                            return;
+                        insidePoint = pr.Value;
                         Line l1 = (Line)tx.GetObject(parallelLines[0], OpenMode.ForRead);
                         Line l2 = (Line)tx.GetObject(parallelLines[1], OpenMode.ForRead);
                         Line l3 = (Line)tx.GetObject(parallelLines[2], OpenMode.ForRead);

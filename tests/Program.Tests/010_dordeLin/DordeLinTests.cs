@@ -305,6 +305,21 @@ namespace dordeLin.Tests
             }
         }
 
+        // The inside point prompt cancelled: the walls stay as they were, whatever point an earlier trim left.
+        [Theory]
+        [InlineData("psWallTrimClosedL")]
+        [InlineData("psWallTrimY")]
+        public void WallTrimCancelledAtTheInsidePointLeavesTheWalls(string command)
+        {
+            string dwg = Drawing(out _, W(0, 0, 100, 0, 0, -4.5), W(10, 100, 10, 10, -4.5, 0), W(60, 100, 60, 10, -4.5, 0));
+            WallTrim.insidePoint = new Point3d(50, 50, 0);
+            string output = Run(dwg, command, "all", "(command)");
+            Assert.DoesNotContain("Exception", output);
+            LineAt(0, 0, 100, 0);
+            LineAt(5.5, 100, 5.5, 10);
+            LineAt(60, 100, 60, 10);
+        }
+
         [Fact]
         public void QueriesAnswerForTheirKindOnly()
         {
