@@ -116,7 +116,11 @@ namespace dordeLin
 
                         PromptPointResult ppt = ed.GetPoint(p2);
 
-                        if (ppt.Status != PromptStatus.OK) return;
+                        if (ppt.Status != PromptStatus.OK)
+                        {
+                            DistanceInput.bDistanceInputForm = false;
+                            return;
+                        }
                         pr = null;
 
                         ptColl.Add(ppt.Value);

@@ -683,9 +683,6 @@ namespace dordeLin
                     }
 
                 }
-
-                //Set back to false
-                nordeTix.DistanceInput.bDistanceInputForm = false;
             }
             catch (Autodesk.AutoCAD.Runtime.Exception ex)
             {
@@ -694,6 +691,11 @@ namespace dordeLin
             catch (System.Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.ToString() + Environment.NewLine + ex.Message, "Debug - WallMethod");
+            }
+            finally
+            {
+                //Set back to false
+                nordeTix.DistanceInput.bDistanceInputForm = false;
             }
         }
         #endregion Main

@@ -127,6 +127,14 @@ namespace dordeLin.Tests
             Assert.Empty(Entities());
         }
 
+        // The start point prompt cancelled: the distance input goes back to its distance-only form.
+        [Fact]
+        public void DrawWallsCancelledAtTheStartPointResetsTheDistanceInput()
+        {
+            Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "(command)");
+            Assert.False(nordeTix.DistanceInput.bDistanceInputForm);
+        }
+
         // The wall layer saved by Set Layers names a linetype that neither the drawing nor acad.lin holds: psDrawWalls says
         // so, asks for a linetype file in AutoCAD's open-file dialog (answered with "file PATH") and draws the walls on that
         // layer with the linetype loaded from the file.
