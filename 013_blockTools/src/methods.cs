@@ -670,6 +670,8 @@ namespace blockTools
                                     BlockTable tempBt =
                                         tempDB.BlockTableId.GetObject(OpenMode.ForRead)
                                         as BlockTable;
+                                    if(!tempBt.Has(blockName))
+                                        return ObjectId.Null;
                                     BlockTableRecord tempBtr =
                                         tempTr.GetObject(tempBt[blockName],
                                             OpenMode.ForRead)

@@ -43,5 +43,14 @@ namespace Program.Tests.blockTools
                 Assert.Equal(new[] { "B" }, global::blockTools.Methods.getAllBlockReferenceNames(db, true, false, "B"));
             }
         }
+
+        // A drawing file without the block asked for gives no block, and no exception.
+        [Fact]
+        public void InsertBlockTable_FromADrawingWithoutTheBlock_GivesNullId()
+        {
+            string dwg = Acad.Drawing(out _, (Acad.Line(0, 0, 1, 1), "0"));
+            using (var db = new Database(true, true))
+                Assert.True(global::blockTools.Methods.insertBlockTable(db, dwg, "Missing").IsNull);
+        }
     }
 }
