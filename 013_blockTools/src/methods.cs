@@ -817,7 +817,7 @@ namespace blockTools
             string newBlockName,
             Database db
         ){
-            if(existBlock(blockName))
+            if(getBlockTableRecordId(blockName, db) != ObjectId.Null)
             {
                 string newName=null;
                 if(valid.str(newBlockName))
@@ -830,7 +830,7 @@ namespace blockTools
                             i.ToString());
                         i++;
                     }
-                    while(existBlock(newName));
+                    while(getBlockTableRecordId(newName, db) != ObjectId.Null);
 
                 }
 

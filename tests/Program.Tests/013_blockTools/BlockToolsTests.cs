@@ -28,19 +28,21 @@ namespace Program.Tests.blockTools
         public void GetAllBlockReferenceNames_KeepsToTheNamedBlock()
         {
             using (var db = new Database(true, true))
-            using (Transaction tr = db.TransactionManager.StartTransaction())
             {
-                var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
-                var ms = (BlockTableRecord)tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
-                foreach (string name in new[] { "A", "B" })
-                {
-                    var btr = new BlockTableRecord { Name = name };
-                    bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
-                    var br = new BlockReference(Point3d.Origin, btr.ObjectId);
-                    ms.AppendEntity(br); tr.AddNewlyCreatedDBObject(br, true);
-                }
-                tr.Commit();
+                AddBlocks(db, ("A", BlockTableRecord.ModelSpace), ("B", BlockTableRecord.ModelSpace));
                 Assert.Equal(new[] { "B" }, global::blockTools.Methods.getAllBlockReferenceNames(db, true, false, "B"));
+            }
+        }
+
+        // A block of the database given is renamed there, to a name that database does not hold yet.
+        [Fact]
+        public void RenameBlockTableRecord_RenamesInTheDatabaseGiven()
+        {
+            using (var db = new Database(true, true))
+            {
+                AddBlocks(db, ("A", null), ("A-ToBeDeleted0", null));
+                global::blockTools.Methods.renameBlockTableRecord("A", null, db);
+                Assert.Equal(new[] { "A-ToBeDeleted0", "A-ToBeDeleted1" }, global::blockTools.Methods.allBlocks(true, true, db));
             }
         }
 
@@ -51,6 +53,25 @@ namespace Program.Tests.blockTools
             string dwg = Acad.Drawing(out _, (Acad.Line(0, 0, 1, 1), "0"));
             using (var db = new Database(true, true))
                 Assert.True(global::blockTools.Methods.insertBlockTable(db, dwg, "Missing").IsNull);
+        }
+
+        // Block definitions of the names given, each with a reference in the space named beside it (none for null).
+        static void AddBlocks(Database db, params (string name, string space)[] blocks)
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                foreach (var (name, space) in blocks)
+                {
+                    var btr = new BlockTableRecord { Name = name };
+                    bt.Add(btr); tr.AddNewlyCreatedDBObject(btr, true);
+                    if (space == null) continue;
+                    var br = new BlockReference(Point3d.Origin, btr.ObjectId);
+                    ((BlockTableRecord)tr.GetObject(bt[space], OpenMode.ForWrite)).AppendEntity(br);
+                    tr.AddNewlyCreatedDBObject(br, true);
+                }
+                tr.Commit();
+            }
         }
     }
 }
