@@ -150,6 +150,8 @@ namespace blockTools
                     tr.GetObject(DB.LayoutDictionaryId, OpenMode.ForRead);
                 foreach (DBDictionaryEntry entry in layoutDict) {
                     Layout layout = (Layout)tr.GetObject(entry.Value, OpenMode.ForRead);
+                    if (onlyMS && !layout.ModelType)
+                        continue;
                     BlockTableRecord btr = (BlockTableRecord)tr.GetObject(layout.BlockTableRecordId, OpenMode.ForRead, false);
                     foreach (ObjectId id in btr) {
                         BlockReference br = tr.GetObject(id, OpenMode.ForRead) as BlockReference;

@@ -34,6 +34,17 @@ namespace Program.Tests.blockTools
             }
         }
 
+        // Asked for model space only, the references in a paper space layout are left out.
+        [Fact]
+        public void GetAllBlockReferenceNames_OnlyModelSpace_LeavesOutPaperSpace()
+        {
+            using (var db = new Database(true, true))
+            {
+                AddBlocks(db, ("A", BlockTableRecord.ModelSpace), ("P", BlockTableRecord.PaperSpace));
+                Assert.Equal(new[] { "A" }, global::blockTools.Methods.getAllBlockReferenceNames(db, true, false, null));
+            }
+        }
+
         // A block of the database given is renamed there, to a name that database does not hold yet.
         [Fact]
         public void RenameBlockTableRecord_RenamesInTheDatabaseGiven()
