@@ -17,11 +17,16 @@ namespace blockTools
             bool sorted
         )
         {
-            BlockTableRecord [] innerBlocks = allBlockTableRecords();
-            string[] result = new string[innerBlocks.Length];
-            for(int i=0; i<innerBlocks.Length; i++)
-            {
-                result[i] = innerBlocks[i].Name;
+            Database DB = Application.DocumentManager.MdiActiveDocument.Database;
+            string[] result;
+            using (Transaction tr = DB.TransactionManager.StartTransaction()) {
+                BlockTableRecord [] innerBlocks = allBlockTableRecords();
+                result = new string[innerBlocks.Length];
+                for(int i=0; i<innerBlocks.Length; i++)
+                {
+                    result[i] = innerBlocks[i].Name;
+                }
+                tr.Commit();
             }
             if (sorted)
                 Array.Sort(result);
@@ -48,15 +53,18 @@ namespace blockTools
             else
                 DB = db;
 
-            BlockTableRecord [] innerBlocks = allBlockTableRecords(DB);
             string[] result = new string[0];
-            for(int i=0; i<innerBlocks.Length; i++)
-            {
-                if(innerBlocks[i].IsLayout == false &&
-                    innerBlocks[i].Name != "*ModelSpace*"){
-                    result = (string[])Common.Methods.ResizeArray(result, result.Length + 1);
-                    result[result.Length - 1] = innerBlocks[i].Name;
+            using (Transaction tr = DB.TransactionManager.StartTransaction()) {
+                BlockTableRecord [] innerBlocks = allBlockTableRecords(DB);
+                for(int i=0; i<innerBlocks.Length; i++)
+                {
+                    if(innerBlocks[i].IsLayout == false &&
+                        innerBlocks[i].Name != "*ModelSpace*"){
+                        result = (string[])Common.Methods.ResizeArray(result, result.Length + 1);
+                        result[result.Length - 1] = innerBlocks[i].Name;
+                    }
                 }
+                tr.Commit();
             }
             if (sorted)
                 Array.Sort(result);

@@ -27,15 +27,18 @@ namespace blockTools {
             }
 
             int count = 0;
-            foreach (BlockTableRecord btr in Methods.allBlockTableRecords(acCurDb)) {
-                if (btr.IsLayout || btr.IsAnonymous || btr.IsFromExternalReference || btr.IsDependent)
-                    continue;
-                string fileName = Path.Combine(pr.StringResult, btr.Name + ".dwg");
-                using (Database wdb = acCurDb.Wblock(btr.ObjectId)) {
-                    wdb.SaveAs(fileName, DwgVersion.Current);
+            using (Transaction tr = acCurDb.TransactionManager.StartTransaction()) {
+                foreach (BlockTableRecord btr in Methods.allBlockTableRecords(acCurDb)) {
+                    if (btr.IsLayout || btr.IsAnonymous || btr.IsFromExternalReference || btr.IsDependent)
+                        continue;
+                    string fileName = Path.Combine(pr.StringResult, btr.Name + ".dwg");
+                    using (Database wdb = acCurDb.Wblock(btr.ObjectId)) {
+                        wdb.SaveAs(fileName, DwgVersion.Current);
+                    }
+                    acDocEd.WriteMessage("\n" + fileName);
+                    count++;
                 }
-                acDocEd.WriteMessage("\n" + fileName);
-                count++;
+                tr.Commit();
             }
             acDocEd.WriteMessage("\n{0} block(s) written.\n", count);
         }
