@@ -310,22 +310,25 @@ namespace blockTools
         {
             int iResult = 0;
             Database DB = Application.DocumentManager.MdiActiveDocument.Database;
-            BlockTableRecord[] btrs =
-                allBlockTableRecords(DB);
-            string[] attKeys = new string[0];
+            using (Transaction tr = DB.TransactionManager.StartTransaction()) {
+                BlockTableRecord[] btrs =
+                    allBlockTableRecords(DB);
+                string[] attKeys = new string[0];
 
-            for(int i=0; i<btrs.Length; i++)
-            {
-                if(btrs[i].IsLayout == false)
+                for(int i=0; i<btrs.Length; i++)
                 {
-                    if(btrs[i].Name==blockName)
+                    if(btrs[i].IsLayout == false)
                     {
-                        foreach(ObjectId entId in btrs[i])
+                        if(btrs[i].Name==blockName)
                         {
-                            iResult ++;
+                            foreach(ObjectId entId in btrs[i])
+                            {
+                                iResult ++;
+                            }
                         }
                     }
                 }
+                tr.Commit();
             }
             return iResult;
 
