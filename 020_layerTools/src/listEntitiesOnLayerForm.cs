@@ -180,7 +180,7 @@ namespace layerTools
                 foreach (string layerName in lstBxLayers.SelectedItems)
                 {
                     string layerNameTrimmed;
-                    if (layerName.Contains("(")) layerNameTrimmed= layerName.Substring(0, layerName.IndexOf("(") - 2);
+                    if (layerName.Contains("  (Entities: ")) layerNameTrimmed= layerName.Substring(0, layerName.LastIndexOf("  (Entities: "));
                     else layerNameTrimmed = layerName;
 
                     try
@@ -245,7 +245,7 @@ namespace layerTools
             foreach (string layerName in lstBxLayers.SelectedItems)
             {
                 string layerNameTrimmed;
-                if (layerName.Contains("(")) layerNameTrimmed = layerName.Substring(0, layerName.IndexOf("(") - 2);
+                if (layerName.Contains("  (Entities: ")) layerNameTrimmed = layerName.Substring(0, layerName.LastIndexOf("  (Entities: "));
                 else layerNameTrimmed=layerName;
                 layersSelected += layerNameTrimmed;
                 if (i < lstBxLayers.SelectedItems.Count) layersSelected += ",";
@@ -269,8 +269,8 @@ namespace layerTools
             string saveText = lstBxLayers.Text;
 
             string layerName = null;
-            if (saveText.Contains("("))
-                layerName = saveText.Substring(0, saveText.IndexOf("(") - 2);
+            if (saveText.Contains("  (Entities: "))
+                layerName = saveText.Substring(0, saveText.LastIndexOf("  (Entities: "));
             else layerName = saveText;
 
             merge.StartPosition = FormStartPosition.CenterParent;
@@ -314,11 +314,11 @@ namespace layerTools
             {
                 layerSelected = LayerName;
                 string layerNameTrimmed;
-                if (layerSelected.Contains("("))
+                if (layerSelected.Contains("  (Entities: "))
                 {
-                    layerNameTrimmed = layerSelected.Substring(0, layerSelected.IndexOf("(") - 2);
+                    layerNameTrimmed = layerSelected.Substring(0, layerSelected.LastIndexOf("  (Entities: "));
 
-                    int indexStart = layerSelected.IndexOf("(") + 11;
+                    int indexStart = layerSelected.LastIndexOf("  (Entities: ") + 13;
                     int indexEnd = layerSelected.IndexOf(",");
                     string countStr = layerSelected.Substring(indexStart, indexEnd - indexStart);
                     count = System.Convert.ToInt32(countStr);
@@ -335,10 +335,10 @@ namespace layerTools
             tt.SetToolTip(lstBxLayers, "");
             string[] blkNames = new string[0];
             string layerName = null;
-            if (lstBxLayers.Text.Contains("("))
+            if (lstBxLayers.Text.Contains("  (Entities: "))
             {
                 string saveText = lstBxLayers.Text;
-                layerName = saveText.Substring(0, saveText.IndexOf("(") - 2);
+                layerName = saveText.Substring(0, saveText.LastIndexOf("  (Entities: "));
                 blkNames = listBlocksWithThisLayer(layerName);
             }
             else

@@ -53,6 +53,22 @@ namespace Program.Tests.layerTools
             Assert.Contains("LINE Layer: \"WALLS\"", output);
         }
 
+        // A layer name with its own parentheses is taken back whole from the list with counts.
+        [Fact]
+        public void ListEntitiesOnLayer_TakesBackLayerNamesWithParentheses()
+        {
+            string plugin = typeof(global::layerTools.Methods).Assembly.Location;
+            string dwg = Acad.Drawing(out string[] h, (Acad.Line(0, 0, 1, 1), "(A)"), (Acad.Line(2, 2, 3, 3), "B(1)"));
+            Registry.CurrentUser.DeleteSubKeyTree(global::layerTools.ListEntitiesOnLayer.regFolder, false);
+            Acad.Run(dwg, "NETLOAD", plugin, "listEntitiesOnLayer", "set chkBxEntityCount true", "set chkBxLayerOn true", "set rdBtnNothing true",
+                "set lstBxLayers (A)  (Entities: 1, Blocks: 1)", "click btnMerge", "set lstBxMergeTo B(1)  (Entities: 1, Blocks: 1)", "click btnOK", "click btnOK");
+            Assert.Equal("B(1)", Acad.Get<Line>(h[0]).Layer);
+            Registry.CurrentUser.DeleteSubKeyTree(global::layerTools.ListEntitiesOnLayer.regFolder, false);
+            Acad.Run(dwg, "NETLOAD", plugin, "listEntitiesOnLayer", "set chkBxEntityCount true", "set rdBtnErase true", "set lstBxLayers B(1)  (Entities: 1, Blocks: 1)", "click btnOK");
+            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            Assert.True(db.GetObjectId(false, new Handle(System.Convert.ToInt64(h[1], 16)), 0).IsErased);
+        }
+
         // A name already in use is refused and asked for again.
         [Fact]
         public void TestCreateLayer_AsksAgainAfterAnExistingName()
