@@ -1086,7 +1086,7 @@ namespace prideRa
 
                         BlockTableRecord newBTR3d = new BlockTableRecord();
 
-                        objec3d = attId.ToArray();
+                        objec3d = attId.Skip(objec2d?.Length ?? 0).ToArray();
 
                         if (!bt.Has(blockName3d))
                         {

@@ -76,6 +76,42 @@ namespace prideRa.Tests
                 PrideRaHost.Run(null, new[] { behind, "prideRaBehindTheCheck", "Convert2DTo3D.Converting2DTo3D", "" }.Concat(pick).ToArray()));
         }
 
+        // A multi-graphic part (symbols MG2 in 2D, MG3 in 3D, as the catalog's part XML lists them) placed by InsBlk: returns the
+        // names of the blocks that each block definition of the drawing references.
+        static System.Collections.Generic.Dictionary<string, string[]> PlaceMultiGraphic(string dir, string placement, int times)
+        {
+            string mg = Path.Combine(dir, "mg");
+            Directory.CreateDirectory(mg);
+            File.Copy(Path.Combine(dir, "1", "Symbols", "2D", "NSAMF1FP.dxf"), Path.Combine(mg, "MG2.dxf"), true);
+            File.Copy(Path.Combine(dir, "1", "Symbols", "3D", "NSAMF1FP.dxf"), Path.Combine(mg, "MG3.dxf"), true);
+            CatalogPaletteControl.psPlacementOptionsValue = placement;
+            (CatalogPaletteControl.EnterpriseCode, CatalogPaletteControl.CatalogCode, CatalogPaletteControl.PartNumber) = ("ACM", "TST", "MG-1");
+            (CatalogPaletteControl.mgSymbol2D, CatalogPaletteControl.mgSymbol3D) = (new[] { "MG2" }, new[] { "MG3" });
+            CatalogPaletteControl.mgBlockPath2D = CatalogPaletteControl.mgBlockPath3D = mg;
+            CatalogPaletteControl.optionsMG = "F1";
+            object info = typeof(Commands).Assembly.GetType("prideRa.ReadXML").GetField("blockInfoXML").GetValue(null);
+            info.GetType().GetProperty("MultiGraphicInformationMGType").SetValue(info, "1");
+            Utils.AddCommand("prideRa tests", "MG-PLACE", "MG-PLACE", CommandFlags.Modal, () =>
+            {
+                CatalogPaletteControl.mgBlocksData2D.Add(new CatalogPaletteControl.BlockData { BlockName = "MG2.dxf" });
+                CatalogPaletteControl.mgBlocksData3D.Add(new CatalogPaletteControl.BlockData { BlockName = "MG3.dxf" });
+                Commands.InsertBlock();
+            });
+            try { PrideRaHost.Run(null, Enumerable.Range(0, times).SelectMany(i => new[] { "MG-PLACE", "10," + (10 + 50 * i), "", "" }).ToArray()); }
+            finally { CatalogPaletteControl.mgSymbol2D = CatalogPaletteControl.mgSymbol3D = new string[0]; }
+            Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+                return ((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead)).Cast<ObjectId>().Select(id => (BlockTableRecord)tr.GetObject(id, OpenMode.ForRead))
+                    .ToDictionary(b => b.Name, b => b.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead)).OfType<BlockReference>().Select(r => r.Name).ToArray());
+        }
+
+        // Placed 2D3D, the 3D block of a multi-graphic part takes none of the 2D symbols.
+        [Fact]
+        public void AMultiGraphicPart2D3DKeepsIts2DSymbolsOutOfIts3DBlock()
+        {
+            Assert.DoesNotContain("MG2.dxf", PlaceMultiGraphic(dir, "2D3D", 1)["MG3.dxf"]);
+        }
+
         // Job 4, PN: the part-number dialog (what PN opens past the check) searches the catalog; the part found is placed.
         [Fact]
         public void PnPlacesThePartNumberTyped()
