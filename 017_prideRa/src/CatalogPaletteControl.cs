@@ -708,13 +708,13 @@ namespace prideRa
                         ObjectIdCollection idCol = new ObjectIdCollection(objId);
                         IdMapping mapping = new IdMapping();
                         db.DeepCloneObjects(idCol, newBlockDefId, mapping, false);
+                    }
 
-                        //Erase dxf block
-                        foreach (ObjectId erId in objId)
-                        {
-                            Entity entity = erId.GetObject(OpenMode.ForWrite, false) as Entity;
-                            entity.Erase();
-                        }
+                    //Erase dxf block
+                    foreach (ObjectId erId in objId)
+                    {
+                        Entity entity = erId.GetObject(OpenMode.ForWrite, false) as Entity;
+                        entity.Erase();
                     }
                     tr.Commit();
 
@@ -1185,7 +1185,7 @@ namespace prideRa
 
                     if (psCommon.registry.isPsPlacementOption3D(psPlacementOptionsValue) || psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue))
                     {
-                        if (bt.Has(blockName3d))
+                        if (bt.Has(blockName3d) && !bt.Has(newBlockName))
                         {
 
                             btrBlockName3d = (BlockTableRecord)tr.GetObject(bt[blockName3d], OpenMode.ForRead);
@@ -1214,7 +1214,7 @@ namespace prideRa
                         }
                     }
 
-                    if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue))
+                    if (psCommon.registry.isPsPlacementOption2D3D(psPlacementOptionsValue) && !bt.Has(newBlockName))
                     {
                         BlockTableRecord brNew = new BlockTableRecord();
                         brNew.Name = newBlockName;

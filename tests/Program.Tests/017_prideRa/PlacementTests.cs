@@ -112,6 +112,15 @@ namespace prideRa.Tests
             Assert.DoesNotContain("MG2.dxf", PlaceMultiGraphic(dir, "2D3D", 1)["MG3.dxf"]);
         }
 
+        // A multi-graphic part placed a second time, its combined block already in the drawing, leaves none of its symbols'
+        // references that were inserted to combine it (placed 2D or 2D3D): model space holds the two parts only.
+        [Fact]
+        public void AMultiGraphicPartPlacedTwiceLeavesNoSymbolReferences()
+        {
+            Assert.Equal(new[] { "ACM_TST_MG-1_F1", "ACM_TST_MG-1_F1" }, PlaceMultiGraphic(dir, "2D", 2)["*Model_Space"]);
+            Assert.Equal(new[] { "ACM_TST_MG-1_F1_-2D3D", "ACM_TST_MG-1_F1_-2D3D" }, PlaceMultiGraphic(dir, "2D3D", 2)["*Model_Space"]);
+        }
+
         // Job 4, PN: the part-number dialog (what PN opens past the check) searches the catalog; the part found is placed.
         [Fact]
         public void PnPlacesThePartNumberTyped()
