@@ -52,6 +52,7 @@ namespace prideRa
 
         public static void outPnMethod(string sMFG, string sPN, string sCat, double x, double y, double z, double angle)
         {
+            tag1 = tag2 = tag3 = tag4 = tag5 = opt = "";
             if (!(string.IsNullOrEmpty(sPN)) && !(string.IsNullOrEmpty(sCat)))
             {
                 Point3d point = new Point3d(x, y, z);

@@ -240,6 +240,23 @@ namespace prideRa.Tests
                 Assert.DoesNotContain(before, list.Substring(third));
         }
 
+        // A ZXFLOAD after a SIFTODWG writes none of the .sif file's tags or options onto its parts.
+        [Fact]
+        public void ZxfLoadAfterSifToDwgTakesNoneOfItsTags()
+        {
+            string sif = Path.Combine(dir, "tagged.sif"), zxf = Path.Combine(dir, "untagged.zxf");
+            File.WriteAllLines(sif, new[] { "PN=NSAMF1FP", "MC=TST", "QT=2", "TG=B2", "ON=F1" });
+            File.WriteAllLines(zxf, new[] { "base NSAMF1FP", "mc TST", "pos 10 20 0", "orient 90", "end", "base NSAMF1FP", "mc TST", "pos 200 0 0", "orient 0", "end" });
+            outPN.lstBlockReferences.Clear();
+            Utils.AddCommand("prideRa tests", "SIFTODWG-PASSED", "SIFTODWG-PASSED", CommandFlags.Modal, () => new SifToDWG().ShowDialog());
+            Utils.AddCommand("prideRa tests", "ZXFLOAD-PASSED", "ZXFLOAD-PASSED", CommandFlags.Modal, () => new zxfPnForm().ShowDialog());
+            PrideRaHost.Run(null, "SIFTODWG-PASSED", "click btnBrowse", "file " + sif, "set chkIncludeQty True", "set cmbDistance 100", "click btnOK", "5,5", "close");
+            string list = PrideRaHost.Run(null, "ZXFLOAD-PASSED", "click btnOpenFile", "file " + zxf, "click btnOK", "", "LIST", "all");
+            Assert.Contains("Tag: DESCRIP   Value: Stool", list);
+            Assert.DoesNotContain("Value: B2", list);
+            Assert.DoesNotContain("\\F1\\", list);
+        }
+
         // SIFTODWG reads the file to its last line: a one-part file ending with its quantity places the part that many times.
         [Fact]
         public void SifToDwgReadsTheLastLine()
