@@ -183,6 +183,7 @@ namespace prideRa
 
         private void btnSave_Click(object sender, EventArgs e)
         {
+            if (ds == null) { Close(); return; } //no selection was made: nothing to save
 
             cmb = new SQLiteCommandBuilder(adapter); //make a reference for the builder
 

@@ -347,6 +347,13 @@ namespace prideRa.EditTests
             Assert.DoesNotContain("Exception", output);
         }
 
+        // DXD whose selection is cancelled shows an empty grid; its Save closes it without an error.
+        [Fact]
+        public void DxdCancelledThenSavedClosesQuietly()
+        {
+            Assert.DoesNotContain("Exception", Run(null, "DXD", "(command)", "click btnSave"));
+        }
+
         // oemPn stops at the licence check from the host. Past it, its dialog asks of a part number that is not in the
         // catalog whether to search with a wild card; answered No, the dialog stays, and its Cancel places nothing.
         [Fact]
