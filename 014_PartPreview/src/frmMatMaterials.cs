@@ -534,6 +534,8 @@ namespace PartPreview
                     this.page_offset = 0;
                     page = 0;
                     pages = 0;
+                    btnNext.Enabled = false;
+                    btnBack.Enabled = false;
                     this.Cursor = Cursors.Default;
                     this.imgMat.Images.Clear();
                     this.lvwMats.Clear();

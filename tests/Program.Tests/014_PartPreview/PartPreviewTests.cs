@@ -192,6 +192,40 @@ namespace PartPreview.Tests
             Assert.Equal(picked, Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
         }
 
+        // Job 2: a search that finds nothing leaves no next page.
+        [Fact]
+        public void MaterialBrowserWithNothingToShowHasNoNextPage()
+        {
+            string data = Path.Combine(Dir, "data2"), old = PMPointer.GetDataPath();
+            foreach (var ent in new[] { "ACME", "BARE" })
+            {
+                Directory.CreateDirectory(Path.Combine(data, ent, "Swatches"));
+                File.WriteAllText(Path.Combine(data, ent, "manifest.xml"), "<enterprise><name>" + ent + "</name><data><swatches/></data></enterprise>");
+            }
+            File.WriteAllText(Path.Combine(data, "BARE", "Swatches", "notes.txt"), "");
+            using (var bmp = new Bitmap(4, 4))
+                for (int i = 0; i < 60; i++) bmp.Save(Path.Combine(data, "ACME", "Swatches", "Fabric" + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+            var seen = new List<bool>();
+            PMPointer.SaveDataPath(data);
+            try
+            {
+                Open();
+                PointAtBlock();
+                Answer<frmMatMaterials>(f =>
+                {
+                    Get<ComboBox>(f, "ComboBox1").Text = "50";
+                    Get<ListBox>(f, "lstEnts").SelectedIndex = 2;
+                    Get<TextBox>(f, "txtSearch").Text = "Zzz";
+                    Call(f, "TextBox1_KeyUp", null, null);
+                    seen.Add(Get<Button>(f, "btnNext").Enabled);
+                    f.Close();
+                }, f => Get<ListBox>(f, "lstEnts").Items.Count == 4);
+                Item("ToolStripMenuItem1").PerformClick(); // Set Material
+            }
+            finally { PMPointer.SaveDataPath(old); }
+            Assert.Equal(new[] { false }, seen);
+        }
+
         // Rule: with Use Generic Materials on, a material file named like a preset gives the preset (no texture; Chrome reflects).
         [Fact]
         public void GenericMaterialsOptionTakesThePreset()
