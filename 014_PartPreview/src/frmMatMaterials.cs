@@ -716,7 +716,7 @@ namespace PartPreview
                 lblItems.Text = String.Format("Items: {0}", this.lvwMats.Items.Count);
                 lblTotalItems.Text = String.Format("Total Items: {0}", dt.Rows.Count);
                 lblPages.Text = String.Format("Page: {0} of {1}", page, pages);
-                if (page == pages)
+                if (page >= pages)
                 {
                     btnNext.Enabled = false;
                 }
@@ -805,7 +805,7 @@ namespace PartPreview
                 lblItems.Text = String.Format("Items: {0}", this.lvwMats.Items.Count);
                 lblTotalItems.Text = String.Format("Total Items: {0}", search_filepaths.Length);
                 lblPages.Text = String.Format("Page: {0} of {1}", page, pages);
-                if (page == pages)
+                if (page >= pages)
                 {
                     btnNext.Enabled = false;
                 }

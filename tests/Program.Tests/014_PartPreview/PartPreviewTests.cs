@@ -192,7 +192,7 @@ namespace PartPreview.Tests
             Assert.Equal(picked, Assert.IsType<Mesh>(Assert.Single(seat)).MaterialName);
         }
 
-        // Job 2: a search that finds nothing leaves no next page.
+        // Job 2: a search that finds nothing, a page size picked then, and a company folder without swatches leave no next page.
         [Fact]
         public void MaterialBrowserWithNothingToShowHasNoNextPage()
         {
@@ -218,12 +218,17 @@ namespace PartPreview.Tests
                     Get<TextBox>(f, "txtSearch").Text = "Zzz";
                     Call(f, "TextBox1_KeyUp", null, null);
                     seen.Add(Get<Button>(f, "btnNext").Enabled);
+                    Call(f, "ComboBox1_SelectionChangeCommitted", null, null);
+                    seen.Add(Get<Button>(f, "btnNext").Enabled);
+                    Answer<Mitavan.Lib.UI.frmLogger>(l => l.Close()); // "Files missing in" BARE's swatches
+                    Get<ListBox>(f, "lstEnts").SelectedIndex = 3;
+                    seen.Add(Get<Button>(f, "btnNext").Enabled);
                     f.Close();
                 }, f => Get<ListBox>(f, "lstEnts").Items.Count == 4);
                 Item("ToolStripMenuItem1").PerformClick(); // Set Material
             }
             finally { PMPointer.SaveDataPath(old); }
-            Assert.Equal(new[] { false }, seen);
+            Assert.Equal(new[] { false, false, false }, seen);
         }
 
         // Rule: with Use Generic Materials on, a material file named like a preset gives the preset (no texture; Chrome reflects).
