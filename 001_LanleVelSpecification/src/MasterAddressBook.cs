@@ -2160,7 +2160,7 @@ namespace LanleVel.Specification
                 using (SQLiteConnection conn = new SQLiteConnection(ConnectionString, true))
                 {
                     conn.Open();
-                    string whereString = "LIKE '%' || @profile || '%' ";
+                    string whereString = "= @profile ";
 
                     string deleteCustomSIF = "DELETE FROM CUSTOMSIFCODES WHERE Profile " + whereString + " ;";
 
@@ -2185,7 +2185,7 @@ namespace LanleVel.Specification
                 using (SQLiteConnection conn = new SQLiteConnection(ConnectionString, true))
                 {
                     conn.Open();
-                    string whereString = "LIKE '%' || @company || '%' ";
+                    string whereString = "= @company ";
 
                     string deleteCompany = "DELETE FROM COMPANY WHERE COMPANY " + whereString + " ;";
 
@@ -2756,7 +2756,13 @@ namespace LanleVel.Specification
         public DataRow[] searchRow(string searchstring)
         {
             DataTable dt = new DataTable();
-            DataRow[] findRow = dt.Select("select * from COMPANY where COMPANY.company like  '%'" + searchstring + "'%';");
+            using (SQLiteConnection conn = new SQLiteConnection(ConnectionString, true))
+            using (SQLiteDataAdapter adapter = new SQLiteDataAdapter("select * from COMPANY where COMPANY.company like '%' || @company || '%';", conn))
+            {
+                adapter.SelectCommand.Parameters.AddWithValue("@company", searchstring);
+                adapter.Fill(dt);
+            }
+            DataRow[] findRow = dt.Select();
             return findRow;
 
         }

@@ -17,11 +17,16 @@ namespace blockTools
             bool sorted
         )
         {
-            BlockTableRecord [] innerBlocks = allBlockTableRecords();
-            string[] result = new string[innerBlocks.Length];
-            for(int i=0; i<innerBlocks.Length; i++)
-            {
-                result[i] = innerBlocks[i].Name;
+            Database DB = Application.DocumentManager.MdiActiveDocument.Database;
+            string[] result;
+            using (Transaction tr = DB.TransactionManager.StartTransaction()) {
+                BlockTableRecord [] innerBlocks = allBlockTableRecords();
+                result = new string[innerBlocks.Length];
+                for(int i=0; i<innerBlocks.Length; i++)
+                {
+                    result[i] = innerBlocks[i].Name;
+                }
+                tr.Commit();
             }
             if (sorted)
                 Array.Sort(result);
@@ -48,15 +53,18 @@ namespace blockTools
             else
                 DB = db;
 
-            BlockTableRecord [] innerBlocks = allBlockTableRecords(DB);
             string[] result = new string[0];
-            for(int i=0; i<innerBlocks.Length; i++)
-            {
-                if(innerBlocks[i].IsLayout == false &&
-                    innerBlocks[i].Name != "*ModelSpace*"){
-                    result = (string[])Common.Methods.ResizeArray(result, result.Length + 1);
-                    result[result.Length - 1] = innerBlocks[i].Name;
+            using (Transaction tr = DB.TransactionManager.StartTransaction()) {
+                BlockTableRecord [] innerBlocks = allBlockTableRecords(DB);
+                for(int i=0; i<innerBlocks.Length; i++)
+                {
+                    if(innerBlocks[i].IsLayout == false &&
+                        innerBlocks[i].Name != "*ModelSpace*"){
+                        result = (string[])Common.Methods.ResizeArray(result, result.Length + 1);
+                        result[result.Length - 1] = innerBlocks[i].Name;
+                    }
                 }
+                tr.Commit();
             }
             if (sorted)
                 Array.Sort(result);
@@ -150,6 +158,8 @@ namespace blockTools
                     tr.GetObject(DB.LayoutDictionaryId, OpenMode.ForRead);
                 foreach (DBDictionaryEntry entry in layoutDict) {
                     Layout layout = (Layout)tr.GetObject(entry.Value, OpenMode.ForRead);
+                    if (onlyMS && !layout.ModelType)
+                        continue;
                     BlockTableRecord btr = (BlockTableRecord)tr.GetObject(layout.BlockTableRecordId, OpenMode.ForRead, false);
                     foreach (ObjectId id in btr) {
                         BlockReference br = tr.GetObject(id, OpenMode.ForRead) as BlockReference;
@@ -300,22 +310,25 @@ namespace blockTools
         {
             int iResult = 0;
             Database DB = Application.DocumentManager.MdiActiveDocument.Database;
-            BlockTableRecord[] btrs =
-                allBlockTableRecords(DB);
-            string[] attKeys = new string[0];
+            using (Transaction tr = DB.TransactionManager.StartTransaction()) {
+                BlockTableRecord[] btrs =
+                    allBlockTableRecords(DB);
+                string[] attKeys = new string[0];
 
-            for(int i=0; i<btrs.Length; i++)
-            {
-                if(btrs[i].IsLayout == false)
+                for(int i=0; i<btrs.Length; i++)
                 {
-                    if(btrs[i].Name==blockName)
+                    if(btrs[i].IsLayout == false)
                     {
-                        foreach(ObjectId entId in btrs[i])
+                        if(btrs[i].Name==blockName)
                         {
-                            iResult ++;
+                            foreach(ObjectId entId in btrs[i])
+                            {
+                                iResult ++;
+                            }
                         }
                     }
                 }
+                tr.Commit();
             }
             return iResult;
 
@@ -670,6 +683,8 @@ namespace blockTools
                                     BlockTable tempBt =
                                         tempDB.BlockTableId.GetObject(OpenMode.ForRead)
                                         as BlockTable;
+                                    if(!tempBt.Has(blockName))
+                                        return ObjectId.Null;
                                     BlockTableRecord tempBtr =
                                         tempTr.GetObject(tempBt[blockName],
                                             OpenMode.ForRead)
@@ -815,7 +830,7 @@ namespace blockTools
             string newBlockName,
             Database db
         ){
-            if(existBlock(blockName))
+            if(getBlockTableRecordId(blockName, db) != ObjectId.Null)
             {
                 string newName=null;
                 if(valid.str(newBlockName))
@@ -828,7 +843,7 @@ namespace blockTools
                             i.ToString());
                         i++;
                     }
-                    while(existBlock(newName));
+                    while(getBlockTableRecordId(newName, db) != ObjectId.Null);
 
                 }
 

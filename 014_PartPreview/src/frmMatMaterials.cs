@@ -534,6 +534,8 @@ namespace PartPreview
                     this.page_offset = 0;
                     page = 0;
                     pages = 0;
+                    btnNext.Enabled = false;
+                    btnBack.Enabled = false;
                     this.Cursor = Cursors.Default;
                     this.imgMat.Images.Clear();
                     this.lvwMats.Clear();
@@ -714,7 +716,7 @@ namespace PartPreview
                 lblItems.Text = String.Format("Items: {0}", this.lvwMats.Items.Count);
                 lblTotalItems.Text = String.Format("Total Items: {0}", dt.Rows.Count);
                 lblPages.Text = String.Format("Page: {0} of {1}", page, pages);
-                if (page == pages)
+                if (page >= pages)
                 {
                     btnNext.Enabled = false;
                 }
@@ -803,7 +805,7 @@ namespace PartPreview
                 lblItems.Text = String.Format("Items: {0}", this.lvwMats.Items.Count);
                 lblTotalItems.Text = String.Format("Total Items: {0}", search_filepaths.Length);
                 lblPages.Text = String.Format("Page: {0} of {1}", page, pages);
-                if (page == pages)
+                if (page >= pages)
                 {
                     btnNext.Enabled = false;
                 }

@@ -51,6 +51,34 @@ namespace LanleVelSpecification.Tests
         }
 
         [Fact]
+        public void DeleteCompanyDeletesOnlyThatCompany()
+        {
+            var book = new MasterAddressBook(NewFolder(), "Address.db");
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Acme" });
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Acme Corp" });
+            book.DeleteCompany("Acme");
+            Assert.Equal(new[] { "Acme Corp" }, book.GetAllCompanyInfo(book.ConnectionString).Select(c => c.Company));
+        }
+
+        [Fact]
+        public void DeleteCustomProfileKeepsProfilesContainingItsName()
+        {
+            var book = new MasterAddressBook(NewFolder(), "Address.db");
+            book.InsertCustomSIFCodes(new CustomSIFCodes { Profile = "Spec" });
+            book.DeleteCustomProfile("Spec");
+            Assert.Equal(new[] { "ProjectSpec" }, book.GetCustomSIFProfileName());
+        }
+
+        [Fact]
+        public void SearchRowFindsTheMatchingCompanies()
+        {
+            var book = new MasterAddressBook(NewFolder(), "Address.db");
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Acme Corp" });
+            book.InsertCompanyAddressSQLite(new CompanyInformation { Company = "Beta Inc" });
+            Assert.Equal(new[] { "Acme Corp" }, book.searchRow("Acme").Select(r => (string)r["COMPANY"]));
+        }
+
+        [Fact]
         public void CifImportKeepsApostrophesAsWritten()
         {
             var dir = NewFolder();

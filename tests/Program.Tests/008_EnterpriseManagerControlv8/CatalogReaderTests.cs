@@ -330,6 +330,35 @@ namespace Program.Tests.EnterpriseManagerControl
             Assert.Equal(new[] { "TC-200" }, Find<ComboBox>("partSearchBox").Items.Cast<string>());
         }
     
+        // A found part of a Haworth catalog (PROGRAM_ID 2) carries its program and catalog type.
+        [Fact]
+        public void Found_part_carries_the_catalog_type_of_its_program()
+        {
+            CatalogData.Run(Path.Combine(dir, "1", "Catalogs", "10.db"), "CATALOG_DB_PASSWORD", "UPDATE CAT_INFO SET PROGRAM_ID = 2;");
+            control.SearchByPart();
+            Search(control, "TC-100");
+            CatalogInformation found = ((ManufactureInformation)Find<ListView>("partlistView").Items[0].Tag).CatalogInfo;
+            Assert.Equal((2L, "HAWORTH"), (found.ProgramId, found.CatType));
+        }
+
+        // The options of an option table, as id:code:sub code:description:table:swatch.
+        [Fact]
+        public void GetOptions_lists_the_options_of_the_table()
+        {
+            Assert.Equal(new[] { "1:F1::Blue fabric:FAB:", "2:F2::Red leather:FAB:" }, new CatalogDatabaseManager(0).GetOptions("FAB", 10));
+        }
+
+        // A search result maps onto the line: enterprise and catalog ids, catalog code and version.
+        [Fact]
+        public void MapMfgInformationFromSearch_takes_the_ids_of_the_found_part()
+        {
+            control.SearchByPart();
+            var db = new CatalogDatabaseManager(0);
+            var line = new ManufactureInformation();
+            db.MapMfgInformationFromSearch(ref line, db.SearchForParts(Line("TC-100"), ""));
+            Assert.Equal((1UL, 10UL, "CH", "1.0.0"), (line.ID, line.CatalogInfo.ID, line.CatalogInfo.Code, line.CatalogInfo.Version));
+        }
+
         // Job 7: prideRa prices a line it holds (part and options given): the hidden options dialog prices it, notifies and closes by itself.
         [Fact]
         public void PriceLine_prices_the_part_with_its_options()

@@ -127,6 +127,14 @@ namespace dordeLin.Tests
             Assert.Empty(Entities());
         }
 
+        // The start point prompt cancelled: the distance input goes back to its distance-only form.
+        [Fact]
+        public void DrawWallsCancelledAtTheStartPointResetsTheDistanceInput()
+        {
+            Run(null, "psDrawWalls", "set cmbbxWidth 4.5", "click btnApply", "(command)");
+            Assert.False(nordeTix.DistanceInput.bDistanceInputForm);
+        }
+
         // The wall layer saved by Set Layers names a linetype that neither the drawing nor acad.lin holds: psDrawWalls says
         // so, asks for a linetype file in AutoCAD's open-file dialog (answered with "file PATH") and draws the walls on that
         // layer with the linetype loaded from the file.
@@ -287,6 +295,37 @@ namespace dordeLin.Tests
             LineAt(4.5, 0, 120, 0);
             LineAt(-80, -80, 0, 0);
             Assert.Single(Entities(), e => e.e is Line l && l.StartPoint.Y == -4.5 && l.EndPoint.X == 120 && Math.Abs(l.StartPoint.X - 1.864) < 1e-3);
+        }
+
+        // A side wall at a slant, drawn towards the wall it meets or away from it: each of its lines runs on to the wall line.
+        [Theory]
+        [InlineData(40, -50, 65, -5)]
+        [InlineData(65, -5, 40, -50)]
+        public void WallTrimOpenTRunsEachSideLineOnToTheWall(double x1, double y1, double x2, double y2)
+        {
+            string dwg = Drawing(out var h, W(0, 0, 100, 0, 0, 4.5), W(x1, y1, x2, y2, 5, 0));
+            Run(dwg, "psWallTrimOpenT", h[0] + " " + h[2] + " " + h[3]);
+            Assert.Equal(5, Entities().Count);
+            foreach (Line l in Entities().Where(t => t.handle == h[2] || t.handle == h[3]).Select(t => (Line)t.e))
+            {
+                Assert.Equal(0, l.Delta.CrossProduct(new Vector3d(25, 45, 0)).Length, 6);
+                Assert.Contains(new[] { l.StartPoint, l.EndPoint }, p => Math.Abs(p.Y) < 1e-6);
+            }
+        }
+
+        // The inside point prompt cancelled: the walls stay as they were, whatever point an earlier trim left.
+        [Theory]
+        [InlineData("psWallTrimClosedL")]
+        [InlineData("psWallTrimY")]
+        public void WallTrimCancelledAtTheInsidePointLeavesTheWalls(string command)
+        {
+            string dwg = Drawing(out _, W(0, 0, 100, 0, 0, -4.5), W(10, 100, 10, 10, -4.5, 0), W(60, 100, 60, 10, -4.5, 0));
+            WallTrim.insidePoint = new Point3d(50, 50, 0);
+            string output = Run(dwg, command, "all", "(command)");
+            Assert.DoesNotContain("Exception", output);
+            LineAt(0, 0, 100, 0);
+            LineAt(5.5, 100, 5.5, 10);
+            LineAt(60, 100, 60, 10);
         }
 
         [Fact]
