@@ -887,6 +887,9 @@ namespace layerTools
             }
         }
 
+        // What namesPlusCounts puts between a layer name and its counts; the forms cut a list line back to its layer name at its last occurrence.
+        public const string countsSuffix = "  (Entities: ";
+
         public static string[] namesPlusCounts(string[] layerNames, bool includeXrefLayers)
         {
             Autodesk.AutoCAD.Runtime.ProgressMeter pm = new Autodesk.AutoCAD.Runtime.ProgressMeter();
@@ -902,7 +905,7 @@ namespace layerTools
                     int entsOnLyrCount = howManyEntsOnLyr(lyrName);
                     int blocksWithThisLayerCount;
                     if (blocksWithThisLayer[0] == null) { blocksWithThisLayerCount = 0; } else { blocksWithThisLayerCount = blocksWithThisLayer.Length; }
-                    namesWithCounts[savedToListCounter] = lyrName + "  (Entities: " + entsOnLyrCount + ", Blocks: " + blocksWithThisLayerCount + ")";
+                    namesWithCounts[savedToListCounter] = lyrName + countsSuffix + entsOnLyrCount + ", Blocks: " + blocksWithThisLayerCount + ")";
                     savedToListCounter++;
                 }
                 if (layerNames.Length > 10)

@@ -180,7 +180,7 @@ namespace layerTools
                 foreach (string layerName in lstBxLayers.SelectedItems)
                 {
                     string layerNameTrimmed;
-                    if (layerName.Contains("  (Entities: ")) layerNameTrimmed= layerName.Substring(0, layerName.LastIndexOf("  (Entities: "));
+                    if (layerName.Contains(Methods.countsSuffix)) layerNameTrimmed= layerName.Substring(0, layerName.LastIndexOf(Methods.countsSuffix));
                     else layerNameTrimmed = layerName;
 
                     try
@@ -245,7 +245,7 @@ namespace layerTools
             foreach (string layerName in lstBxLayers.SelectedItems)
             {
                 string layerNameTrimmed;
-                if (layerName.Contains("  (Entities: ")) layerNameTrimmed = layerName.Substring(0, layerName.LastIndexOf("  (Entities: "));
+                if (layerName.Contains(Methods.countsSuffix)) layerNameTrimmed = layerName.Substring(0, layerName.LastIndexOf(Methods.countsSuffix));
                 else layerNameTrimmed=layerName;
                 layersSelected += layerNameTrimmed;
                 if (i < lstBxLayers.SelectedItems.Count) layersSelected += ",";
@@ -269,8 +269,8 @@ namespace layerTools
             string saveText = lstBxLayers.Text;
 
             string layerName = null;
-            if (saveText.Contains("  (Entities: "))
-                layerName = saveText.Substring(0, saveText.LastIndexOf("  (Entities: "));
+            if (saveText.Contains(Methods.countsSuffix))
+                layerName = saveText.Substring(0, saveText.LastIndexOf(Methods.countsSuffix));
             else layerName = saveText;
 
             merge.StartPosition = FormStartPosition.CenterParent;
@@ -314,11 +314,11 @@ namespace layerTools
             {
                 layerSelected = LayerName;
                 string layerNameTrimmed;
-                if (layerSelected.Contains("  (Entities: "))
+                if (layerSelected.Contains(Methods.countsSuffix))
                 {
-                    layerNameTrimmed = layerSelected.Substring(0, layerSelected.LastIndexOf("  (Entities: "));
+                    layerNameTrimmed = layerSelected.Substring(0, layerSelected.LastIndexOf(Methods.countsSuffix));
 
-                    int indexStart = layerSelected.LastIndexOf("  (Entities: ") + 13;
+                    int indexStart = layerSelected.LastIndexOf(Methods.countsSuffix) + Methods.countsSuffix.Length;
                     int indexEnd = layerSelected.IndexOf(",");
                     string countStr = layerSelected.Substring(indexStart, indexEnd - indexStart);
                     count = System.Convert.ToInt32(countStr);
@@ -335,10 +335,10 @@ namespace layerTools
             tt.SetToolTip(lstBxLayers, "");
             string[] blkNames = new string[0];
             string layerName = null;
-            if (lstBxLayers.Text.Contains("  (Entities: "))
+            if (lstBxLayers.Text.Contains(Methods.countsSuffix))
             {
                 string saveText = lstBxLayers.Text;
-                layerName = saveText.Substring(0, saveText.LastIndexOf("  (Entities: "));
+                layerName = saveText.Substring(0, saveText.LastIndexOf(Methods.countsSuffix));
                 blkNames = listBlocksWithThisLayer(layerName);
             }
             else

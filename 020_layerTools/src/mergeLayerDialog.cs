@@ -72,7 +72,7 @@ namespace layerTools
         {
             string layerName = lstBxMergeTo.Text;
             if (layerName.Length == 0) return;
-            if (layerName.Contains("  (Entities: ")) layerName = layerName.Substring(0, layerName.LastIndexOf("  (Entities: "));
+            if (layerName.Contains(Methods.countsSuffix)) layerName = layerName.Substring(0, layerName.LastIndexOf(Methods.countsSuffix));
             foreach (string layerToMerge in layersToMerge) changeBlocksEntityLayerTo(layerToMerge, layerName);
             this.DialogResult = DialogResult.OK;
             Close();
