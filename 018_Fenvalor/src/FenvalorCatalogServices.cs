@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -36,7 +35,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+				FenvalorHeader.TimeStamp = JalrelixDirectLink.HSSWebServices.TimeStamp;
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 
@@ -123,7 +122,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+				FenvalorHeader.TimeStamp = JalrelixDirectLink.HSSWebServices.TimeStamp;
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 
@@ -187,7 +186,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+				FenvalorHeader.TimeStamp = JalrelixDirectLink.HSSWebServices.TimeStamp;
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 
@@ -274,7 +273,7 @@ namespace Fenvalor
 			{
 				FenvalorHeader.ServiceName = ServiceName;
 				FenvalorWebSignRequest.CatalogServicesURL = FenvalorWebSignRequest.ServiceBaseURL + FenvalorWebSignRequest.ServiceRootURL + FenvalorHeader.ServiceName + ServiceLocation;
-				FenvalorHeader.TimeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+				FenvalorHeader.TimeStamp = JalrelixDirectLink.HSSWebServices.TimeStamp;
 				FenvalorHeader.RequestID = Guid.NewGuid().ToString();
 				FenvalorHeader.Nonce = FenvalorHeader.GetNonce();
 

@@ -48,7 +48,7 @@ namespace Fenvalor
                 string serviceRootUrl = "/v4/ServiceRoot/"; // Replace with your actual service URL
                 // UTC to whole seconds with a literal T and Z. The same string goes into both the
                 // signed message and the timestamp header, so the two cannot drift apart.
-                string timeStamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+                string timeStamp = HSSWebServices.TimeStamp;
                 // Nonce and request ID are fresh GUIDs on every call, so two calls never produce
                 // the same signed message.
                 string nonce = Guid.NewGuid().ToString();
@@ -174,7 +174,7 @@ namespace Fenvalor
         /// </summary>
         private static void AddSignature(HttpRequestMessage request, string signatureKeyBase64, string callerSystem, string callerPartner)
         {
-            var timestamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+            var timestamp = HSSWebServices.TimeStamp;
             var nonce = Guid.NewGuid().ToString();
             var requestId = Guid.NewGuid().ToString();
             var serviceName = GetHeader(request, "X-Fenvalor-ServiceName");

@@ -19,7 +19,7 @@ namespace Fenvalor
         {
             public static FenvalorHeaderResult BuildHeaders(FenvalorHeaderRequest request)
             {
-                var timestamp = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ");
+                var timestamp = JalrelixDirectLink.HSSWebServices.TimeStamp;
                 var nonce = Guid.NewGuid().ToString();
                 var requestId = Guid.NewGuid().ToString();
                 var stringToSign = $"{timestamp}|{nonce}|{requestId}|{request.ServiceName}|{request.ServiceVersion}|{request.CallerSystem}|{request.CallerPartner}|{request.ReceiverSystem}|{request.ReceiverPartner}|{""}|{""}";
