@@ -59,10 +59,9 @@ namespace Fenvalor
 				request.AddHeader("Host", FenvalorWebSignRequest.ServiceHost);
 				request.AddHeader("Cookie", FenvalorWebSignRequest.Cookie);
 
-				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
+				using var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = client.Execute(request);
-				client.Dispose();
 
 				if (response.ErrorException != null) //Exception during communication process
 				{
@@ -150,10 +149,9 @@ namespace Fenvalor
 				request.AddHeader("Cookie", FenvalorWebSignRequest.Cookie);
 				request.AddParameter("text/xml", xmlBody, ParameterType.RequestBody);
 
-				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
+				using var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = client.Execute(request);
-				client.Dispose();
 				if (response.ErrorException != null)
 				{
 					MessageBox.Show(response.ErrorException.Message + "\r\n" + response.ErrorException.ToString(), "Fenvalor Specification Process");
@@ -210,10 +208,9 @@ namespace Fenvalor
 				request.AddHeader("Host", FenvalorWebSignRequest.ServiceHost);
 				request.AddHeader("Cookie", FenvalorWebSignRequest.Cookie);
 
-				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
+				using var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = await client.ExecuteAsync(request);
-				client.Dispose();
 
 				if (response.ErrorException != null) //Exception during communication process
 				{
@@ -301,10 +298,9 @@ namespace Fenvalor
 				request.AddHeader("Cookie", FenvalorWebSignRequest.Cookie);
 				request.AddParameter("text/xml", xmlBody, ParameterType.RequestBody);
 
-				var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
+				using var client = new RestClient(FenvalorWebSignRequest.ServiceBaseURL);
 
 				var response = await client.ExecutePostAsync(request);
-				client.Dispose();
 				if (response.ErrorException != null)
 				{
 					MessageBox.Show(response.ErrorException.Message + "\r\n" + response.ErrorException.ToString(), "Fenvalor Specification Process");

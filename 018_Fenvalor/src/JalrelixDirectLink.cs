@@ -72,7 +72,7 @@ namespace Fenvalor
                 // FormatException here, and the catch below turns it into the returned message.
                 string signature = SignatureHelper.CreateSignature(signatureString, SignatureKey);
 
-                var client = new RestClient(baseUrl);
+                using var client = new RestClient(baseUrl);
                 var request = new RestRequest(serviceRootUrl + serviceName, Method.Post);
                 request.Timeout = TimeSpan.FromMilliseconds(-1);
 
@@ -93,7 +93,6 @@ namespace Fenvalor
                 request.AddStringBody(inputXmlBody, RestSharp.DataFormat.Xml);
 
                 var response = await client.ExecuteAsync(request);
-                client.Dispose();
 
                 // Content is read whatever the status code, so an error response's body comes back
                 // the same way as a successful one.
