@@ -2707,14 +2707,6 @@ namespace LanleVel.Specification
 
         }
 
-        private string ReplaceSingleQuotes(string s)
-        {
-            if (s.Contains("'"))
-                return s.Replace("'", "''");
-            else
-                return s;
-        }
-
         public List<string> SearchCompanys(string in_companyName)
         {
             List<string> companys = new List<string>();
