@@ -113,28 +113,14 @@ namespace dordeLin
 								}
 								l2.UpgradeOpen();
 								l3.UpgradeOpen();
-								if (nordeTix.Methods.arePointsEqual(l2.GetClosestPointTo(trn1, true), trn1))
-								{
-									if (l2.StartPoint.DistanceTo(trn1) < l2.EndPoint.DistanceTo(trn1))
-										l2.StartPoint = trn1;
-									else
-										l2.EndPoint = trn1;
-									if (l3.StartPoint.DistanceTo(trn2) < l3.EndPoint.DistanceTo(trn2))
-										l3.StartPoint = trn2;
-									else
-										l3.EndPoint = trn2;
-								}
+								if (l2.StartPoint.DistanceTo(trn1) < l2.EndPoint.DistanceTo(trn1))
+									l2.StartPoint = trn1;
 								else
-								{
-									if (l2.StartPoint.DistanceTo(trn2) < l2.EndPoint.DistanceTo(trn2))
-										l2.StartPoint = trn2;
-									else
-										l2.EndPoint = trn2;
-									if (l3.StartPoint.DistanceTo(trn1) < l3.EndPoint.DistanceTo(trn1))
-										l3.StartPoint = trn1;
-									else
-										l3.EndPoint = trn1;
-								}
+									l2.EndPoint = trn1;
+								if (l3.StartPoint.DistanceTo(trn2) < l3.EndPoint.DistanceTo(trn2))
+									l3.StartPoint = trn2;
+								else
+									l3.EndPoint = trn2;
 							}
 						}
 						tx.Commit();
