@@ -127,10 +127,7 @@ namespace psAcCommon
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - inserted into current database\n\t"); Timer.startTimer(); }
 				} finally { dxf2dDatabase.Dispose(); }
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - database disposed\n\t"); Timer.startTimer(); }
-				using (ResultBuffer rb = new ResultBuffer( // Generate a preview (thumbnail) image for the block.
-						new TypedValue((int)LispDataType.Text, "._BLOCKICON"),
-						new TypedValue((int)LispDataType.Text, symbol2d)
-					)) { nordeTix.Methods.acedCmd(rb.UnmanagedObject); }
+				nordeTix.Methods.runBlockIconCommand(symbol2d); // Generate a preview (thumbnail) image for the block.
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n2d dxf file import - block icon created\n\t"); Timer.startTimer(); }
 			}
 			if (Commands.dev) { nordeTix.Methods.pln("\nend of 2d dxf import\n\t"); Timer.stopTimer(); }
@@ -179,10 +176,7 @@ namespace psAcCommon
 					} finally { dxf3dDatabase.Dispose(); }
 					if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - database disposed\n\t"); Timer.startTimer(); }
 				}
-				using (ResultBuffer rb = new ResultBuffer( // Generate a preview (thumbnail) image for the block.
-						new TypedValue((int)LispDataType.Text, "._BLOCKICON"),
-						new TypedValue((int)LispDataType.Text, uniqueSpSymbol3D)
-					)) { nordeTix.Methods.acedCmd(rb.UnmanagedObject); }
+				nordeTix.Methods.runBlockIconCommand(uniqueSpSymbol3D); // Generate a preview (thumbnail) image for the block.
 				if (Commands.dev) { Timer.stopTimer(); nordeTix.Methods.pln("\n3d dxf file import - block icon created\n\t"); Timer.startTimer(); }
 			}
 			if (dxf3dFileInfo.Exists) { System.IO.File.Delete(dxf3dPathFile); }
