@@ -457,7 +457,7 @@ namespace BriveRio
             // let frontend know to start the timer
             if (hasWebView)
             {
-                webView.PostWebMessageAsJson("{\"type\":\"auth-start\", \"timeoutSeconds\":600}");
+                webView.PostWebMessageAsJson("{\"type\":\"auth-start\", \"timeoutSeconds\":" + Constants.RedirectTimeoutDuration + "}");
             }
 
             using var cts = new CancellationTokenSource();
