@@ -11,10 +11,8 @@ namespace Common
     {
         public static void ACADIconPreview(string strFile, PictureBox picBox)
         {
-            FileStream objFileStream = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            using FileStream objFileStream = new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             BinaryReader objBinaryReader = new BinaryReader(objFileStream);
-            try
-            {
 
             // Read past unnecessary fields to the pointer 
             long imageAddressOffset = Byte.Parse("D", System.Globalization.NumberStyles.AllowHexSpecifier);
@@ -91,9 +89,8 @@ namespace Common
                     bitmapData.CopyTo(bitmapFileBytes, 14);
 
                     // Create the BMP stream from the preview source...
-                    using (MemoryStream objBitmapStream = new MemoryStream(bitmapFileBytes))
-                    using (Bitmap objBitmap = new Bitmap(objBitmapStream))
-                    {
+                    using MemoryStream objBitmapStream = new MemoryStream(bitmapFileBytes);
+                    using Bitmap objBitmap = new Bitmap(objBitmapStream);
 
                     Size picBoxSize = new Size();
 
@@ -109,7 +106,6 @@ namespace Common
                     {
                         oldImage.Dispose();
                     }
-                    }
                 }
 
                 if (boolWMF)
@@ -123,12 +119,6 @@ namespace Common
                 if (bytBMPBOTHHeader.ToString() == bytIdentifier.ToString())
                 {
                 }
-            }
-
-            }
-            finally
-            {
-                objFileStream.Close();
             }
         }
     }
