@@ -52,19 +52,7 @@ namespace prideRa
 
         public static void outPnMethod(string sMFG, string sPN, string sCat, double x, double y, double z, double angle)
         {
-            tag1 = tag2 = tag3 = tag4 = tag5 = opt = "";
-            if (!(string.IsNullOrEmpty(sPN)) && !(string.IsNullOrEmpty(sCat)))
-            {
-                Point3d point = new Point3d(x, y, z);
-                insertPn.crossRefValues = null;
-                insertPn.repeat = false;
-                insertPn.skipInserting = false;
-                insertPn.skipRotating = false;
-                insertPn.hideBlock = false;
-                insertOutPn(sMFG, sPN, sCat, point, angle);
-
-                insertPn.SaveSnap();
-            }
+            outPnMethod(sMFG, sPN, sCat, x, y, z, angle, "", "", "", "", "", "");
         }
 
         private static ObjectId insertOutPn(string sMFG, string sPN, string sCatalog, Point3d point, double degrees)
