@@ -109,8 +109,6 @@ namespace prideRa
             SelectionSet sset = psr.Value; //set a selectionset with the choosen objects
             ObjectId[] idArray = sset.GetObjectIds(); //get all objectID's
 
-            IdArrayXData = idArray.Where(id => tr.GetObject(id, OpenMode.ForRead).GetXDataForApplication("xData") != null).ToArray();  //make an undo refference for the call after this
-
             con.Open();
 
             string CreateST = "DROP TABLE IF EXISTS xDataTable; CREATE TABLE xDataTable(ID INTEGER PRIMARY KEY  AUTOINCREMENT, '2D_BLOCK_NAME' CHAR(50), '3DBLOCK_NAME' CHAR(50), 'PART_NUM' CHAR(50), OPTIONS CHAR(50), iTEXT CHAR(50),iTEXT2 CHAR(50), iTEXT3 CHAR(50), iTEXT4 CHAR(50), iTEXT5 CHAR(50), iTEXT6 CHAR(50), 'DEFAULT_BLOCK_HEIGHT' CHAR(50), CONN1 CHAR(50), CONN2 CHAR(50), CONN3 CHAR(50), CONN4 CHAR(50), 'PART_DESCRIP' CHAR(50), 'EXTENDED_PART_DESCRIP' CHAR(50), 'EXPANDED_DESCRIP' CHAR(50),'ENTERPRISE_CODE' CHAR(50), 'CATALOG_CODE' CHAR(50), 'ENTERPRISE_DESCRIP' CHAR(50), QUANTITY CHAR(50), WEIGHT CHAR(50), VOLUME CHAR(50), 'LIST_PRICE' CHAR(50), 'MODEL_DESCRIP' CHAR(50), 'PRICE_ZONE' CHAR(50), 'IMAGE_FILE_NAME' CHAR(50),'PART_CLASSIFICATION' CHAR(50), 'GENERIC_CODE' CHAR(50), 'TABLE_OF_CONTENTS_INDEX' CHAR(50))";
@@ -118,6 +116,8 @@ namespace prideRa
             cmd.ExecuteNonQuery();
 
 
+
+            List<ObjectId> idsWithXData = new List<ObjectId>(); //the blocks given a row, in the order of the rows
 
             foreach (ObjectId id in idArray)
             {
@@ -140,11 +140,14 @@ namespace prideRa
                             cmd.ExecuteNonQuery();
                             sqlTransaction.Commit();
                         }
+                        idsWithXData.Add(id);
 
                     }
                 }
 
             }
+
+            IdArrayXData = idsWithXData.ToArray();  //make an undo refference for the call after this
 
             tr.Commit();
 
@@ -230,7 +233,7 @@ namespace prideRa
                     SelectionSet sset = psr.Value; //set a selectionset with the choosen objects
                     ObjectId[] idArray = sset.GetObjectIds(); //get all objectID's
 
-                    IdArrayXData = idArray.Where(id => tr.GetObject(id, OpenMode.ForRead).GetXDataForApplication("xData") != null).ToArray();  //make an undo refference for the call after this
+                    List<ObjectId> idsWithXData = new List<ObjectId>(); //the blocks given a row, in the order of the rows
 
                     foreach (ObjectId id in idArray)
                     {
@@ -257,9 +260,12 @@ namespace prideRa
                             }
 
                             con.Close();
+                            idsWithXData.Add(id);
                         }
 
                     }
+
+                    IdArrayXData = idsWithXData.ToArray();  //make an undo refference for the call after this
 
                     tr.Commit();
                 }
