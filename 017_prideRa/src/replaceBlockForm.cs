@@ -81,17 +81,7 @@ namespace prideRa
             {
                 if (!string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.PartInformation.Drawing2D) && !string.IsNullOrEmpty(CatalogPaletteControl.mfgInfoReturned.PartInformation.Drawing3D))
                 {
-                    insertPn.fPartNum = CatalogPaletteControl.blockData[1];
-                    insertPn.fCatalogCode = CatalogPaletteControl.blockData[4];
-                    insertPn.fOptions = CatalogPaletteControl.blockData[5]; 
-                    insertPn.fEnterpriseCatalog = CatalogPaletteControl.blockData[0];
-                    insertPn.skipInserting = true;
-                    insertPn.skipRotating = true;
-                    insertPn.rotationAngle = 0.0;
-                    insertPn.repeat = false;
-                    insertPn.crossRefValues = null;
-                    insertPn.hideBlock = true;
-                    replaceWithId = insertPn.insertPnMethod(false);
+                    insertReturnedPartHidden();
                     if (!replaceWithId.IsNull)
                     {
                         runCatalogTab();
@@ -130,17 +120,7 @@ namespace prideRa
             {
                 if (CatalogPaletteControl.mfgInfoReturned != null)
                 {
-                    insertPn.fPartNum = CatalogPaletteControl.blockData[1];
-                    insertPn.fCatalogCode = CatalogPaletteControl.blockData[4];
-                    insertPn.fOptions = CatalogPaletteControl.blockData[5];
-                    insertPn.fEnterpriseCatalog = CatalogPaletteControl.blockData[0];
-                    insertPn.skipInserting = true;
-                    insertPn.skipRotating = true;
-                    insertPn.rotationAngle = 0.0;
-                    insertPn.repeat = false;
-                    insertPn.crossRefValues = null;
-                    insertPn.hideBlock = true;
-                    replaceWithId = insertPn.insertPnMethod(false);
+                    insertReturnedPartHidden();
                     if (!replaceWithId.IsNull)
                     {
                         runCatalogTab();
@@ -155,6 +135,21 @@ namespace prideRa
                 updateApplyButton();
             }
 
+        }
+        // inserts the part the catalog returned (CatalogPaletteControl.blockData) as a hidden block, unplaced and unrotated; its id is left in replaceWithId
+        private void insertReturnedPartHidden()
+        {
+            insertPn.fPartNum = CatalogPaletteControl.blockData[1];
+            insertPn.fCatalogCode = CatalogPaletteControl.blockData[4];
+            insertPn.fOptions = CatalogPaletteControl.blockData[5];
+            insertPn.fEnterpriseCatalog = CatalogPaletteControl.blockData[0];
+            insertPn.skipInserting = true;
+            insertPn.skipRotating = true;
+            insertPn.rotationAngle = 0.0;
+            insertPn.repeat = false;
+            insertPn.crossRefValues = null;
+            insertPn.hideBlock = true;
+            replaceWithId = insertPn.insertPnMethod(false);
         }
         private void btnSelect_Click(object sender, EventArgs e)
         {
