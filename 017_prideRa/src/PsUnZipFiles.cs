@@ -80,13 +80,7 @@ namespace prideRa
                                             }
                                             if (fpo.sotFiles != null) copyFiles(filesList: fpo.sotFiles);
                                             if (fpo.disFiles != null) copyFiles(filesList: fpo.disFiles);
-                                            if (fpo.dwgFile != null)
-                                            {
-                                                if (fpo.dwgFile.fileDestination.Exists) fpo.dwgFile.fileDestination.Delete();
-                                                FileInfo fi = new FileInfo(fpo.dwgFile.fileDestination.FullName);
-                                                fpo.dwgFile.fileDestination.Directory.Create();
-                                                if (!fi.Exists) fpo.dwgFile.fileOrigin.CopyTo(fpo.dwgFile.fileDestination.FullName);
-                                            }
+                                            if (fpo.dwgFile != null) copyFiles(filesList: new List<FileOriginDestination> { fpo.dwgFile });
                                         }
                                         }
                                     }
