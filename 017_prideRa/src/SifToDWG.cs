@@ -59,7 +59,7 @@ namespace prideRa
                 MessageBox.Show("Please select the file for converting");
                 return;
             }
-            int parsedColumns;
+            int parsedColumns = 0;
             if (this.radInsertIntoGrid.Checked == true && !int.TryParse(this.txtNumberOfColumns.Text, out parsedColumns))
             {
                 MessageBox.Show("Please enter a valid number of columns");
@@ -196,19 +196,19 @@ namespace prideRa
 
                         if (radInsertIntoGrid.Checked == true)
                         {
-                            noOfColumn = int.Parse(txtNumberOfColumns.Text.ToString());
+                            noOfColumn = parsedColumns;
 
                             while (count1 < noOfColumn)
                             {
                                 while (noOfQuty >= 1)
                                 {
                                     outPN.outPnMethod(ZPN, PN, MC, x, y, z, A, TG, GC, ST3, ST4, ST5, ON);
-                                    x = x + double.Parse(this.cmbDistance.Text);
+                                    x = x + parsedDistance;
                                     noOfQuty = noOfQuty - 1;
                                     count1 = count1 + 1;
                                     if (count1 == noOfColumn)
                                     {
-                                        y = y + double.Parse(this.cmbDistance.Text);
+                                        y = y + parsedDistance;
                                         count1 = 0;
                                         x = left_X;
                                     }
@@ -221,11 +221,11 @@ namespace prideRa
                             while (noOfQuty >= 1)
                             {
                                 outPN.outPnMethod(ZPN, PN, MC, x, y, z, A, TG, GC, ST3, ST4, ST5, ON);
-                                x = x + double.Parse(this.cmbDistance.Text);
+                                x = x + parsedDistance;
                                 noOfQuty = noOfQuty - 1;
                                 if (noOfQuty == 0)
                                 {
-                                    y = y + double.Parse(this.cmbDistance.Text);
+                                    y = y + parsedDistance;
                                     x = left_X;
                                 }
                             }
@@ -235,7 +235,7 @@ namespace prideRa
                             while (noOfQuty >= 1)
                             {
                                 outPN.outPnMethod(ZPN, PN, MC, x, y, z, A, TG, GC, ST3, ST4, ST5, ON);
-                                y = y + double.Parse(this.cmbDistance.Text);
+                                y = y + parsedDistance;
                                 x = left_X;
                                 noOfQuty = noOfQuty - 1;
                             }
