@@ -603,11 +603,7 @@ namespace prideRa
                     {
                         try
                         {
-                            lblEnterpriseValue.Text = "";
-                            txtbxcatalogNames.Text = "";
-                            lblDescriptionValue.Text = "";
-                            txtbxQuantities.Text = "";
-                            pictureBox.Image = null;
+                            clearPartDetails();
                             using (Database odb = new Database(false, true))
                             {
                                 odb.ReadDwgFile(fi.FullName, FileOpenMode.OpenForReadAndReadShare, true, null);
@@ -693,14 +689,19 @@ namespace prideRa
                         btnPlace.Enabled = false;
                     }
                     if (tn != null && tn.Tag != null) saveLast(tn.Tag.ToString());
-                    lblEnterpriseValue.Text = "";
-                    txtbxcatalogNames.Text = "";
-                    lblDescriptionValue.Text = "";
-                    txtbxQuantities.Text = "";
-                    pictureBox.Image = null;
+                    clearPartDetails();
                     pictureBox.Hide();
                 }
             }
+        }
+        // empties what the panel shows of a typical: enterprise, catalogs, description, quantities and preview
+        private void clearPartDetails()
+        {
+            lblEnterpriseValue.Text = "";
+            txtbxcatalogNames.Text = "";
+            lblDescriptionValue.Text = "";
+            txtbxQuantities.Text = "";
+            pictureBox.Image = null;
         }
         private void treeNodeAddDwgs(TreeNode tn, DirectoryInfo diFolder)
         {
