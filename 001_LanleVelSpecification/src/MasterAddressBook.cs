@@ -1512,7 +1512,7 @@ namespace LanleVel.Specification
                         {
                             continue;
                         }
-                        string[] rows = dataLine.Split(',');
+                        string[] rows = SplitCSVLine(dataLine);
                         DataRow dr = dt.NewRow();
                         for (int i = 0; i < headers.Length; i++)
                         {
@@ -1530,6 +1530,38 @@ namespace LanleVel.Specification
             }
 
             return dt;
+        }
+
+        // Splits one CSV line at its commas, except those inside a quoted field; the quotes around a field
+        // are taken off, and a doubled quote inside them stands for one quote.
+        private static string[] SplitCSVLine(string line)
+        {
+            List<string> fields = new List<string>();
+            StringBuilder field = new StringBuilder();
+            bool inQuotes = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                if (inQuotes && line[i] == '"' && i + 1 < line.Length && line[i + 1] == '"')
+                {
+                    field.Append('"');
+                    i++;
+                }
+                else if (line[i] == '"' && (inQuotes || field.ToString().Trim().Length == 0))
+                {
+                    inQuotes = !inQuotes;
+                }
+                else if (line[i] == ',' && !inQuotes)
+                {
+                    fields.Add(field.ToString());
+                    field.Clear();
+                }
+                else
+                {
+                    field.Append(line[i]);
+                }
+            }
+            fields.Add(field.ToString());
+            return fields.ToArray();
         }
 
 
@@ -1581,7 +1613,7 @@ namespace LanleVel.Specification
             catch (Exception ex)
             {
                 ex.Data.Add("ImportCompanyAddressCSV", "ImportCompanyAddressCSV");
-                return DialogResult.None;
+                throw ex;
             }
         }
 

@@ -79,6 +79,18 @@ namespace LanleVelSpecification.Tests
         }
 
         [Fact]
+        public void CsvImportKeepsAQuotedCommaInItsFieldAndReportsAFileItCannotRead()
+        {
+            var dir = NewFolder();
+            var book = new MasterAddressBook(dir, "Address.db");
+            File.WriteAllText(dir + "in.csv", "COMPANY,ADDRESS1,CITY\nBeta Inc,\"1 Main St, Suite 4\",Rome\n");
+            Assert.Equal(DialogResult.Yes, book.ImportCompanyAddressCSV(dir + "in.csv"));
+            var beta = book.GetAllCompanyInfo(book.ConnectionString).Single();
+            Assert.Equal("1 Main St, Suite 4|Rome", beta.Address1 + "|" + beta.City);
+            Assert.Throws<FileNotFoundException>(() => book.ImportCompanyAddressCSV(dir + "missing.csv"));
+        }
+
+        [Fact]
         public void CifImportKeepsApostrophesAsWritten()
         {
             var dir = NewFolder();
