@@ -500,9 +500,12 @@ namespace prideRa
                                                             reader2.Close();
 
                                                             newPart = false;
-                                                            // Each matching block adds exactly one, whatever its
-                                                            // own quantity attribute says; a stored 2 becomes 3.
-                                                            partData.Quantity = Convert.ToDouble(SQL_qty[0]) + 1;
+                                                            // Each matching block adds its own quantity attribute,
+                                                            // read as for a new part (a fraction counts as 1); a
+                                                            // stored 2 and a block of 2 give 4.
+                                                            double blockQuantity = Convert.ToDouble(psAcCommon.Methods.getQtyAttributeValue(attributesTags, true));
+                                                            if (blockQuantity % 1 != 0) { blockQuantity = 1; }
+                                                            partData.Quantity = Convert.ToDouble(SQL_qty[0]) + blockQuantity;
                                                             blockData.BlockID = oi.ToString();
                                                             blockData.PartID = Convert.ToInt32(SQL_PartId[t].ToString());
                                                             blockData.DrawingName = "";

@@ -303,7 +303,8 @@ namespace prideRa.EditTests
             }
         }
 
-        // EQC of one symbol whose quantity attribute is 2: its line in the spec file is 2 at twice the unit price.
+        // EQC of one symbol whose quantity attribute is 2: its line in the spec file is 2 at twice the unit price; EQC of both
+        // such symbols adds the second one's 2 to that line.
         [Fact]
         public void EqcPricesTheSymbolsQuantity()
         {
@@ -314,6 +315,10 @@ namespace prideRa.EditTests
             {
                 c.Open();
                 Assert.Equal("ED-100 2.0 510.0 1020.0", cmd.ExecuteScalar());
+                c.Close();
+                WithCatalog(() => Behind(drawing, "LoadXDataToPS.SelectXData", desks[0] + " " + desks[1], "close"));
+                c.Open();
+                Assert.Equal("ED-100 4.0 510.0 2040.0", cmd.ExecuteScalar());
             }
         }
 
