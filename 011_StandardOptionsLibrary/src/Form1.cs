@@ -2342,7 +2342,7 @@ namespace StandardOptionsLibrary
                 OpenFileDialog openFileDialog1 = new OpenFileDialog();
                 string appPath = GetApplicationFolder(ApplicationFolder);
                 openFileDialog1.InitialDirectory = appPath;
-                openFileDialog1.Filter = "SIF files (*.sif)|*.sif|All files (*.*)|*.*";
+                openFileDialog1.Filter = "Spec5 sotx Files (*.sotx)|*.sotx|All files (*.*)|*.*";
                 openFileDialog1.FilterIndex = 0;
                 openFileDialog1.RestoreDirectory = true;
                 DialogResult dlgResult = openFileDialog1.ShowDialog();

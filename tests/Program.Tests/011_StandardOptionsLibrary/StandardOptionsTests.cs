@@ -17,7 +17,7 @@ namespace StandardOptionsLibrary.Tests
         readonly string dir = Path.Combine(Path.GetTempPath(), "stdopt_" + Guid.NewGuid().ToString("N"));
         readonly string table;
         readonly Timer answer = new Timer { Interval = 50 };
-        string fileAnswer;
+        string fileAnswer, fileFilter;
 
         public StandardOptionsTests()
         {
@@ -33,6 +33,7 @@ namespace StandardOptionsLibrary.Tests
                     if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
                     var dialog = f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Select(x => x.GetValue(f)).OfType<FileDialog>().FirstOrDefault();
                     if (dialog == null) continue;
+                    fileFilter = dialog.Filter;
                     Field<ComboBox>(dialog, "fileNameComboBox", typeof(FileDialog)).Text = fileAnswer;
                     Field<Button>(dialog, "openSaveButton", typeof(FileDialog)).PerformClick();
                 }
@@ -82,6 +83,11 @@ namespace StandardOptionsLibrary.Tests
                 Field<Button>(f, "saveAsButton").PerformClick();
                 Assert.Equal(Path.Combine(dir, "copy.sotx"), f.GetCurrentStandardOptionTableName());
                 Assert.Equal(new[] { "P7/A1/Alpha", "P7/A2/Beta" }, Rows(Path.Combine(dir, "copy.sotx")));
+                // LoadFromFile's dialog offers first the tables that it loads.
+                fileAnswer = Path.Combine(dir, "copy.sotx");
+                Assert.True(f.LoadFromFile(""));
+                Assert.Equal("*.sotx", fileFilter.Split('|')[1]);
+                Assert.Equal(new[] { "P7/A1/Alpha", "P7/A2/Beta" }, data().AsEnumerable().Select(r => r["PART_NUM"] + "/" + r["OPTION_CODE"] + "/" + r["OPTION_DESC"]));
 
                 var tags = Field<CheckBox>(f, "tagDisplayCheckBox");
                 tags.Checked = false; // the last Close kept its state in the settings
